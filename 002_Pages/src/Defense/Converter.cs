@@ -1,0 +1,9 @@
+using UnityEngine;
+using System;
+using Common.LitJson;
+
+namespace Defense
+{
+	public class Converter : MonoBehaviour {
+	}
+}

@@ -1,0 +1,81 @@
+using UnityEngine;
+using System;
+using System.Collections.Generic;
+using PMath;
+using ParameterTable;
+
+/// <summary>
+/// Override masks looked up by the CRC32 of their text id.
+/// </summary>
+public class EnemyoverridemaskTable : ScriptableTableBase
+{
+	[Serializable]
+	private struct Data
+	{
+		public ScriptableTableBase.StringType id;
+		public uint maskValue;
+	}
+
+	[SerializeField]
+	private Data[] data_;
+
+	public override string[] Keys
+	{
+		get
+		{
+			string[] retval = new string[this.Count];
+			for (int i = 0; i < this.data_.Length; i++)
+			{
+				retval[i] = this.strBuffer_.Substring(this.data_[i].id.offset, this.data_[i].id.len);
+			}
+			return retval;
+		}
+	}
+
+	public override int Count
+	{
+		get
+		{
+			return this.data_.Length;
+		}
+	}
+
+	private void OnEnable()
+	{
+		if (this.data_ == null || this.data_.Length == 0)
+		{
+			return;
+		}
+		this.keySlot_ = new Dictionary<uint, int>();
+		for (int i = 0; i < this.data_.Length; i++)
+		{
+			// The id is hashed with seed 4294967295u; a repeated checksum makes Add throw in
+			// OnEnable.
+			uint key = CRC32.compute(this.strBuffer_.Substring(this.data_[i].id.offset, this.data_[i].id.len), 4294967295u);
+			this.keySlot_.Add(key, i);
+		}
+		this.hideFlags = HideFlags.NotEditable;
+	}
+
+	public string getId(uint key)
+	{
+		int index = -1;
+		if (this.keySlot_.TryGetValue(key, out index))
+		{
+			ScriptableTableBase.StringType id = this.data_[index].id;
+			return this.strBuffer_.Substring(id.offset, id.len);
+		}
+		return null;
+	}
+
+	public uint getMaskValue(uint key)
+	{
+		int index = -1;
+		if (this.keySlot_.TryGetValue(key, out index))
+		{
+			return this.data_[index].maskValue;
+		}
+		// An unknown key gives 0, the same as a row whose mask is 0.
+		return 0u;
+	}
+}

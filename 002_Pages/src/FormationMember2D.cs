@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Marker component; Formation2D lists children carrying it.
+/// </summary>
+public class FormationMember2D : MonoBehaviour {
+}

@@ -1,0 +1,10 @@
+namespace Galtavex.Common
+{
+	/// <summary>
+	/// Called once track loading completes.
+	/// </summary>
+	public interface IFoxTrackListener
+	{
+		void LoadTrackComplete();
+	}
+}

@@ -1,0 +1,17 @@
+using Common;
+using Common.Mission;
+using Comparers;
+using Container;
+using Diagnostics;
+using Live2DModel;
+using RTC;
+using RTC.Protocol;
+using Sub;
+using UnityEngine;
+using UniRx;
+
+
+// ギミック(仕掛けや恒常アニメ)を管理する
+public sealed class GimmickManager : MonoBehaviour
+{
+}

@@ -1,0 +1,107 @@
+/// <summary>
+/// Exchange resources, keyed by the CRC32 of the decimal id text.
+/// </summary>
+public class Item_Exchange_ResourceTable : ScriptableTableBase
+{
+    [System.Serializable]
+    private struct Data
+    {
+        public uint            id;
+        public StringType      name;
+        public StringType      desc;
+        public StringType      shortDesc;
+        public StringType      resourceIcon;
+    }
+    
+    [UnityEngine.SerializeField]
+    private Data[] data_;
+    
+    public override string[] Keys
+    {
+        get
+        {
+            var keys = new string[Count];
+            for(int i=0; i<data_.Length; i++)
+            {
+                keys[i] = data_[i].id.ToString();
+            }
+            return keys;
+        }
+    }
+    
+    public override int Count
+    {
+        get { return data_.Length; }
+    }
+    
+    private void OnEnable()
+    {
+        if(data_ == null || data_.Length == 0) return;
+        
+        keySlot_ = new System.Collections.Generic.Dictionary<uint, int>();
+        for(int i = 0; i < data_.Length; ++i)
+        {
+            // Id 42 is stored under CRC32("42", uint.MaxValue); duplicates throw on Add.
+            var key_id = PMath.CRC32.compute(data_[i].id.ToString(), uint.MaxValue);
+            keySlot_.Add(key_id, i);
+        }
+        hideFlags = UnityEngine.HideFlags.NotEditable;
+    }
+    
+    public uint getId(uint key)
+    {
+        int slot;
+        if(keySlot_.TryGetValue(key, out slot))
+        {
+            return data_[slot].id;
+        }
+        // An unknown key returns 0, which matches a row whose id is 0.
+        return 0;
+    }
+    
+    public string getName(uint key)
+    {
+        int slot;
+        if(keySlot_.TryGetValue(key, out slot))
+        {
+            var str_len = data_[slot].name;
+            return strBuffer_.Substring(str_len.offset, str_len.len);
+        }
+        return null;
+    }
+    
+    public string getDesc(uint key)
+    {
+        int slot;
+        if(keySlot_.TryGetValue(key, out slot))
+        {
+            var str_len = data_[slot].desc;
+            return strBuffer_.Substring(str_len.offset, str_len.len);
+        }
+        return null;
+    }
+    
+    public string getShortDesc(uint key)
+    {
+        int slot;
+        if(keySlot_.TryGetValue(key, out slot))
+        {
+            var str_len = data_[slot].shortDesc;
+            return strBuffer_.Substring(str_len.offset, str_len.len);
+        }
+        return null;
+    }
+    
+    public string getResourceIcon(uint key)
+    {
+        int slot;
+        if(keySlot_.TryGetValue(key, out slot))
+        {
+            // The icon name is returned as stored; null means an unknown key, and an empty string
+            // means a row with no icon.
+            var str_len = data_[slot].resourceIcon;
+            return strBuffer_.Substring(str_len.offset, str_len.len);
+        }
+        return null;
+    }
+}

@@ -1,0 +1,17 @@
+using Kite;
+
+namespace JsonSchemaBakedClassGenerator
+{
+	// Outer side of baked model.
+	public abstract class BakedBaseOuter<T> : BakedBase where T : BakedBaseOuter<T>
+	{
+		public BakedBaseOuter(object json) : base(json) { }
+
+		/// <summary>
+		/// Has no body, so calling it has no effect.
+		/// </summary>
+		protected static void resetSchema(string schemaStr)
+		{
+		}
+	}
+}

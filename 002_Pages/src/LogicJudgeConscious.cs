@@ -1,0 +1,8 @@
+/// <summary>
+/// Whether a judge considers only the lock-on target or any unit.
+/// </summary>
+public enum LogicJudgeConscious
+{
+	Lockon,
+	Anybody
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Comparison operator for a judge, stored by ordinal.
+/// </summary>
+public enum LogicJudgeOperant
+{
+	Above,
+	Under,
+	LessThan
+}

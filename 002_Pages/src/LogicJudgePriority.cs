@@ -1,0 +1,8 @@
+/// <summary>
+/// And/Or combination of judge results, And being 0.
+/// </summary>
+public enum LogicJudgePriority
+{
+	And,
+	Or
+}

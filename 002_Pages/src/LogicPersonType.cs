@@ -1,0 +1,8 @@
+/// <summary>
+/// Which kind of unit a logic script drives.
+/// </summary>
+public enum LogicPersonType
+{
+	Alice,
+	Enemy
+}

@@ -1,0 +1,54 @@
+namespace MsgPackTable
+{
+    /// <summary>
+    /// Rarity 1 cost table. It reads the same two field keys as the other three rarity cost tables.
+    /// </summary>
+    public class Equipment_Cost_Rarity_1TableAccessorBase : MsgPackTableAccessorBase
+    {
+        public Equipment_Cost_Rarity_1TableAccessorBase(string tableName, bool isResources = false)
+        {
+            reset(tableName + ".json", tableName, isResources);
+        }
+    
+        /// <summary>
+        /// Unlike the base table, the id here is read as a float through ToSingle. A missing row
+        /// gives 0f.
+        /// </summary>
+        public float getId( string key )
+        {
+            ParameterTable.Map lookupTable = get(key);
+            if (lookupTable == null)
+            {
+                return 0f;
+            }
+            return PMath.NumericalConvert.ToSingle(lookupTable[3208210256u]);
+        }
+        public int getCost( string key )
+        {
+            ParameterTable.Map lookupTable = get(key);
+            if (lookupTable == null)
+            {
+                return 0;
+            }
+            return PMath.NumericalConvert.ToInt32(lookupTable[405181692u]);
+        }
+        public float getId( uint keyHash )
+        {
+            ParameterTable.Map lookupTable = get(keyHash);
+            if (lookupTable == null)
+            {
+                return 0f;
+            }
+            return PMath.NumericalConvert.ToSingle(lookupTable[3208210256u]);
+        }
+        public int getCost( uint keyHash )
+        {
+            ParameterTable.Map lookupTable = get(keyHash);
+            if (lookupTable == null)
+            {
+                return 0;
+            }
+            return PMath.NumericalConvert.ToInt32(lookupTable[405181692u]);
+        }
+    }
+}

@@ -1,0 +1,49 @@
+using UnityEngine;
+using Common.PageLayout.BaseHolders;
+using System;
+using Sub.UI.FastScrollHolder;
+
+namespace Pages
+{
+    namespace Frame.QuestTop.SubPages.FrontierMap.Debug
+    {
+        /// <summary>
+        /// ヘックス選択リストのホルダー.
+        /// </summary>
+        public sealed class DebugHexHolder : ScrollHolderSingle<DebugHexElemInfo>
+        {
+            [SerializeField] DebugHexElem elemPrefab_;
+
+            #region Public methods
+            /// <summary>
+            /// Setup.
+            /// </summary>
+            /// <param name="texMng"> Texture manager. </param>
+            /// <param name="onTapped"> Call back for tapping element. </param>
+            public void setup(TexClusterForImage.ManagerRoot texMng, Action<DebugHexElemInfo> onTapped)
+            {
+                // Vertical single-column list pinned to the top; tapping an element calls onTapped
+                // with its info.
+                setupCore(
+                    texMng,
+                    this.elemPrefab_,
+                    HolderBase.ScrollDirectionType.Vertical,
+                    HolderBase.PivotType.Top,
+                    HolderBase.BlanckElementAlignType.BottomXBottomY,
+                    1.0f,
+                    -1.0f,
+                    1,
+                    0f,
+                    999f,
+                    Sub.UI.PlaceableScrollHolder.HoldingModeType.Select,
+                    Sub.UI.PlaceableScrollHolder.SlidableDirectionType.BothUpDown,
+                    null,
+                    null,
+                    onTapped,
+                    null,
+                    null);
+            }
+            #endregion
+        }
+    }
+}

@@ -1,0 +1,49 @@
+using System;
+using UnityEngine;
+using Common.PageLayout;
+using WebApi.Decoder;
+using Debug = UnityEngine.Debug;
+using Effect;
+using UI;
+using Multi;
+using Message;
+using Config;
+using FieldMaster;
+using Color = UnityEngine.Color;
+using Constants;
+using DorreTo.OptimizeCollections;
+using Extensions;
+using Multi.UI;
+using Pages.Frame.Mypage.Menu;
+using Pages.Frame.QuestTop;
+using UI.NumericText;
+using UniRx;
+using Component.UI;
+using PMath;
+using Status;
+using Object = UnityEngine.Object;
+
+namespace Pages.Frame.StageResult.SubPages
+{
+	/// <summary>
+	/// 結果.経験値担当
+	/// </summary>
+	[AddComponentMenu("Pages/Frame/StageResult/SubPages/Score")]
+	public class Score : MonoBehaviourEx
+	{
+
+		/// <summary>
+		/// The base does nothing; subclasses reset their counters here and animate them in countup.
+		/// </summary>
+		public virtual void setup()
+		{
+		}
+
+		public virtual void countup()
+		{
+		}
+	}
+
+
+	
+}

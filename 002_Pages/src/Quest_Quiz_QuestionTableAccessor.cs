@@ -1,0 +1,12 @@
+using MsgPack;
+
+public class Quest_Quiz_QuestionTableAccessor : global::MsgPackTable.Quest_Quiz_QuestionTableAccessorBase
+{
+	/// <summary>
+	/// Binds the fixed table name "quest_quiz_question".
+	/// </summary>
+	public Quest_Quiz_QuestionTableAccessor()
+		: base("quest_quiz_question", false)
+	{
+	}
+}

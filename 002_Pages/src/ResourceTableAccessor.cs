@@ -1,0 +1,15 @@
+using Container;
+using Diagnostics;
+using MsgPack;
+
+public class ResourceTableAccessor : MsgPackTable.ResourceTableAccessorBase
+{
+	/// <summary>
+	/// Binds the fixed table name "resource".
+	/// </summary>
+	public ResourceTableAccessor()
+		: base("resource", false)
+	{
+	}
+
+}

@@ -1,0 +1,19 @@
+using UnityEngine;
+
+
+using Common.Avatar;
+
+using UnityEngine.SceneManagement;
+
+using BlowFish;
+using AVLib;
+
+namespace Sandbox.AliceViewer
+{
+  /// <summary>
+  /// This class has no members. It only exists as a component type.
+  /// </summary>
+  internal class MagicTransParamTester : MonoBehaviourEx
+  {
+  }
+}

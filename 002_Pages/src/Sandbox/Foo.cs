@@ -1,0 +1,7 @@
+namespace Sandbox
+{
+	//テスト
+	public class Foo
+	{
+	}
+}

@@ -1,0 +1,11 @@
+using MsgPack;
+
+public class Scenario_PosteffectTableAccessor : global::MsgPackTable.Scenario_PosteffectTableAccessorBase
+{
+	/// <summary>
+	/// Binds the fixed table name "scenario_posteffect".
+	/// </summary>
+	public Scenario_PosteffectTableAccessor()
+		: base("scenario_posteffect", false)
+	{ }
+}

@@ -1,0 +1,12 @@
+using MsgPack;
+
+public class SkilldetailTableAccessor : MsgPackTable.SkilldetailTableAccessorBase
+{
+	/// <summary>
+	/// Binds the fixed table name "skillDetail".
+	/// </summary>
+	public SkilldetailTableAccessor()
+		: base("skillDetail", false)
+	{
+	}
+}

@@ -1,0 +1,12 @@
+using MsgPack;
+
+public class SkillspextensionTableAccessor : MsgPackTable.SkillspextensionTableAccessorBase
+{
+	/// <summary>
+	/// Binds the fixed table name "skillSpExtension".
+	/// </summary>
+	public SkillspextensionTableAccessor()
+		: base("skillSpExtension", false)
+	{
+	}
+}

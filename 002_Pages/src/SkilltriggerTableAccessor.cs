@@ -1,0 +1,12 @@
+using MsgPack;
+
+public class SkilltriggerTableAccessor : MsgPackTable.SkilltriggerTableAccessorBase
+{
+	/// <summary>
+	/// Binds the fixed table name "skillTrigger".
+	/// </summary>
+	public SkilltriggerTableAccessor()
+		: base("skillTrigger", false)
+	{
+	}
+}

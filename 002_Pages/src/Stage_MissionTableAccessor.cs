@@ -1,0 +1,10 @@
+/// <summary>
+/// Loads the stage_mission table; reads come from the base class.
+/// </summary>
+public class Stage_MissionTableAccessor : MsgPackTable.Stage_MissionTableAccessorBase
+{
+	public Stage_MissionTableAccessor()
+		: base("stage_mission", false)
+	{
+	}
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Story variant; reads the story_quest_level file.
+/// </summary>
+public class Story_Quest_LevelTableAccessor : Quest_LevelTableAccessor
+{
+	public Story_Quest_LevelTableAccessor()
+		: base("story_quest_level")
+	{}
+}

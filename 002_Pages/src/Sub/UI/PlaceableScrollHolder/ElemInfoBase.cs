@@ -1,0 +1,14 @@
+namespace Sub.UI.PlaceableScrollHolder
+{
+	/// <summary>
+	/// Per-item data shared by the list and its elements.
+	/// </summary>
+	public abstract class ElemInfoBase
+	{
+
+		/***********************************************************/
+		public bool isSelected;
+	}
+
+
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// Loads the tutorial_flag table through the base class.
+/// </summary>
+public class Tutorial_FlagTableAccessor : MsgPackTable.Tutorial_FlagTableAccessorBase
+{
+	public Tutorial_FlagTableAccessor()
+		: base("tutorial_flag", false)
+	{
+	}
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Part is 0, the default part kind.
+/// </summary>
+public enum UnitActionPartType
+{
+	Part,
+	Crue,
+	Self
+}

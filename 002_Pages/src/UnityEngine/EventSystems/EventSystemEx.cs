@@ -1,0 +1,18 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.Assertions;
+
+namespace UnityEngine.EventSystems
+{
+    public sealed class EventSystemEx : EventSystem
+    {
+        /// <summary>
+        /// Running OnDisable then OnEnable reinitialises the event system's state.
+        /// </summary>
+        public void reset()
+        {
+            this.OnDisable();
+            this.OnEnable();
+        }
+    }
+}

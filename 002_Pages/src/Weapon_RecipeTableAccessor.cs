@@ -1,0 +1,7 @@
+public class Weapon_RecipeTableAccessor : MsgPackTable.Weapon_RecipeTableAccessorBase
+{
+	public Weapon_RecipeTableAccessor()
+		: base("weapon_recipe", false)
+	{
+	}
+}

@@ -1,0 +1,42 @@
+using MsgPack.Serialization;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+namespace WebApi.Decoder.Api.Matching
+{
+/// <summary>
+/// Reads a lobby listing reply.
+/// </summary>
+public sealed class ListLobby:YamlSchemaBakedClassGenerator.BakedBaseOuter<ListLobby>
+{
+    public ListLobby(object yaml):base(yaml)
+    {
+    }
+    static ListLobby()
+    {
+    }
+    public string Debug{get{return AsMapAny.ContainsKey("debug")? asMapString("debug") :null;}}
+    public long? ExpireAt{get{return AsMapAny.ContainsKey("expire_at")? (long?) asMapInteger("expire_at") :null;}}
+    public long? ReqId{get{return AsMapAny.ContainsKey("req_id")? (long?) asMapInteger("req_id") :null;}}
+    /// <summary>
+    /// Indexes "result" without a key check; a null value maps to a null Result.
+    /// </summary>
+    public ResultType Result{get{object o=AsMapAny["result"]; return  o==null? null :new ResultType(o);}}
+        public long ResultCode{get{return asMapInteger("result_code");}}
+        public long ServerTime{get{return asMapInteger("server_time");}}
+    public string SessionId{get{return AsMapAny.ContainsKey("session_id")? asMapString("session_id") :null;}}
+    
+    
+    public sealed class ResultType:JsonSchemaBakedClassGenerator.BakedBase
+{
+public ResultType(object yaml):base(yaml)
+{
+}
+/// <summary>
+/// Each access rebuilds the list, so callers reading it repeatedly should keep one copy. Null
+/// entries remain null.
+/// </summary>
+public IList<CommonLobbyType> Lobbies{get{return asMapArrayAny("lobbies").Select(i=>i==null? null :new CommonLobbyType(i)).ToList();}}
+}
+}
+}

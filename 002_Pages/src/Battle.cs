@@ -3,7 +3,6 @@ using Btl.Section.OP;
 using Brarovik.KtbWebSocket;
 using Common;
 using Common.Log;
-using DG.Tweening;
 using Fx;
 using HttpProtocol;
 using IO;

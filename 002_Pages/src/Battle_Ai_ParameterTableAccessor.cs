@@ -1,5 +1,4 @@
 using UnityEngine;
-using MsgPack;
 using MsgPackTable;
 
 public class Battle_Ai_ParameterTableAccessor : Battle_Ai_ParameterTableAccessorBase

@@ -1,5 +1,4 @@
 using UnityEngine;
-using MsgPack;
 using MsgPackTable;
 
 public class Battle_Buff_ObjectTableAccessor : Battle_Buff_ObjectTableAccessorBase

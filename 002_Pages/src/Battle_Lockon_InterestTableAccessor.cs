@@ -1,5 +1,4 @@
 using UnityEngine;
-using MsgPack;
 using MsgPackTable;
 
 public class Battle_Lockon_InterestTableAccessor : Battle_Lockon_InterestTableAccessorBase

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using MsgPack;
 using MsgPackTable;
 
 public class Battle_Resist_IconsTableAccessor : Battle_Resist_IconsTableAccessorBase

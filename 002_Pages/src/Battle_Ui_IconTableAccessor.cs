@@ -1,5 +1,4 @@
 using UnityEngine;
-using MsgPack;
 using MsgPackTable;
 
 public class Battle_Ui_IconTableAccessor : Battle_Ui_IconTableAccessorBase

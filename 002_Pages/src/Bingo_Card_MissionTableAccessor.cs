@@ -1,5 +1,4 @@
 using UnityEngine;
-using MsgPack;
 using MsgPackTable;
 
 public class Bingo_Card_MissionTableAccessor : Bingo_Card_MissionTableAccessorBase

@@ -1,5 +1,4 @@
 using UnityEngine;
-using MsgPack;
 using MsgPackTable;
 
 public class Bingo_Mission_CategoryTableAccessor : Bingo_Mission_CategoryTableAccessorBase

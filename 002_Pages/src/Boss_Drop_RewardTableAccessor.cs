@@ -1,5 +1,4 @@
 using UnityEngine;
-using MsgPack;
 using MsgPackTable;
 
 public class Boss_Drop_RewardTableAccessor : Boss_Drop_RewardTableAccessorBase

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 #pragma warning disable 219
-using CodeStage.AntiCheat.ObscuredTypes;
 
 /// <summary>
 /// Costume rows; actressId and company are plain uint values returned as stored.

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 #pragma warning disable 219
-using CodeStage.AntiCheat.ObscuredTypes;
 
 /// <summary>
 /// Countdown rows keyed by the count text; each gives a prefab name and a message.

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 #pragma warning disable 219
-using CodeStage.AntiCheat.ObscuredTypes;
 
 /// <summary>
 /// Conversation trigger rows: an area, the name of a check function with two string arguments, and

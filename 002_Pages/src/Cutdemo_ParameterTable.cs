@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 #pragma warning disable 219
-using CodeStage.AntiCheat.ObscuredTypes;
 
 /// <summary>
 /// Cutscene argument rows; arg1 holds several strings and the others one each.

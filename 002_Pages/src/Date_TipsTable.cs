@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 #pragma warning disable 219
-using CodeStage.AntiCheat.ObscuredTypes;
 
 /// <summary>
 /// Loading tip rows with texture names and an optional from and to date kept as text.

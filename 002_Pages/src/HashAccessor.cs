@@ -1,5 +1,3 @@
-using MsgPack;
-using MsgPack.Serialization;
 using System.Collections.Generic;
 using System.Linq;
 using UniRx;

@@ -1,7 +1,6 @@
 using System.Linq;
 using Container;
 using Diagnostics;
-using MsgPack;
 using PMath;
 
 /// <summary>

@@ -1,4 +1,3 @@
-using MsgPack;
 
 /// <summary>
 /// Binds the fixed table name "quality_growth_types".

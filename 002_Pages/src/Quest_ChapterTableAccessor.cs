@@ -1,4 +1,3 @@
-using MsgPack;
 
 public class Quest_ChapterTableAccessor : global::MsgPackTable.Quest_ChapterTableAccessorBase
 {

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Container;
 using Diagnostics;
-using MsgPack;
 using PMath;
 
 /// <summary>

@@ -1,4 +1,3 @@
-using MsgPack;
 
 public class Quest_Quiz_QuestionTableAccessor : global::MsgPackTable.Quest_Quiz_QuestionTableAccessorBase
 {

@@ -1,4 +1,3 @@
-using MsgPack;
 
 public class Quest_Quiz_RecipeTableAccessor : global::MsgPackTable.Quest_Quiz_RecipeTableAccessorBase
 {

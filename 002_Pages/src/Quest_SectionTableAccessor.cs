@@ -1,4 +1,3 @@
-using MsgPack;
 
 public class Quest_SectionTableAccessor : global::MsgPackTable.Quest_SectionTableAccessorBase
 {

@@ -1,6 +1,5 @@
 using Container;
 using Diagnostics;
-using MsgPack;
 
 public class ResourceTableAccessor : MsgPackTable.ResourceTableAccessorBase
 {

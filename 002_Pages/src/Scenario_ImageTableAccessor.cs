@@ -1,4 +1,3 @@
-using MsgPack;
 
 public class Scenario_ImageTableAccessor : global::MsgPackTable.Scenario_ImageTableAccessorBase
 {

@@ -1,4 +1,3 @@
-using MsgPack;
 
 public class Scenario_PartsTableAccessor : global::MsgPackTable.Scenario_PartsTableAccessorBase
 {

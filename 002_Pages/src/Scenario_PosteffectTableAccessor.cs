@@ -1,4 +1,3 @@
-using MsgPack;
 
 public class Scenario_PosteffectTableAccessor : global::MsgPackTable.Scenario_PosteffectTableAccessorBase
 {

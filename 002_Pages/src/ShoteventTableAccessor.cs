@@ -1,6 +1,5 @@
 using Container;
 using Diagnostics;
-using MsgPack;
 using PMath;
 using System;
 using System.Collections.Generic;

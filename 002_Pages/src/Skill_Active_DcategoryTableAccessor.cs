@@ -1,4 +1,3 @@
-using MsgPack;
 
 /// <summary>
 /// Binds the fixed table name "skill_active_dcategory".

@@ -1,4 +1,3 @@
-using MsgPack;
 
 public class Skill_Detail_TypeTableAccessor : MsgPackTable.Skill_Detail_TypeTableAccessorBase
 {

@@ -1,4 +1,3 @@
-using MsgPack;
 
 public class SkilldetailTableAccessor : MsgPackTable.SkilldetailTableAccessorBase
 {

@@ -1,4 +1,3 @@
-using MsgPack;
 
 public class SkillspextensionTableAccessor : MsgPackTable.SkillspextensionTableAccessorBase
 {

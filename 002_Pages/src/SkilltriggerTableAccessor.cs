@@ -1,4 +1,3 @@
-using MsgPack;
 
 public class SkilltriggerTableAccessor : MsgPackTable.SkilltriggerTableAccessorBase
 {

@@ -1,4 +1,3 @@
-using MsgPack;
 
 public class SortTableAccessor : global::MsgPackTable.SortTableAccessorBase
 {

@@ -1,4 +1,3 @@
-using MsgPack;
 
 public class Sort_SceneTableAccessor : global::MsgPackTable.Sort_SceneTableAccessorBase
 {

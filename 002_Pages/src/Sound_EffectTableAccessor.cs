@@ -1,4 +1,3 @@
-using MsgPack;
 
 public class Sound_EffectTableAccessor : MsgPackTable.Sound_EffectTableAccessorBase
 {

@@ -1,4 +1,3 @@
-using MsgPack;
 
 public class SpskillanimeventdataTableAccessor : MsgPackTable.SpskillanimeventdataTableAccessorBase
 {

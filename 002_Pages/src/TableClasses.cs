@@ -1,5 +1,4 @@
 using BlowFishCS;
-using MsgPack.Serialization;
 
 using System;
 using System.Linq;

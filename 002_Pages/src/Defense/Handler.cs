@@ -1,7 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using MsgPack;
-using MsgPack.Serialization;
 using UnityEngine;
 using UnityEngine.UI;
 using UniRx;

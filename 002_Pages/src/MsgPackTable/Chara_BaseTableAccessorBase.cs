@@ -1,5 +1,3 @@
-using MsgPack;
-using MsgPack.Serialization;
 using PDebug;
 using PMath;
 using ParameterTable;

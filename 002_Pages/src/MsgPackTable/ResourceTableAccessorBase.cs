@@ -1,6 +1,4 @@
 using UniRx;
-using MsgPack;
-using MessagePack;
 using PMath;
 using ParameterTable;
 namespace MsgPackTable

@@ -1,7 +1,5 @@
 using System;
 using UniRx;
-using MsgPack;
-using MessagePack;
 using PMath;
 using ParameterTable;
 namespace MsgPackTable

@@ -11,7 +11,6 @@ namespace Scenario
 
 	using Ionic.Zlib;
 
-	using MsgPack;
 
 	using UniRx;
 

@@ -9,7 +9,6 @@ namespace Scenario
     using Common.LoadingEffect;
     using Common.Keyboard;
     using Ionic.Zlib;
-    using MsgPack;
     using PageCommon;
     using PlayerInfo;
     using PMath;

@@ -6,7 +6,6 @@ using UniRx;
 using UnityEngine.Networking;
 using MiniJSON;
 using Ionic.Zlib;
-using MsgPack;
 
 namespace WebApi
 {

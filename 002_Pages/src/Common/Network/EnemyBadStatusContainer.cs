@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using RTC.Protocol;
 using System;
 using UnityEngine;
-using RTC.SocketIO;
 namespace Common.Network {
 	public class EnemyBadStatusContainer : ContainerBase {
 		public const int BADSTATUSMAX = 5;

@@ -1,6 +1,5 @@
 using RTC.Protocol;
 using System.Collections.Generic;
-using RTC.SocketIO;
 namespace Common.Network {
 	public class HeaderContainer {
 		public HeaderPacket myHeader;

@@ -1,5 +1,3 @@
-using MsgPack;
-using MsgPack.Serialization;
 
 using Extensions.MsgPack;
 

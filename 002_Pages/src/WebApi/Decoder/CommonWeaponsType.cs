@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using JSON = JsonFx.Json;
 using Isolation = UnisonObjects.IsolationOf;
 using JsonSchemaBakedClassGenerator;
 namespace WebApi.Decoder {

@@ -1,4 +1,3 @@
-using JSON = JsonFx.Json;
 using Isolation = UnisonObjects.IsolationOf;
 using JsonSchemaBakedClassGenerator;
 namespace WebApi.Decoder {

@@ -1,7 +1,6 @@
 using BestHTTP.JSON;
 using BlowFishCS;
 using Ionic.Zlib;
-using MsgPack;
 using System;
 using System.Collections;
 using System.Collections.Generic;

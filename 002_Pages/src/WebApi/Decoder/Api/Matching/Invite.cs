@@ -1,4 +1,3 @@
-using MsgPack.Serialization;
 using System.Collections.Generic;
 using System.Text;
 namespace WebApi.Decoder.Api.Matching

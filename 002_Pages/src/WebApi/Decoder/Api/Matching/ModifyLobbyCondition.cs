@@ -1,4 +1,3 @@
-using MsgPack.Serialization;
 using System.Text;
 namespace WebApi.Decoder.Api.Matching
 {

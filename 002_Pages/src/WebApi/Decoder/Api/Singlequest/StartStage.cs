@@ -1,5 +1,4 @@
 using System;
-using MsgPack.Serialization;
 
 namespace WebApi.Decoder.Api.Singlequest
 {

@@ -1,0 +1,12 @@
+// Stand-in for Unity's UnityEngine.HeaderAttribute: inspector header, plain attribute.
+using System;
+
+namespace UnityEngine
+{
+    [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = true)]
+    public partial class HeaderAttribute : PropertyAttribute
+    {
+        public readonly string header;
+        public HeaderAttribute(string header) { this.header = header; }
+    }
+}

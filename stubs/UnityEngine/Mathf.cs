@@ -1,0 +1,91 @@
+// Stand-in for Unity's UnityEngine.Mathf: float math helpers.
+using System;
+
+namespace UnityEngine
+{
+    public partial struct Mathf
+    {
+        public const float PI = (float)Math.PI;
+        public const float Infinity = float.PositiveInfinity;
+        public const float NegativeInfinity = float.NegativeInfinity;
+        public const float Deg2Rad = PI / 180f;
+        public const float Rad2Deg = 180f / PI;
+        public static readonly float Epsilon = float.Epsilon;
+
+        public static float Sin(float f) { return (float)Math.Sin(f); }
+        public static float Cos(float f) { return (float)Math.Cos(f); }
+        public static float Tan(float f) { return (float)Math.Tan(f); }
+        public static float Asin(float f) { return (float)Math.Asin(f); }
+        public static float Acos(float f) { return (float)Math.Acos(f); }
+        public static float Atan(float f) { return (float)Math.Atan(f); }
+        public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
+        public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
+        public static float Abs(float f) { return Math.Abs(f); }
+        public static int Abs(int value) { return Math.Abs(value); }
+        public static float Min(float a, float b) { return a < b ? a : b; }
+        public static float Min(params float[] values) { float m = values.Length > 0 ? values[0] : 0f; foreach (var v in values) if (v < m) m = v; return m; }
+        public static int Min(int a, int b) { return a < b ? a : b; }
+        public static int Min(params int[] values) { int m = values.Length > 0 ? values[0] : 0; foreach (var v in values) if (v < m) m = v; return m; }
+        public static float Max(float a, float b) { return a > b ? a : b; }
+        public static float Max(params float[] values) { float m = values.Length > 0 ? values[0] : 0f; foreach (var v in values) if (v > m) m = v; return m; }
+        public static int Max(int a, int b) { return a > b ? a : b; }
+        public static int Max(params int[] values) { int m = values.Length > 0 ? values[0] : 0; foreach (var v in values) if (v > m) m = v; return m; }
+        public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
+        public static float Exp(float power) { return (float)Math.Exp(power); }
+        public static float Log(float f, float p) { return (float)Math.Log(f, p); }
+        public static float Log(float f) { return (float)Math.Log(f); }
+        public static float Log10(float f) { return (float)Math.Log10(f); }
+        public static float Ceil(float f) { return (float)Math.Ceiling(f); }
+        public static float Floor(float f) { return (float)Math.Floor(f); }
+        public static float Round(float f) { return (float)Math.Round(f); }
+        public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
+        public static int FloorToInt(float f) { return (int)Math.Floor(f); }
+        public static int RoundToInt(float f) { return (int)Math.Round(f); }
+        public static float Sign(float f) { return f >= 0f ? 1f : -1f; }
+        public static float Clamp(float value, float min, float max) { return value < min ? min : value > max ? max : value; }
+        public static int Clamp(int value, int min, int max) { return value < min ? min : value > max ? max : value; }
+        public static float Clamp01(float value) { return value < 0f ? 0f : value > 1f ? 1f : value; }
+        public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
+        public static float LerpUnclamped(float a, float b, float t) { return a + (b - a) * t; }
+        public static float LerpAngle(float a, float b, float t) { return a + DeltaAngle(a, b) * Clamp01(t); }
+        public static float InverseLerp(float a, float b, float value) { return a != b ? Clamp01((value - a) / (b - a)) : 0f; }
+        public static float MoveTowards(float current, float target, float maxDelta)
+        {
+            return Abs(target - current) <= maxDelta ? target : current + Sign(target - current) * maxDelta;
+        }
+        public static float SmoothStep(float from, float to, float t)
+        {
+            t = Clamp01(t);
+            t = -2f * t * t * t + 3f * t * t;
+            return to * t + from * (1f - t);
+        }
+        public static float Repeat(float t, float length) { return Clamp(t - Floor(t / length) * length, 0f, length); }
+        public static float PingPong(float t, float length) { t = Repeat(t, length * 2f); return length - Abs(t - length); }
+        public static float DeltaAngle(float current, float target)
+        {
+            float d = Repeat(target - current, 360f);
+            return d > 180f ? d - 360f : d;
+        }
+        public static bool Approximately(float a, float b) { return Abs(b - a) < Max(1E-06f * Max(Abs(a), Abs(b)), Epsilon * 8f); }
+        public static bool IsPowerOfTwo(int value) { return value > 0 && (value & (value - 1)) == 0; }
+        public static int NextPowerOfTwo(int value) { int p = 1; while (p < value) p <<= 1; return p; }
+
+        // Gradient noise on a hashed lattice (smooth, in 0..1).
+        public static float PerlinNoise(float x, float y)
+        {
+            int xi = FloorToInt(x), yi = FloorToInt(y);
+            float xf = x - xi, yf = y - yi;
+            float u = xf * xf * (3f - 2f * xf), v = yf * yf * (3f - 2f * yf);
+            float a = Grad(xi, yi, xf, yf), b = Grad(xi + 1, yi, xf - 1f, yf);
+            float c = Grad(xi, yi + 1, xf, yf - 1f), d = Grad(xi + 1, yi + 1, xf - 1f, yf - 1f);
+            float n = LerpUnclamped(LerpUnclamped(a, b, u), LerpUnclamped(c, d, u), v);
+            return Clamp01(n * 0.7071f + 0.5f);
+        }
+        static float Grad(int x, int y, float dx, float dy)
+        {
+            uint h = (uint)(x * 374761393 + y * 668265263);
+            h = (h ^ (h >> 13)) * 1274126177u;
+            switch ((h >> 16) & 3) { case 0: return dx + dy; case 1: return -dx + dy; case 2: return dx - dy; default: return -dx - dy; }
+        }
+    }
+}

@@ -22,6 +22,7 @@ namespace UnityEngine
         static readonly Queue<Action> s_Posted = new Queue<Action>();
         static bool s_Initialized;
         internal static bool s_QuitRequested;
+        internal static int s_Building;
         internal static event Action s_Resetting;   // other parts of the stand-in clear their state here
 
         public static event Action Updated;
@@ -79,6 +80,7 @@ namespace UnityEngine
                 lock (s_Posted) { if (s_Posted.Count == 0) break; a = s_Posted.Dequeue(); }
                 try { a(); } catch (Exception e) { Debug.LogException(e); }
             }
+            SceneManagement.SceneManager.ProcessPending();
             Time.Advance();
             foreach (var d in s_DelayedDestroys.ToArray())
                 if (d.Key <= Time.time) { s_DelayedDestroys.Remove(d); Object.Destroy(d.Value); }
@@ -174,6 +176,8 @@ namespace UnityEngine
             s_QuitRequested = false;
             Time.ResetClock();
             PlayerPrefs.Reload();
+            SceneManagement.SceneManager.ResetState();
+            Input.ResetState();
             Raise(s_Resetting);
         }
     }

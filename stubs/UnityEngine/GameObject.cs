@@ -11,6 +11,9 @@ namespace UnityEngine
         internal bool m_ActiveSelf = true;
         internal bool m_DontDestroy;
         internal bool m_IsAsset;  // a placeholder prefab or asset: never part of a scene, gets no messages
+        internal bool m_IsPlaceholder;
+        internal bool m_Building;  // made while the host builds a scene: wakes when the scene is loaded
+        internal string m_Scene = SceneManagement.SceneManager.s_Active;
         string m_Tag = "Untagged";
 
         public GameObject() : this("New Game Object") { }
@@ -18,6 +21,7 @@ namespace UnityEngine
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
+            if (EngineLoop.s_Building > 0) m_IsAsset = m_Building = true;
             m_Transform = new Transform();
             AttachComponent(m_Transform);
             EngineLoop.RegisterGameObject(this);
@@ -58,6 +62,7 @@ namespace UnityEngine
             foreach (var rc in componentType.GetCustomAttributes(typeof(RequireComponent), true))
                 foreach (var t in ((RequireComponent)rc).Types()) if (GetComponent(t) == null) AddComponent(t);
             var c = (Component)Activator.CreateInstance(componentType, true);
+            ObjectCloner.InitSerializedDefaults(c, 0);
             AttachComponent(c);
             if (activeInHierarchy) Life.Activate(c);
             return c;

@@ -23,6 +23,12 @@ namespace UnityEngine
             foreach (var kv in map)
                 if (kv.Key is Component && !(kv.Key is Transform)) CopyFields(kv.Key, kv.Value, map);
 
+            if (srcGo.m_IsPlaceholder && srcGo.transform.m_Parent == null)
+            {
+                root.m_IsAsset = true;
+                Placeholder.Fill(root, 0);
+                root.m_IsAsset = false;
+            }
             var t = root.transform;
             if (parent != null)
             {
@@ -91,7 +97,27 @@ namespace UnityEngine
             }
         }
 
-        static bool IsSerialized(FieldInfo f)
+        // As the engine's serializer does for a new script: serialized strings, arrays, lists and classes are never null.
+        internal static void InitSerializedDefaults(object obj, int depth)
+        {
+            if (depth > 7) return;
+            for (var t = obj.GetType(); t != null && t.Assembly != s_Engine; t = t.BaseType)
+                foreach (var f in t.GetFields(Fields))
+                {
+                    if (f.FieldType.IsValueType || typeof(Object).IsAssignableFrom(f.FieldType) || !IsSerialized(f) || f.IsInitOnly || f.GetValue(obj) != null) continue;
+                    var ft = f.FieldType;
+                    if (ft == typeof(string)) f.SetValue(obj, "");
+                    else if (ft.IsArray) f.SetValue(obj, Array.CreateInstance(ft.GetElementType(), 0));
+                    else if (ft.GetConstructor(Type.EmptyTypes) != null)
+                    {
+                        var v = Activator.CreateInstance(ft);
+                        if (!ft.IsGenericType) InitSerializedDefaults(v, depth + 1);
+                        f.SetValue(obj, v);
+                    }
+                }
+        }
+
+        internal static bool IsSerialized(FieldInfo f)
         {
             if (f.IsNotSerialized || f.IsLiteral) return false;
             if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), true)) return false;

@@ -10,6 +10,7 @@ namespace UnityEngine
         {
             var so = (ScriptableObject)Activator.CreateInstance(type, true);
             so.name = "";
+            ObjectCloner.InitSerializedDefaults(so, 0);
             Messages.Call(so, "Awake");
             Messages.Call(so, "OnEnable");
             return so;

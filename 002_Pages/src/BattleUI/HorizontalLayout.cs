@@ -1,7 +1,6 @@
 namespace BattleUI
 {
 	using UnityEngine;
-	using UnityEngine.Assertions;
 
 	/// <summary>
 	/// 水平並び配置.

@@ -4,7 +4,6 @@ using UI;
 using UnityEngine;
 using UnityEngine.UI;
 using TexClusterForImage;
-using UnityEngine.Assertions;
 
 namespace Common
 {

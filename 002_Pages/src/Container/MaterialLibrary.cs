@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using PMath;
 using UniRx;
 using UnityEngine;
-using UnityEngine.Assertions;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;
 

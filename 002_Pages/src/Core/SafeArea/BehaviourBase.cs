@@ -1,7 +1,6 @@
 using UniRx;
 using UnityEngine;
 using System.Collections.Generic;
-using Unity;
 
 namespace Core.SafeArea {
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
-using UnityEngine.Assertions;
 
 namespace UnityEngine.EventSystems
 {

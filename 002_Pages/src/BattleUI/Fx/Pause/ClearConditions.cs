@@ -1,7 +1,6 @@
 namespace BattleUI.Fx.Pause
 {
 	using UnityEngine;
-	using UnityEngine.Assertions;
 	using UnityEngine.UI;
 	using Stage.Target;
 

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 
-using UnityEngine.CustomUI;
 
 namespace Pages.Frame.ArmamentTop {
 	/// <summary>

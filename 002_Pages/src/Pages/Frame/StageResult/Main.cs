@@ -28,7 +28,6 @@ using Pages.Frame.Mypage.Menu;
 using PMath;
 using Effect.Trigger;
 using Effect.Presenter;
-using UnityEngine.Assertions;
 
 namespace Pages.Frame.StageResult
 {

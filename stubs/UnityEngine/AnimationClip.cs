@@ -1,0 +1,14 @@
+// Stand-in for Unity's UnityEngine.AnimationClip: an animation asset; keeps its length and settings.
+using System;
+
+namespace UnityEngine
+{
+    public partial class AnimationClip : Object
+    {
+        public float length { get; set; }
+        public float frameRate { get; set; } = 30f;
+        public WrapMode wrapMode { get; set; }
+        public bool legacy { get; set; }
+        public AnimationEvent[] events { get; set; } = new AnimationEvent[0];
+    }
+}

@@ -1,0 +1,15 @@
+// Stand-in for Unity's UnityEngine.AnimationEvent: an event on an animation clip.
+using System;
+
+namespace UnityEngine
+{
+    public partial class AnimationEvent
+    {
+        public string functionName { get; set; }
+        public float time { get; set; }
+        public int intParameter { get; set; }
+        public float floatParameter { get; set; }
+        public string stringParameter { get; set; }
+        public Object objectReferenceParameter { get; set; }
+    }
+}

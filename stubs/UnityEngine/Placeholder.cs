@@ -1,0 +1,61 @@
+// Part of the Unity stand-in (no Unity type): blank stand-ins for the art and prefabs these machines lack.
+using System;
+
+namespace UnityEngine
+{
+    internal static partial class Placeholder
+    {
+        // A blank object of the asked type: a prefab (GameObject, or one carrying the asked component) or an empty asset.
+        internal static Object Create(Type type, string path)
+        {
+            string name = path == null ? type.Name : path.Substring(path.LastIndexOf('/') + 1);
+            if (type == typeof(Object) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
+            {
+                var go = new GameObject(name);
+                go.m_IsAsset = true;
+                go.m_IsPlaceholder = true;
+                if (type == typeof(RectTransform)) return go.AddComponent<RectTransform>();
+                if (!typeof(Component).IsAssignableFrom(type)) return go;
+                if (type.IsAbstract) return null;
+                return go.GetComponent(type) ?? go.AddComponent(type);
+            }
+            Object o;
+            if (type == typeof(Texture) || type == typeof(Texture2D)) o = new Texture2D(2, 2);
+            else if (type == typeof(Sprite)) o = Sprite.Create(new Texture2D(2, 2), new Rect(0f, 0f, 2f, 2f), new Vector2(0.5f, 0.5f));
+            else if (type == typeof(Material)) o = new Material((Shader)null);
+            else if (type == typeof(TextAsset)) o = new TextAsset("");
+            else if (typeof(ScriptableObject).IsAssignableFrom(type) && !type.IsAbstract) o = ScriptableObject.CreateInstance(type);
+            else if (!type.IsAbstract && type.GetConstructor(Type.EmptyTypes) != null) o = (Object)Activator.CreateInstance(type);
+            else return null;
+            o.name = name;
+            return o;
+        }
+
+        // Fills the object references that the editor would have wired into a placeholder's serialized fields.
+        internal static void Fill(GameObject root, int depth)
+        {
+            if (depth > 2) return;
+            foreach (var c in root.GetComponentsInChildren<MonoBehaviour>(true))
+                for (var t = c.GetType(); t != null && t.Assembly != typeof(Object).Assembly; t = t.BaseType)
+                    foreach (var f in t.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
+                    {
+                        if (!typeof(Object).IsAssignableFrom(f.FieldType) || !ObjectCloner.IsSerialized(f) || Object.IsAlive((Object)f.GetValue(c))) continue;
+                        var ft = f.FieldType;
+                        if (ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft))
+                        {
+                            if (ft.IsAbstract) continue;
+                            var child = new GameObject(f.Name);
+                            child.m_IsAsset = true;
+                            if (ft == typeof(RectTransform) || c.transform is RectTransform) child.AddComponent<RectTransform>();
+                            child.transform.SetParent(c.transform, false);
+                            child.m_IsAsset = false;
+                            Object value = child;
+                            if (ft != typeof(GameObject)) value = child.GetComponent(ft) ?? child.AddComponent(ft);
+                            f.SetValue(c, value);
+                            Fill(child, depth + 1);
+                        }
+                        else f.SetValue(c, Create(ft, f.Name));
+                    }
+        }
+    }
+}

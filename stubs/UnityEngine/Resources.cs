@@ -1,0 +1,33 @@
+// Stand-in for Unity's UnityEngine.Resources: no asset files are here: every load gives a blank placeholder of the asked type.
+using System;
+
+namespace UnityEngine
+{
+    public partial class Resources
+    {
+        public static Object Load(string path) { return Load(path, typeof(GameObject)); }
+        public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
+        public static Object Load(string path, Type systemTypeInstance) { return Placeholder.Create(systemTypeInstance, path); }
+        public static ResourceRequest LoadAsync(string path) { return LoadAsync(path, typeof(GameObject)); }
+        public static ResourceRequest LoadAsync<T>(string path) where T : Object { return LoadAsync(path, typeof(T)); }
+        public static ResourceRequest LoadAsync(string path, Type type)
+        {
+            var req = new ResourceRequest { m_Asset = Load(path, type) };
+            EngineLoop.Post(req.Complete);
+            return req;
+        }
+        public static T[] FindObjectsOfTypeAll<T>() where T : Object
+        {
+            var list = new System.Collections.Generic.List<T>();
+            foreach (var o in EngineLoop.AllObjects()) if (o is T && Object.IsAlive(o)) list.Add((T)o);
+            return list.ToArray();
+        }
+        public static void UnloadAsset(Object assetToUnload) { }
+        public static AsyncOperation UnloadUnusedAssets()
+        {
+            var op = new AsyncOperation();
+            EngineLoop.Post(op.Complete);
+            return op;
+        }
+    }
+}

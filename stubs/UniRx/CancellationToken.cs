@@ -1,0 +1,14 @@
+// Stand-in for UniRx's UniRx.CancellationToken: reports cancellation once its ICancelable is disposed.
+namespace UniRx
+{
+    public struct CancellationToken
+    {
+        readonly ICancelable source;
+
+        public static readonly CancellationToken None = new CancellationToken();
+
+        public CancellationToken(ICancelable source) { this.source = source; }
+
+        public bool IsCancellationRequested { get { return source != null && source.IsDisposed; } }
+    }
+}

@@ -1,0 +1,56 @@
+// Stand-in for UniRx's UniRx.Tuple: immutable value groups with Item1..ItemN and value equality.
+using System.Collections.Generic;
+
+namespace UniRx
+{
+    public static class Tuple
+    {
+        public static Tuple<T1> Create<T1>(T1 item1) { return new Tuple<T1>(item1); }
+        public static Tuple<T1, T2> Create<T1, T2>(T1 item1, T2 item2) { return new Tuple<T1, T2>(item1, item2); }
+        public static Tuple<T1, T2, T3> Create<T1, T2, T3>(T1 item1, T2 item2, T3 item3) { return new Tuple<T1, T2, T3>(item1, item2, item3); }
+    }
+
+    public class Tuple<T1>
+    {
+        public Tuple(T1 item1) { Item1 = item1; }
+        public T1 Item1 { get; private set; }
+        public override bool Equals(object obj)
+        {
+            var o = obj as Tuple<T1>;
+            return o != null && EqualityComparer<T1>.Default.Equals(Item1, o.Item1);
+        }
+        public override int GetHashCode() { return EqualityComparer<T1>.Default.GetHashCode(Item1); }
+    }
+
+    public class Tuple<T1, T2>
+    {
+        public Tuple(T1 item1, T2 item2) { Item1 = item1; Item2 = item2; }
+        public T1 Item1 { get; private set; }
+        public T2 Item2 { get; private set; }
+        public override bool Equals(object obj)
+        {
+            var o = obj as Tuple<T1, T2>;
+            return o != null && EqualityComparer<T1>.Default.Equals(Item1, o.Item1) && EqualityComparer<T2>.Default.Equals(Item2, o.Item2);
+        }
+        public override int GetHashCode() { return EqualityComparer<T1>.Default.GetHashCode(Item1) * 31 + EqualityComparer<T2>.Default.GetHashCode(Item2); }
+    }
+
+    public class Tuple<T1, T2, T3>
+    {
+        public Tuple(T1 item1, T2 item2, T3 item3) { Item1 = item1; Item2 = item2; Item3 = item3; }
+        public T1 Item1 { get; private set; }
+        public T2 Item2 { get; private set; }
+        public T3 Item3 { get; private set; }
+        public override bool Equals(object obj)
+        {
+            var o = obj as Tuple<T1, T2, T3>;
+            return o != null && EqualityComparer<T1>.Default.Equals(Item1, o.Item1) && EqualityComparer<T2>.Default.Equals(Item2, o.Item2)
+                && EqualityComparer<T3>.Default.Equals(Item3, o.Item3);
+        }
+        public override int GetHashCode()
+        {
+            return (EqualityComparer<T1>.Default.GetHashCode(Item1) * 31 + EqualityComparer<T2>.Default.GetHashCode(Item2)) * 31
+                + EqualityComparer<T3>.Default.GetHashCode(Item3);
+        }
+    }
+}

@@ -4,7 +4,6 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;   // UTF-8 ascii
 using System.Threading;
-using BlowFishCS;
 
 namespace Care
 {

@@ -2,7 +2,7 @@ namespace Common.Network {
 	using System;
 	using System.Collections.Generic;
 	using RTC.Protocol;
-    using Brarovik.KtbWebSocket.KtbWebSocket3;
+    using static Brarovik.KtbWebSocket.KtbWebSocket3;
 
 	/// <summary>
 	/// Tracks one room-info update round: the host sends a numbered update, every member echoes

@@ -1,7 +1,7 @@
 namespace Common.Network {
 	using System.Collections.Generic;
 	using RTC.Protocol;
-  using Brarovik.KtbWebSocket.KtbWebSocket3;
+  using static Brarovik.KtbWebSocket.KtbWebSocket3;
 
 	/// <summary>
 	/// Same numbered send/echo round as the room-info container, but for quest type and section,

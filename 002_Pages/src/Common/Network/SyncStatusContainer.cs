@@ -5,7 +5,7 @@ namespace Common.Network {
   using UnityEngine;
   using UniRx;
   using UniRx.Triggers;
-    using Brarovik.KtbWebSocket.KtbWebSocket3;
+    using static Brarovik.KtbWebSocket.KtbWebSocket3;
 
     /// <summary>
     /// Exchanges each member's status each tick; the host adds the status all members agreed on,

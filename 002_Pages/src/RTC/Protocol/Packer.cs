@@ -1,0 +1,77 @@
+using System;
+
+namespace RTC.Protocol
+{
+	/// <summary>
+	/// Reads and writes the fields of a sync message in place, little-endian, from a start offset: char is one
+	/// byte, short two, int, uint and float four, long eight. Offset moves on past each field.
+	/// </summary>
+	public struct Packer
+	{
+		private byte[] buffer_;
+		private int offset_;
+
+		public Packer(int size) : this(new byte[size], 0)
+		{
+		}
+
+		public Packer(byte[] buffer, int startOffset = 0)
+		{
+			buffer_ = buffer;
+			offset_ = startOffset;
+		}
+
+		public byte[] Buffer { get { return buffer_; } }
+
+		public int Offset { get { return offset_; } }
+
+		public void reset(byte[] buffer, int startOffset)
+		{
+			buffer_ = buffer;
+			offset_ = startOffset;
+		}
+
+		public void write(char value) { buffer_[offset_++] = (byte)value; }
+		public void write(short value) { put(BitConverter.GetBytes(value)); }
+		public void write(int value) { put(BitConverter.GetBytes(value)); }
+		public void write(uint value) { put(BitConverter.GetBytes(value)); }
+		public void write(long value) { put(BitConverter.GetBytes(value)); }
+		public void write(float value) { put(BitConverter.GetBytes(value)); }
+
+		public void read(out char value) { value = (char)buffer_[offset_++]; }
+		public void read(out short value) { value = BitConverter.ToInt16(take(2), 0); }
+		public void read(out int value) { value = BitConverter.ToInt32(take(4), 0); }
+		public void read(out uint value) { value = BitConverter.ToUInt32(take(4), 0); }
+		public void read(out long value) { value = BitConverter.ToInt64(take(8), 0); }
+		public void read(out float value) { value = BitConverter.ToSingle(take(4), 0); }
+
+		public int read_int()
+		{
+			int value;
+			read(out value);
+			return value;
+		}
+
+		private void put(byte[] bytes)
+		{
+			if (!BitConverter.IsLittleEndian)
+			{
+				Array.Reverse(bytes);
+			}
+			System.Buffer.BlockCopy(bytes, 0, buffer_, offset_, bytes.Length);
+			offset_ += bytes.Length;
+		}
+
+		private byte[] take(int count)
+		{
+			var bytes = new byte[count];
+			System.Buffer.BlockCopy(buffer_, offset_, bytes, 0, count);
+			offset_ += count;
+			if (!BitConverter.IsLittleEndian)
+			{
+				Array.Reverse(bytes);
+			}
+			return bytes;
+		}
+	}
+}

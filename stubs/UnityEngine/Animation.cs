@@ -30,5 +30,6 @@ namespace UnityEngine
         public void Stop() { m_Playing = null; }
         public void Stop(string name) { if (m_Playing == name) m_Playing = null; }
         public void Sample() { }
+        public AnimationClip GetClip(string name) { AnimationClip c; return m_Clips.TryGetValue(name, out c) ? c : null; }
     }
 }

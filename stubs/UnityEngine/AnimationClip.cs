@@ -10,5 +10,6 @@ namespace UnityEngine
         public WrapMode wrapMode { get; set; }
         public bool legacy { get; set; }
         public AnimationEvent[] events { get; set; } = new AnimationEvent[0];
+        public void AddEvent(AnimationEvent evt) { var list = new System.Collections.Generic.List<AnimationEvent>(events); list.Add(evt); events = list.ToArray(); }
     }
 }

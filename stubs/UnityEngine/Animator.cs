@@ -54,5 +54,21 @@ namespace UnityEngine
         public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(); }
         public bool IsInTransition(int layerIndex) { return false; }
         public bool HasState(int layerIndex, int stateID) { return true; }
+        readonly System.Collections.Generic.List<StateMachineBehaviour> m_Behaviours = new System.Collections.Generic.List<StateMachineBehaviour>();
+        public void PlayInFixedTime(string stateName) { Play(stateName); }
+        public void PlayInFixedTime(string stateName, int layer) { Play(stateName, layer); }
+        public void PlayInFixedTime(string stateName, int layer, float fixedTime) { Play(stateName, layer); }
+        public void PlayInFixedTime(int stateNameHash) { Play(stateNameHash); }
+        public void PlayInFixedTime(int stateNameHash, int layer) { Play(stateNameHash, layer); }
+        public void PlayInFixedTime(int stateNameHash, int layer, float fixedTime) { Play(stateNameHash, layer); }
+        public AnimatorTransitionInfo GetAnimatorTransitionInfo(int layerIndex) { return new AnimatorTransitionInfo(); }
+        // The controller's behaviour of that type; one is made the first time it is asked for.
+        public T GetBehaviour<T>() where T : StateMachineBehaviour
+        {
+            foreach (var b in m_Behaviours) if (b is T) return (T)b;
+            var nb = ScriptableObject.CreateInstance<T>();
+            m_Behaviours.Add(nb);
+            return nb;
+        }
     }
 }

@@ -34,5 +34,6 @@ namespace UnityEngine
         public void Stop() { m_StartTime = -1f; }
         public void Pause() { m_StartTime = -1f; }
         public void UnPause() { }
+        public AudioVelocityUpdateMode velocityUpdateMode { get; set; }
     }
 }

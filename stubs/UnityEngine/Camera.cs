@@ -96,5 +96,7 @@ namespace UnityEngine
             return new Ray(a, b - a);
         }
         public void Render() { }
+        public Rect pixelRect { get { return new Rect(rect.x * Screen.width, rect.y * Screen.height, pixelWidth, pixelHeight); } }
+        public void ResetWorldToCameraMatrix() { }
     }
 }

@@ -7,5 +7,10 @@ namespace UnityEngine
         public bool isTrigger { get; set; }
         public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
         public Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
+        public Vector3 ClosestPointOnBounds(Vector3 position)
+        {
+            var b = bounds;
+            return Vector3.Max(b.min, Vector3.Min(b.max, position));
+        }
     }
 }

@@ -31,5 +31,6 @@ namespace UnityEngine
         public static Rect Window(int id, Rect clientRect, WindowFunction func, string text) { return clientRect; }
         public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect) { return scrollPosition; }
         public static void EndScrollView() { }
+        public static string TextField(Rect position, string text, int maxLength) { return text; }
     }
 }

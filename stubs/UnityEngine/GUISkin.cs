@@ -10,5 +10,9 @@ namespace UnityEngine
         public GUIStyle textArea { get; set; } = new GUIStyle();
         public GUIStyle toggle { get; set; } = new GUIStyle();
         public GUIStyle window { get; set; } = new GUIStyle();
+        public GUIStyle verticalScrollbar { get; set; } = new GUIStyle();
+        public GUIStyle verticalScrollbarThumb { get; set; } = new GUIStyle();
+        public GUIStyle horizontalSliderThumb { get; set; } = new GUIStyle();
+        public GUIStyle GetStyle(string styleName) { return new GUIStyle(); }
     }
 }

@@ -10,5 +10,8 @@ namespace UnityEngine
         public bool wordWrap { get; set; }
         public bool richText { get; set; }
         public GUIStyleState normal { get; set; } = new GUIStyleState();
+        public float fixedWidth { get; set; }
+        public float fixedHeight { get; set; }
+        public float CalcHeight(GUIContent content, float width) { return Mathf.Max(fixedHeight, fontSize > 0 ? fontSize * 1.2f : 16f); }
     }
 }

@@ -198,5 +198,15 @@ namespace UnityEngine
         }
 
         internal override void DestroyNow() { Life.DestroyGameObject(this); }
+        public static GameObject CreatePrimitive(PrimitiveType type)
+        {
+            var go = new GameObject(type.ToString());
+            go.AddComponent<MeshFilter>().sharedMesh = new Mesh { name = type.ToString() };
+            go.AddComponent<MeshRenderer>();
+            if (type == PrimitiveType.Sphere) go.AddComponent<SphereCollider>();
+            else if (type == PrimitiveType.Capsule) go.AddComponent<CapsuleCollider>();
+            else go.AddComponent<BoxCollider>();
+            return go;
+        }
     }
 }

@@ -24,5 +24,6 @@ namespace UnityEngine
         {
             foreach (var p in GetComponentsInChildren<ParticleSystem>(true)) if (p != this) yield return p;
         }
+        public float duration { get; set; } = 5f;
     }
 }

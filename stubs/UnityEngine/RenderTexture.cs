@@ -15,5 +15,8 @@ namespace UnityEngine
         public bool IsCreated() { return true; }
         public static RenderTexture GetTemporary(int width, int height, int depthBuffer = 0) { return new RenderTexture(width, height, depthBuffer); }
         public static void ReleaseTemporary(RenderTexture temp) { }
+        public bool autoGenerateMips { get; set; } = true;
+        public bool useMipMap { get; set; }
+        public int antiAliasing { get; set; } = 1;
     }
 }

@@ -22,5 +22,25 @@ namespace UnityEngine
         public void Apply() { }
         public void Apply(bool updateMipmaps) { }
         public bool Resize(int width, int height) { this.width = width; this.height = height; m_Pixels = new Color32[width * height]; return true; }
+        public void ReadPixels(Rect source, int destX, int destY) { }
+        // Lays the textures out in rows within maximumAtlasSize; returns each one's rect in 0..1 of the atlas.
+        public Rect[] PackTextures(Texture2D[] textures, int padding, int maximumAtlasSize)
+        {
+            var rects = new Rect[textures.Length];
+            int x = 0, y = 0, rowH = 0, w = 0;
+            var pos = new Vector2[textures.Length];
+            for (int i = 0; i < textures.Length; i++)
+            {
+                var t = textures[i];
+                if (x > 0 && x + t.width > maximumAtlasSize) { x = 0; y += rowH + padding; rowH = 0; }
+                pos[i] = new Vector2(x, y);
+                x += t.width + padding; rowH = Math.Max(rowH, t.height); w = Math.Max(w, x);
+            }
+            int h = y + rowH;
+            Resize(Math.Max(1, Math.Min(w, maximumAtlasSize)), Math.Max(1, Math.Min(h, maximumAtlasSize)));
+            for (int i = 0; i < textures.Length; i++)
+                rects[i] = new Rect(pos[i].x / width, pos[i].y / height, (float)textures[i].width / width, (float)textures[i].height / height);
+            return rects;
+        }
     }
 }

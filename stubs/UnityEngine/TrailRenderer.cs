@@ -10,5 +10,6 @@ namespace UnityEngine
         public float endWidth { get; set; } = 1f;
         public bool emitting { get; set; } = true;
         public void Clear() { }
+        public bool autodestruct { get; set; }
     }
 }

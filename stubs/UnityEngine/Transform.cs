@@ -161,5 +161,6 @@ namespace UnityEngine
             return t;
         }
         public Transform FindChild(string n) { return Find(n); }
+        public int hierarchyCapacity { get; set; }
     }
 }

@@ -66,5 +66,6 @@ namespace UnityEngine
         public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2); }
         public override string ToString() { return string.Format("({0:F1}, {1:F1})", x, y); }
         public string ToString(string format) { return string.Format("({0}, {1})", x.ToString(format), y.ToString(format)); }
+        public static Vector2 operator +(Vector2 a) { return a; }
     }
 }

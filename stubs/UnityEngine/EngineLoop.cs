@@ -69,6 +69,9 @@ namespace UnityEngine
                     foreach (var c in go.m_Components.ToArray()) if (c is MonoBehaviour && Object.IsAlive(c)) Messages.Call(c, message, arg);
         }
 
+        // The host tells the scripts that the application is paused or resumed (OnApplicationPause).
+        public static void Pause(bool paused) { SendToAll("OnApplicationPause", paused); }
+
         public static void Post(Action action) { lock (s_Posted) s_Posted.Enqueue(action); }
 
         public static void Frame()

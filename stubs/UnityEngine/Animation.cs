@@ -19,9 +19,6 @@ namespace UnityEngine
                 return c != null && (wrapMode == WrapMode.Loop || Time.time - m_Start < c.length);
             }
         }
-        public void AddClip(AnimationClip clip, string newName) { m_Clips[newName] = clip; }
-        public void RemoveClip(string clipName) { m_Clips.Remove(clipName); }
-        public int GetClipCount() { return m_Clips.Count; }
         public bool Play() { if (clip == null) return false; m_Playing = clip.name; m_Start = Time.time; return true; }
         public bool Play(string animation) { m_Playing = animation; m_Start = Time.time; return true; }
         public void CrossFade(string animation) { Play(animation); }
@@ -29,7 +26,6 @@ namespace UnityEngine
         public bool IsPlaying(string name) { return m_Playing == name && isPlaying; }
         public void Stop() { m_Playing = null; }
         public void Stop(string name) { if (m_Playing == name) m_Playing = null; }
-        public void Sample() { }
         public AnimationClip GetClip(string name) { AnimationClip c; return m_Clips.TryGetValue(name, out c) ? c : null; }
     }
 }

@@ -6,7 +6,6 @@ namespace UnityEngine
     public partial class AnimationClip : Object
     {
         public float length { get; set; }
-        public float frameRate { get; set; } = 30f;
         public WrapMode wrapMode { get; set; }
         public bool legacy { get; set; }
         public AnimationEvent[] events { get; set; } = new AnimationEvent[0];

@@ -8,8 +8,6 @@ namespace UnityEngine
         public string functionName { get; set; }
         public float time { get; set; }
         public int intParameter { get; set; }
-        public float floatParameter { get; set; }
         public string stringParameter { get; set; }
-        public Object objectReferenceParameter { get; set; }
     }
 }

@@ -15,7 +15,6 @@ namespace UnityEngine
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }
         public Avatar avatar { get; set; }
         public float speed { get; set; } = 1f;
-        public bool applyRootMotion { get; set; }
         public AnimatorCullingMode cullingMode { get; set; }
         public AnimatorUpdateMode updateMode { get; set; }
         public bool isInitialized { get { return runtimeAnimatorController != null; } }
@@ -23,16 +22,12 @@ namespace UnityEngine
         T Get<T>(int id) { object v; return m_Params.TryGetValue(id, out v) && v is T ? (T)v : default(T); }
         public void SetBool(string name, bool value) { m_Params[StringToHash(name)] = value; }
         public void SetBool(int id, bool value) { m_Params[id] = value; }
-        public bool GetBool(string name) { return Get<bool>(StringToHash(name)); }
-        public bool GetBool(int id) { return Get<bool>(id); }
         public void SetFloat(string name, float value) { m_Params[StringToHash(name)] = value; }
         public void SetFloat(int id, float value) { m_Params[id] = value; }
         public float GetFloat(string name) { return Get<float>(StringToHash(name)); }
         public float GetFloat(int id) { return Get<float>(id); }
         public void SetInteger(string name, int value) { m_Params[StringToHash(name)] = value; }
         public void SetInteger(int id, int value) { m_Params[id] = value; }
-        public int GetInteger(string name) { return Get<int>(StringToHash(name)); }
-        public int GetInteger(int id) { return Get<int>(id); }
         public void SetTrigger(string name) { m_Params[StringToHash(name)] = true; }
         public void SetTrigger(int id) { m_Params[id] = true; }
         public void ResetTrigger(string name) { m_Params.Remove(StringToHash(name)); }
@@ -49,10 +44,8 @@ namespace UnityEngine
         public void CrossFade(int stateHashName, float transitionDuration, int layer) { Play(stateHashName, layer); }
         public void CrossFadeInFixedTime(string stateName, float transitionDuration) { Play(stateName); }
         public void Update(float deltaTime) { }
-        public void Rebind() { }
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo { m_Hash = m_State, m_Time = Time.time - m_StateStart }; }
         public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(); }
-        public bool IsInTransition(int layerIndex) { return false; }
         public bool HasState(int layerIndex, int stateID) { return true; }
         readonly System.Collections.Generic.List<StateMachineBehaviour> m_Behaviours = new System.Collections.Generic.List<StateMachineBehaviour>();
         public void PlayInFixedTime(string stateName) { Play(stateName); }

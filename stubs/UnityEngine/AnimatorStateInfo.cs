@@ -13,6 +13,5 @@ namespace UnityEngine
         public float length { get { return m_Length; } }
         public bool loop { get { return false; } }
         public bool IsName(string name) { return Animator.StringToHash(name) == m_Hash || Animator.StringToHash("Base Layer." + name) == m_Hash; }
-        public bool IsTag(string tag) { return false; }
     }
 }

@@ -8,9 +8,6 @@ namespace UnityEngine
         public float length { get; internal set; }
         public int samples { get; internal set; }
         public int channels { get; internal set; } = 2;
-        public int frequency { get; internal set; } = 44100;
         public AudioDataLoadState loadState { get { return AudioDataLoadState.Loaded; } }
-        public bool LoadAudioData() { return true; }
-        public bool UnloadAudioData() { return true; }
     }
 }

@@ -13,10 +13,8 @@ namespace UnityEngine
         public bool mute { get; set; }
         public bool playOnAwake { get; set; } = true;
         public float time { get; set; }
-        public int timeSamples { get; set; }
         public float spatialBlend { get; set; }
         public int priority { get; set; } = 128;
-        public float panStereo { get; set; }
         public bool isPlaying
         {
             get
@@ -29,11 +27,8 @@ namespace UnityEngine
         public void Play() { m_StartTime = Time.unscaledTime; }
         public void Play(ulong delay) { Play(); }
         public void PlayDelayed(float delay) { m_StartTime = Time.unscaledTime + delay; }
-        public void PlayOneShot(AudioClip clip) { }
-        public void PlayOneShot(AudioClip clip, float volumeScale) { }
         public void Stop() { m_StartTime = -1f; }
         public void Pause() { m_StartTime = -1f; }
-        public void UnPause() { }
         public AudioVelocityUpdateMode velocityUpdateMode { get; set; }
     }
 }

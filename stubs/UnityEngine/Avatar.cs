@@ -6,6 +6,5 @@ namespace UnityEngine
     public partial class Avatar : Object
     {
         public bool isValid { get { return true; } }
-        public bool isHuman { get; internal set; }
     }
 }

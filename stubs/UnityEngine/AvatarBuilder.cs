@@ -4,6 +4,6 @@ namespace UnityEngine
     public partial class AvatarBuilder
     {
         public static Avatar BuildGenericAvatar(GameObject go, string rootMotionTransformName) { return new Avatar { name = go.name }; }
-        public static Avatar BuildHumanAvatar(GameObject go, HumanDescription humanDescription) { return new Avatar { name = go.name, isHuman = true }; }
+        public static Avatar BuildHumanAvatar(GameObject go, HumanDescription humanDescription) { return new Avatar { name = go.name }; }
     }
 }

@@ -11,13 +11,11 @@ namespace UnityEngine
             get
             {
                 if (s_Main != null && s_Main.isActiveAndEnabled) return s_Main;
-                foreach (var c in FindObjectsOfType<Camera>()) if (c.CompareTag("MainCamera")) return s_Main = c;
+                foreach (var c in FindObjectsOfType<Camera>()) if (c.gameObject.CompareTag("MainCamera")) return s_Main = c;
                 return null;
             }
         }
         public static Camera current { get { return main; } }
-        public static Camera[] allCameras { get { return FindObjectsOfType<Camera>(); } }
-        public static int allCamerasCount { get { return allCameras.Length; } }
         public float fieldOfView { get; set; } = 60f;
         public float nearClipPlane { get; set; } = 0.3f;
         public float farClipPlane { get; set; } = 1000f;
@@ -29,9 +27,6 @@ namespace UnityEngine
         public Color backgroundColor { get; set; }
         public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
         public RenderTexture targetTexture { get; set; }
-        public bool allowHDR { get; set; }
-        public bool allowMSAA { get; set; }
-        public bool useOcclusionCulling { get; set; }
         public int pixelWidth { get { return targetTexture != null ? targetTexture.width : (int)(Screen.width * rect.width); } }
         public int pixelHeight { get { return targetTexture != null ? targetTexture.height : (int)(Screen.height * rect.height); } }
         public float aspect { get { return pixelHeight == 0 ? 1f : (float)pixelWidth / pixelHeight; } set { } }
@@ -87,7 +82,6 @@ namespace UnityEngine
         {
             return new Vector3((position.x - rect.x * Screen.width) / pixelWidth, (position.y - rect.y * Screen.height) / pixelHeight, position.z);
         }
-        public Vector3 ViewportToScreenPoint(Vector3 position) { return new Vector3(position.x * pixelWidth + rect.x * Screen.width, position.y * pixelHeight + rect.y * Screen.height, position.z); }
         public Ray ScreenPointToRay(Vector3 position)
         {
             var vp = ScreenToViewportPoint(position);

@@ -6,8 +6,6 @@ namespace UnityEngine
         public Collider collider { get; set; }
         public GameObject gameObject { get { return collider != null ? collider.gameObject : null; } }
         public Transform transform { get { return collider != null ? collider.transform : null; } }
-        public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
         public ContactPoint[] contacts { get; set; } = new ContactPoint[0];
-        public Vector3 relativeVelocity { get; set; }
     }
 }

@@ -6,7 +6,6 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
     public partial class ContextMenu : Attribute
     {
-        public ContextMenu(string itemName) { menuItem = itemName; }
-        public readonly string menuItem;
+        public ContextMenu(string itemName) { }
     }
 }

@@ -6,7 +6,6 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class)]
     public partial class DefaultExecutionOrder : Attribute
     {
-        public DefaultExecutionOrder(int order) { this.order = order; }
-        public int order { get; private set; }
+        public DefaultExecutionOrder(int order) { }
     }
 }

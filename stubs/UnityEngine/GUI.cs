@@ -25,7 +25,6 @@ namespace UnityEngine
         public static string TextArea(Rect position, string text) { return text; }
         public static float HorizontalSlider(Rect position, float value, float leftValue, float rightValue) { return value; }
         public static void DrawTexture(Rect position, Texture image) { }
-        public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode) { }
         public static void DragWindow() { }
         public static void DragWindow(Rect position) { }
         public static Rect Window(int id, Rect clientRect, WindowFunction func, string text) { return clientRect; }

@@ -8,6 +8,5 @@ namespace UnityEngine
         public GUIContent(Texture image) { this.image = image; }
         public string text { get; set; }
         public Texture image { get; set; }
-        public string tooltip { get; set; }
     }
 }

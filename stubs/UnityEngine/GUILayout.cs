@@ -10,7 +10,6 @@ namespace UnityEngine
         public static GUILayoutOption MinHeight(float minHeight) { return new GUILayoutOption("MinHeight", minHeight); }
         public static GUILayoutOption MaxHeight(float maxHeight) { return new GUILayoutOption("MaxHeight", maxHeight); }
         public static GUILayoutOption ExpandHeight(bool expand) { return new GUILayoutOption("ExpandHeight", expand ? 1f : 0f); }
-        public static GUILayoutOption ExpandWidth(bool expand) { return new GUILayoutOption("ExpandWidth", expand ? 1f : 0f); }
         public static bool Button(string text, params GUILayoutOption[] options) { return false; }
         public static bool Button(string text, GUIStyle style, params GUILayoutOption[] options) { return false; }
         public static bool Button(Texture image, params GUILayoutOption[] options) { return false; }

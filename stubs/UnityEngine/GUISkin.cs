@@ -7,7 +7,6 @@ namespace UnityEngine
         public GUIStyle button { get; set; } = new GUIStyle();
         public GUIStyle label { get; set; } = new GUIStyle();
         public GUIStyle textField { get; set; } = new GUIStyle();
-        public GUIStyle textArea { get; set; } = new GUIStyle();
         public GUIStyle toggle { get; set; } = new GUIStyle();
         public GUIStyle window { get; set; } = new GUIStyle();
         public GUIStyle verticalScrollbar { get; set; } = new GUIStyle();

@@ -147,19 +147,8 @@ namespace UnityEngine
             }
             return null;
         }
-        public T[] GetComponentsInParent<T>(bool includeInactive = false)
-        {
-            var l = new List<T>();
-            for (var t = m_Transform; t != null; t = t.m_Parent)
-                if (includeInactive || t.gameObject.activeInHierarchy)
-                    foreach (var c in t.gameObject.m_Components) if (IsAlive(c) && c is T) l.Add((T)(object)c);
-            return l.ToArray();
-        }
-
-        public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
+        // Calls the method of that name on every script of this object, private or public.
+        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
             if (!activeInHierarchy) return;
             bool received = false;
@@ -168,12 +157,6 @@ namespace UnityEngine
             if (!received && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
-        public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            SendMessage(methodName, parameter, SendMessageOptions.DontRequireReceiver);
-            foreach (var child in m_Transform.m_Children.ToArray()) child.gameObject.BroadcastMessage(methodName, parameter, SendMessageOptions.DontRequireReceiver);
-        }
-
         public static GameObject Find(string name)
         {
             foreach (var go in EngineLoop.LiveGameObjects())
@@ -187,14 +170,6 @@ namespace UnityEngine
                 if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
             }
             return null;
-        }
-        public static GameObject FindWithTag(string tag) { foreach (var go in EngineLoop.LiveGameObjects()) if (go.activeInHierarchy && go.CompareTag(tag)) return go; return null; }
-        public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            var l = new List<GameObject>();
-            foreach (var go in EngineLoop.LiveGameObjects()) if (go.activeInHierarchy && go.CompareTag(tag)) l.Add(go);
-            return l.ToArray();
         }
 
         internal override void DestroyNow() { Life.DestroyGameObject(this); }

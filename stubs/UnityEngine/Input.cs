@@ -33,7 +33,7 @@ namespace UnityEngine
         public static Touch GetTouch(int index)
         {
             if (index >= touchCount) throw new ArgumentException("Index out of bounds.");
-            return new Touch { position = s_ClickPosition, phase = Pressed ? TouchPhase.Began : TouchPhase.Ended, tapCount = 1 };
+            return new Touch { position = s_ClickPosition, phase = Pressed ? TouchPhase.Began : TouchPhase.Ended };
         }
         internal static void ResetState() { s_ClickFrame = -10; s_ClickPosition = Vector2.zero; }
     }

@@ -91,7 +91,7 @@ namespace UnityEngine
             if (mb != null)
             {
                 mb.StopAllCoroutines();
-                mb.CancelInvoke();
+                EngineLoop.s_Invokes.RemoveAll(i => i.Owner == mb);
                 if (mb.m_Awoken) Messages.Call(mb, "OnDestroy");
             }
             c.m_Destroyed = true;

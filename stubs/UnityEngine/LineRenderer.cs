@@ -8,7 +8,6 @@ namespace UnityEngine
         Vector3[] m_Positions = new Vector3[0];
         public int positionCount { get { return m_Positions.Length; } set { Array.Resize(ref m_Positions, value); } }
         public void SetPosition(int index, Vector3 position) { m_Positions[index] = position; }
-        public Vector3 GetPosition(int index) { return m_Positions[index]; }
         public void SetPositions(Vector3[] positions) { m_Positions = (Vector3[])positions.Clone(); }
         public float startWidth { get; set; } = 1f;
         public float endWidth { get; set; } = 1f;

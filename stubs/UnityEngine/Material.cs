@@ -37,10 +37,8 @@ namespace UnityEngine
         readonly System.Collections.Generic.Dictionary<string, string> m_Tags = new System.Collections.Generic.Dictionary<string, string>();
         readonly System.Collections.Generic.HashSet<string> m_Keywords = new System.Collections.Generic.HashSet<string>();
         public void SetOverrideTag(string tag, string val) { m_Tags[tag] = val; }
-        public string GetTag(string tag, bool searchFallbacks) { string v; return m_Tags.TryGetValue(tag, out v) ? v : ""; }
         public void EnableKeyword(string keyword) { m_Keywords.Add(keyword); }
         public void DisableKeyword(string keyword) { m_Keywords.Remove(keyword); }
-        public bool IsKeywordEnabled(string keyword) { return m_Keywords.Contains(keyword); }
         public void SetTextureScale(string name, Vector2 value) { m_Props[Shader.PropertyToID(name + "_ST.scale")] = value; }
         public void SetTextureScale(int nameID, Vector2 value) { SetTextureScale("#" + nameID, value); }
         public Vector2 GetTextureScale(string name) { object v; return m_Props.TryGetValue(Shader.PropertyToID(name + "_ST.scale"), out v) ? (Vector2)v : Vector2.one; }

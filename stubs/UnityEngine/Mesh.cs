@@ -10,7 +10,6 @@ namespace UnityEngine
         public Vector2[] uv { get; set; } = new Vector2[0];
         public Vector2[] uv2 { get; set; } = new Vector2[0];
         public Color[] colors { get; set; } = new Color[0];
-        public Color32[] colors32 { get; set; } = new Color32[0];
         public int[] triangles { get; set; } = new int[0];
         public BoneWeight[] boneWeights { get; set; } = new BoneWeight[0];
         public Matrix4x4[] bindposes { get; set; } = new Matrix4x4[0];
@@ -25,7 +24,6 @@ namespace UnityEngine
             bounds = b;
         }
         public void RecalculateNormals() { }
-        public void MarkDynamic() { }
         readonly System.Collections.Generic.List<int[]> m_SubMeshes = new System.Collections.Generic.List<int[]> { new int[0] };
         readonly System.Collections.Generic.List<string> m_BlendShapes = new System.Collections.Generic.List<string>();
         public Vector4[] tangents { get; set; } = new Vector4[0];

@@ -8,7 +8,6 @@ namespace UnityEngine
     {
         internal bool m_Awoken, m_Started, m_EnableCalled;
 
-        public bool useGUILayout { get; set; }
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
@@ -39,11 +38,6 @@ namespace UnityEngine
         public void StopAllCoroutines() { foreach (var co in EngineLoop.s_Coroutines.ToArray()) if (co.m_Owner == this) co.Stop(); }
 
         public void Invoke(string methodName, float time) { EngineLoop.s_Invokes.Add(new EngineLoop.Invocation(this, methodName, Time.time + time, -1f)); }
-        public void InvokeRepeating(string methodName, float time, float repeatRate) { EngineLoop.s_Invokes.Add(new EngineLoop.Invocation(this, methodName, Time.time + time, repeatRate)); }
-        public void CancelInvoke() { EngineLoop.s_Invokes.RemoveAll(i => i.Owner == this); }
-        public void CancelInvoke(string methodName) { EngineLoop.s_Invokes.RemoveAll(i => i.Owner == this && i.Method == methodName); }
-        public bool IsInvoking() { return EngineLoop.s_Invokes.Exists(i => i.Owner == this); }
-        public bool IsInvoking(string methodName) { return EngineLoop.s_Invokes.Exists(i => i.Owner == this && i.Method == methodName); }
 
         public static void print(object message) { Debug.Log(message); }
     }

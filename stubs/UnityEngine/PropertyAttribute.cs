@@ -6,6 +6,5 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
     public partial class PropertyAttribute : Attribute
     {
-        public int order { get; set; }
     }
 }

@@ -75,28 +75,7 @@ namespace UnityEngine
             }
         }
 
-        public void SetSizeWithCurrentAnchors(Axis axis, float size)
-        {
-            var pr = ParentRect;
-            int i = (int)axis;
-            float parentSize = i == 0 ? pr.width : pr.height;
-            var sd = m_SizeDelta;
-            sd[i] = size - parentSize * (m_AnchorMax[i] - m_AnchorMin[i]);
-            m_SizeDelta = sd;
-        }
 
-        public void SetInsetAndSizeFromParentEdge(Edge edge, float inset, float size)
-        {
-            int axis = edge == Edge.Top || edge == Edge.Bottom ? 1 : 0;
-            bool end = edge == Edge.Top || edge == Edge.Right;
-            var min = m_AnchorMin; var max = m_AnchorMax;
-            min[axis] = max[axis] = end ? 1f : 0f;
-            anchorMin = min; anchorMax = max;
-            var sd = m_SizeDelta; sd[axis] = size; m_SizeDelta = sd;
-            var ap = anchoredPosition;
-            ap[axis] = end ? -inset - size * (1f - m_Pivot[axis]) : inset + size * m_Pivot[axis];
-            anchoredPosition = ap;
-        }
 
         public void GetLocalCorners(Vector3[] fourCornersArray)
         {

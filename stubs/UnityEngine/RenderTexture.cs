@@ -12,7 +12,6 @@ namespace UnityEngine
         public static RenderTexture active { get; set; }
         public bool Create() { return true; }
         public void Release() { }
-        public bool IsCreated() { return true; }
         public static RenderTexture GetTemporary(int width, int height, int depthBuffer = 0) { return new RenderTexture(width, height, depthBuffer); }
         public static void ReleaseTemporary(RenderTexture temp) { }
         public bool autoGenerateMips { get; set; } = true;

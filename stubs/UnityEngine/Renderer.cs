@@ -17,17 +17,9 @@ namespace UnityEngine
         public Material sharedMaterial { get { return m_Materials.Length > 0 ? m_Materials[0] : null; } set { material = value; } }
         public Material[] materials { get { return (Material[])m_Materials.Clone(); } set { m_Materials = value ?? new Material[0]; } }
         public Material[] sharedMaterials { get { return materials; } set { materials = value; } }
-        public int sortingOrder { get; set; }
-        public string sortingLayerName { get; set; } = "Default";
-        public int sortingLayerID { get; set; }
         public UnityEngine.Rendering.ShadowCastingMode shadowCastingMode { get; set; }
         public bool receiveShadows { get; set; }
         public Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
         public void SetPropertyBlock(MaterialPropertyBlock properties) { m_Block = properties; }
-        public void GetPropertyBlock(MaterialPropertyBlock dest)
-        {
-            dest.Clear();
-            if (m_Block != null) foreach (var kv in m_Block.m_Props) dest.m_Props[kv.Key] = kv.Value;
-        }
     }
 }

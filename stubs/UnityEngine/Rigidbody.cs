@@ -7,13 +7,9 @@ namespace UnityEngine
         public Vector3 angularVelocity { get; set; }
         public float mass { get; set; } = 1f;
         public bool isKinematic { get; set; }
-        public bool useGravity { get; set; } = true;
-        public bool detectCollisions { get; set; } = true;
         public RigidbodyConstraints constraints { get; set; }
         public Vector3 position { get { return transform.position; } set { transform.position = value; } }
         public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
         public void MovePosition(Vector3 position) { transform.position = position; }
-        public void MoveRotation(Quaternion rot) { transform.rotation = rot; }
-        public void AddForce(Vector3 force) { velocity += force / mass * Time.fixedDeltaTime; }
     }
 }

@@ -9,12 +9,10 @@ namespace UnityEngine
         public Transform[] bones { get; set; } = new Transform[0];
         public Transform rootBone { get; set; }
         public SkinQuality quality { get; set; }
-        public bool updateWhenOffscreen { get; set; }
         public Bounds localBounds { get; set; }
         readonly System.Collections.Generic.Dictionary<int, float> m_Weights = new System.Collections.Generic.Dictionary<int, float>();
         public bool useLightProbes { get; set; }
         public void SetBlendShapeWeight(int index, float value) { m_Weights[index] = value; }
-        public float GetBlendShapeWeight(int index) { float w; return m_Weights.TryGetValue(index, out w) ? w : 0f; }
         public Matrix4x4 localToWorldMatrix { get { return transform.localToWorldMatrix; } }
         public void BakeMesh(Mesh mesh)
         {

@@ -44,7 +44,6 @@ namespace UnityEngine
             var d = target - current; float m = d.magnitude;
             return m <= maxDistanceDelta || m == 0f ? target : current + d / m * maxDistanceDelta;
         }
-        public static Vector2 ClampMagnitude(Vector2 vector, float maxLength) { return vector.sqrMagnitude > maxLength * maxLength ? vector.normalized * maxLength : vector; }
         public static Vector2 Min(Vector2 a, Vector2 b) { return new Vector2(Mathf.Min(a.x, b.x), Mathf.Min(a.y, b.y)); }
         public static Vector2 Max(Vector2 a, Vector2 b) { return new Vector2(Mathf.Max(a.x, b.x), Mathf.Max(a.y, b.y)); }
 

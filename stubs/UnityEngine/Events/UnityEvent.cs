@@ -9,7 +9,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> m_Calls = new List<UnityAction>();
         public void AddListener(UnityAction call) { m_Calls.Add(call); }
-        public void RemoveListener(UnityAction call) { m_Calls.Remove(call); }
         public void RemoveAllListeners() { m_Calls.Clear(); }
         public void Invoke() { foreach (var c in m_Calls.ToArray()) c(); }
     }

@@ -42,5 +42,7 @@ namespace UnityEngine
         public string[] GetAllAssetNames() { return new string[0]; }
         public bool Contains(string name) { return false; }
         public void Unload(bool unloadAllLoadedObjects) { DestroyImmediate(this); }
+        public T[] LoadAssetWithSubAssets<T>(string name) where T : Object { return new[] { LoadAsset<T>(name) }; }
+        public AssetBundleRequest LoadAssetWithSubAssetsAsync<T>(string name) { return Request(new[] { LoadAsset(name, typeof(T)) }); }
     }
 }

@@ -83,5 +83,6 @@ namespace UnityEngine
             h = (h ^ (h >> 13)) * 1274126177u;
             switch ((h >> 16) & 3) { case 0: return dx + dy; case 1: return -dx + dy; case 2: return dx - dy; default: return -dx - dy; }
         }
+        public static bool Approximately(float a, float b) { return Abs(b - a) < Max(1E-06f * Max(Abs(a), Abs(b)), Epsilon * 8f); }
     }
 }

@@ -90,5 +90,14 @@ namespace UnityEngine
             GetLocalCorners(fourCornersArray);
             for (int i = 0; i < 4; i++) fourCornersArray[i] = TransformPoint(fourCornersArray[i]);
         }
+        public void SetSizeWithCurrentAnchors(Axis axis, float size)
+        {
+            var pr = ParentRect;
+            int i = (int)axis;
+            float parentSize = i == 0 ? pr.width : pr.height;
+            var sd = m_SizeDelta;
+            sd[i] = size - parentSize * (m_AnchorMax[i] - m_AnchorMin[i]);
+            m_SizeDelta = sd;
+        }
     }
 }

@@ -37,5 +37,6 @@ namespace UnityEngine
                 rects[i] = new Rect(pos[i].x / width, pos[i].y / height, (float)textures[i].width / width, (float)textures[i].height / height);
             return rects;
         }
+        public void SetPixels32(Color32[] colors) { Array.Copy(colors, m_Pixels, Math.Min(colors.Length, m_Pixels.Length)); }
     }
 }

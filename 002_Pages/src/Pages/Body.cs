@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.Serialization;
 using UnityEngine.Events;
 using UnityEngine.UI;
-using UnityEngine.UI.Extensions;
 using UniRx;
 using FrameWork;
 using UI;

@@ -8,7 +8,6 @@ using PageCommon;
 using PMath;
 using UniRx;
 using UnityEngine;
-using UnityEngine.Video;
 using UnityEngine.UI;
 
 

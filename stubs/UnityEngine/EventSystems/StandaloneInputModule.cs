@@ -1,0 +1,15 @@
+// Stand-in for Unity's UnityEngine.EventSystems.StandaloneInputModule: sends UI events for touches, or else the mouse.
+namespace UnityEngine.EventSystems
+{
+    public partial class StandaloneInputModule : PointerInputModule
+    {
+        public override void Process()
+        {
+            if (ProcessTouches()) return;
+            var left = GetMousePointerEventData(0).GetButtonState(PointerEventData.InputButton.Left).eventData;
+            ProcessPress(left.buttonData, left.PressedThisFrame(), left.ReleasedThisFrame());
+            ProcessMove(left.buttonData);
+            ProcessDrag(left.buttonData);
+        }
+    }
+}

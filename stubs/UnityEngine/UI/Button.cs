@@ -1,0 +1,24 @@
+// Stand-in for Unity's UnityEngine.UI.Button: raises onClick when clicked while active and interactable.
+using System;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+    public partial class Button : Selectable, IPointerClickHandler
+    {
+        [Serializable]
+        public class ButtonClickedEvent : UnityEvent { }
+
+        [SerializeField] ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
+
+        public ButtonClickedEvent onClick { get { return m_OnClick; } set { m_OnClick = value; } }
+
+        public virtual void OnPointerClick(PointerEventData eventData)
+        {
+            if (eventData.button != PointerEventData.InputButton.Left) return;
+            if (!IsActive() || !IsInteractable()) return;
+            m_OnClick.Invoke();
+        }
+    }
+}

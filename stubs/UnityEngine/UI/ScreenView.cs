@@ -1,0 +1,80 @@
+// Part of the Unity stand-in (no Unity type): the screen and touch of the host example. Print lists the active UI
+// (each active Text with its text, each active Button) by transform path in hierarchy order; Click taps a Button by
+// its path: pointer down, up and click go to it as the event system sends them for a tap over it.
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+    public static class ScreenView
+    {
+        public static string PathOf(Transform t)
+        {
+            var path = t.name;
+            for (var p = t.parent; p != null; p = p.parent) path = p.name + "/" + path;
+            return path;
+        }
+
+        static IEnumerable<GameObject> ActiveInOrder()
+        {
+            foreach (var go in EngineLoop.LiveGameObjects())
+                if (go.transform.parent == null && go.activeInHierarchy)
+                    foreach (var g in Walk(go.transform)) yield return g;
+        }
+
+        static IEnumerable<GameObject> Walk(Transform t)
+        {
+            yield return t.gameObject;
+            for (int i = 0; i < t.childCount; ++i)
+                if (t.GetChild(i).gameObject.activeSelf)
+                    foreach (var g in Walk(t.GetChild(i))) yield return g;
+        }
+
+        public static void Print(TextWriter output)
+        {
+            foreach (var go in ActiveInOrder())
+            {
+                foreach (var text in go.GetComponents<Text>())
+                    if (text.isActiveAndEnabled) output.WriteLine("[Text]   " + PathOf(go.transform) + ": \"" + text.text + "\"");
+                foreach (var button in go.GetComponents<Button>())
+                    if (button.isActiveAndEnabled) output.WriteLine("[Button] " + PathOf(go.transform) + (button.IsInteractable() ? "" : " (disabled)"));
+            }
+        }
+
+        public static GameObject Find(string path)
+        {
+            foreach (var go in ActiveInOrder())
+                if (PathOf(go.transform) == path) return go;
+            return null;
+        }
+
+        // False when no active object has that path or nothing on it takes a click.
+        public static bool Click(string path)
+        {
+            var target = Find(path);
+            if (target == null) return false;
+            var rt = target.transform as RectTransform;
+            var data = new PointerEventData(EventSystem.current)
+            {
+                button = PointerEventData.InputButton.Left,
+                position = rt != null ? RectTransformUtility.WorldToScreenPoint(null, rt.TransformPoint(rt.rect.center)) : Vector2.zero,
+                eligibleForClick = true,
+                clickCount = 1,
+                clickTime = Time.unscaledTime,
+            };
+            data.pressPosition = data.position;
+            data.pointerCurrentRaycast = data.pointerPressRaycast = new RaycastResult { gameObject = target, screenPosition = data.position };
+            for (var t = target.transform; t != null; t = t.parent) ExecuteEvents.Execute(t.gameObject, data, ExecuteEvents.pointerEnterHandler);
+            var pressed = ExecuteEvents.ExecuteHierarchy(target, data, ExecuteEvents.pointerDownHandler);
+            var clickHandler = ExecuteEvents.GetEventHandler<IPointerClickHandler>(target);
+            data.pointerPress = pressed ?? clickHandler;
+            data.rawPointerPress = target;
+            ExecuteEvents.Execute(data.pointerPress, data, ExecuteEvents.pointerUpHandler);
+            bool clicked = data.pointerPress == clickHandler && ExecuteEvents.Execute(clickHandler, data, ExecuteEvents.pointerClickHandler);
+            data.pointerPress = null;
+            for (var t = target.transform; t != null; t = t.parent) ExecuteEvents.Execute(t.gameObject, data, ExecuteEvents.pointerExitHandler);
+            return clicked;
+        }
+    }
+}

@@ -1,0 +1,146 @@
+// Stand-in for Unity's UnityEngine.UI.Selectable: base of the interactive controls; follows the pointer (enter,
+// exit, down, up) into its selection state and hands each change to DoStateTransition.
+using System.Collections.Generic;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+    public partial class Selectable : UIBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerEnterHandler, IPointerExitHandler
+    {
+        public enum Transition { None, ColorTint, SpriteSwap, Animation }
+
+        protected enum SelectionState { Normal, Highlighted, Pressed, Disabled }
+
+        [SerializeField] Transition m_Transition = Transition.ColorTint;
+        [SerializeField] bool m_Interactable = true;
+        [SerializeField] Graphic m_TargetGraphic;
+
+        bool m_GroupsAllowInteraction = true;
+        bool isPointerInside, isPointerDown;
+
+        public Transition transition { get { return m_Transition; } set { m_Transition = value; } }
+
+        public Graphic targetGraphic { get { return m_TargetGraphic; } set { m_TargetGraphic = value; } }
+
+        public Image image { get { return m_TargetGraphic as Image; } set { m_TargetGraphic = value; } }
+
+        public bool interactable
+        {
+            get { return m_Interactable; }
+            set
+            {
+                if (m_Interactable == value) return;
+                m_Interactable = value;
+                if (!m_Interactable && EventSystem.current != null && EventSystem.current.currentSelectedGameObject == gameObject)
+                    EventSystem.current.SetSelectedGameObject(null);
+                EvaluateAndTransitionToSelectionState(false);
+            }
+        }
+
+        protected SelectionState currentSelectionState
+        {
+            get
+            {
+                if (!IsInteractable()) return SelectionState.Disabled;
+                if (isPointerDown) return SelectionState.Pressed;
+                if (isPointerInside) return SelectionState.Highlighted;
+                return SelectionState.Normal;
+            }
+        }
+
+        // Interactable when this control is and no CanvasGroup above it (up to one that ignores its parents) forbids it.
+        public virtual bool IsInteractable()
+        {
+            return m_GroupsAllowInteraction && m_Interactable;
+        }
+
+        void UpdateGroups()
+        {
+            bool allow = true;
+            for (var t = transform; t != null && allow; t = t.parent)
+            {
+                bool stop = false;
+                foreach (var g in t.GetComponents<CanvasGroup>())
+                {
+                    if (!g.enabled) continue;
+                    if (!g.interactable) allow = false;
+                    if (g.ignoreParentGroups) stop = true;
+                }
+                if (stop) break;
+            }
+            if (allow == m_GroupsAllowInteraction) return;
+            m_GroupsAllowInteraction = allow;
+            EvaluateAndTransitionToSelectionState(true);
+        }
+
+        protected override void Awake()
+        {
+            if (m_TargetGraphic == null) m_TargetGraphic = GetComponent<Graphic>();
+        }
+
+        protected override void OnEnable()
+        {
+            base.OnEnable();
+            UpdateGroups();
+            isPointerDown = false;
+            DoStateTransition(currentSelectionState, true);
+        }
+
+        protected override void OnDisable()
+        {
+            isPointerInside = isPointerDown = false;
+            DoStateTransition(SelectionState.Normal, true);
+            base.OnDisable();
+        }
+
+        protected override void OnTransformParentChanged()
+        {
+            base.OnTransformParentChanged();
+            UpdateGroups();
+        }
+
+        // Nothing is drawn here: the tint, sprite swap or animation of a state is left to overriders.
+        protected virtual void DoStateTransition(SelectionState state, bool instant)
+        {
+        }
+
+        void EvaluateAndTransitionToSelectionState(bool instant)
+        {
+            if (!IsActive()) return;
+            DoStateTransition(currentSelectionState, instant);
+        }
+
+        protected bool IsPressed()
+        {
+            return IsActive() && isPointerDown;
+        }
+
+        public virtual void OnPointerDown(PointerEventData eventData)
+        {
+            if (eventData.button != PointerEventData.InputButton.Left) return;
+            UpdateGroups();
+            if (IsInteractable() && EventSystem.current != null) EventSystem.current.SetSelectedGameObject(gameObject, eventData);
+            isPointerDown = true;
+            EvaluateAndTransitionToSelectionState(false);
+        }
+
+        public virtual void OnPointerUp(PointerEventData eventData)
+        {
+            if (eventData.button != PointerEventData.InputButton.Left) return;
+            isPointerDown = false;
+            EvaluateAndTransitionToSelectionState(false);
+        }
+
+        public virtual void OnPointerEnter(PointerEventData eventData)
+        {
+            isPointerInside = true;
+            EvaluateAndTransitionToSelectionState(false);
+        }
+
+        public virtual void OnPointerExit(PointerEventData eventData)
+        {
+            isPointerInside = false;
+            EvaluateAndTransitionToSelectionState(false);
+        }
+    }
+}

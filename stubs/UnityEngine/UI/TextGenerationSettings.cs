@@ -1,0 +1,18 @@
+// Stand-in for Unity's UnityEngine.TextGenerationSettings: what a TextGenerator lays text out with.
+namespace UnityEngine
+{
+    public partial struct TextGenerationSettings
+    {
+        public Font font;
+        public Color color;
+        public int fontSize;
+        public float lineSpacing;
+        public bool richText;
+        public float scaleFactor;
+        public TextAnchor textAnchor;
+        public VerticalWrapMode verticalOverflow;
+        public HorizontalWrapMode horizontalOverflow;
+        public Vector2 generationExtents;
+        public Vector2 pivot;
+    }
+}

@@ -10,7 +10,7 @@ namespace UnityEngine.UI
     [RequireComponent(typeof(CanvasRenderer))]
     public abstract partial class Graphic : UIBehaviour
     {
-        static Material s_DefaultUI;
+        protected static Material s_DefaultUI;
         static readonly HashSet<Graphic> s_Dirty = new HashSet<Graphic>();
         static readonly VertexHelper s_VertexHelper = new VertexHelper();
 
@@ -43,7 +43,9 @@ namespace UnityEngine.UI
             set { if (m_Material == value) return; m_Material = value; SetMaterialDirty(); }
         }
 
-        public virtual Texture mainTexture { get { return Texture2D.whiteTexture; } }
+        protected static Texture2D s_WhiteTexture { get { return Texture2D.whiteTexture; } }
+
+        public virtual Texture mainTexture { get { return s_WhiteTexture; } }
 
         public RectTransform rectTransform { get { return transform as RectTransform; } }
 

@@ -74,8 +74,8 @@ namespace UnityEngine
             if (rt != null) return rt;
             rt = new RectTransform();
             rt.CopyFrom(m_Transform);
-            m_Transform.m_Destroyed = true;
             m_Components[m_Components.IndexOf(m_Transform)] = rt;
+            m_Transform.m_Destroyed = true;
             rt.m_GameObject = this;
             m_Transform = rt;
             return rt;

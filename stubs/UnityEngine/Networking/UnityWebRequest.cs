@@ -144,7 +144,7 @@ namespace UnityEngine.Networking
         {
             if (isDone) return;
             isError = failure != null;
-            error = failure ?? (responseCode >= 400 ? "HTTP/1.1 " + responseCode + " " + ((HttpStatusCode)responseCode) : null);
+            error = failure ?? (responseCode >= 400 ? m_ResponseHeaders["STATUS"] : null);
             isDone = true;
             if (downloadHandler != null) downloadHandler.InvokeCompleteContent(failure == null);
             m_Operation.Complete();

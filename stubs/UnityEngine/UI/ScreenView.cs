@@ -49,7 +49,7 @@ namespace UnityEngine.UI
             return null;
         }
 
-        // False when no active object has that path or nothing on it takes a click.
+        // False when no active object has that path, nothing on it takes a click or its control is not interactable.
         public static bool Click(string path)
         {
             var target = Find(path);
@@ -72,6 +72,8 @@ namespace UnityEngine.UI
             data.rawPointerPress = target;
             ExecuteEvents.Execute(data.pointerPress, data, ExecuteEvents.pointerUpHandler);
             bool clicked = data.pointerPress == clickHandler && ExecuteEvents.Execute(clickHandler, data, ExecuteEvents.pointerClickHandler);
+            var selectable = clickHandler != null ? clickHandler.GetComponent<Selectable>() : null;
+            clicked &= selectable == null || selectable.IsInteractable();
             data.pointerPress = null;
             for (var t = target.transform; t != null; t = t.parent) ExecuteEvents.Execute(t.gameObject, data, ExecuteEvents.pointerExitHandler);
             return clicked;

@@ -17,12 +17,6 @@ namespace UnityEngine.EventSystems
             get { return m_EventSystem != null ? m_EventSystem.currentInputModule : null; }
         }
 
-        public GameObject selectedObject
-        {
-            get { return m_EventSystem != null ? m_EventSystem.currentSelectedGameObject : null; }
-            set { if (m_EventSystem != null) m_EventSystem.SetSelectedGameObject(value, this); }
-        }
-
         public void Use()
         {
             used = true;

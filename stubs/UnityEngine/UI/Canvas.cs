@@ -5,6 +5,5 @@ namespace UnityEngine
     public sealed partial class Canvas : Behaviour
     {
         public Camera worldCamera { get; set; }
-        public int sortingOrder { get; set; }
     }
 }

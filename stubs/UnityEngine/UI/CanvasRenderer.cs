@@ -5,7 +5,7 @@ namespace UnityEngine
     {
         Material[] m_Materials = new Material[0];
 
-        public Mesh mesh { get; private set; }
+        Mesh m_Mesh;
 
         public int materialCount
         {
@@ -15,7 +15,7 @@ namespace UnityEngine
 
         public void SetMesh(Mesh mesh)
         {
-            this.mesh = mesh;
+            m_Mesh = mesh;
         }
 
         public void SetMaterial(Material material, int index)
@@ -23,14 +23,9 @@ namespace UnityEngine
             m_Materials[index] = material;
         }
 
-        public Material GetMaterial(int index)
-        {
-            return m_Materials[index];
-        }
-
         public void Clear()
         {
-            mesh = null;
+            m_Mesh = null;
         }
     }
 }

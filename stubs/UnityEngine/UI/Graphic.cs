@@ -22,10 +22,6 @@ namespace UnityEngine.UI
         CanvasRenderer m_CanvasRenderer;
         bool m_VertsDirty, m_MaterialDirty;
 
-        public static Material defaultGraphicMaterial
-        {
-            get { if (s_DefaultUI == null) s_DefaultUI = new Material(Shader.Find("UI/Default")); return s_DefaultUI; }
-        }
 
         public virtual Color color
         {
@@ -35,7 +31,10 @@ namespace UnityEngine.UI
 
         public virtual bool raycastTarget { get { return m_RaycastTarget; } set { m_RaycastTarget = value; } }
 
-        public virtual Material defaultMaterial { get { return defaultGraphicMaterial; } }
+        static Material defaultMaterial
+        {
+            get { if (s_DefaultUI == null) s_DefaultUI = new Material(Shader.Find("UI/Default")); return s_DefaultUI; }
+        }
 
         public virtual Material material
         {
@@ -153,7 +152,6 @@ namespace UnityEngine.UI
         public virtual bool Raycast(Vector2 sp, Camera eventCamera)
         {
             if (!isActiveAndEnabled) return false;
-            bool ignoreGroups = false;
             for (var t = transform; t != null; t = t.parent)
             {
                 foreach (var c in t.GetComponents<Component>())
@@ -161,9 +159,7 @@ namespace UnityEngine.UI
                     var group = c as CanvasGroup;
                     if (group != null)
                     {
-                        if (ignoreGroups || !group.isActiveAndEnabled) continue;
-                        if (!group.IsRaycastLocationValid(sp, eventCamera)) return false;
-                        if (group.ignoreParentGroups) ignoreGroups = true;
+                        if (group.isActiveAndEnabled && !group.IsRaycastLocationValid(sp, eventCamera)) return false;
                         continue;
                     }
                     var filter = c as ICanvasRaycastFilter;

@@ -51,7 +51,6 @@ namespace UnityEngine.UI
         {
             var path = new List<int>();
             for (var t = g.transform; t != null; t = t.parent) path.Insert(0, t.GetSiblingIndex());
-            path.Insert(0, g.canvas != null ? g.canvas.sortingOrder : 0);
             return path;
         }
 

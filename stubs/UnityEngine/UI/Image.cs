@@ -8,18 +8,11 @@ namespace UnityEngine.UI
         [SerializeField] Sprite m_Sprite;
         [SerializeField] Type m_Type = Type.Simple;
         [SerializeField] float m_FillAmount = 1f;
-        Sprite m_OverrideSprite;
 
         public Sprite sprite
         {
             get { return m_Sprite; }
             set { if (m_Sprite == value) return; m_Sprite = value; SetAllDirty(); }
-        }
-
-        public Sprite overrideSprite
-        {
-            get { return m_OverrideSprite != null ? m_OverrideSprite : sprite; }
-            set { if (m_OverrideSprite == value) return; m_OverrideSprite = value; SetAllDirty(); }
         }
 
         public Type type
@@ -38,7 +31,7 @@ namespace UnityEngine.UI
         {
             get
             {
-                if (overrideSprite != null) return overrideSprite.texture;
+                if (sprite != null) return sprite.texture;
                 return material != null && material.mainTexture != null ? material.mainTexture : base.mainTexture;
             }
         }
@@ -50,9 +43,9 @@ namespace UnityEngine.UI
 
         public override void SetNativeSize()
         {
-            if (overrideSprite == null) return;
+            if (sprite == null) return;
             rectTransform.anchorMax = rectTransform.anchorMin;
-            rectTransform.sizeDelta = new Vector2(overrideSprite.rect.width, overrideSprite.rect.height);
+            rectTransform.sizeDelta = new Vector2(sprite.rect.width, sprite.rect.height);
             SetAllDirty();
         }
     }

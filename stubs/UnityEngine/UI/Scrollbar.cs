@@ -10,11 +10,14 @@ namespace UnityEngine.UI
         [Serializable]
         public class ScrollEvent : UnityEvent<float> { }
 
+        [SerializeField] RectTransform m_HandleRect;
         [SerializeField] float m_Value;
         [SerializeField] float m_Size = 0.2f;
         [SerializeField] ScrollEvent m_OnValueChanged = new ScrollEvent();
 
         public ScrollEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
+
+        public RectTransform handleRect { get { return m_HandleRect; } set { m_HandleRect = value; } }
 
         public float value
         {

@@ -22,8 +22,6 @@ namespace UnityEngine.UI
 
         public Graphic targetGraphic { get { return m_TargetGraphic; } set { m_TargetGraphic = value; } }
 
-        public Image image { get { return m_TargetGraphic as Image; } set { m_TargetGraphic = value; } }
-
         public bool interactable
         {
             get { return m_Interactable; }
@@ -48,7 +46,7 @@ namespace UnityEngine.UI
             }
         }
 
-        // Interactable when this control is and no CanvasGroup above it (up to one that ignores its parents) forbids it.
+        // Interactable when this control is and no enabled CanvasGroup above it forbids it.
         public virtual bool IsInteractable()
         {
             return m_GroupsAllowInteraction && m_Interactable;
@@ -59,14 +57,8 @@ namespace UnityEngine.UI
             bool allow = true;
             for (var t = transform; t != null && allow; t = t.parent)
             {
-                bool stop = false;
                 foreach (var g in t.GetComponents<CanvasGroup>())
-                {
-                    if (!g.enabled) continue;
-                    if (!g.interactable) allow = false;
-                    if (g.ignoreParentGroups) stop = true;
-                }
-                if (stop) break;
+                    if (g.enabled && !g.interactable) allow = false;
             }
             if (allow == m_GroupsAllowInteraction) return;
             m_GroupsAllowInteraction = allow;

@@ -12,7 +12,7 @@ namespace UnityEngine.UI
         [SerializeField] float m_LineSpacing = 1f;
         [SerializeField] bool m_RichText = true;
 
-        TextGenerator m_TextCache, m_TextCacheForLayout;
+        readonly TextGenerator m_TextCache = new TextGenerator();
 
         public virtual string text
         {
@@ -58,16 +58,6 @@ namespace UnityEngine.UI
             set { if (m_HorizontalOverflow == value) return; m_HorizontalOverflow = value; SetVerticesDirty(); SetLayoutDirty(); }
         }
 
-        public TextGenerator cachedTextGenerator
-        {
-            get { return m_TextCache ?? (m_TextCache = new TextGenerator(m_Text.Length)); }
-        }
-
-        public TextGenerator cachedTextGeneratorForLayout
-        {
-            get { return m_TextCacheForLayout ?? (m_TextCacheForLayout = new TextGenerator()); }
-        }
-
         public override Texture mainTexture
         {
             get
@@ -79,12 +69,7 @@ namespace UnityEngine.UI
 
         public virtual float preferredWidth
         {
-            get { return cachedTextGeneratorForLayout.GetPreferredWidth(m_Text, GetGenerationSettings(Vector2.zero)); }
-        }
-
-        public virtual float preferredHeight
-        {
-            get { return cachedTextGeneratorForLayout.GetPreferredHeight(m_Text, GetGenerationSettings(new Vector2(GetPixelAdjustedRect().size.x, 0f))); }
+            get { return m_TextCache.GetPreferredWidth(m_Text, GetGenerationSettings(Vector2.zero)); }
         }
 
         public TextGenerationSettings GetGenerationSettings(Vector2 extents)
@@ -110,7 +95,7 @@ namespace UnityEngine.UI
         {
             toFill.Clear();
             if (font == null) return;
-            var gen = cachedTextGenerator;
+            var gen = m_TextCache;
             gen.Populate(text, GetGenerationSettings(rectTransform.rect.size));
             var verts = gen.verts;
             for (int i = 0; i + 3 < verts.Count; i += 4)

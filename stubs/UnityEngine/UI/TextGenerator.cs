@@ -23,7 +23,6 @@ namespace UnityEngine
         public IList<UICharInfo> characters { get { return m_Characters; } }
         public IList<UIVertex> verts { get { return m_Verts; } }
         public int lineCount { get { return m_Lines.Count; } }
-        public int characterCount { get { return m_Characters.Count; } }
 
         static float Advance(char c, int fontSize)
         {

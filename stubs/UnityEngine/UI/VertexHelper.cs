@@ -9,7 +9,6 @@ namespace UnityEngine.UI
         readonly List<int> m_Indices = new List<int>();
 
         public int currentVertCount { get { return m_Verts.Count; } }
-        public int currentIndexCount { get { return m_Indices.Count; } }
 
         public void Clear()
         {

@@ -12,8 +12,6 @@ namespace UniRx
         bool stopped;
         Exception error;
 
-        public bool HasObservers { get { lock (gate) return observers.Count > 0; } }
-
         IObserver<T>[] Snapshot() { lock (gate) return observers.ToArray(); }
 
         public void OnNext(T value)

@@ -1,6 +1,4 @@
-// Stand-in for UniRx's UniRx.Tuple: immutable value groups with Item1..ItemN and value equality.
-using System.Collections.Generic;
-
+// Stand-in for UniRx's UniRx.Tuple: immutable groups of one to three values (Item1..ItemN).
 namespace UniRx
 {
     public static class Tuple
@@ -14,12 +12,6 @@ namespace UniRx
     {
         public Tuple(T1 item1) { Item1 = item1; }
         public T1 Item1 { get; private set; }
-        public override bool Equals(object obj)
-        {
-            var o = obj as Tuple<T1>;
-            return o != null && EqualityComparer<T1>.Default.Equals(Item1, o.Item1);
-        }
-        public override int GetHashCode() { return EqualityComparer<T1>.Default.GetHashCode(Item1); }
     }
 
     public class Tuple<T1, T2>
@@ -27,12 +19,6 @@ namespace UniRx
         public Tuple(T1 item1, T2 item2) { Item1 = item1; Item2 = item2; }
         public T1 Item1 { get; private set; }
         public T2 Item2 { get; private set; }
-        public override bool Equals(object obj)
-        {
-            var o = obj as Tuple<T1, T2>;
-            return o != null && EqualityComparer<T1>.Default.Equals(Item1, o.Item1) && EqualityComparer<T2>.Default.Equals(Item2, o.Item2);
-        }
-        public override int GetHashCode() { return EqualityComparer<T1>.Default.GetHashCode(Item1) * 31 + EqualityComparer<T2>.Default.GetHashCode(Item2); }
     }
 
     public class Tuple<T1, T2, T3>
@@ -41,16 +27,5 @@ namespace UniRx
         public T1 Item1 { get; private set; }
         public T2 Item2 { get; private set; }
         public T3 Item3 { get; private set; }
-        public override bool Equals(object obj)
-        {
-            var o = obj as Tuple<T1, T2, T3>;
-            return o != null && EqualityComparer<T1>.Default.Equals(Item1, o.Item1) && EqualityComparer<T2>.Default.Equals(Item2, o.Item2)
-                && EqualityComparer<T3>.Default.Equals(Item3, o.Item3);
-        }
-        public override int GetHashCode()
-        {
-            return (EqualityComparer<T1>.Default.GetHashCode(Item1) * 31 + EqualityComparer<T2>.Default.GetHashCode(Item2)) * 31
-                + EqualityComparer<T3>.Default.GetHashCode(Item3);
-        }
     }
 }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Care.Library;
 using Brarovik.KtbWebSocket;
 using UniRx;
-using UniRx.Toolkit;
 using UnityEngine;
 using WebApi;
 using WebApi.Decoder.Api.Matching;

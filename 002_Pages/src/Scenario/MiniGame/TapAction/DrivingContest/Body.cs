@@ -7,7 +7,6 @@ using UnityEngine.UI;
 using UnityEngine.Events;
 using Error = Diagnostics.Error;
 using Observable = UniRx.Observable;
-using ObservableEventTrigger = UniRx.Triggers.ObservableEventTrigger;
 using ObservableExtensions = UniRx.ObservableExtensions;
 using Unit = UniRx.Unit;
 

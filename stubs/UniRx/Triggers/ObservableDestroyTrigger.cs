@@ -1,0 +1,48 @@
+// Stand-in for UniRx's UniRx.Triggers.ObservableDestroyTrigger: tells its GameObject's OnDestroy and disposes
+// what AddTo gave it then.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace UniRx.Triggers
+{
+    public class ObservableDestroyTrigger : MonoBehaviour
+    {
+        Subject<Unit> onDestroy;
+        CompositeDisposable disposables;
+
+        public bool IsCalledOnDestroy { get; private set; }
+
+        internal static ObservableDestroyTrigger Of(GameObject gameObject)
+        {
+            var trigger = gameObject.GetComponent<ObservableDestroyTrigger>();
+            if (trigger == null) trigger = gameObject.AddComponent<ObservableDestroyTrigger>();
+            return trigger;
+        }
+
+        void OnDestroy()
+        {
+            if (IsCalledOnDestroy) return;
+            IsCalledOnDestroy = true;
+            if (disposables != null) disposables.Dispose();
+            if (onDestroy != null)
+            {
+                onDestroy.OnNext(Unit.Default);
+                onDestroy.OnCompleted();
+            }
+        }
+
+        public IObservable<Unit> OnDestroyAsObservable()
+        {
+            if (this == null || IsCalledOnDestroy) return Observable.Return(Unit.Default);
+            return onDestroy ?? (onDestroy = new Subject<Unit>());
+        }
+
+        public void AddDisposableOnDestroy(IDisposable disposable)
+        {
+            if (IsCalledOnDestroy) { disposable.Dispose(); return; }
+            if (disposables == null) disposables = new CompositeDisposable();
+            disposables.Add(disposable);
+        }
+    }
+}

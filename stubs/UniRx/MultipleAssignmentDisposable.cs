@@ -1,4 +1,4 @@
-// Stand-in for UniRx's UniRx.MultipleAssignmentDisposable: replaceable holder that does not dispose the
+// Stand-in for UniRx's UniRx.MultipleAssignmentDisposable: a replaceable holder that does not dispose the
 // previous value on assignment.
 using System;
 
@@ -6,37 +6,16 @@ namespace UniRx
 {
     public sealed class MultipleAssignmentDisposable : ICancelable
     {
-        readonly object gate = new object();
-        IDisposable current;
+        readonly DisposableSlot slot = new DisposableSlot();
 
-        public bool IsDisposed { get; private set; }
+        public bool IsDisposed { get { return slot.IsDisposed; } }
 
         public IDisposable Disposable
         {
-            get { return current; }
-            set
-            {
-                bool dispose;
-                lock (gate)
-                {
-                    dispose = IsDisposed;
-                    if (!dispose) current = value;
-                }
-                if (dispose && value != null) value.Dispose();
-            }
+            get { return slot.Current; }
+            set { slot.Swap(value); }
         }
 
-        public void Dispose()
-        {
-            IDisposable old;
-            lock (gate)
-            {
-                if (IsDisposed) return;
-                IsDisposed = true;
-                old = current;
-                current = null;
-            }
-            if (old != null) old.Dispose();
-        }
+        public void Dispose() { slot.Dispose(); }
     }
 }

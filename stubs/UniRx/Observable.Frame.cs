@@ -93,7 +93,8 @@ namespace UniRx
             });
         }
 
-        public static IObservable<T> ThrottleFrame<T>(this IObservable<T> source, int frameCount, FrameCountType frameCountType = FrameCountType.Update)
+        // Passes a value on once `quiet` (which runs its action after the quiet span) ends with no newer value.
+        internal static IObservable<T> Debounce<T>(IObservable<T> source, Func<Action, IDisposable> quiet)
         {
             return Create<T>(o =>
             {
@@ -104,7 +105,7 @@ namespace UniRx
                 {
                     has = true;
                     last = x;
-                    timer.Disposable = AfterFrames(frameCount, frameCountType, () => { has = false; o.OnNext(last); });
+                    timer.Disposable = quiet(() => { has = false; o.OnNext(last); });
                 }, o.OnError, () =>
                 {
                     timer.Dispose();
@@ -113,6 +114,11 @@ namespace UniRx
                 });
                 return new CompositeDisposable(timer, d);
             });
+        }
+
+        public static IObservable<T> ThrottleFrame<T>(this IObservable<T> source, int frameCount, FrameCountType frameCountType = FrameCountType.Update)
+        {
+            return Debounce(source, action => AfterFrames(frameCount, frameCountType, action));
         }
 
         public static IObservable<T> ThrottleFirstFrame<T>(this IObservable<T> source, int frameCount, FrameCountType frameCountType = FrameCountType.Update)

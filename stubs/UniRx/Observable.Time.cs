@@ -41,24 +41,7 @@ namespace UniRx
 
         public static IObservable<T> Throttle<T>(this IObservable<T> source, TimeSpan dueTime)
         {
-            return Create<T>(o =>
-            {
-                var timer = new SerialDisposable();
-                bool has = false;
-                T last = default(T);
-                var d = source.Subscribe(x =>
-                {
-                    has = true;
-                    last = x;
-                    timer.Disposable = AfterTime(dueTime, () => { has = false; o.OnNext(last); });
-                }, o.OnError, () =>
-                {
-                    timer.Dispose();
-                    if (has) o.OnNext(last);
-                    o.OnCompleted();
-                });
-                return new CompositeDisposable(timer, d);
-            });
+            return Debounce(source, action => AfterTime(dueTime, action));
         }
 
         public static IObservable<T> ThrottleFirst<T>(this IObservable<T> source, TimeSpan dueTime)

@@ -5,39 +5,20 @@ namespace UniRx
 {
     public sealed class SerialDisposable : ICancelable
     {
-        readonly object gate = new object();
-        IDisposable current;
+        readonly DisposableSlot slot = new DisposableSlot();
 
-        public bool IsDisposed { get; private set; }
+        public bool IsDisposed { get { return slot.IsDisposed; } }
 
         public IDisposable Disposable
         {
-            get { return current; }
+            get { return slot.Current; }
             set
             {
-                IDisposable old = null;
-                bool dispose;
-                lock (gate)
-                {
-                    dispose = IsDisposed;
-                    if (!dispose) { old = current; current = value; }
-                }
+                var old = slot.Swap(value);
                 if (old != null) old.Dispose();
-                if (dispose && value != null) value.Dispose();
             }
         }
 
-        public void Dispose()
-        {
-            IDisposable old;
-            lock (gate)
-            {
-                if (IsDisposed) return;
-                IsDisposed = true;
-                old = current;
-                current = null;
-            }
-            if (old != null) old.Dispose();
-        }
+        public void Dispose() { slot.Dispose(); }
     }
 }

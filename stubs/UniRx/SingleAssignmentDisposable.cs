@@ -6,40 +6,25 @@ namespace UniRx
 {
     public sealed class SingleAssignmentDisposable : ICancelable
     {
-        readonly object gate = new object();
-        IDisposable current;
+        readonly DisposableSlot slot = new DisposableSlot();
         bool assigned;
 
-        public bool IsDisposed { get; private set; }
+        public bool IsDisposed { get { return slot.IsDisposed; } }
 
         public IDisposable Disposable
         {
-            get { return current; }
+            get { return slot.Current; }
             set
             {
-                bool dispose;
-                lock (gate)
+                lock (slot)
                 {
                     if (assigned) throw new InvalidOperationException("Disposable is already assigned.");
                     assigned = true;
-                    dispose = IsDisposed;
-                    if (!dispose) current = value;
                 }
-                if (dispose && value != null) value.Dispose();
+                slot.Swap(value);
             }
         }
 
-        public void Dispose()
-        {
-            IDisposable old;
-            lock (gate)
-            {
-                if (IsDisposed) return;
-                IsDisposed = true;
-                old = current;
-                current = null;
-            }
-            if (old != null) old.Dispose();
-        }
+        public void Dispose() { slot.Dispose(); }
     }
 }

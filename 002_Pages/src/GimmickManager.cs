@@ -3,7 +3,6 @@ using Common.Mission;
 using Comparers;
 using Container;
 using Diagnostics;
-using Live2DModel;
 using RTC;
 using RTC.Protocol;
 using Sub;

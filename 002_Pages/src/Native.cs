@@ -1,6 +1,5 @@
 using UnityEngine;
 using Network;
-using Gs2;
 using System;
 
 /// <summary>

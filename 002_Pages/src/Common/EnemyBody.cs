@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UI;
 using UnityEngine;
-using Coffee.UIEffects;
 using TexClusterForImage;
 
 namespace Common

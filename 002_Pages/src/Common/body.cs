@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UI;
 using UnityEngine;
-using Coffee.UIEffects;
 using UnityEngine.Events;
 using TexClusterForImage;
 using WebApi;

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System;
-using Common.LitJson;
+using LitJson;
 
 namespace Defense
 {

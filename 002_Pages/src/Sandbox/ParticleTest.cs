@@ -2,8 +2,6 @@ using Fx;
 using UnityEngine;
 using UI;
 using Sound;
-using Live2D.Cubism.Core;
-using Live2D.Cubism.Rendering;
 
 namespace Sandbox
 {

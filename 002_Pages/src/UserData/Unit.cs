@@ -3,7 +3,6 @@ using System;
 using Diagnostics;
 using Element = Consts.ElementKind;
 using Arma = Consts.ArmamentKind;
-using Live2D;
 using WebApi;
 
 using Network = Common.Network;

@@ -1,9 +1,9 @@
 using Kite;
 
-namespace JsonSchemaBakedClassGenerator
+namespace YamlSchemaBakedClassGenerator
 {
 	// Outer side of baked model.
-	public abstract class BakedBaseOuter<T> : BakedBase where T : BakedBaseOuter<T>
+	public abstract class BakedBaseOuter<T> : JsonSchemaBakedClassGenerator.BakedBase where T : BakedBaseOuter<T>
 	{
 		public BakedBaseOuter(object json) : base(json) { }
 

@@ -1,4 +1,3 @@
-using PDebug;
 using PMath;
 using ParameterTable;
 

@@ -1,4 +1,4 @@
-using Extensions;
+using static Extensions;
 using MsgPackTable;
 using ParameterTable;
 using PMath;

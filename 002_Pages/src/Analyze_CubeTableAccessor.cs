@@ -1,0 +1,12 @@
+using MsgPackTable;
+
+public class Analyze_CubeTableAccessor : Analyze_CubeTableAccessorBase
+{
+	/// <summary>
+	/// Loads the "analyze_cube" table, not from Resources.
+	/// </summary>
+	public Analyze_CubeTableAccessor()
+		: base("analyze_cube", false)
+	{
+	}
+}

@@ -1,0 +1,12 @@
+using MsgPackTable;
+
+public class Analyze_Switch_TimeTableAccessor : Analyze_Switch_TimeTableAccessorBase
+{
+	/// <summary>
+	/// Loads the "analyze_switch_time" table, not from Resources.
+	/// </summary>
+	public Analyze_Switch_TimeTableAccessor()
+		: base("analyze_switch_time", false)
+	{
+	}
+}

@@ -1,0 +1,12 @@
+using MsgPackTable;
+
+public class Auto_Lock_ArmamentsTableAccessor : Auto_Lock_ArmamentsTableAccessorBase
+{
+	/// <summary>
+	/// Loads the "auto_lock_armaments" table, not from Resources.
+	/// </summary>
+	public Auto_Lock_ArmamentsTableAccessor()
+		: base("auto_lock_armaments", false)
+	{
+	}
+}

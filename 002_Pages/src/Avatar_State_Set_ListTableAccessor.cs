@@ -1,0 +1,12 @@
+using MsgPackTable;
+
+public class Avatar_State_Set_ListTableAccessor : Avatar_State_Set_ListTableAccessorBase
+{
+	/// <summary>
+	/// Loads the "avatar_state_set_list" table, not from Resources.
+	/// </summary>
+	public Avatar_State_Set_ListTableAccessor()
+		: base("avatar_state_set_list", false)
+	{
+	}
+}

@@ -1,0 +1,12 @@
+using MsgPackTable;
+
+public class Chara_PreferenceTableAccessor : Chara_PreferenceTableAccessorBase
+{
+	/// <summary>
+	/// Loads the "chara_preference" table, not from Resources.
+	/// </summary>
+	public Chara_PreferenceTableAccessor()
+		: base("chara_preference", false)
+	{
+	}
+}

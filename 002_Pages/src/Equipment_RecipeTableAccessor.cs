@@ -1,0 +1,12 @@
+using MsgPackTable;
+
+public class Equipment_RecipeTableAccessor : Equipment_RecipeTableAccessorBase
+{
+	/// <summary>
+	/// Loads the "equipment_recipe" table, not from Resources.
+	/// </summary>
+	public Equipment_RecipeTableAccessor()
+		: base("equipment_recipe", false)
+	{
+	}
+}

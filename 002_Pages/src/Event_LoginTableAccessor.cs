@@ -1,0 +1,12 @@
+using MsgPackTable;
+
+public class Event_LoginTableAccessor : Event_LoginTableAccessorBase
+{
+	/// <summary>
+	/// Loads the "event_login" table, not from Resources.
+	/// </summary>
+	public Event_LoginTableAccessor()
+		: base("event_login", false)
+	{
+	}
+}

@@ -1,0 +1,12 @@
+using MsgPackTable;
+
+public class Festa_FacilityTableAccessor : Festa_FacilityTableAccessorBase
+{
+	/// <summary>
+	/// Loads the "festa_facility" table, not from Resources.
+	/// </summary>
+	public Festa_FacilityTableAccessor()
+		: base("festa_facility", false)
+	{
+	}
+}

@@ -1,0 +1,12 @@
+using MsgPackTable;
+
+public class Festa_ProductTableAccessor : Festa_ProductTableAccessorBase
+{
+	/// <summary>
+	/// Loads the "festa_product" table, not from Resources.
+	/// </summary>
+	public Festa_ProductTableAccessor()
+		: base("festa_product", false)
+	{
+	}
+}

@@ -1,0 +1,12 @@
+using MsgPackTable;
+
+public class Gacha_GroupTableAccessor : Gacha_GroupTableAccessorBase
+{
+	/// <summary>
+	/// Loads the "gacha_group" table, not from Resources.
+	/// </summary>
+	public Gacha_GroupTableAccessor()
+		: base("gacha_group", false)
+	{
+	}
+}

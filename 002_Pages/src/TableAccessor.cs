@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using UniRx;
 using UnityEngine;
 
 /// <summary>
@@ -35,6 +36,17 @@ public sealed partial class TableAccessor
 	public Dictionary<string, object> getResources(string fileName)
 	{
 		return load(fileName, true, false) as Dictionary<string, object>;
+	}
+
+	// The file is read when the stream is subscribed.
+	public UniRx.IObservable<Dictionary<string, object>> getAsync(string fileName)
+	{
+		return Observable.Defer(() => Observable.Return(get(fileName)));
+	}
+
+	public UniRx.IObservable<Dictionary<string, object>> getResourcesAsync(string fileName)
+	{
+		return Observable.Defer(() => Observable.Return(getResources(fileName)));
 	}
 
 	/// <summary>

@@ -1,0 +1,20 @@
+namespace PMath
+{
+	/// <summary> A pair of ints, a cell index on a grid. </summary>
+	public struct Int2
+	{
+		public int x;
+		public int y;
+
+		public Int2(int x, int y)
+		{
+			this.x = x;
+			this.y = y;
+		}
+
+		public override string ToString()
+		{
+			return "(" + x + ", " + y + ")";
+		}
+	}
+}

@@ -1,0 +1,22 @@
+using UnityEngine;
+
+/// <summary>
+/// MonoBehaviour の共通基底。RectTransform などよく使う参照をキャッシュする。
+/// </summary>
+public class MonoBehaviourEx : MonoBehaviour
+{
+	RectTransform rectTransform_;
+
+	/// <summary>自身の RectTransform（UI でないときは null）</summary>
+	public RectTransform rectTransform
+	{
+		get
+		{
+			if (ReferenceEquals(rectTransform_, null))
+			{
+				rectTransform_ = transform as RectTransform;
+			}
+			return rectTransform_;
+		}
+	}
+}

@@ -1,5 +1,4 @@
 
-using Extensions.MsgPack;
 
 using UnityEngine;
 

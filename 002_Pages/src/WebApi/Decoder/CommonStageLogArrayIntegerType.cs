@@ -1,6 +1,5 @@
 namespace WebApi.Decoder
 {
-    using JsonSchemaBakedClassGenerator.Yaml;
     
     /// <summary>
     /// Log entry whose whole payload is a bare integer array, not a map.

@@ -1,6 +1,5 @@
 namespace WebApi.Decoder
 {
-    using JsonSchemaBakedClassGenerator.Yaml;
     using System;
     using System.Linq;
     

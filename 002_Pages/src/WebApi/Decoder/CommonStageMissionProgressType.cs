@@ -1,6 +1,5 @@
 namespace WebApi.Decoder
 {
-    using JsonSchemaBakedClassGenerator.Yaml;
     using System.Linq;
     
     /// <summary>

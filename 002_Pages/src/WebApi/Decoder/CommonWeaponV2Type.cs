@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Isolation = UnisonObjects.IsolationOf;
 using JsonSchemaBakedClassGenerator;
 namespace WebApi.Decoder {
   /// <summary>

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Isolation = UnisonObjects.IsolationOf;
 using JsonSchemaBakedClassGenerator;
 namespace WebApi.Decoder {
   public sealed class CommonWeaponsType : BakedBase {

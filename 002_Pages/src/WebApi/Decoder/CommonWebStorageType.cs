@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Isolation = UnisonObjects.IsolationOf;
 using JsonSchemaBakedClassGenerator;
 namespace WebApi.Decoder {
   public sealed class CommonWebStorageType : BakedBase {

@@ -1,4 +1,3 @@
-using Isolation = UnisonObjects.IsolationOf;
 using JsonSchemaBakedClassGenerator;
 namespace WebApi.Decoder {
   /// <summary>

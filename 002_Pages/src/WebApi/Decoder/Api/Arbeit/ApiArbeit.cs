@@ -1,6 +1,5 @@
 using YamlSchemaBakedClassGenerator;
 using System.Linq;
-using ApiBase = WebApi.Decoder.Api.ApiBase;
 using System.Collections.Generic;
 using JsonSchemaBakedClassGenerator;
 
@@ -73,36 +72,36 @@ namespace WebApi.Decoder.Api.Arbeit
             {
             }
 
-            public global::WebApi.Decoder.Api.CommonArbeitProgressType ArbeitProgress
+            public global::WebApi.Decoder.CommonArbeitProgressType ArbeitProgress
             {
                 get
                 { 
                    object item = AsMapAny["arbeit_progress"];
-                   return item == null ? null : new global::WebApi.Decoder.Api.CommonArbeitProgressType(item);
+                   return item == null ? null : new global::WebApi.Decoder.CommonArbeitProgressType(item);
                 }
             }
 
-            public global::WebApi.Decoder.Api.CommonInventoryType Inventory
+            public global::WebApi.Decoder.CommonInventoryType Inventory
             {
                 get
                 { 
                    object item = AsMapAny["inventory"];
-                   return item == null ? null : new global::WebApi.Decoder.Api.CommonInventoryType(item);
+                   return item == null ? null : new global::WebApi.Decoder.CommonInventoryType(item);
                 }
             }
 
-            public global::WebApi.Decoder.Api.CommonResourceType Resource
+            public global::WebApi.Decoder.CommonResourceType Resource
             {
                 // This is the only section here guarded by a presence check. A missing key gives
                 // null, while a present key is wrapped even if its value is null.
-                get { return !AsMapAny.ContainsKey("resource") ? null : new global::WebApi.Decoder.Api.CommonResourceType(AsMapAny["resource"]); }
+                get { return !AsMapAny.ContainsKey("resource") ? null : new global::WebApi.Decoder.CommonResourceType(AsMapAny["resource"]); }
             }
 
             public IList<CommonRewardType> Rewards
             {
                 // A null element stays null in the list instead of being wrapped. ToList makes a
                 // new list on each access, so edits to it never reach the underlying map.
-                get { return asMapArrayAny("rewards").Select(i => i == null ? null : new global::WebApi.Decoder.Api.CommonRewardType(i)).ToList(); }
+                get { return asMapArrayAny("rewards").Select(i => i == null ? null : new global::WebApi.Decoder.CommonRewardType(i)).ToList(); }
             }
         }
     }
@@ -167,35 +166,35 @@ namespace WebApi.Decoder.Api.Arbeit
             {
             }
 
-            public global::WebApi.Decoder.Api.CommonArbeitProgressType ArbeitProgress
+            public global::WebApi.Decoder.CommonArbeitProgressType ArbeitProgress
             {
                 get
                 { 
                    object item = AsMapAny["arbeit_progress"];
-                   return item == null ? null : new global::WebApi.Decoder.Api.CommonArbeitProgressType(item);
+                   return item == null ? null : new global::WebApi.Decoder.CommonArbeitProgressType(item);
                 }
             }
 
-            public global::WebApi.Decoder.Api.CommonInventoryType Inventory
+            public global::WebApi.Decoder.CommonInventoryType Inventory
             {
                 get
                 { 
                    object item = AsMapAny["inventory"];
-                   return item == null ? null : new global::WebApi.Decoder.Api.CommonInventoryType(item);
+                   return item == null ? null : new global::WebApi.Decoder.CommonInventoryType(item);
                 }
             }
 
-            public global::WebApi.Decoder.Api.CommonResourceType Resource
+            public global::WebApi.Decoder.CommonResourceType Resource
             {
                 // Guarded by a presence check, so a missing resource section gives null.
-                get { return !AsMapAny.ContainsKey("resource") ? null : new global::WebApi.Decoder.Api.CommonResourceType(AsMapAny["resource"]); }
+                get { return !AsMapAny.ContainsKey("resource") ? null : new global::WebApi.Decoder.CommonResourceType(AsMapAny["resource"]); }
             }
 
             public IList<CommonRewardType> Rewards
             {
                 // Null entries are kept as null, and the returned list is a fresh copy on every
                 // read.
-                get { return asMapArrayAny("rewards").Select(i => i == null ? null : new global::WebApi.Decoder.Api.CommonRewardType(i)).ToList(); }
+                get { return asMapArrayAny("rewards").Select(i => i == null ? null : new global::WebApi.Decoder.CommonRewardType(i)).ToList(); }
             }
         }
     }
@@ -259,33 +258,33 @@ namespace WebApi.Decoder.Api.Arbeit
             {
             }
 
-            public global::WebApi.Decoder.Api.CommonArbeitProgressType ArbeitProgress
+            public global::WebApi.Decoder.CommonArbeitProgressType ArbeitProgress
             {
                 get
                 { 
                    object item = AsMapAny["arbeit_progress"];
-                   return item == null ? null : new global::WebApi.Decoder.Api.CommonArbeitProgressType(item);
+                   return item == null ? null : new global::WebApi.Decoder.CommonArbeitProgressType(item);
                 }
             }
 
-            public global::WebApi.Decoder.Api.CommonInventoryType Inventory
+            public global::WebApi.Decoder.CommonInventoryType Inventory
             {
                 get
                 { 
                    object item = AsMapAny["inventory"];
-                   return item == null ? null : new global::WebApi.Decoder.Api.CommonInventoryType(item);
+                   return item == null ? null : new global::WebApi.Decoder.CommonInventoryType(item);
                 }
             }
 
-            public global::WebApi.Decoder.Api.CommonResourceType Resource
+            public global::WebApi.Decoder.CommonResourceType Resource
             {
-                get { return !AsMapAny.ContainsKey("resource") ? null : new global::WebApi.Decoder.Api.CommonResourceType(AsMapAny["resource"]); }
+                get { return !AsMapAny.ContainsKey("resource") ? null : new global::WebApi.Decoder.CommonResourceType(AsMapAny["resource"]); }
             }
 
             public IList<CommonRewardType> Rewards
             {
                 // Null elements map to null; the list is rebuilt on each access.
-                get { return asMapArrayAny("rewards").Select(i => i == null ? null : new global::WebApi.Decoder.Api.CommonRewardType(i)).ToList(); }
+                get { return asMapArrayAny("rewards").Select(i => i == null ? null : new global::WebApi.Decoder.CommonRewardType(i)).ToList(); }
             }
         }
     }
@@ -349,21 +348,21 @@ namespace WebApi.Decoder.Api.Arbeit
             {
             }
 
-            public global::WebApi.Decoder.Api.CommonArbeitProgressType ArbeitProgress
+            public global::WebApi.Decoder.CommonArbeitProgressType ArbeitProgress
             {
                 get
                 { 
                    object item = AsMapAny["arbeit_progress"];
-                   return item == null ? null : new global::WebApi.Decoder.Api.CommonArbeitProgressType(item);
+                   return item == null ? null : new global::WebApi.Decoder.CommonArbeitProgressType(item);
                 }
             }
 
-            public global::WebApi.Decoder.Api.CommonInventoryType Inventory
+            public global::WebApi.Decoder.CommonInventoryType Inventory
             {
                 get
                 { 
                    object item = AsMapAny["inventory"];
-                   return item == null ? null : new global::WebApi.Decoder.Api.CommonInventoryType(item);
+                   return item == null ? null : new global::WebApi.Decoder.CommonInventoryType(item);
                 }
             }
         }
@@ -427,12 +426,12 @@ namespace WebApi.Decoder.Api.Arbeit
             {
             }
 
-            public global::WebApi.Decoder.Api.CommonArbeitProgressType ArbeitProgress
+            public global::WebApi.Decoder.CommonArbeitProgressType ArbeitProgress
             {
                 get
                 { 
                    object item = AsMapAny["arbeit_progress"];
-                   return item == null ? null : new global::WebApi.Decoder.Api.CommonArbeitProgressType(item);
+                   return item == null ? null : new global::WebApi.Decoder.CommonArbeitProgressType(item);
                 }
             }
         }

@@ -1,6 +1,5 @@
 using YamlSchemaBakedClassGenerator;
 using System.Linq;
-using ApiBase = WebApi.Decoder.Api.ApiBase;
 using System.Collections.Generic;
 using JsonSchemaBakedClassGenerator;
 
@@ -100,16 +99,16 @@ namespace WebApi.Decoder.Api.Armament
                 }
             }
 
-            public global::WebApi.Decoder.Api.CommonInventoryType Inventory2
+            public global::WebApi.Decoder.CommonInventoryType Inventory2
             {
                 // Optional: a missing key gives null, and a present key is always wrapped.
-                get { return !AsMapAny.ContainsKey("inventory2") ? null : new global::WebApi.Decoder.Api.CommonInventoryType(AsMapAny["inventory2"]); }
+                get { return !AsMapAny.ContainsKey("inventory2") ? null : new global::WebApi.Decoder.CommonInventoryType(AsMapAny["inventory2"]); }
             }
 
-            public global::WebApi.Decoder.Api.CommonTutorialProgressType TutorialProgress
+            public global::WebApi.Decoder.CommonTutorialProgressType TutorialProgress
             {
                 // Optional: a missing key gives null.
-                get { return !AsMapAny.ContainsKey("tutorial_progress") ? null : new global::WebApi.Decoder.Api.CommonTutorialProgressType(AsMapAny["tutorial_progress"]); }
+                get { return !AsMapAny.ContainsKey("tutorial_progress") ? null : new global::WebApi.Decoder.CommonTutorialProgressType(AsMapAny["tutorial_progress"]); }
             }
 
             /// <summary>
@@ -122,26 +121,26 @@ namespace WebApi.Decoder.Api.Armament
                 {
                 }
 
-                public global::WebApi.Decoder.Api.CommonEquipmentV2Type Equipment
+                public global::WebApi.Decoder.CommonEquipmentV2Type Equipment
                 {
                     // A missing key gives null. Presumably only one of equipment or weapon appears
                     // per reply, but the code checks each one independently.
-                    get { return !AsMapAny.ContainsKey("equipment") ? null : new global::WebApi.Decoder.Api.CommonEquipmentV2Type(AsMapAny["equipment"]); }
+                    get { return !AsMapAny.ContainsKey("equipment") ? null : new global::WebApi.Decoder.CommonEquipmentV2Type(AsMapAny["equipment"]); }
                 }
 
-                public global::WebApi.Decoder.Api.CommonResourceType Resource
+                public global::WebApi.Decoder.CommonResourceType Resource
                 {
                     get
                     { 
                        // Read without a presence check; a null value yields null.
                        object item = AsMapAny["resource"];
-                       return item == null ? null : new global::WebApi.Decoder.Api.CommonResourceType(item);
+                       return item == null ? null : new global::WebApi.Decoder.CommonResourceType(item);
                     }
                 }
 
-                public global::WebApi.Decoder.Api.CommonWeaponV2Type Weapon
+                public global::WebApi.Decoder.CommonWeaponV2Type Weapon
                 {
-                    get { return !AsMapAny.ContainsKey("weapon") ? null : new global::WebApi.Decoder.Api.CommonWeaponV2Type(AsMapAny["weapon"]); }
+                    get { return !AsMapAny.ContainsKey("weapon") ? null : new global::WebApi.Decoder.CommonWeaponV2Type(AsMapAny["weapon"]); }
                 }
             }
 
@@ -154,24 +153,24 @@ namespace WebApi.Decoder.Api.Armament
                 {
                 }
 
-                public global::WebApi.Decoder.Api.CommonEquipmentV2Type Equipment
+                public global::WebApi.Decoder.CommonEquipmentV2Type Equipment
                 {
-                    get { return !AsMapAny.ContainsKey("equipment") ? null : new global::WebApi.Decoder.Api.CommonEquipmentV2Type(AsMapAny["equipment"]); }
+                    get { return !AsMapAny.ContainsKey("equipment") ? null : new global::WebApi.Decoder.CommonEquipmentV2Type(AsMapAny["equipment"]); }
                 }
 
-                public global::WebApi.Decoder.Api.CommonResourceType Resource
+                public global::WebApi.Decoder.CommonResourceType Resource
                 {
                     get
                     { 
                        // Read without a presence check; a null value yields null.
                        object item = AsMapAny["resource"];
-                       return item == null ? null : new global::WebApi.Decoder.Api.CommonResourceType(item);
+                       return item == null ? null : new global::WebApi.Decoder.CommonResourceType(item);
                     }
                 }
 
-                public global::WebApi.Decoder.Api.CommonWeaponV2Type Weapon
+                public global::WebApi.Decoder.CommonWeaponV2Type Weapon
                 {
-                    get { return !AsMapAny.ContainsKey("weapon") ? null : new global::WebApi.Decoder.Api.CommonWeaponV2Type(AsMapAny["weapon"]); }
+                    get { return !AsMapAny.ContainsKey("weapon") ? null : new global::WebApi.Decoder.CommonWeaponV2Type(AsMapAny["weapon"]); }
                 }
             }
 
@@ -187,13 +186,13 @@ namespace WebApi.Decoder.Api.Armament
                 public IList<CommonAchievementMissionType> Achievements
                 {
                     // Null entries stay null, and each access builds a new list.
-                    get { return asMapArrayAny("achievements").Select(i => i == null ? null : new global::WebApi.Decoder.Api.CommonAchievementMissionType(i)).ToList(); }
+                    get { return asMapArrayAny("achievements").Select(i => i == null ? null : new global::WebApi.Decoder.CommonAchievementMissionType(i)).ToList(); }
                 }
 
                 public IList<CommonOfferboardMissionType> Offerboards
                 {
                     // Null entries stay null, and each access builds a new list.
-                    get { return asMapArrayAny("offerboards").Select(i => i == null ? null : new global::WebApi.Decoder.Api.CommonOfferboardMissionType(i)).ToList(); }
+                    get { return asMapArrayAny("offerboards").Select(i => i == null ? null : new global::WebApi.Decoder.CommonOfferboardMissionType(i)).ToList(); }
                 }
             }
         }
@@ -285,21 +284,21 @@ namespace WebApi.Decoder.Api.Armament
                 {
                 }
 
-                public global::WebApi.Decoder.Api.CommonCapacitiesType Capacities
+                public global::WebApi.Decoder.CommonCapacitiesType Capacities
                 {
                     get
                     { 
                        object item = AsMapAny["capacities"];
-                       return item == null ? null : new global::WebApi.Decoder.Api.CommonCapacitiesType(item);
+                       return item == null ? null : new global::WebApi.Decoder.CommonCapacitiesType(item);
                     }
                 }
 
-                public global::WebApi.Decoder.Api.CommonResourceType Resource
+                public global::WebApi.Decoder.CommonResourceType Resource
                 {
                     get
                     { 
                        object item = AsMapAny["resource"];
-                       return item == null ? null : new global::WebApi.Decoder.Api.CommonResourceType(item);
+                       return item == null ? null : new global::WebApi.Decoder.CommonResourceType(item);
                     }
                 }
             }
@@ -313,21 +312,21 @@ namespace WebApi.Decoder.Api.Armament
                 {
                 }
 
-                public global::WebApi.Decoder.Api.CommonCapacitiesType Capacities
+                public global::WebApi.Decoder.CommonCapacitiesType Capacities
                 {
                     get
                     { 
                        object item = AsMapAny["capacities"];
-                       return item == null ? null : new global::WebApi.Decoder.Api.CommonCapacitiesType(item);
+                       return item == null ? null : new global::WebApi.Decoder.CommonCapacitiesType(item);
                     }
                 }
 
-                public global::WebApi.Decoder.Api.CommonResourceType Resource
+                public global::WebApi.Decoder.CommonResourceType Resource
                 {
                     get
                     { 
                        object item = AsMapAny["resource"];
-                       return item == null ? null : new global::WebApi.Decoder.Api.CommonResourceType(item);
+                       return item == null ? null : new global::WebApi.Decoder.CommonResourceType(item);
                     }
                 }
             }
@@ -445,14 +444,14 @@ namespace WebApi.Decoder.Api.Armament
                 {
                 }
 
-                public global::WebApi.Decoder.Api.CommonEquipmentV2Type Equipment
+                public global::WebApi.Decoder.CommonEquipmentV2Type Equipment
                 {
-                    get { return !AsMapAny.ContainsKey("equipment") ? null : new global::WebApi.Decoder.Api.CommonEquipmentV2Type(AsMapAny["equipment"]); }
+                    get { return !AsMapAny.ContainsKey("equipment") ? null : new global::WebApi.Decoder.CommonEquipmentV2Type(AsMapAny["equipment"]); }
                 }
 
-                public global::WebApi.Decoder.Api.CommonWeaponV2Type Weapon
+                public global::WebApi.Decoder.CommonWeaponV2Type Weapon
                 {
-                    get { return !AsMapAny.ContainsKey("weapon") ? null : new global::WebApi.Decoder.Api.CommonWeaponV2Type(AsMapAny["weapon"]); }
+                    get { return !AsMapAny.ContainsKey("weapon") ? null : new global::WebApi.Decoder.CommonWeaponV2Type(AsMapAny["weapon"]); }
                 }
             }
 
@@ -465,14 +464,14 @@ namespace WebApi.Decoder.Api.Armament
                 {
                 }
 
-                public global::WebApi.Decoder.Api.CommonEquipmentV2Type Equipment
+                public global::WebApi.Decoder.CommonEquipmentV2Type Equipment
                 {
-                    get { return !AsMapAny.ContainsKey("equipment") ? null : new global::WebApi.Decoder.Api.CommonEquipmentV2Type(AsMapAny["equipment"]); }
+                    get { return !AsMapAny.ContainsKey("equipment") ? null : new global::WebApi.Decoder.CommonEquipmentV2Type(AsMapAny["equipment"]); }
                 }
 
-                public global::WebApi.Decoder.Api.CommonWeaponV2Type Weapon
+                public global::WebApi.Decoder.CommonWeaponV2Type Weapon
                 {
-                    get { return !AsMapAny.ContainsKey("weapon") ? null : new global::WebApi.Decoder.Api.CommonWeaponV2Type(AsMapAny["weapon"]); }
+                    get { return !AsMapAny.ContainsKey("weapon") ? null : new global::WebApi.Decoder.CommonWeaponV2Type(AsMapAny["weapon"]); }
                 }
             }
         }
@@ -556,12 +555,12 @@ namespace WebApi.Decoder.Api.Armament
                 }
             }
 
-            public global::WebApi.Decoder.Api.CommonInventoryType Inventory
+            public global::WebApi.Decoder.CommonInventoryType Inventory
             {
                 get
                 { 
                    object item = AsMapAny["inventory"];
-                   return item == null ? null : new global::WebApi.Decoder.Api.CommonInventoryType(item);
+                   return item == null ? null : new global::WebApi.Decoder.CommonInventoryType(item);
                 }
             }
 
@@ -574,14 +573,14 @@ namespace WebApi.Decoder.Api.Armament
                 {
                 }
 
-                public global::WebApi.Decoder.Api.CommonEquipmentV2Type Equipment
+                public global::WebApi.Decoder.CommonEquipmentV2Type Equipment
                 {
-                    get { return !AsMapAny.ContainsKey("equipment") ? null : new global::WebApi.Decoder.Api.CommonEquipmentV2Type(AsMapAny["equipment"]); }
+                    get { return !AsMapAny.ContainsKey("equipment") ? null : new global::WebApi.Decoder.CommonEquipmentV2Type(AsMapAny["equipment"]); }
                 }
 
-                public global::WebApi.Decoder.Api.CommonWeaponV2Type Weapon
+                public global::WebApi.Decoder.CommonWeaponV2Type Weapon
                 {
-                    get { return !AsMapAny.ContainsKey("weapon") ? null : new global::WebApi.Decoder.Api.CommonWeaponV2Type(AsMapAny["weapon"]); }
+                    get { return !AsMapAny.ContainsKey("weapon") ? null : new global::WebApi.Decoder.CommonWeaponV2Type(AsMapAny["weapon"]); }
                 }
             }
 
@@ -594,14 +593,14 @@ namespace WebApi.Decoder.Api.Armament
                 {
                 }
 
-                public global::WebApi.Decoder.Api.CommonEquipmentV2Type Equipment
+                public global::WebApi.Decoder.CommonEquipmentV2Type Equipment
                 {
-                    get { return !AsMapAny.ContainsKey("equipment") ? null : new global::WebApi.Decoder.Api.CommonEquipmentV2Type(AsMapAny["equipment"]); }
+                    get { return !AsMapAny.ContainsKey("equipment") ? null : new global::WebApi.Decoder.CommonEquipmentV2Type(AsMapAny["equipment"]); }
                 }
 
-                public global::WebApi.Decoder.Api.CommonWeaponV2Type Weapon
+                public global::WebApi.Decoder.CommonWeaponV2Type Weapon
                 {
-                    get { return !AsMapAny.ContainsKey("weapon") ? null : new global::WebApi.Decoder.Api.CommonWeaponV2Type(AsMapAny["weapon"]); }
+                    get { return !AsMapAny.ContainsKey("weapon") ? null : new global::WebApi.Decoder.CommonWeaponV2Type(AsMapAny["weapon"]); }
                 }
             }
         }
@@ -666,12 +665,12 @@ namespace WebApi.Decoder.Api.Armament
             {
             }
 
-            public global::WebApi.Decoder.Api.CommonInventoryType Inventory
+            public global::WebApi.Decoder.CommonInventoryType Inventory
             {
                 get
                 { 
                    object item = AsMapAny["inventory"];
-                   return item == null ? null : new global::WebApi.Decoder.Api.CommonInventoryType(item);
+                   return item == null ? null : new global::WebApi.Decoder.CommonInventoryType(item);
                 }
             }
 
@@ -691,13 +690,13 @@ namespace WebApi.Decoder.Api.Armament
                 get { return asMapArrayInteger("lost_weapon_numbers"); }
             }
 
-            public global::WebApi.Decoder.Api.CommonResourceType Resource
+            public global::WebApi.Decoder.CommonResourceType Resource
             {
                 get
                 { 
                    // Read without a presence check; a null value yields null.
                    object item = AsMapAny["resource"];
-                   return item == null ? null : new global::WebApi.Decoder.Api.CommonResourceType(item);
+                   return item == null ? null : new global::WebApi.Decoder.CommonResourceType(item);
                 }
             }
 
@@ -705,7 +704,7 @@ namespace WebApi.Decoder.Api.Armament
             {
                 // Unlike the arbeit replies, a missing rewards key here yields null rather than a
                 // list. Callers must therefore check for null before iterating.
-                get { return !AsMapAny.ContainsKey("rewards") ? null : asMapArrayAny("rewards").Select(i => i == null ? null : new global::WebApi.Decoder.Api.CommonRewardType(i)).ToList(); }
+                get { return !AsMapAny.ContainsKey("rewards") ? null : asMapArrayAny("rewards").Select(i => i == null ? null : new global::WebApi.Decoder.CommonRewardType(i)).ToList(); }
             }
         }
     }

@@ -1,5 +1,3 @@
-using BestHTTP.JSON;
-using BlowFishCS;
 using Ionic.Zlib;
 using System;
 using System.Collections;

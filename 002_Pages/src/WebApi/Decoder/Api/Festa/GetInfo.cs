@@ -1,4 +1,3 @@
-using SchemaBakeGenerator.Generated;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
@@ -49,27 +48,27 @@ namespace WebApi.Decoder.Api.Festa
 			{
 			}
 
-			public IList<WebApi.Decoder.Api.CommonFestaFacilityType> Facilities
+			public IList<WebApi.Decoder.CommonFestaFacilityType> Facilities
 			{
 				// A missing key gives a null list, not an empty one; a null element in the array
 				// stays null in the list instead of being wrapped.
-				get { return AsMapAny.ContainsKey("facilities") ? asMapArrayAny("facilities").Select(i => i != null ? new WebApi.Decoder.Api.CommonFestaFacilityType(i) : null).ToList() : null; }
+				get { return AsMapAny.ContainsKey("facilities") ? asMapArrayAny("facilities").Select(i => i != null ? new WebApi.Decoder.CommonFestaFacilityType(i) : null).ToList() : null; }
 			}
 
-			public WebApi.Decoder.Api.CommonFestaType Festa
+			public WebApi.Decoder.CommonFestaType Festa
 			{
 				// The key must be present, but a present key holding null gives a null object.
-				get { var s = AsMapAny["festa"]; return s == null ? null : new WebApi.Decoder.Api.CommonFestaType(s); }
+				get { var s = AsMapAny["festa"]; return s == null ? null : new WebApi.Decoder.CommonFestaType(s); }
 			}
 
-			public IList<WebApi.Decoder.Api.CommonFestaResouceType> FestaResources
+			public IList<WebApi.Decoder.CommonFestaResouceType> FestaResources
 			{
-				get { return AsMapAny.ContainsKey("festa_resources") ? asMapArrayAny("festa_resources").Select(i => i != null ? new WebApi.Decoder.Api.CommonFestaResouceType(i) : null).ToList() : null; }
+				get { return AsMapAny.ContainsKey("festa_resources") ? asMapArrayAny("festa_resources").Select(i => i != null ? new WebApi.Decoder.CommonFestaResouceType(i) : null).ToList() : null; }
 			}
 
-			public IList<WebApi.Decoder.Api.CommonFestaScenarioType> FestaScenarios
+			public IList<WebApi.Decoder.CommonFestaScenarioType> FestaScenarios
 			{
-				get { return AsMapAny.ContainsKey("festa_scenarios") ? asMapArrayAny("festa_scenarios").Select(i => i != null ? new WebApi.Decoder.Api.CommonFestaScenarioType(i) : null).ToList() : null; }
+				get { return AsMapAny.ContainsKey("festa_scenarios") ? asMapArrayAny("festa_scenarios").Select(i => i != null ? new WebApi.Decoder.CommonFestaScenarioType(i) : null).ToList() : null; }
 			}
 
 			public IList<string> GachaList
@@ -83,11 +82,11 @@ namespace WebApi.Decoder.Api.Festa
 				get { return asMapBoolean("is_first"); }
 			}
 
-			public WebApi.Decoder.Api.CommonFestaProductType Product
+			public WebApi.Decoder.CommonFestaProductType Product
 			{
 				// Presence only is checked here, so a key holding null is still wrapped rather
 				// than giving null.
-				get { return AsMapAny.ContainsKey("product") ? new WebApi.Decoder.Api.CommonFestaProductType(AsMapAny["product"]) : default(WebApi.Decoder.Api.CommonFestaProductType); }
+				get { return AsMapAny.ContainsKey("product") ? new WebApi.Decoder.CommonFestaProductType(AsMapAny["product"]) : default(WebApi.Decoder.CommonFestaProductType); }
 			}
 
 			public long UnreadCount
@@ -95,9 +94,9 @@ namespace WebApi.Decoder.Api.Festa
 				get { return asMapInteger("unread_count"); }
 			}
 
-			public WebApi.Decoder.Api.CommonUserFestaType UserFesta
+			public WebApi.Decoder.CommonUserFestaType UserFesta
 			{
-				get { var s = AsMapAny["user_festa"]; return s == null ? null : new WebApi.Decoder.Api.CommonUserFestaType(s); }
+				get { var s = AsMapAny["user_festa"]; return s == null ? null : new WebApi.Decoder.CommonUserFestaType(s); }
 			}
 		}
 

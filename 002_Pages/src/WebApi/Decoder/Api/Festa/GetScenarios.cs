@@ -1,4 +1,3 @@
-using SchemaBakeGenerator.Generated;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
@@ -50,9 +49,9 @@ namespace WebApi.Decoder.Api.Festa
 			/// <summary>
 			/// フェスタ情報
 			/// </summary>
-			public WebApi.Decoder.Api.CommonFestaType Festa
+			public WebApi.Decoder.CommonFestaType Festa
 			{
-				get { var s = AsMapAny["festa"]; return s == null ? null : new WebApi.Decoder.Api.CommonFestaType(s); }
+				get { var s = AsMapAny["festa"]; return s == null ? null : new WebApi.Decoder.CommonFestaType(s); }
 			}
 
 			public IList<CommonFestaScenarioType> FestaScenarios
@@ -62,9 +61,9 @@ namespace WebApi.Decoder.Api.Festa
 				get { return asMapArrayAny("festa_scenarios").Select(i => i != null ? new CommonFestaScenarioType(i) : null).ToList(); }
 			}
 
-			public WebApi.Decoder.Api.CommonUserFestaType UserFesta
+			public WebApi.Decoder.CommonUserFestaType UserFesta
 			{
-				get { var s = AsMapAny["user_festa"]; return s == null ? null : new WebApi.Decoder.Api.CommonUserFestaType(s); }
+				get { var s = AsMapAny["user_festa"]; return s == null ? null : new WebApi.Decoder.CommonUserFestaType(s); }
 			}
 		}
 

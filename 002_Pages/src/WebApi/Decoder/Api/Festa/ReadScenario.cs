@@ -1,4 +1,3 @@
-using SchemaBakeGenerator.Generated;
 using System.Text;
 
 namespace WebApi.Decoder.Api.Festa

@@ -1,4 +1,3 @@
-using SchemaBakeGenerator.Generated;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
@@ -65,29 +64,29 @@ namespace WebApi.Decoder.Api.Festa
 				/// <summary>
 				/// 報酬配列
 				/// </summary>
-				public IList<WebApi.Decoder.Api.CommonRewardType> Rewards
+				public IList<WebApi.Decoder.CommonRewardType> Rewards
 				{
 					// Elements that are null stay null, so callers must skip null entries.
-					get { return asMapArrayAny("rewards").Select(i => i != null ? new WebApi.Decoder.Api.CommonRewardType(i) : null).ToList(); }
+					get { return asMapArrayAny("rewards").Select(i => i != null ? new WebApi.Decoder.CommonRewardType(i) : null).ToList(); }
 				}
 			}
 
 			/// <summary>
 			/// フェスタ情報
 			/// </summary>
-			public WebApi.Decoder.Api.CommonFestaType Festa
+			public WebApi.Decoder.CommonFestaType Festa
 			{
-				get { var s = AsMapAny["festa"]; return s == null ? null : new WebApi.Decoder.Api.CommonFestaType(s); }
+				get { var s = AsMapAny["festa"]; return s == null ? null : new WebApi.Decoder.CommonFestaType(s); }
 			}
 
-			public IList<WebApi.Decoder.Api.CommonFestaScenarioType> FestaScenarios
+			public IList<WebApi.Decoder.CommonFestaScenarioType> FestaScenarios
 			{
-				get { return asMapArrayAny("festa_scenarios").Select(i => i != null ? new WebApi.Decoder.Api.CommonFestaScenarioType(i) : null).ToList(); }
+				get { return asMapArrayAny("festa_scenarios").Select(i => i != null ? new WebApi.Decoder.CommonFestaScenarioType(i) : null).ToList(); }
 			}
 
-			public WebApi.Decoder.Api.CommonInventoryType Inventory
+			public WebApi.Decoder.CommonInventoryType Inventory
 			{
-				get { var s = AsMapAny["inventory"]; return s == null ? null : new WebApi.Decoder.Api.CommonInventoryType(s); }
+				get { var s = AsMapAny["inventory"]; return s == null ? null : new WebApi.Decoder.CommonInventoryType(s); }
 			}
 
 			/// <summary>
@@ -98,9 +97,9 @@ namespace WebApi.Decoder.Api.Festa
 				get { return asMapString("new_unread_scenario_id"); }
 			}
 
-			public WebApi.Decoder.Api.CommonResourceType Resource
+			public WebApi.Decoder.CommonResourceType Resource
 			{
-				get { var s = AsMapAny["resource"]; return s == null ? null : new WebApi.Decoder.Api.CommonResourceType(s); }
+				get { var s = AsMapAny["resource"]; return s == null ? null : new WebApi.Decoder.CommonResourceType(s); }
 			}
 
 			/// <summary>
@@ -120,9 +119,9 @@ namespace WebApi.Decoder.Api.Festa
 				get { return asMapInteger("unread_count"); }
 			}
 
-			public WebApi.Decoder.Api.CommonUserFestaType UserFesta
+			public WebApi.Decoder.CommonUserFestaType UserFesta
 			{
-				get { var s = AsMapAny["user_festa"]; return s == null ? null : new WebApi.Decoder.Api.CommonUserFestaType(s); }
+				get { var s = AsMapAny["user_festa"]; return s == null ? null : new WebApi.Decoder.CommonUserFestaType(s); }
 			}
 		}
 

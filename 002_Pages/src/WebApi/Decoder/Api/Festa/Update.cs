@@ -1,4 +1,3 @@
-using SchemaBakeGenerator.Generated;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
@@ -67,23 +66,23 @@ namespace WebApi.Decoder.Api.Festa
 				/// <summary>
 				/// 報酬配列
 				/// </summary>
-				public IList<WebApi.Decoder.Api.CommonRewardType> Rewards
+				public IList<WebApi.Decoder.CommonRewardType> Rewards
 				{
-					get { return asMapArrayAny("rewards").Select(i => i != null ? new WebApi.Decoder.Api.CommonRewardType(i) : null).ToList(); }
+					get { return asMapArrayAny("rewards").Select(i => i != null ? new WebApi.Decoder.CommonRewardType(i) : null).ToList(); }
 				}
 			}
 
 			/// <summary>
 			/// フェスタ情報
 			/// </summary>
-			public WebApi.Decoder.Api.CommonFestaType Festa
+			public WebApi.Decoder.CommonFestaType Festa
 			{
-				get { var s = AsMapAny["festa"]; return s == null ? null : new WebApi.Decoder.Api.CommonFestaType(s); }
+				get { var s = AsMapAny["festa"]; return s == null ? null : new WebApi.Decoder.CommonFestaType(s); }
 			}
 
-			public WebApi.Decoder.Api.CommonInventoryType Inventory
+			public WebApi.Decoder.CommonInventoryType Inventory
 			{
-				get { var s = AsMapAny["inventory"]; return s == null ? null : new WebApi.Decoder.Api.CommonInventoryType(s); }
+				get { var s = AsMapAny["inventory"]; return s == null ? null : new WebApi.Decoder.CommonInventoryType(s); }
 			}
 
 			public bool IsFirst
@@ -98,9 +97,9 @@ namespace WebApi.Decoder.Api.Festa
 				get { return asMapArrayAny("reward_array").Select(i => i != null ? new Update.ResultType.RewardArrayType(i) : null).ToList(); }
 			}
 
-			public WebApi.Decoder.Api.CommonUserFestaType UserFesta
+			public WebApi.Decoder.CommonUserFestaType UserFesta
 			{
-				get { var s = AsMapAny["user_festa"]; return s == null ? null : new WebApi.Decoder.Api.CommonUserFestaType(s); }
+				get { var s = AsMapAny["user_festa"]; return s == null ? null : new WebApi.Decoder.CommonUserFestaType(s); }
 			}
 		}
 

@@ -1,4 +1,3 @@
-using SchemaBakeGenerator.Generated;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
@@ -56,15 +55,15 @@ namespace WebApi.Decoder.Api.Frontier
 				{
 				}
 
-				public WebApi.Decoder.Api.CommonFrontierType Frontier
+				public WebApi.Decoder.CommonFrontierType Frontier
 				{
-					get { var s = AsMapAny["frontier"]; return s == null ? null : new WebApi.Decoder.Api.CommonFrontierType(s); }
+					get { var s = AsMapAny["frontier"]; return s == null ? null : new WebApi.Decoder.CommonFrontierType(s); }
 				}
 
-				public IList<WebApi.Decoder.Api.CommonFrontierHexType> Hexes
+				public IList<WebApi.Decoder.CommonFrontierHexType> Hexes
 				{
 					// Required list; null elements are kept as null.
-					get { return asMapArrayAny("hexes").Select(i => i != null ? new WebApi.Decoder.Api.CommonFrontierHexType(i) : null).ToList(); }
+					get { return asMapArrayAny("hexes").Select(i => i != null ? new WebApi.Decoder.CommonFrontierHexType(i) : null).ToList(); }
 				}
 			}
 

@@ -1,4 +1,3 @@
-using SchemaBakeGenerator.Generated;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
@@ -57,48 +56,48 @@ namespace WebApi.Decoder.Api.Frontier
 				/// <summary>
 				/// ハードクリア時報酬受け取り後の場合はnull
 				/// </summary>
-				public IList<WebApi.Decoder.Api.CommonRewardType> AchievementRewards
+				public IList<WebApi.Decoder.CommonRewardType> AchievementRewards
 				{
 					// Null means the key was absent, not that there were no rewards; tell null
 					// apart from an empty list.
-					get { return AsMapAny.ContainsKey("achievement_rewards") ? asMapArrayAny("achievement_rewards").Select(i => i != null ? new WebApi.Decoder.Api.CommonRewardType(i) : null).ToList() : null; }
+					get { return AsMapAny.ContainsKey("achievement_rewards") ? asMapArrayAny("achievement_rewards").Select(i => i != null ? new WebApi.Decoder.CommonRewardType(i) : null).ToList() : null; }
 				}
 
 				/// <summary>
 				/// このマップで初めてもらえる報酬(すでに手にしている場合はnullになるので注意)
 				/// </summary>
-				public IList<WebApi.Decoder.Api.CommonRewardType> ClearRewards
+				public IList<WebApi.Decoder.CommonRewardType> ClearRewards
 				{
 					// Null when the key is absent, for example when the map's first reward was
 					// already taken as the comment above says.
-					get { return AsMapAny.ContainsKey("clear_rewards") ? asMapArrayAny("clear_rewards").Select(i => i != null ? new WebApi.Decoder.Api.CommonRewardType(i) : null).ToList() : null; }
+					get { return AsMapAny.ContainsKey("clear_rewards") ? asMapArrayAny("clear_rewards").Select(i => i != null ? new WebApi.Decoder.CommonRewardType(i) : null).ToList() : null; }
 				}
 
-				public WebApi.Decoder.Api.CommonFrontierType Frontier
+				public WebApi.Decoder.CommonFrontierType Frontier
 				{
-					get { var s = AsMapAny["frontier"]; return s == null ? null : new WebApi.Decoder.Api.CommonFrontierType(s); }
+					get { var s = AsMapAny["frontier"]; return s == null ? null : new WebApi.Decoder.CommonFrontierType(s); }
 				}
 
-				public IList<WebApi.Decoder.Api.CommonFrontierHexType> Hexes
+				public IList<WebApi.Decoder.CommonFrontierHexType> Hexes
 				{
-					get { return asMapArrayAny("hexes").Select(i => i != null ? new WebApi.Decoder.Api.CommonFrontierHexType(i) : null).ToList(); }
+					get { return asMapArrayAny("hexes").Select(i => i != null ? new WebApi.Decoder.CommonFrontierHexType(i) : null).ToList(); }
 				}
 
-				public WebApi.Decoder.Api.CommonInventoryType Inventory
+				public WebApi.Decoder.CommonInventoryType Inventory
 				{
 					// Presence check only: a missing key gives null, but a key holding null is
 					// still wrapped.
-					get { return AsMapAny.ContainsKey("inventory") ? new WebApi.Decoder.Api.CommonInventoryType(AsMapAny["inventory"]) : default(WebApi.Decoder.Api.CommonInventoryType); }
+					get { return AsMapAny.ContainsKey("inventory") ? new WebApi.Decoder.CommonInventoryType(AsMapAny["inventory"]) : default(WebApi.Decoder.CommonInventoryType); }
 				}
 
-				public WebApi.Decoder.Api.CommonMarchType March
+				public WebApi.Decoder.CommonMarchType March
 				{
-					get { var s = AsMapAny["march"]; return s == null ? null : new WebApi.Decoder.Api.CommonMarchType(s); }
+					get { var s = AsMapAny["march"]; return s == null ? null : new WebApi.Decoder.CommonMarchType(s); }
 				}
 
-				public WebApi.Decoder.Api.CommonResourceType Resource
+				public WebApi.Decoder.CommonResourceType Resource
 				{
-					get { return AsMapAny.ContainsKey("resource") ? new WebApi.Decoder.Api.CommonResourceType(AsMapAny["resource"]) : default(WebApi.Decoder.Api.CommonResourceType); }
+					get { return AsMapAny.ContainsKey("resource") ? new WebApi.Decoder.CommonResourceType(AsMapAny["resource"]) : default(WebApi.Decoder.CommonResourceType); }
 				}
 			}
 

@@ -1,4 +1,3 @@
-using SchemaBakeGenerator.Generated;
 using System.Text;
 
 namespace WebApi.Decoder.Api.Frontier
@@ -51,11 +50,11 @@ namespace WebApi.Decoder.Api.Frontier
 				{
 				}
 
-				public WebApi.Decoder.Api.CommonResourceType Resource
+				public WebApi.Decoder.CommonResourceType Resource
 				{
 					// Inside a present Detail the resource key is required; a null value gives
 					// null.
-					get { var s = AsMapAny["resource"]; return s == null ? null : new WebApi.Decoder.Api.CommonResourceType(s); }
+					get { var s = AsMapAny["resource"]; return s == null ? null : new WebApi.Decoder.CommonResourceType(s); }
 				}
 			}
 

@@ -2,8 +2,6 @@ using System;
 using System.Linq;
 using System.Collections;
 using System.Collections.Generic;
-using SchemaBakedTypes;
-using SchemaBakedEnums;
 
 namespace WebApi.Decoder.Api.Gacha {
 	/// <summary>

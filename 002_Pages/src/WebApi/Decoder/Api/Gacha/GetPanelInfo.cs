@@ -1,5 +1,3 @@
-using SchemaBakedTypes;
-using SchemaBakedEnums;
 
 namespace WebApi.Decoder.Api.Gacha {
 	/// <summary>

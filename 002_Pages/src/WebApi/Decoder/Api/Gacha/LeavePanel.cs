@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using SchemaBakedTypes;
-using SchemaBakedEnums;
 
 namespace WebApi.Decoder.Api.Gacha {
 	/// <summary>

@@ -1,8 +1,6 @@
 using System.Linq;
 using System.Collections;
 using System.Collections.Generic;
-using SchemaBakedTypes;
-using SchemaBakedEnums;
 
 namespace WebApi.Decoder.Api.Gacha {
 	/// <summary>

@@ -1,6 +1,5 @@
 using WebApi.Decoder.Api.Inbox;
 using System.Linq;
-using Report = Yaml.ApiAutoGen.Reports;
 
 namespace WebApi.Decoder.Api.Inbox
 {

@@ -1,5 +1,4 @@
 using WebApi.Decoder.Api.Matching;
-using Report = Yaml.ApiAutoGen.Reports;
 
 namespace WebApi.Decoder.Api.Matching
 {

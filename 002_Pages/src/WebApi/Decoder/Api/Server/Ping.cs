@@ -1,4 +1,3 @@
-using SampleApiSchema;
 
 namespace WebApi.Decoder.Api.Server
 {

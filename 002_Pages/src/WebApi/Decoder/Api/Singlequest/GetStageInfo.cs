@@ -1,6 +1,5 @@
 using System.Linq;
 using System.Collections.Generic;
-using SampleApiSchema;
 
 namespace WebApi.Decoder.Api.Singlequest
 {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 
-using WebApi.Unit;
 
 
 namespace WebApi.Decoder.Api.Unit

@@ -1,4 +1,3 @@
-using WebApi.User;
 
 
 namespace WebApi.Decoder.Api.User

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 
-using WebApi.User;
 
 
 namespace WebApi.Decoder.Api.User

@@ -1,0 +1,10 @@
+namespace WebApi.Decoder
+{
+    /// <summary>
+    /// メモカ
+    /// </summary>
+    public sealed class CommonMemocaType : JsonSchemaBakedClassGenerator.BakedBase
+    {
+        public CommonMemocaType(object yaml) : base(yaml) { }
+    }
+}

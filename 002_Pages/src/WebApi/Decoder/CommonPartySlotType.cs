@@ -1,0 +1,10 @@
+namespace WebApi.Decoder
+{
+    /// <summary>
+    /// パーティの枠
+    /// </summary>
+    public sealed class CommonPartySlotType : JsonSchemaBakedClassGenerator.BakedBase
+    {
+        public CommonPartySlotType(object yaml) : base(yaml) { }
+    }
+}

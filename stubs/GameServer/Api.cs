@@ -1,0 +1,160 @@
+// Stand-in for the game server's endpoints: the server list, server and maintenance status,
+// account create and login, and user/get_property, with plain data; selling endpoints answer as a
+// store that has not been paid. Unknown paths answer 404; apidebug/v2/server/error answers 500.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace GameServer
+{
+    sealed class Api
+    {
+        sealed class User
+        {
+            public string Token;
+            public string Uh;
+            public long UserId;
+            public long LoginId;
+            public string SessionId;
+        }
+
+        readonly Server server_;
+        readonly Dictionary<string, User> users_ = new Dictionary<string, User>();
+        readonly User guest_ = new User { Token = string.Empty, Uh = string.Empty, UserId = 1, SessionId = newHex(16) };
+        long nextUserId_ = 2;
+
+        public readonly List<string> Calls = new List<string>();
+
+        public Api(Server server)
+        {
+            server_ = server;
+        }
+
+        User find(string token)
+        {
+            lock (users_)
+            {
+                User user;
+                return users_.TryGetValue(token ?? string.Empty, out user) ? user : guest_;
+            }
+        }
+
+        /// <summary>
+        /// Keys a request may be ciphered with: the user's own, the client's default, and none.
+        /// </summary>
+        public IEnumerable<KeyValuePair<string, string>> KeysFor(string token)
+        {
+            var user = find(token);
+            if (!string.IsNullOrEmpty(user.Uh)) yield return new KeyValuePair<string, string>(user.Uh, Server.DefaultIV);
+            yield return new KeyValuePair<string, string>(Server.DefaultKey, Server.DefaultIV);
+            yield return new KeyValuePair<string, string>(string.Empty, string.Empty);
+        }
+
+        /// <summary>
+        /// The whole reply for a path, or null with an HTTP status for an error.
+        /// </summary>
+        public Dictionary<string, object> Answer(string path, Dictionary<string, object> param, string token, out int status)
+        {
+            lock (Calls) Calls.Add(path);
+            status = 200;
+            var user = find(token);
+            long resultCode = 0;
+            Dictionary<string, object> result;
+
+            switch (path)
+            {
+                case "reception/v2/access/go_through":
+                    result = map("envs", new List<object> { map(
+                        "name", "local",
+                        "api_address", server_.BaseUrl,
+                        "asset_address", server_.BaseUrl + "/asset/",
+                        "apk_address", string.Empty,
+                        "boot_mode", "pub",
+                        "db_version", "0",
+                        "ssl_pinning", false) });
+                    break;
+                case "api/v2/server/status":
+                    result = map("asset_version", assetVersion(), "limit_count", 100000L, "online_count", 0L, "statuses", new List<object>(), "versionup_status", 0L);
+                    break;
+                case "api/v2/server/maintenance_status":
+                    result = map("asset_version", assetVersion(), "statuses", new List<object>(), "versionup_status", 0L);
+                    break;
+                case "api/v2/server/ping":
+                    result = map("status", "pong");
+                    break;
+                case "api/v2/account/create":
+                    lock (users_)
+                    {
+                        user = new User { Token = newHex(16), Uh = newHex(16), UserId = nextUserId_++, LoginId = 1, SessionId = newHex(16) };
+                        users_[user.Token] = user;
+                    }
+                    result = map("token", user.Token, "uh", user.Uh, "user_id", user.UserId, "login_id", user.LoginId,
+                        "session_id", user.SessionId, "asset_version", assetVersion(), "tutorial_progress", tutorialProgress());
+                    break;
+                case "api/v2/account/login":
+                    user.SessionId = newHex(16);
+                    result = map("session_id", user.SessionId, "asset_version", assetVersion(), "tutorial_progress", tutorialProgress());
+                    break;
+                case "api/v2/user/get_property":
+                    result = map(
+                        "profile", map("user_id", user.UserId, "name", "Player" + user.UserId, "comment", string.Empty, "title_id", string.Empty,
+                            "level", 1L, "exp", 0L, "multi_level", 1L, "multi_exp", 0L, "last_login_at", now()),
+                        "resource", map("energy", 100L, "gacha_point", 0L, "gem", 0L, "gold", 0L),
+                        "tutorial_progress", tutorialProgress(),
+                        "parties", map(),
+                        "items", new List<object>(),
+                        "units", new List<object>(),
+                        "weapons", new List<object>(),
+                        "equipments", new List<object>());
+                    break;
+                case "apidebug/v2/server/error":
+                    status = 500;
+                    return null;
+                default:
+                    if (path.StartsWith("api/v2/payment/"))
+                    {
+                        // Nothing is ever paid for: code 1 with status 0 and no rewards.
+                        resultCode = 1;
+                        result = map("status", 0L);
+                        break;
+                    }
+                    status = 404;
+                    return null;
+            }
+
+            var reply = map("result_code", resultCode, "server_time", now(), "session_id", user.SessionId, "result", result);
+            object reqId;
+            if (param.TryGetValue("req_id", out reqId)) reply["req_id"] = reqId;
+            return reply;
+        }
+
+        static Dictionary<string, object> assetVersion()
+        {
+            return map("script", 0L, "sheet", 0L);
+        }
+
+        static Dictionary<string, object> tutorialProgress()
+        {
+            return map("main_id", string.Empty, "main_step", 0L, "frontier_id", string.Empty, "frontier_step", 0L, "flags", new List<object>());
+        }
+
+        static long now()
+        {
+            return DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+        }
+
+        static string newHex(int bytes)
+        {
+            var b = new byte[bytes];
+            System.Security.Cryptography.RandomNumberGenerator.Fill(b);
+            return string.Concat(b.Select(x => x.ToString("x2")));
+        }
+
+        static Dictionary<string, object> map(params object[] kv)
+        {
+            var d = new Dictionary<string, object>();
+            for (int i = 0; i < kv.Length; i += 2) d[(string)kv[i]] = kv[i + 1];
+            return d;
+        }
+    }
+}

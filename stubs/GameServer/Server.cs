@@ -1,0 +1,118 @@
+// Stand-in for the game's web API server and its server list ("reception"): an HTTP server on
+// 127.0.0.1 that reads the bodies WebApi.Client sends (MessagePack, ciphered as Brarovik.Cipher does,
+// or a JSON form) and answers the start-up endpoints with plain data in the same format.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Text;
+using System.Threading;
+
+namespace GameServer
+{
+    public sealed class Server : IDisposable
+    {
+        // The client's default key and IV (WebApi/Client.cs), used before a user has its own key.
+        public const string DefaultKey = "NETWORK_HASH_PLACEHOLDER_0000000";
+        public const string DefaultIV = "IV_PLACEHOLDER16";
+
+        readonly HttpListener listener_ = new HttpListener();
+        readonly Thread thread_;
+        readonly Api api_;
+
+        public int Port { get; private set; }
+        public string BaseUrl { get { return "http://127.0.0.1:" + Port; } }
+
+        /// <summary>Paths in the order they were called (tests read it).</summary>
+        public List<string> Calls { get { return api_.Calls; } }
+
+        public Server(int port)
+        {
+            Port = port;
+            api_ = new Api(this);
+            listener_.Prefixes.Add(BaseUrl + "/");
+            listener_.Start();
+            thread_ = new Thread(run) { IsBackground = true, Name = "GameServer" };
+            thread_.Start();
+        }
+
+        void run()
+        {
+            while (listener_.IsListening)
+            {
+                HttpListenerContext ctx;
+                try { ctx = listener_.GetContext(); }
+                catch (Exception) { return; }
+                ThreadPool.QueueUserWorkItem(_ => handle(ctx));
+            }
+        }
+
+        void handle(HttpListenerContext ctx)
+        {
+            try
+            {
+                var req = ctx.Request;
+                var res = ctx.Response;
+                var path = req.Url.AbsolutePath.TrimStart('/');
+                byte[] body;
+                using (var ms = new MemoryStream())
+                {
+                    req.InputStream.CopyTo(ms);
+                    body = ms.ToArray();
+                }
+
+                var isJson = (req.ContentType ?? string.Empty).StartsWith("application/x-www-form-urlencoded");
+                string key = null, iv = null;
+                var token = req.Headers["X-BRAROVIK-APP-SET-PT"] ?? string.Empty;
+                var param = isJson ? Body.ReadForm(body) : Body.ReadPacked(body, api_.KeysFor(token), out key, out iv);
+                if (param == null)
+                {
+                    reply(res, 400, "text/plain", Encoding.UTF8.GetBytes("unreadable body"), null);
+                    return;
+                }
+
+                int status;
+                var answer = api_.Answer(path, param, token, out status);
+                if (answer == null)
+                {
+                    reply(res, status, "text/plain", Encoding.UTF8.GetBytes(path + ": " + status), null);
+                    return;
+                }
+
+                if (isJson)
+                {
+                    reply(res, status, "application/json", Encoding.UTF8.GetBytes(Body.WriteJson(answer)), null);
+                }
+                else
+                {
+                    // The reply is Base64 text; with a key it is ciphered first and the header says so.
+                    var packed = Body.WritePacked(answer);
+                    var text = key == null ? Convert.ToBase64String(packed) : Convert.ToBase64String(Body.Cipher(key, iv, packed, true));
+                    reply(res, status, "text/plain", Encoding.ASCII.GetBytes(text), key == null ? null : "cipher");
+                }
+            }
+            catch (Exception ex)
+            {
+                try { reply(ctx.Response, 500, "text/plain", Encoding.UTF8.GetBytes(ex.Message), null); } catch (Exception) { }
+            }
+        }
+
+        static void reply(HttpListenerResponse res, int status, string contentType, byte[] body, string compressEncrypt)
+        {
+            res.StatusCode = status;
+            res.ContentType = contentType;
+            if (compressEncrypt != null)
+            {
+                res.Headers["x-compress-encrypt"] = compressEncrypt;
+            }
+            res.ContentLength64 = body.Length;
+            res.OutputStream.Write(body, 0, body.Length);
+            res.Close();
+        }
+
+        public void Dispose()
+        {
+            try { listener_.Stop(); listener_.Close(); } catch (Exception) { }
+        }
+    }
+}

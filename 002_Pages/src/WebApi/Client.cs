@@ -1238,7 +1238,7 @@ namespace WebApi
                 return false;
 
             var responseReq = (Request.Exception)webReq.Error;
-            Request.Result res = webReq.Result;
+            Request.Result res = responseReq.Result;
 
             string resultMessage = res.Message;
 

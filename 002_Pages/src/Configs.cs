@@ -7,7 +7,6 @@ using PMath;
 using WebApi;
 using Route;
 using Sound;
-using Network;
 using BestHTTP;
 using SocialService;
 using IO;

@@ -47,6 +47,9 @@ namespace UnityEngine
         {
             switch (channel) { case 0: uv = uvs.ToArray(); break; case 1: uv2 = uvs.ToArray(); break; case 2: uv3 = uvs.ToArray(); break; default: uv4 = uvs.ToArray(); break; }
         }
+        // Only x and y of wider coordinates are kept.
+        public void SetUVs(int channel, System.Collections.Generic.List<Vector3> uvs) { SetUVs(channel, uvs.ConvertAll(v => (Vector2)v)); }
+        public void SetUVs(int channel, System.Collections.Generic.List<Vector4> uvs) { SetUVs(channel, uvs.ConvertAll(v => (Vector2)v)); }
         public int blendShapeCount { get { return m_BlendShapes.Count; } }
         public string GetBlendShapeName(int shapeIndex) { return m_BlendShapes[shapeIndex]; }
         public void UploadMeshData(bool markNoLongerReadable) { }

@@ -31,11 +31,12 @@ namespace UnityEngine
             Messages.Call(mb, "OnDisable");
         }
 
+        // go and its descendants; with onlyActiveSelf, not those below a descendant that is itself inactive.
         static void Collect(GameObject go, List<GameObject> list, bool onlyActiveSelf)
         {
-            if (onlyActiveSelf && !go.m_ActiveSelf) return;
             list.Add(go);
-            foreach (var t in go.transform.m_Children.ToArray()) Collect(t.gameObject, list, onlyActiveSelf);
+            foreach (var t in go.transform.m_Children.ToArray())
+                if (!onlyActiveSelf || t.gameObject.m_ActiveSelf) Collect(t.gameObject, list, onlyActiveSelf);
         }
 
         // Called after the active state of go (or its parent) changed; wasActive is its activeInHierarchy before.
@@ -47,7 +48,7 @@ namespace UnityEngine
             Collect(go, list, true);
             foreach (var g in list)
             {
-                if (g.activeInHierarchy != now) continue;
+                if (now && !g.activeInHierarchy) continue;
                 foreach (var c in g.m_Components.ToArray())
                 {
                     if (!Object.IsAlive(c)) continue;

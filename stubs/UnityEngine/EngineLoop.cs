@@ -181,6 +181,7 @@ namespace UnityEngine
             PlayerPrefs.Reload();
             SceneManagement.SceneManager.ResetState();
             Input.ResetState();
+            Resources.ResetState();
             Raise(s_Resetting);
         }
     }

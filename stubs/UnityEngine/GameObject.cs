@@ -85,6 +85,8 @@ namespace UnityEngine
         public Component GetComponent(Type type)
         {
             foreach (var c in m_Components) if (IsAlive(c) && type.IsInstanceOfType(c)) return c;
+            // A placeholder prefab carries the component its user asks for.
+            if (m_IsPlaceholder && m_IsAsset && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract) return AddComponent(type);
             return null;
         }
         public Component GetComponent(string type)

@@ -7,7 +7,16 @@ namespace UnityEngine
     {
         public static Object Load(string path) { return Load(path, typeof(GameObject)); }
         public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
-        public static Object Load(string path, Type systemTypeInstance) { return Placeholder.Create(systemTypeInstance, path); }
+        static readonly System.Collections.Generic.Dictionary<string, Object> s_Loaded = new System.Collections.Generic.Dictionary<string, Object>();
+        // The same path and type give the same asset, as a loaded asset stays loaded.
+        public static Object Load(string path, Type systemTypeInstance)
+        {
+            string key = systemTypeInstance.FullName + ":" + path;
+            Object o;
+            if (!s_Loaded.TryGetValue(key, out o) || !Object.IsAlive(o)) s_Loaded[key] = o = Placeholder.Create(systemTypeInstance, path);
+            return o;
+        }
+        internal static void ResetState() { s_Loaded.Clear(); }
         public static ResourceRequest LoadAsync(string path) { return LoadAsync(path, typeof(GameObject)); }
         public static ResourceRequest LoadAsync<T>(string path) where T : Object { return LoadAsync(path, typeof(T)); }
         public static ResourceRequest LoadAsync(string path, Type type)

@@ -33,6 +33,7 @@ namespace UnityEngine
         public static void DrawLine(Vector3 start, Vector3 end) { }
         public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
         public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
+        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration, bool depthTest) { }
         public static void LogFormat(Object context, string format, params object[] args) { LogFormat(format, args); }
         public static void LogWarningFormat(Object context, string format, params object[] args) { LogWarningFormat(format, args); }
         public static void LogErrorFormat(Object context, string format, params object[] args) { LogErrorFormat(format, args); }

@@ -10,7 +10,11 @@ namespace UnityEngine
         public bool wordWrap { get; set; }
         public GUIStyleState normal { get; set; } = new GUIStyleState();
         public float fixedWidth { get; set; }
-        public float fixedHeight { get; set; }
-        public float CalcHeight(GUIContent content, float width) { return Mathf.Max(fixedHeight, fontSize > 0 ? fontSize * 1.2f : 16f); }
+        // One line a text line, of the font size (Unity's default 13 when unset); wrapping is not measured.
+        public float CalcHeight(GUIContent content, float width)
+        {
+            var text = content == null || content.text == null ? string.Empty : content.text;
+            return text.Split('\n').Length * (fontSize > 0 ? fontSize : 13);
+        }
     }
 }

@@ -16,5 +16,6 @@ namespace UnityEngine
             var text = content == null || content.text == null ? string.Empty : content.text;
             return text.Split('\n').Length * (fontSize > 0 ? fontSize : 13);
         }
+        public TextAnchor alignment { get; set; }
     }
 }

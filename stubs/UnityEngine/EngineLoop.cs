@@ -142,9 +142,14 @@ namespace UnityEngine
             var engine = typeof(Object).Assembly;
             foreach (var asm in AppDomain.CurrentDomain.GetAssemblies())
             {
-                if (asm != engine && Array.FindIndex(asm.GetReferencedAssemblies(), n => n.Name == engine.GetName().Name) < 0) continue;
                 Type[] types;
-                try { types = asm.GetTypes(); } catch (ReflectionTypeLoadException e) { types = e.Types; }
+                try
+                {
+                    if (asm != engine && Array.FindIndex(asm.GetReferencedAssemblies(), n => n.Name == engine.GetName().Name) < 0) continue;
+                    types = asm.GetTypes();
+                }
+                catch (ReflectionTypeLoadException e) { types = e.Types; }
+                catch (NotSupportedException) { continue; }
                 foreach (var t in types)
                 {
                     if (t == null) continue;

@@ -7,7 +7,7 @@ namespace UnityEngine
     public partial class Object
     {
         static int s_NextId;
-        int m_InstanceID = ++s_NextId;
+        int m_InstanceID = System.Threading.Interlocked.Increment(ref s_NextId);
         string m_Name = "";
         internal bool m_Destroyed;
         internal bool m_DestroyPending;

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Canvas: the root of a UI; keeps its camera and sort order (nothing is drawn).
+// Stand-in for Unity's UnityEngine.Canvas: the root of a UI; keeps its camera (nothing is drawn).
 namespace UnityEngine
 {
     [RequireComponent(typeof(RectTransform))]

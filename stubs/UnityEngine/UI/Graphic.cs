@@ -20,6 +20,7 @@ namespace UnityEngine.UI
 
         Canvas m_Canvas;
         CanvasRenderer m_CanvasRenderer;
+        Mesh m_Mesh;
         bool m_VertsDirty, m_MaterialDirty;
 
 
@@ -112,13 +113,13 @@ namespace UnityEngine.UI
             if (rectTransform != null && rectTransform.rect.width >= 0f && rectTransform.rect.height >= 0f) OnPopulateMesh(vh);
             foreach (var effect in GetComponents<BaseMeshEffect>())
                 if (effect.IsActive()) effect.ModifyMesh(vh);
-            var mesh = new Mesh();
+            if (m_Mesh == null) m_Mesh = new Mesh();
             var stream = new List<UIVertex>();
             vh.GetUIVertexStream(stream);
             var positions = new Vector3[stream.Count];
             for (int i = 0; i < stream.Count; ++i) positions[i] = stream[i].position;
-            mesh.vertices = positions;
-            canvasRenderer.SetMesh(mesh);
+            m_Mesh.vertices = positions;
+            canvasRenderer.SetMesh(m_Mesh);
         }
 
         protected virtual void UpdateMaterial()
@@ -176,6 +177,7 @@ namespace UnityEngine.UI
         {
             base.OnEnable();
             m_Canvas = null;
+            m_Mesh = null;
             GraphicRegistry.RegisterGraphicForCanvas(canvas, this);
             SetAllDirty();
         }

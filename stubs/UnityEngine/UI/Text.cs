@@ -8,7 +8,6 @@ namespace UnityEngine.UI
         [SerializeField] int m_FontSize = 14;
         [SerializeField] TextAnchor m_Alignment = TextAnchor.UpperLeft;
         [SerializeField] HorizontalWrapMode m_HorizontalOverflow = HorizontalWrapMode.Wrap;
-        [SerializeField] VerticalWrapMode m_VerticalOverflow = VerticalWrapMode.Truncate;
         [SerializeField] float m_LineSpacing = 1f;
         [SerializeField] bool m_RichText = true;
 
@@ -82,10 +81,8 @@ namespace UnityEngine.UI
                 color = color,
                 lineSpacing = m_LineSpacing,
                 richText = m_RichText,
-                scaleFactor = 1f,
                 textAnchor = m_Alignment,
                 horizontalOverflow = m_HorizontalOverflow,
-                verticalOverflow = m_VerticalOverflow,
                 pivot = rectTransform.pivot,
             };
         }

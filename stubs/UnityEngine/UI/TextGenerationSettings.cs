@@ -8,9 +8,7 @@ namespace UnityEngine
         public int fontSize;
         public float lineSpacing;
         public bool richText;
-        public float scaleFactor;
         public TextAnchor textAnchor;
-        public VerticalWrapMode verticalOverflow;
         public HorizontalWrapMode horizontalOverflow;
         public Vector2 generationExtents;
         public Vector2 pivot;

@@ -1,6 +1,4 @@
 using UnityEngine;
-using Network;
-using Gs2;
 using System;
 
 /// <summary>

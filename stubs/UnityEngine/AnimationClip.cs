@@ -6,9 +6,9 @@ namespace UnityEngine
     public partial class AnimationClip : Object
     {
         public float length { get; set; }
-        public float frameRate { get; set; } = 30f;
         public WrapMode wrapMode { get; set; }
         public bool legacy { get; set; }
         public AnimationEvent[] events { get; set; } = new AnimationEvent[0];
+        public void AddEvent(AnimationEvent evt) { var list = new System.Collections.Generic.List<AnimationEvent>(events); list.Add(evt); events = list.ToArray(); }
     }
 }

@@ -11,28 +11,29 @@ namespace UniRx
         static MainThreadDispatcher instance;
         static Subject<Unit> quit = new Subject<Unit>();
 
-        static MainThreadDispatcher Instance
+        static MainThreadDispatcher Ensure()
         {
-            get
+            if (instance == null)
             {
-                if (instance == null)
-                {
-                    var go = new GameObject("MainThreadDispatcher");
-                    DontDestroyOnLoad(go);
-                    instance = go.AddComponent<MainThreadDispatcher>();
-                }
-                return instance;
+                var go = new GameObject("MainThreadDispatcher");
+                DontDestroyOnLoad(go);
+                instance = go.AddComponent<MainThreadDispatcher>();
             }
+            return instance;
         }
 
-        internal static Coroutine Run(IEnumerator routine) { return Instance.StartCoroutine(routine); }
+        internal static Coroutine Run(IEnumerator routine) { return Ensure().StartCoroutine(routine); }
 
         internal static void Stop(Coroutine coroutine)
         {
             if (coroutine != null && instance != null) instance.StopCoroutine(coroutine);
         }
 
-        public static IObservable<Unit> OnApplicationQuitAsObservable() { return quit; }
+        public static IObservable<Unit> OnApplicationQuitAsObservable()
+        {
+            Ensure();
+            return quit;
+        }
 
         void OnApplicationQuit()
         {

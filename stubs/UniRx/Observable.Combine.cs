@@ -114,25 +114,29 @@ namespace UniRx
             return Concat(new[] { first }.Concat(seconds));
         }
 
-        public static IObservable<T> Concat<T>(this IEnumerable<IObservable<T>> sources)
+        public static IObservable<T> Concat<T>(this IEnumerable<IObservable<T>> sources) { return sources.ToObservable().Concat(); }
+
+        // Subscribes to each inner stream once the one before it has completed.
+        public static IObservable<T> Concat<T>(this IObservable<IObservable<T>> sources)
         {
             return Create<T>(o =>
             {
-                var e = sources.GetEnumerator();
-                var serial = new SerialDisposable();
+                var gate = new object();
+                var queue = new Queue<IObservable<T>>();
+                var inner = new SerialDisposable();
+                bool running = false, outerDone = false;
                 Action next = null;
                 next = () =>
                 {
-                    if (serial.IsDisposed) return;
-                    bool has;
-                    try { has = e.MoveNext(); } catch (Exception ex) { o.OnError(ex); return; }
-                    if (!has) { o.OnCompleted(); return; }
+                    if (queue.Count == 0) { running = false; if (outerDone) o.OnCompleted(); return; }
+                    running = true;
                     var d = new SingleAssignmentDisposable();
-                    serial.Disposable = d;
-                    d.Disposable = e.Current.Subscribe(o.OnNext, o.OnError, () => next());
+                    inner.Disposable = d;
+                    d.Disposable = queue.Dequeue().Subscribe(o.OnNext, o.OnError, () => { lock (gate) next(); });
                 };
-                next();
-                return serial;
+                var outer = sources.Subscribe(x => { lock (gate) { queue.Enqueue(x); if (!running) next(); } }, o.OnError,
+                    () => { lock (gate) { outerDone = true; if (!running) o.OnCompleted(); } });
+                return new CompositeDisposable(outer, inner);
             });
         }
 

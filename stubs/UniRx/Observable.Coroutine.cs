@@ -82,6 +82,11 @@ namespace UniRx
             return source.SelectMany(FromCoroutine(selector));
         }
 
+        public static IObservable<Unit> SelectMany<T>(this IObservable<T> source, Func<T, IEnumerator> selector, bool publishEveryYield)
+        {
+            return source.SelectMany(x => FromCoroutine(() => selector(x), publishEveryYield));
+        }
+
         // Steps the routine at once and then at every tick; a yielded IEnumerator is stepped in place until it ends.
         static IObservable<T> RunMicroCoroutine<T>(Func<IObserver<T>, CancellationToken, IEnumerator> coroutine, FrameCountType type, bool publishUnitAtEnd)
         {
@@ -170,6 +175,8 @@ namespace UniRx
         {
             return StartAsCoroutine(source, onResult, null, cancel);
         }
+
+        public static IEnumerator ToCoroutine<T>(this IObservable<T> source) { return StartAsCoroutine(source); }
 
         // Waits a frame at a time for the last value; an error goes to onError, or is thrown when there is none.
         public static IEnumerator StartAsCoroutine<T>(this IObservable<T> source, Action<T> onResult, Action<Exception> onError, CancellationToken cancel = default(CancellationToken))

@@ -1,4 +1,4 @@
-// Stand-in for UniRx's UniRx.Tuple: immutable groups of one to three values (Item1..ItemN).
+// Stand-in for UniRx's UniRx.Tuple: immutable value groups (structs) of one to three values (Item1..ItemN).
 namespace UniRx
 {
     public static class Tuple
@@ -8,24 +8,24 @@ namespace UniRx
         public static Tuple<T1, T2, T3> Create<T1, T2, T3>(T1 item1, T2 item2, T3 item3) { return new Tuple<T1, T2, T3>(item1, item2, item3); }
     }
 
-    public class Tuple<T1>
+    public struct Tuple<T1>
     {
         public Tuple(T1 item1) { Item1 = item1; }
-        public T1 Item1 { get; private set; }
+        public T1 Item1 { get; }
     }
 
-    public class Tuple<T1, T2>
+    public struct Tuple<T1, T2>
     {
         public Tuple(T1 item1, T2 item2) { Item1 = item1; Item2 = item2; }
-        public T1 Item1 { get; private set; }
-        public T2 Item2 { get; private set; }
+        public T1 Item1 { get; }
+        public T2 Item2 { get; }
     }
 
-    public class Tuple<T1, T2, T3>
+    public struct Tuple<T1, T2, T3>
     {
         public Tuple(T1 item1, T2 item2, T3 item3) { Item1 = item1; Item2 = item2; Item3 = item3; }
-        public T1 Item1 { get; private set; }
-        public T2 Item2 { get; private set; }
-        public T3 Item3 { get; private set; }
+        public T1 Item1 { get; }
+        public T2 Item2 { get; }
+        public T3 Item3 { get; }
     }
 }

@@ -31,7 +31,8 @@ namespace UniRx
                 var cancel = new BooleanDisposable();
                 var handle = MainThreadDispatcher.Run(Guard(coroutine(o, new CancellationToken(cancel)), cancel, o.OnError,
                     onYield == null ? null : (Action)(() => onYield(o)), onEnd == null ? null : (Action)(() => onEnd(o))));
-                return Disposable.Create(() => { cancel.Dispose(); MainThreadDispatcher.Stop(handle); });
+                // The coroutine may be the caller (it ended the stream), so it is stopped outside its own step.
+                return Disposable.Create(() => { cancel.Dispose(); UnityEngine.EngineLoop.Post(() => MainThreadDispatcher.Stop(handle)); });
             });
         }
 

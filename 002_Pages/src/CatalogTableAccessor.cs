@@ -10,6 +10,8 @@ using System;
 /// </summary>
 public sealed class CatalogTableAccessor 
 {
+	public static CatalogTableAccessor Instance { get { return Singleton<CatalogTableAccessor>.Instance; } }
+	public static CatalogTableAccessor InstanceOrNull { get { return Singleton<CatalogTableAccessor>.InstanceOrNull; } }
 	/// <summary>
 	/// Maps the CRC32 of each catalog key back to the key, filled in the constructor.
 	/// </summary>

@@ -3,6 +3,7 @@
 /// </summary>
 public class Tutorial_FlagTableAccessor : MsgPackTable.Tutorial_FlagTableAccessorBase
 {
+	public static Tutorial_FlagTableAccessor Instance { get { return Singleton<Tutorial_FlagTableAccessor>.Instance; } }
 	public Tutorial_FlagTableAccessor()
 		: base("tutorial_flag", false)
 	{

@@ -25,7 +25,7 @@ public abstract class Quest_LevelTableAccessor : MsgPackTable.Quest_LevelTableAc
 		{
 			// Unknown id reports an error, then returns an empty array instead of null.
 			Error.stop("invalid id:" + id);
-			return Statics.empAry<uint>();
+			return Container.Statics.empAry<uint>();
 		}
 		return ret;
 	}

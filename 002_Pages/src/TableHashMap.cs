@@ -36,6 +36,14 @@ public class TableHashMap : IDisposable
 		return null;
 	}
 
+	/// <summary>
+	/// The hash a key is looked up by (its CRC32), whether or not the table holds it.
+	/// </summary>
+	public uint getHashFromKey(string key)
+	{
+		return PMath.CRC32.compute(key, uint.MaxValue);
+	}
+
 	protected void resetHash2KeyMap(string[] keys)
 	{
 		hash2Key_ = new Dictionary<uint, string>(keys.Length);

@@ -2,6 +2,7 @@ using MsgPackTable;
 
 public class PresentTableAccessor : PresentTableAccessorBase
 {
+	public static PresentTableAccessor Instance { get { return Singleton<PresentTableAccessor>.Instance; } }
 	/// <summary>
 	/// Loads the "present" table, not from Resources.
 	/// </summary>

@@ -1,5 +1,6 @@
 public class Weapon_RecipeTableAccessor : MsgPackTable.Weapon_RecipeTableAccessorBase
 {
+	public static Weapon_RecipeTableAccessor Instance { get { return Singleton<Weapon_RecipeTableAccessor>.Instance; } }
 	public Weapon_RecipeTableAccessor()
 		: base("weapon_recipe", false)
 	{

@@ -60,13 +60,13 @@ namespace Common.LoginBonusWin
 		private Animator anim_;
 
 		[SerializeField]
-		private UI.UITextEx title_;
+		private global::UI.UITextEx title_;
 
 		[SerializeField]
-		private UI.UITextEx comment_;
+		private global::UI.UITextEx comment_;
 
 		[SerializeField]
-		private UI.UITextEx heldPeriod_;
+		private global::UI.UITextEx heldPeriod_;
 
 		[SerializeField]
 		private TexClusterForImage.ImageWithTexCluster banner_;
@@ -87,10 +87,10 @@ namespace Common.LoginBonusWin
 		private RectTransform rotObj_;
 
 		[SerializeField]
-		private UI.UIButtonEx closeBtn_;
+		private global::UI.UIButtonEx closeBtn_;
 
 		[SerializeField]
-		private UI.UIGraphicPointerInsideChecker bgPIC_;
+		private global::UI.UIGraphicPointerInsideChecker bgPIC_;
 
 		/**
 		 * アニメーション完了フラグ

@@ -31,16 +31,16 @@ namespace Common.LoginBonusWin
 		private CatalogIcon.AutoHandler icon_;
 
 		[SerializeField]
-		private UI.UIGraphicPointerInsideChecker insideChecker_;
+		private global::UI.UIGraphicPointerInsideChecker insideChecker_;
 
 		[SerializeField]
-		private UI.UIButtonEx btn_;
+		private global::UI.UIButtonEx btn_;
 
 		[SerializeField]
 		private GameObject packageObj_;
 
 		[SerializeField]
-		private UI.UITextEx day_;
+		private global::UI.UITextEx day_;
         
 		[Serializable]
 		private class TglObj
@@ -72,7 +72,7 @@ namespace Common.LoginBonusWin
 
 		public long Amount { get; private set; }
 
-		public UI.UIButtonEx Btn { get { return btn_; } }
+		public global::UI.UIButtonEx Btn { get { return btn_; } }
 
 		/* アニメ進行 */
 		private static int animTrans_g = 0;	//変更

@@ -11,22 +11,22 @@ namespace Common.LoginBonusWin
 	public sealed class RewardWin : Sub.UI.SimpleWindow.SimpleWindow.BodyBase
 	{
 		[SerializeField]
-		private UI.UIGraphicPointerInsideChecker pointerInsideChecker_;
+		private global::UI.UIGraphicPointerInsideChecker pointerInsideChecker_;
 
 		[SerializeField]
 		private RectTransform iconRoot_;
 
 		[SerializeField]
-		private UI.UITextEx name_;
+		private global::UI.UITextEx name_;
 
 		[SerializeField]
-		private UI.NumericText.CountUpFx amount_;
+		private global::UI.NumericText.CountUpFx amount_;
 
 		[SerializeField]
-		private UI.UIButtonEx closeBtn_;
+		private global::UI.UIButtonEx closeBtn_;
 
 		[SerializeField]
-		private UI.UIButtonEx iconBtn_;
+		private global::UI.UIButtonEx iconBtn_;
 
 		private CatalogIcon.Root icon_ = null;
 

@@ -26,7 +26,7 @@ namespace Common.MultiOverlay
 		//プロパティー
 		//=====================================
 		[SerializeField] private Animator	anim_;
-		[SerializeField] private UI.NumericText.Root	timer_;
+		[SerializeField] private global::UI.NumericText.Root	timer_;
 		[SerializeField] private GameObject	root_;
 		[SerializeField] private Param hostPrm_;
 		[SerializeField] private Param guestPrm_;

@@ -12,7 +12,7 @@ namespace Common.MultiOverlay
 		//=====================================
 		//プロパティー
 		//=====================================
-		[SerializeField] private UI.UIGraphicPointerInsideChecker	gpic_;
+		[SerializeField] private global::UI.UIGraphicPointerInsideChecker	gpic_;
 		[SerializeField] private GameObject	root_;
 		private	float	timer_		= 0;	//無操作の経過時間
 		private float	timeLimit_	= 0;	//表示までの時間

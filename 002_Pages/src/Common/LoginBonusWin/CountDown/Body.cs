@@ -11,11 +11,11 @@ namespace Common.LoginBonusWin.CountDown
 	public class Body : MonoBehaviourEx
 	{
 		[UnityEngine.SerializeField]
-		private UI.NumericText.Root date_;
+		private global::UI.NumericText.Root date_;
 		[UnityEngine.SerializeField]
-		private UI.NumericText.Root hour_;
+		private global::UI.NumericText.Root hour_;
 		[UnityEngine.SerializeField]
-		private UI.NumericText.Root minute_;
+		private global::UI.NumericText.Root minute_;
 		[UnityEngine.SerializeField]
 		private Animator anim_;
 		/// <summary>

@@ -675,7 +675,7 @@ namespace Sub.UI.FastScrollHolder
 					centerIndex = index / lineCount;
 					break;
 				default:
-					Sub.Diagnostics.Error.stop();
+					Diagnostics.Error.stop();
 					break;
 				}
 

@@ -291,7 +291,7 @@ namespace WebApi
                 var kind = Native.checkRootedDevice();
                 loginArgs_["jailbreak"] = AppInfo.IsRoot || (kind != Native.InjusticeKind.MASK_NONE);
                 loginArgs_["debugger"] = AppInfo.IsDebuggerConnected;
-                loginArgs_["emulator"] = ((int)kind & (int)Native.InjusticeKind.Emulator) != 0;
+                loginArgs_["emulator"] = ((int)kind & (int)Native.InjusticeKind.MASK_ON_BLUESTACKS) != 0;
             }
             catch (System.Exception) { }
         }

@@ -96,16 +96,9 @@ namespace GameServer
                     result = map("session_id", user.SessionId, "asset_version", assetVersion(), "tutorial_progress", tutorialProgress());
                     break;
                 case "api/v2/user/get_property":
-                    result = map(
-                        "profile", map("user_id", user.UserId, "name", "Player" + user.UserId, "comment", string.Empty, "title_id", string.Empty,
-                            "level", 1L, "exp", 0L, "multi_level", 1L, "multi_exp", 0L, "last_login_at", now()),
-                        "resource", map("energy", 100L, "gacha_point", 0L, "gem", 0L, "gold", 0L),
-                        "tutorial_progress", tutorialProgress(),
-                        "parties", map(),
-                        "items", new List<object>(),
-                        "units", new List<object>(),
-                        "weapons", new List<object>(),
-                        "equipments", new List<object>());
+                    // Each part of the user is sent when its "need_<part>" flag is set.
+                    result = property(user).Where(kv => param.ContainsKey("need_" + kv.Key) && true.Equals(param["need_" + kv.Key]))
+                        .ToDictionary(kv => kv.Key, kv => kv.Value);
                     break;
                 case "apidebug/v2/server/error":
                     status = 500;
@@ -126,6 +119,25 @@ namespace GameServer
             object reqId;
             if (param.TryGetValue("req_id", out reqId)) reply["req_id"] = reqId;
             return reply;
+        }
+
+        static Dictionary<string, object> property(User user)
+        {
+            var d = map(
+                "profile", map("user_id", user.UserId, "name", "Player" + user.UserId, "comment", string.Empty, "title_id", string.Empty,
+                    "level", 1L, "exp", 0L, "multi_level", 1L, "multi_exp", 0L, "last_login_at", now()),
+                "resource", map("energy", 100L, "gacha_point", 0L, "gem", 0L, "gold", 0L),
+                "max_resource", map("energy", 100L, "gold", 99999999L),
+                "capacities", map("accessory", 100L, "armament", 100L, "armament_extension", 0L, "costume", 100L, "cube", 100L, "memoca", 100L, "memoca_extension", 0L),
+                "setting", map("parental_pass", 0L, "push_notify", 0L, "stopper", 0L),
+                "tutorial_progress", tutorialProgress(),
+                "parties", map());
+            foreach (var list in new[] { "actresses", "units", "weapons", "equipments", "accessories", "costumes", "items", "memocas", "titles",
+                "item_effects", "olders", "expiration_items", "analyze_orders", "exchange_resources", "festa_resources", "arbeit_projects" })
+            {
+                d[list] = new List<object>();
+            }
+            return d;
         }
 
         static Dictionary<string, object> assetVersion()

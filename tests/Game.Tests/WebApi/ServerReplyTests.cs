@@ -40,7 +40,7 @@ namespace Game.Tests.WebApi
             {
                 // A client that has not logged in yet ciphers with an empty key and IV.
                 var res = post(server, "api/v2/user/get_property", string.Empty, string.Empty,
-                    new Dictionary<string, object> { { "d", "device" }, { "req_id", 7u } });
+                    new Dictionary<string, object> { { "d", "device" }, { "req_id", 7u }, { "need_profile", true }, { "need_resource", true } });
 
                 Assert.Equal("cipher", res.Headers.GetValues("x-compress-encrypt").Single());
                 var bytes = Brarovik.Cipher.DecryptRJ128Byte(string.Empty, string.Empty, res.Content.ReadAsStringAsync().Result);

@@ -3,11 +3,8 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using LOperation;
 using UnityEngine;
 using UniRx;
-using Common.GameScreen;
-using Configs;
 
 namespace Common.UniversalFader
 {

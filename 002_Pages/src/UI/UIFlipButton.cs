@@ -38,7 +38,7 @@ namespace UI
 				{
 					this.sprite_ = sprite;
 					useColor_ = color.HasValue;
-					color_ = color.HasValue ? color.Value : Color.white;
+					color_ = color.HasValue ? color.Value : UnityEngine.Color.white;
 				}
 				
 				

@@ -8,6 +8,7 @@ using System;
 /// </summary>
 public class Hanger_MotionTableAccessor : MsgPackTable.Hanger_MotionTableAccessorBase
 {
+	public static Hanger_MotionTableAccessor Instance { get { return Singleton<Hanger_MotionTableAccessor>.Instance; } }
 	//--------------------------------------
 	public struct EvalResult
 	{

@@ -1,6 +1,7 @@
 
 public class SkilldetailTableAccessor : MsgPackTable.SkilldetailTableAccessorBase
 {
+	public static SkilldetailTableAccessor Instance { get { return Singleton<SkilldetailTableAccessor>.Instance; } }
 	/// <summary>
 	/// Binds the fixed table name "skillDetail".
 	/// </summary>

@@ -3,6 +3,7 @@
 /// </summary>
 public class Tutorial_TipsTableAccessor : MsgPackTable.Tutorial_TipsTableAccessorBase
 {
+	public static Tutorial_TipsTableAccessor Instance { get { return Singleton<Tutorial_TipsTableAccessor>.Instance; } }
 	public Tutorial_TipsTableAccessor()
 		: base("tutorial_tips", false)
 	{

@@ -3,6 +3,7 @@
 /// </summary>
 public sealed class Weapon_CostTableAccessor
 {
+	public static Weapon_CostTableAccessor Instance { get { return Singleton<Weapon_CostTableAccessor>.Instance; } }
 	private int[][] cache_;
 
 	public Weapon_CostTableAccessor()

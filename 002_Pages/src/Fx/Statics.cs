@@ -8,7 +8,7 @@ namespace Fx
 		/// Reads the render target back into a CPU-side ARGB32 texture without mipmaps; by default
 		/// the source is released and destroyed, so the caller must not use it afterwards.
 		/// </summary>
-		public static Texture2D convertTexture2DFromRenderTexture(RenderTexture src, bool isDestroy=true)
+		public static Texture2D convertTexture2DFromRenderTexture(this RenderTexture src, bool isDestroy=true)
 		{
 			Texture2D ret = new Texture2D (src.width, src.height, TextureFormat.ARGB32, false);
 			RenderTexture.active = src;

@@ -32,5 +32,22 @@ namespace Game.Tests.Unity
             Assert.True(EngineLoop.RunUntil(() => queue.Count == 0, 5));
             Assert.Equal(new[] { 0, 1, 2, 3, 4 }, ran);
         }
+
+        [Fact]
+        public void ACallbackThatThrowsEndsTheFramesBatchAndIsNotRetried()
+        {
+            EngineLoop.Reset();
+            var queue = new GameObject("loader").AddComponent<LoadingCallbackQueue>();
+            var ran = new List<int>();
+            queue.add(() => ran.Add(1));
+            queue.add(() => { ran.Add(2); throw new System.InvalidOperationException("load failed"); });
+            queue.add(() => ran.Add(3));
+
+            EngineLoop.Frame();
+            Assert.Equal(new[] { 1, 2 }, ran);
+            Assert.Equal(1, queue.Count);
+            EngineLoop.Frame();
+            Assert.Equal(new[] { 1, 2, 3 }, ran);
+        }
     }
 }

@@ -2,6 +2,7 @@ using MsgPackTable;
 
 public class Festa_FacilityTableAccessor : Festa_FacilityTableAccessorBase
 {
+	public static Festa_FacilityTableAccessor Instance { get { return Singleton<Festa_FacilityTableAccessor>.Instance; } }
 	/// <summary>
 	/// Loads the "festa_facility" table, not from Resources.
 	/// </summary>

@@ -11,6 +11,7 @@ using System.Linq;
 /// </summary>
 public sealed class ShoteventTableAccessor : TableHashMap
 {
+	public static ShoteventTableAccessor Instance { get { return Singleton<ShoteventTableAccessor>.Instance; } }
 	Dictionary<char, MsgPackTable.ShoteventTableAccessorBase> accessors_;
 	int mergeCount_;
 	string[] mergeKeys_;

@@ -6,6 +6,9 @@ using System.Collections.Generic;
 /// </summary>
 public class Weapon_BaseTableAccessor : MsgPackTable.Weapon_BaseTableAccessorBase, Armament_TableAccessor
 {
+	public static Weapon_BaseTableAccessor Instance { get { return Singleton<Weapon_BaseTableAccessor>.Instance; } }
+	public static Weapon_BaseTableAccessor InstanceOrNull { get { return Singleton<Weapon_BaseTableAccessor>.InstanceOrNull; } }
+	public static void create() { Singleton<Weapon_BaseTableAccessor>.create(); }
 	/// <summary>
 	/// These enum values differ from the raw table codes, which are 1 for Short and 2 for Long.
 	/// </summary>

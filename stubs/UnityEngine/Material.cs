@@ -46,5 +46,6 @@ namespace UnityEngine
         public void SetTextureOffset(int nameID, Vector2 value) { SetTextureOffset("#" + nameID, value); }
         public Vector2 GetTextureOffset(string name) { object v; return m_Props.TryGetValue(Shader.PropertyToID(name + "_ST.offset"), out v) ? (Vector2)v : Vector2.zero; }
         public bool SetPass(int pass) { return true; }
+        public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { SetTextureOffset("_MainTex", value); } }
     }
 }

@@ -63,6 +63,18 @@ namespace UnityEngine
             }
         }
 
+        // Tells the enabled scripts of go (and, with children, of its active descendants) that its transform changed.
+        internal static void Notify(GameObject go, string message, bool children)
+        {
+            if (!go.activeInHierarchy) return;
+            foreach (var c in go.m_Components.ToArray())
+            {
+                var mb = c as MonoBehaviour;
+                if (mb != null && mb.m_EnableCalled && Object.IsAlive(mb)) Messages.Call(mb, message);
+            }
+            if (children) foreach (var t in go.transform.m_Children.ToArray()) Notify(t.gameObject, message, true);
+        }
+
         internal static void DestroyGameObject(GameObject go)
         {
             if (go.m_Destroyed) return;

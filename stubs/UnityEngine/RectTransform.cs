@@ -17,6 +17,18 @@ namespace UnityEngine
             m_AnchorMin = rt.m_AnchorMin; m_AnchorMax = rt.m_AnchorMax; m_Pivot = rt.m_Pivot; m_SizeDelta = rt.m_SizeDelta;
         }
 
+        // Tells the scripts when the size changed, and the stretched children whose size follows it.
+        void SizeChanged(Vector2 before)
+        {
+            if (rect.size == before) return;
+            Life.Notify(gameObject, "OnRectTransformDimensionsChange", false);
+            foreach (var c in m_Children)
+            {
+                var rt = c as RectTransform;
+                if (rt != null && rt.m_AnchorMin != rt.m_AnchorMax) rt.SizeChanged(new Vector2(float.NaN, float.NaN));
+            }
+        }
+
         Rect ParentRect { get { var p = parent as RectTransform; return p != null ? p.rect : new Rect(0f, 0f, 0f, 0f); } }
         Vector2 AnchorReference
         {
@@ -28,10 +40,10 @@ namespace UnityEngine
             }
         }
 
-        public Vector2 anchorMin { get { return m_AnchorMin; } set { var ap = anchoredPosition; m_AnchorMin = value; anchoredPosition = ap; } }
-        public Vector2 anchorMax { get { return m_AnchorMax; } set { var ap = anchoredPosition; m_AnchorMax = value; anchoredPosition = ap; } }
+        public Vector2 anchorMin { get { return m_AnchorMin; } set { var size = rect.size; var ap = anchoredPosition; m_AnchorMin = value; anchoredPosition = ap; SizeChanged(size); } }
+        public Vector2 anchorMax { get { return m_AnchorMax; } set { var size = rect.size; var ap = anchoredPosition; m_AnchorMax = value; anchoredPosition = ap; SizeChanged(size); } }
         public Vector2 pivot { get { return m_Pivot; } set { var ap = anchoredPosition; m_Pivot = value; anchoredPosition = ap; } }
-        public Vector2 sizeDelta { get { return m_SizeDelta; } set { m_SizeDelta = value; } }
+        public Vector2 sizeDelta { get { return m_SizeDelta; } set { var size = rect.size; m_SizeDelta = value; SizeChanged(size); } }
 
         public Vector2 anchoredPosition
         {
@@ -60,7 +72,7 @@ namespace UnityEngine
             set
             {
                 var d = value - offsetMin;
-                m_SizeDelta -= d;
+                sizeDelta -= d;
                 anchoredPosition += Vector2.Scale(d, Vector2.one - m_Pivot);
             }
         }
@@ -70,7 +82,7 @@ namespace UnityEngine
             set
             {
                 var d = value - offsetMax;
-                m_SizeDelta += d;
+                sizeDelta += d;
                 anchoredPosition += Vector2.Scale(d, m_Pivot);
             }
         }
@@ -97,7 +109,7 @@ namespace UnityEngine
             float parentSize = i == 0 ? pr.width : pr.height;
             var sd = m_SizeDelta;
             sd[i] = size - parentSize * (m_AnchorMax[i] - m_AnchorMin[i]);
-            m_SizeDelta = sd;
+            sizeDelta = sd;
         }
     }
 }

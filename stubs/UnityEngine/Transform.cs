@@ -108,6 +108,7 @@ namespace UnityEngine
             for (var p = parent; p != null; p = p.m_Parent) if (p == this) return;
             var pos = position; var rot = rotation; var scale = lossyScale;
             bool wasActive = gameObject.activeInHierarchy;
+            var old = m_Parent;
             if (m_Parent != null) m_Parent.m_Children.Remove(this);
             m_Parent = parent;
             if (parent != null) parent.m_Children.Add(this);
@@ -118,6 +119,9 @@ namespace UnityEngine
                 localScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
             }
             Life.HierarchyChanged(gameObject, wasActive);
+            Life.Notify(gameObject, "OnTransformParentChanged", true);
+            if (old != null) Life.Notify(old.gameObject, "OnTransformChildrenChanged", false);
+            if (parent != null) Life.Notify(parent.gameObject, "OnTransformChildrenChanged", false);
         }
 
         public int GetSiblingIndex() { return m_Parent == null ? 0 : m_Parent.m_Children.IndexOf(this); }

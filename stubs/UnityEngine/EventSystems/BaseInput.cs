@@ -3,6 +3,7 @@ namespace UnityEngine.EventSystems
 {
     public partial class BaseInput : UIBehaviour
     {
+        public virtual bool mousePresent { get { return Input.mousePresent; } }
         public virtual Vector2 mousePosition { get { return Input.mousePosition; } }
         public virtual int touchCount { get { return Input.touchCount; } }
 

@@ -140,15 +140,21 @@ namespace UnityEngine.EventSystems
             }
         }
 
-        // Each touch of this frame: press or release, then move and drag; false when there is none.
+        // Each touch of this frame: it enters what it lands on and is pressed, then released (and leaves) or moved and
+        // dragged; false when there is none.
         internal bool ProcessTouches()
         {
             for (int i = 0; i < input.touchCount; ++i)
             {
                 bool pressed, released;
                 var pointer = GetTouchPointerEventData(input.GetTouch(i), out pressed, out released);
+                if (pressed) HandlePointerExitAndEnter(pointer, pointer.pointerCurrentRaycast.gameObject);
                 ProcessPress(pointer, pressed, released);
-                if (released) RemovePointerData(pointer);
+                if (released)
+                {
+                    HandlePointerExitAndEnter(pointer, null);
+                    RemovePointerData(pointer);
+                }
                 else
                 {
                     ProcessMove(pointer);

@@ -1,11 +1,11 @@
-// Stand-in for Unity's UnityEngine.EventSystems.StandaloneInputModule: sends UI events for touches, or else the mouse.
+// Stand-in for Unity's UnityEngine.EventSystems.StandaloneInputModule: sends UI events for touches, or else the mouse when there is one.
 namespace UnityEngine.EventSystems
 {
     public partial class StandaloneInputModule : PointerInputModule
     {
         public override void Process()
         {
-            if (ProcessTouches()) return;
+            if (ProcessTouches() || !input.mousePresent) return;
             var left = GetMousePointerEventData(0).GetButtonState(PointerEventData.InputButton.Left).eventData;
             ProcessPress(left.buttonData, left.PressedThisFrame(), left.ReleasedThisFrame());
             ProcessMove(left.buttonData);

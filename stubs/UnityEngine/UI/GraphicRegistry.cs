@@ -18,10 +18,12 @@ namespace UnityEngine.UI
             if (!list.Contains(graphic)) list.Add(graphic);
         }
 
+        // The graphic may have moved under another canvas since it was registered: then it is looked for in every list.
         public static void UnregisterGraphicForCanvas(Canvas c, Graphic graphic)
         {
             List<Graphic> list;
-            if (s_Graphics.TryGetValue((object)c ?? s_NoCanvas, out list)) list.Remove(graphic);
+            if (s_Graphics.TryGetValue((object)c ?? s_NoCanvas, out list) && list.Remove(graphic)) return;
+            foreach (var l in s_Graphics.Values) l.Remove(graphic);
         }
 
         public static IList<Graphic> GetGraphicsForCanvas(Canvas canvas)

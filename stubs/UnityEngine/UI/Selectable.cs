@@ -15,7 +15,6 @@ namespace UnityEngine.UI
         [SerializeField] bool m_Interactable = true;
         [SerializeField] Graphic m_TargetGraphic;
 
-        bool m_GroupsAllowInteraction = true;
         bool isPointerInside, isPointerDown;
 
         public Transition transition { get { return m_Transition; } set { m_Transition = value; } }
@@ -49,20 +48,11 @@ namespace UnityEngine.UI
         // Interactable when this control is and no enabled CanvasGroup above it forbids it.
         public virtual bool IsInteractable()
         {
-            return m_GroupsAllowInteraction && m_Interactable;
-        }
-
-        void UpdateGroups()
-        {
-            bool allow = true;
-            for (var t = transform; t != null && allow; t = t.parent)
-            {
+            if (!m_Interactable) return false;
+            for (var t = transform; t != null; t = t.parent)
                 foreach (var g in t.GetComponents<CanvasGroup>())
-                    if (g.enabled && !g.interactable) allow = false;
-            }
-            if (allow == m_GroupsAllowInteraction) return;
-            m_GroupsAllowInteraction = allow;
-            EvaluateAndTransitionToSelectionState(true);
+                    if (g.enabled && !g.interactable) return false;
+            return true;
         }
 
         protected override void Awake()
@@ -73,7 +63,6 @@ namespace UnityEngine.UI
         protected override void OnEnable()
         {
             base.OnEnable();
-            UpdateGroups();
             isPointerDown = false;
             DoStateTransition(currentSelectionState, true);
         }
@@ -83,12 +72,6 @@ namespace UnityEngine.UI
             isPointerInside = isPointerDown = false;
             DoStateTransition(SelectionState.Normal, true);
             base.OnDisable();
-        }
-
-        protected override void OnTransformParentChanged()
-        {
-            base.OnTransformParentChanged();
-            UpdateGroups();
         }
 
         // Nothing is drawn here: the tint, sprite swap or animation of a state is left to overriders.
@@ -110,7 +93,6 @@ namespace UnityEngine.UI
         public virtual void OnPointerDown(PointerEventData eventData)
         {
             if (eventData.button != PointerEventData.InputButton.Left) return;
-            UpdateGroups();
             if (IsInteractable() && EventSystem.current != null) EventSystem.current.SetSelectedGameObject(gameObject, eventData);
             isPointerDown = true;
             EvaluateAndTransitionToSelectionState(false);

@@ -5,8 +5,6 @@ namespace UniRx
     {
         readonly ICancelable source;
 
-        public static readonly CancellationToken None = new CancellationToken();
-
         public CancellationToken(ICancelable source) { this.source = source; }
 
         public bool IsCancellationRequested { get { return source != null && source.IsDisposed; } }

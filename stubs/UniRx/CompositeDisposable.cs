@@ -1,22 +1,20 @@
-// Stand-in for UniRx's UniRx.CompositeDisposable: a group of disposables disposed together.
+// Stand-in for UniRx's UniRx.CompositeDisposable: a group of disposables (a collection initializer fills it)
+// disposed together; one added after the group is disposed is disposed at once.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 
 namespace UniRx
 {
-    public sealed class CompositeDisposable : ICollection<IDisposable>, ICancelable
+    public sealed class CompositeDisposable : ICancelable, IEnumerable<IDisposable>
     {
         readonly object gate = new object();
         readonly List<IDisposable> items;
 
         public CompositeDisposable() { items = new List<IDisposable>(); }
         public CompositeDisposable(params IDisposable[] disposables) { items = new List<IDisposable>(disposables); }
-        public CompositeDisposable(IEnumerable<IDisposable> disposables) { items = new List<IDisposable>(disposables); }
 
         public bool IsDisposed { get; private set; }
-        public int Count { get { lock (gate) return items.Count; } }
-        public bool IsReadOnly { get { return false; } }
 
         public void Add(IDisposable item)
         {
@@ -54,8 +52,6 @@ namespace UniRx
             Clear();
         }
 
-        public bool Contains(IDisposable item) { lock (gate) return items.Contains(item); }
-        public void CopyTo(IDisposable[] array, int arrayIndex) { lock (gate) items.CopyTo(array, arrayIndex); }
         public IEnumerator<IDisposable> GetEnumerator() { lock (gate) return new List<IDisposable>(items).GetEnumerator(); }
         IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
     }

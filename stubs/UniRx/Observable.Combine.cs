@@ -29,7 +29,7 @@ namespace UniRx
                 var values = new T[sources.Length];
                 var done = new bool[sources.Length];
                 int left = sources.Length;
-                var list = Observer.Create<IList<T>>(_ => { }, o.OnError);
+                var list = Observer.Create<IList<T>>(_ => { }, o.OnError, Observer.Nop);
                 return SubscribeAll(sources, list, (i, x) => values[i] = x, i =>
                 {
                     if (done[i]) return;
@@ -67,8 +67,6 @@ namespace UniRx
             });
         }
 
-        public static IObservable<IList<T>> Zip<T>(this IEnumerable<IObservable<T>> sources) { return Zip(sources.ToArray()); }
-
         public static IObservable<R> Zip<L, M, R>(this IObservable<L> left, IObservable<M> right, Func<L, M, R> selector)
         {
             return Zip(left.Select(x => (object)x), right.Select(x => (object)x)).Select(l => selector((L)l[0], (M)l[1]));
@@ -102,19 +100,17 @@ namespace UniRx
 
         public static IObservable<IList<T>> CombineLatest<T>(this IEnumerable<IObservable<T>> sources) { return CombineLatest(sources.ToArray()); }
 
-        public static IObservable<R> CombineLatest<L, M, R>(this IObservable<L> left, IObservable<M> right, Func<L, M, R> selector)
+        public static IObservable<R> CombineLatest<A, B, C, D, R>(this IObservable<A> a, IObservable<B> b, IObservable<C> c, IObservable<D> d,
+            Func<A, B, C, D, R> selector)
         {
-            return CombineLatest(left.Select(x => (object)x), right.Select(x => (object)x)).Select(l => selector((L)l[0], (M)l[1]));
+            return CombineLatest(a.Select(x => (object)x), b.Select(x => (object)x), c.Select(x => (object)x), d.Select(x => (object)x))
+                .Select(l => selector((A)l[0], (B)l[1], (C)l[2], (D)l[3]));
         }
-
-        public static IObservable<T> Concat<T>(params IObservable<T>[] sources) { return Concat((IEnumerable<IObservable<T>>)sources); }
 
         public static IObservable<T> Concat<T>(this IObservable<T> first, params IObservable<T>[] seconds)
         {
-            return Concat(new[] { first }.Concat(seconds));
+            return Enumerable.Concat(new[] { first }, seconds).ToObservable().Concat();
         }
-
-        public static IObservable<T> Concat<T>(this IEnumerable<IObservable<T>> sources) { return sources.ToObservable().Concat(); }
 
         // Subscribes to each inner stream once the one before it has completed.
         public static IObservable<T> Concat<T>(this IObservable<IObservable<T>> sources)
@@ -140,13 +136,9 @@ namespace UniRx
             });
         }
 
-        public static IObservable<T> Merge<T>(params IObservable<T>[] sources) { return Merge((IEnumerable<IObservable<T>>)sources); }
-
         public static IObservable<T> Merge<T>(this IEnumerable<IObservable<T>> sources) { return sources.ToObservable().SelectMany(x => x); }
 
         public static IObservable<T> Merge<T>(this IObservable<IObservable<T>> sources) { return sources.SelectMany(x => x); }
-
-        public static IObservable<T> Amb<T>(params IObservable<T>[] sources) { return Amb((IEnumerable<IObservable<T>>)sources); }
 
         public static IObservable<T> Amb<T>(this IEnumerable<IObservable<T>> sources)
         {

@@ -149,7 +149,7 @@ namespace UniRx
 
         public static ObservableYieldInstruction<T> ToYieldInstruction<T>(this IObservable<T> source)
         {
-            return new ObservableYieldInstruction<T>(source, true, CancellationToken.None);
+            return new ObservableYieldInstruction<T>(source, true, default(CancellationToken));
         }
 
         public static ObservableYieldInstruction<T> ToYieldInstruction<T>(this IObservable<T> source, CancellationToken cancel)
@@ -159,7 +159,7 @@ namespace UniRx
 
         public static ObservableYieldInstruction<T> ToYieldInstruction<T>(this IObservable<T> source, bool throwOnError)
         {
-            return new ObservableYieldInstruction<T>(source, throwOnError, CancellationToken.None);
+            return new ObservableYieldInstruction<T>(source, throwOnError, default(CancellationToken));
         }
 
         public static ObservableYieldInstruction<T> ToYieldInstruction<T>(this IObservable<T> source, bool throwOnError, CancellationToken cancel)

@@ -1,5 +1,5 @@
-// Stand-in for UniRx's UniRx.Observable (operators): Select, SelectMany, Where, First, Last, Take, TakeWhile,
-// Skip, SkipWhile, Do, Finally, Repeat, DistinctUntilChanged, Buffer, AsUnitObservable. An exception thrown
+// Stand-in for UniRx's UniRx.Observable (operators): Select, SelectMany, Where, First, Take, TakeWhile,
+// SkipWhile, Do, Finally, DistinctUntilChanged, Buffer. An exception thrown
 // by a caller's delegate becomes OnError.
 using System;
 using System.Collections.Generic;
@@ -77,21 +77,6 @@ namespace UniRx
             return source.Where(predicate).First();
         }
 
-        public static IObservable<T> Last<T>(this IObservable<T> source)
-        {
-            return Create<T>(o =>
-            {
-                bool has = false;
-                T last = default(T);
-                return source.Subscribe(x => { has = true; last = x; }, o.OnError, () =>
-                {
-                    if (!has) { o.OnError(new InvalidOperationException("sequence is empty")); return; }
-                    o.OnNext(last);
-                    o.OnCompleted();
-                });
-            });
-        }
-
         public static IObservable<T> Take<T>(this IObservable<T> source, int count)
         {
             if (count == 0) return Empty<T>();
@@ -118,15 +103,6 @@ namespace UniRx
             }, o.OnError, o.OnCompleted));
         }
 
-        public static IObservable<T> Skip<T>(this IObservable<T> source, int count)
-        {
-            return Create<T>(o =>
-            {
-                int left = count;
-                return source.Subscribe(x => { if (left > 0) left--; else o.OnNext(x); }, o.OnError, o.OnCompleted);
-            });
-        }
-
         public static IObservable<T> SkipWhile<T>(this IObservable<T> source, Func<T, bool> predicate)
         {
             return Create<T>(o =>
@@ -145,35 +121,11 @@ namespace UniRx
 
         public static IObservable<T> Do<T>(this IObservable<T> source, Action<T> onNext)
         {
-            return Do(source, onNext, null, null);
-        }
-
-        public static IObservable<T> Do<T>(this IObservable<T> source, Action<T> onNext, Action<Exception> onError)
-        {
-            return Do(source, onNext, onError, null);
-        }
-
-        public static IObservable<T> Do<T>(this IObservable<T> source, Action<T> onNext, Action<Exception> onError, Action onCompleted)
-        {
             return Create<T>(o => source.Subscribe(x =>
             {
                 try { onNext(x); } catch (Exception e) { o.OnError(e); return; }
                 o.OnNext(x);
-            }, e =>
-            {
-                if (onError != null)
-                {
-                    try { onError(e); } catch (Exception e2) { o.OnError(e2); return; }
-                }
-                o.OnError(e);
-            }, () =>
-            {
-                if (onCompleted != null)
-                {
-                    try { onCompleted(); } catch (Exception e) { o.OnError(e); return; }
-                }
-                o.OnCompleted();
-            }));
+            }, o.OnError, o.OnCompleted));
         }
 
         public static IObservable<T> Finally<T>(this IObservable<T> source, Action finallyAction)
@@ -184,24 +136,6 @@ namespace UniRx
                 try { d = source.Subscribe(o); }
                 catch { finallyAction(); throw; }
                 return Disposable.Create(() => { try { d.Dispose(); } finally { finallyAction(); } });
-            });
-        }
-
-        public static IObservable<T> Repeat<T>(this IObservable<T> source)
-        {
-            return Create<T>(o =>
-            {
-                var serial = new SerialDisposable();
-                Action run = null;
-                run = () =>
-                {
-                    if (serial.IsDisposed) return;
-                    var d = new SingleAssignmentDisposable();
-                    serial.Disposable = d;
-                    d.Disposable = source.Subscribe(o.OnNext, o.OnError, () => run());
-                };
-                run();
-                return serial;
             });
         }
 

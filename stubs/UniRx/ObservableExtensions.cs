@@ -7,22 +7,22 @@ namespace UniRx
     {
         public static IDisposable Subscribe<T>(this IObservable<T> source)
         {
-            return source.Subscribe(Observer.Create<T>(_ => { }));
+            return source.Subscribe(Observer.Create<T>(_ => { }, Observer.Throw, Observer.Nop));
         }
 
         public static IDisposable Subscribe<T>(this IObservable<T> source, Action<T> onNext)
         {
-            return source.Subscribe(Observer.Create(onNext));
+            return source.Subscribe(Observer.Create(onNext, Observer.Throw, Observer.Nop));
         }
 
         public static IDisposable Subscribe<T>(this IObservable<T> source, Action<T> onNext, Action<Exception> onError)
         {
-            return source.Subscribe(Observer.Create(onNext, onError));
+            return source.Subscribe(Observer.Create(onNext, onError, Observer.Nop));
         }
 
         public static IDisposable Subscribe<T>(this IObservable<T> source, Action<T> onNext, Action onCompleted)
         {
-            return source.Subscribe(Observer.Create(onNext, onCompleted));
+            return source.Subscribe(Observer.Create(onNext, Observer.Throw, onCompleted));
         }
 
         public static IDisposable Subscribe<T>(this IObservable<T> source, Action<T> onNext, Action<Exception> onError, Action onCompleted)

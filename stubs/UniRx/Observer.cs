@@ -8,9 +8,6 @@ namespace UniRx
         internal static readonly Action<Exception> Throw = e => { throw e; };
         internal static readonly Action Nop = () => { };
 
-        public static IObserver<T> Create<T>(Action<T> onNext) { return Create(onNext, Throw, Nop); }
-        public static IObserver<T> Create<T>(Action<T> onNext, Action<Exception> onError) { return Create(onNext, onError, Nop); }
-        public static IObserver<T> Create<T>(Action<T> onNext, Action onCompleted) { return Create(onNext, Throw, onCompleted); }
         public static IObserver<T> Create<T>(Action<T> onNext, Action<Exception> onError, Action onCompleted)
         {
             return new Anonymous<T>(onNext, onError, onCompleted);

@@ -31,7 +31,5 @@ namespace UniRx
         }
 
         public void Dispose() { changed.OnCompleted(); }
-
-        public override string ToString() { return value == null ? "(null)" : value.ToString(); }
     }
 }

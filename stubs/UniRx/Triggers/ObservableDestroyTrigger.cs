@@ -11,7 +11,7 @@ namespace UniRx.Triggers
         Subject<Unit> onDestroy;
         CompositeDisposable disposables;
 
-        public bool IsCalledOnDestroy { get; private set; }
+        bool called;
 
         internal static ObservableDestroyTrigger Of(GameObject gameObject)
         {
@@ -22,8 +22,8 @@ namespace UniRx.Triggers
 
         void OnDestroy()
         {
-            if (IsCalledOnDestroy) return;
-            IsCalledOnDestroy = true;
+            if (called) return;
+            called = true;
             if (disposables != null) disposables.Dispose();
             if (onDestroy != null)
             {
@@ -32,15 +32,15 @@ namespace UniRx.Triggers
             }
         }
 
-        public IObservable<Unit> OnDestroyAsObservable()
+        internal IObservable<Unit> OnDestroyAsObservable()
         {
-            if (this == null || IsCalledOnDestroy) return Observable.Return(Unit.Default);
+            if (this == null || called) return Observable.Return(Unit.Default);
             return onDestroy ?? (onDestroy = new Subject<Unit>());
         }
 
-        public void AddDisposableOnDestroy(IDisposable disposable)
+        internal void AddDisposableOnDestroy(IDisposable disposable)
         {
-            if (IsCalledOnDestroy) { disposable.Dispose(); return; }
+            if (called) { disposable.Dispose(); return; }
             if (disposables == null) disposables = new CompositeDisposable();
             disposables.Add(disposable);
         }

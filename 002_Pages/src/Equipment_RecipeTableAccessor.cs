@@ -2,6 +2,7 @@ using MsgPackTable;
 
 public class Equipment_RecipeTableAccessor : Equipment_RecipeTableAccessorBase
 {
+	public static Equipment_RecipeTableAccessor Instance { get { return Singleton<Equipment_RecipeTableAccessor>.Instance; } }
 	/// <summary>
 	/// Loads the "equipment_recipe" table, not from Resources.
 	/// </summary>

@@ -5,6 +5,7 @@ using UnityEngine;
 /// </summary>
 public class MemocaTableAccessor : MsgPackTable.MemocaTableAccessorBase
 {
+	public static MemocaTableAccessor Instance { get { return Singleton<MemocaTableAccessor>.Instance; } }
 	//--------------------------------------
 	public MemocaTableAccessor() : base( "memoca", false )
 	{

@@ -5,6 +5,7 @@ using Container;
 
 public class SkillactiveTableAccessor : MsgPackTable.SkillactiveTableAccessorBase
 {
+	public static SkillactiveTableAccessor Instance { get { return Singleton<SkillactiveTableAccessor>.Instance; } }
 	/// <summary>
 	/// Binds the fixed table name "skillActive".
 	/// </summary>

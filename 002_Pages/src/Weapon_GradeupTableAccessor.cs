@@ -1,5 +1,6 @@
 public class Weapon_GradeupTableAccessor : GradeupTableAccessorBase<Weapon_GradeupTableAccessor.Line>
 {
+	public static Weapon_GradeupTableAccessor Instance { get { return Singleton<Weapon_GradeupTableAccessor>.Instance; } }
 	public class Line : LineBase
 	{
 		public readonly int hp;

@@ -1,5 +1,5 @@
 // Stand-in for UniRx's UniRx.Observable (operators): Select, SelectMany, Where, First, Take, TakeWhile,
-// SkipWhile, Do, Finally, DistinctUntilChanged, Buffer. An exception thrown
+// SkipWhile, Do, Finally, Repeat, DistinctUntilChanged, Buffer. An exception thrown
 // by a caller's delegate becomes OnError.
 using System;
 using System.Collections.Generic;
@@ -136,6 +136,25 @@ namespace UniRx
                 try { d = source.Subscribe(o); }
                 catch { finallyAction(); throw; }
                 return Disposable.Create(() => { try { d.Dispose(); } finally { finallyAction(); } });
+            });
+        }
+
+        // Subscribes again each time the source completes.
+        public static IObservable<T> Repeat<T>(this IObservable<T> source)
+        {
+            return Create<T>(o =>
+            {
+                var serial = new SerialDisposable();
+                Action run = null;
+                run = () =>
+                {
+                    if (serial.IsDisposed) return;
+                    var d = new SingleAssignmentDisposable();
+                    serial.Disposable = d;
+                    d.Disposable = source.Subscribe(o.OnNext, o.OnError, () => run());
+                };
+                run();
+                return serial;
             });
         }
 

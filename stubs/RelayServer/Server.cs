@@ -106,44 +106,65 @@ namespace RelayServer
 
         void UdpLoop()
         {
-            try
+            while (!_stopped)
             {
-                while (!_stopped)
+                var from = new IPEndPoint(IPAddress.Any, 0);
+                byte[] datagram;
+                try
                 {
-                    var from = new IPEndPoint(IPAddress.Any, 0);
-                    var parsed = Packet.Parse(_udp.Receive(ref from));
-                    if (parsed.Invalid)
+                    datagram = _udp.Receive(ref from);
+                }
+                catch (Exception) when (_stopped)
+                {
+                    return;
+                }
+                catch (SocketException)
+                {
+                    continue;
+                }
+                try
+                {
+                    HandleUdp(from, datagram);
+                }
+                catch (Exception)
+                {
+                    // A datagram that does not parse or decrypt is dropped.
+                }
+            }
+        }
+
+        void HandleUdp(IPEndPoint from, byte[] datagram)
+        {
+            var parsed = Packet.Parse(datagram);
+            if (parsed.Invalid)
+            {
+                return;
+            }
+            foreach (var cmd in Packet.ParseBatch(_crypto != null ? _crypto.Decrypt(parsed.Payload) : parsed.Payload))
+            {
+                var id = Proto.ParseId(cmd.Payload);
+                if (cmd.Command == UdpManager.REG_CMD)
+                {
+                    // UDP_LOCAL_PORT(2byte) + UDP_LOCAL_IP, as UdpManager reads it.
+                    var ip = Encoding.UTF8.GetBytes(from.Address.ToString());
+                    var message = new byte[2 + ip.Length];
+                    message[0] = (byte)(from.Port >> 8);
+                    message[1] = (byte)from.Port;
+                    Buffer.BlockCopy(ip, 0, message, 2, ip.Length);
+                    SendUdp(from, Packet.FLAG_REPLY, Status.OK, new byte[] { 1, 0, (byte)UdpManager.REG_CMD, 1, 0, (byte)message.Length }.Concat(message).ToArray());
+                }
+                else if (cmd.Command == UdpManager.PING_ID)
+                {
+                    SendUdp(from, Packet.FLAG_PING, Status.OK, new byte[0]);
+                }
+                else if (cmd.Command == 200)
+                {
+                    lock (_lock)
                     {
-                        continue;
-                    }
-                    foreach (var cmd in Packet.ParseBatch(_crypto != null ? _crypto.Decrypt(parsed.Payload) : parsed.Payload))
-                    {
-                        var id = Proto.ParseId(cmd.Payload);
-                        if (cmd.Command == UdpManager.REG_CMD)
-                        {
-                            // UDP_LOCAL_PORT(2byte) + UDP_LOCAL_IP, as UdpManager reads it.
-                            var ip = Encoding.UTF8.GetBytes(from.Address.ToString());
-                            var message = new byte[2 + ip.Length];
-                            message[0] = (byte)(from.Port >> 8);
-                            message[1] = (byte)from.Port;
-                            Buffer.BlockCopy(ip, 0, message, 2, ip.Length);
-                            SendUdp(from, Packet.FLAG_REPLY, Status.OK, new byte[] { 1, 0, (byte)UdpManager.REG_CMD, 1, 0, (byte)message.Length }.Concat(message).ToArray());
-                        }
-                        else if (cmd.Command == UdpManager.PING_ID)
-                        {
-                            SendUdp(from, Packet.FLAG_PING, Status.OK, new byte[0]);
-                        }
-                        else if (cmd.Command == 200)
-                        {
-                            lock (_lock)
-                            {
-                                Relay(new RelayPacket(id.Remain), id.Id);
-                            }
-                        }
+                        Relay(new RelayPacket(id.Remain), id.Id);
                     }
                 }
             }
-            catch (Exception) when (_stopped) { }
         }
 
         void SendUdp(IPEndPoint to, byte flags, int status, byte[] body)

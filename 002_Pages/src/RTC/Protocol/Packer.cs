@@ -4,7 +4,8 @@ namespace RTC.Protocol
 {
 	/// <summary>
 	/// Reads and writes the fields of a sync message in place, little-endian, from a start offset: char is one
-	/// byte, short two, int, uint and float four, long eight. Offset moves on past each field.
+	/// byte, short two, int, uint and float four, long eight, a string its UTF-8 length as a short and then its
+	/// bytes. Offset moves on past each field.
 	/// </summary>
 	public struct Packer
 	{
@@ -38,12 +39,33 @@ namespace RTC.Protocol
 		public void write(long value) { put(BitConverter.GetBytes(value)); }
 		public void write(float value) { put(BitConverter.GetBytes(value)); }
 
+		public void write(string value)
+		{
+			var bytes = System.Text.Encoding.UTF8.GetBytes(value);
+			write((short)bytes.Length);
+			System.Buffer.BlockCopy(bytes, 0, buffer_, offset_, bytes.Length);
+			offset_ += bytes.Length;
+		}
+
+		public static int sizeOf(string value)
+		{
+			return sizeof(short) + System.Text.Encoding.UTF8.GetByteCount(value);
+		}
+
 		public void read(out char value) { value = (char)buffer_[offset_++]; }
 		public void read(out short value) { value = BitConverter.ToInt16(take(2), 0); }
 		public void read(out int value) { value = BitConverter.ToInt32(take(4), 0); }
 		public void read(out uint value) { value = BitConverter.ToUInt32(take(4), 0); }
 		public void read(out long value) { value = BitConverter.ToInt64(take(8), 0); }
 		public void read(out float value) { value = BitConverter.ToSingle(take(4), 0); }
+
+		public void read(out string value)
+		{
+			short length;
+			read(out length);
+			value = System.Text.Encoding.UTF8.GetString(buffer_, offset_, length);
+			offset_ += length;
+		}
 
 		public int read_int()
 		{

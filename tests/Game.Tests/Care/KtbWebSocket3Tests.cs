@@ -45,8 +45,11 @@ namespace Game.Tests.Care
         static KtbWebSocket3 Connect(Server server, string uid, bool encrypted)
         {
             var ws = new KtbWebSocket3();
-            ws.connect(uid, "127.0.0.1", server.Port, "127.0.0.1", server.Port, encrypted ? Sid : string.Empty, Key, Nonce, MacKey);
-            Until(() => ws.IsConnected);
+            bool open = false;
+            ws.connectAsObservable(uid, "127.0.0.1", server.Port, "127.0.0.1", server.Port, encrypted ? Sid : string.Empty, Key, Nonce, MacKey)
+                .Subscribe(_ => { }, () => open = true);
+            Until(() => open);
+            Assert.True(ws.IsConnected);
             return ws;
         }
 
@@ -114,6 +117,26 @@ namespace Game.Tests.Care
                 Until(() => error != null);
                 Assert.Contains("status:" + Status.NOT_FOUND, error.Message);
                 Assert.False(guest.IsInRoom);
+            }
+        }
+
+        [Fact]
+        public void ARefusedConnectionReachesTheErrorStream()
+        {
+            EngineLoop.Reset();
+            var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+
+            using (var ws = new KtbWebSocket3())
+            {
+                Exception error = null;
+                ws.OnErrorAsObservable().Subscribe(e => error = e);
+                ws.connect("lonely-4", "127.0.0.1", port, "127.0.0.1", port, string.Empty, Key, Nonce, MacKey);
+                Until(() => error != null);
+                Assert.Contains("RPC", error.Message);
+                Assert.False(ws.IsConnected);
             }
         }
     }

@@ -167,9 +167,12 @@ namespace Brarovik.KtbWebSocket
             lastSleepSetting_ = Screen.sleepTimeout;
             Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
+            // One connection an instance (WebSocketServer makes a new one after each disconnect): the open stream
+            // completes, which ends connectAsObservable.
             if (onSocketOpen_ != null)
             {
                 onSocketOpen_.OnNext(Unit.Default);
+                onSocketOpen_.OnCompleted();
             }
         }
 

@@ -264,23 +264,13 @@ namespace RelayServer
                 case 400:
                 {
                     var req = new SendChat(payload);
-                    var room = Find(req.RoomId, session.Uid);
-                    if (room != null)
-                    {
-                        PushToRoom(room, session.Uid, command, new ChatSync { Uid = session.Uid, RoomId = room.Id, Message = req.Message }.Pack());
-                    }
-                    session.Reply(command, room != null ? Status.OK : Status.NOT_FOUND, room != null, new SendChatRes { CallerId = req.CallerId }.Pack());
+                    Chat(session, command, req.RoomId, room => new ChatSync { Uid = session.Uid, RoomId = room.Id, Message = req.Message }.Pack(), new SendChatRes { CallerId = req.CallerId }.Pack());
                     break;
                 }
                 case 401:
                 {
                     var req = new SendSymbolchat(payload);
-                    var room = Find(req.RoomId, session.Uid);
-                    if (room != null)
-                    {
-                        PushToRoom(room, session.Uid, command, new SymbolchatSync { Uid = session.Uid, RoomId = room.Id, MessageHash = req.MessageHash }.Pack());
-                    }
-                    session.Reply(command, room != null ? Status.OK : Status.NOT_FOUND, room != null, new SendSymbolchatRes { CallerId = req.CallerId }.Pack());
+                    Chat(session, command, req.RoomId, room => new SymbolchatSync { Uid = session.Uid, RoomId = room.Id, MessageHash = req.MessageHash }.Pack(), new SendSymbolchatRes { CallerId = req.CallerId }.Pack());
                     break;
                 }
                 case 410:
@@ -291,6 +281,17 @@ namespace RelayServer
                     break;
                 }
             }
+        }
+
+        // Pushes a chat to the other members of the sender's room, then answers the sender.
+        void Chat(Session session, short command, string roomKey, Func<Room, byte[]> sync, byte[] response)
+        {
+            var room = Find(roomKey, session.Uid);
+            if (room != null)
+            {
+                PushToRoom(room, session.Uid, command, sync(room));
+            }
+            session.Reply(command, room != null ? Status.OK : Status.NOT_FOUND, room != null, response);
         }
 
         // A room of the member by id or key.

@@ -3,7 +3,7 @@ using RTC.Protocol;
 namespace Common.Network
 {
 	/// <summary>
-	/// 送信データ先頭のヘッダー: TCP か(char)と送信番号(short).
+	/// 送信データ先頭のヘッダー: TCP かと送信番号(short).
 	/// </summary>
 	public class HeaderPacket
 	{
@@ -29,15 +29,13 @@ namespace Common.Network
 
 		public void pack(ref Packer packer)
 		{
-			packer.write(isTCP ? '\u0001' : '\0');
+			packer.write(isTCP);
 			packer.write(sendCount.count);
 		}
 
 		public void unpack(ref Packer packer)
 		{
-			char tcp;
-			packer.read(out tcp);
-			isTCP = tcp != '\0';
+			packer.read(out isTCP);
 			packer.read(out sendCount.count);
 		}
 	}

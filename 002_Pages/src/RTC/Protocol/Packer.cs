@@ -3,7 +3,7 @@ using System;
 namespace RTC.Protocol
 {
 	/// <summary>
-	/// Reads and writes the fields of a sync message in place, little-endian, from a start offset: char is one
+	/// Reads and writes the fields of a sync message in place, little-endian, from a start offset: bool and char are one
 	/// byte, short two, int, uint and float four, long eight, a string its UTF-8 length as a short and then its
 	/// bytes. Offset moves on past each field.
 	/// </summary>
@@ -32,6 +32,7 @@ namespace RTC.Protocol
 			offset_ = startOffset;
 		}
 
+		public void write(bool value) { buffer_[offset_++] = (byte)(value ? 1 : 0); }
 		public void write(char value) { buffer_[offset_++] = (byte)value; }
 		public void write(short value) { put(BitConverter.GetBytes(value)); }
 		public void write(int value) { put(BitConverter.GetBytes(value)); }
@@ -52,6 +53,7 @@ namespace RTC.Protocol
 			return sizeof(short) + System.Text.Encoding.UTF8.GetByteCount(value);
 		}
 
+		public void read(out bool value) { value = buffer_[offset_++] != 0; }
 		public void read(out char value) { value = (char)buffer_[offset_++]; }
 		public void read(out short value) { value = BitConverter.ToInt16(take(2), 0); }
 		public void read(out int value) { value = BitConverter.ToInt32(take(4), 0); }

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Models;
 using Container;
 
 public class SkillactiveTableAccessor : MsgPackTable.SkillactiveTableAccessorBase

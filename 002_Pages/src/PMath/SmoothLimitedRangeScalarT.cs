@@ -27,26 +27,24 @@ namespace PMath
 
 		public override T transUnLimitedToLimited(T src)
 		{
-			if (opr_g.CompareTo(src, RangeTop) > 0)
-			{
-				return opr_g.Add(RangeTop, squash(opr_g.Minus(src, RangeTop), OverLimitMarginTop));
-			}
-			if (opr_g.CompareTo(src, RangeBottom) < 0)
-			{
-				return opr_g.Minus(RangeBottom, squash(opr_g.Minus(RangeBottom, src), OverLimitMarginBottom));
-			}
-			return src;
+			return mapOvershoot(src, squash);
 		}
 
 		public override T transLimitedToUnLimited(T src)
 		{
+			return mapOvershoot(src, stretch);
+		}
+
+		// Applies map to the part of src beyond an end, with that end's margin.
+		T mapOvershoot(T src, System.Func<T, T, T> map)
+		{
 			if (opr_g.CompareTo(src, RangeTop) > 0)
 			{
-				return opr_g.Add(RangeTop, stretch(opr_g.Minus(src, RangeTop), OverLimitMarginTop));
+				return opr_g.Add(RangeTop, map(opr_g.Minus(src, RangeTop), OverLimitMarginTop));
 			}
 			if (opr_g.CompareTo(src, RangeBottom) < 0)
 			{
-				return opr_g.Minus(RangeBottom, stretch(opr_g.Minus(RangeBottom, src), OverLimitMarginBottom));
+				return opr_g.Minus(RangeBottom, map(opr_g.Minus(RangeBottom, src), OverLimitMarginBottom));
 			}
 			return src;
 		}

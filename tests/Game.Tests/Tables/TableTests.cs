@@ -55,6 +55,22 @@ namespace Game.Tests.Tables
         }
 
         [Fact]
+        public void JsonTableReadsRowsByNameColumns()
+        {
+            // The JSON accessors read the same packed files with the columns under their names.
+            var rows = new Dictionary<string, object> { { "MSG_OK", new Dictionary<string, object> { { "id", "MSG_OK" }, { "jp", "はい" } } } };
+            File.WriteAllBytes(TableAccessor.getFilePath("json_msg.json"), new JsonTablePacker().Pack(new Dictionary<string, object> { { "json_msg", rows } }));
+
+            using (var tbl = new JsonTable.JSON_MessageTableAccessorBase("json_msg"))
+            {
+                Assert.Equal("はい", tbl.getJp("MSG_OK"));
+                Assert.Equal("MSG_OK", tbl.getId(StrId.cnv("MSG_OK")));
+                Assert.True(tbl.containsKeyHash(StrId.cnv("MSG_OK")));
+                Assert.Equal(string.Empty, tbl.getJp("MSG_NG"));
+            }
+        }
+
+        [Fact]
         public void MissingTableFileLeavesTheAccessorEmpty()
         {
             File.Delete(TableAccessor.getFilePath("banner.json"));

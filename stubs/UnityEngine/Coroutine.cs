@@ -53,6 +53,7 @@ namespace UnityEngine
                 bool moved;
                 try { moved = top.MoveNext(); }
                 catch (Exception e) { Debug.LogException(e, m_Owner); Stop(); return; }
+                if (m_Done) return;
                 if (!moved) { m_Stack.Pop(); continue; }
                 var y = top.Current;
                 m_Wait = null;

@@ -2,6 +2,7 @@ using MsgPackTable;
 
 public class Gacha_GroupTableAccessor : Gacha_GroupTableAccessorBase
 {
+	public static Gacha_GroupTableAccessor Instance { get { return Singleton<Gacha_GroupTableAccessor>.Instance; } }
 	/// <summary>
 	/// Loads the "gacha_group" table, not from Resources.
 	/// </summary>

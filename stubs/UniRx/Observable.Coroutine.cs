@@ -31,7 +31,8 @@ namespace UniRx
                 var cancel = new BooleanDisposable();
                 var handle = MainThreadDispatcher.Run(Guard(coroutine(o, new CancellationToken(cancel)), cancel, o.OnError,
                     onYield == null ? null : (Action)(() => onYield(o)), onEnd == null ? null : (Action)(() => onEnd(o))));
-                return Disposable.Create(() => { cancel.Dispose(); MainThreadDispatcher.Stop(handle); });
+                // The coroutine may be the caller (it ended the stream), so it is stopped outside its own step.
+                return Disposable.Create(() => { cancel.Dispose(); UnityEngine.EngineLoop.Post(() => MainThreadDispatcher.Stop(handle)); });
             });
         }
 
@@ -80,6 +81,11 @@ namespace UniRx
         public static IObservable<Unit> SelectMany<T>(this IObservable<T> source, Func<IEnumerator> selector)
         {
             return source.SelectMany(FromCoroutine(selector));
+        }
+
+        public static IObservable<Unit> SelectMany<T>(this IObservable<T> source, Func<T, IEnumerator> selector, bool publishEveryYield)
+        {
+            return source.SelectMany(x => FromCoroutine(() => selector(x), publishEveryYield));
         }
 
         // Steps the routine at once and then at every tick; a yielded IEnumerator is stepped in place until it ends.
@@ -170,6 +176,8 @@ namespace UniRx
         {
             return StartAsCoroutine(source, onResult, null, cancel);
         }
+
+        public static IEnumerator ToCoroutine<T>(this IObservable<T> source) { return StartAsCoroutine(source); }
 
         // Waits a frame at a time for the last value; an error goes to onError, or is thrown when there is none.
         public static IEnumerator StartAsCoroutine<T>(this IObservable<T> source, Action<T> onResult, Action<Exception> onError, CancellationToken cancel = default(CancellationToken))

@@ -9,6 +9,7 @@ namespace Game.Tests.Tables
 {
     // Master data: MessagePack table files read through the generated accessors, the baked
     // ScriptableObject tables, and the rules under them (CRC32 column keys, JsonTablePacker).
+    [Collection("EngineLoop")]
     public class TableTests
     {
         // A table file as the table build writes it: { tableName: { rowKey: { CRC32(column): value } } }.

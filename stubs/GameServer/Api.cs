@@ -104,7 +104,7 @@ namespace GameServer
                     status = 500;
                     return null;
                 default:
-                    if (path.StartsWith("api/v2/payment/"))
+                    if (path.StartsWith("api/v2/payment/") || path == "api/v2/beta/can_purchase" || path == "api/v2/beta/inappbilling_request")
                     {
                         // Nothing is ever paid for: code 1 with status 0 and no rewards.
                         resultCode = 1;

@@ -1,5 +1,6 @@
-// Stand-in for the game's server: runs GameServer.Server on 127.0.0.1 until stdin closes or Ctrl+C.
+// Stand-in for the game's server: runs GameServer.Server on 127.0.0.1 until Ctrl+C or SIGTERM.
 using System;
+using System.Runtime.InteropServices;
 using System.Threading;
 
 namespace GameServer
@@ -14,7 +15,10 @@ namespace GameServer
                 Console.WriteLine("game server stand-in on " + server.BaseUrl);
                 var done = new ManualResetEvent(false);
                 Console.CancelKeyPress += (s, e) => { e.Cancel = true; done.Set(); };
-                done.WaitOne();
+                using (PosixSignalRegistration.Create(PosixSignal.SIGTERM, c => { c.Cancel = true; done.Set(); }))
+                {
+                    done.WaitOne();
+                }
             }
             return 0;
         }

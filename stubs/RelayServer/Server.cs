@@ -106,44 +106,65 @@ namespace RelayServer
 
         void UdpLoop()
         {
-            try
+            while (!_stopped)
             {
-                while (!_stopped)
+                var from = new IPEndPoint(IPAddress.Any, 0);
+                byte[] datagram;
+                try
                 {
-                    var from = new IPEndPoint(IPAddress.Any, 0);
-                    var parsed = Packet.Parse(_udp.Receive(ref from));
-                    if (parsed.Invalid)
+                    datagram = _udp.Receive(ref from);
+                }
+                catch (Exception) when (_stopped)
+                {
+                    return;
+                }
+                catch (SocketException)
+                {
+                    continue;
+                }
+                try
+                {
+                    HandleUdp(from, datagram);
+                }
+                catch (Exception)
+                {
+                    // A datagram that does not parse or decrypt is dropped.
+                }
+            }
+        }
+
+        void HandleUdp(IPEndPoint from, byte[] datagram)
+        {
+            var parsed = Packet.Parse(datagram);
+            if (parsed.Invalid)
+            {
+                return;
+            }
+            foreach (var cmd in Packet.ParseBatch(_crypto != null ? _crypto.Decrypt(parsed.Payload) : parsed.Payload))
+            {
+                var id = Proto.ParseId(cmd.Payload);
+                if (cmd.Command == UdpManager.REG_CMD)
+                {
+                    // UDP_LOCAL_PORT(2byte) + UDP_LOCAL_IP, as UdpManager reads it.
+                    var ip = Encoding.UTF8.GetBytes(from.Address.ToString());
+                    var message = new byte[2 + ip.Length];
+                    message[0] = (byte)(from.Port >> 8);
+                    message[1] = (byte)from.Port;
+                    Buffer.BlockCopy(ip, 0, message, 2, ip.Length);
+                    SendUdp(from, Packet.FLAG_REPLY, Status.OK, new byte[] { 1, 0, (byte)UdpManager.REG_CMD, 1, 0, (byte)message.Length }.Concat(message).ToArray());
+                }
+                else if (cmd.Command == UdpManager.PING_ID)
+                {
+                    SendUdp(from, Packet.FLAG_PING, Status.OK, new byte[0]);
+                }
+                else if (cmd.Command == 200)
+                {
+                    lock (_lock)
                     {
-                        continue;
-                    }
-                    foreach (var cmd in Packet.ParseBatch(_crypto != null ? _crypto.Decrypt(parsed.Payload) : parsed.Payload))
-                    {
-                        var id = Proto.ParseId(cmd.Payload);
-                        if (cmd.Command == UdpManager.REG_CMD)
-                        {
-                            // UDP_LOCAL_PORT(2byte) + UDP_LOCAL_IP, as UdpManager reads it.
-                            var ip = Encoding.UTF8.GetBytes(from.Address.ToString());
-                            var message = new byte[2 + ip.Length];
-                            message[0] = (byte)(from.Port >> 8);
-                            message[1] = (byte)from.Port;
-                            Buffer.BlockCopy(ip, 0, message, 2, ip.Length);
-                            SendUdp(from, Packet.FLAG_REPLY, Status.OK, new byte[] { 1, 0, (byte)UdpManager.REG_CMD, 1, 0, (byte)message.Length }.Concat(message).ToArray());
-                        }
-                        else if (cmd.Command == UdpManager.PING_ID)
-                        {
-                            SendUdp(from, Packet.FLAG_PING, Status.OK, new byte[0]);
-                        }
-                        else if (cmd.Command == 200)
-                        {
-                            lock (_lock)
-                            {
-                                Relay(new RelayPacket(id.Remain), id.Id);
-                            }
-                        }
+                        Relay(new RelayPacket(id.Remain), id.Id);
                     }
                 }
             }
-            catch (Exception) when (_stopped) { }
         }
 
         void SendUdp(IPEndPoint to, byte flags, int status, byte[] body)
@@ -243,23 +264,13 @@ namespace RelayServer
                 case 400:
                 {
                     var req = new SendChat(payload);
-                    var room = Find(req.RoomId, session.Uid);
-                    if (room != null)
-                    {
-                        PushToRoom(room, session.Uid, command, new ChatSync { Uid = session.Uid, RoomId = room.Id, Message = req.Message }.Pack());
-                    }
-                    session.Reply(command, room != null ? Status.OK : Status.NOT_FOUND, room != null, new SendChatRes { CallerId = req.CallerId }.Pack());
+                    Chat(session, command, req.RoomId, room => new ChatSync { Uid = session.Uid, RoomId = room.Id, Message = req.Message }.Pack(), new SendChatRes { CallerId = req.CallerId }.Pack());
                     break;
                 }
                 case 401:
                 {
                     var req = new SendSymbolchat(payload);
-                    var room = Find(req.RoomId, session.Uid);
-                    if (room != null)
-                    {
-                        PushToRoom(room, session.Uid, command, new SymbolchatSync { Uid = session.Uid, RoomId = room.Id, MessageHash = req.MessageHash }.Pack());
-                    }
-                    session.Reply(command, room != null ? Status.OK : Status.NOT_FOUND, room != null, new SendSymbolchatRes { CallerId = req.CallerId }.Pack());
+                    Chat(session, command, req.RoomId, room => new SymbolchatSync { Uid = session.Uid, RoomId = room.Id, MessageHash = req.MessageHash }.Pack(), new SendSymbolchatRes { CallerId = req.CallerId }.Pack());
                     break;
                 }
                 case 410:
@@ -270,6 +281,17 @@ namespace RelayServer
                     break;
                 }
             }
+        }
+
+        // Pushes a chat to the other members of the sender's room, then answers the sender.
+        void Chat(Session session, short command, string roomKey, Func<Room, byte[]> sync, byte[] response)
+        {
+            var room = Find(roomKey, session.Uid);
+            if (room != null)
+            {
+                PushToRoom(room, session.Uid, command, sync(room));
+            }
+            session.Reply(command, room != null ? Status.OK : Status.NOT_FOUND, room != null, response);
         }
 
         // A room of the member by id or key.

@@ -68,6 +68,12 @@ namespace InputSystem
 			return true;
 		}
 
+		/// <summary>このフレームの戻るボタンを処理済みにする</summary>
+		public static void consumeEscapeKey()
+		{
+			consumedFrame_g = Time.frameCount;
+		}
+
 		private static SystemButtonListener front()
 		{
 			SystemButtonListener ret = null;

@@ -38,5 +38,43 @@ namespace UnityEngine
             return rects;
         }
         public void SetPixels32(Color32[] colors) { Array.Copy(colors, m_Pixels, Math.Min(colors.Length, m_Pixels.Length)); }
+        // The pixels as a PNG file (8-bit RGBA, rows top first, zlib-wrapped deflate).
+        public byte[] EncodeToPNG()
+        {
+            var raw = new System.IO.MemoryStream();
+            for (int y = height - 1; y >= 0; y--)
+            {
+                raw.WriteByte(0);
+                for (int x = 0; x < width; x++) { var c = m_Pixels[y * width + x]; raw.WriteByte(c.r); raw.WriteByte(c.g); raw.WriteByte(c.b); raw.WriteByte(c.a); }
+            }
+            var data = raw.ToArray();
+            var z = new System.IO.MemoryStream();
+            z.WriteByte(0x78); z.WriteByte(0x9C);
+            using (var d = new System.IO.Compression.DeflateStream(z, System.IO.Compression.CompressionMode.Compress, true)) d.Write(data, 0, data.Length);
+            uint a = 1, b = 0;
+            foreach (var v in data) { a = (a + v) % 65521; b = (b + a) % 65521; }
+            WriteBE(z, (b << 16) | a);
+            var png = new System.IO.MemoryStream();
+            png.Write(new byte[] { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A }, 0, 8);
+            var ihdr = new System.IO.MemoryStream();
+            WriteBE(ihdr, (uint)width); WriteBE(ihdr, (uint)height);
+            ihdr.Write(new byte[] { 8, 6, 0, 0, 0 }, 0, 5);
+            Chunk(png, "IHDR", ihdr.ToArray());
+            Chunk(png, "IDAT", z.ToArray());
+            Chunk(png, "IEND", new byte[0]);
+            return png.ToArray();
+        }
+        static void WriteBE(System.IO.Stream s, uint v) { s.WriteByte((byte)(v >> 24)); s.WriteByte((byte)(v >> 16)); s.WriteByte((byte)(v >> 8)); s.WriteByte((byte)v); }
+        static void Chunk(System.IO.Stream s, string type, byte[] data)
+        {
+            WriteBE(s, (uint)data.Length);
+            var body = new byte[4 + data.Length];
+            System.Text.Encoding.ASCII.GetBytes(type, 0, 4, body, 0);
+            Array.Copy(data, 0, body, 4, data.Length);
+            s.Write(body, 0, body.Length);
+            uint crc = 0xFFFFFFFF;
+            foreach (var v in body) { crc ^= v; for (int k = 0; k < 8; k++) crc = (crc & 1) != 0 ? 0xEDB88320 ^ (crc >> 1) : crc >> 1; }
+            WriteBE(s, ~crc);
+        }
     }
 }

@@ -269,7 +269,7 @@ namespace Kite
 
             uint getScopeCRC()
             {
-                return CRC32.compute(scopeName_, uint.MaxValue);
+                return PMath.CRC32.compute(scopeName_, uint.MaxValue);
             }
 
             protected void convAssign(Node node)
@@ -388,7 +388,7 @@ namespace Kite
                     return;
                 }
                 
-                uint tmpPtr = BCInterpreter.Stack.createStringPtr( BCInterpreter.Stack.TableType.Message, 0, ptr  );
+                long tmpPtr = BCInterpreter.Stack.createStringPtr( BCInterpreter.Stack.TableType.Message, 0, ptr  );
                 
                 // When the message is an operand or argument, only the pointer is pushed. As a
                 // statement it emits a Message command that displays it.
@@ -1096,7 +1096,7 @@ namespace Kite
                 // The same label in the same scope gives the same key, so Dictionary.Add in
                 // addJumpToBcc throws on a duplicate. convLabel rejects duplicates before this
                 // call.
-                ulong labelNameCRC = CRC32.compute(labelName, uint.MaxValue);
+                ulong labelNameCRC = PMath.CRC32.compute(labelName, uint.MaxValue);
                 ulong prefixCRC = getScopeCRC();
                 // The key packs the scope CRC into the high 32 bits and the label CRC into the low
                 // 32 bits, so the same label name in two scopes gets two distinct keys. Both CRCs

@@ -144,6 +144,7 @@ namespace Kite
                 Const     = 0,
                 Reference = 1,  // 動的に生成される文字列
                 Message   = 2,  // メッセージへの参照
+                Local     = 0,  // V100: バイトコード上の即値（bRef 0）
             }
 
             // -- 文字列は簡単には扱えないので、関数を用意
@@ -272,6 +273,7 @@ namespace Kite
         // Command: 命令番号
         public enum Command : byte {
             Null = 0,
+            CommandNop       = 0,   // V100 の実行表での名前
 
             CommandPush      = 1,
             CommandPop       = 2,
@@ -301,6 +303,7 @@ namespace Kite
 
             CommandJump      = 21,
             CommandLabel     = 22,
+            CommandMSet      = 22,  // V100 ではラベル位置は何もしない
 
             CommandMessage   = 23,
             CommandUnless    = 24,

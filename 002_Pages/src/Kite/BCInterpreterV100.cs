@@ -134,7 +134,7 @@ namespace Kite {
 					var len   = BitConverter.ToInt32(byteCodeList, ofs); ofs += 4;
 					f.name = Encoding.UTF8.GetString(byteCodeList, ofs, len); ofs += len;
 					f.bcc = BitConverter.ToInt32(byteCodeList, ofs); ofs += 4;
-					f.argc = (int)byteCodeList[ofs]; ofs += 1;
+					f.argc = byteCodeList[ofs]; ofs += 1;
 					FuncTable.Add(f);
 				}
 				// インポートテーブルを起こす
@@ -872,7 +872,7 @@ namespace Kite {
 					val = num.ToString();
 				}
 
-				uint strCrc = CRC32.compute(val, 0xffffffff);
+				uint strCrc = PMath.CRC32.compute(val, 0xffffffff);
 				// as uint.
 				uint dest = (uint)getInt(bp + VAL_OFFSET);
 

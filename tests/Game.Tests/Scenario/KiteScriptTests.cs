@@ -1,57 +1,46 @@
+using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Xml;
+using System.IO;
 using FunctionUtil;
 using Kite;
 using Xunit;
 
 namespace Game.Tests.Scenario
 {
-    // A Kite script of the test's own, as the XML token tree that BCConverterXMLTree reads, compiled to
-    // byte code and run by the V100 interpreter over several play() calls (one a frame).
-    public class KiteScriptTests
+    // Kite scripts of the test's own, written as the XML token tree that BCConverterXMLTree reads, loaded by
+    // KitePlayer from a folder (LocalDebug), compiled to byte code and run by the V100 interpreter one
+    // update() a frame.
+    public class KiteScriptTests : IDisposable
     {
+        readonly string dir_ = Path.Combine(Path.GetTempPath(), "kite-" + Guid.NewGuid().ToString("N"));
+
+        class Finder : KitePlayer.FileFinder
+        {
+            public string Dir;
+            public override bool getPath(string scriptName, ref string scriptPath)
+            {
+                scriptPath = Path.Combine(Dir, scriptName);
+                return true;
+            }
+        }
+
+        public KiteScriptTests() { Directory.CreateDirectory(dir_); }
+        public void Dispose() { Directory.Delete(dir_, true); }
+
         static string call(string id, string args = "")
         {
             return "<call id=\"" + id + "\" prefix=\"t\">" + (args.Length > 0 ? "<value_list>" + args + "</value_list>" : "") + "</call>";
         }
 
-        static BCInterpreter compile(string body)
+        KitePlayer load(string name, string body, FunctionBinder binder)
         {
-            var doc = new XmlDocument();
-            doc.LoadXml("<root scriptSpecVersion=\"100\"><t>" + body + "</t></root>");
-            var conv = new BCConverterXMLTree();
-            conv.init(doc);
-            byte[] bytes = conv.conv();
-            Assert.False(conv.Exception.isError(), conv.Exception.getError());
-
-            var builder = new BCInterpreterBuilder();
-            var interpreter = builder.createInterpreter(bytes);
-            Assert.True(interpreter.init(bytes));
-            string error = string.Empty;
-            Assert.True(interpreter.importLink(builder, ref error), error);
-            return interpreter;
-        }
-
-        static List<string> run(BCInterpreter interpreter, long count, out int plays)
-        {
-            var marks = new List<string>();
-            var binder = new FunctionBinder();
-            binder.bindSA("getCount", (ScrArg add) => ScrArg.ret(add.I64 + count));
-            binder.bindSA("mark", (ScrArg s) => marks.Add(s.Str));
-            binder.bindSAE("wait", (ScrArg frames) => waitFrames(frames.I32, marks));
-            var mediator = new FunctionCallMediator();
-            mediator.add("test", binder);
-            interpreter.setFunctionCallMediator(mediator);
-
-            plays = 0;
-            BCInterpreter.State state;
-            do {
-                state = interpreter.play();
-                ++plays;
-            } while (state == BCInterpreter.State.StateContinue && plays < 100);
-            Assert.True(BCInterpreter.State.StateEnd == state, interpreter.getErrorStr() + " marks=" + string.Join(",", marks));
-            return marks;
+            File.WriteAllText(Path.Combine(dir_, name + ".xml"), "<root scriptSpecVersion=\"100\"><" + name + ">" + body + "</" + name + "></root>");
+            var player = new KitePlayer() { LoadingMode = KitePlayer.ScriptLoadingMode.LocalDebug };
+            var setup = player.setup(name, new Finder() { Dir = dir_ }, null);
+            while (setup.MoveNext()) { }
+            player.addFunctionBinder("test", binder);
+            return player;
         }
 
         static IEnumerator waitFrames(int frames, List<string> marks)
@@ -71,24 +60,54 @@ namespace Game.Tests.Scenario
             + "<assign id=\"w\">" + "<call id=\"wait\" prefix=\"t\"><value_list><integer>2</integer></value_list></call>" + "</assign>"
             + "<call id=\"mark\" prefix=\"t\"><value_list><var>w</var></value_list></call>";
 
+        List<string> run(long count, out int updates)
+        {
+            var marks = new List<string>();
+            var binder = new FunctionBinder();
+            binder.bindSA("getCount", (ScrArg add) => ScrArg.ret(add.I64 + count));
+            binder.bindSA("mark", (ScrArg s) => marks.Add(s.Str));
+            binder.bindSAE("wait", (ScrArg frames) => waitFrames(frames.I32, marks));
+            var player = load("t", Script, binder);
+
+            updates = 0;
+            while (player.update() && updates < 100) {
+                ++updates;
+            }
+            Assert.False(player.isError(), player.ErrorMessage);
+            return marks;
+        }
+
         [Fact]
         public void ScriptCallsBoundFunctionsBranchesOnTheResultAndWaitsForACoroutine()
         {
-            int plays;
-            var marks = run(compile(Script), 1, out plays);
+            int updates;
+            var marks = run(1, out updates);
             Assert.Equal(new[] { "three", "frame", "frame", "7" }, marks);
-            Assert.True(plays >= 3);
+            Assert.Equal(3, updates);   // one a step of the coroutine (two frames and its result), then the end
 
-            marks = run(compile(Script), 5, out plays);
+            marks = run(5, out updates);
             Assert.Equal(new[] { "7", "frame", "frame", "7" }, marks);
         }
 
         [Fact]
-        public void CallToAnUnboundFunctionStopsWithAnError()
+        public void CallToAnUnboundFunctionStopsThePlayerWithAnError()
         {
-            var interpreter = compile(call("missing"));
-            interpreter.setFunctionCallMediator(new FunctionCallMediator());
-            Assert.Equal(BCInterpreter.State.StateError, interpreter.play());
+            string reported = null;
+            var player = load("t", call("missing"), new FunctionBinder());
+            player.ErrorMessageCallback = (msg) => reported = msg;
+            Assert.False(player.update());
+            Assert.True(player.isError());
+            Assert.Contains("missing", reported);
+        }
+
+        [Fact]
+        public void MissingScriptFileIsReportedAsAnError()
+        {
+            var player = new KitePlayer() { LoadingMode = KitePlayer.ScriptLoadingMode.LocalDebug };
+            var setup = player.setup("absent", new Finder() { Dir = dir_ }, null);
+            while (setup.MoveNext()) { }
+            Assert.True(player.isError());
+            Assert.False(player.update());
         }
     }
 }

@@ -33,10 +33,39 @@ namespace Game.Tests.Scenario
             return "<call id=\"" + id + "\" prefix=\"t\">" + (args.Length > 0 ? "<value_list>" + args + "</value_list>" : "") + "</call>";
         }
 
-        KitePlayer load(string name, string body, FunctionBinder binder)
+        void write(string name, string body)
         {
             File.WriteAllText(Path.Combine(dir_, name + ".xml"), "<root scriptSpecVersion=\"100\"><" + name + ">" + body + "</" + name + "></root>");
-            var player = new KitePlayer() { LoadingMode = KitePlayer.ScriptLoadingMode.LocalDebug };
+        }
+
+        // Shows each message of the script's table over two frames, as a text window would.
+        class TextPlayer : KitePlayer
+        {
+            public List<string> Shown = new List<string>();
+
+            class Localizer : BCMessageLocalizer
+            {
+                public override string getMessage(string prefix, int id) { return prefix + " line " + id; }
+            }
+
+            IEnumerator show(string text)
+            {
+                Shown.Add(text);
+                yield return null;
+                yield return null;
+            }
+
+            protected override void registerMessageLocalizer(ref BCMessageLocalizer messageLocalizer)
+            {
+                messageLocalizer = new Localizer() { RenderMessage = show };
+            }
+        }
+
+        KitePlayer load(string name, string body, FunctionBinder binder, KitePlayer player = null)
+        {
+            write(name, body);
+            player = player ?? new KitePlayer();
+            player.LoadingMode = KitePlayer.ScriptLoadingMode.LocalDebug;
             var setup = player.setup(name, new Finder() { Dir = dir_ }, null);
             while (setup.MoveNext()) { }
             player.addFunctionBinder("test", binder);
@@ -87,6 +116,29 @@ namespace Game.Tests.Scenario
 
             marks = run(5, out updates);
             Assert.Equal(new[] { "7", "frame", "frame", "7" }, marks);
+        }
+
+        [Fact]
+        public void MessagesShowInOrderAndAFunctionOfAnImportedScriptReturnsItsValue()
+        {
+            write("lib", "<function id=\"lib:twice\"><identifire_list><var>x</var></identifire_list>"
+                + "<block><return><mul><var>x</var><integer>2</integer></mul></return></block></function>");
+            var marks = new List<string>();
+            var binder = new FunctionBinder();
+            binder.bindSA("mark", (ScrArg s) => marks.Add(s.Str));
+            var player = new TextPlayer();
+            load("t", "<import id=\"lib\"/><message id=\"t:0\"/>"
+                + call("mark", "<call id=\"twice\" prefix=\"lib\"><value_list><integer>21</integer></value_list></call>")
+                + "<message id=\"t:1\"/>", binder, player);
+
+            int updates = 0;
+            while (player.update() && updates < 100) {
+                ++updates;
+                Assert.Equal(updates < 3 ? 0 : 1, marks.Count);   // the first text holds the script for its frames
+            }
+            Assert.False(player.isError(), player.ErrorMessage);
+            Assert.Equal(new[] { "t line 0", "t line 1" }, player.Shown);
+            Assert.Equal(new[] { "42" }, marks);
         }
 
         [Fact]

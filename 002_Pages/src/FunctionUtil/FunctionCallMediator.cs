@@ -40,6 +40,16 @@ namespace FunctionUtil
 			return null;
 		}
 
+		static ScrArg copy(ScrArg arg)
+		{
+			switch (arg.ArgType) {
+			case ScrArg.Type.TypeInt:	return new ScrArg() { I64 = arg.I64 };
+			case ScrArg.Type.TypeFloat:	return new ScrArg() { Dbl = arg.Dbl };
+			case ScrArg.Type.TypeStr:	return new ScrArg() { Str = arg.Str };
+			}
+			return new ScrArg() { Obj = arg.Obj };
+		}
+
 		public bool isExist(string funcName, int argc)
 		{
 			return null != find(funcName, argc);
@@ -54,8 +64,13 @@ namespace FunctionUtil
 			if (null == proxy) {
 				throw new NotImplementedException("'" + funcName + "' is not bound.");
 			}
+			// インタプリタは引数の ScrArg を使い回すので、関数が持ち続けてもよいよう写しを渡す
+			var args = new ScrArg[argc];
+			for (int i = 0; i < argc; ++i) {
+				args[i] = copy(argv[i]);
+			}
 			IEnumerator coroutine = null;
-			ScrArg result = proxy.call(argv, ref coroutine);
+			ScrArg result = proxy.call(args, ref coroutine);
 			if (null != coroutine) {
 				running = coroutine;
 				return;

@@ -142,6 +142,18 @@ namespace Game.Tests.Scenario
         }
 
         [Fact]
+        public void ArgumentsABoundFunctionKeepsAreNotOverwrittenByLaterCalls()
+        {
+            var kept = new List<ScrArg>();
+            var binder = new FunctionBinder();
+            binder.bindSA("keep", (ScrArg a) => kept.Add(a));
+            var player = load("t", call("keep", "<string>first</string>") + call("keep", "<integer>2</integer>"), binder);
+            while (player.update()) { }
+            Assert.Equal("first", kept[0].Str);
+            Assert.Equal(ScrArg.Type.TypeInt, kept[1].ArgType);
+        }
+
+        [Fact]
         public void CallToAnUnboundFunctionStopsThePlayerWithAnError()
         {
             string reported = null;

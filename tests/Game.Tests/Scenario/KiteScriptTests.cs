@@ -1,0 +1,177 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using FunctionUtil;
+using Kite;
+using Xunit;
+
+namespace Game.Tests.Scenario
+{
+    // Kite scripts of the test's own, written as the XML token tree that BCConverterXMLTree reads, loaded by
+    // KitePlayer from a folder (LocalDebug), compiled to byte code and run by the V100 interpreter one
+    // update() a frame.
+    public class KiteScriptTests : IDisposable
+    {
+        readonly string dir_ = Path.Combine(Path.GetTempPath(), "kite-" + Guid.NewGuid().ToString("N"));
+
+        class Finder : KitePlayer.FileFinder
+        {
+            public string Dir;
+            public override bool getPath(string scriptName, ref string scriptPath)
+            {
+                scriptPath = Path.Combine(Dir, scriptName);
+                return true;
+            }
+        }
+
+        public KiteScriptTests() { Directory.CreateDirectory(dir_); }
+        public void Dispose() { Directory.Delete(dir_, true); }
+
+        static string call(string id, string args = "")
+        {
+            return "<call id=\"" + id + "\" prefix=\"t\">" + (args.Length > 0 ? "<value_list>" + args + "</value_list>" : "") + "</call>";
+        }
+
+        void write(string name, string body)
+        {
+            File.WriteAllText(Path.Combine(dir_, name + ".xml"), "<root scriptSpecVersion=\"100\"><" + name + ">" + body + "</" + name + "></root>");
+        }
+
+        // Shows each message of the script's table over two frames, as a text window would.
+        class TextPlayer : KitePlayer
+        {
+            public List<string> Shown = new List<string>();
+
+            class Localizer : BCMessageLocalizer
+            {
+                public override string getMessage(string prefix, int id) { return prefix + " line " + id; }
+            }
+
+            IEnumerator show(string text)
+            {
+                Shown.Add(text);
+                yield return null;
+                yield return null;
+            }
+
+            protected override void registerMessageLocalizer(ref BCMessageLocalizer messageLocalizer)
+            {
+                messageLocalizer = new Localizer() { RenderMessage = show };
+            }
+        }
+
+        KitePlayer load(string name, string body, FunctionBinder binder, KitePlayer player = null)
+        {
+            write(name, body);
+            player = player ?? new KitePlayer();
+            player.LoadingMode = KitePlayer.ScriptLoadingMode.LocalDebug;
+            var setup = player.setup(name, new Finder() { Dir = dir_ }, null);
+            while (setup.MoveNext()) { }
+            player.addFunctionBinder("test", binder);
+            return player;
+        }
+
+        static IEnumerator waitFrames(int frames, List<string> marks)
+        {
+            for (int i = 0; i < frames; ++i) {
+                marks.Add("frame");
+                yield return null;
+            }
+            yield return 7L;
+        }
+
+        const string Script =
+            "<assign id=\"n\">" + "<call id=\"getCount\" prefix=\"t\"><value_list><integer>2</integer></value_list></call>" + "</assign>"
+            + "<if><eq><var>n</var><integer>3</integer></eq>"
+            + "<state_block>" + "<call id=\"mark\" prefix=\"t\"><value_list><string>three</string></value_list></call>" + "</state_block>"
+            + "<else><state_block>" + "<call id=\"mark\" prefix=\"t\"><value_list><var>n</var></value_list></call>" + "</state_block></else></if>"
+            + "<assign id=\"w\">" + "<call id=\"wait\" prefix=\"t\"><value_list><integer>2</integer></value_list></call>" + "</assign>"
+            + "<call id=\"mark\" prefix=\"t\"><value_list><var>w</var></value_list></call>";
+
+        List<string> run(long count, out int updates)
+        {
+            var marks = new List<string>();
+            var binder = new FunctionBinder();
+            binder.bindSA("getCount", (ScrArg add) => ScrArg.ret(add.I64 + count));
+            binder.bindSA("mark", (ScrArg s) => marks.Add(s.Str));
+            binder.bindSAE("wait", (ScrArg frames) => waitFrames(frames.I32, marks));
+            var player = load("t", Script, binder);
+
+            updates = 0;
+            while (player.update() && updates < 100) {
+                ++updates;
+            }
+            Assert.False(player.isError(), player.ErrorMessage);
+            return marks;
+        }
+
+        [Fact]
+        public void ScriptCallsBoundFunctionsBranchesOnTheResultAndWaitsForACoroutine()
+        {
+            int updates;
+            var marks = run(1, out updates);
+            Assert.Equal(new[] { "three", "frame", "frame", "7" }, marks);
+            Assert.Equal(3, updates);   // one a step of the coroutine (two frames and its result), then the end
+
+            marks = run(5, out updates);
+            Assert.Equal(new[] { "7", "frame", "frame", "7" }, marks);
+        }
+
+        [Fact]
+        public void MessagesShowInOrderAndAFunctionOfAnImportedScriptReturnsItsValue()
+        {
+            write("lib", "<function id=\"lib:twice\"><identifire_list><var>x</var></identifire_list>"
+                + "<block><return><mul><var>x</var><integer>2</integer></mul></return></block></function>");
+            var marks = new List<string>();
+            var binder = new FunctionBinder();
+            binder.bindSA("mark", (ScrArg s) => marks.Add(s.Str));
+            var player = new TextPlayer();
+            load("t", "<import id=\"lib\"/><message id=\"t:0\"/>"
+                + call("mark", "<call id=\"twice\" prefix=\"lib\"><value_list><integer>21</integer></value_list></call>")
+                + "<message id=\"t:1\"/>", binder, player);
+
+            int updates = 0;
+            while (player.update() && updates < 100) {
+                ++updates;
+                Assert.Equal(updates < 3 ? 0 : 1, marks.Count);   // the first text holds the script for its frames
+            }
+            Assert.False(player.isError(), player.ErrorMessage);
+            Assert.Equal(new[] { "t line 0", "t line 1" }, player.Shown);
+            Assert.Equal(new[] { "42" }, marks);
+        }
+
+        [Fact]
+        public void ArgumentsABoundFunctionKeepsAreNotOverwrittenByLaterCalls()
+        {
+            var kept = new List<ScrArg>();
+            var binder = new FunctionBinder();
+            binder.bindSA("keep", (ScrArg a) => kept.Add(a));
+            var player = load("t", call("keep", "<string>first</string>") + call("keep", "<integer>2</integer>"), binder);
+            while (player.update()) { }
+            Assert.Equal("first", kept[0].Str);
+            Assert.Equal(ScrArg.Type.TypeInt, kept[1].ArgType);
+        }
+
+        [Fact]
+        public void CallToAnUnboundFunctionStopsThePlayerWithAnError()
+        {
+            string reported = null;
+            var player = load("t", call("missing"), new FunctionBinder());
+            player.ErrorMessageCallback = (msg) => reported = msg;
+            Assert.False(player.update());
+            Assert.True(player.isError());
+            Assert.Contains("missing", reported);
+        }
+
+        [Fact]
+        public void MissingScriptFileIsReportedAsAnError()
+        {
+            var player = new KitePlayer() { LoadingMode = KitePlayer.ScriptLoadingMode.LocalDebug };
+            var setup = player.setup("absent", new Finder() { Dir = dir_ }, null);
+            while (setup.MoveNext()) { }
+            Assert.True(player.isError());
+            Assert.False(player.update());
+        }
+    }
+}

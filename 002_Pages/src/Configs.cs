@@ -5,7 +5,6 @@ using Fx;
 using WebPlayer;
 using PMath;
 using WebApi;
-using Route;
 using Sound;
 using BestHTTP;
 using SocialService;

@@ -8,7 +8,7 @@ using UnityEngine.SceneManagement;
 using UniRx;
 
 using Title;
-using WebApi.Decoder.Api.Account.Login;
+using static WebApi.Decoder.Api.Account.Login;
 
 /// <summary>
 /// ログイン.

@@ -6,7 +6,7 @@ using System.IO;
 using System.Linq;
 using UniRx;
 using PMath;
-using Extensions;
+using static Extensions;
 
 
 namespace IO

@@ -7,7 +7,7 @@ using UnityEngine;
 using UniRx;
 using UniRx.Triggers;
 using IO;
-using Configs;
+using static Configs;
 using Diagnostics;
 using PMath;
 

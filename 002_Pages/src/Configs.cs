@@ -26,6 +26,15 @@ public static class Configs
 	}
 
 	/// <summary>
+	/// Development-only load target (assets from the developer's host, Loader.getDebugBaseUrl); its value lies
+	/// outside LoadTarget's, so no release target matches it.
+	/// </summary>
+	public enum DevelopLoadTarget
+	{
+		Asset = 100,
+	}
+
+	/// <summary>
 	/// <para>言語設定</para>
 	/// </summary>
 	public enum LanguageType

@@ -171,7 +171,7 @@ namespace IO
 			var target = Loader.isExistLocalFile(path) ? Configs.LoadTarget.Local : Configs.LoadTarget.Server;
 			// Only a locally present file gets its base URL prepended; a server target returns the
 			// bare relative path.
-			if(target == Configs.LoadTarget.Local) return Loader.getBaseUrl(path, target) + path;
+			if(target == Configs.LoadTarget.Local) return Loader.getBaseUrl(path, target, true, false) + path;
 
 			return path;
 		}

@@ -895,7 +895,7 @@ namespace IO
                 length_ = contentLength;
 
                 // ダウンロードに必要なサイズよりディスク容量が足りなければ処理を中断する
-                var freeSpace = IO.AppInfo.FreeDiskSpace;
+                var freeSpace = AppInfo.FreeDiskSpace;
                 if(DISL_SPACE_MARGIN + length_ > freeSpace) {
                     var extraDislSpace = (long)((DISL_SPACE_MARGIN + length_ - freeSpace) / 1024 / 1024);
                     if(observer_ != null) { observer_.OnError(new Exception("lackOfDislSpace:" + extraDislSpace)); }

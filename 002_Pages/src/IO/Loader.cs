@@ -1180,7 +1180,7 @@ namespace IO
 						// asyncUploadTimeSlice is in milliseconds per frame: 1 here, 8 for Midlle
 						// and 30 for High.
 						QualitySettings.asyncUploadTimeSlice = 1;
-						if (sizeType == AppInfo.MemorySizeType.S)
+						if (sizeType == AppInfo.MemorySizeType.VeryLow)
 						{
 							// 長押し（EventTimerの間隔）が0.5秒で2回気が付くように2へ設定。
 							// もっと下げたいが、もともと1になっていたので1回/Frameよりは長くしておく。
@@ -1199,7 +1199,7 @@ namespace IO
 						DownLoader.IsAssetBundleAsyncLoad = true;
 						QualitySettings.asyncUploadTimeSlice = 8;
 						Application.backgroundLoadingPriority = ThreadPriority.Normal;
-						if (sizeType == AppInfo.MemorySizeType.S)
+						if (sizeType == AppInfo.MemorySizeType.VeryLow)
 						{
 							externalLoadLimit_g = EXTERNAL_LOAD_LIMIT_MID_LOW;
 							internalLoadLimit_g = INTERNAL_LOAD_LIMIT_MID_LOW;
@@ -1216,7 +1216,7 @@ namespace IO
 						DownLoader.IsAssetBundleAsyncLoad = false;
 						QualitySettings.asyncUploadTimeSlice = 30;
 						Application.backgroundLoadingPriority = ThreadPriority.High;
-						if (sizeType == AppInfo.MemorySizeType.S)
+						if (sizeType == AppInfo.MemorySizeType.VeryLow)
 						{
 							externalLoadLimit_g = EXTERNAL_LOAD_LIMIT_HIGH_LOW;
 							internalLoadLimit_g = INTERNAL_LOAD_LIMIT_HIGH_LOW;

@@ -1,0 +1,77 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Xunit;
+
+namespace Game.Tests.Startup
+{
+    // The sound settings that GameInitializer gives PlayerConfigUnity, read from the master data.
+    [Collection("EngineLoop")]
+    public class SoundConfigTests
+    {
+        static void writeTable(string tableName, Dictionary<string, Dictionary<string, object>> rows)
+        {
+            var table = rows.ToDictionary(r => (object)r.Key,
+                r => (object)r.Value.ToDictionary(c => (object)StrId.cnv(c.Key), c => c.Value));
+            var bytes = new JsonTablePacker().Pack(new Dictionary<object, object> { { tableName, table } });
+            File.WriteAllBytes(TableAccessor.getFilePath(tableName + ".json"), bytes);
+        }
+
+        static Dictionary<string, object> row(string key, string fileName, double volume, int lowCent, int highCent, int stepCent)
+        {
+            return new Dictionary<string, object> { { "key", key }, { "fileName", fileName }, { "volume", volume }, { "loop", false },
+                { "lowCent", lowCent }, { "highCent", highCent }, { "stepCent", stepCent }, { "delaySec", 0.1 } };
+        }
+
+        [Fact]
+        public void SoundEffectsAreReadInOrderUntilTheTableEnds()
+        {
+            // CorePlayerUnity's SE table reads "0", "1", … and stops at the first id with no row.
+            writeTable("sound_effect", new Dictionary<string, Dictionary<string, object>>
+            {
+                { "0", row("button_ok", "se/ok", 0.8, -100, 100, 50) },
+                { "1", row("", "se/ok_2", 1, 0, 0, 1) },
+            });
+            Singleton<Sound_EffectTableAccessor>.clear();
+            Sound.PlayerConfigUnity.initialize(new Config.SoundConfigsParametersUnity());
+            try
+            {
+                var first = Sound.PlayerConfigUnity.getSoundInfo("0");
+                Assert.Equal("button_ok", first.Key);
+                Assert.Equal("se/ok", first.FileName);
+                Assert.Equal(0.8f, first.Volume, 3);
+                Assert.Equal(-100, first.LowCent);
+                Assert.Equal(100, first.HighCent);
+                Assert.Equal(50, first.StepCent);
+                Assert.Equal(string.Empty, Sound.PlayerConfigUnity.getSoundInfo("1").Key);
+                Assert.Null(Sound.PlayerConfigUnity.getSoundInfo("2"));
+            }
+            finally
+            {
+                Singleton<Sound_EffectTableAccessor>.clear();
+            }
+        }
+
+        [Fact]
+        public void UnknownMusicGivesAnEmptyFileName()
+        {
+            // The BGM players skip a music id whose file name is empty.
+            writeTable("music", new Dictionary<string, Dictionary<string, object>>
+            {
+                { "bgm_title", new Dictionary<string, object> { { "id", "bgm_title" }, { "fileName", "bgm/title" }, { "volume", 0.5 } } },
+            });
+            Singleton<MusicTableAccessor>.clear();
+            Sound.PlayerConfigUnity.initialize(new Config.SoundConfigsParametersUnity());
+            try
+            {
+                Assert.Equal("bgm/title", Sound.PlayerConfigUnity.getMusicInfo("bgm_title").FileName);
+                Assert.Equal(0.5f, Sound.PlayerConfigUnity.getMusicInfo("bgm_title").Volume, 3);
+                Assert.Equal(string.Empty, Sound.PlayerConfigUnity.getMusicInfo("bgm_none").FileName);
+            }
+            finally
+            {
+                Singleton<MusicTableAccessor>.clear();
+            }
+        }
+    }
+}

@@ -8,6 +8,11 @@ namespace UniRx
         internal static readonly Action<Exception> Throw = e => { throw e; };
         internal static readonly Action Nop = () => { };
 
+        public static IObserver<T> Create<T>(Action<T> onNext)
+        {
+            return new Anonymous<T>(onNext, Throw, Nop);
+        }
+
         public static IObserver<T> Create<T>(Action<T> onNext, Action<Exception> onError, Action onCompleted)
         {
             return new Anonymous<T>(onNext, onError, onCompleted);

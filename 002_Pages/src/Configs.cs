@@ -5,7 +5,6 @@ using Fx;
 using WebPlayer;
 using PMath;
 using WebApi;
-using Route;
 using Sound;
 using BestHTTP;
 using SocialService;
@@ -24,6 +23,15 @@ public static class Configs
 		Local,
 		Embedded,
 		Server,
+	}
+
+	/// <summary>
+	/// Development-only load target (assets from the developer's host, Loader.getDebugBaseUrl); its value lies
+	/// outside LoadTarget's, so no release target matches it.
+	/// </summary>
+	public enum DevelopLoadTarget
+	{
+		Asset = 100,
 	}
 
 	/// <summary>

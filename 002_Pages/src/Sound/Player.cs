@@ -61,6 +61,14 @@ namespace Sound
 
 		public static int playSE(string seName) { return core_g.playSE(seName); }
 		public static int playSE(uint seId) { return core_g.playSE(seId); }
+		/// <summary>delay 秒後に鳴らす（その時に使えなければ鳴らさない）</summary>
+		public static void delayPlaySE(float delay, string seName, string comments)
+		{
+			Observable.Timer(TimeSpan.FromSeconds(delay)).Subscribe(_ =>
+			{
+				if (IsValid) core_g.playSE(seName, comments);
+			});
+		}
 		public static bool isSEPlaying(int handle) { return core_g.isSEPlaying(handle); }
 		public static void stopAllSE() { core_g.stopAllSE(); }
 		public static void setSeVolume(int handle, float volume) { core_g.setSeVolume(handle, volume); }

@@ -4,7 +4,6 @@ using UnityEngine.UI;
 using System;
 using System.Linq;
 using UniRx;
-using Timer = Common.TimerInvoker;
 using InputSystem;
 using Common;
 using Sound;

@@ -48,7 +48,7 @@ class ShareVar<T> : IDisposable{
 	public void Dispose(){
 		// Dispose is safe to call more than once. Ptr must not be read after it.
 		if (gch!=null){
-			gch.Dispose();
+			((IDisposable)gch).Dispose();
 		}
 		gch=null;
 	}

@@ -1,17 +1,22 @@
 namespace Btl.UnitCtrl.Enemy
 {
-	/// <summary>
-	/// None is 0; Change is the last motion.
-	/// </summary>
 	public enum CommonMotionType
 	{
-		None,
+		None = 0,
 		Wait,
-		Back,
 		Front,
+		Back,
 		Left,
 		Right,
+		Attack,
+		Float,
 		Dead,
-		Change
+		Runaway,
+		Max,
+		/// <summary>
+		/// Stagger sits outside the ordinary range, so a state named after it must exist separately
+		/// in the controller.
+		/// </summary>
+		Stagger = 91,
 	}
 }

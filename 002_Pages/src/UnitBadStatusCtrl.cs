@@ -110,7 +110,7 @@ public sealed partial class UnitBadStatusCtrl : MonoBehaviour
 	/// </summary>
 	public static UnitBattleParam getBattleParam( UnitBase parentUnit, CollisionManager.AdditionalInfo additionalInfo )
 	{
-		HitResponseObject hrObj = additionalInfo.hrObj;
+		CollisionManager.HitResponseObject hrObj = additionalInfo.hrObj;
 
 		EnemyLinkType linkType = hrObj.getLinkType();
 

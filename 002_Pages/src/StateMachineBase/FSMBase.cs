@@ -5,7 +5,7 @@ namespace StateMachineBase
 	/// transition は即座に切り替え、旧状態に TERM、新状態に INIT（Boot）を送る。
 	/// シグナルの予約値は負で、0 以上は call で送る利用者のシグナル。
 	/// </summary>
-	public class FSMBase
+	public partial class FSMBase
 	{
 		public const int SignalBoot = -1;
 		public const int SignalUpdate = -2;
@@ -18,11 +18,11 @@ namespace StateMachineBase
 			public const int TERM = SignalTerm;
 		}
 
-		public delegate int StateFunc(int signal);
+		public delegate int State(int signal);
 
-		private StateFunc current_;
+		private State current_;
 
-		public void transition(StateFunc next)
+		public void transition(State next)
 		{
 			exit();
 			current_ = next;

@@ -1,5 +1,5 @@
 using UnityEngine;
-using Common.Attribute;
+using static Common.Attribute;
 
 /// <summary>
 /// ロックオンターゲットの情報.

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Container;
 using Common;
-using Common.Attribute;
+using static Common.Attribute;
 using PMath;
 
 /// <summary>

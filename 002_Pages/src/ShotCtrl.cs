@@ -1,8 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using Btl = Battle;
-using Btla = Battle.UnitCtrl;
+using Btla = Btl.UnitCtrl;
 using StrId = StringHash.StringId;
 
 /// <summary>

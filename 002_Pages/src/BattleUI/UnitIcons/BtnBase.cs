@@ -1,5 +1,5 @@
 using UnityEngine;
-using Battle;
+using Btl;
 
 namespace BattleUI.UnitIcons {
 /// <summary>

@@ -1,5 +1,5 @@
 using UnityEngine;
-using Battle;
+using Btl;
 
 namespace BattleUI.UnitIcons {
 public class BtnReserveOnline : BtnReserveBase

@@ -1,6 +1,6 @@
 using UnityEngine.UI;
 using UnityEngine;
-using Battle;
+using Btl;
 
 namespace BattleUI.UnitIcons {
 [System.Serializable]

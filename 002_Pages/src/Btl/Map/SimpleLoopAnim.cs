@@ -2,6 +2,7 @@ using UnityEngine;
 
 
 using System;
+using Btl.StateMachineBase;
 
 namespace Btl.Map
 {

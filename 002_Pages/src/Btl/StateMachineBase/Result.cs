@@ -1,0 +1,8 @@
+namespace Btl.StateMachineBase
+{
+	/// <summary>What a state returns.</summary>
+	public static class Result
+	{
+		public const int OK = 0;
+	}
+}

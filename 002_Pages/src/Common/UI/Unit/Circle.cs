@@ -1,9 +1,9 @@
 using UnityEngine;
 using UnityEngine.UI;
-using MathUtil = UnityEngine.Mathf;
 
 namespace Common.UI.Unit
 {
+    using MathUtil = UnityEngine.Mathf;
     /// <summary>基本Imageと比べて以下の3点が異なる</summary>
     /// <remarks>
     /// ・円にマスクされている

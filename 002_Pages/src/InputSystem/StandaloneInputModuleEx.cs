@@ -39,7 +39,8 @@ namespace InputSystem
 			List<GameObject> entered;
 			if (!enteredObjLists_.TryGetValue(currentPointerData.pointerId, out entered))
 			{
-				entered = new List<GameObject>();
+				// Not entered through here yet: what the base module's own enter/exit left on the pointer.
+				entered = new List<GameObject>(currentPointerData.hovered);
 			}
 
 			var targets = new List<GameObject>();

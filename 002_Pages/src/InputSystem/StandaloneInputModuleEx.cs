@@ -79,62 +79,24 @@ namespace InputSystem
 		}
 
 		/// <summary>
-		/// 押した時は Down を送ってクリックに備え、離した時は Up、押した物の上ならクリック、ドラッグ終了を送る.
+		/// 押下/離しを処理し、離した時に移った Enter/Exit をポインタ ID ごとの記録にも写す.
 		/// </summary>
 		protected void processMousePressFixed(MouseButtonEventData data)
 		{
-			var pointerEvent = data.buttonData;
-			var currentOverGo = pointerEvent.pointerCurrentRaycast.gameObject;
-
-			if (data.PressedThisFrame())
+			ProcessMousePress(data);
+			if (!data.ReleasedThisFrame())
 			{
-				pointerEvent.eligibleForClick = true;
-				pointerEvent.delta = Vector2.zero;
-				pointerEvent.dragging = false;
-				pointerEvent.useDragThreshold = true;
-				pointerEvent.pressPosition = pointerEvent.position;
-				pointerEvent.pointerPressRaycast = pointerEvent.pointerCurrentRaycast;
-				if (currentOverGo != eventSystem.currentSelectedGameObject)
-				{
-					eventSystem.SetSelectedGameObject(null, pointerEvent);
-				}
-
-				var newPressed = ExecuteEvents.ExecuteHierarchy(currentOverGo, pointerEvent, ExecuteEvents.pointerDownHandler);
-				if (newPressed == null)
-				{
-					newPressed = ExecuteEvents.GetEventHandler<IPointerClickHandler>(currentOverGo);
-				}
-				float time = Time.unscaledTime;
-				pointerEvent.clickCount = (newPressed == pointerEvent.lastPress && time - pointerEvent.clickTime < 0.3f) ? pointerEvent.clickCount + 1 : 1;
-				pointerEvent.pointerPress = newPressed;
-				pointerEvent.rawPointerPress = currentOverGo;
-				pointerEvent.clickTime = time;
-				pointerEvent.pointerDrag = ExecuteEvents.GetEventHandler<IDragHandler>(currentOverGo);
+				return;
 			}
 
-			if (data.ReleasedThisFrame())
+			var pointerEvent = data.buttonData;
+			if (pointerEvent.pointerEnter == null)
 			{
-				ExecuteEvents.Execute(pointerEvent.pointerPress, pointerEvent, ExecuteEvents.pointerUpHandler);
-				var pointerUpHandler = ExecuteEvents.GetEventHandler<IPointerClickHandler>(currentOverGo);
-				if (pointerEvent.pointerPress == pointerUpHandler && pointerEvent.eligibleForClick)
-				{
-					ExecuteEvents.Execute(pointerEvent.pointerPress, pointerEvent, ExecuteEvents.pointerClickHandler);
-				}
-				pointerEvent.eligibleForClick = false;
-				pointerEvent.pointerPress = null;
-				pointerEvent.rawPointerPress = null;
-				if (pointerEvent.pointerDrag != null && pointerEvent.dragging)
-				{
-					ExecuteEvents.Execute(pointerEvent.pointerDrag, pointerEvent, ExecuteEvents.endDragHandler);
-				}
-				pointerEvent.dragging = false;
-				pointerEvent.pointerDrag = null;
-
-				if (currentOverGo != pointerEvent.pointerEnter)
-				{
-					handlePointerExitAndEnterFixed(pointerEvent, null);
-					handlePointerExitAndEnterFixed(pointerEvent, currentOverGo);
-				}
+				enteredObjLists_.Remove(pointerEvent.pointerId);
+			}
+			else
+			{
+				enteredObjLists_[pointerEvent.pointerId] = new List<GameObject>(pointerEvent.hovered);
 			}
 		}
 	}

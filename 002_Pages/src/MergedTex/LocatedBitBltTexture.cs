@@ -31,7 +31,7 @@ namespace MergedTex {
     /// has set to tempRT.
     /// </summary>
     public void write (Texture2D src, int dstPosX, int dstPosY, Rect readRect) {
-      var tempRT = RenderTexture.GetTemporary (src.width, src.height, 0, BriroVia.ARGB32);
+      var tempRT = RenderTexture.GetTemporary (src.width, src.height, 0, RenderTextureFormat.ARGB32);
       Graphics.Blit (src, tempRT);
       mainTex_.ReadPixels (readRect, dstPosX, dstPosY);
       RenderTexture.active = null;

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using UniRx;
-using GUIWindow;
 
 namespace Sandbox.AliceViewer
 {

@@ -5,7 +5,6 @@ using Common.Avatar;
 
 using UnityEngine.SceneManagement;
 
-using AVLib;
 
 namespace Sandbox.AliceViewer
 {

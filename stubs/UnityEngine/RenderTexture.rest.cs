@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.RenderTexture: GetTemporary with a format, for MergedTex.LocatedBitBltTexture.
+// Stand-in for Unity's UnityEngine.RenderTexture: the GetTemporary form that names a format.
 namespace UnityEngine
 {
     public partial class RenderTexture

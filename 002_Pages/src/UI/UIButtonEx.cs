@@ -26,6 +26,12 @@ namespace UI
 		protected TappedParticleMode tappedParticleMode_ = TappedParticleMode.Normal;
 
 		[SerializeField]
+		protected Fx.ButtonParticleManager.ParticleType tappedParticleType_ = Fx.ButtonParticleManager.ParticleType.Default;
+
+		[SerializeField]
+		protected Fx.ParticleSystemEx tappedParticleSystem_ = null;
+
+		[SerializeField]
 		private UnityEvent onClickDisabled_ = new UnityEvent();
 
 		[SerializeField]
@@ -159,6 +165,14 @@ namespace UI
 				return;
 			}
 			base.OnPointerClick(eventData);
+			if (tappedParticleMode_ == TappedParticleMode.Normal)
+			{
+				Fx.ButtonParticleManager.tryPlay(tappedParticleType_, eventData.position);
+			}
+			else if (tappedParticleMode_ == TappedParticleMode.Custom && tappedParticleSystem_ != null)
+			{
+				Fx.ButtonParticleManager.tryPlay(tappedParticleSystem_, eventData.position);
+			}
 		}
 
 		protected override void OnDisable()

@@ -1,5 +1,5 @@
-// Stand-in for the game server's body formats: MessagePack (optionally ciphered) and the JSON form
-// that WebApi.Client sends in its debug mode.
+// Stand-in for the game server's body formats: MessagePack (optionally ciphered with the game's own
+// Brarovik.Cipher) and the JSON form that WebApi.Client sends in its debug mode.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -23,7 +23,7 @@ namespace GameServer
             foreach (var k in keys)
             {
                 byte[] plain;
-                try { plain = Cipher(k.Key, k.Value, body, false); }
+                try { plain = Brarovik.Cipher.DecryptRJ128Byte(k.Key, k.Value, Convert.ToBase64String(body)); }
                 catch (Exception) { continue; }
                 var map = unpack(plain);
                 if (map != null)
@@ -67,30 +67,6 @@ namespace GameServer
                 return list.Select(normalize).ToList();
             }
             return value;
-        }
-
-        /// <summary>
-        /// The protocol's body cipher: AES (Rijndael with 128-bit blocks), CBC, PKCS7; key and IV are
-        /// the UTF-8 bytes of their strings, zero-padded or cut to 32 and 16 bytes.
-        /// </summary>
-        public static byte[] Cipher(string key, string iv, byte[] data, bool encrypt)
-        {
-            using (var aes = System.Security.Cryptography.Aes.Create())
-            {
-                aes.Key = fit(key, 32);
-                aes.IV = fit(iv, 16);
-                using (var t = encrypt ? aes.CreateEncryptor() : aes.CreateDecryptor())
-                {
-                    return t.TransformFinalBlock(data, 0, data.Length);
-                }
-            }
-        }
-
-        static byte[] fit(string text, int length)
-        {
-            var bytes = Encoding.UTF8.GetBytes(text);
-            Array.Resize(ref bytes, length);
-            return bytes;
         }
 
         public static byte[] WritePacked(Dictionary<string, object> value)

@@ -87,7 +87,7 @@ namespace GameServer
                 {
                     // The reply is Base64 text; with a key it is ciphered first and the header says so.
                     var packed = Body.WritePacked(answer);
-                    var text = key == null ? Convert.ToBase64String(packed) : Convert.ToBase64String(Body.Cipher(key, iv, packed, true));
+                    var text = key == null ? Convert.ToBase64String(packed) : Convert.ToBase64String(Brarovik.Cipher.EncryptRJ128Byte(key, iv, packed));
                     reply(res, status, "text/plain", Encoding.ASCII.GetBytes(text), key == null ? null : "cipher");
                 }
             }

@@ -12,4 +12,9 @@ public class PregameDefinesTableAccessor : MsgPackTable.DefinesTableAccessorBase
 	{
 		return base.getString(key);
 	}
+
+	public new double getDouble(string key)
+	{
+		return base.getDouble(key);
+	}
 }

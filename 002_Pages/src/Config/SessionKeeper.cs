@@ -10,6 +10,24 @@ namespace Config
 	{
 		bool isValid_;
 
+		/// <summary>
+		/// The last login's reply (null before a login, or after creating the account).
+		/// </summary>
+		public WebApi.Decoder.Api.Account.Login.ResultType LoginResult { get; private set; }
+
+		/// <summary>
+		/// The notice the last login brought, if any.
+		/// </summary>
+		public WebApi.Decoder.Api.Account.Login.ResultType.InformationType Information
+		{
+			get { return LoginResult != null ? LoginResult.Information : null; }
+		}
+
+		public static AssetVersionParam createAssetVersionParam(WebApi.Decoder.CommonAssetVersionType version)
+		{
+			return new AssetVersionParam { Sheet = (int)version.Sheet, Script = (int)version.Script };
+		}
+
 		public override bool IsValid
 		{
 			get { return isValid_; }
@@ -22,7 +40,12 @@ namespace Config
 				var client = (Client)sender;
 				if (Configs.HasAccount)
 				{
-					client.login(Configs.PlayerToken, Configs.UserHashCode, r => onLogin(r != null, callback));
+					client.login(Configs.PlayerToken, Configs.UserHashCode, r =>
+					{
+						var login = r as WebApi.Decoder.Api.Account.Login;
+						LoginResult = login != null ? login.Result : null;
+						onLogin(r != null, callback);
+					});
 					return;
 				}
 				client.createAccount(Configs.UniqueDeviceId, null, r =>

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using UniRx;
 
 namespace IO
 {
@@ -34,6 +35,15 @@ namespace IO
 		public bool IsValid
 		{
 			get { return params_.Count > 0; }
+		}
+
+		/// <summary>
+		/// Sets up the entries known before install. This build ships no internal manifest (the updater names
+		/// none), so there is nothing to read: the install scene fills the database.
+		/// </summary>
+		public IObservable<Unit> setupDefaultAsync()
+		{
+			return Observable.ReturnUnit();
 		}
 
 		/// <summary>

@@ -264,7 +264,7 @@ namespace IO
 			var loader = ServiceLocator<Loader>.Instance;
 			if (null != loader)
 			{
-				loader.unload(typeof(AssetInstaller).Name);
+				loader.unload(typeof(AssetInstaller2).Name);
 				var isFinish = false;
 				RegularGarbageCollector.unloadResources(() => isFinish = true);
 				while (!isFinish)
@@ -382,12 +382,12 @@ namespace IO
 
 			var status   = new Loader.DownLoadStatus();
 			var isFinish = false;
-			var handle = loader.load(      typeof(AssetInstaller).Name, string.Empty, name, 1,
+			var handle = loader.load(      typeof(AssetInstaller2).Name, string.Empty, name, 1,
 				true, false, false, false, (assetName, assetBundle) =>
 				{
 					(assetBundle as AssetBundle)?.Unload(true);
 					isFinish = true;
-				}, status, init:true);
+				}, status);
 
 			// A zero handle means no load was started. 1.0 is yielded so the caller counts this
 			// file as complete.

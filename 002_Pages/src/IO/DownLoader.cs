@@ -46,7 +46,7 @@ namespace IO
         }
 
 
-        public static string getOutputPath(string src, string dst)
+        public static string getOutputPath(string src, string dst = null)
         {
             if(!string.IsNullOrEmpty(dst)) {
                 return dst;
@@ -68,7 +68,7 @@ namespace IO
             return UnityEngine.Application.persistentDataPath + "/" + fileName;
         }
 
-        public static string getOutputStreamingAssetsPath(string src, string dst)
+        public static string getOutputStreamingAssetsPath(string src, string dst = null)
         {
             if(!string.IsNullOrEmpty(dst)) {
                 return dst;

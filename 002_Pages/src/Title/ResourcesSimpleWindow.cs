@@ -100,7 +100,7 @@ namespace Title
 			ret.transform.SetParent(parent, false);
 			if(showBodyFrame)
 			{
-				ret.bodyRoot_.setRectSize(size);
+				RectTransTransformer.setRectSize(ret.bodyRoot_, size);
 			}
 			else
 			{
@@ -468,7 +468,7 @@ namespace Title
 
 			protected void setWindowSize(Vector2 size)
 			{
-				Parent.bodyRoot_.setRectSize(size);
+				RectTransTransformer.setRectSize(Parent.bodyRoot_, size);
 			}
 
 			protected virtual void setupCore()

@@ -518,6 +518,12 @@ namespace WebApi.Decoder.Api.Account {
         }
         static Login() {
         }
+        /// <summary>
+        /// multi_device_status: Next stops this device (the account is in use on another one).
+        /// </summary>
+        public enum ConstantsMultiDeviceStatus {
+            Next = 2,
+        }
         public string Debug {
             get {
                 return AsMapAny.ContainsKey("debug") ? asMapString("debug") : null;

@@ -1,0 +1,29 @@
+using System;
+using UniRx;
+
+/// <summary>
+/// UniRx の補助.
+/// </summary>
+public static class RxEx
+{
+	/// <summary>
+	/// コールバックを受け取る処理をストリームにする: 購読で処理を始め、コールバックで値を流して完了する.
+	/// </summary>
+	public static IObservable<Unit> makeFromCB(this Action<Action> func)
+	{
+		return makeFromCB<Unit>(cb => func(() => cb(Unit.Default)));
+	}
+
+	public static IObservable<T> makeFromCB<T>(this Action<Action<T>> func)
+	{
+		return Observable.Create<T>(obs =>
+		{
+			func(r =>
+			{
+				obs.OnNext(r);
+				obs.OnCompleted();
+			});
+			return Disposable.Empty;
+		});
+	}
+}

@@ -1,20 +1,40 @@
-// Stand-in for Unity's UnityEngine.AndroidJavaObject: a Java object; no Java runtime is here, so creating or calling one throws AndroidJavaException as for a missing class.
+// Stand-in for Unity's UnityEngine.AndroidJavaObject: a Java object. No Java runtime is here: an object answers the fields
+// and methods that the device (AndroidDevice) gave it; anything else throws AndroidJavaException as for a missing class.
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
     public partial class AndroidJavaObject : IDisposable
     {
+        internal string m_ClassName;
+        internal Dictionary<string, object> m_Fields = new Dictionary<string, object>();
+        internal Dictionary<string, Func<object[], object>> m_Methods = new Dictionary<string, Func<object[], object>>();
+
         public AndroidJavaObject(string className, params object[] args) { throw Missing(className); }
         internal AndroidJavaObject() { }
         internal static AndroidJavaException Missing(string className) { return new AndroidJavaException("java.lang.ClassNotFoundException: " + className); }
         public void Dispose() { }
         public IntPtr GetRawObject() { throw Missing("object"); }
-        public void Call(string methodName, params object[] args) { throw Missing(methodName); }
-        public T Call<T>(string methodName, params object[] args) { throw Missing(methodName); }
-        public void CallStatic(string methodName, params object[] args) { throw Missing(methodName); }
-        public T CallStatic<T>(string methodName, params object[] args) { throw Missing(methodName); }
-        public T Get<T>(string fieldName) { throw Missing(fieldName); }
-        public T GetStatic<T>(string fieldName) { throw Missing(fieldName); }
+        public void Call(string methodName, params object[] args) { Invoke(methodName, args); }
+        public T Call<T>(string methodName, params object[] args) { return (T)Invoke(methodName, args); }
+        public void CallStatic(string methodName, params object[] args) { Invoke(methodName, args); }
+        public T CallStatic<T>(string methodName, params object[] args) { return (T)Invoke(methodName, args); }
+        public T Get<T>(string fieldName) { return (T)Field(fieldName); }
+        public T GetStatic<T>(string fieldName) { return (T)Field(fieldName); }
+
+        object Invoke(string methodName, object[] args)
+        {
+            Func<object[], object> method;
+            if (!m_Methods.TryGetValue(methodName, out method)) throw new AndroidJavaException("java.lang.NoSuchMethodError: " + m_ClassName + "." + methodName);
+            return method(args);
+        }
+
+        object Field(string fieldName)
+        {
+            object value;
+            if (!m_Fields.TryGetValue(fieldName, out value)) throw new AndroidJavaException("java.lang.NoSuchFieldError: " + m_ClassName + "." + fieldName);
+            return value;
+        }
     }
 }

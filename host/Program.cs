@@ -1,0 +1,124 @@
+// The host example: does Unity's part and no more. It builds each scene's root objects under the scene's name, loads
+// "login", runs the frame loop, starts the game server stand-in on loopback and points GAME_SERVER_URL at it, prints the
+// log and the screen (UnityEngine.UI.ScreenView) every few frames, and taps the buttons named on the command line or
+// standard input (their screen paths).
+//   dotnet run --project host -- [--frames N] [--every N] [button path]...
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+namespace Host
+{
+    public static class Program
+    {
+        // The scenes and their root objects, as the code reads them (Login.cs, Title/Title.cs, Install.cs, Game.cs).
+        static readonly Dictionary<string, string[][]> Scenes = new Dictionary<string, string[][]>
+        {
+            { "login", new[] { new[] { "GameInitializer" }, new[] { "Login", "Login" } } },
+            { "title", new[] { new[] { "Title", "Title.Title", "Title.TitleUI" } } },
+            { "install", new[] { new[] { "Install", "Install" } } },
+            { "game", new[] { new[] { "GameInitializer" }, new[] { "Foreground" }, new[] { "Game" } } },
+        };
+
+        public static int Main(string[] args)
+        {
+            int frames = 3000, every = 30;
+            var clicks = new Queue<string>();
+            for (int i = 0; i < args.Length; i++)
+            {
+                if (args[i] == "--frames") frames = int.Parse(args[++i]);
+                else if (args[i] == "--every") every = int.Parse(args[++i]);
+                else clicks.Enqueue(args[i]);
+            }
+            var input = new Thread(() =>
+            {
+                string line;
+                while ((line = Console.In.ReadLine()) != null)
+                    if (line.Trim().Length > 0) lock (clicks) clicks.Enqueue(line.Trim());
+            }) { IsBackground = true };
+            if (Console.IsInputRedirected || args.Length == 0) input.Start();
+
+            using (var server = new GameServer.Server(FreePort()))
+            {
+                Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.BaseUrl);
+                Console.WriteLine("game server stand-in on " + server.BaseUrl);
+                SetUpDevice();
+                // The Unity stand-in's Debug writes the log to the console; exceptions get their stack here.
+                Application.logMessageReceived += (text, trace, type) => { if (type == LogType.Exception) Console.Error.WriteLine(trace); };
+
+                var game = typeof(Configs).Assembly;
+                foreach (var scene in Scenes)
+                {
+                    var roots = scene.Value;
+                    SceneManager.RegisterScene(scene.Key, () => Build(game, roots));
+                }
+                SceneManager.LoadScene("login");
+
+                var scene_ = "";
+                for (int frame = 1; frame <= frames; frame++)
+                {
+                    EngineLoop.Frame();
+                    var active = SceneManager.GetActiveScene().name;
+                    if (active != scene_) Console.WriteLine("=== scene " + (scene_ = active) + " (frame " + frame + ")");
+                    if (frame % every == 0)
+                    {
+                        Console.WriteLine("--- screen, frame " + frame);
+                        ScreenView.Print(Console.Out);
+                        string click = null;
+                        lock (clicks) if (clicks.Count > 0) click = clicks.Dequeue();
+                        if (click != null) Console.WriteLine("--- tap " + click + ": " + (ScreenView.Click(click) ? "ok" : "no such button"));
+                    }
+                }
+            }
+            return 0;
+        }
+
+        // Each root object: its name, then the components on it (classes of the game by name; the name alone when they agree).
+        static void Build(System.Reflection.Assembly game, string[][] roots)
+        {
+            foreach (var root in roots)
+            {
+                var components = root.Length == 1 ? root : root.Skip(1).ToArray();
+                var types = components.Select(n => game.GetType(n)).ToArray();
+                if (types.Any(t => t == null))
+                {
+                    UnityEngine.Debug.LogError("scene object " + root[0] + ": class " + string.Join(", ", components.Where((n, i) => types[i] == null)) + " is not in the build");
+                    continue;
+                }
+                // The scene file is not here: the object is a blank prefab carrying the components, whose copy gets
+                // its serialized references wired as the editor would have.
+                var prefab = (GameObject)Resources.Load("scenes/" + root[0], typeof(GameObject));
+                foreach (var t in types) prefab.GetComponent(t);
+                var go = (GameObject)UnityEngine.Object.Instantiate(prefab);
+                go.name = root[0];
+            }
+        }
+
+        // The Android device's answers that start-up asks for: the app's package and its version (AppCoreInfo.getAppVersion).
+        static void SetUpDevice()
+        {
+            var packageInfo = AndroidDevice.NewObject("android.content.pm.PackageInfo").SetField("versionName", "1.0.0");
+            var packageManager = AndroidDevice.NewObject("android.content.pm.PackageManager").SetMethod("getPackageInfo", a => packageInfo);
+            var context = AndroidDevice.NewObject("android.content.Context")
+                .SetMethod("getPackageManager", a => packageManager)
+                .SetMethod("getPackageName", a => "host.example");
+            var activity = AndroidDevice.NewObject("android.app.Activity").SetMethod("getApplicationContext", a => context);
+            AndroidDevice.AddClass("com.unity3d.player.UnityPlayer").SetField("currentActivity", activity);
+        }
+
+        static int FreePort()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            var port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            return port;
+        }
+    }
+}

@@ -26,4 +26,12 @@ public static class RxEx
 			return Disposable.Empty;
 		});
 	}
+
+	/// <summary>
+	/// ストリームが止まったとき（完了・エラー・途中の破棄）に onStop を呼ぶ.
+	/// </summary>
+	public static IObservable<T> fookStopStream<T>(this IObservable<T> source, Action onStop)
+	{
+		return source.Finally(onStop);
+	}
 }

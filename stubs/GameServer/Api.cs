@@ -95,6 +95,9 @@ namespace GameServer
                     user.SessionId = newHex(16);
                     result = map("session_id", user.SessionId, "asset_version", assetVersion(), "tutorial_progress", tutorialProgress());
                     break;
+                case "api/v2/account/agree_tos":
+                    result = map();
+                    break;
                 case "api/v2/user/get_property":
                     // Each part of the user is sent when its "need_<part>" flag is set.
                     result = property(user).Where(kv => param.ContainsKey("need_" + kv.Key) && true.Equals(param["need_" + kv.Key]))

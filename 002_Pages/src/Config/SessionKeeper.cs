@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using UnityEngine;
 using WebApi;
 
 namespace Config
@@ -8,7 +10,10 @@ namespace Config
 	/// </summary>
 	public sealed class SessionKeeper : SessionKeeperBase
 	{
+		const string MIGRATION_FINISHED_KEY = "MIGRATION_FINISHED";
+
 		bool isValid_;
+		bool isAgreeTerms_;
 
 		/// <summary>
 		/// The last login's reply (null before a login, or after creating the account).
@@ -21,6 +26,43 @@ namespace Config
 		public WebApi.Decoder.Api.Account.Login.ResultType.InformationType Information
 		{
 			get { return LoginResult != null ? LoginResult.Information : null; }
+		}
+
+		/// <summary>
+		/// True once the terms of the login's reply are agreed: a login without terms to agree, or agreeTerms.
+		/// A new account has not agreed yet.
+		/// </summary>
+		public bool IsAgreeTerms
+		{
+			get { return isAgreeTerms_ || (LoginResult != null && LoginResult.Tos == null); }
+		}
+
+		/// <summary>
+		/// When the terms to agree were released (0 when there are none).
+		/// </summary>
+		public long TermsUpdateAt
+		{
+			get { return LoginResult != null && LoginResult.Tos != null ? LoginResult.Tos.ReleaseAt ?? 0 : 0; }
+		}
+
+		public void agreeTerms()
+		{
+			var version = LoginResult != null && LoginResult.Tos != null ? LoginResult.Tos.Version : 0;
+			Caller.api_account_agree_tos(new Dictionary<string, object> { { "version", version } }, r => isAgreeTerms_ = true);
+		}
+
+		/// <summary>
+		/// True until this device first goes past the title: until then the title offers to take over an account.
+		/// </summary>
+		public bool IsMigratable
+		{
+			get { return PlayerPrefs.GetInt(Configs.getConnectionSettingSaveKeyName(MIGRATION_FINISHED_KEY), 0) == 0; }
+		}
+
+		public void finishMigratable()
+		{
+			PlayerPrefs.SetInt(Configs.getConnectionSettingSaveKeyName(MIGRATION_FINISHED_KEY), 1);
+			PlayerPrefs.Save();
 		}
 
 		public static AssetVersionParam createAssetVersionParam(WebApi.Decoder.CommonAssetVersionType version)

@@ -98,7 +98,7 @@ namespace Title
             IObservable<bool> source = Observable.Return(true);
             // The stream starts with true, so the terms window is skipped; when it is shown, agree
             // sends true and decline sends false.
-            source = source.SelectMany(isAgreedTos =>
+            source.SelectMany(isAgreedTos =>
             {
                 // 利用規約ウィンドウの表示
                 if (isAgreedTos == false)
@@ -232,7 +232,7 @@ namespace Title
                 }
 
                 SessionKeeper keeper = (SessionKeeper)Configs.SessionKeeper;
-                Login.ResultType loginRes = keeper.LoginResult;
+                var loginRes = keeper.LoginResult;
                 // MultiDeviceStatus 2 forces the version-up window with no exit: on its action the
                 // screen locks under a loading effect for 3 seconds and the window opens again,
                 // without end.

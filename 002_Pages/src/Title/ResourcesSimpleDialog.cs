@@ -151,7 +151,7 @@ namespace Title {
             if (callBack(this)) {
               close(null, false);
             }
-            Title.ResourcesSound.playSe( bi.TappedSEName );
+            ResourcesSound.playSe( bi.TappedSEName );
             });
           btn.GetComponentInChildren<UnityEngine.UI.Text>().text = bi.Name;
         }

@@ -56,7 +56,7 @@ namespace Title
 		/// 生成
 		/// </summary>
 		/// <param name="parent">親要素</param>
-		public static void create(RectTransform parent, string webViewUrl, Action callback)
+		public static void create(RectTransform parent, string webViewUrl, Action callback = null)
 		{
 			var win = ResourcesSimpleWindow.create(
 				parent,

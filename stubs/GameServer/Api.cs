@@ -64,7 +64,7 @@ namespace GameServer
             switch (path)
             {
                 case "reception/v2/access/go_through":
-                    result = map("envs", new List<object> { map(
+                    result = map("envs", server_.EmptyServerList ? new List<object>() : new List<object> { map(
                         "name", "local",
                         "api_address", server_.BaseUrl,
                         "asset_address", server_.BaseUrl + "/asset/",

@@ -23,6 +23,9 @@ namespace GameServer
         public int Port { get; private set; }
         public string BaseUrl { get { return "http://127.0.0.1:" + Port; } }
 
+        /// <summary>The server list (reception) names no server while this is set (tests of start-up's error path).</summary>
+        public bool EmptyServerList { get; set; }
+
         /// <summary>Paths in the order they were called (tests read it).</summary>
         public List<string> Calls { get { return api_.Calls; } }
 

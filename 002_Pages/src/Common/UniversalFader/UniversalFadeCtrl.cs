@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UniRx;
+using Common.GameScreen;
 using static Configs;
 
 namespace Common.UniversalFader

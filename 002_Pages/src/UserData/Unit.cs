@@ -1,8 +1,6 @@
 using System;
 
 using Diagnostics;
-using Element = Consts.ElementKind;
-using Arma = Consts.ArmamentKind;
 using WebApi;
 
 using Network = Common.Network;

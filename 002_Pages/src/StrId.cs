@@ -18,7 +18,7 @@ public static class StrId
     /// </summary>
     /// <param name="str">変換対象文字列</param>
     /// <returns>crc32ハッシュ値</returns>
-    public static uint cnv( string str )
+    public static uint cnv( this string str )
     {
         // Null, empty and "none" all map to 0, so the three cannot be told apart after conversion.
         if( str == null )
@@ -45,7 +45,7 @@ public static class StrId
     /// </summary>
     /// <param name="strList"></param>
     /// <returns></returns>
-    public static uint[] cnv( IEnumerable<string> strList )
+    public static uint[] cnv( this IEnumerable<string> strList )
     {
         // A null list gives null, not an empty array.
         return strList?.Select(cnv)?.ToArray();

@@ -13,7 +13,7 @@ namespace Game.Tests.Tables
     public class TableTests
     {
         // A table file as the table build writes it: { tableName: { rowKey: { CRC32(column): value } } }.
-        static void writeTable(string tableName, Dictionary<string, Dictionary<string, object>> rows)
+        internal static void writeTable(string tableName, Dictionary<string, Dictionary<string, object>> rows)
         {
             var table = new Dictionary<object, object>();
             foreach (var row in rows)

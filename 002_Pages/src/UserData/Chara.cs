@@ -175,10 +175,10 @@ namespace UserData
             Equip armEquip, legEquip;
             if (wepList == null)
             {
-                wepShort = user.weaponList.getUnique(unit.CombatWeaponNumber, Weapon_BaseTableAccessor.Category.Short, unit.UnitId.cnv(), autoAdd: true);
-                wepLong = user.weaponList.getUnique(unit.ShootingWeaponNumber, Weapon_BaseTableAccessor.Category.Long, unit.UnitId.cnv(), autoAdd: true);
-                armEquip = user.equipmentList.getUnique(unit.ArmNumber, Equipment_BaseTableAccessor.Category.Arm, unit.UnitId.cnv(), autoAdd: true);
-                legEquip = user.equipmentList.getUnique(unit.LegNumber, Equipment_BaseTableAccessor.Category.Leg, unit.UnitId.cnv(), autoAdd: true);
+                wepShort = user.weaponList.getUnique(unit.CombatWeaponNumber, Weapon_BaseTableAccessor.Category.Short, unit.UnitId.cnv(), withError: true);
+                wepLong = user.weaponList.getUnique(unit.ShootingWeaponNumber, Weapon_BaseTableAccessor.Category.Long, unit.UnitId.cnv(), withError: true);
+                armEquip = user.equipmentList.getUnique(unit.ArmNumber, Equipment_BaseTableAccessor.Category.Arm, unit.UnitId.cnv(), withError: true);
+                legEquip = user.equipmentList.getUnique(unit.LegNumber, Equipment_BaseTableAccessor.Category.Leg, unit.UnitId.cnv(), withError: true);
             }
             else
             {
@@ -576,10 +576,10 @@ namespace UserData
                 // Arguments go long first, matching setArma's order, which differs from the
                 // constructor's short-first order.
                 setArma(
-                    user.weaponList.getUnique( data.ShootingWeaponNumber, Weapon_BaseTableAccessor.Category.Long,  Id, autoAdd: true ),
-                    user.weaponList.getUnique( data.CombatWeaponNumber,   Weapon_BaseTableAccessor.Category.Short, Id, autoAdd: true ),
-                    user.equipmentList.getUnique( data.ArmNumber, Equipment_BaseTableAccessor.Category.Arm, Id, autoAdd: true ),
-                    user.equipmentList.getUnique( data.LegNumber, Equipment_BaseTableAccessor.Category.Leg, Id, autoAdd: true )
+                    user.weaponList.getUnique( data.ShootingWeaponNumber, Weapon_BaseTableAccessor.Category.Long,  Id, withError: true ),
+                    user.weaponList.getUnique( data.CombatWeaponNumber,   Weapon_BaseTableAccessor.Category.Short, Id, withError: true ),
+                    user.equipmentList.getUnique( data.ArmNumber, Equipment_BaseTableAccessor.Category.Arm, Id, withError: true ),
+                    user.equipmentList.getUnique( data.LegNumber, Equipment_BaseTableAccessor.Category.Leg, Id, withError: true )
                 );
                 setSpSkill(
                     data.SpSkillId.cnv()
@@ -734,19 +734,19 @@ namespace UserData
             var user = UserStatus.Instance;
             if( wepLong_ == null )
             {
-                wepLong_ = user.weaponList.getDefault( armaSeries_, Weapon_BaseTableAccessor.Category.Long, Id, autoAdd: true );
+                wepLong_ = user.weaponList.getDefault( armaSeries_, Weapon_BaseTableAccessor.Category.Long, Id, withError: true );
             }
             if( wepShort_ == null )
             {
-                wepShort_ = user.weaponList.getDefault( armaSeries_, Weapon_BaseTableAccessor.Category.Short, Id, autoAdd: true );
+                wepShort_ = user.weaponList.getDefault( armaSeries_, Weapon_BaseTableAccessor.Category.Short, Id, withError: true );
             }
             if( armEquip_ == null )
             {
-                armEquip_ = user.equipmentList.getDefault( armaSeries_, Equipment_BaseTableAccessor.Category.Arm, Id, autoAdd: true );
+                armEquip_ = user.equipmentList.getDefault( armaSeries_, Equipment_BaseTableAccessor.Category.Arm, Id, withError: true );
             }
             if( legEquip_ == null )
             {
-                legEquip_ = user.equipmentList.getDefault( armaSeries_, Equipment_BaseTableAccessor.Category.Leg, Id, autoAdd: true );
+                legEquip_ = user.equipmentList.getDefault( armaSeries_, Equipment_BaseTableAccessor.Category.Leg, Id, withError: true );
             }
         }
 
@@ -818,7 +818,7 @@ namespace UserData
 				{
 					continue;
 				}
-				uint checkTiming = psvTbl.getCheckTiming(psvSklId);
+				int checkTiming = psvTbl.getCheckTiming(psvSklId);
 				// Only passives with check timing 1 count toward slot totals.
 				if (checkTiming != 1)
 				{

@@ -23,7 +23,7 @@ namespace Game.Tests.Care
         static readonly string MacKey = Convert.ToBase64String(Enumerable.Range(90, 32).Select(i => (byte)i).ToArray());
 
         // Runs frames until done, or fails after timeoutMs of wall time (the relay answers on its own threads).
-        static void Until(Func<bool> done, int timeoutMs = 5000)
+        internal static void Until(Func<bool> done, int timeoutMs = 5000)
         {
             var watch = Stopwatch.StartNew();
             while (!done())
@@ -34,7 +34,7 @@ namespace Game.Tests.Care
             }
         }
 
-        static Server StartServer(bool encrypted)
+        internal static Server StartServer(bool encrypted)
         {
             var crypto = encrypted ? new Crypto(new Guid(Sid), Convert.FromBase64String(Key), Convert.FromBase64String(Nonce), Convert.FromBase64String(MacKey)) : null;
             var server = new Server(0, crypto);
@@ -42,7 +42,7 @@ namespace Game.Tests.Care
             return server;
         }
 
-        static KtbWebSocket3 Connect(Server server, string uid, bool encrypted)
+        internal static KtbWebSocket3 Connect(Server server, string uid, bool encrypted)
         {
             var ws = new KtbWebSocket3();
             bool open = false;

@@ -3,8 +3,8 @@ using System;
 namespace RTC.Protocol
 {
 	/// <summary>
-	/// Reads and writes the fields of a sync message in place, little-endian, from a start offset: bool and char are one
-	/// byte, short two, int, uint and float four, long eight, a string its UTF-8 length as a short and then its
+	/// Reads and writes the fields of a sync message in place, little-endian, from a start offset: bool, byte and char are one
+	/// byte, short and ushort two, int, uint and float four, long eight, a string its UTF-8 length as a short and then its
 	/// bytes. Offset moves on past each field.
 	/// </summary>
 	public struct Packer
@@ -34,6 +34,8 @@ namespace RTC.Protocol
 
 		public void write(bool value) { buffer_[offset_++] = (byte)(value ? 1 : 0); }
 		public void write(char value) { buffer_[offset_++] = (byte)value; }
+		public void write(byte value) { buffer_[offset_++] = value; }
+		public void write(ushort value) { put(BitConverter.GetBytes(value)); }
 		public void write(short value) { put(BitConverter.GetBytes(value)); }
 		public void write(int value) { put(BitConverter.GetBytes(value)); }
 		public void write(uint value) { put(BitConverter.GetBytes(value)); }
@@ -55,6 +57,8 @@ namespace RTC.Protocol
 
 		public void read(out bool value) { value = buffer_[offset_++] != 0; }
 		public void read(out char value) { value = (char)buffer_[offset_++]; }
+		public void read(out byte value) { value = buffer_[offset_++]; }
+		public void read(out ushort value) { value = BitConverter.ToUInt16(take(2), 0); }
 		public void read(out short value) { value = BitConverter.ToInt16(take(2), 0); }
 		public void read(out int value) { value = BitConverter.ToInt32(take(4), 0); }
 		public void read(out uint value) { value = BitConverter.ToUInt32(take(4), 0); }

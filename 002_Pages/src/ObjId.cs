@@ -12,6 +12,7 @@ public sealed class ObjId
 		Player,
 		Enemy,
 		GroupUnit,
+		DefendCenter,
 		OBJTYPE_UNIT = Enemy,
 		OBJTYPE_ENEMY_GROUP = GroupUnit,
 		OBJTYPE_BOSS = Enemy,

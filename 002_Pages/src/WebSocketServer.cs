@@ -567,7 +567,7 @@ public sealed class WebSocketServer : MonoBehaviour
             {
                 // 通信量が多そうなので、常に情報を取得.
                 Rpc.Instance
-                    .TerminateLogin(Configs.DeviceId, string.Empty)
+                    .TerminateLogin(Configs.UniqueDeviceId, string.Empty)
                     .SelectMany(
                         r =>
                         {

@@ -41,7 +41,7 @@ namespace Common.Network {
 			if (slotNum < 1 || slotNum > PLAYER_MAX) {
 				return null;
 			}
-			var id = Common.Network.Synchronizer2.Instance.Slot2Id(slotNum);
+			var id = Synchronizer2.Instance.Slot2Id(slotNum);
 			if (id == null || !resultList_.ContainsKey(id)) {
 				return null;
 			}
@@ -77,7 +77,7 @@ namespace Common.Network {
 			return (startOffset + size);	
 		}
 		
-		public bool deserializeClient(Common.Network.Synchronizer2 sync, Common.Network.NetCommand command){
+		public bool deserializeClient(Synchronizer2 sync, NetCommand command){
 
 			BattleResultPacketClient resultPacketClient = null;
 			if (!resultList_.ContainsKey(command.sender)) {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using RTC.Protocol;
 using System;
 using UnityEngine;
-using Assets.Scripts.Common.System.DataList;
 namespace Common.Network {
 	public class EnemyDamageContainer : ContainerBase {
 		

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using BestHTTP;
 using RTC.Protocol;
 using UnityEngine;
-using ObjId;
+using static ObjId;
 
 using Buf = RTC.Protocol.Buffer;
 using Hashtable = System.Collections.Hashtable;

@@ -66,6 +66,19 @@ namespace Common.Network
 			}
 		}
 
+		/// <summary>
+		/// 安定性 0-3: 受信が途切れている秒数が短いほど高い. 知らないメンバーは 0.
+		/// </summary>
+		public int getStability(string member)
+		{
+			Entry e;
+			if (!members_.TryGetValue(member, out e))
+			{
+				return 0;
+			}
+			return e.freezeSec < 0.5f ? 3 : e.freezeSec < 2f ? 2 : e.freezeSec < 5f ? 1 : 0;
+		}
+
 		public float getFreezeSec(string member)
 		{
 			Entry e;

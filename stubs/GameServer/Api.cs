@@ -1,5 +1,5 @@
 // Stand-in for the game server's endpoints: the server list, server and maintenance status,
-// account create and login, and user/get_property, with plain data; selling endpoints answer as a
+// account create and login, user/get_property and the relay login, with plain data; selling endpoints answer as a
 // store that has not been paid. Unknown paths answer 404; apidebug/v2/server/error answers 500.
 using System;
 using System.Collections.Generic;
@@ -99,6 +99,17 @@ namespace GameServer
                     // Each part of the user is sent when its "need_<part>" flag is set.
                     result = property(user).Where(kv => param.ContainsKey("need_" + kv.Key) && true.Equals(param["need_" + kv.Key]))
                         .ToDictionary(kv => kv.Key, kv => kv.Value);
+                    break;
+                case "api/v2/relay/login":
+                    var relay = server_.Relay;
+                    if (relay == null)
+                    {
+                        status = 404;
+                        return null;
+                    }
+                    var agent = new List<object> { map("address", "127.0.0.1:" + relay.Port, "host", "127.0.0.1", "port", (long)relay.Port, "status", "ok", "users", 0L) };
+                    result = map("agents", map("rpc", agent, "udp", agent),
+                        "cipher", map("key", relay.Key, "mac_key", relay.MacKey, "nonce", relay.Nonce, "seq", 0L, "session_id", relay.SessionId));
                     break;
                 case "apidebug/v2/server/error":
                     status = 500;

@@ -23,6 +23,15 @@ namespace GameServer
         public int Port { get; private set; }
         public string BaseUrl { get { return "http://127.0.0.1:" + Port; } }
 
+        /// <summary>What api/v2/relay/login hands over: the relay stand-in's port on this machine and its cipher; unset, that path answers 404.</summary>
+        public RelayAgent Relay { get; set; }
+
+        public sealed class RelayAgent
+        {
+            public int Port;
+            public string SessionId, Key, Nonce, MacKey;
+        }
+
         /// <summary>Paths in the order they were called (tests read it).</summary>
         public List<string> Calls { get { return api_.Calls; } }
 

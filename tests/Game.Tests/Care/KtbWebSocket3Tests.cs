@@ -17,10 +17,10 @@ namespace Game.Tests.Care
     // which follows the client connected last, so the host acts before the guest connects and then only listens.
     public class KtbWebSocket3Tests
     {
-        const string Sid = "5f0c8a34-2b1e-4c8e-9a53-0d6f4e2b7c11";
-        static readonly string Key = Convert.ToBase64String(Enumerable.Range(1, 32).Select(i => (byte)i).ToArray());
-        static readonly string Nonce = Convert.ToBase64String(Enumerable.Range(40, 8).Select(i => (byte)i).ToArray());
-        static readonly string MacKey = Convert.ToBase64String(Enumerable.Range(90, 32).Select(i => (byte)i).ToArray());
+        internal const string Sid = "5f0c8a34-2b1e-4c8e-9a53-0d6f4e2b7c11";
+        internal static readonly string Key = Convert.ToBase64String(Enumerable.Range(1, 32).Select(i => (byte)i).ToArray());
+        internal static readonly string Nonce = Convert.ToBase64String(Enumerable.Range(40, 8).Select(i => (byte)i).ToArray());
+        internal static readonly string MacKey = Convert.ToBase64String(Enumerable.Range(90, 32).Select(i => (byte)i).ToArray());
 
         // Runs frames until done, or fails after timeoutMs of wall time (the relay answers on its own threads).
         internal static void Until(Func<bool> done, int timeoutMs = 5000)

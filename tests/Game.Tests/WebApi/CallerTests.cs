@@ -23,7 +23,7 @@ namespace Game.Tests.WebApi
             return done();
         }
 
-        static GameServer.Server start()
+        internal static GameServer.Server start()
         {
             EngineLoop.Reset();
             // The version the device's package manager would report (no Android runtime here).

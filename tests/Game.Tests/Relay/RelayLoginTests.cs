@@ -1,0 +1,42 @@
+using System;
+using Brarovik.KtbWebSocket;
+using UniRx;
+using Xunit;
+using static Game.Tests.Care.KtbWebSocket3Tests;
+
+namespace Game.Tests.Relay
+{
+    // The relay login over the web API hands over the relay's address and cipher, and a client that connects with
+    // them can open a room on the (ciphered) relay stand-in.
+    public class RelayLoginTests
+    {
+        [Fact]
+        public void TheRelayLoginLeadsToTheRelay()
+        {
+            using (var game = Game.Tests.WebApi.CallerTests.start())
+            using (var relay = StartServer(true))
+            {
+                game.Relay = new GameServer.Server.RelayAgent { Port = relay.Port, SessionId = Sid, Key = Key, Nonce = Nonce, MacKey = MacKey };
+                global::WebApi.Decoder.Api.Relay.Login login = null;
+                Rpc.Instance.TerminateLogin(Configs.UniqueDeviceId, string.Empty).Subscribe(r => login = r);
+                Until(() => login != null, 10000);
+                Assert.Equal(0, login.ResultCode);
+                Assert.Contains("api/v2/relay/login", game.Calls);
+
+                var rpc = login.Result.Agents.Rpc[0];
+                var udp = login.Result.Agents.Udp[0];
+                var cipher = login.Result.Cipher;
+                using (var ws = new KtbWebSocket3())
+                {
+                    bool open = false, created = false;
+                    ws.connectAsObservable("300", rpc.Host, (int)rpc.Port, udp.Host, (int)udp.Port, cipher.SessionId, cipher.Key, cipher.Nonce, cipher.MacKey)
+                        .Subscribe(_ => { }, () => open = true);
+                    Until(() => open);
+                    ws.createRoom("room-3", 4).Subscribe(_ => created = true);
+                    Until(() => created);
+                    Assert.True(ws.IsInRoom);
+                }
+            }
+        }
+    }
+}

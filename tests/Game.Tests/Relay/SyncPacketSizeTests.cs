@@ -1,0 +1,51 @@
+using Common.Network;
+using RTC.Protocol;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests.Relay
+{
+    // A receiver finds each command by the size its sender wrote from Size, so a packet whose optional parts are left
+    // out must say so in Size, and read back without them.
+    public class SyncPacketSizeTests
+    {
+        [Fact]
+        public void OptionalPartsAreLeftOutOfTheBytesAndOfSize()
+        {
+            var target = new EnemyStatusPacket { uid = new ObjId("2:0:0:1"), hp = 5f, isEnableTarget = true, targetUid = new ObjId("1:0:0:0") };
+            var bare = new BossStatusPacket(new ObjId("2:0:0:9"), true, new[] { 1f, 2f }, "t", 3, 4);
+            var moved = new BossStatusPacket(new ObjId("2:0:0:9"), false, null, null, 0, 0, new Vector3(1f, 2f, 3f), new Quaternion(0f, 0f, 0f, 1f));
+
+            var buffer = new byte[256];
+            var packer = new Packer(buffer, 0);
+            target.pack(ref packer);
+            Assert.Equal(target.Size, packer.Offset);
+            bare.pack(ref packer);
+            Assert.Equal(target.Size + bare.Size, packer.Offset);
+            moved.pack(ref packer);
+            Assert.Equal(target.Size + bare.Size + moved.Size, packer.Offset);
+
+            var reader = new Packer(buffer, 0);
+            var targetIn = new EnemyStatusPacket();
+            targetIn.unpack(ref reader);
+            Assert.False(targetIn.isEnablePos);
+            Assert.Equal("1:0:0:0", targetIn.targetUid.Id);
+            Assert.Null(targetIn.data1);
+
+            var bareIn = new BossStatusPacket();
+            bareIn.unpack(ref reader);
+            Assert.True(bareIn.IsHost);
+            Assert.False(bareIn.syncTrans);
+            Assert.Equal(new[] { 1f, 2f }, bareIn.hps);
+            Assert.Equal(("t", 3, 4), (bareIn.tgt, bareIn.act, bareIn.inc));
+
+            var movedIn = new BossStatusPacket();
+            movedIn.unpack(ref reader);
+            Assert.True(movedIn.syncTrans);
+            Assert.Empty(movedIn.hps);
+            Assert.Equal(new Vector3(1f, 2f, 3f), movedIn.pos);
+            Assert.Equal(1f, movedIn.rot.w);
+            Assert.Equal(packer.Offset, reader.Offset);
+        }
+    }
+}

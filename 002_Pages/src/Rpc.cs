@@ -1,12 +1,17 @@
 using System.Collections;
+using System.Collections.Generic;
 using UniRx;
 using WebApi;
 
 /// <summary>
-/// ID を持たない間にも使える Client の呼び出し（マイクロコルーチン）.
+/// ID を持たない間にも使える Client の呼び出し（マイクロコルーチン）と、ページの外で行う Web API 呼び出し（リレーのログイン）.
 /// </summary>
 public sealed class Rpc
 {
+	private static Rpc instance_g;
+
+	public static Rpc Instance { get { return instance_g ?? (instance_g = new Rpc()); } }
+
 	/// <summary>
 	/// サーバーステータスを取得して observer に渡す.
 	/// </summary>
@@ -24,5 +29,15 @@ public sealed class Rpc
 		}
 		observer.OnNext(wait.Result);
 		observer.OnCompleted();
+	}
+
+	public IObservable<WebApi.Decoder.Api.Relay.Login> TerminateLogin(string deviceId, string token)
+	{
+		var param = new Dictionary<string, object> { { "d", deviceId } };
+		if (!string.IsNullOrEmpty(token))
+		{
+			param["token"] = token;
+		}
+		return WebApi.Caller.api_relay_login(param);
 	}
 }

@@ -234,7 +234,7 @@ public sealed partial class Game : MonoBehaviourEx {
 		return Observable.Create<Unit>( obs => {
 			// Only VeryLow memory devices also drop the avatar second cache and unused textures
 			// before the GC.
-			if( Common.AppInfo.SystemMemorySizeType == AppInfo.MemorySizeType.VeryLow ) {
+			if( AppInfo.SystemMemorySizeType == AppInfo.MemorySizeType.VeryLow ) {
 				Singleton<Common.Avatar.AvatarAssetsCache>.InstanceOrNull?.release2ndCache();
 				TexManager?.unloadUnused();
 			}
@@ -307,7 +307,7 @@ public sealed partial class Game : MonoBehaviourEx {
 		Screen.sleepTimeout				= Configs.SleepTimeOut;
 
 		// 低メモリ端末では定期的にGCを行う
-		if( Common.AppInfo.SystemMemorySizeType == Common.AppInfo.MemorySizeType.VeryLow ) {
+		if( AppInfo.SystemMemorySizeType == AppInfo.MemorySizeType.VeryLow ) {
 			this.isPeriodicGCCollect_ = true;
 		}
 

@@ -5,7 +5,6 @@ using UnityEngine.Serialization;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using UniRx;
-using FrameWork;
 using UI;
 using Sub.UI.SimpleWindow;
 using Common.UI;

@@ -1,14 +1,9 @@
-using Master;
-using Tips;
 using Cmd=BattleCommand;
 using Diagnostics;
 using TexClusterForImage;
 using UI;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using WebApi.Decoder.Api.Attestation;
-using FrontierEventTable;
-using FrontierLectureTable;
 using Common;
 
 namespace Pages

@@ -147,7 +147,7 @@ namespace Pages
 				};
 			}
 
-			return manualTrans<QuestTopPage>(spprMode, isUpdateQuest ? CommonTransition.Trans.Multi : CommonTransition.Trans.Solo, new Frame.QuestTop.BootupPage.BootupPageOpenParam(isUpdateQuest ? Frame.QuestTop.SubPageRoot.FirstPageType.MultilayerSolo : Frame.QuestTop.SubPageRoot.FirstPageType.Top, recycleHistory), isUpdateQuest ? "SYSTEM_MSG_SPR_QUE_MLT" : "SYSTEM_MSG_SPR_QUE_SGL");
+			return manualTrans<QuestTopPage>(spprMode, isUpdateQuest ? CommonTransition.Trans.Multi : CommonTransition.Trans.Solo, new Frame.QuestTop.BootupPage.BootupPageOpenParam(isUpdateQuest ? Frame.QuestTop.SubPageRoot.FirstPageType.UpdateTop : Frame.QuestTop.SubPageRoot.FirstPageType.StoryTop, recycleHistory), isUpdateQuest ? "SYSTEM_MSG_SPR_QUE_MLT" : "SYSTEM_MSG_SPR_QUE_SGL");
 		}
 
 		public static bool transFestaPage(uint id)

@@ -5,7 +5,6 @@ using UniRx;
 using Common;
 using Common.TimeG;
 using Sub.UI;
-using Sub.UI.Elements;
 using Sub.UI.SimpleWindow;
 using Sub.UI.PlaceableScrollHolder;
 using System.Linq;

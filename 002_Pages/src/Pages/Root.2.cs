@@ -94,7 +94,7 @@ namespace Pages
 							{
 								Sound.Player.playSE("button_confirm");
 
-								if(FramePageController.transQuestPage())
+								if(FramePageController.transQuestPage(false))
 									topMenu_.vis1 = false;
 							},
 							()=>
@@ -659,7 +659,7 @@ namespace Pages
 
 					private void rejoinRobby()
 					{
-					Sub.UI.SimpleWindow.SimpleDialog.createYesNo(Pages.Frame.FramePageController.WindowRoot, "", Configs.getMessageStr("SYSTEM_MSG_ROOM_REJOIN"),
+					Sub.UI.SimpleWindow.SimpleDialog.createYesNo(Pages.FramePageController.WindowRoot, "", Configs.getMessageStr("SYSTEM_MSG_ROOM_REJOIN"),
 						a=>{
 							var ld = Common.LoadingEffect.play(Common.LoadingEffect.Type.Connecting);
 							WebApi.Caller.api_matching_rejoin_lobby(new System.Collections.Generic.Dictionary<string, object>{

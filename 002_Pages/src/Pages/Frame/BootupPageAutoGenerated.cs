@@ -29,9 +29,9 @@ namespace Pages.Frame
             // Matching is by exact Type equality, so branch order does not affect which method
             // runs.
             var pageType = typeof(T);
-            if (pageType == typeof(Pages.Frame.PageRoot))
+            if (pageType == typeof(Pages.PageRoot))
                 return (T)(object)coreTransToPage0(addMode, out changedRoot);
-            if (pageType == typeof(Pages.Frame.FramePage))
+            if (pageType == typeof(Pages.FramePage))
                 return (T)(object)coreTransToPage1(addMode, out changedRoot);
             if (pageType == typeof(Pages.Frame.HomeTopPage))
                 return (T)(object)coreTransToPage2(addMode, out changedRoot);

@@ -44,11 +44,11 @@ namespace Pages.Frame
 	        // order of the branches does not matter.
 	        var fromType = typeof(T);
 
-                    if (fromType == typeof(Pages.Frame.PageRoot))
+                    if (fromType == typeof(Pages.PageRoot))
             {
                 return (T) (object) coreTransToPage0(addMode, out changedRoot);
             }
-                        if (fromType == typeof(Pages.Frame.FramePage))
+                        if (fromType == typeof(Pages.FramePage))
             {
                 return (T) (object) coreTransToPage1(addMode, out changedRoot);
             }

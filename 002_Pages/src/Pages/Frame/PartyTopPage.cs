@@ -1,8 +1,6 @@
 using UnityEngine;
 using Common.CatalogHolder;
 using Common;
-using Common.Panel;
-using Message = Common.Message;
 using SelectCatWin = Common.SelectCatWin;
 using UniRx;
 

@@ -1,4 +1,3 @@
-using FieldMaster;
 
 namespace Pages.Frame
 {

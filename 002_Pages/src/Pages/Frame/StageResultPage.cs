@@ -1,14 +1,11 @@
 using Common;
-using SrlBase;
 using UI;
 using UI.NumericText;
 using UnityEngine;
 using UnityEngine.UI;
 using UniRx;
 using Btl;
-using Btl.PresetBattle;
 using Sound;
-using WebApi.Decoder.Api.Enemy;
 using Unit = UniRx.Unit;
 
 namespace Pages.Frame

@@ -5,7 +5,6 @@ using Common.Network;
 using Common.TimeG;
 using Common.UniversalFader;
 using Config;
-using Pages.Frame.BattleRoom.RoomConfigWin;
 using Pages.Frame.QuestTop;
 using System;
 using System.Collections;
@@ -978,7 +977,7 @@ namespace Pages.Frame.BattleRoom
 			{
 				outRoomEffect_?.Dispose();
 				outRoomEffect_ = null;
-				FramePageController.transQuestPage(addMode: true);
+				FramePageController.transQuestPage(isUpdateQuest: true);
 			};
 			syncCancelDisp_.Disposable = null;
 			readyCheck_?.Dispose();

@@ -1,15 +1,7 @@
 using System;
-using System.Collections.Concurrent;
 using System.Collections.Generic;
 using UnityEngine;
 using UniRx;
-using Elements;
-using ElementsInheritComponent;
-using IUIBase;
-using LayoutManagerEx;
-using ResourceManagerEx;
-using SoundManagerEx;
-using WebManagerEx;
 
 namespace Pages.Frame.Config
 {

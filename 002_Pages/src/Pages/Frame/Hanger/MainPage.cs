@@ -6,13 +6,10 @@ using UniRx;
 using Common;
 using Common.Avatar;
 using Common.TutorialMask;
-using Silk;
 using InputSystem;
 using PMath;
 using Sound;
-using Building;
 using Diagnostics;
-using Friend;
 using LoadingEffect = Common.LoadingEffect;
 using UserData;
 

@@ -38,11 +38,11 @@ namespace Pages.Frame.PartyTop
           switch (firstPageBackType)
           {
           case FirstPageBackType.Home:
-            FramePageController.transHomePage(isGoHomeCamp: false);
+            FramePageController.transHomePage(isDressView: false);
             break;
           default:
             Diagnostics.Error.warn(string.Empty);
-            FramePageController.transHomePage(isGoHomeCamp: false);
+            FramePageController.transHomePage(isDressView: false);
             break;
           }
         };

@@ -7,7 +7,6 @@ using Pages.Frame.QuestTop.SubPages.StoryBriefing;
 using Pages.Frame.QuestTop.SubPages.StoryChapList;
 using Pages.Frame.QuestTop.SubPages.StorySecList;
 using Pages.Frame.QuestTop.SubPages.StoryTop;
-using Pages.Frame.Quest;
 using Pages.Frame.QuestTop.SubPages.FrontierMap;
 using Common;
 using Pages.Frame.QuestTop.SubPages.UpdateSecList;

@@ -2,7 +2,6 @@ namespace Pages.Frame.Recycle
 {
 	using UnityEngine;
 	using Sub.UI;
-	using Details;
 
 	/// <summary>
 	/// リサイクルメインページ.

@@ -3,18 +3,13 @@ using System;
 using System.Collections.Generic;
 using Tutorial_ProgressTable;
 using WebApi;
-using FrontierNpc_NpcTable;
 using Scenario;
-using Btl.PresetBattle;
 using Sound;
 using UniRx;
 using UnityEngine;
 using UnityEngine.UI;
-using Story_Quest_SectionTable;
 using QuestSect = Story_Quest_SectionTable.QuestSect;
 using UI;
-using Story_Quest_LevelTable;
-using FroMessageTable;
 using Frontier_HexTable;
 using Frontier_MapTable;
 

@@ -12,7 +12,6 @@ using Common.SelectCatWin;
 using Common.Helper;
 using Common.CatalogIcon;
 using Common.Attribute;
-using Common.GearKind;
 using Common.FestaAdvChara;
 
 using Mp = UI.NumericText.MultiParamController;

@@ -1,5 +1,4 @@
 using System;
-using Common.Panel;
 using UI;
 using UnityEngine;
 using UniRx;

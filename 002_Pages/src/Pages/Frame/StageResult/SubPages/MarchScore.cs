@@ -5,10 +5,7 @@ using WebApi.Decoder;
 using Debug = UnityEngine.Debug;
 using Effect;
 using UI;
-using Multi;
-using Message;
 using Config;
-using FieldMaster;
 using Color = UnityEngine.Color;
 using Constants;
 using DorreTo.OptimizeCollections;
@@ -20,7 +17,6 @@ using UI.NumericText;
 using UniRx;
 using Component.UI;
 using PMath;
-using Status;
 using Object = UnityEngine.Object;
 
 namespace Pages.Frame.StageResult.SubPages

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using Pages.Frame.GachaTop.ResourceBar;
 using Diagnostics;
 
 namespace Pages.Frame.GachaTop.SubPages.GachaView

@@ -4,7 +4,6 @@ using Common.UI.Unit;
 using PMath;
 using Scenario.Character;
 using UI;
-using UI.Custom;
 using UnityEngine;
 using Avatar = Scenario.Character.Avatar;
 

@@ -88,7 +88,7 @@ namespace Pages.Frame.PartyTop.SubPages.Top
           if (editModule.isAnyDragging()) return;
 
           Sound.Player.playSE("button_positive");
-          FramePageController.transCharaListPage(isGoHomeCamp: false, backMenu: ArmamentTop.SubPageRoot.BackPage.Party);
+          FramePageController.transCharaListPage(isBack: false, backType: ArmamentTop.SubPageRoot.BackPage.Party);
         });
       toLabBtn_.onClick.AddListener(() =>
 	      {

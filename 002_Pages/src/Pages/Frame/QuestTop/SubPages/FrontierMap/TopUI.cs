@@ -4,14 +4,10 @@ using UnityEngine;
 using UniRx;
 using TexClusterForImage;
 using UI;
-using Pages.Frame.QuestTop.SubPages.FrontierMap.HintBar;
-using Pages.Frame.QuestTop.SubPages.FrontierMap.KeyringView;
 using Pages.Frame.QuestTop.SubPages.FrontierMap.TakenKeyPopup;
-using Pages.Frame.QuestTop.SubPages.FrontierMap.LeftUI;
 using Pages.Frame.QuestTop.SubPages.FrontierMap.AccumGauge;
 using Pages.Frame.QuestTop.SubPages.FrontierMap.QuitMapBtn;
 using Pages.Frame.QuestTop.SubPages.FrontierMap.MarchScore;
-using Pages.Frame.QuestTop.SubPages.FrontierMap.Windows.MapInfoWin;
 using Common;
 
 namespace Pages.Frame.QuestTop.SubPages.FrontierMap

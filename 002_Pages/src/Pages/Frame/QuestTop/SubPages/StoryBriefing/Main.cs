@@ -14,7 +14,6 @@ using Sub.UI.FastScrollHolder;
 using Common.TutorialMask;
 using Sound;
 using Common.FullscreenWindow;
-using Pages.Frame.QuestTop.SubPages.SupportPlayerWin;
 using PMath;
 using UserStatus = UserData.UserStatus;
 using QuestType = QuestData.QuestType;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Sub.UI.FastScrollHolder;
 using Common.PageLayout;
 using Pages.Frame.QuestTop.COPView;
-using Pages.Frame.QuestTop.SubPages.StoryChapList.Holder;
 using UnityEngine;
 using UnityEngine.UI;
 using UniRx;

@@ -1,14 +1,11 @@
 namespace Pages.Frame.QuestTop.SubPages.StorySecList
 {
-    using Common.Ex;
 	using Common.TutorialMask;
 	using Common.UI;
 	using Holder;
 	using Pages.Frame.HomeTop.BingoWin;
-	using Pages.Frame.QuestTop.FestaBtn;
 	using PMath;
 	using Scenario;
-	using Scenario.Popup;
 	using Sub.UI.SimpleWindow;
 	using System;
 	using System.Collections;

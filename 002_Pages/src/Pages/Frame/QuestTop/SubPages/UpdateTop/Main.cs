@@ -5,7 +5,6 @@ namespace Pages.Frame.QuestTop.SubPages.UpdateTop
 	using System;
 	using System.Collections.Generic;
 	using System.Linq;
-	using UI.RandomMatchingStatus;
 	using UI;
 	using UniRx;
 	using UnityEngine;

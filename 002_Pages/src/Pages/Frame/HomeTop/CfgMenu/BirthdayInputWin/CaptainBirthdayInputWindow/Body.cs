@@ -1,6 +1,5 @@
 using System;
 using UniRx;
-using GameDatas;
 using Sub.UI.SimpleWindow;
 using UnityEngine;
 using UI;

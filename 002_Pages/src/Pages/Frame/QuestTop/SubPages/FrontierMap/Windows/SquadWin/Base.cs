@@ -1,6 +1,5 @@
 using System;
 using Common;
-using Common.Constants;
 using Pages.Frame.QuestTop.SubPages.FrontierMap.March;
 using Sub.UI;
 using TexClusterForImage;

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Common;
-using Common.Constants;
 using Pages.Frame.QuestTop.SubPages.FrontierMap.March;
 using Sub.UI;
 using TexClusterForImage;

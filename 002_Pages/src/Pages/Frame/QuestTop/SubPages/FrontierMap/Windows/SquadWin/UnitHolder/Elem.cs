@@ -1,6 +1,5 @@
 using Common;
 using Common.PageLayout;
-using Common.Constants;
 using Sub.UI;
 using Sub.UI.FastScrollHolder;
 using Sub.UI.PlaceableScrollHolder;

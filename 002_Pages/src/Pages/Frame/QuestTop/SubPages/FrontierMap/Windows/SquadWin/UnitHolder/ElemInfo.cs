@@ -1,5 +1,4 @@
 using Common;
-using Common.Constants;
 
 namespace Pages.Frame.QuestTop.SubPages.FrontierMap.Windows.SquadWin.UnitHolder {
 	public sealed class ElemInfo : global::Common.PageLayout.BaseHolders.ElemInfo {

@@ -1,7 +1,6 @@
 using System;
 using BattleUI;
 using Common.Helper;
-using Common.Constants;
 using Sub.UI;
 using TexClusterForImage;
 using UI;

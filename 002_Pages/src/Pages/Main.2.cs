@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UniRx;
 using Common;
-using Common.TimeG;
+using static Common.TimeG;
 using Sub.UI;
 using Sub.UI.SimpleWindow;
 using Sub.UI.PlaceableScrollHolder;

@@ -166,7 +166,7 @@ namespace Pages.Frame
 	    /// <summary>
 	    /// セットアップ。
 	    /// </summary>
-	    protected sealed override void coreSetup(System.Type beforePage, Pages.Frame.PageBase.OpenParamBase openParam)
+	    protected sealed override void coreSetup(System.Type beforePage, Pages.PageBase.OpenParamBase openParam)
 	    {
 	        // The base setup runs first, so the base page state is ready before this page reads
 	        // its own parameters.
@@ -197,7 +197,7 @@ namespace Pages.Frame
                         /// the new root. This relies on a PageRoot being reachable from a
                         /// BootupPage.
                         /// </summary>
-                        private Pages.Frame.PageRoot coreTransToPage0(bool addMode, out PageBase changedRoot)
+                        private Pages.PageRoot coreTransToPage0(bool addMode, out PageBase changedRoot)
                 {
             	    if (addMode)
             	    {
@@ -217,7 +217,7 @@ namespace Pages.Frame
                                 /// opening a BootupPage and searching vertically from it, not by
                                 /// creating a FramePage.
                                 /// </summary>
-                                private Pages.Frame.FramePage coreTransToPage1(bool addMode, out PageBase changedRoot)
+                                private Pages.FramePage coreTransToPage1(bool addMode, out PageBase changedRoot)
                 {
             	    if (addMode)
             	    {

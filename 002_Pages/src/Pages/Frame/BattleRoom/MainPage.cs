@@ -2,7 +2,7 @@ using Brarovik.KtbWebSocket;
 using Common;
 using Common.FollowWin;
 using Common.Network;
-using Common.TimeG;
+using static Common.TimeG;
 using Common.UniversalFader;
 using Config;
 using Pages.Frame.QuestTop;

@@ -315,7 +315,7 @@ namespace Pages.Frame.GachaTop
       PageBase parentPage, 
       FirstPageType firstSubPageType, 
       FirstPageBackType firstPageBackType, 
-      Common.TexClusterForImage.ManagerRoot texManager,
+      TexClusterForImage.ManagerRoot texManager,
       uint gachaId = 0 )
     {
       // Base setup must run before header_.setup, which reads texManager_ as set by setupCore.

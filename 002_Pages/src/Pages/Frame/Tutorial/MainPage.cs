@@ -1,7 +1,7 @@
 using Btl;
 using System;
 using System.Collections.Generic;
-using Tutorial_ProgressTable;
+using static Tutorial_ProgressTable;
 using WebApi;
 using Scenario;
 using Sound;
@@ -10,8 +10,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using QuestSect = Story_Quest_SectionTable.QuestSect;
 using UI;
-using Frontier_HexTable;
-using Frontier_MapTable;
+using static Frontier_HexTable;
+using static Frontier_MapTable;
 
 namespace Pages.Frame.Tutorial
 {

@@ -8,14 +8,10 @@ using UI;
 using Config;
 using Color = UnityEngine.Color;
 using Constants;
-using DorreTo.OptimizeCollections;
-using Extensions;
-using Multi.UI;
-using Pages.Frame.Mypage.Menu;
+using static Extensions;
 using Pages.Frame.QuestTop;
 using UI.NumericText;
 using UniRx;
-using Component.UI;
 using PMath;
 using Object = UnityEngine.Object;
 

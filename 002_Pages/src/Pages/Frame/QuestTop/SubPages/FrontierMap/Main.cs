@@ -9,7 +9,7 @@ namespace Pages.Frame.QuestTop.SubPages.FrontierMap {
 	using Container;
     using System;
     using Sub.UI.SimpleWindow;
-    using Common.TimeG;
+    using static Common.TimeG;
 
 	/// <summary>
 	/// Sub-page for the hex exploration map. Map state lives in the static backableData_g, so it

@@ -19,7 +19,7 @@ using UserStatus = UserData.UserStatus;
 using QuestType = QuestData.QuestType;
 using Party = UserData.Party;
 using Player = Sound.Player;
-using Common.TimeG;
+using static Common.TimeG;
 using TexClusterForImage;
 using Scenario;
 

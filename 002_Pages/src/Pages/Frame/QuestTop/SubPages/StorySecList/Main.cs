@@ -36,7 +36,7 @@ namespace Pages.Frame.QuestTop.SubPages.StorySecList
 		public override bool IsVisibleSubmitBtn{ get{ return false; }}
 
 		[SerializeField] private UITextEx		title_;
-		[SerializeField] private Common.TexClusterForImage.ImageWithTexCluster 	banner_;
+		[SerializeField] private TexClusterForImage.ImageWithTexCluster 	banner_;
 		[SerializeField] private Holder.ScrollHolder holder_;
 
 		[SerializeField] DifficultyBtn			difficultyBtn_;

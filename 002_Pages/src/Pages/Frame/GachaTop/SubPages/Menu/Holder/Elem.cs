@@ -1,7 +1,7 @@
 using UnityEngine;
 using Common.PageLayout.BaseHolders;
 using System;
-using Common.TimeG;
+using static Common.TimeG;
 using UnityEngine.UI;
 using Sub.UI;
 using Diagnostics;

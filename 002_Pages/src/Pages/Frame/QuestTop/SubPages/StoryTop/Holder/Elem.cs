@@ -2,7 +2,7 @@ namespace Pages.Frame.QuestTop.SubPages.StoryTop.Holder
 {
 	using Sub.UI;
 	using Common.UI;
-	using Common.TexClusterForImage;
+	using TexClusterForImage;
 	using PMath;
 	using UI;
 	using UnityEngine;

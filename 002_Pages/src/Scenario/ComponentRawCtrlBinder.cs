@@ -1,10 +1,8 @@
 using Diagnostics;
 using JetBrains.Annotations;
-using msgpack;
 using System;
 using System.Linq;
 using System.Reflection;
-using TypeCast;
 using UnityEngine;
 
 

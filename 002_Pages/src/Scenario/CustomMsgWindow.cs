@@ -1,6 +1,4 @@
-using TypeCast;
 using UnityEngine;
-using msgpack;
 
 using System;
 using UniRx;

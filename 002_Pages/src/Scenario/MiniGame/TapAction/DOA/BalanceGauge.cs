@@ -3,7 +3,6 @@ using PMath;
 using UI;
 using UnityEngine;
 using UnityEngine.UI;
-using Renvolor.Lib.Util;
 
 namespace Scenario.MiniGame.TapAction.DOA
 {

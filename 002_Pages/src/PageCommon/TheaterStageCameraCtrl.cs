@@ -1,0 +1,24 @@
+namespace PageCommon {
+using System;
+using UnityEngine;
+
+/// <summary>
+/// A stage camera's controller. fingerIsInArea tells whether a finger may steer the camera; the
+/// scenario player points it at its layout's collider.
+/// </summary>
+public class TheaterStageCameraCtrl : MonoBehaviourEx {
+	[SerializeField]
+	private Camera camera_ = null;
+
+	public Func<bool> fingerIsInArea = () => true;
+
+	public Camera Camera { get { return camera_ ?? (camera_ = GetComponentInChildren<Camera>(true)); } }
+
+	/// <summary>Puts the camera back where the stage placed it.</summary>
+	public virtual void resetCamera() {
+		transform.localPosition = Vector3.zero;
+		transform.localRotation = Quaternion.identity;
+	}
+}
+
+}

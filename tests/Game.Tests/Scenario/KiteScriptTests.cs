@@ -173,5 +173,33 @@ namespace Game.Tests.Scenario
             Assert.True(player.isError());
             Assert.False(player.update());
         }
+
+        [Fact]
+        public void AScriptSetsComponentFieldsAndHidesObjectsByPathInOrderOverFrames()
+        {
+            UnityEngine.EngineLoop.Reset();
+            var stage = new UnityEngine.GameObject("stage");
+            var text = new UnityEngine.GameObject("text");
+            text.transform.SetParent(stage.transform, false);
+            var story = text.AddComponent<global::UI.StoryTextPlayer>();
+            var marks = new List<string>();
+            var binder = new FunctionBinder();
+            new global::Scenario.ComponentRawCtrlBinder().bind(ref binder);
+            binder.bindSAE("wait", (ScrArg frames) => waitFrames(frames.I32, marks));
+            const string type = "<string>UI.StoryTextPlayer</string>";
+            var player = load("t",
+                call("setRawFieldFloat", "<string>*/text</string>" + type + "<string>streamingDelaySec</string><number>0.5</number>")
+                + call("setRawFieldFloat", "<string>other/text</string>" + type + "<string>streamingDelaySec</string><number>9</number>")
+                + call("wait", "<integer>2</integer>")
+                + call("setRawGameObjectActive", "<string>stage/text</string><boolean>false</boolean>"), binder);
+
+            Assert.True(player.update());
+            Assert.Equal(0.5f, story.streamingDelaySec);   // a path whose parents do not match is passed over
+            Assert.True(text.activeSelf);
+            while (player.update()) { Assert.True(text.activeSelf); }
+            Assert.False(player.isError(), player.ErrorMessage);
+            Assert.False(text.activeSelf);
+            Assert.Equal(new[] { "frame", "frame" }, marks);
+        }
     }
 }

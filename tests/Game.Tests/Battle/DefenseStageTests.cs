@@ -1,0 +1,181 @@
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests.Battle
+{
+    // The defense minigame (stage type 200) from its title through one wave to its result and back.
+    // The test does the engine's part: it builds the scene the prefab holds and reports the collisions.
+    [Collection("EngineLoop")]
+    public class DefenseStageTests
+    {
+        static void Set(object o, string field, object value)
+        {
+            var t = o.GetType();
+            FieldInfo f = null;
+            for (; f == null && t != null; t = t.BaseType) f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            f.SetValue(o, value);
+        }
+
+        static T Child<T>(GameObject parent, string name) where T : Component
+        {
+            var go = typeof(T) == typeof(global::Defense.ExitBtn) ? new GameObject(name, typeof(RectTransform)) : new GameObject(name);
+            go.transform.SetParent(parent.transform);
+            return go.AddComponent<T>();
+        }
+
+        static global::UI.NumericText.Root Number(GameObject parent, string name)
+        {
+            var root = Child<global::UI.NumericText.Root>(parent, name);
+            Set(root, "text_", root.gameObject.AddComponent<UnityEngine.UI.Text>());
+            return root;
+        }
+
+        class Scene
+        {
+            public global::Defense.Defense defense;
+            public global::Defense.GameManager game;
+            public global::Defense.EnemySpawner spawner;
+            public global::Defense.ScoreManager score;
+            public global::Defense.BlastWindManager blasts;
+            public global::Defense.City city;
+            public GameObject title;
+        }
+
+        static Scene Build()
+        {
+            var lib = new GameObject("library");
+            lib.SetActive(false);
+
+            var data = ScriptableObject.CreateInstance<global::Defense.EnemyData>();
+            data.enemyId = "ene_001_01";
+            data.hp = 1;
+            data.score = 100;
+            data.speed = 10.0f;
+            data.blastSequence = ScriptableObject.CreateInstance<global::Defense.BlastSequence>();
+            data.blastSequence.items = new[] { new global::Defense.BlastSequence.Item { infos = new[] { new global::Defense.BlastSequence.BlastDisp() } } };
+            var enemy = new GameObject("ene_001_01");
+            enemy.transform.SetParent(lib.transform);
+            enemy.AddComponent<global::Defense.Enemy>().data = data;
+            var body = Child<SphereCollider>(enemy, "body");
+            body.gameObject.AddComponent<MeshRenderer>();
+
+            var blast = new GameObject("blast");
+            blast.transform.SetParent(lib.transform);
+            blast.AddComponent<global::Defense.BlastInfo>();
+            var ammo = new GameObject("ammo");
+            ammo.transform.SetParent(lib.transform);
+            ammo.AddComponent<MeshRenderer>();
+            var gauge = new GameObject("gauge");
+            gauge.transform.SetParent(lib.transform);
+            gauge.AddComponent<MeshRenderer>();
+
+            var assets = ScriptableObject.CreateInstance<global::Defense.AssetData>();
+            assets.resources = new Object[] { enemy, blast, ammo, gauge };
+
+            var wave = ScriptableObject.CreateInstance<global::Defense.WaveData>();
+            wave.lineData_ = new[] { new global::Defense.WaveData.Line(new[] { "0", "0", "0", "0", "10" }) };
+            var stage = ScriptableObject.CreateInstance<global::Defense.StageData>();
+            stage.waveList_ = new[] { wave };
+            stage.clearMessage_ = new[] { "CLEAR" };
+
+            var root = new GameObject("Defense");
+            root.SetActive(false);
+            var s = new Scene();
+            s.defense = root.AddComponent<global::Defense.Defense>();
+            s.game = Child<global::Defense.GameManager>(root, "game");
+            var go = s.game.gameObject;
+
+            s.score = Child<global::Defense.ScoreManager>(go, "score");
+            Set(s.score, "uiScore_", Number(go, "scoreText"));
+            Set(s.score, "uiHighScore_", Number(go, "highScoreText"));
+
+            var gunner = Child<global::Defense.Gunner>(go, "gunner");
+            Set(gunner, "renderer_", gunner.gameObject.AddComponent<SpriteRenderer>());
+            Set(gunner, "collider_", gunner.gameObject.AddComponent<BoxCollider>());
+            Set(gunner, "allow_", new GameObject("allow"));
+            s.city = Child<global::Defense.City>(go, "city");
+            var bullets = Child<global::Defense.BulletManager>(go, "bullets");
+            Set(bullets, "gunners_", new[] { gunner });
+            Set(bullets, "cities_", new[] { s.city });
+
+            s.spawner = Child<global::Defense.EnemySpawner>(go, "spawner");
+            s.blasts = Child<global::Defense.BlastWindManager>(go, "blasts");
+            var input = Child<global::Defense.InputManager>(go, "input");
+            Set(input, "camera_", Child<Camera>(go, "camera"));
+
+            var ui = Child<global::Defense.GameUI>(go, "ui");
+            Set(ui, "comboRoot_", new GameObject("combo"));
+            Set(ui, "gameover_", Child<UnityEngine.UI.Text>(ui.gameObject, "gameover"));
+            Set(ui, "waveStart_", Child<UnityEngine.UI.Text>(ui.gameObject, "waveStart"));
+            var clear = Child<global::Defense.WaveClear>(ui.gameObject, "waveClear");
+            Set(clear, "title_", Child<UnityEngine.UI.Text>(clear.gameObject, "title"));
+            Set(clear, "rate_", Child<UnityEngine.UI.Text>(clear.gameObject, "rate"));
+            Set(clear, "point", Number(clear.gameObject, "point"));
+            Set(clear, "message_", Child<UnityEngine.UI.Text>(clear.gameObject, "message"));
+            Set(clear, "waitTime_", 1.0f);
+            var result = Child<global::Defense.Result>(ui.gameObject, "result");
+            Set(result, "uiScore_", Number(result.gameObject, "score"));
+            Set(result, "uiHighScore_", Number(result.gameObject, "highScore"));
+            Set(result, "message_", Child<UnityEngine.UI.Text>(result.gameObject, "message"));
+            Set(ui, "waveClear_", clear);
+            Set(ui, "result_", result);
+            Set(ui, "quitBtn_", Child<global::Defense.ExitBtn>(ui.gameObject, "quit"));
+
+            Set(s.game, "effectMan_", Child<global::Defense.EffectManager>(go, "effects"));
+            Set(s.game, "bulletMan_", bullets);
+            Set(s.game, "blastMan_", s.blasts);
+            Set(s.game, "missileMan_", Child<global::Defense.MissileLine>(go, "missiles"));
+            Set(s.game, "enemySpawner_", s.spawner);
+            Set(s.game, "gameUI_", ui);
+            Set(s.game, "scoreMan_", s.score);
+            Set(s.game, "inputMan_", input);
+
+            var title = Child<global::Defense.Title>(root, "title");
+            var titleUI = Child<global::Defense.TitleUI>(title.gameObject, "titleUI");
+            Set(titleUI, "message_", Child<UnityEngine.UI.Text>(titleUI.gameObject, "message"));
+            Set(title, "ui_", titleUI);
+            s.title = title.gameObject;
+
+            Set(s.defense, "assetData_", assets);
+            Set(s.defense, "gameManager_", s.game);
+            Set(s.defense, "scoreMan_", s.score);
+            Set(s.defense, "title_", title);
+            Set(s.defense, "exitBtn_", Child<global::Defense.ExitBtn>(root, "exit"));
+            Set(s.defense, "stageList_", new[] { stage });
+            root.SetActive(true);
+            return s;
+        }
+
+        static void Tap()
+        {
+            UnityEngine.Input.Click(new Vector2(300, 400));
+            for (int i = 0; i < 3; ++i) EngineLoop.Frame();
+        }
+
+        [Fact]
+        public void TitleTapStartsTheWaveAndAShotKillsItsEnemy()
+        {
+            EngineLoop.Reset();
+            var s = Build();
+            EngineLoop.Frame();
+            Assert.True(s.title.activeSelf);
+
+            // A tap on the title starts the stage; the wave's one line spawns its enemy.
+            Tap();
+            Assert.False(s.title.activeSelf);
+            Assert.True(EngineLoop.RunUntil(() => s.spawner.EnemyCount == 1, 30));
+            Assert.True(s.game.isRunning);
+            EngineLoop.Frame();
+
+            // A player's shot hits the enemy: it dies at combo 1 and bursts into a blast.
+            var shot = new GameObject("shot");
+            shot.AddComponent<SphereCollider>();
+            shot.AddComponent<global::Defense.BlastInfo>().groupId = s.game.createObjectId();
+            var enemyBody = s.spawner.transform.GetChild(0).GetComponentInChildren<Collider>();
+            enemyBody.gameObject.SendMessage("OnCollisionEnter", new Collision { collider = shot.GetComponent<Collider>() });
+            Assert.Equal(100, s.score.Score);
+            Assert.True(EngineLoop.RunUntil(() => s.blasts.BlastCount == 1, 30));
+        }
+    }
+}

@@ -87,7 +87,7 @@ namespace UnityEngine
                 g.m_Destroyed = true;
             }
             var parent = go.transform.m_Parent;
-            if (parent != null) parent.m_Children.Remove(go.transform);
+            if (parent != null) parent.m_Children.RemoveAll(t => ReferenceEquals(t, go.transform));  // by reference: Equals is false for a destroyed object
         }
 
         internal static void DestroyComponent(Component c)

@@ -40,6 +40,7 @@ namespace Game.Tests.Battle
             public global::Defense.BlastWindManager blasts;
             public global::Defense.City city;
             public GameObject title;
+            public GameObject waveClear;
         }
 
         static Scene Build()
@@ -119,6 +120,7 @@ namespace Game.Tests.Battle
             Set(result, "uiHighScore_", Number(result.gameObject, "highScore"));
             Set(result, "message_", Child<UnityEngine.UI.Text>(result.gameObject, "message"));
             Set(ui, "waveClear_", clear);
+            s.waveClear = clear.gameObject;
             Set(ui, "result_", result);
             Set(ui, "quitBtn_", Child<global::Defense.ExitBtn>(ui.gameObject, "quit"));
 
@@ -153,8 +155,19 @@ namespace Game.Tests.Battle
             for (int i = 0; i < 3; ++i) EngineLoop.Frame();
         }
 
-        [Fact]
-        public void TitleTapStartsTheWaveAndAShotKillsItsEnemy()
+        static Collider Enemy(Scene s)
+        {
+            return s.spawner.transform.GetChild(0).GetComponentInChildren<Collider>();
+        }
+
+        // What the physics engine tells both sides of a contact.
+        static void Collide(Collider a, Collider b)
+        {
+            a.gameObject.SendMessage("OnCollisionEnter", new Collision { collider = b }, SendMessageOptions.DontRequireReceiver);
+            b.gameObject.SendMessage("OnCollisionEnter", new Collision { collider = a }, SendMessageOptions.DontRequireReceiver);
+        }
+
+        static Scene StartWave()
         {
             EngineLoop.Reset();
             var s = Build();
@@ -167,15 +180,43 @@ namespace Game.Tests.Battle
             Assert.True(EngineLoop.RunUntil(() => s.spawner.EnemyCount == 1, 30));
             Assert.True(s.game.isRunning);
             EngineLoop.Frame();
+            return s;
+        }
+
+        [Fact]
+        public void AnEnemyOnTheLastCityEndsTheStageWithoutABonus()
+        {
+            var s = StartWave();
+            Collide(s.city.gameObject.AddComponent<BoxCollider>(), Enemy(s));
+
+            Assert.True(s.city.isBreak);
+            bool cleared = false;
+            Assert.True(EngineLoop.RunUntil(() => { cleared |= s.waveClear.activeSelf; return s.game.isGameOver; }, 300));
+            Assert.False(cleared);
+            Assert.Equal(0, s.score.Score);
+        }
+
+        [Fact]
+        public void OneWaveFromTheTitleToTheResultAndBack()
+        {
+            var s = StartWave();
 
             // A player's shot hits the enemy: it dies at combo 1 and bursts into a blast.
             var shot = new GameObject("shot");
-            shot.AddComponent<SphereCollider>();
             shot.AddComponent<global::Defense.BlastInfo>().groupId = s.game.createObjectId();
-            var enemyBody = s.spawner.transform.GetChild(0).GetComponentInChildren<Collider>();
-            enemyBody.gameObject.SendMessage("OnCollisionEnter", new Collision { collider = shot.GetComponent<Collider>() });
+            Collide(shot.AddComponent<SphereCollider>(), Enemy(s));
             Assert.Equal(100, s.score.Score);
             Assert.True(EngineLoop.RunUntil(() => s.blasts.BlastCount == 1, 30));
+
+            // With no enemy and no blast left the wave is cleared: the surviving city adds its bonus,
+            // and as it was the last wave the result shows; a tap there leaves for the title.
+            Assert.True(EngineLoop.RunUntil(() => s.game.isGameOver, 300));
+            Assert.Equal(0, s.spawner.EnemyCount);
+            Assert.False(s.waveClear.activeSelf);
+            Assert.Equal(1100, s.score.Score);
+            EngineLoop.RunUntil(() => false, 30);
+            Tap();
+            Assert.True(EngineLoop.RunUntil(() => s.title.activeSelf, 10));
         }
     }
 }

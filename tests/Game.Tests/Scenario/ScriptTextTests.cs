@@ -29,6 +29,7 @@ namespace Game.Tests.Scenario
         {
             // The click sound after each key wait needs the game's sound player, with no effects in the master data.
             System.IO.File.Delete(TableAccessor.getFilePath("sound_effect.json"));
+            TableAccessor.Instance.unload("sound_effect.json");
             Singleton<Sound_EffectTableAccessor>.clear();
             Configs.initialize(new Config.ConfigsParameters());
             Sound.PlayerConfigUnity.initialize(new Config.SoundConfigsParametersUnity());

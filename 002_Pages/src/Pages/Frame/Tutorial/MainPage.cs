@@ -1,22 +1,17 @@
 using Btl;
 using System;
 using System.Collections.Generic;
-using Tutorial_ProgressTable;
+using static Tutorial_ProgressTable;
 using WebApi;
-using FrontierNpc_NpcTable;
 using Scenario;
-using Btl.PresetBattle;
 using Sound;
 using UniRx;
 using UnityEngine;
 using UnityEngine.UI;
-using Story_Quest_SectionTable;
 using QuestSect = Story_Quest_SectionTable.QuestSect;
 using UI;
-using Story_Quest_LevelTable;
-using FroMessageTable;
-using Frontier_HexTable;
-using Frontier_MapTable;
+using static Frontier_HexTable;
+using static Frontier_MapTable;
 
 namespace Pages.Frame.Tutorial
 {

@@ -1,7 +1,5 @@
 using System;
-using System.Diagnostics;
 using System.Linq;
-using System.Threading;
 using UniRx;
 using UnityEngine;
 using Xunit;
@@ -13,16 +11,7 @@ namespace Game.Tests.Startup
     [Collection("EngineLoop")]
     public class LoginHostTests
     {
-        static bool pump(Func<bool> done)
-        {
-            var watch = Stopwatch.StartNew();
-            while (!done() && watch.ElapsedMilliseconds < 10000)
-            {
-                EngineLoop.Frame();
-                Thread.Sleep(1);
-            }
-            return done();
-        }
+        static bool pump(Func<bool> done) { return global::Game.Tests.WebApi.CallerTests.pump(done); }
 
         static GameServer.Server start()
         {

@@ -12,7 +12,7 @@ namespace Game.Tests.WebApi
     // on loopback: a start-up call read back decoded, and an API error that Client.cs reports.
     public class CallerTests
     {
-        static bool pump(Func<bool> done)
+        internal static bool pump(Func<bool> done)
         {
             var watch = Stopwatch.StartNew();
             while (!done() && watch.ElapsedMilliseconds < 10000)

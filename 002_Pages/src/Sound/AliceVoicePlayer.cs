@@ -2,7 +2,7 @@ using UnityEngine;
 using System;
 using System.Linq;
 using System.Collections.Generic;
-using Configs;
+using static Configs;
 using UniRx;
 
 namespace Sound

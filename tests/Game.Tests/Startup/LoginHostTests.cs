@@ -11,9 +11,9 @@ namespace Game.Tests.Startup
     [Collection("EngineLoop")]
     public class LoginHostTests
     {
-        static bool pump(Func<bool> done) { return global::Game.Tests.WebApi.CallerTests.pump(done); }
+        internal static bool pump(Func<bool> done) { return global::Game.Tests.WebApi.CallerTests.pump(done); }
 
-        static GameServer.Server start()
+        internal static GameServer.Server start()
         {
             EngineLoop.Reset();
             // A cleanup that an earlier test's reset cut short would hold back every later one.

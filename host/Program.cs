@@ -21,7 +21,7 @@ namespace Host
         static readonly Dictionary<string, string[][]> Scenes = new Dictionary<string, string[][]>
         {
             { "login", new[] { new[] { "GameInitializer" }, new[] { "Login", "Login" } } },
-            { "title", new[] { new[] { "Title", "Title.Title", "Title.TitleUI" } } },
+            { "title", new[] { new[] { "Title", "Title.Title" } } },
             { "install", new[] { new[] { "Install", "Install" } } },
             { "game", new[] { new[] { "GameInitializer" }, new[] { "Foreground" }, new[] { "Game" } } },
         };
@@ -64,6 +64,7 @@ namespace Host
                 for (int frame = 1; frame <= frames; frame++)
                 {
                     EngineLoop.Frame();
+                    Thread.Sleep(1);    // replies from the server stand-in come in on other threads
                     var active = SceneManager.GetActiveScene().name;
                     if (active != scene_) Console.WriteLine("=== scene " + (scene_ = active) + " (frame " + frame + ")");
                     if (frame % every == 0)

@@ -156,6 +156,8 @@ namespace Config
 		/// </summary>
 		public static void deleteAll()
 		{
+			// Making the options names every option's key.
+			Singleton<OptionParameters>.create();
 			lock (keys_g)
 			{
 				foreach (var key in keys_g)

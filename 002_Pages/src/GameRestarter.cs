@@ -4,10 +4,12 @@ using UnityEngine.SceneManagement;
 using UniRx;
 
 /// <summary>
-/// ゲームの再起動: login シーンからやり直し、その前に購読者へ知らせる.
+/// ゲームの再起動の通知: "restart" シーン（Login がアカウントを確かめられなかったときに読む）が読まれたら知らせる.
 /// </summary>
 public class GameRestarter : MonoBehaviour
 {
+	const string RESTART_SCENE_NAME = "restart";
+
 	readonly Subject<Unit> onRestart_ = new Subject<Unit>();
 
 	/// <summary>
@@ -19,16 +21,6 @@ public class GameRestarter : MonoBehaviour
 	}
 
 	/// <summary>
-	/// 知らせてから login シーンを読み直す.
-	/// </summary>
-	public void restart()
-	{
-		onRestart_.OnNext(Unit.Default);
-		SceneChanger.reset();
-		SceneManager.LoadScene("login");
-	}
-
-	/// <summary>
 	/// 起動時に渡されたワンタイムトークンを確かめる。この版の起動方法（Game.executeMode_g 0）ではトークンは
 	/// 渡されないので、そのまま通す.
 	/// </summary>
@@ -37,8 +29,22 @@ public class GameRestarter : MonoBehaviour
 		return Observable.ReturnUnit();
 	}
 
+	void Awake()
+	{
+		SceneManager.sceneLoaded += onSceneLoaded;
+	}
+
 	void OnDestroy()
 	{
+		SceneManager.sceneLoaded -= onSceneLoaded;
 		onRestart_.OnCompleted();
+	}
+
+	void onSceneLoaded(Scene scene, LoadSceneMode mode)
+	{
+		if (scene.name == RESTART_SCENE_NAME)
+		{
+			onRestart_.OnNext(Unit.Default);
+		}
 	}
 }

@@ -36,8 +36,6 @@ namespace Sub.UI
 			fadeTime_ = fadeTime;
 		}
 
-		public bool IsVisible { get { return isVisible_; } }
-
 		/// <summary>
 		/// 表示状態を変える. isImmediate でなければ update で時間をかけて変わる.
 		/// </summary>

@@ -15,12 +15,6 @@ public sealed partial class UserStatus
 
 	public Resource resource = new Resource();
 
-	public Items itemList = new Items();
-
-	public WepList weaponList = new WepList();
-
-	public EquipList equipmentList = new EquipList();
-
 	/// <summary>
 	/// user/get_property の結果を反映する（含まれる項目だけ）.
 	/// </summary>
@@ -31,9 +25,5 @@ public sealed partial class UserStatus
 			tutorialData.reset(result.TutorialProgress);
 		}
 		resource.update(result.Resource, result.MaxResource);
-		if (result.Items != null)
-		{
-			itemList.update(result.Items);
-		}
 	}
 }

@@ -688,7 +688,7 @@ namespace UserData
             var oldArmaSeries = armaSeries_;
             setupArmaSeriesAndDefaultArma( forceArmaSer );
             if( showSeriesChangedSB && armaSeries_ != oldArmaSeries ){
-                Snackbar.Root.show( Configs.getMessageStr("SYSTEM_MSG_ARMA_SERIES_CHANGED"), false );
+                Common.Snackbar.Root.show( Configs.getMessageStr("SYSTEM_MSG_ARMA_SERIES_CHANGED"), false );
             }
             return;
         }

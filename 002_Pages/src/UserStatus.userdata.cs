@@ -1,0 +1,60 @@
+using System.Collections.Generic;
+using UserData;
+using WebApi.Decoder.Api.User;
+
+/// <summary>
+/// プレイヤーの武装・アイテム・イベント告知（user/get_property と home/top で受け取るもの）.
+/// </summary>
+public sealed partial class UserStatus
+{
+	public WepList weaponList = new WepList();
+
+	public EquipList equipmentList = new EquipList();
+
+	public Items itemList = new Items();
+
+	/// <summary>
+	/// user/get_property の武器・防具・アイテムを反映する（含まれる項目だけ）.
+	/// </summary>
+	public void updateUserData(GetProperty.ResultType result)
+	{
+		if (result.Weapons != null)
+		{
+			weaponList.clear();
+			foreach (var w in result.Weapons) weaponList.add(new Wep(w));
+		}
+		if (result.Equipments != null)
+		{
+			equipmentList.clear();
+			foreach (var e in result.Equipments) equipmentList.add(new Equip(e));
+		}
+		if (result.Items != null)
+		{
+			itemList.update(result.Items);
+		}
+	}
+
+	/// <summary>
+	/// 告知の一覧を置き換える.
+	/// </summary>
+	public void updateEventAnnounce(IEnumerable<WebApi.Decoder.CommonEventAnnounceType> list)
+	{
+		eventAnnounces_.Clear();
+		foreach (var i in list) eventAnnounces_.Add(new EventAnnouceInfo(i));
+	}
+
+	/// <summary>
+	/// 対象の告知（無ければ null）.
+	/// </summary>
+	public EventAnnouceInfo findeEventAnnounce(EventAnnouceInfo.Target target)
+	{
+		return eventAnnounces_.Find(i => i.target == target);
+	}
+
+	public void removeEventAnnounce(EventAnnouceInfo.Target target)
+	{
+		eventAnnounces_.RemoveAll(i => i.target == target);
+	}
+
+	private readonly List<EventAnnouceInfo> eventAnnounces_ = new List<EventAnnouceInfo>();
+}

@@ -109,5 +109,32 @@ namespace Game.Tests.UserData
             Assert.Same(list.getUnique(2), list.findAll(p => p.Key == 2)[0]);
             Assert.Throws<System.ArgumentException>(() => list.add(make(2)));
         }
+    
+        [Fact]
+        public void UserPropertyFillsTheEquipmentAndItemLists()
+        {
+            var result = new global::WebApi.Decoder.Api.User.GetProperty.ResultType(new Dictionary<string, object> {
+                { "equipments", new List<object> { new Dictionary<string, object> {
+                    { "equipment_id", "equ_a" }, { "equipment_number", 5L }, { "level", 6L }, { "gradeup_count", 2L }, { "exp", 500L },
+                    { "passive_skills", new List<object> { "psv_1" } }, { "quality", 3L },
+                    { "memoca_slots", new List<object> { "none", "memo_1" } }, { "is_favorite", true },
+                } } },
+                { "items", new List<object> { new Dictionary<string, object> { { "item_id", "cube_1" }, { "amount", 3L } } } },
+            });
+            var us = new UserStatus();
+            us.itemList.setAmount(StrId.cnv("old_item"), 9);
+            us.updateUserData(result);
+
+            var equ = us.equipmentList.getUnique(5);
+            Assert.Equal(equId, equ.Id);
+            Assert.Equal((100 + 200 * 5 / 10) * 110 / 100, equ.LvData.Hp);
+            Assert.Equal(new[] { StrId.cnv("psv_1") }, equ.LvData.PsvSkills);
+            Assert.Equal(new[] { 0u, StrId.cnv("memo_1") }, new[] { equ.getMemoca(0), equ.getMemoca(1) });
+            Assert.True(equ.IsFav);
+            Assert.Equal(1, us.equipmentList.getExgLmtGrpCnt(40));
+            // The server's list replaces what was held.
+            Assert.Equal(3, us.itemList.getAmount(StrId.cnv("cube_1")));
+            Assert.Equal(0, us.itemList.getAmount(StrId.cnv("old_item")));
+        }
     }
 }

@@ -18,6 +18,16 @@ namespace Game.Tests.UserData
             TableTests.writeTable("catalog", new Dictionary<string, Dictionary<string, object>> {
                 { "equ_a", new Dictionary<string, object> { { "id", "equ_a" }, { "type", 75 }, { "rare", 3 }, { "icon", "" },
                     { "sortPriority", 1.0 }, { "sellPriceIds", new List<object>() }, { "sellPriceAmounts", new List<object>() } } },
+                { "equ_def", new Dictionary<string, object> { { "id", "equ_def" }, { "type", 75 }, { "rare", 3 }, { "icon", "" },
+                    { "sortPriority", 1.0 }, { "sellPriceIds", new List<object>() }, { "sellPriceAmounts", new List<object>() } } },
+            });
+            TableTests.writeTable("chara_base", new Dictionary<string, Dictionary<string, object>> {
+                { "ch_a", new Dictionary<string, object> { { "id", "ch_a" }, { "armaDefaultId", StrId.cnv("pack_1") } } },
+            });
+            TableTests.writeTable("armament_default", new Dictionary<string, Dictionary<string, object>> {
+                { "pack_1", new Dictionary<string, object> { { "id", "pack_1" },
+                    { "combatAlice", 0 }, { "shootingAlice", 0 }, { "armAlice", 0 }, { "legAlice", 0 },
+                    { "combatWitch", 0 }, { "shootingWitch", 0 }, { "armWitch", 0 }, { "legWitch", StrId.cnv("equ_def") } } },
             });
             TableTests.writeTable("armament_series", new Dictionary<string, Dictionary<string, object>> {
                 { "series_x", new Dictionary<string, object> { { "id", "series_x" } } },
@@ -32,6 +42,14 @@ namespace Game.Tests.UserData
                     { "hpMin", 100 }, { "hpMax", 300 }, { "defMin", 10 }, { "defMax", 20 }, { "spdMin", 5 }, { "spdMax", 5 },
                     { "longAtkMin", 0 }, { "longAtkMax", 0 }, { "shortAtkMin", 50 }, { "shortAtkMax", 150 },
                     { "longAttrMin", new List<object> { 10, 20 } }, { "longAttrMax", new List<object> { 30, 40 } },
+                    { "shortAttrMin", new List<object>() }, { "shortAttrMax", new List<object>() },
+                } },
+                { "equ_def", new Dictionary<string, object> {
+                    { "id", "equ_def" }, { "category", 2 }, { "armaSeriesId", StrId.cnv("series_x") }, { "isDefault", true },
+                    { "gradeupType", 7 }, { "maxLv", 11 }, { "cost", 0 },
+                    { "hpMin", 40 }, { "hpMax", 40 }, { "defMin", 0 }, { "defMax", 0 }, { "spdMin", 0 }, { "spdMax", 0 },
+                    { "longAtkMin", 0 }, { "longAtkMax", 0 }, { "shortAtkMin", 0 }, { "shortAtkMax", 0 },
+                    { "longAttrMin", new List<object>() }, { "longAttrMax", new List<object>() },
                     { "shortAttrMin", new List<object>() }, { "shortAttrMax", new List<object>() },
                 } },
             });
@@ -53,6 +71,8 @@ namespace Game.Tests.UserData
             GameTableStartupTests.drop<Armament_Exchange_LimitTableAccessor>();
             GameTableStartupTests.drop<CatalogTableAccessor>();
             GameTableStartupTests.drop<Equipment_GradeupTableAccessor>();
+            GameTableStartupTests.drop<Chara_BaseTableAccessor>();
+            GameTableStartupTests.drop<Armament_DefaultTableAccessor>();
         }
 
         static global::UserData.Equip make(long uniqueId, int lv = 6, int upgCnt = 2)
@@ -135,6 +155,27 @@ namespace Game.Tests.UserData
             // The server's list replaces what was held.
             Assert.Equal(3, us.itemList.getAmount(StrId.cnv("cube_1")));
             Assert.Equal(0, us.itemList.getAmount(StrId.cnv("old_item")));
+        }
+        [Fact]
+        public void ACharactersDefaultPieceComesFromItsPackForTheSeries()
+        {
+            var list = new global::UserData.EquipList();
+            list.clear();
+            var series = (Armament_SeriesTableAccessor.Series)1;
+            uint chara = StrId.cnv("ch_a");
+
+            // The default pieces are built at level 1 and are held apart from the owned ones.
+            var leg = list.getDefault(series, Equipment_BaseTableAccessor.Category.Leg, chara);
+            Assert.Equal(StrId.cnv("equ_def"), leg.Id);
+            Assert.Equal(1, leg.LvData.Lv);
+            Assert.Equal(40, leg.LvData.Hp);
+            Assert.True(leg.IsDefault);
+            Assert.Equal(0, list.Count);
+            Assert.Same(leg, list.getDefault(series, Equipment_BaseTableAccessor.Category.Leg, chara));
+            // The pack names no arm piece for this series.
+            Assert.Null(list.getDefault(series, Equipment_BaseTableAccessor.Category.Arm, chara, withError: false));
+            // Unique number 0 is the default piece's and finds nothing among the owned ones.
+            Assert.Null(list.getUnique(0, Equipment_BaseTableAccessor.Category.Leg, chara));
         }
     }
 }

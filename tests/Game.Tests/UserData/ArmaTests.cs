@@ -156,6 +156,7 @@ namespace Game.Tests.UserData
             Assert.Equal(3, us.itemList.getAmount(StrId.cnv("cube_1")));
             Assert.Equal(0, us.itemList.getAmount(StrId.cnv("old_item")));
         }
+
         [Fact]
         public void ACharactersDefaultPieceComesFromItsPackForTheSeries()
         {

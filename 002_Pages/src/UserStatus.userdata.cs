@@ -13,11 +13,22 @@ public sealed partial class UserStatus
 
 	public Items itemList = new Items();
 
+	public Dictionary<uint, Actress> actressList = new Dictionary<uint, Actress>();
+
 	/// <summary>
-	/// user/get_property の武器・防具・アイテムを反映する（含まれる項目だけ）.
+	/// user/get_property のアクトレス・武器・防具・アイテムを反映する（含まれる項目だけ）.
 	/// </summary>
 	public void updateUserData(GetProperty.ResultType result)
 	{
+		if (result.Actresses != null)
+		{
+			actressList.Clear();
+			foreach (var a in result.Actresses)
+			{
+				var actress = new Actress(a);
+				actressList[actress.Id] = actress;
+			}
+		}
 		if (result.Weapons != null)
 		{
 			weaponList.clear();

@@ -15,8 +15,12 @@ public sealed partial class UserStatus
 
 	public Dictionary<uint, Actress> actressList = new Dictionary<uint, Actress>();
 
+	public List<uint> costumeList = new List<uint>();
+
+	public List<uint> accessoryList = new List<uint>();
+
 	/// <summary>
-	/// user/get_property のアクトレス・武器・防具・アイテムを反映する（含まれる項目だけ）.
+	/// user/get_property のアクトレス・衣装・装飾品・武器・防具・アイテムを反映する（含まれる項目だけ）.
 	/// </summary>
 	public void updateUserData(GetProperty.ResultType result)
 	{
@@ -28,6 +32,14 @@ public sealed partial class UserStatus
 				var actress = new Actress(a);
 				actressList[actress.Id] = actress;
 			}
+		}
+		if (result.Costumes != null)
+		{
+			costumeList = new List<uint>(StrId.cnv(result.Costumes));
+		}
+		if (result.Accessories != null)
+		{
+			accessoryList = new List<uint>(StrId.cnv(result.Accessories));
 		}
 		if (result.Weapons != null)
 		{

@@ -131,7 +131,7 @@ namespace Game.Tests.UserData
         }
     
         [Fact]
-        public void UserPropertyFillsTheEquipmentAndItemLists()
+        public void UserPropertyFillsThePlayersLists()
         {
             var result = new global::WebApi.Decoder.Api.User.GetProperty.ResultType(new Dictionary<string, object> {
                 { "equipments", new List<object> { new Dictionary<string, object> {
@@ -140,6 +140,8 @@ namespace Game.Tests.UserData
                     { "memoca_slots", new List<object> { "none", "memo_1" } }, { "is_favorite", true },
                 } } },
                 { "items", new List<object> { new Dictionary<string, object> { { "item_id", "cube_1" }, { "amount", 3L } } } },
+                { "actresses", new List<object> { new Dictionary<string, object> { { "actress_id", "act_1" }, { "actress_point", 5L }, { "love_point", 7L } } } },
+                { "costumes", new List<object> { "cos_1" } },
             });
             var us = new UserStatus();
             us.itemList.setAmount(StrId.cnv("old_item"), 9);
@@ -155,6 +157,8 @@ namespace Game.Tests.UserData
             // The server's list replaces what was held.
             Assert.Equal(3, us.itemList.getAmount(StrId.cnv("cube_1")));
             Assert.Equal(0, us.itemList.getAmount(StrId.cnv("old_item")));
+            Assert.Equal(7, us.actressList[StrId.cnv("act_1")].LP);
+            Assert.Equal(new[] { StrId.cnv("cos_1") }, us.costumeList);
         }
 
         [Fact]

@@ -3,7 +3,7 @@ using UserData;
 using WebApi.Decoder.Api.User;
 
 /// <summary>
-/// プレイヤーの武装・アイテム・イベント告知（user/get_property と home/top で受け取るもの）.
+/// プレイヤーの持ち物（アクトレス・衣装・装飾品・武装・アイテム）とイベント告知（user/get_property と home/top で受け取るもの）.
 /// </summary>
 public sealed partial class UserStatus
 {

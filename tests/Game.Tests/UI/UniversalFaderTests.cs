@@ -84,7 +84,7 @@ namespace Game.Tests.UI
         {
             // The server's clock as its last reply set it.
             Timer.ServerClock.reset();
-            Timer.ServerClock.update(1800000000L);
+            Timer.ServerClock.update(System.DateTimeOffset.UtcNow.ToUnixTimeSeconds());
             var now = Timer.ServerClock.CurrentUTS;
             var result = new MaintenanceStatus.ResultType(new Dictionary<string, object>
             {
@@ -105,6 +105,7 @@ namespace Game.Tests.UI
             // The next status without statuses lifts every suppression.
             suppression.update(new MaintenanceStatus.ResultType(new Dictionary<string, object> { { "statuses", new List<object>() } }));
             Assert.True(suppression.isEnable(Suppression.Mode.Gacha));
+            Timer.ServerClock.reset();
         }
     }
 }

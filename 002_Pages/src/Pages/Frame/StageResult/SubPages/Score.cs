@@ -5,22 +5,14 @@ using WebApi.Decoder;
 using Debug = UnityEngine.Debug;
 using Effect;
 using UI;
-using Multi;
-using Message;
 using Config;
-using FieldMaster;
 using Color = UnityEngine.Color;
 using Constants;
-using DorreTo.OptimizeCollections;
-using Extensions;
-using Multi.UI;
-using Pages.Frame.Mypage.Menu;
+using static Extensions;
 using Pages.Frame.QuestTop;
 using UI.NumericText;
 using UniRx;
-using Component.UI;
 using PMath;
-using Status;
 using Object = UnityEngine.Object;
 
 namespace Pages.Frame.StageResult.SubPages

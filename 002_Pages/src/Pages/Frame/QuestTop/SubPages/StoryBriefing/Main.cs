@@ -14,13 +14,12 @@ using Sub.UI.FastScrollHolder;
 using Common.TutorialMask;
 using Sound;
 using Common.FullscreenWindow;
-using Pages.Frame.QuestTop.SubPages.SupportPlayerWin;
 using PMath;
 using UserStatus = UserData.UserStatus;
 using QuestType = QuestData.QuestType;
 using Party = UserData.Party;
 using Player = Sound.Player;
-using Common.TimeG;
+using static Common.TimeG;
 using TexClusterForImage;
 using Scenario;
 

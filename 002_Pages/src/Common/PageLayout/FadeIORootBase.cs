@@ -57,7 +57,7 @@ namespace Common.PageLayout
 				return;
 			}
 			var from = (state_ == FadingState.Hidden) ? to + FadeDirection * (fadeDirSign ? FadeInLength : -FadeInLength) : AnimRoot.anchoredPosition;
-			fading_ = fading(from, to, Group.alpha, 1f, FadeInTimeLength, delay, FadingState.FadeIn, FadingState.Shown);
+			fading_ = fading(from, to, (state_ == FadingState.Hidden) ? 0f : Group.alpha, 1f, FadeInTimeLength, delay, FadingState.FadeIn, FadingState.Shown);
 			StartCoroutine(fading_);
 		}
 
@@ -75,6 +75,13 @@ namespace Common.PageLayout
 			}
 			fading_ = fading(AnimRoot.anchoredPosition, to, Group.alpha, 0f, FadeOutTimeLength, 0f, FadingState.FadeOut, FadingState.Hidden);
 			StartCoroutine(fading_);
+		}
+
+		/// <summary>フェードせず隠れた状態にだけする（DestroyWhenHidden でも消えない）。出し始める前に使う。</summary>
+		protected void resetToHidden()
+		{
+			stopFading();
+			apply(BasePos, 0f, FadingState.Hidden);
 		}
 
 		protected virtual void Update()

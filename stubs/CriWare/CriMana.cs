@@ -8,6 +8,8 @@ public static class CriMana
 {
     public class MovieInfo
     {
+        public uint dispWidth;
+        public uint dispHeight;
     }
 
     public class Player

@@ -1,4 +1,5 @@
 using UI;
+using NumericText = UI.NumericText;
 using UnityEngine;
 
 namespace Common

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using UI;
+using NumericText = UI.NumericText;
 using UnityEngine;
 using UnityEngine.UI;
 using TexClusterForImage;

@@ -94,7 +94,7 @@ public sealed class HighSpdLineFx : MonoBehaviourEx {
 	//==============================================================================================
 	#region move this
 	[UnityEngine.SerializeField]
-	private UI.UIImageEx linePoolSeed_;
+	private global::UI.UIImageEx linePoolSeed_;
 	private Line[] lines_;
 	#endregion
 

@@ -4,7 +4,6 @@ using Common.PageLayout.BaseHolders;
 using Sub.UI.FastScrollHolder;
 using Sub.UI.PlaceableScrollHolder;
 using TexClusterForImage;
-using UI.SpriteUI;
 using UnityEngine;
 using UnityEngine.UI;
 

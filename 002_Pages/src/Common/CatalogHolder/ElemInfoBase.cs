@@ -1,6 +1,5 @@
 using TexClusterForImage;
 using Common.PageLayout.BaseHolders;
-using UI.SpriteUI;
 using UnityEngine;
 using UnityEngine.UI;
 

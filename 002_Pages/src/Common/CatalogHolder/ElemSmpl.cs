@@ -4,7 +4,6 @@ using Sub.UI.FastScrollHolder;
 using Sub.UI.PlaceableScrollHolder;
 using TexClusterForImage;
 using UI;
-using UI.SpriteUI;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,7 +1,6 @@
 #region Namespaces
 
 using System;
-using Extensions;
 using UI;
 using UniRx;
 using UnityEngine;

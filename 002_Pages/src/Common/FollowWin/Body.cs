@@ -3,7 +3,6 @@
 using System;
 using System.Collections.Generic;
 using Common.FullscreenWindow;
-using Extensions;
 using TexClusterForImage;
 using UI;
 using UniRx;

@@ -1,6 +1,5 @@
 #region Namespaces
 
-using Extensions;
 using TexClusterForImage;
 using UI;
 using UnityEngine;

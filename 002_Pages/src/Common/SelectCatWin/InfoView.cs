@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using UI;
+using NumericText = UI.NumericText;
 using UniRx;
 using UnityEngine;
 

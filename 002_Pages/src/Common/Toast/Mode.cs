@@ -7,6 +7,10 @@ namespace Common.Toast
 	{
 		Normal,
 		Important,
-		Gorgeous
+		Gorgeous,
+		// Shown by the toasts above (Root keeps one body a value).
+		Warning = Important,
+		PopupOnly = Important,
+		Light = Normal,
 	}
 }

@@ -10,6 +10,7 @@ using PMath;
 using InputSystem;
 
 using StateMachineBase;
+using SimpleHFSM = StateMachineBase.SimpleHFSM;
 
 using Debug = UnityEngine.Debug;
 

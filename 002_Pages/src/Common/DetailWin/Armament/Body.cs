@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using UI;
-using Extensions;
 using Common.DetailWin.ScrollHolder;
 
 namespace Common.DetailWin.Armament

@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UI;
 using Sub.UI.SimpleWindow;
-using Extensions;
 using Sub.UI;
 using UniRx;
 using Common.DetailWin.ScrollHolder;

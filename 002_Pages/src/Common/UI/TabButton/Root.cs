@@ -1,5 +1,4 @@
 using System;
-using MathUtil = UnityEngine.Mathf;
 using UnityEngine;
 using UI;
 using PMath;
@@ -143,9 +142,9 @@ namespace Common.UI.TabButton
             // rect.x is minus half the width for a centred pivot, so its absolute value times two
             // is the width; adding 0.5 maps the left edge to 0. With 4 elements, l.x = 0 gives (0
             // + 0.5) * 4 = index 2.
-            int index = (int)( (l.x / MathUtil.Abs(elemParent_.rect.x * 2) + 0.5f) * elements_.Length);
+            int index = (int)( (l.x / Mathf.Abs(elemParent_.rect.x * 2) + 0.5f) * elements_.Length);
             // Clamped so positions just outside the parent still hit the first or last element.
-            return MathUtil.Clamp(index, 0, elements_.Length - 1);
+            return Mathf.Clamp(index, 0, elements_.Length - 1);
         }
 
 

@@ -1,14 +1,11 @@
 namespace Pages.Frame.QuestTop.SubPages.StorySecList
 {
-    using Common.Ex;
 	using Common.TutorialMask;
 	using Common.UI;
 	using Holder;
 	using Pages.Frame.HomeTop.BingoWin;
-	using Pages.Frame.QuestTop.FestaBtn;
 	using PMath;
 	using Scenario;
-	using Scenario.Popup;
 	using Sub.UI.SimpleWindow;
 	using System;
 	using System.Collections;
@@ -39,7 +36,7 @@ namespace Pages.Frame.QuestTop.SubPages.StorySecList
 		public override bool IsVisibleSubmitBtn{ get{ return false; }}
 
 		[SerializeField] private UITextEx		title_;
-		[SerializeField] private Common.TexClusterForImage.ImageWithTexCluster 	banner_;
+		[SerializeField] private TexClusterForImage.ImageWithTexCluster 	banner_;
 		[SerializeField] private Holder.ScrollHolder holder_;
 
 		[SerializeField] DifficultyBtn			difficultyBtn_;

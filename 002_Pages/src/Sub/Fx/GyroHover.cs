@@ -1,15 +1,9 @@
-using Ex;
 using UnityEngine;
 using Thr = System.Threading;
 
 using Sub;
-using Sub.Net;
-using Sub.Tween;
-using Ins;
 
 namespace Sub.Fx {
-    using PRGA = PMath.RandomGeneratorA;
-    using PRGS = PMath.RandomGeneratorS;
 
     /// <summary>
     /// ジャイロセンサーを使いバネ重り的ゆらゆら状態の計算をするクラス

@@ -1,15 +1,9 @@
-using Ex;
 using UnityEngine;
 using Thr = System.Threading;
 
 using Sub;
-using Sub.Net;
-using Sub.Tween;
-using Ins;
 
 namespace Sub.Fx {
-    using PRGA = PMath.RandomGeneratorA;
-    using PRGS = PMath.RandomGeneratorS;
 
     /// <summary>
     /// GyroHover を使う座標の変形を行う

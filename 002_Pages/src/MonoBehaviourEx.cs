@@ -19,4 +19,10 @@ public class MonoBehaviourEx : MonoBehaviour
 			return rectTransform_;
 		}
 	}
+
+	/// <summary>毎フレームの Update を流す</summary>
+	public UniRx.IObservable<UniRx.Unit> UpdateAsObservable()
+	{
+		return UniRx.Triggers.ObservableTriggerExtensions.UpdateAsObservable(this);
+	}
 }

@@ -34,6 +34,12 @@ namespace Common.CatalogIcon
 			Body.load(catId, amount);
 		}
 
+		/// <summary>キャラ・武具などの持ち物は、そのカタログ ID のアイコン</summary>
+		public void load(UserData.BaseWithId data)
+		{
+			Body.load(data.Id);
+		}
+
 		public void load(string spriteName, string abName)
 		{
 			Body.load(spriteName, abName);

@@ -28,7 +28,7 @@ namespace Pages.Frame.QuestTop.SubPages.StoryTop.Holder
 		}
 
 		public override void reset(
-				FastScrollHolder.HolderBaseT<ElemInfo>	parent , 
+				Sub.UI.FastScrollHolder.HolderBaseT<ElemInfo>	parent , 
 				ElemInfo							elemInfo)
 		{
 			base.reset(parent , elemInfo);

@@ -1,4 +1,3 @@
-using Cmd=BattleCommand;
 using Diagnostics;
 using TexClusterForImage;
 using UI;

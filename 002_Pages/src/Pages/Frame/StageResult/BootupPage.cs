@@ -1,5 +1,4 @@
 using UnityEngine;
-using Effect;
 using Common.UniversalFader;
 
 namespace Pages.Frame.StageResult

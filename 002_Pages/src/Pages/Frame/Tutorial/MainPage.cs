@@ -8,7 +8,6 @@ using Sound;
 using UniRx;
 using UnityEngine;
 using UnityEngine.UI;
-using QuestSect = Story_Quest_SectionTable.QuestSect;
 using UI;
 using static Frontier_HexTable;
 using static Frontier_MapTable;

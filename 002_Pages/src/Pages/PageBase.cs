@@ -159,7 +159,7 @@ namespace Pages
             faderGetter_g().play(true, fadingTimeLength, () => inFading = false);
             // Waits each frame until the fade has finished, then transitions once; stops if this
             // page's object is destroyed before that.
-            this.EveryUpdate().TakeWhile(a => this.gameObject != null).SkipWhile(a => inFading).First().Subscribe(a => trans<T>(false, openParam));
+            Observable.EveryUpdate().TakeWhile(a => this.gameObject != null).SkipWhile(a => inFading).First().Subscribe(a => trans<T>(false, openParam));
         }
 
 

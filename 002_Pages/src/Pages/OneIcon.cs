@@ -34,7 +34,7 @@ namespace Pages
 					private Action<bool, EnemyparameterTableAccessor.WeakAttr> onSelected_ = default;
 					//状態管理 
 					private bool isSelected_ = default;		//選択されているか 
-					private InputSystem.FingerInput fInput_ = new InputSystem.FingerInput(isUseHoldStartOffsetDist: false);
+					private InputSystem.FingerInput fInput_ = new InputSystem.FingerInput(false);
 					//動的設定で更新
 					private float curPushScale_ = default;
 					private string iconName_ = default;
@@ -77,7 +77,7 @@ namespace Pages
 
 					public void update(float dt, bool isPtrInside)
 					{
-						fInput_.update(isPtrInside: isPtrInside);
+						fInput_.update(isPtrInside);
 						// A short tap toggles selection and resets the press scale at once;
 						// onSelected_ must be set by reset before any tap arrives.
 						if (fInput_.IsLastTapped && fInput_.LastTappedParam.isShortTap)

@@ -8,7 +8,7 @@ namespace Common.ItemWin
 		[UnityEngine.SerializeField] private global::UI.UITextEx detail_;
 		[UnityEngine.SerializeField] private global::UI.UITextEx placeList_;
 
-		public static void create(UnityEngine.RectTransform parent, TexClusterForImage.ManagerRoot texMngr, uint id, System.Action<MaterialDetailWindow> onClose)
+		public static void create(UnityEngine.RectTransform parent, TexClusterForImage.ManagerRoot texMngr, uint id, System.Action<MaterialDetailWindow> onClose = null)
 		{
 			// Category is read here, before the window exists, and passed to setup.
 			var cLine = Singleton<CatalogTableAccessor>.Instance.get(id);

@@ -80,7 +80,7 @@ namespace Pages.Frame.HomeTop.AnalyzeWin.ResultWindow
           Common.ItemWin.ItemDetailWindow.create(windowRoot, this.texMngr_, info.CatId);
           break;
         case CatalogTableAccessor.Category.Material:
-          Common.ItemWin.MaterialDetailWindow.create(windowRoot, this.texMngr_, info.id, (Action) null);
+          Common.ItemWin.MaterialDetailWindow.create(windowRoot, this.texMngr_, info.id, null);
           break;
         case CatalogTableAccessor.Category.WeaponS:
         case CatalogTableAccessor.Category.WeaponL:

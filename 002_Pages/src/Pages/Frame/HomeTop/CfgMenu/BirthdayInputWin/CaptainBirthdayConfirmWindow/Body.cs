@@ -26,7 +26,7 @@ namespace Pages.Frame.HomeTop.CfgMenu.BirthdayInputWin.CaptainBirthdayConfirmWin
 				Sub.UI.SimpleWindow.FadingObject.FadeOutAnim.ZoomOut1,
 				a => {
 					// Tapping the background closes the dialog without calling onSubmit.
-					a.close(false, onClose: null);
+					a.close(false, closedCallback: null);
 				},
 				false,
 				false,

@@ -81,7 +81,7 @@ public sealed class BgCamera : MonoBehaviourEx {
 			if(snapTgt_.HasValue) {
 				// Each frame covers a half-life share of the gap to the snap target, so the view
 				// eases in and never overshoots.
-				float shift = (snapTgt_.Value - range_.pos) * (1 - Statics.calcRateByHalfLife(snapSlotHL_, dt));
+				float shift = (snapTgt_.Value - range_.pos) * (1 - PMath.Statics.calcRateByHalfLife(snapSlotHL_, dt));
 				range_.update(dt, shift, false);
 			} else {
 				range_.update(dt, 0, true);

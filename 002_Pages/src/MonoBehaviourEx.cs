@@ -19,4 +19,10 @@ public class MonoBehaviourEx : MonoBehaviour
 			return rectTransform_;
 		}
 	}
+
+	/// <summary>自身の Update の通知（UniRx の ObservableMonoBehaviour と同じ呼び方）</summary>
+	public UniRx.IObservable<UniRx.Unit> UpdateAsObservable()
+	{
+		return UniRx.Triggers.ObservableTriggerExtensions.UpdateAsObservable(this);
+	}
 }

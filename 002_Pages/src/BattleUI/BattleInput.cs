@@ -1,12 +1,8 @@
 using UnityEngine;
 using Common;
 using UI;
-using StageObject;
-using Bitp;
-using WebApi.Data;
 using WebApi.Decoder;
 using System.Linq;
-using InputSystem.PeripheralFilter;
 namespace BattleUI
 {
     /// <summary>

@@ -85,7 +85,7 @@ namespace Btl
 			return UpdateAsObservable()
 				.First(_=> (null == loadingHdl_))
 				.SelectMany(_=> Observable.WhenAll(
-					ResourcesCache<MapCache> .Instance.load(Btl.Configs.AssetPathConverter.convertAssetBundlePath(mapCode, false), mapCode),
+					ResourcesCache<MapCache> .Instance.load(Configs.AssetPathConverter.convertAssetBundlePath(mapCode, false), mapCode),
 					caches_.load(useAuraSky, useExtMkr, useAltMkr).Select(__=> (GameObject)null))
 				)
 				.Select(r=> new Result { map=r[0], auraSky=caches_.AuraSky, exteriorMarker=caches_.ExtMkr, alertMarker=caches_.AltMkr, })
@@ -103,7 +103,7 @@ namespace Btl
 
 		public void touch(string mapCode, bool useAuraSky, bool useExtMkr, bool useAltMkr)
 		{
-			ResourcesCache<MapCache>.Instance.touch(Btl.Configs.AssetPathConverter.convertAssetBundlePath(mapCode, false), mapCode);
+			ResourcesCache<MapCache>.Instance.touch(Configs.AssetPathConverter.convertAssetBundlePath(mapCode, false), mapCode);
             // Preloading the extra items happens only on tiers where they are kept.
             if(IsCacheOtherItem)
 			{

@@ -114,7 +114,7 @@ public class BattleSoundPlayer : MonoBehaviour {
         var ret = Sound.Player.loadBGM( bgmList );
         // On devices in the Middle memory class or lower, unused resources are unloaded after the
         // load, in the same coroutine.
-        if( AppInfo.SystemMemorySizeType <= AppInfo.MemorySize.Middle ){
+        if( AppInfo.SystemMemorySizeType <= AppInfo.MemorySizeType.Middle ){
             ret = ret.SelectMany( _ => RegularGarbageCollector.unloadResources() );
         }
 

@@ -46,6 +46,15 @@ public static class SceneResources
 		return bundle != null ? bundle.LoadAsset<T>(name) : null;
 	}
 
+	/// <summary>
+	/// Null when the bundle or the asset is not there.
+	/// </summary>
+	public static UnityEngine.Object load(string name, Type type)
+	{
+		var bundle = AssetBundle.LoadFromFile(Configs.AssetPathConverter.convertAssetBundlePath(name, true));
+		return bundle != null ? bundle.LoadAsset(name, type) : null;
+	}
+
 	public static IObservable<T> loadAsync<T>(string name) where T : UnityEngine.Object
 	{
 		return track(AsyncAssetLoader.loadAssetBundleAsync(Configs.AssetPathConverter.convertAssetBundlePathAsync(name, true)).loadAsync<T>(name));

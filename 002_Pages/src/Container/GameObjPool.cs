@@ -20,6 +20,7 @@ public class GameObjPool<T> : IDisposable where T : Component
 
 	public Transform Transform { get { return root_; } }
 	public LinkedList<T> Actives { get { return activeList_; } }
+	public LinkedList<T> Array { get { return activeList_; } }
 	public int Capacity { get { return capacity_; } }
 
 	public void setup(int count, GameObject src, Transform parent = null, Action<T> initializer = null)

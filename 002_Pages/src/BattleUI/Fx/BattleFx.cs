@@ -6,7 +6,6 @@ using UnityEngine.Events;
 using UnityEngine.UI;
 using UI;
 using Common;
-using Progress;
 
 namespace BattleUI.Fx
 {

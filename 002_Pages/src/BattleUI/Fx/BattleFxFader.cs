@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UI;
 using Common;
-using Progress;
 
 namespace BattleUI.Fx
 {

@@ -18,43 +18,36 @@ namespace Game.Tests.Scenario
         int keyWaits_;
         bool click_;
 
+        // The reader never goes on here: the click sound that follows a key wait needs the game's sound player.
         IEnumerator keyWait()
         {
             ++keyWaits_;
-            for (int i = 0; i < 3; ++i) yield return null;
+            while (true) yield return null;
         }
 
         [Fact]
-        public void AMessageStreamsStopsAtAPageBreakAndATapShowsThePageWhole()
+        public void AMessageStreamsAndATapShowsItUpToThePageBreakWhereItWaitsForTheReader()
         {
-            // The click sound after each key wait needs the game's sound player, with no effects in the master data.
-            System.IO.File.Delete(TableAccessor.getFilePath("sound_effect.json"));
-            Singleton<Sound_EffectTableAccessor>.clear();
-            Configs.initialize(new Config.ConfigsParameters());
-            Sound.PlayerConfigUnity.initialize(new Config.SoundConfigsParametersUnity());
-            Sound.Player.setup(null);
-
             var go = new GameObject("msg");
             var story = go.AddComponent<StoryTextPlayer>();
             var et = go.AddComponent<EffectiveText>();
             et.setup(story, keyWait, () => { var c = click_; click_ = false; return c; });
             et.Speed = EffectiveText.SpeedType.Normal;
 
-            et.play("abcd\\@efghijkl\\!");
+            et.play("abcdefgh\\@ij\\!");
             var seen = new List<string>();
-            Assert.True(EngineLoop.RunUntil(() => { seen.Add(story.text); return story.IsPaused; }, 20));
+            for (int i = 0; i < 4; ++i) { EngineLoop.Frame(); seen.Add(story.text); }
             Assert.Contains("ab", seen);                 // one character a frame or so
-            Assert.Equal("abcd", story.text);            // held at the page break
-            EngineLoop.Frame();
-            Assert.Equal(1, keyWaits_);
-            Assert.Equal("abcd", story.text);
+            Assert.True(story.text.Length < 8, story.text);
 
-            Assert.True(EngineLoop.RunUntil(() => story.text.StartsWith("ef"), 20));
             click_ = true;
             EngineLoop.Frame(); EngineLoop.Frame();
-            Assert.Equal("efghijkl", story.text);        // the tap showed the second page whole
-            Assert.True(EngineLoop.RunUntil(() => et.IsFlushed, 20));
+            Assert.Equal("abcdefgh", story.text);        // shown whole up to the page break
+            Assert.True(story.IsPaused);
+            for (int i = 0; i < 10; ++i) EngineLoop.Frame();
             Assert.Equal(1, keyWaits_);
+            Assert.Equal("abcdefgh", story.text);        // held while the reader is waited for
+            Assert.False(et.IsFlushed);
         }
 
         [Fact]

@@ -1,6 +1,4 @@
-using TypeCast;
 using UnityEngine;
-using msgpack;
 
 using System.Collections.Generic;
 using System;
@@ -38,11 +36,11 @@ namespace Scenario
 			binder.bindSA("getDateTime",getDateTime);
 			binder.bindSA("getServerTime", getServerTime);
 
-			binder.bindSA("isDateTime", isDateTimeSA);
-			binder.bindSA("isDateTime", isDateTimeSA);
+			binder.bindSA("isDateTime", new FunctionUtil.FunctionBinder.Proxy14.FType(isDateTimeSA));
+			binder.bindSA("isDateTime", new FunctionUtil.FunctionBinder.Proxy15.FType(isDateTimeSA));
 
-			binder.bindSA("isDateTimeBetween", isDateTimeBetween);
-			binder.bindSA("isDateTimeBetween", isDateTimeBetween);
+			binder.bindSA("isDateTimeBetween", new FunctionUtil.FunctionBinder.Proxy12.FType(isDateTimeBetween));
+			binder.bindSA("isDateTimeBetween", new FunctionUtil.FunctionBinder.Proxy13.FType(isDateTimeBetween));
 		}
 
 		/// <summary>

@@ -7,9 +7,7 @@ using UnityEngine;
 /// </summary>
 public class SelifBalloon : MonoBehaviour {
 	[SerializeField] private GameObject[] tails_ = null;
-	[SerializeField] private GameObject nextIcon_ = null;
-	[SerializeField] private GameObject autoIcon_ = null;
-	[SerializeField] private UnityEngine.UI.Image autoIconGauge_ = null;
+	[SerializeField] private ProgressIcon progressIcon_ = null;
 	[SerializeField] private Vector2 margin_ = Vector2.zero;
 	[SerializeField] private Vector2 minMargin_ = Vector2.zero;
 
@@ -22,8 +20,9 @@ public class SelifBalloon : MonoBehaviour {
 	/// <summary>Hides the balloon with its icons.</summary>
 	public void reset() {
 		gameObject.SetActive(false);
-		setNextIconActive(false);
-		setAutoIconActive(false);
+		if(null != progressIcon_) {
+			progressIcon_.reset();
+		}
 	}
 
 	/// <summary>Shows the balloon with the tail at index tail; an index out of range shows none.</summary>
@@ -38,20 +37,20 @@ public class SelifBalloon : MonoBehaviour {
 	}
 
 	public void setNextIconActive(bool active) {
-		if(null != nextIcon_) {
-			nextIcon_.SetActive(active);
+		if(null != progressIcon_) {
+			progressIcon_.setNextIconActive(active);
 		}
 	}
 
 	public void setAutoIconActive(bool active) {
-		if(null != autoIcon_) {
-			autoIcon_.SetActive(active);
+		if(null != progressIcon_) {
+			progressIcon_.setAutoIconActive(active);
 		}
 	}
 
 	public void setAutoIconProgress(float rate) {
-		if(null != autoIconGauge_) {
-			autoIconGauge_.fillAmount = Mathf.Clamp01(rate);
+		if(null != progressIcon_) {
+			progressIcon_.setAutoIconProgress(rate);
 		}
 	}
 }

@@ -201,5 +201,24 @@ namespace Game.Tests.Scenario
             Assert.False(text.activeSelf);
             Assert.Equal(new[] { "frame", "frame" }, marks);
         }
+
+        [Fact]
+        public void ADateWindowIsCheckedAgainstTheServerClockWithEitherArgumentCount()
+        {
+            Timer.ServerClock.reset();
+            Timer.ServerClock.update(DateTimeOffset.UtcNow.ToUnixTimeSeconds());   // as a server reply sets it
+            var marks = new List<string>();
+            var binder = new FunctionBinder();
+            new global::Scenario.DateTimeBinder().bind(ref binder);
+            binder.bindSA("mark", (ScrArg b) => marks.Add(b.Bool ? "in" : "out"));
+            Func<string, string> between = args => call("mark", call("isDateTimeBetween", args));
+            var player = load("t",
+                between("<string>2000/01/01 00:00:00</string><string>2999/01/01 00:00:00</string>")
+                + between("<string>2000/01/01 00:00:00</string><string>2001/01/01 00:00:00</string><boolean>true</boolean>")
+                + between("<string>2999/01/01 00:00:00</string><string>2999/12/31 00:00:00</string><boolean>false</boolean>"), binder);
+            while (player.update()) { }
+            Assert.False(player.isError(), player.ErrorMessage);
+            Assert.Equal(new[] { "in", "out", "out" }, marks);
+        }
     }
 }

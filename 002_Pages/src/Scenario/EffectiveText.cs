@@ -62,7 +62,8 @@ public class EffectiveText : MonoBehaviour {
 				yield return null;
 			}
 			if(null != processNextWait_) {
-				var wait = processNextWait_(pages[i]);
+				// The wait is given the page as it shows, without tags, so its length is what is read.
+				var wait = processNextWait_(MessageWindow.convTag(pages[i]));
 				while(wait.MoveNext()) {
 					yield return wait.Current;
 				}

@@ -18,9 +18,6 @@ public class StoryTextPlayer : UITextEx {
 		public void setBodyShowSpeed(float speed) { BodyShowSpeed = speed; }
 	}
 
-	private const string RUBY_TAG = @"<ruby>.*?</ruby>";
-	private const string RUBY_PATTERN = @"<ruby>\s*<rb>\s*(?<body>.+)\s*</rb>\s*<rt>\s*(?<ruby>.+)\s*</rt>\s*</ruby>";
-
 	public float streamingDelaySec = 0.0332f;
 
 	public Action<string> onWriting;
@@ -33,18 +30,9 @@ public class StoryTextPlayer : UITextEx {
 
 	public RubySetting Ruby { get { return ruby_; } }
 
-	/// <summary>Ruby tags become their body text; onMatch sees each tag with its body.</summary>
+	/// <summary>Ruby tags become their body text, as a RubyableText shows them.</summary>
 	public static string convertRubyTag(string msg, Action<Match, string> onMatch = null) {
-		if(string.IsNullOrEmpty(msg)) {
-			return string.Empty;
-		}
-		return Regex.Replace(msg, RUBY_TAG, m => {
-			var body = Regex.Replace(m.Value, RUBY_PATTERN, "${body}");
-			if(null != onMatch) {
-				onMatch(m, body);
-			}
-			return body;
-		});
+		return Scenario.RubyableText.convertRubyTag(msg, onMatch);
 	}
 
 	/// <summary>The whole message; setting it starts the stream from its first character.</summary>

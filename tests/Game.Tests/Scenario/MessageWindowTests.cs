@@ -72,7 +72,7 @@ namespace Game.Tests.Scenario
             Assert.True(shout.gameObject.activeSelf);
             Assert.False(normal.gameObject.activeSelf);
 
-            string msg = "Hello world\\!Bye";
+            string msg = "He<ruby><rb>llo</rb><rt>ro</rt></ruby> world\\!Bye";   // a ruby shows as its body
             EffectiveText.convMsg(ref msg);
             var play = mw.EffectiveText.playCoroutine(msg);
             var shown = new List<string>();

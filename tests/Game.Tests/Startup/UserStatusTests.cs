@@ -17,7 +17,7 @@ namespace Game.Tests.Startup
                 {
                     Configs.setup(server.BaseUrl, server.BaseUrl + "/asset/");
                     global::WebApi.Decoder.Api.User.GetProperty got = null;
-                    global::WebApi.Caller.api_user_get_property(new Dictionary<string, object> { { "need_resource", true }, { "need_max_resource", true } }, r => got = r);
+                    global::WebApi.Caller.api_user_get_property(new Dictionary<string, object> { { "need_resource", true }, { "need_max_resource", true }, { "need_items", true } }, r => got = r);
                     Assert.True(LoginHostTests.pump(() => got != null));
 
                     Singleton<UserStatus>.clear();
@@ -25,6 +25,7 @@ namespace Game.Tests.Startup
 
                     Assert.Equal(100, UserStatus.Instance.resource.Energy);
                     Assert.Equal(99999999, UserStatus.Instance.resource.GoldMax);
+                    Assert.Empty(UserStatus.Instance.itemList);
                 }
             }
             finally

@@ -55,8 +55,11 @@ namespace Host
                 var game = typeof(Configs).Assembly;
                 foreach (var scene in Scenes)
                 {
-                    var roots = scene.Value;
-                    SceneManager.RegisterScene(scene.Key, () => Build(game, roots));
+                    var prefabs = Prefabs(game, scene.Value);
+                    SceneManager.RegisterScene(scene.Key, () =>
+                    {
+                        foreach (var prefab in prefabs) UnityEngine.Object.Instantiate(prefab).name = prefab.name;
+                    });
                 }
                 SceneManager.LoadScene("login");
 
@@ -80,9 +83,12 @@ namespace Host
             return 0;
         }
 
-        // Each root object: its name, then the components on it (classes of the game by name; the name alone when they agree).
-        static void Build(System.Reflection.Assembly game, string[][] roots)
+        // Each root object: its name, then the components on it (classes of the game by name; the name alone when they
+        // agree). The scene file is not here: an object is a blank prefab carrying the components, whose copy gets its
+        // serialized references wired as the editor would have.
+        static List<GameObject> Prefabs(System.Reflection.Assembly game, string[][] roots)
         {
+            var prefabs = new List<GameObject>();
             foreach (var root in roots)
             {
                 var components = root.Length == 1 ? root : root.Skip(1).ToArray();
@@ -92,13 +98,11 @@ namespace Host
                     UnityEngine.Debug.LogError("scene object " + root[0] + ": class " + string.Join(", ", components.Where((n, i) => types[i] == null)) + " is not in the build");
                     continue;
                 }
-                // The scene file is not here: the object is a blank prefab carrying the components, whose copy gets
-                // its serialized references wired as the editor would have.
                 var prefab = (GameObject)Resources.Load("scenes/" + root[0], typeof(GameObject));
                 foreach (var t in types) prefab.GetComponent(t);
-                var go = (GameObject)UnityEngine.Object.Instantiate(prefab);
-                go.name = root[0];
+                prefabs.Add(prefab);
             }
+            return prefabs;
         }
 
         // The Android device's answers that start-up asks for: the app's package and its version (AppCoreInfo.getAppVersion).

@@ -149,22 +149,22 @@ namespace UniRx
 
         public static ObservableYieldInstruction<T> ToYieldInstruction<T>(this IObservable<T> source)
         {
-            return new ObservableYieldInstruction<T>(source, true, default(CancellationToken));
+            return new ObservableYieldInstruction<T>(source, true, default(CancellationToken), true);
         }
 
         public static ObservableYieldInstruction<T> ToYieldInstruction<T>(this IObservable<T> source, CancellationToken cancel)
         {
-            return new ObservableYieldInstruction<T>(source, true, cancel);
+            return new ObservableYieldInstruction<T>(source, true, cancel, true);
         }
 
         public static ObservableYieldInstruction<T> ToYieldInstruction<T>(this IObservable<T> source, bool throwOnError)
         {
-            return new ObservableYieldInstruction<T>(source, throwOnError, default(CancellationToken));
+            return new ObservableYieldInstruction<T>(source, throwOnError, default(CancellationToken), true);
         }
 
         public static ObservableYieldInstruction<T> ToYieldInstruction<T>(this IObservable<T> source, bool throwOnError, CancellationToken cancel)
         {
-            return new ObservableYieldInstruction<T>(source, throwOnError, cancel);
+            return new ObservableYieldInstruction<T>(source, throwOnError, cancel, true);
         }
 
         public static IEnumerator StartAsCoroutine<T>(this IObservable<T> source, CancellationToken cancel = default(CancellationToken))

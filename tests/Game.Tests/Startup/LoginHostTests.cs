@@ -13,7 +13,20 @@ namespace Game.Tests.Startup
     {
         internal static bool pump(Func<bool> done) { return global::Game.Tests.WebApi.CallerTests.pump(done); }
 
-        internal static GameServer.Server start()
+        // A test against the game server stand-in, with the device's answers given; both go when it ends.
+        internal static void withServer(Action<GameServer.Server> test)
+        {
+            try
+            {
+                using (var server = start()) test(server);
+            }
+            finally
+            {
+                AndroidDevice.Clear();
+            }
+        }
+
+        static GameServer.Server start()
         {
             EngineLoop.Reset();
             // A cleanup that an earlier test's reset cut short would hold back every later one.
@@ -30,69 +43,50 @@ namespace Game.Tests.Startup
             Configs.initialize(new Config.ConfigsParameters());
             Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
             Configs.resetPlayerToken();
-            // The app's version, as the device's package manager answers it.
-            var info = AndroidDevice.NewObject("android.content.pm.PackageInfo").SetField("versionName", "1.0.0");
-            var pm = AndroidDevice.NewObject("android.content.pm.PackageManager").SetMethod("getPackageInfo", a => info);
-            var context = AndroidDevice.NewObject("android.content.Context").SetMethod("getPackageManager", a => pm).SetMethod("getPackageName", a => "app.id");
-            AndroidDevice.AddClass("com.unity3d.player.UnityPlayer")
-                .SetField("currentActivity", AndroidDevice.NewObject("android.app.Activity").SetMethod("getApplicationContext", a => context));
+            DeviceAnswerTests.giveAppVersion("1.0.0");
             return server;
         }
 
         [Fact]
         public void FirstStartSignsInWithANewAccountOnTheListedServer()
         {
-            try
+            LoginHostTests.withServer(server =>
             {
-                using (var server = start())
-                {
-                    // Login picks the host; Title signs in.
-                    bool? result = null, signedIn = null;
-                    var host = new Boot.LoginHostSelector();
-                    host.process(r => result = r, null, true);
-                    Assert.True(pump(() => result != null));
-                    Assert.True(result);
-                    Assert.False(Configs.SessionKeeper.IsValid);
-                    host.login().Subscribe(r => signedIn = r);
+                // Login picks the host; Title signs in.
+                bool? result = null, signedIn = null;
+                var host = new Boot.LoginHostSelector();
+                host.process(r => result = r, null, true);
+                Assert.True(pump(() => result != null));
+                Assert.True(result);
+                Assert.False(Configs.SessionKeeper.IsValid);
+                host.login().Subscribe(r => signedIn = r);
 
-                    Assert.True(pump(() => signedIn != null));
-                    Assert.True(signedIn);
-                    Assert.True(Configs.SessionKeeper.IsValid);
-                    Assert.NotEqual(0, Configs.UserId);
-                    Assert.Equal(server.BaseUrl, Configs.WebApiHostName.TrimEnd('/'));
-                    Assert.Equal(new[] { "reception/v2/access/go_through", "api/v2/account/create" }, server.Calls.ToArray());
-                }
-            }
-            finally
-            {
-                AndroidDevice.Clear();
-            }
+                Assert.True(pump(() => signedIn != null));
+                Assert.True(signedIn);
+                Assert.True(Configs.SessionKeeper.IsValid);
+                Assert.NotEqual(0, Configs.UserId);
+                Assert.Equal(server.BaseUrl, Configs.WebApiHostName.TrimEnd('/'));
+                Assert.Equal(new[] { "reception/v2/access/go_through", "api/v2/account/create" }, server.Calls.ToArray());
+            });
         }
 
         [Fact]
         public void AnEmptyServerListStopsStartUpWithItsMessage()
         {
-            try
+            LoginHostTests.withServer(server =>
             {
-                using (var server = start())
-                {
-                    server.EmptyServerList = true;
-                    bool? result = null;
-                    string error = null;
-                    var host = new Boot.LoginHostSelector();
-                    host.setErrorNotifer((url, e) => error = e);
-                    host.process(r => result = r, null, true);
+                server.EmptyServerList = true;
+                bool? result = null;
+                string error = null;
+                var host = new Boot.LoginHostSelector();
+                host.setErrorNotifer((url, e) => error = e);
+                host.process(r => result = r, null, true);
 
-                    Assert.True(pump(() => result != null));
-                    Assert.False(result);
-                    Assert.Equal("booting exception", error);
-                    Assert.DoesNotContain("api/v2/account/create", server.Calls);
-                }
-            }
-            finally
-            {
-                AndroidDevice.Clear();
-            }
+                Assert.True(pump(() => result != null));
+                Assert.False(result);
+                Assert.Equal("booting exception", error);
+                Assert.DoesNotContain("api/v2/account/create", server.Calls);
+            });
         }
     }
 }

@@ -13,30 +13,23 @@ namespace Game.Tests.Startup
         [Fact]
         public void LoginSceneGoesOnToTheTitle()
         {
-            try
+            LoginHostTests.withServer(server =>
             {
-                using (var server = LoginHostTests.start())
-                {
-                    Singleton<Boot.LoginHostSelector>.clear();
-                    ServiceLocator<RetryErrorNotifier>.create();
-                    ServiceLocator<GameRestarter>.create();
-                    var titleBuilt = false;
-                    // The scene's object: a blank prefab with Login, copied with its references wired.
-                    var prefab = (GameObject)Resources.Load("scenes/Login", typeof(GameObject));
-                    prefab.GetComponent(typeof(Login));
-                    SceneManager.RegisterScene("login", () => Object.Instantiate(prefab));
-                    SceneManager.RegisterScene("title", () => titleBuilt = true);
+                Singleton<Boot.LoginHostSelector>.clear();
+                ServiceLocator<RetryErrorNotifier>.create();
+                ServiceLocator<GameRestarter>.create();
+                var titleBuilt = false;
+                // The scene's object: a blank prefab with Login, copied with its references wired.
+                var prefab = (GameObject)Resources.Load("scenes/Login", typeof(GameObject));
+                prefab.GetComponent(typeof(Login));
+                SceneManager.RegisterScene("login", () => Object.Instantiate(prefab));
+                SceneManager.RegisterScene("title", () => titleBuilt = true);
 
-                    SceneManager.LoadScene("login");
+                SceneManager.LoadScene("login");
 
-                    Assert.True(LoginHostTests.pump(() => titleBuilt));
-                    Assert.Contains("api/v2/server/status", server.Calls);
-                }
-            }
-            finally
-            {
-                AndroidDevice.Clear();
-            }
+                Assert.True(LoginHostTests.pump(() => titleBuilt));
+                Assert.Contains("api/v2/server/status", server.Calls);
+            });
         }
     }
 }

@@ -11,27 +11,20 @@ namespace Game.Tests.Startup
         [Fact]
         public void PropertyFillsTheUserStatus()
         {
-            try
+            LoginHostTests.withServer(server =>
             {
-                using (var server = LoginHostTests.start())
-                {
-                    Configs.setup(server.BaseUrl, server.BaseUrl + "/asset/");
-                    global::WebApi.Decoder.Api.User.GetProperty got = null;
-                    global::WebApi.Caller.api_user_get_property(new Dictionary<string, object> { { "need_resource", true }, { "need_max_resource", true }, { "need_items", true } }, r => got = r);
-                    Assert.True(LoginHostTests.pump(() => got != null));
+                Configs.setup(server.BaseUrl, server.BaseUrl + "/asset/");
+                global::WebApi.Decoder.Api.User.GetProperty got = null;
+                global::WebApi.Caller.api_user_get_property(new Dictionary<string, object> { { "need_resource", true }, { "need_max_resource", true }, { "need_items", true } }, r => got = r);
+                Assert.True(LoginHostTests.pump(() => got != null));
 
-                    Singleton<UserStatus>.clear();
-                    UserStatus.Instance.updateUserParams(got.Result);
+                Singleton<UserStatus>.clear();
+                UserStatus.Instance.updateUserParams(got.Result);
 
-                    Assert.Equal(100, UserStatus.Instance.resource.Energy);
-                    Assert.Equal(99999999, UserStatus.Instance.resource.GoldMax);
-                    Assert.Empty(UserStatus.Instance.itemList);
-                }
-            }
-            finally
-            {
-                AndroidDevice.Clear();
-            }
+                Assert.Equal(100, UserStatus.Instance.resource.Energy);
+                Assert.Equal(99999999, UserStatus.Instance.resource.GoldMax);
+                Assert.Empty(UserStatus.Instance.itemList);
+            });
         }
     }
 }

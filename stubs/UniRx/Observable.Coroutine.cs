@@ -149,22 +149,22 @@ namespace UniRx
 
         public static ObservableYieldInstruction<T> ToYieldInstruction<T>(this IObservable<T> source)
         {
-            return new ObservableYieldInstruction<T>(source, true, default(CancellationToken), true);
+            return new ObservableYieldInstruction<T>(source, true, default(CancellationToken));
         }
 
         public static ObservableYieldInstruction<T> ToYieldInstruction<T>(this IObservable<T> source, CancellationToken cancel)
         {
-            return new ObservableYieldInstruction<T>(source, true, cancel, true);
+            return new ObservableYieldInstruction<T>(source, true, cancel);
         }
 
         public static ObservableYieldInstruction<T> ToYieldInstruction<T>(this IObservable<T> source, bool throwOnError)
         {
-            return new ObservableYieldInstruction<T>(source, throwOnError, default(CancellationToken), true);
+            return new ObservableYieldInstruction<T>(source, throwOnError, default(CancellationToken));
         }
 
         public static ObservableYieldInstruction<T> ToYieldInstruction<T>(this IObservable<T> source, bool throwOnError, CancellationToken cancel)
         {
-            return new ObservableYieldInstruction<T>(source, throwOnError, cancel, true);
+            return new ObservableYieldInstruction<T>(source, throwOnError, cancel);
         }
 
         public static IEnumerator StartAsCoroutine<T>(this IObservable<T> source, CancellationToken cancel = default(CancellationToken))

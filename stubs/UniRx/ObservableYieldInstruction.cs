@@ -1,6 +1,5 @@
 // Stand-in for UniRx's UniRx.ObservableYieldInstruction<T>: subscribes at once and, yielded from a coroutine,
-// waits until the stream ends; holds the last value or the error. Made by ToYieldInstruction it is done at the first
-// value (Login.cs waits so on a status stream that never completes). Disposing it (or the token) cancels the wait.
+// waits until the stream ends; holds the last value or the error. Disposing it (or the token) cancels the wait.
 using System;
 using System.Collections;
 
@@ -15,13 +14,10 @@ namespace UniRx
         T result;
 
         public ObservableYieldInstruction(IObservable<T> source, bool throwOnError, CancellationToken cancel)
-            : this(source, throwOnError, cancel, false) { }
-
-        internal ObservableYieldInstruction(IObservable<T> source, bool throwOnError, CancellationToken cancel, bool untilFirstValue)
         {
             this.throwOnError = throwOnError;
             this.cancel = cancel;
-            subscription = source.Subscribe(x => { if (done) return; HasResult = true; result = x; if (untilFirstValue) done = true; },
+            subscription = source.Subscribe(x => { HasResult = true; result = x; },
                 e => { Error = e; done = true; }, () => done = true);
         }
 

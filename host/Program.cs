@@ -42,7 +42,7 @@ namespace Host
                 while ((line = Console.In.ReadLine()) != null)
                     if (line.Trim().Length > 0) lock (clicks) clicks.Enqueue(line.Trim());
             }) { IsBackground = true };
-            if (Console.IsInputRedirected || args.Length == 0) input.Start();
+            input.Start();
 
             using (var server = new GameServer.Server(FreePort()))
             {

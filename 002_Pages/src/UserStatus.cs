@@ -25,5 +25,6 @@ public sealed partial class UserStatus
 			tutorialData.reset(result.TutorialProgress);
 		}
 		resource.update(result.Resource, result.MaxResource);
+		updateUserData(result);
 	}
 }

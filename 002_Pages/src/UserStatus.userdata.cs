@@ -3,7 +3,7 @@ using UserData;
 using WebApi.Decoder.Api.User;
 
 /// <summary>
-/// プレイヤーの持ち物（アクトレス・衣装・装飾品・武装・アイテム）とイベント告知（user/get_property と home/top で受け取るもの）.
+/// プレイヤーの持ち物（アクトレス・衣装・装飾品・武装・キャラ・アイテム）とイベント告知（user/get_property と home/top で受け取るもの）.
 /// </summary>
 public sealed partial class UserStatus
 {
@@ -19,8 +19,10 @@ public sealed partial class UserStatus
 
 	public List<uint> accessoryList = new List<uint>();
 
+	public Dictionary<uint, Chara> characterList = new Dictionary<uint, Chara>();
+
 	/// <summary>
-	/// user/get_property のアクトレス・衣装・装飾品・武器・防具・アイテムを反映する（含まれる項目だけ）.
+	/// user/get_property のアクトレス・衣装・装飾品・武器・防具・キャラ・アイテムを反映する（含まれる項目だけ）.
 	/// </summary>
 	public void updateUserData(GetProperty.ResultType result)
 	{
@@ -50,6 +52,16 @@ public sealed partial class UserStatus
 		{
 			equipmentList.clear();
 			foreach (var e in result.Equipments) equipmentList.add(new Equip(e));
+		}
+		// Units come after the arma lists: a character takes its pieces from them.
+		if (result.Units != null)
+		{
+			characterList.Clear();
+			foreach (var u in result.Units)
+			{
+				var chara = new Chara(u);
+				characterList[chara.Id] = chara;
+			}
 		}
 		if (result.Items != null)
 		{

@@ -22,10 +22,25 @@ public sealed partial class UserStatus
 	public Dictionary<uint, Chara> characterList = new Dictionary<uint, Chara>();
 
 	/// <summary>
-	/// user/get_property のアクトレス・衣装・装飾品・武器・防具・キャラ・アイテムを反映する（含まれる項目だけ）.
+	/// 武装の所持上限（基本枠と拡張枠の和）.
+	/// </summary>
+	public long MaxTotalArmamentAmount { get; private set; }
+
+	/// <summary>
+	/// キューブの所持上限.
+	/// </summary>
+	public long MaxTotalCubeAmount { get; private set; }
+
+	/// <summary>
+	/// user/get_property の所持上限・アクトレス・衣装・装飾品・武器・防具・キャラ・アイテムを反映する（含まれる項目だけ）.
 	/// </summary>
 	public void updateUserData(GetProperty.ResultType result)
 	{
+		if (result.Capacities != null)
+		{
+			MaxTotalArmamentAmount = result.Capacities.Armament + result.Capacities.ArmamentExtension;
+			MaxTotalCubeAmount = result.Capacities.Cube;
+		}
 		if (result.Actresses != null)
 		{
 			actressList.Clear();

@@ -142,6 +142,8 @@ namespace Game.Tests.UserData
                 { "items", new List<object> { new Dictionary<string, object> { { "item_id", "cube_1" }, { "amount", 3L } } } },
                 { "actresses", new List<object> { new Dictionary<string, object> { { "actress_id", "act_1" }, { "actress_point", 5L }, { "love_point", 7L } } } },
                 { "costumes", new List<object> { "cos_1" } },
+                { "capacities", new Dictionary<string, object> { { "accessory", 100L }, { "armament", 300L }, { "armament_extension", 50L },
+                    { "costume", 100L }, { "cube", 80L }, { "memoca", 100L }, { "memoca_extension", 0L } } },
             });
             var us = new UserStatus();
             us.itemList.setAmount(StrId.cnv("old_item"), 9);
@@ -159,6 +161,7 @@ namespace Game.Tests.UserData
             Assert.Equal(0, us.itemList.getAmount(StrId.cnv("old_item")));
             Assert.Equal(7, us.actressList[StrId.cnv("act_1")].LP);
             Assert.Equal(new[] { StrId.cnv("cos_1") }, us.costumeList);
+            Assert.Equal(350, us.MaxTotalArmamentAmount);
         }
 
         [Fact]

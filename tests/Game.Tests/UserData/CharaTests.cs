@@ -34,6 +34,15 @@ namespace Game.Tests.UserData
         {
             GameTableStartupTests.drop<Chara_BaseTableAccessor>();
             GameTableStartupTests.drop<Chara_Gradeup_BonusTableAccessor>();
+            foreach (var drop in new System.Action[] {
+                GameTableStartupTests.drop<Armament_SeriesTableAccessor>, GameTableStartupTests.drop<Armament_DefaultTableAccessor>,
+                GameTableStartupTests.drop<Armament_Exchange_LimitTableAccessor>, GameTableStartupTests.drop<Weapon_BaseTableAccessor>,
+                GameTableStartupTests.drop<Equipment_BaseTableAccessor>, GameTableStartupTests.drop<CatalogTableAccessor>,
+                GameTableStartupTests.drop<Weapon_GradeupTableAccessor>, GameTableStartupTests.drop<Equipment_GradeupTableAccessor>,
+                GameTableStartupTests.drop<UserStatus> })
+            {
+                drop();
+            }
         }
 
         [Fact]
@@ -54,6 +63,94 @@ namespace Game.Tests.UserData
             Assert.Equal(20 + 3, lv.Cost);
             Assert.Equal(52, lv.MaxLv);
             Assert.Equal(2, lv.UpgCnt);
+        }
+        // A weapon or equipment row: flat stats, no attributes, of the test series.
+        static Dictionary<string, object> armaRow(string id, int category, bool isDefault)
+        {
+            var row = new Dictionary<string, object> {
+                { "id", id }, { "category", category }, { "armaSeriesId", StrId.cnv("series_x") }, { "isDefault", isDefault },
+                { "gradeupType", 7 }, { "maxLv", 11 }, { "cost", 4 }, { "spPoint", 3.0 }, { "attribute1st", 0 }, { "attribute2nd", 0 },
+                { "longAttrMin", new List<object>() }, { "longAttrMax", new List<object>() },
+                { "shortAttrMin", new List<object>() }, { "shortAttrMax", new List<object>() },
+            };
+            foreach (var stat in new[] { "hp", "longAtk", "shortAtk", "def", "spd" })
+            {
+                row[stat + "Min"] = 10;
+                row[stat + "Max"] = 10;
+            }
+            return row;
+        }
+
+        static Dictionary<string, object> catalogRow(string id, int type)
+        {
+            return new Dictionary<string, object> { { "id", id }, { "type", type }, { "rare", 3 }, { "icon", "" },
+                { "sortPriority", 1.0 }, { "sellPriceIds", new List<object>() }, { "sellPriceAmounts", new List<object>() } };
+        }
+
+        static Dictionary<string, object> gradeupRow()
+        {
+            return new Dictionary<string, object> { { "id", "g7" }, { "targetGradeupType", 7 }, { "targetRarity", 3 },
+                { "gradeupHp", 0 }, { "gradeupAtk", 0 }, { "gradeupDef", 0 }, { "gradeupSpd", 0 }, { "gradeupLongAtk", 0 }, { "gradeupShortAtk", 0 },
+                { "gradeupLongAttr", new List<object>() }, { "gradeupShortAttr", new List<object>() } };
+        }
+
+        [Fact]
+        public void UserPropertyCharactersTakeTheSeriesDefaultsForPiecesTheyLack()
+        {
+            var chara = new Dictionary<string, object>(armaRow("ch_a", 0, false));
+            foreach (var kv in new Dictionary<string, object> {
+                { "gradeupBonusPatternType", "bonus_p1" }, { "maxLv", 50 }, { "gradeupPowUpRate", 50 }, { "costLimit", 20 },
+                { "armaDefaultId", StrId.cnv("pack_1") }, { "defaultCostume", StrId.cnv("cos_def") },
+                { "spSkillIds", new List<object> { StrId.cnv("sp_1"), StrId.cnv("sp_2") } },
+                { "passiveSkills", new List<object>() }, { "passiveSkillsOpenLevel", new List<object>() } })
+            {
+                chara[kv.Key] = kv.Value;
+            }
+            TableTests.writeTable("chara_base", new Dictionary<string, Dictionary<string, object>> { { "ch_a", chara } });
+            TableTests.writeTable("armament_series", new Dictionary<string, Dictionary<string, object>> {
+                { "series_x", new Dictionary<string, object> { { "id", "series_x" } } } });
+            TableTests.writeTable("armament_default", new Dictionary<string, Dictionary<string, object>> {
+                { "pack_1", new Dictionary<string, object> { { "id", "pack_1" },
+                    { "combatAlice", 0 }, { "shootingAlice", 0 }, { "armAlice", 0 }, { "legAlice", 0 },
+                    { "combatWitch", StrId.cnv("wep_s") }, { "shootingWitch", StrId.cnv("wep_l") },
+                    { "armWitch", StrId.cnv("equ_arm") }, { "legWitch", StrId.cnv("equ_leg") } } } });
+            TableTests.writeTable("weapon_base", new Dictionary<string, Dictionary<string, object>> {
+                { "wep_s", armaRow("wep_s", 1, true) }, { "wep_l", armaRow("wep_l", 2, true) }, { "wep_l2", armaRow("wep_l2", 2, false) } });
+            TableTests.writeTable("equipment_base", new Dictionary<string, Dictionary<string, object>> {
+                { "equ_arm", armaRow("equ_arm", 1, true) }, { "equ_leg", armaRow("equ_leg", 2, true) } });
+            TableTests.writeTable("catalog", new Dictionary<string, Dictionary<string, object>> {
+                { "wep_s", catalogRow("wep_s", 50) }, { "wep_l", catalogRow("wep_l", 55) }, { "wep_l2", catalogRow("wep_l2", 55) },
+                { "equ_arm", catalogRow("equ_arm", 70) }, { "equ_leg", catalogRow("equ_leg", 75) } });
+            TableTests.writeTable("weapon_gradeup", new Dictionary<string, Dictionary<string, object>> { { "g7", gradeupRow() } });
+            TableTests.writeTable("equipment_gradeup", new Dictionary<string, Dictionary<string, object>> { { "g7", gradeupRow() } });
+
+            var result = new global::WebApi.Decoder.Api.User.GetProperty.ResultType(new Dictionary<string, object> {
+                { "weapons", new List<object> { new Dictionary<string, object> {
+                    { "weapon_id", "wep_l2" }, { "weapon_number", 8L }, { "level", 1L }, { "gradeup_count", 0L }, { "exp", 0L },
+                    { "passive_skills", new List<object>() }, { "quality", 0L }, { "memoca_slots", new List<object>() }, { "is_favorite", false } } } },
+                { "equipments", new List<object>() },
+                { "units", new List<object> { new Dictionary<string, object> {
+                    { "unit_id", "ch_a" }, { "level", 25L }, { "gradeup_count", 2L }, { "exp", 0L }, { "passive_skills", new List<object>() },
+                    { "combat_weapon_number", 0L }, { "shooting_weapon_number", 8L }, { "arm_number", 0L }, { "leg_number", 0L },
+                    { "affection_point", 12L }, { "costume_id", "none" }, { "accessory_ids", new List<object>() },
+                    { "sp_skill_id", "none" }, { "created_at", 1700000000L } } } },
+            });
+            var us = UserStatus.Instance;
+            us.updateUserData(result);
+
+            var c = us.characterList[StrId.cnv("ch_a")];
+            // The owned long weapon is kept; the pieces the server leaves at 0 are the pack's defaults.
+            Assert.Equal(8, c.WepLong.UniqueId);
+            Assert.Equal(StrId.cnv("wep_s"), c.WepShort.Id);
+            Assert.Equal(StrId.cnv("equ_arm"), c.ArmEquip.Id);
+            Assert.Equal(StrId.cnv("equ_leg"), c.LegEquip.Id);
+            Assert.Equal((Armament_SeriesTableAccessor.Series)1, c.ArmaSeries);
+            // No SP skill or costume from the server gives the table's first SP skill and default costume.
+            Assert.Equal(StrId.cnv("sp_1"), c.SpSklId);
+            Assert.Equal(StrId.cnv("cos_def"), c.CostumeId);
+            Assert.Equal(12, c.Reliability);
+            Assert.Equal(20 + 3, c.LvData.Cost);
+            Assert.Equal(3, c.WepLong.SkillPoint);
         }
     }
 }

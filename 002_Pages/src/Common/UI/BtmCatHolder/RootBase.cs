@@ -165,7 +165,7 @@ namespace Common.UI.BtmCatHolder {
 				var selected = list.FirstOrDefault(i => i.isSelected);
 				// No selected item, or a selected item with a null status, shows as Valid, which
 				// hides the warning strip.
-				warningArea_.show((selected != null ? selected.status : null) ?? SelectCatWin.CatStatus.Valid.inst_g);
+				warningArea_.show((selected != null ? selected.status : null) ?? SelectCatWin.CatStatus.Valid.inst);
 				CurHolder.show(isImmediate, fadeDirSign, list, tabCatList[holderIdx], scaleAndIdx.HasValue ? scaleAndIdx.Value.Key : (int?)null, scaleAndIdx.HasValue ? scaleAndIdx.Value.Value : (float?)null);
 				sortBtn_.interactable = list.Length != 0;
 					

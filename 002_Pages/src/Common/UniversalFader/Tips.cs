@@ -24,6 +24,9 @@ namespace Common.UniversalFader
 
 		public UniversalFader Fader { get; private set; }
 
+		/// <summary>open で読み込み始めた画像の準備が済んだか</summary>
+		public bool IsUniversalFadeCtrlSetupFinish { get { return setupHdl_ == null; } }
+
 		public void setup(UniversalFader fader)
 		{
 			Fader = fader;

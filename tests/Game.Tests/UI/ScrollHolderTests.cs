@@ -1,7 +1,9 @@
 using System.Linq;
 using System.Reflection;
 using Common.TutorialTipsWin.Holder;
+using TexClusterForImage;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests.UI
@@ -13,18 +15,34 @@ namespace Game.Tests.UI
     {
         public ScrollHolderTests() { EngineLoop.Reset(); }
 
-        static ScrollHolder MakeHolder()
+        static ScrollHolder MakeHolder(bool withImage = false)
         {
             var prefab = new GameObject("page", typeof(RectTransform)).AddComponent<Elem>();
+            if (withImage)
+            {
+                var img = new GameObject("img", typeof(RectTransform));
+                img.transform.SetParent(prefab.transform, false);
+                img.AddComponent<RawImage>();
+                SetField(prefab, "image_", img.AddComponent<ImageWithTexCluster>());
+            }
             prefab.rectTransform.sizeDelta = new Vector2(200f, 100f);
             var go = new GameObject("holder", typeof(RectTransform));
             go.SetActive(false);
             ((RectTransform)go.transform).sizeDelta = new Vector2(200f, 100f);
             go.AddComponent<global::UI.UIGraphicPointerInsideChecker>();
             var holder = go.AddComponent<ScrollHolder>();
-            typeof(ScrollHolder).GetField("elemPrefab_", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(holder, prefab);
+            SetField(holder, "elemPrefab_", prefab);
             go.SetActive(true);
             return holder;
+        }
+
+        static void SetField(object o, string name, object value)
+        {
+            for (var t = o.GetType(); t != null; t = t.BaseType)
+            {
+                var f = t.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly);
+                if (f != null) { f.SetValue(o, value); return; }
+            }
         }
 
         // Freed elements stay in the pool, parked far off-screen.
@@ -63,6 +81,30 @@ namespace Game.Tests.UI
             holder.snapNext();
             EngineLoop.RunUntil(() => false, 40);
             Assert.Equal("tips_5", holder.CurrentPageInfo.texName);
+        }
+
+        [Fact]
+        public void PagesDropTheirPicturesWhileTheHolderHidesImagesAndTakeThemBack()
+        {
+            var direct = new ManagerOfDirect(1 << 20);
+            var texMngr = new ManagerRoot(new ManagerOfMergedTex(256, 1, 2, 1), direct);
+            var tex = new Texture2D(64, 64);
+            var key = ImageWithTexCluster.calcKey("tips_a", "tips_a");
+            direct.bind(key, tex, new GameObject("other").AddComponent<RawImage>());
+            direct.unbind(key);
+
+            var holder = MakeHolder(true);
+            holder.setup(texMngr, null);
+            holder.pushBack(new ElemInfo("tips_a"));
+            EngineLoop.Frame();
+            var image = Shown(holder).Single().GetComponentInChildren<RawImage>();
+            Assert.Same(tex, image.texture);
+
+            // Paging turns the pictures off while it moves, and on again after.
+            holder.setVisibleImage(false);
+            Assert.Null(image.texture);
+            holder.setVisibleImage(true);
+            Assert.Same(tex, image.texture);
         }
     }
 }

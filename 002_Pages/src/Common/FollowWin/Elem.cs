@@ -59,9 +59,9 @@ namespace Common.FollowWin
 		[SerializeField]
 		UITextEx 	spdLbl_ 	= default(UITextEx);
 		[SerializeField]
-		Handler		lAtkAttrIcon_ 	= default(Handler);
+		AttrIcon.Handler		lAtkAttrIcon_ 	= default(AttrIcon.Handler);
 		[SerializeField]
-		Handler		sAtkAttrIcon_ 	= default(Handler);
+		AttrIcon.Handler		sAtkAttrIcon_ 	= default(AttrIcon.Handler);
 		[SerializeField]
 		AttrParam	param_		 	= default(AttrParam);
 

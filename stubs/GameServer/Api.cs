@@ -64,7 +64,7 @@ namespace GameServer
             switch (path)
             {
                 case "reception/v2/access/go_through":
-                    result = map("envs", new List<object> { map(
+                    result = map("envs", server_.EmptyServerList ? new List<object>() : new List<object> { map(
                         "name", "local",
                         "api_address", server_.BaseUrl,
                         "asset_address", server_.BaseUrl + "/asset/",
@@ -94,6 +94,9 @@ namespace GameServer
                 case "api/v2/account/login":
                     user.SessionId = newHex(16);
                     result = map("session_id", user.SessionId, "asset_version", assetVersion(), "tutorial_progress", tutorialProgress());
+                    break;
+                case "api/v2/account/agree_tos":
+                    result = map();
                     break;
                 case "api/v2/user/get_property":
                     // Each part of the user is sent when its "need_<part>" flag is set.

@@ -23,6 +23,9 @@ namespace GameServer
         public int Port { get; private set; }
         public string BaseUrl { get { return "http://127.0.0.1:" + Port; } }
 
+        /// <summary>The server list (reception) names no server while this is set (tests of start-up's error path).</summary>
+        public bool EmptyServerList { get; set; }
+
         /// <summary>What api/v2/relay/login hands over: the relay stand-in's port on this machine and its cipher; unset, that path answers 404.</summary>
         public RelayAgent Relay { get; set; }
 

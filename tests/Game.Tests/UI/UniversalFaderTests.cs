@@ -105,6 +105,7 @@ namespace Game.Tests.UI
             // The next status without statuses lifts every suppression.
             suppression.update(new MaintenanceStatus.ResultType(new Dictionary<string, object> { { "statuses", new List<object>() } }));
             Assert.True(suppression.isEnable(Suppression.Mode.Gacha));
+            Timer.ServerClock.reset();
         }
     }
 }

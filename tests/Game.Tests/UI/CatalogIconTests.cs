@@ -62,5 +62,17 @@ namespace Game.Tests.UI
             Assert.Null(image.texture);
             Assert.False(amount.gameObject.activeSelf);
         }
+
+        [Fact]
+        public void TheCountWaitsForThePicture()
+        {
+            var texMngr = new ManagerRoot(new ManagerOfMergedTex(256, 1, 2, 1), new ManagerOfDirect(1 << 20));
+            var icon = Root.create(texMngr, new GameObject("parent", typeof(RectTransform)).GetComponent<RectTransform>());
+            // Nothing holds this picture and no asset bundle has it: it never arrives.
+            icon.load(StrId.cnv("item_a"), 5);
+            for (var i = 0; i < 5; i++) { EngineLoop.Frame(); icon.update(Time.deltaTime); }
+            Assert.NotEqual(ManagerRoot.HandlerState.Complete, icon.Image.CurrentState);
+            Assert.False(icon.GetComponentsInChildren<Text>(true).Single().gameObject.activeSelf);
+        }
     }
 }

@@ -54,5 +54,26 @@ namespace Game.Tests.UI
             b.OnBeginDrag(At(100f, 0f));
             Assert.True(b.IsDrag);
         }
+
+        [Fact]
+        public void ADraggedElementStaysWholeInsideTheManagersArea()
+        {
+            var manager = new GameObject("manager", typeof(RectTransform)).AddComponent<ManagerBase>();
+            var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            typeof(ManagerBase).GetField("useArea_", flags).SetValue(manager, true);
+            // Left, top, right, bottom.
+            typeof(ManagerBase).GetField("area_", flags).SetValue(manager, new Vector4(-100f, 100f, 100f, -100f));
+            var go = new GameObject("elem", typeof(RectTransform));
+            go.transform.SetParent(manager.transform, false);
+            ((RectTransform)go.transform).sizeDelta = new Vector2(40f, 40f);
+            var elem = go.AddComponent<ElemBase>();
+            manager.setup(null);
+
+            elem.OnBeginDrag(At(0f, 0f));
+            elem.OnDrag(At(500f, -500f));
+            Assert.Equal(new Vector3(80f, -80f, 0f), elem.transform.localPosition);
+            elem.OnDrag(At(-30f, 10f));
+            Assert.Equal(new Vector3(-30f, 10f, 0f), elem.transform.localPosition);
+        }
     }
 }

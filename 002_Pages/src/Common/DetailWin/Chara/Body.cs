@@ -9,7 +9,7 @@ using UI;
 using UI.NumericText;
 
 using Sub.UI.SimpleWindow;
-using Sub.UI.SimpleWindow.FadingObject;
+using static Sub.UI.SimpleWindow.FadingObject;
 
 using UserData;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UniRx;
-using Extensions;
 
 namespace Scenario.TextSystem.NovelHolder {
   

@@ -76,6 +76,9 @@ namespace Sub.UI.FastScrollHolder
 
 		public HolderBaseT<ElemInfo> Parent { get; private set; }
 
+		/// <summary>The data the element shows, from the last reset.</summary>
+		public ElemInfo Info { get { return elemInfo_; } }
+
 		public virtual void reset(HolderBaseT<ElemInfo> parent, ElemInfo elemInfo)
 		{
 			Parent = parent;

@@ -1,4 +1,4 @@
-using Sub.UI;
+using FastScrollHolder = Sub.UI.FastScrollHolder;
 using System;
 using TexClusterForImage;
 using UI;

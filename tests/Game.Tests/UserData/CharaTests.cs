@@ -39,7 +39,8 @@ namespace Game.Tests.UserData
                 GameTableStartupTests.drop<Armament_Exchange_LimitTableAccessor>, GameTableStartupTests.drop<Weapon_BaseTableAccessor>,
                 GameTableStartupTests.drop<Equipment_BaseTableAccessor>, GameTableStartupTests.drop<CatalogTableAccessor>,
                 GameTableStartupTests.drop<Weapon_GradeupTableAccessor>, GameTableStartupTests.drop<Equipment_GradeupTableAccessor>,
-                GameTableStartupTests.drop<UserStatus> })
+                GameTableStartupTests.drop<SkillactiveTableAccessor>, GameTableStartupTests.drop<SkillpassiveTableAccessor>,
+                GameTableStartupTests.drop<SkilldetailTableAccessor>, GameTableStartupTests.drop<UserStatus> })
             {
                 drop();
             }
@@ -65,10 +66,10 @@ namespace Game.Tests.UserData
             Assert.Equal(2, lv.UpgCnt);
         }
         // A weapon or equipment row: flat stats, no attributes, of the test series.
-        static Dictionary<string, object> armaRow(string id, int category, bool isDefault)
+        static Dictionary<string, object> armaRow(string id, int category, bool isDefault, string activeSkill = "")
         {
             var row = new Dictionary<string, object> {
-                { "id", id }, { "category", category }, { "armaSeriesId", StrId.cnv("series_x") }, { "isDefault", isDefault },
+                { "id", id }, { "activeSkill", activeSkill }, { "category", category }, { "armaSeriesId", StrId.cnv("series_x") }, { "isDefault", isDefault },
                 { "gradeupType", 7 }, { "maxLv", 11 }, { "cost", 4 }, { "spPoint", 3.0 }, { "attribute1st", 0 }, { "attribute2nd", 0 },
                 { "longAttrMin", new List<object>() }, { "longAttrMax", new List<object>() },
                 { "shortAttrMin", new List<object>() }, { "shortAttrMax", new List<object>() },
@@ -94,8 +95,8 @@ namespace Game.Tests.UserData
                 { "gradeupLongAttr", new List<object>() }, { "gradeupShortAttr", new List<object>() } };
         }
 
-        [Fact]
-        public void UserPropertyCharactersTakeTheSeriesDefaultsForPiecesTheyLack()
+        // The player's one character from user/get_property, with the tables its pieces and skills read.
+        static global::UserData.Chara loadCharacter()
         {
             var chara = new Dictionary<string, object>(armaRow("ch_a", 0, false));
             foreach (var kv in new Dictionary<string, object> {
@@ -117,7 +118,15 @@ namespace Game.Tests.UserData
             TableTests.writeTable("weapon_base", new Dictionary<string, Dictionary<string, object>> {
                 { "wep_s", armaRow("wep_s", 1, true) }, { "wep_l", armaRow("wep_l", 2, true) }, { "wep_l2", armaRow("wep_l2", 2, false) } });
             TableTests.writeTable("equipment_base", new Dictionary<string, Dictionary<string, object>> {
-                { "equ_arm", armaRow("equ_arm", 1, true) }, { "equ_leg", armaRow("equ_leg", 2, true) } });
+                { "equ_arm", armaRow("equ_arm", 1, true, "act_arm") }, { "equ_leg", armaRow("equ_leg", 2, true, "act_leg") } });
+            TableTests.writeTable("skillActive", new Dictionary<string, Dictionary<string, object>> {
+                { "act_arm", new Dictionary<string, object> { { "id", "act_arm" }, { "activateLimit", 3.0 }, { "detailCategoryName", "cat_a" } } },
+                { "act_leg", new Dictionary<string, object> { { "id", "act_leg" }, { "activateLimit", 1.0 }, { "detailCategoryName", "cat_b" } } },
+                { "sp_1", new Dictionary<string, object> { { "id", "sp_1" }, { "activateLimit", 2.0 }, { "detailCategoryName", "" } } } });
+            TableTests.writeTable("skillPassive", new Dictionary<string, Dictionary<string, object>> {
+                { "psv_1", new Dictionary<string, object> { { "id", "psv_1" }, { "checkTiming", 1 }, { "detailList", new List<object> { StrId.cnv("det_1") } } } } });
+            TableTests.writeTable("skillDetail", new Dictionary<string, Dictionary<string, object>> {
+                { "det_1", new Dictionary<string, object> { { "id", "det_1" }, { "valueStr", "cat_a" }, { "type", 1506 }, { "value", 50.0 } } } });
             TableTests.writeTable("catalog", new Dictionary<string, Dictionary<string, object>> {
                 { "wep_s", catalogRow("wep_s", 50) }, { "wep_l", catalogRow("wep_l", 55) }, { "wep_l2", catalogRow("wep_l2", 55) },
                 { "equ_arm", catalogRow("equ_arm", 70) }, { "equ_leg", catalogRow("equ_leg", 75) } });
@@ -130,15 +139,20 @@ namespace Game.Tests.UserData
                     { "passive_skills", new List<object>() }, { "quality", 0L }, { "memoca_slots", new List<object>() }, { "is_favorite", false } } } },
                 { "equipments", new List<object>() },
                 { "units", new List<object> { new Dictionary<string, object> {
-                    { "unit_id", "ch_a" }, { "level", 25L }, { "gradeup_count", 2L }, { "exp", 0L }, { "passive_skills", new List<object>() },
+                    { "unit_id", "ch_a" }, { "level", 25L }, { "gradeup_count", 2L }, { "exp", 0L }, { "passive_skills", new List<object> { "psv_1" } },
                     { "combat_weapon_number", 0L }, { "shooting_weapon_number", 8L }, { "arm_number", 0L }, { "leg_number", 0L },
                     { "affection_point", 12L }, { "costume_id", "none" }, { "accessory_ids", new List<object>() },
                     { "sp_skill_id", "none" }, { "created_at", 1700000000L } } } },
             });
             var us = UserStatus.Instance;
             us.updateUserData(result);
+            return us.characterList[StrId.cnv("ch_a")];
+        }
 
-            var c = us.characterList[StrId.cnv("ch_a")];
+        [Fact]
+        public void UserPropertyCharactersTakeTheSeriesDefaultsForPiecesTheyLack()
+        {
+            var c = loadCharacter();
             // The owned long weapon is kept; the pieces the server leaves at 0 are the pack's defaults.
             Assert.Equal(8, c.WepLong.UniqueId);
             Assert.Equal(StrId.cnv("wep_s"), c.WepShort.Id);
@@ -151,6 +165,20 @@ namespace Game.Tests.UserData
             Assert.Equal(12, c.Reliability);
             Assert.Equal(20 + 3, c.LvData.Cost);
             Assert.Equal(3, c.WepLong.SkillPoint);
+        }
+
+        [Fact]
+        public void SkillCountsComeFromTheEquipmentsActiveSkillsAndThePassives()
+        {
+            var c = loadCharacter();
+            int tops, btms, sp;
+            c.calcSkillCount(out tops, out btms, out sp);
+            // The arm's limit 3 gains 50 % from the passive whose detail names the arm skill's category.
+            Assert.Equal(5, tops);
+            // The leg skill's category has no passive; its limit stays.
+            Assert.Equal(1, btms);
+            // The SP skill's limit 2 at the grade-up bonus's 150 %.
+            Assert.Equal(3, sp);
         }
     }
 }

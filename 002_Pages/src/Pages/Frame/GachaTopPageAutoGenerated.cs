@@ -108,7 +108,7 @@ namespace Pages.Frame
 			// is the page that was actually inserted.
 			if( addMode )
 		    {
-		    	changedRoot = ParentPage.addChild<BootupPage>( PageBase.create<BootupPage>() );
+		    	changedRoot = PageBase.addChild<BootupPage>( ParentPage, PageBase.create<BootupPage>() );
 		    }
 		    else
 		    {
@@ -126,7 +126,7 @@ namespace Pages.Frame
 		{
 			if( addMode )
 		    {
-		    	changedRoot = ParentPage.addChild<BootupPage>( PageBase.create<BootupPage>() );
+		    	changedRoot = PageBase.addChild<BootupPage>( ParentPage, PageBase.create<BootupPage>() );
 		    }
 		    else
 		    {
@@ -149,7 +149,7 @@ namespace Pages.Frame
 		    
 		    if( addMode )
 		    {
-		    	currentPage = ParentPage.addChild<HomeTopPage>( PageBase.create<HomeTopPage>( new List<PageBase>{ currentPage } ) );
+		    	currentPage = PageBase.addChild<HomeTopPage>( ParentPage, PageBase.create<HomeTopPage>( new List<PageBase>{ currentPage } ) );
 		    }
 		    else
 		    {
@@ -171,7 +171,7 @@ namespace Pages.Frame
 		    
 		    if( addMode )
 		    {
-		    	currentPage = ParentPage.addChild<HomeTopPage>( PageBase.create<HomeTopPage>( new List<PageBase>{ currentPage } ) );
+		    	currentPage = PageBase.addChild<HomeTopPage>( ParentPage, PageBase.create<HomeTopPage>( new List<PageBase>{ currentPage } ) );
 		    }
 		    else
 		    {
@@ -190,7 +190,7 @@ namespace Pages.Frame
 		    
 		    if( addMode )
 		    {
-		    	currentPage = ParentPage.addChild<HangerPage>( PageBase.create<HangerPage>( new List<PageBase>{ currentPage } ) );
+		    	currentPage = PageBase.addChild<HangerPage>( ParentPage, PageBase.create<HangerPage>( new List<PageBase>{ currentPage } ) );
 		    }
 		    else
 		    {
@@ -209,7 +209,7 @@ namespace Pages.Frame
 		    
 		    if( addMode )
 		    {
-		    	currentPage = ParentPage.addChild<HangerPage>( PageBase.create<HangerPage>( new List<PageBase>{ currentPage } ) );
+		    	currentPage = PageBase.addChild<HangerPage>( ParentPage, PageBase.create<HangerPage>( new List<PageBase>{ currentPage } ) );
 		    }
 		    else
 		    {
@@ -228,7 +228,7 @@ namespace Pages.Frame
 		    
 		    if( addMode )
 		    {
-		    	currentPage = ParentPage.addChild<PartyTopPage>( PageBase.create<PartyTopPage>( new List<PageBase>{ currentPage } ) );
+		    	currentPage = PageBase.addChild<PartyTopPage>( ParentPage, PageBase.create<PartyTopPage>( new List<PageBase>{ currentPage } ) );
 		    }
 		    else
 		    {
@@ -247,7 +247,7 @@ namespace Pages.Frame
 		    
 		    if( addMode )
 		    {
-		    	currentPage = ParentPage.addChild<PartyTopPage>( PageBase.create<PartyTopPage>( new List<PageBase>{ currentPage } ) );
+		    	currentPage = PageBase.addChild<PartyTopPage>( ParentPage, PageBase.create<PartyTopPage>( new List<PageBase>{ currentPage } ) );
 		    }
 		    else
 		    {
@@ -266,7 +266,7 @@ namespace Pages.Frame
 		    
 		    if( addMode )
 		    {
-		    	currentPage = ParentPage.addChild<QuestTopPage>( PageBase.create<QuestTopPage>( new List<PageBase>{ currentPage } ) );
+		    	currentPage = PageBase.addChild<QuestTopPage>( ParentPage, PageBase.create<QuestTopPage>( new List<PageBase>{ currentPage } ) );
 		    }
 		    else
 		    {
@@ -285,7 +285,7 @@ namespace Pages.Frame
 		    
 		    if( addMode )
 		    {
-		    	currentPage = ParentPage.addChild<QuestTopPage>( PageBase.create<QuestTopPage>( new List<PageBase>{ currentPage } ) );
+		    	currentPage = PageBase.addChild<QuestTopPage>( ParentPage, PageBase.create<QuestTopPage>( new List<PageBase>{ currentPage } ) );
 		    }
 		    else
 		    {
@@ -305,7 +305,7 @@ namespace Pages.Frame
 		{
 			if( addMode )
 		    {
-		    	changedRoot = ParentPage.addChild<BootupPage>( PageBase.create<BootupPage>() );
+		    	changedRoot = PageBase.addChild<BootupPage>( ParentPage, PageBase.create<BootupPage>() );
 		    }
 		    else
 		    {
@@ -322,7 +322,7 @@ namespace Pages.Frame
 		    
 		    if( addMode )
 		    {
-		    	currentPage = ParentPage.addChild<ArmamentTopPage>( PageBase.create<ArmamentTopPage>( new List<PageBase>{ currentPage } ) );
+		    	currentPage = PageBase.addChild<ArmamentTopPage>( ParentPage, PageBase.create<ArmamentTopPage>( new List<PageBase>{ currentPage } ) );
 		    }
 		    else
 		    {
@@ -341,7 +341,7 @@ namespace Pages.Frame
 		    
 		    if( addMode )
 		    {
-		    	currentPage = ParentPage.addChild<ArmamentTopPage>( PageBase.create<ArmamentTopPage>( new List<PageBase>{ currentPage } ) );
+		    	currentPage = PageBase.addChild<ArmamentTopPage>( ParentPage, PageBase.create<ArmamentTopPage>( new List<PageBase>{ currentPage } ) );
 		    }
 		    else
 		    {
@@ -360,7 +360,7 @@ namespace Pages.Frame
 		    
 		    if( addMode )
 		    {
-		    	currentPage = ParentPage.addChild<StageResultPage>( PageBase.create<StageResultPage>( new List<PageBase>{ currentPage } ) );
+		    	currentPage = PageBase.addChild<StageResultPage>( ParentPage, PageBase.create<StageResultPage>( new List<PageBase>{ currentPage } ) );
 		    }
 		    else
 		    {
@@ -379,7 +379,7 @@ namespace Pages.Frame
 		    
 		    if( addMode )
 		    {
-		    	currentPage = ParentPage.addChild<StageResultPage>( PageBase.create<StageResultPage>( new List<PageBase>{ currentPage } ) );
+		    	currentPage = PageBase.addChild<StageResultPage>( ParentPage, PageBase.create<StageResultPage>( new List<PageBase>{ currentPage } ) );
 		    }
 		    else
 		    {
@@ -398,7 +398,7 @@ namespace Pages.Frame
 		    
 		    if( addMode )
 		    {
-		    	currentPage = ParentPage.addChild<BattleRoomPage>( PageBase.create<BattleRoomPage>( new List<PageBase>{ currentPage } ) );
+		    	currentPage = PageBase.addChild<BattleRoomPage>( ParentPage, PageBase.create<BattleRoomPage>( new List<PageBase>{ currentPage } ) );
 		    }
 		    else
 		    {
@@ -417,7 +417,7 @@ namespace Pages.Frame
 		    
 		    if( addMode )
 		    {
-		    	currentPage = ParentPage.addChild<BattleRoomPage>( PageBase.create<BattleRoomPage>( new List<PageBase>{ currentPage } ) );
+		    	currentPage = PageBase.addChild<BattleRoomPage>( ParentPage, PageBase.create<BattleRoomPage>( new List<PageBase>{ currentPage } ) );
 		    }
 		    else
 		    {
@@ -476,7 +476,7 @@ namespace Pages.Frame
 		    
 		    if( addMode )
 		    {
-		    	currentPage = ParentPage.addChild<ConfigPage>( PageBase.create<ConfigPage>( new List<PageBase>{ currentPage } ) );
+		    	currentPage = PageBase.addChild<ConfigPage>( ParentPage, PageBase.create<ConfigPage>( new List<PageBase>{ currentPage } ) );
 		    }
 		    else
 		    {
@@ -495,7 +495,7 @@ namespace Pages.Frame
 		    
 		    if( addMode )
 		    {
-		    	currentPage = ParentPage.addChild<ConfigPage>( PageBase.create<ConfigPage>( new List<PageBase>{ currentPage } ) );
+		    	currentPage = PageBase.addChild<ConfigPage>( ParentPage, PageBase.create<ConfigPage>( new List<PageBase>{ currentPage } ) );
 		    }
 		    else
 		    {
@@ -514,7 +514,7 @@ namespace Pages.Frame
 		{
 			if( addMode )
 		    {
-		    	changedRoot = ParentPage.addChild<DummyPage>( PageBase.create<DummyPage>() );
+		    	changedRoot = PageBase.addChild<DummyPage>( ParentPage, PageBase.create<DummyPage>() );
 		    }
 		    else
 		    {
@@ -534,7 +534,7 @@ namespace Pages.Frame
 		    
 		    if( addMode )
 		    {
-		    	currentPage = ParentPage.addChild<RecyclePage>( PageBase.create<RecyclePage>( new List<PageBase>{ currentPage } ) );
+		    	currentPage = PageBase.addChild<RecyclePage>( ParentPage, PageBase.create<RecyclePage>( new List<PageBase>{ currentPage } ) );
 		    }
 		    else
 		    {
@@ -553,7 +553,7 @@ namespace Pages.Frame
 		    
 		    if( addMode )
 		    {
-		    	currentPage = ParentPage.addChild<RecyclePage>( PageBase.create<RecyclePage>( new List<PageBase>{ currentPage } ) );
+		    	currentPage = PageBase.addChild<RecyclePage>( ParentPage, PageBase.create<RecyclePage>( new List<PageBase>{ currentPage } ) );
 		    }
 		    else
 		    {
@@ -572,7 +572,7 @@ namespace Pages.Frame
 		    
 		    if( addMode )
 		    {
-		    	currentPage = ParentPage.addChild<TutorialPage>( PageBase.create<TutorialPage>( new List<PageBase>{ currentPage } ) );
+		    	currentPage = PageBase.addChild<TutorialPage>( ParentPage, PageBase.create<TutorialPage>( new List<PageBase>{ currentPage } ) );
 		    }
 		    else
 		    {
@@ -591,7 +591,7 @@ namespace Pages.Frame
 		    
 		    if( addMode )
 		    {
-		    	currentPage = ParentPage.addChild<TutorialPage>( PageBase.create<TutorialPage>( new List<PageBase>{ currentPage } ) );
+		    	currentPage = PageBase.addChild<TutorialPage>( ParentPage, PageBase.create<TutorialPage>( new List<PageBase>{ currentPage } ) );
 		    }
 		    else
 		    {
@@ -610,7 +610,7 @@ namespace Pages.Frame
 		    
 		    if( addMode )
 		    {
-		    	currentPage = ParentPage.addChild<LaboratoryPage>( PageBase.create<LaboratoryPage>( new List<PageBase>{ currentPage } ) );
+		    	currentPage = PageBase.addChild<LaboratoryPage>( ParentPage, PageBase.create<LaboratoryPage>( new List<PageBase>{ currentPage } ) );
 		    }
 		    else
 		    {
@@ -629,7 +629,7 @@ namespace Pages.Frame
 		    
 		    if( addMode )
 		    {
-		    	currentPage = ParentPage.addChild<LaboratoryPage>( PageBase.create<LaboratoryPage>( new List<PageBase>{ currentPage } ) );
+		    	currentPage = PageBase.addChild<LaboratoryPage>( ParentPage, PageBase.create<LaboratoryPage>( new List<PageBase>{ currentPage } ) );
 		    }
 		    else
 		    {

@@ -197,7 +197,7 @@ namespace Pages.Frame
 			childPages.Add(childPage);
 			// The child list is set at creation, so the new TutorialPage starts with childPage as
 			// its only child, which the moves to TutorialPage and its MainPage above rely on.
-			return PageBase.create<TutorialPage>(childList:childPages);
+			return PageBase.create<TutorialPage>(childPages:childPages);
 		}
 
 		private PageRoot coreTransToPage0(bool addMode, out PageBase changedRoot)
@@ -239,11 +239,11 @@ namespace Pages.Frame
 			{
 				// Add mode attaches the new parent page next to this one under ParentPage, so this
 				// page stays in the tree; replace mode swaps this page out instead.
-				sourceChildPage = PageBase.addChild<HomeTopPage>(this.ParentPage, PageBase.create<HomeTopPage>(childList:(new List<PageBase>(){sourceChildPage})));
+				sourceChildPage = PageBase.addChild<HomeTopPage>(this.ParentPage, PageBase.create<HomeTopPage>(childPages:(new List<PageBase>(){sourceChildPage})));
 			}
 			else
 			{
-				sourceChildPage = this.coreTrans<HomeTopPage>(childList:(new List<PageBase>(){sourceChildPage}));
+				sourceChildPage = this.coreTrans<HomeTopPage>(childPages:(new List<PageBase>(){sourceChildPage}));
 			}
 			// changedRoot is the new HomeTopPage, attached under ParentPage or put in place of
 			// this page, not its child; callers that need the new root must read it from here.
@@ -259,11 +259,11 @@ namespace Pages.Frame
 			var curPageChildPage = sourceChildPage;
 			if (addMode)
 			{
-				sourceChildPage = PageBase.addChild<HangerPage>(this.ParentPage, PageBase.create<HangerPage>(childList:(new List<PageBase>(){sourceChildPage})));
+				sourceChildPage = PageBase.addChild<HangerPage>(this.ParentPage, PageBase.create<HangerPage>(childPages:(new List<PageBase>(){sourceChildPage})));
 			}
 			else
 			{
-				sourceChildPage = this.coreTrans<HangerPage>(childList:(new List<PageBase>(){sourceChildPage}));
+				sourceChildPage = this.coreTrans<HangerPage>(childPages:(new List<PageBase>(){sourceChildPage}));
 			}
 			changedRoot = sourceChildPage;
 			return curPageChildPage.searchTargetPageVertically<HangerPage>();
@@ -274,11 +274,11 @@ namespace Pages.Frame
 			var curPageChildPage = sourceChildPage;
 			if (addMode)
 			{
-				sourceChildPage = PageBase.addChild<PartyTopPage>(this.ParentPage, PageBase.create<PartyTopPage>(childList:(new List<PageBase>(){sourceChildPage})));
+				sourceChildPage = PageBase.addChild<PartyTopPage>(this.ParentPage, PageBase.create<PartyTopPage>(childPages:(new List<PageBase>(){sourceChildPage})));
 			}
 			else
 			{
-				sourceChildPage = this.coreTrans<PartyTopPage>(childList:(new List<PageBase>(){sourceChildPage}));
+				sourceChildPage = this.coreTrans<PartyTopPage>(childPages:(new List<PageBase>(){sourceChildPage}));
 			}
 			changedRoot = sourceChildPage;
 			return curPageChildPage.searchTargetPageVertically<PartyTopPage>();
@@ -289,11 +289,11 @@ namespace Pages.Frame
 			var curPageChildPage = sourceChildPage;
 			if (addMode)
 			{
-				sourceChildPage = PageBase.addChild<QuestTopPage>(this.ParentPage, PageBase.create<QuestTopPage>(childList:(new List<PageBase>(){sourceChildPage})));
+				sourceChildPage = PageBase.addChild<QuestTopPage>(this.ParentPage, PageBase.create<QuestTopPage>(childPages:(new List<PageBase>(){sourceChildPage})));
 			}
 			else
 			{
-				sourceChildPage = this.coreTrans<QuestTopPage>(childList:(new List<PageBase>(){sourceChildPage}));
+				sourceChildPage = this.coreTrans<QuestTopPage>(childPages:(new List<PageBase>(){sourceChildPage}));
 			}
 			changedRoot = sourceChildPage;
 			return curPageChildPage.searchTargetPageVertically<QuestTopPage>();
@@ -316,11 +316,11 @@ namespace Pages.Frame
 			var curPageChildPage = sourceChildPage;
 			if (addMode)
 			{
-				sourceChildPage = PageBase.addChild<ArmamentTopPage>(this.ParentPage, PageBase.create<ArmamentTopPage>(childList:(new List<PageBase>(){sourceChildPage})));
+				sourceChildPage = PageBase.addChild<ArmamentTopPage>(this.ParentPage, PageBase.create<ArmamentTopPage>(childPages:(new List<PageBase>(){sourceChildPage})));
 			}
 			else
 			{
-				sourceChildPage = this.coreTrans<ArmamentTopPage>(childList:(new List<PageBase>(){sourceChildPage}));
+				sourceChildPage = this.coreTrans<ArmamentTopPage>(childPages:(new List<PageBase>(){sourceChildPage}));
 			}
 			changedRoot = sourceChildPage;
 			return curPageChildPage.searchTargetPageVertically<ArmamentTopPage>();
@@ -331,11 +331,11 @@ namespace Pages.Frame
 			var curPageChildPage = sourceChildPage;
 			if (addMode)
 			{
-				sourceChildPage = PageBase.addChild<StageResultPage>(this.ParentPage, PageBase.create<StageResultPage>(childList:(new List<PageBase>(){sourceChildPage})));
+				sourceChildPage = PageBase.addChild<StageResultPage>(this.ParentPage, PageBase.create<StageResultPage>(childPages:(new List<PageBase>(){sourceChildPage})));
 			}
 			else
 			{
-				sourceChildPage = this.coreTrans<StageResultPage>(childList:(new List<PageBase>(){sourceChildPage}));
+				sourceChildPage = this.coreTrans<StageResultPage>(childPages:(new List<PageBase>(){sourceChildPage}));
 			}
 			changedRoot = sourceChildPage;
 			return curPageChildPage.searchTargetPageVertically<StageResultPage>();
@@ -346,11 +346,11 @@ namespace Pages.Frame
 			var curPageChildPage = sourceChildPage;
 			if (addMode)
 			{
-				sourceChildPage = PageBase.addChild<BattleRoomPage>(this.ParentPage, PageBase.create<BattleRoomPage>(childList:(new List<PageBase>(){sourceChildPage})));
+				sourceChildPage = PageBase.addChild<BattleRoomPage>(this.ParentPage, PageBase.create<BattleRoomPage>(childPages:(new List<PageBase>(){sourceChildPage})));
 			}
 			else
 			{
-				sourceChildPage = this.coreTrans<BattleRoomPage>(childList:(new List<PageBase>(){sourceChildPage}));
+				sourceChildPage = this.coreTrans<BattleRoomPage>(childPages:(new List<PageBase>(){sourceChildPage}));
 			}
 			changedRoot = sourceChildPage;
 			return curPageChildPage.searchTargetPageVertically<BattleRoomPage>();
@@ -361,11 +361,11 @@ namespace Pages.Frame
 			var curPageChildPage = sourceChildPage;
 			if (addMode)
 			{
-				sourceChildPage = PageBase.addChild<GachaTopPage>(this.ParentPage, PageBase.create<GachaTopPage>(childList:(new List<PageBase>(){sourceChildPage})));
+				sourceChildPage = PageBase.addChild<GachaTopPage>(this.ParentPage, PageBase.create<GachaTopPage>(childPages:(new List<PageBase>(){sourceChildPage})));
 			}
 			else
 			{
-				sourceChildPage = this.coreTrans<GachaTopPage>(childList:(new List<PageBase>(){sourceChildPage}));
+				sourceChildPage = this.coreTrans<GachaTopPage>(childPages:(new List<PageBase>(){sourceChildPage}));
 			}
 			changedRoot = sourceChildPage;
 			return curPageChildPage.searchTargetPageVertically<GachaTopPage>();
@@ -376,11 +376,11 @@ namespace Pages.Frame
 			var curPageChildPage = sourceChildPage;
 			if (addMode)
 			{
-				sourceChildPage = PageBase.addChild<ConfigPage>(this.ParentPage, PageBase.create<ConfigPage>(childList:(new List<PageBase>(){sourceChildPage})));
+				sourceChildPage = PageBase.addChild<ConfigPage>(this.ParentPage, PageBase.create<ConfigPage>(childPages:(new List<PageBase>(){sourceChildPage})));
 			}
 			else
 			{
-				sourceChildPage = this.coreTrans<ConfigPage>(childList:(new List<PageBase>(){sourceChildPage}));
+				sourceChildPage = this.coreTrans<ConfigPage>(childPages:(new List<PageBase>(){sourceChildPage}));
 			}
 			changedRoot = sourceChildPage;
 			return curPageChildPage.searchTargetPageVertically<ConfigPage>();
@@ -405,11 +405,11 @@ namespace Pages.Frame
 			var curPageChildPage = sourceChildPage;
 			if (addMode)
 			{
-				sourceChildPage = PageBase.addChild<RecyclePage>(this.ParentPage, PageBase.create<RecyclePage>(childList:(new List<PageBase>(){sourceChildPage})));
+				sourceChildPage = PageBase.addChild<RecyclePage>(this.ParentPage, PageBase.create<RecyclePage>(childPages:(new List<PageBase>(){sourceChildPage})));
 			}
 			else
 			{
-				sourceChildPage = this.coreTrans<RecyclePage>(childList:(new List<PageBase>(){sourceChildPage}));
+				sourceChildPage = this.coreTrans<RecyclePage>(childPages:(new List<PageBase>(){sourceChildPage}));
 			}
 			changedRoot = sourceChildPage;
 			return curPageChildPage.searchTargetPageVertically<RecyclePage>();
@@ -443,11 +443,11 @@ namespace Pages.Frame
 			var curPageChildPage = sourceChildPage;
 			if (addMode)
 			{
-				sourceChildPage = PageBase.addChild<LaboratoryPage>(this.ParentPage, PageBase.create<LaboratoryPage>(childList:(new List<PageBase>(){sourceChildPage})));
+				sourceChildPage = PageBase.addChild<LaboratoryPage>(this.ParentPage, PageBase.create<LaboratoryPage>(childPages:(new List<PageBase>(){sourceChildPage})));
 			}
 			else
 			{
-				sourceChildPage = this.coreTrans<LaboratoryPage>(childList:(new List<PageBase>(){sourceChildPage}));
+				sourceChildPage = this.coreTrans<LaboratoryPage>(childPages:(new List<PageBase>(){sourceChildPage}));
 			}
 			changedRoot = sourceChildPage;
 			return curPageChildPage.searchTargetPageVertically<LaboratoryPage>();
@@ -458,11 +458,11 @@ namespace Pages.Frame
 			var curPageChildPage = sourceChildPage;
 			if (addMode)
 			{
-				sourceChildPage = PageBase.addChild<HomeTopPage>(this.ParentPage, PageBase.create<HomeTopPage>(childList:(new List<PageBase>(){sourceChildPage})));
+				sourceChildPage = PageBase.addChild<HomeTopPage>(this.ParentPage, PageBase.create<HomeTopPage>(childPages:(new List<PageBase>(){sourceChildPage})));
 			}
 			else
 			{
-				sourceChildPage = this.coreTrans<HomeTopPage>(childList:(new List<PageBase>(){sourceChildPage}));
+				sourceChildPage = this.coreTrans<HomeTopPage>(childPages:(new List<PageBase>(){sourceChildPage}));
 			}
 			changedRoot = sourceChildPage;
 			// Same build as moving to HomeTopPage, but the search returns the child page itself,
@@ -475,11 +475,11 @@ namespace Pages.Frame
 			var curPageChildPage = sourceChildPage;
 			if (addMode)
 			{
-				sourceChildPage = PageBase.addChild<HangerPage>(this.ParentPage, PageBase.create<HangerPage>(childList:(new List<PageBase>(){sourceChildPage})));
+				sourceChildPage = PageBase.addChild<HangerPage>(this.ParentPage, PageBase.create<HangerPage>(childPages:(new List<PageBase>(){sourceChildPage})));
 			}
 			else
 			{
-				sourceChildPage = this.coreTrans<HangerPage>(childList:(new List<PageBase>(){sourceChildPage}));
+				sourceChildPage = this.coreTrans<HangerPage>(childPages:(new List<PageBase>(){sourceChildPage}));
 			}
 			changedRoot = sourceChildPage;
 			return curPageChildPage.searchTargetPageVertically<Pages.Frame.Hanger.MainPage>();
@@ -490,11 +490,11 @@ namespace Pages.Frame
 			var curPageChildPage = sourceChildPage;
 			if (addMode)
 			{
-				sourceChildPage = PageBase.addChild<PartyTopPage>(this.ParentPage, PageBase.create<PartyTopPage>(childList:(new List<PageBase>(){sourceChildPage})));
+				sourceChildPage = PageBase.addChild<PartyTopPage>(this.ParentPage, PageBase.create<PartyTopPage>(childPages:(new List<PageBase>(){sourceChildPage})));
 			}
 			else
 			{
-				sourceChildPage = this.coreTrans<PartyTopPage>(childList:(new List<PageBase>(){sourceChildPage}));
+				sourceChildPage = this.coreTrans<PartyTopPage>(childPages:(new List<PageBase>(){sourceChildPage}));
 			}
 			changedRoot = sourceChildPage;
 			return curPageChildPage.searchTargetPageVertically<Pages.Frame.PartyTop.BootupPage>();
@@ -505,11 +505,11 @@ namespace Pages.Frame
 			var curPageChildPage = sourceChildPage;
 			if (addMode)
 			{
-				sourceChildPage = PageBase.addChild<QuestTopPage>(this.ParentPage, PageBase.create<QuestTopPage>(childList:(new List<PageBase>(){sourceChildPage})));
+				sourceChildPage = PageBase.addChild<QuestTopPage>(this.ParentPage, PageBase.create<QuestTopPage>(childPages:(new List<PageBase>(){sourceChildPage})));
 			}
 			else
 			{
-				sourceChildPage = this.coreTrans<QuestTopPage>(childList:(new List<PageBase>(){sourceChildPage}));
+				sourceChildPage = this.coreTrans<QuestTopPage>(childPages:(new List<PageBase>(){sourceChildPage}));
 			}
 			changedRoot = sourceChildPage;
 			return curPageChildPage.searchTargetPageVertically<Pages.Frame.QuestTop.BootupPage>();
@@ -520,11 +520,11 @@ namespace Pages.Frame
 			var curPageChildPage = sourceChildPage;
 			if (addMode)
 			{
-				sourceChildPage = PageBase.addChild<ArmamentTopPage>(this.ParentPage, PageBase.create<ArmamentTopPage>(childList:(new List<PageBase>(){sourceChildPage})));
+				sourceChildPage = PageBase.addChild<ArmamentTopPage>(this.ParentPage, PageBase.create<ArmamentTopPage>(childPages:(new List<PageBase>(){sourceChildPage})));
 			}
 			else
 			{
-				sourceChildPage = this.coreTrans<ArmamentTopPage>(childList:(new List<PageBase>(){sourceChildPage}));
+				sourceChildPage = this.coreTrans<ArmamentTopPage>(childPages:(new List<PageBase>(){sourceChildPage}));
 			}
 			changedRoot = sourceChildPage;
 			return curPageChildPage.searchTargetPageVertically<Pages.Frame.ArmamentTop.BootupPage>();
@@ -535,11 +535,11 @@ namespace Pages.Frame
 			var curPageChildPage = sourceChildPage;
 			if (addMode)
 			{
-				sourceChildPage = PageBase.addChild<StageResultPage>(this.ParentPage, PageBase.create<StageResultPage>(childList:(new List<PageBase>(){sourceChildPage})));
+				sourceChildPage = PageBase.addChild<StageResultPage>(this.ParentPage, PageBase.create<StageResultPage>(childPages:(new List<PageBase>(){sourceChildPage})));
 			}
 			else
 			{
-				sourceChildPage = this.coreTrans<StageResultPage>(childList:(new List<PageBase>(){sourceChildPage}));
+				sourceChildPage = this.coreTrans<StageResultPage>(childPages:(new List<PageBase>(){sourceChildPage}));
 			}
 			changedRoot = sourceChildPage;
 			return curPageChildPage.searchTargetPageVertically<Pages.Frame.StageResult.BootupPage>();
@@ -550,11 +550,11 @@ namespace Pages.Frame
 			var curPageChildPage = sourceChildPage;
 			if (addMode)
 			{
-				sourceChildPage = PageBase.addChild<BattleRoomPage>(this.ParentPage, PageBase.create<BattleRoomPage>(childList:(new List<PageBase>(){sourceChildPage})));
+				sourceChildPage = PageBase.addChild<BattleRoomPage>(this.ParentPage, PageBase.create<BattleRoomPage>(childPages:(new List<PageBase>(){sourceChildPage})));
 			}
 			else
 			{
-				sourceChildPage = this.coreTrans<BattleRoomPage>(childList:(new List<PageBase>(){sourceChildPage}));
+				sourceChildPage = this.coreTrans<BattleRoomPage>(childPages:(new List<PageBase>(){sourceChildPage}));
 			}
 			changedRoot = sourceChildPage;
 			return curPageChildPage.searchTargetPageVertically<Pages.Frame.BattleRoom.MainPage>();
@@ -565,11 +565,11 @@ namespace Pages.Frame
 			var curPageChildPage = sourceChildPage;
 			if (addMode)
 			{
-				sourceChildPage = PageBase.addChild<GachaTopPage>(this.ParentPage, PageBase.create<GachaTopPage>(childList:(new List<PageBase>(){sourceChildPage})));
+				sourceChildPage = PageBase.addChild<GachaTopPage>(this.ParentPage, PageBase.create<GachaTopPage>(childPages:(new List<PageBase>(){sourceChildPage})));
 			}
 			else
 			{
-				sourceChildPage = this.coreTrans<GachaTopPage>(childList:(new List<PageBase>(){sourceChildPage}));
+				sourceChildPage = this.coreTrans<GachaTopPage>(childPages:(new List<PageBase>(){sourceChildPage}));
 			}
 			changedRoot = sourceChildPage;
 			return curPageChildPage.searchTargetPageVertically<Pages.Frame.GachaTop.MainPage>();
@@ -580,11 +580,11 @@ namespace Pages.Frame
 			var curPageChildPage = sourceChildPage;
 			if (addMode)
 			{
-				sourceChildPage = PageBase.addChild<ConfigPage>(this.ParentPage, PageBase.create<ConfigPage>(childList:(new List<PageBase>(){sourceChildPage})));
+				sourceChildPage = PageBase.addChild<ConfigPage>(this.ParentPage, PageBase.create<ConfigPage>(childPages:(new List<PageBase>(){sourceChildPage})));
 			}
 			else
 			{
-				sourceChildPage = this.coreTrans<ConfigPage>(childList:(new List<PageBase>(){sourceChildPage}));
+				sourceChildPage = this.coreTrans<ConfigPage>(childPages:(new List<PageBase>(){sourceChildPage}));
 			}
 			changedRoot = sourceChildPage;
 			return curPageChildPage.searchTargetPageVertically<Pages.Frame.Config.MainPage>();
@@ -595,11 +595,11 @@ namespace Pages.Frame
 			var curPageChildPage = sourceChildPage;
 			if (addMode)
 			{
-				sourceChildPage = PageBase.addChild<RecyclePage>(this.ParentPage, PageBase.create<RecyclePage>(childList:(new List<PageBase>(){sourceChildPage})));
+				sourceChildPage = PageBase.addChild<RecyclePage>(this.ParentPage, PageBase.create<RecyclePage>(childPages:(new List<PageBase>(){sourceChildPage})));
 			}
 			else
 			{
-				sourceChildPage = this.coreTrans<RecyclePage>(childList:(new List<PageBase>(){sourceChildPage}));
+				sourceChildPage = this.coreTrans<RecyclePage>(childPages:(new List<PageBase>(){sourceChildPage}));
 			}
 			changedRoot = sourceChildPage;
 			return curPageChildPage.searchTargetPageVertically<Pages.Frame.Recycle.MainPage>();
@@ -630,11 +630,11 @@ namespace Pages.Frame
 			var curPageChildPage = sourceChildPage;
 			if (addMode)
 			{
-				sourceChildPage = PageBase.addChild<LaboratoryPage>(this.ParentPage, PageBase.create<LaboratoryPage>(childList:(new List<PageBase>(){sourceChildPage})));
+				sourceChildPage = PageBase.addChild<LaboratoryPage>(this.ParentPage, PageBase.create<LaboratoryPage>(childPages:(new List<PageBase>(){sourceChildPage})));
 			}
 			else
 			{
-				sourceChildPage = this.coreTrans<LaboratoryPage>(childList:(new List<PageBase>(){sourceChildPage}));
+				sourceChildPage = this.coreTrans<LaboratoryPage>(childPages:(new List<PageBase>(){sourceChildPage}));
 			}
 			changedRoot = sourceChildPage;
 			return curPageChildPage.searchTargetPageVertically<Pages.Frame.Laboratory.MainPage>();

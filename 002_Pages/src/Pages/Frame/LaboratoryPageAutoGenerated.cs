@@ -149,7 +149,7 @@ namespace Pages.Frame
 		/// </summary>
 		private HomeTopPage coreTransToPage2(bool addMode, out PageBase changedRoot)
 		{
-			var baseRoot = PageBase.create<Pages.Frame.HomeTop.MainPage>();
+			PageBase baseRoot = PageBase.create<Pages.Frame.HomeTop.MainPage>();
 			var returnObj = baseRoot;
 			if (addMode)
 			{
@@ -170,7 +170,7 @@ namespace Pages.Frame
 
 		private HangerPage coreTransToPage3(bool addMode, out PageBase changedRoot)
 		{
-			var baseRoot = PageBase.create<Pages.Frame.Hanger.MainPage>();
+			PageBase baseRoot = PageBase.create<Pages.Frame.Hanger.MainPage>();
 			var returnObj = baseRoot;
 			if (addMode)
 			{
@@ -189,7 +189,7 @@ namespace Pages.Frame
 
 		private PartyTopPage coreTransToPage4(bool addMode, out PageBase changedRoot)
 		{
-			var baseRoot = PageBase.create<Pages.Frame.PartyTop.BootupPage>();
+			PageBase baseRoot = PageBase.create<Pages.Frame.PartyTop.BootupPage>();
 			var returnObj = baseRoot;
 			if (addMode)
 			{
@@ -208,7 +208,7 @@ namespace Pages.Frame
 
 		private QuestTopPage coreTransToPage5(bool addMode, out PageBase changedRoot)
 		{
-			var baseRoot = PageBase.create<Pages.Frame.QuestTop.BootupPage>();
+			PageBase baseRoot = PageBase.create<Pages.Frame.QuestTop.BootupPage>();
 			var returnObj = baseRoot;
 			if (addMode)
 			{
@@ -244,7 +244,7 @@ namespace Pages.Frame
 
 		private ArmamentTopPage coreTransToPage7(bool addMode, out PageBase changedRoot)
 		{
-			var baseRoot = PageBase.create<Pages.Frame.ArmamentTop.BootupPage>();
+			PageBase baseRoot = PageBase.create<Pages.Frame.ArmamentTop.BootupPage>();
 			var returnObj = baseRoot;
 			if (addMode)
 			{
@@ -263,7 +263,7 @@ namespace Pages.Frame
 
 		private StageResultPage coreTransToPage8(bool addMode, out PageBase changedRoot)
 		{
-			var baseRoot = PageBase.create<Pages.Frame.StageResult.BootupPage>();
+			PageBase baseRoot = PageBase.create<Pages.Frame.StageResult.BootupPage>();
 			var returnObj = baseRoot;
 			if (addMode)
 			{
@@ -282,7 +282,7 @@ namespace Pages.Frame
 
 		private BattleRoomPage coreTransToPage9(bool addMode, out PageBase changedRoot)
 		{
-			var baseRoot = PageBase.create<Pages.Frame.BattleRoom.MainPage>();
+			PageBase baseRoot = PageBase.create<Pages.Frame.BattleRoom.MainPage>();
 			var returnObj = baseRoot;
 			if (addMode)
 			{
@@ -301,7 +301,7 @@ namespace Pages.Frame
 
 		private GachaTopPage coreTransToPage10(bool addMode, out PageBase changedRoot)
 		{
-			var baseRoot = PageBase.create<Pages.Frame.GachaTop.MainPage>();
+			PageBase baseRoot = PageBase.create<Pages.Frame.GachaTop.MainPage>();
 			var returnObj = baseRoot;
 			if (addMode)
 			{
@@ -320,7 +320,7 @@ namespace Pages.Frame
 
 		private ConfigPage coreTransToPage11(bool addMode, out PageBase changedRoot)
 		{
-			var baseRoot = PageBase.create<Pages.Frame.Config.MainPage>();
+			PageBase baseRoot = PageBase.create<Pages.Frame.Config.MainPage>();
 			var returnObj = baseRoot;
 			if (addMode)
 			{
@@ -355,7 +355,7 @@ namespace Pages.Frame
 
 		private RecyclePage coreTransToPage13(bool addMode, out PageBase changedRoot)
 		{
-			var baseRoot = PageBase.create<Pages.Frame.Recycle.MainPage>();
+			PageBase baseRoot = PageBase.create<Pages.Frame.Recycle.MainPage>();
 			var returnObj = baseRoot;
 			if (addMode)
 			{
@@ -374,7 +374,7 @@ namespace Pages.Frame
 
 		private TutorialPage coreTransToPage14(bool addMode, out PageBase changedRoot)
 		{
-			var baseRoot = PageBase.create<Pages.Frame.Tutorial.MainPage>();
+			PageBase baseRoot = PageBase.create<Pages.Frame.Tutorial.MainPage>();
 			var returnObj = baseRoot;
 			if (addMode)
 			{
@@ -422,7 +422,7 @@ namespace Pages.Frame
 		/// </summary>
 		private Pages.Frame.HomeTop.MainPage coreTransToPage16(bool addMode, out PageBase changedRoot)
 		{
-			var baseRoot = PageBase.create<Pages.Frame.HomeTop.MainPage>();
+			PageBase baseRoot = PageBase.create<Pages.Frame.HomeTop.MainPage>();
 			var returnObj = baseRoot;
 			if (addMode)
 			{
@@ -441,7 +441,7 @@ namespace Pages.Frame
 
 		private Pages.Frame.Hanger.MainPage coreTransToPage17(bool addMode, out PageBase changedRoot)
 		{
-			var baseRoot = PageBase.create<Pages.Frame.Hanger.MainPage>();
+			PageBase baseRoot = PageBase.create<Pages.Frame.Hanger.MainPage>();
 			var returnObj = baseRoot;
 			if (addMode)
 			{
@@ -460,7 +460,7 @@ namespace Pages.Frame
 
 		private Pages.Frame.PartyTop.BootupPage coreTransToPage18(bool addMode, out PageBase changedRoot)
 		{
-			var baseRoot = PageBase.create<Pages.Frame.PartyTop.BootupPage>();
+			PageBase baseRoot = PageBase.create<Pages.Frame.PartyTop.BootupPage>();
 			var returnObj = baseRoot;
 			if (addMode)
 			{
@@ -479,7 +479,7 @@ namespace Pages.Frame
 
 		private Pages.Frame.QuestTop.BootupPage coreTransToPage19(bool addMode, out PageBase changedRoot)
 		{
-			var baseRoot = PageBase.create<Pages.Frame.QuestTop.BootupPage>();
+			PageBase baseRoot = PageBase.create<Pages.Frame.QuestTop.BootupPage>();
 			var returnObj = baseRoot;
 			if (addMode)
 			{
@@ -498,7 +498,7 @@ namespace Pages.Frame
 
 		private Pages.Frame.ArmamentTop.BootupPage coreTransToPage20(bool addMode, out PageBase changedRoot)
 		{
-			var baseRoot = PageBase.create<Pages.Frame.ArmamentTop.BootupPage>();
+			PageBase baseRoot = PageBase.create<Pages.Frame.ArmamentTop.BootupPage>();
 			var returnObj = baseRoot;
 			if (addMode)
 			{
@@ -517,7 +517,7 @@ namespace Pages.Frame
 
 		private Pages.Frame.StageResult.BootupPage coreTransToPage21(bool addMode, out PageBase changedRoot)
 		{
-			var baseRoot = PageBase.create<Pages.Frame.StageResult.BootupPage>();
+			PageBase baseRoot = PageBase.create<Pages.Frame.StageResult.BootupPage>();
 			var returnObj = baseRoot;
 			if (addMode)
 			{
@@ -536,7 +536,7 @@ namespace Pages.Frame
 
 		private Pages.Frame.BattleRoom.MainPage coreTransToPage22(bool addMode, out PageBase changedRoot)
 		{
-			var baseRoot = PageBase.create<Pages.Frame.BattleRoom.MainPage>();
+			PageBase baseRoot = PageBase.create<Pages.Frame.BattleRoom.MainPage>();
 			var returnObj = baseRoot;
 			if (addMode)
 			{
@@ -555,7 +555,7 @@ namespace Pages.Frame
 
 		private Pages.Frame.GachaTop.MainPage coreTransToPage23(bool addMode, out PageBase changedRoot)
 		{
-			var baseRoot = PageBase.create<Pages.Frame.GachaTop.MainPage>();
+			PageBase baseRoot = PageBase.create<Pages.Frame.GachaTop.MainPage>();
 			var returnObj = baseRoot;
 			if (addMode)
 			{
@@ -574,7 +574,7 @@ namespace Pages.Frame
 
 		private Pages.Frame.Config.MainPage coreTransToPage24(bool addMode, out PageBase changedRoot)
 		{
-			var baseRoot = PageBase.create<Pages.Frame.Config.MainPage>();
+			PageBase baseRoot = PageBase.create<Pages.Frame.Config.MainPage>();
 			var returnObj = baseRoot;
 			if (addMode)
 			{
@@ -593,7 +593,7 @@ namespace Pages.Frame
 
 		private Pages.Frame.Recycle.MainPage coreTransToPage25(bool addMode, out PageBase changedRoot)
 		{
-			var baseRoot = PageBase.create<Pages.Frame.Recycle.MainPage>();
+			PageBase baseRoot = PageBase.create<Pages.Frame.Recycle.MainPage>();
 			var returnObj = baseRoot;
 			if (addMode)
 			{
@@ -612,7 +612,7 @@ namespace Pages.Frame
 
 		private Pages.Frame.Tutorial.MainPage coreTransToPage26(bool addMode, out PageBase changedRoot)
 		{
-			var baseRoot = PageBase.create<Pages.Frame.Tutorial.MainPage>();
+			PageBase baseRoot = PageBase.create<Pages.Frame.Tutorial.MainPage>();
 			var returnObj = baseRoot;
 			if (addMode)
 			{

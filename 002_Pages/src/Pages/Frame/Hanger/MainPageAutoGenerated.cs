@@ -40,72 +40,72 @@ namespace Pages.Frame.Hanger
 				return coreTransToPage1(addMode,out changedRoot) as T;
 			}
 
-			if (type == typeof(Pages.HomeTopPage))
+			if (type == typeof(Pages.Frame.HomeTopPage))
 			{
 				return coreTransToPage2(addMode,out changedRoot) as T;
 			}
 
-			if (type == typeof(Pages.HangerPage))
+			if (type == typeof(Pages.Frame.HangerPage))
 			{
 				return coreTransToPage3(addMode,out changedRoot) as T;
 			}
 
-			if (type == typeof(Pages.PartyTopPage))
+			if (type == typeof(Pages.Frame.PartyTopPage))
 			{
 				return coreTransToPage4(addMode,out changedRoot) as T;
 			}
 
-			if (type == typeof(Pages.QuestTopPage))
+			if (type == typeof(Pages.Frame.QuestTopPage))
 			{
 				return coreTransToPage5(addMode,out changedRoot) as T;
 			}
 
-			if (type == typeof(Pages.BootupPage))
+			if (type == typeof(Pages.Frame.BootupPage))
 			{
 				return coreTransToPage6(addMode,out changedRoot) as T;
 			}
 
-			if (type == typeof(Pages.ArmamentTopPage))
+			if (type == typeof(Pages.Frame.ArmamentTopPage))
 			{
 				return coreTransToPage7(addMode,out changedRoot) as T;
 			}
 
-			if (type == typeof(Pages.StageResultPage))
+			if (type == typeof(Pages.Frame.StageResultPage))
 			{
 				return coreTransToPage8(addMode,out changedRoot) as T;
 			}
 
-			if (type == typeof(Pages.BattleRoomPage))
+			if (type == typeof(Pages.Frame.BattleRoomPage))
 			{
 				return coreTransToPage9(addMode,out changedRoot) as T;
 			}
 
-			if (type == typeof(Pages.GachaTopPage))
+			if (type == typeof(Pages.Frame.GachaTopPage))
 			{
 				return coreTransToPage10(addMode,out changedRoot) as T;
 			}
 
-			if (type == typeof(Pages.ConfigPage))
+			if (type == typeof(Pages.Frame.ConfigPage))
 			{
 				return coreTransToPage11(addMode,out changedRoot) as T;
 			}
 
-			if (type == typeof(Pages.DummyPage))
+			if (type == typeof(Pages.Frame.DummyPage))
 			{
 				return coreTransToPage12(addMode,out changedRoot) as T;
 			}
 
-			if (type == typeof(Pages.RecyclePage))
+			if (type == typeof(Pages.Frame.RecyclePage))
 			{
 				return coreTransToPage13(addMode,out changedRoot) as T;
 			}
 
-			if (type == typeof(Pages.TutorialPage))
+			if (type == typeof(Pages.Frame.TutorialPage))
 			{
 				return coreTransToPage14(addMode,out changedRoot) as T;
 			}
 
-			if (type == typeof(Pages.LaboratoryPage))
+			if (type == typeof(Pages.Frame.LaboratoryPage))
 			{
 				return coreTransToPage15(addMode,out changedRoot) as T;
 			}

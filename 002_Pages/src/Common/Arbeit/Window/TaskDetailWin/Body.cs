@@ -43,7 +43,7 @@ namespace Common.Arbeit.Window.TaskDetailWin
                     // The window's close action shuts it without a result.
                     a.close(false, null, true);
                 },
-                retPost: (ret) =>
+                onLoaded: (ret) =>
                 { 
                     ((Body)ret).setup(texManager, parent, info);
                 });

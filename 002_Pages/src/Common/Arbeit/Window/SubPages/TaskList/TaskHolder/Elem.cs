@@ -2,6 +2,7 @@ using System;
 using Common.PageLayout.BaseHolders;
 using Sub.UI;
 using Sub.UI.FastScrollHolder;
+using PlaceableScrollHolder = Sub.UI.PlaceableScrollHolder;
 using Jin = UserData.ArbeitData.TaskData.StatusType;
 using System.Linq;
 using Common.Arbeit.CharaIcon;

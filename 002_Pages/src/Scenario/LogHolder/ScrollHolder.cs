@@ -1,5 +1,4 @@
 using UnityEngine;
-using StateManage;
 using Sub.UI.FastScrollHolder;
 using Sub.UI.PlaceableScrollHolder;
 using System;

@@ -163,8 +163,7 @@ public class Login : MonoBehaviour
 		}
 		Common.LoadingEffect.Handle handle = Common.LoadingEffect.play(Common.LoadingEffect.Type.Connecting);
 
-		// Only OnNext is sent and never OnCompleted. Callers wait on ToYieldInstruction, so
-		// completion after one value relies on that helper's default of ending on the first value.
+		// One status is sent, then the stream completes: callers wait on ToYieldInstruction, which ends on completion.
 		return UniRx.Observable.Create<WebApi.Decoder.Api.Server.Status>(obs=>{
 			ServiceLocator<RpcQueue>.Instance.sequential(_=>{
 				// Requests go through the RpcQueue in order, so status calls from different steps
@@ -176,6 +175,7 @@ public class Login : MonoBehaviour
 					lastCachingTime_ = Time.realtimeSinceStartup;
 					serverStatusCache_ = r;
 					obs.OnNext(r);
+					obs.OnCompleted();
 				});
 			});
 

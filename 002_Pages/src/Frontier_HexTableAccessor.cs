@@ -3,10 +3,10 @@ using MsgPackTable;
 public class Frontier_HexTableAccessor : Frontier_HexTableAccessorBase
 {
 	/// <summary>
-	/// Loads the "frontier_hex" table, not from Resources.
+	/// Table name comes from the caller (one table per map, "<mapId>_hex").
 	/// </summary>
-	public Frontier_HexTableAccessor()
-		: base("frontier_hex", false)
+	public Frontier_HexTableAccessor(string name)
+		: base(name, false)
 	{
 	}
 }

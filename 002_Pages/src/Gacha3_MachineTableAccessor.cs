@@ -3,10 +3,10 @@ using MsgPackTable;
 public class Gacha3_MachineTableAccessor : Gacha3_MachineTableAccessorBase
 {
 	/// <summary>
-	/// Loads the "gacha3_machine" table, not from Resources.
+	/// Table name comes from the caller (one table per gacha group).
 	/// </summary>
-	public Gacha3_MachineTableAccessor()
-		: base("gacha3_machine", false)
+	public Gacha3_MachineTableAccessor(string name)
+		: base(name, false)
 	{
 	}
 }

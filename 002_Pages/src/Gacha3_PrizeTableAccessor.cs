@@ -3,10 +3,10 @@ using MsgPackTable;
 public class Gacha3_PrizeTableAccessor : Gacha3_PrizeTableAccessorBase
 {
 	/// <summary>
-	/// Loads the "gacha3_prize" table, not from Resources.
+	/// Table name comes from the caller (one table per gacha group).
 	/// </summary>
-	public Gacha3_PrizeTableAccessor()
-		: base("gacha3_prize", false)
+	public Gacha3_PrizeTableAccessor(string name)
+		: base(name, false)
 	{
 	}
 }

@@ -35,51 +35,17 @@ namespace Common.Fx.ShellPtcl
 			uv1Lst_.Clear();
 			uv2Lst_.Clear();
 			uv3Lst_.Clear();
-			idxLst_[0].Clear();
-			idxLst_[1].Clear();
 			particleCnt_ = particleCnt;
 			uvDivX_ = uvDivX;
 			uvDivY_ = uvDivY;
 
-			var addVert = new System.Action<float, float, float>((sx, sy, idx) =>
+			QuadPtclMesh.build(particleCnt, -size / 2, size / 2, vertLst_, idxLst_, p =>
 			{
-				vertLst_.Add(new Vector3(sx, sy, idx));
-				uv0Lst_.Add(Vector4.zero);
-				uv1Lst_.Add(Vector4.zero);
-				uv2Lst_.Add(Vector4.zero);
-				uv3Lst_.Add(Vector2.zero);
+				vertLst_.Add(p);
+				uv0Lst_.Add(Vector4.zero); uv1Lst_.Add(Vector4.zero); uv2Lst_.Add(Vector4.zero); uv3Lst_.Add(Vector2.zero);
 			});
-
-			for (int i = 0; i < particleCnt; ++i)
-			{
-				// Corners centred on the shell, so the shader spins the quad about its middle.
-				addVert(-size.x / 2, -size.y / 2, i);
-				addVert(size.x / 2, -size.y / 2, i);
-				addVert(size.x / 2, size.y / 2, i);
-				addVert(-size.x / 2, size.y / 2, i);
-				int vertLast = vertLst_.Count - 4;
-				idxLst_[0].AddRange(new[] { vertLast + 0, vertLast + 1, vertLast + 3, vertLast + 1, vertLast + 2, vertLast + 3 });
-			}
-
-			// Degenerate corner triangles near float max keep the mesh from being culled.
-			foreach (var c in new[] { 1f, -1f })
-			foreach (var b in new[] { 1f, -1f })
-			foreach (var a in new[] { 1f, -1f })
-			{
-				addVert(a * 3.4028235e+37f, b * 3.4028235e+37f, c * 3.4028235e+37f);
-				idxLst_[1].AddRange(new[] { vertLst_.Count - 1, vertLst_.Count - 1, vertLst_.Count - 1 });
-			}
-
-			mesh.Clear();
-			mesh.SetVertices(vertLst_);
-			mesh.SetUVs(0, uv0Lst_);
-			mesh.SetUVs(1, uv1Lst_);
-			mesh.SetUVs(2, uv2Lst_);
-			mesh.SetUVs(3, uv3Lst_);
-			mesh.subMeshCount = 2;
-			mesh.SetTriangles(idxLst_[0], 0);
-			mesh.SetTriangles(idxLst_[1], 1);
-			renderer.sharedMaterial = mat;
+			QuadPtclMesh.apply(mesh, vertLst_, idxLst_, mat, renderer);
+			rebuild(mesh);
 		}
 
 		/// <summary>

@@ -96,7 +96,7 @@ namespace Pages
 						{
 							// Eases the scale back toward 1 by half-life, so the recovery rate
 							// does not depend on frame time.
-							float scdRate = 1f - Statics.calcRateByHalfLife(pushScaleHL_, dt);
+							float scdRate = 1f - PMath.Statics.calcRateByHalfLife(pushScaleHL_, dt);
 							curPushScale_ = NTweener.linear(curPushScale_, 1f, scdRate);
 						}
 						pushScaleRoot_.localScale = new Vector3(curPushScale_, curPushScale_, curPushScale_);

@@ -55,6 +55,23 @@ namespace Game.Tests.Tables
         }
 
         [Fact]
+        public void ColumnsReadWithAnIntLiteralFindTheirHashKey()
+        {
+            // The enemy accessor reads columns whose hash is below 2^31 with an int literal (baseId) and the others
+            // with a uint one (id).
+            writeTable("enemyparameter", new Dictionary<string, Dictionary<string, object>>
+            {
+                { "enm_a", new Dictionary<string, object> { { "id", "enm_a" }, { "baseId", "enm_base" } } },
+            });
+            Assert.True(StrId.cnv("baseId") <= int.MaxValue);
+            using (var tbl = new EnemyparameterTableAccessor())
+            {
+                Assert.Equal("enm_a", tbl.getId("enm_a"));
+                Assert.Equal("enm_base", tbl.getBaseId("enm_a"));
+            }
+        }
+
+        [Fact]
         public void JsonTableReadsRowsByNameColumns()
         {
             // The JSON accessors read the same packed files with the columns under their names.

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Threading;
 using UnityEngine;
 using UniRx;
-using AssetBundles;
 using Anim;
 
 namespace Common.Avatar

@@ -1,6 +1,7 @@
 #region Namespaces
 
 using System;
+using static Extensions;
 using UI;
 using UniRx;
 using UnityEngine;

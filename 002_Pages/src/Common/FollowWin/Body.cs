@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using Common.FullscreenWindow;
+using static Extensions;
 using TexClusterForImage;
 using UI;
 using UniRx;

@@ -1,4 +1,5 @@
 #region Namespaces
+using static Extensions;
 
 using TexClusterForImage;
 using UI;

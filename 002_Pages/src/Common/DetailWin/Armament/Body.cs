@@ -1,3 +1,4 @@
+using static Extensions;
 using System;
 using System.Linq;
 using System.Collections.Generic;

@@ -3,6 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using UI;
 using Sub.UI.SimpleWindow;
+using static Extensions;
 using Sub.UI;
 using UniRx;
 using Common.DetailWin.ScrollHolder;

@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UniRx;
+using static Extensions;
 
 namespace Scenario.TextSystem.NovelHolder {
   

@@ -1,5 +1,4 @@
 using UI;
-using UI.Common;
 using UI.NumericText;
 using System;
 using UnityEngine;

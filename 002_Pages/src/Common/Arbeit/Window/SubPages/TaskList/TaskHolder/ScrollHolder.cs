@@ -4,6 +4,7 @@ using Sub.UI;
 using Sub.UI.FastScrollHolder;
 using TexClusterForImage;
 using FingerInput = InputSystem.FingerInput;
+using PlaceableScrollHolder = Sub.UI.PlaceableScrollHolder;
 using UI;
 using UnityEngine;
 using Jin = UserData.ArbeitData.TaskData.StatusType;
@@ -76,7 +77,7 @@ namespace Common.Arbeit.Window.SubPages.TaskList.TaskHolder
                 var info = new ElemInfo(kv.Value);
 
                 // Only the first Idle task in the list is editable and selected.
-                if (info.data.Status == Jin.Idle && firstIdle == null)
+                if (info.data.Status == Jin.Ready && firstIdle == null)
                 {
                     firstIdle = Selected = info;
                     info.isEditable = true;

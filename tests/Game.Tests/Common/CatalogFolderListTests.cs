@@ -1,0 +1,119 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Common.CatalogHolder;
+using Common.PageLayout.BaseHolders;
+using Sub.UI.FastScrollHolder;
+using TexClusterForImage;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests.Common
+{
+    // Common.CatalogHolder's folder rows (ElemFld) on an order-keeping list: a folder has no catalog entry, so
+    // its icon is its own picture; the pinched scale of a list is kept under its save name.
+    [Collection("Engine")]
+    public class CatalogFolderListTests : System.IDisposable
+    {
+        public sealed class Folders : OrderAllocScrollHolder<ElemInfoFld>
+        {
+            public ElemFld prefab;
+            public string saveName;
+            public override ScrollbarBase Scrollbar { get { return null; } }
+            protected override string SaveName { get { return saveName; } }
+            public void setup(ManagerRoot texMngr)
+            {
+                setupCore(texMngr, prefab, HolderBase.ScrollDirectionType.Vertical, HolderBase.PivotType.Top, HolderBase.BlanckElementAlignType.BottomXBottomY,
+                    1f, 100f, 3, 6, 2, HoldingModeType.Drag, SlidableDirectionType.BothUpDown, null, null, null, null, null);
+            }
+        }
+
+        static void set(object o, string field, object value)
+        {
+            var t = o.GetType();
+            FieldInfo f = null;
+            for (; f == null && t != null; t = t.BaseType) f = t.GetField(field, BindingFlags.NonPublic | BindingFlags.Instance);
+            f.SetValue(o, value);
+        }
+
+        static T child<T>(Component parent, string name) where T : Component
+        {
+            var go = new GameObject(name, typeof(RectTransform));
+            go.transform.SetParent(parent.transform, false);
+            return go.GetComponent<T>() ?? go.AddComponent<T>();
+        }
+
+        public CatalogFolderListTests()
+        {
+            EngineLoop.Reset();
+            Configs.initialize(new Config.ConfigsParameters());
+            Tables.TableTests.writeTable("actress", new Dictionary<string, Dictionary<string, object>> {
+                { "act_1", new Dictionary<string, object> { { "id", "act_1" }, { "sortPriority", 2.0 }, { "miniIcon", "mini_act_1" }, { "name", "ACT_NAME_1" } } },
+            });
+            File.WriteAllBytes(TableAccessor.getFilePath("system_message.json"), new JsonTablePacker().Pack(new Dictionary<object, object> { { "system_message",
+                new Dictionary<object, object> { { "ACT_NAME_1", new Dictionary<object, object> { { 2395922670u, "Alice" } } } } } }));
+            drop();
+            PlayerPrefs.DeleteAll();
+        }
+
+        public void Dispose()
+        {
+            drop();
+            PlayerPrefs.DeleteAll();
+            foreach (var name in new[] { "actress", "system_message" }) File.Delete(TableAccessor.getFilePath(name + ".json"));
+        }
+
+        static void drop()
+        {
+            Tables.GameTableStartupTests.drop<MessageTableAccessor>();
+            Tables.GameTableStartupTests.drop<ActressTableAccessor>();
+        }
+
+        static Folders makeHolder(string saveName)
+        {
+            var prefab = new GameObject("folder", typeof(RectTransform)).AddComponent<ElemFld>();
+            set(prefab, "nameLbl_", child<global::UI.UITextEx>(prefab, "name"));
+            set(prefab, "artImageRoot_", child<RectTransform>(prefab, "art"));
+            set(prefab, "animRoot_", child<RectTransform>(prefab, "anim"));
+            var go = new GameObject("holder", typeof(RectTransform));
+            go.SetActive(false);
+            ((RectTransform)go.transform).sizeDelta = new Vector2(300f, 450f);
+            go.AddComponent<global::UI.UIGraphicPointerInsideChecker>();
+            var holder = go.AddComponent<Folders>();
+            holder.prefab = prefab;
+            holder.saveName = saveName;
+            go.SetActive(true);
+            return holder;
+        }
+
+        [Fact]
+        public void AFolderRowShowsItsActressAndTheListKeepsItsScale()
+        {
+            var texMngr = new ManagerRoot(new ManagerOfMergedTex(256, 1, 2, 1), new ManagerOfDirect(1 << 20));
+            var holder = makeHolder("folders");
+            holder.setup(texMngr);
+            holder.pushBack(ElemInfoFld.createForActress("act_1".cnv()));
+            EngineLoop.Frame();
+            EngineLoop.Frame();
+
+            var row = holder.GetComponentsInChildren<ElemFld>().Single(e => e.Info != null);
+            Assert.Equal("Alice", row.GetComponentsInChildren<global::UI.UITextEx>().Single().text);
+            var icon = row.GetComponentInChildren<global::Common.CatalogIcon.Root>();
+            Assert.Equal(0u, icon.CatId);
+            Assert.Equal(ImageWithTexCluster.calcKey("mini_act_1", "mini_act_1"), icon.Image.TexKey);
+            Assert.Equal(Sub.UI.PlaceableScrollHolder.HoldingModeType.NoChange, holder.HoldingMode);
+
+            // Zoomed in to 2 lines of 3; a new list under the same name opens at that scale.
+            holder.setScale(1.5f);
+            EngineLoop.Frame();
+            Object.Destroy(holder.gameObject);
+            var again = makeHolder("folders");
+            again.setup(texMngr);
+            EngineLoop.Frame();
+            EngineLoop.Frame();
+            Assert.Equal(1.5f, again.Scale, 3);
+            Assert.Equal(2f, again.LineCount, 3);
+        }
+    }
+}

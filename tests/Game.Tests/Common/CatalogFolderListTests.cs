@@ -12,7 +12,7 @@ using Xunit;
 namespace Game.Tests.Common
 {
     // Common.CatalogHolder's folder rows (ElemFld) on an order-keeping list: a folder has no catalog entry, so
-    // its icon is its own picture; the pinched scale of a list is kept under its save name.
+    // its icon is its own picture; a forced tap reaches the list's tap callback; the pinched scale is kept under its save name.
     [Collection("Engine")]
     public class CatalogFolderListTests : System.IDisposable
     {
@@ -22,10 +22,10 @@ namespace Game.Tests.Common
             public string saveName;
             public override ScrollbarBase Scrollbar { get { return null; } }
             protected override string SaveName { get { return saveName; } }
-            public void setup(ManagerRoot texMngr)
+            public void setup(ManagerRoot texMngr, System.Action<ElemInfoFld> onTapped = null)
             {
                 setupCore(texMngr, prefab, HolderBase.ScrollDirectionType.Vertical, HolderBase.PivotType.Top, HolderBase.BlanckElementAlignType.BottomXBottomY,
-                    1f, 100f, 3, 6, 2, HoldingModeType.Drag, SlidableDirectionType.BothUpDown, null, null, null, null, null);
+                    1f, 100f, 3, 6, 2, HoldingModeType.Drag, SlidableDirectionType.BothUpDown, null, null, onTapped, null, null);
             }
         }
 
@@ -92,8 +92,10 @@ namespace Game.Tests.Common
         {
             var texMngr = new ManagerRoot(new ManagerOfMergedTex(256, 1, 2, 1), new ManagerOfDirect(1 << 20));
             var holder = makeHolder("folders");
-            holder.setup(texMngr);
-            holder.pushBack(ElemInfoFld.createForActress("act_1".cnv()));
+            var tapped = new List<ElemInfoFld>();
+            holder.setup(texMngr, tapped.Add);
+            var folder = ElemInfoFld.createForActress("act_1".cnv());
+            holder.pushBack(folder);
             EngineLoop.Frame();
             EngineLoop.Frame();
 
@@ -103,6 +105,9 @@ namespace Game.Tests.Common
             Assert.Equal(0u, icon.CatId);
             Assert.Equal(ImageWithTexCluster.calcKey("mini_act_1", "mini_act_1"), icon.Image.TexKey);
             Assert.Equal(Sub.UI.PlaceableScrollHolder.HoldingModeType.NoChange, holder.HoldingMode);
+            // The tutorial taps a row through its list, as a short tap would.
+            holder.forceTap(folder);
+            Assert.Same(folder, tapped.Single());
 
             // Zoomed in to 2 lines of 3; a new list under the same name opens at that scale.
             holder.setScale(1.5f);

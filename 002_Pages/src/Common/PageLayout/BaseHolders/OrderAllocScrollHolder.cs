@@ -29,6 +29,7 @@ namespace Common.PageLayout.BaseHolders
 		protected TexClusterForImage.ManagerRoot texMngr_;
 
 		global::UI.UIGraphicPointerInsideChecker ptrInChkr_;
+		Action<T> onTapped_;
 		bool isScaleRestored_;
 		float savedScale_;
 
@@ -63,12 +64,19 @@ namespace Common.PageLayout.BaseHolders
 		{
 			texMngr_ = texMngr;
 			ptrInChkr_ = ptrInChkr;
+			onTapped_ = onTapped;
 			setHolderChainNext(holderChainNext);
 			setupCore(texMngr, elemPrefab, scrollDirection, pivot, blankElementAlign, defaultScale, elementWidth, lineCount,
 				minLineCount: minLineCount, maxLineCount: maxLineCount,
 				holdingMode: holdingMode == HoldingModeType.DragAndOrder ? Placeable.HoldingModeType.Slide : Placeable.HoldingModeType.NoChange,
 				slidableDirection: (Placeable.SlidableDirectionType)slidableDirection,
 				onHolding: onHolding, onHoldCompleted: onHoldCompleted, onElementSelected: onTapped);
+		}
+
+		/// <summary>Acts as a short tap on the element of this info (the tutorial taps through it).</summary>
+		public void forceTap(T info)
+		{
+			if (onTapped_ != null) onTapped_(info);
 		}
 
 		protected override void Update()

@@ -9,7 +9,7 @@ namespace Common.ItemWin
 		[UnityEngine.SerializeField] private global::UI.UITextEx amount_;
 		[UnityEngine.SerializeField] private global::UI.UITextEx detail_;
 
-		public static Sub.UI.SimpleWindow.SimpleWindow create(UnityEngine.RectTransform parent, uint uid, string titleId, int amount, System.Action<RewardItemDetailWindow> onClose)
+		public static Sub.UI.SimpleWindow.SimpleWindow create(UnityEngine.RectTransform parent, uint uid, string titleId, int amount, System.Action<RewardItemDetailWindow> onClose = null)
 		{
 			var size = new UnityEngine.Vector2(694f, 578f);
 			// Uses the shared texture manager rather than one passed by the caller.

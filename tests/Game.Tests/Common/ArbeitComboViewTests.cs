@@ -5,6 +5,7 @@ using System.Reflection;
 using Common.Arbeit.Window.SubPages.TaskList.TaskHolder.ComboView;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.Common.Wiring;
 
 namespace Game.Tests.Common
 {
@@ -13,17 +14,6 @@ namespace Game.Tests.Common
     [Collection("Engine")]
     public class ArbeitComboViewTests : System.IDisposable
     {
-        static void set(object o, string field, object value)
-        {
-            o.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(o, value);
-        }
-
-        static void table(string name, Dictionary<object, object> rows)
-        {
-            File.WriteAllBytes(TableAccessor.getFilePath(name + ".json"),
-                new JsonTablePacker().Pack(new Dictionary<object, object> { { name, rows } }));
-        }
-
         static Dictionary<object, object> combo(string name, uint[] actressIds, int lowerLimit)
         {
             return new Dictionary<object, object> {

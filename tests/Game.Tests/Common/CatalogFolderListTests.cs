@@ -8,6 +8,7 @@ using Sub.UI.FastScrollHolder;
 using TexClusterForImage;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.Common.Wiring;
 
 namespace Game.Tests.Common
 {
@@ -29,21 +30,6 @@ namespace Game.Tests.Common
             }
         }
 
-        static void set(object o, string field, object value)
-        {
-            var t = o.GetType();
-            FieldInfo f = null;
-            for (; f == null && t != null; t = t.BaseType) f = t.GetField(field, BindingFlags.NonPublic | BindingFlags.Instance);
-            f.SetValue(o, value);
-        }
-
-        static T child<T>(Component parent, string name) where T : Component
-        {
-            var go = new GameObject(name, typeof(RectTransform));
-            go.transform.SetParent(parent.transform, false);
-            return go.GetComponent<T>() ?? go.AddComponent<T>();
-        }
-
         public CatalogFolderListTests()
         {
             EngineLoop.Reset();
@@ -51,8 +37,7 @@ namespace Game.Tests.Common
             Tables.TableTests.writeTable("actress", new Dictionary<string, Dictionary<string, object>> {
                 { "act_1", new Dictionary<string, object> { { "id", "act_1" }, { "sortPriority", 2.0 }, { "miniIcon", "mini_act_1" }, { "name", "ACT_NAME_1" } } },
             });
-            File.WriteAllBytes(TableAccessor.getFilePath("system_message.json"), new JsonTablePacker().Pack(new Dictionary<object, object> { { "system_message",
-                new Dictionary<object, object> { { "ACT_NAME_1", new Dictionary<object, object> { { 2395922670u, "Alice" } } } } } }));
+            table("system_message", new Dictionary<object, object> { { "ACT_NAME_1", new Dictionary<object, object> { { 2395922670u, "Alice" } } } });
             drop();
             PlayerPrefs.DeleteAll();
         }

@@ -7,6 +7,7 @@ using Common.MissionWin.OfbHolder;
 using TexClusterForImage;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.Common.Wiring;
 using Missions = WebApi.Decoder.Api.Dailymission.GetMissions.ResultType.MissionsType;
 
 namespace Game.Tests.Common
@@ -16,25 +17,6 @@ namespace Game.Tests.Common
     [Collection("Engine")]
     public class MissionListTests : System.IDisposable
     {
-        static void set(object o, string field, object value)
-        {
-            var t = o.GetType();
-            FieldInfo f = null;
-            for (; f == null && t != null; t = t.BaseType) f = t.GetField(field, BindingFlags.NonPublic | BindingFlags.Instance);
-            f.SetValue(o, value);
-        }
-
-        static T get<T>(object o, string field)
-        {
-            return (T)o.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
-        }
-
-        static void table(string name, Dictionary<object, object> rows)
-        {
-            File.WriteAllBytes(TableAccessor.getFilePath(name + ".json"),
-                new JsonTablePacker().Pack(new Dictionary<object, object> { { name, rows } }));
-        }
-
         static Dictionary<object, object> mission(string name, long priority)
         {
             return new Dictionary<object, object> {
@@ -81,13 +63,6 @@ namespace Game.Tests.Common
             Tables.GameTableStartupTests.drop<MessageTableAccessor>();
             Tables.GameTableStartupTests.drop<Daily_MissionTableAccessor>();
             Tables.GameTableStartupTests.drop<CatalogTableAccessor>();
-        }
-
-        static T child<T>(Component parent, string name) where T : Component
-        {
-            var go = new GameObject(name, typeof(RectTransform));
-            go.transform.SetParent(parent.transform, false);
-            return go.GetComponent<T>() ?? go.AddComponent<T>();
         }
 
         static ScrollHolder makeHolder()

@@ -12,7 +12,7 @@ namespace Game.Tests.Common
     // Common.Arbeit ... ComboView.Root: the combos the selected task's team holds, one line each, with their count;
     // a combo the team no longer holds fades out and its line is pooled again.
     [Collection("Engine")]
-    public class ArbeitComboViewTests : System.IDisposable
+    public class ArbeitComboViewTests : TablesTest
     {
         static Dictionary<object, object> combo(string name, uint[] actressIds, int lowerLimit)
         {
@@ -39,21 +39,12 @@ namespace Game.Tests.Common
                 { "pair", combo("CMB_PAIR", new uint[] { 1, 2 }, 2) },
                 { "solo", combo("CMB_SOLO", new uint[] { 1 }, 1) },
             });
-            clear();
+            reads<MessageTableAccessor>();
+            reads<Chara_BaseTableAccessor>();
+            reads<Arbeit_ComboTableAccessor>();
         }
 
-        public void Dispose()
-        {
-            clear();
-            foreach (var name in new[] { "system_message", "chara_base", "arbeit_combo" }) File.Delete(TableAccessor.getFilePath(name + ".json"));
-        }
 
-        static void clear()
-        {
-            Tables.GameTableStartupTests.drop<MessageTableAccessor>();
-            Tables.GameTableStartupTests.drop<Chara_BaseTableAccessor>();
-            Tables.GameTableStartupTests.drop<Arbeit_ComboTableAccessor>();
-        }
 
         static GameObject ui(string name)
         {

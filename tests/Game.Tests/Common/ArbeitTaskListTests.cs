@@ -12,7 +12,7 @@ namespace Game.Tests.Common
     // Common.Arbeit's task list: on a new progress, the first task still to start (Ready) is the one selected
     // and edited; with none, the last ongoing task is.
     [Collection("Engine")]
-    public class ArbeitTaskListTests : IDisposable
+    public class ArbeitTaskListTests : TablesTest
     {
         public ArbeitTaskListTests()
         {
@@ -25,21 +25,12 @@ namespace Game.Tests.Common
                 { 3168225973u, 10L }, { 4062260444u, 20L }, { 3753219555u, 0L }, { 2830280053u, 0L },
             };
             table("arbeit_task", new Dictionary<object, object> { { "task_a", task } });
-            drop();
+            reads<MessageTableAccessor>();
+            reads<Arbeit_ComboTableAccessor>();
+            reads<Arbeit_TaskTableAccessor>();
         }
 
-        public void Dispose()
-        {
-            drop();
-            foreach (var name in new[] { "system_message", "arbeit_combo", "arbeit_task" }) File.Delete(TableAccessor.getFilePath(name + ".json"));
-        }
 
-        static void drop()
-        {
-            Tables.GameTableStartupTests.drop<MessageTableAccessor>();
-            Tables.GameTableStartupTests.drop<Arbeit_ComboTableAccessor>();
-            Tables.GameTableStartupTests.drop<Arbeit_TaskTableAccessor>();
-        }
 
         static object nested(string name, params (string field, object value)[] fields)
         {
@@ -68,14 +59,9 @@ namespace Game.Tests.Common
             foreach (var f in new[] { "result0Roots_", "result1Roots_", "result2Roots_" }) set(result, f, new GameObject[0]);
             set(prefab, "resultView_", result);
 
-            var go = new GameObject("holder", typeof(RectTransform));
-            go.SetActive(false);
-            ((RectTransform)go.transform).sizeDelta = new Vector2(300f, 450f);
-            go.AddComponent<global::UI.UIGraphicPointerInsideChecker>();
-            var holder = go.AddComponent<ScrollHolder>();
-            set(holder, "elementPrefab_", prefab);
-            go.SetActive(true);
-            return holder;
+            return holder<ScrollHolder>(h => {
+                set(h, "elementPrefab_", prefab);
+            });
         }
 
         static global::UserData.ArbeitData.ProgressData progress(params long[] statuses)

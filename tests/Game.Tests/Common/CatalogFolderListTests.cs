@@ -15,7 +15,7 @@ namespace Game.Tests.Common
     // Common.CatalogHolder's folder rows (ElemFld) on an order-keeping list: a folder has no catalog entry, so
     // its icon is its own picture; a forced tap reaches the list's tap callback; the pinched scale is kept under its save name.
     [Collection("Engine")]
-    public class CatalogFolderListTests : System.IDisposable
+    public class CatalogFolderListTests : TablesTest
     {
         public sealed class Folders : OrderAllocScrollHolder<ElemInfoFld>
         {
@@ -34,26 +34,22 @@ namespace Game.Tests.Common
         {
             EngineLoop.Reset();
             Configs.initialize(new Config.ConfigsParameters());
-            Tables.TableTests.writeTable("actress", new Dictionary<string, Dictionary<string, object>> {
+            columns("actress", new Dictionary<string, Dictionary<string, object>> {
                 { "act_1", new Dictionary<string, object> { { "id", "act_1" }, { "sortPriority", 2.0 }, { "miniIcon", "mini_act_1" }, { "name", "ACT_NAME_1" } } },
             });
             table("system_message", new Dictionary<object, object> { { "ACT_NAME_1", new Dictionary<object, object> { { 2395922670u, "Alice" } } } });
-            drop();
+            reads<MessageTableAccessor>();
+            reads<ActressTableAccessor>();
             PlayerPrefs.DeleteAll();
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
-            drop();
+            base.Dispose();
             PlayerPrefs.DeleteAll();
-            foreach (var name in new[] { "actress", "system_message" }) File.Delete(TableAccessor.getFilePath(name + ".json"));
         }
 
-        static void drop()
-        {
-            Tables.GameTableStartupTests.drop<MessageTableAccessor>();
-            Tables.GameTableStartupTests.drop<ActressTableAccessor>();
-        }
+
 
         static Folders makeHolder(string saveName)
         {
@@ -61,15 +57,10 @@ namespace Game.Tests.Common
             set(prefab, "nameLbl_", child<global::UI.UITextEx>(prefab, "name"));
             set(prefab, "artImageRoot_", child<RectTransform>(prefab, "art"));
             set(prefab, "animRoot_", child<RectTransform>(prefab, "anim"));
-            var go = new GameObject("holder", typeof(RectTransform));
-            go.SetActive(false);
-            ((RectTransform)go.transform).sizeDelta = new Vector2(300f, 450f);
-            go.AddComponent<global::UI.UIGraphicPointerInsideChecker>();
-            var holder = go.AddComponent<Folders>();
-            holder.prefab = prefab;
-            holder.saveName = saveName;
-            go.SetActive(true);
-            return holder;
+            return holder<Folders>(h => {
+                h.prefab = prefab;
+                h.saveName = saveName;
+            });
         }
 
         [Fact]

@@ -15,7 +15,7 @@ namespace Game.Tests.Common
     // Common.MissionWin.OfbHolder: the daily mission list, rows in ascending sort priority; a row's receive
     // button works only while its mission is achieved and not yet received, and a later record redraws the row.
     [Collection("Engine")]
-    public class MissionListTests : System.IDisposable
+    public class MissionListTests : TablesTest
     {
         static Dictionary<object, object> mission(string name, long priority)
         {
@@ -48,22 +48,13 @@ namespace Game.Tests.Common
                 { "sortPriority", 1.0 }, { "sellPriceIds", new List<object>() }, { "sellPriceAmounts", new List<object>() },
             };
             table("catalog", new Dictionary<object, object> { { "item_a", item.ToDictionary(c => (object)StrId.cnv(c.Key), c => c.Value) } });
-            drop();
+            reads<MessageTableAccessor>();
+            reads<Daily_MissionTableAccessor>();
+            reads<CatalogTableAccessor>();
             Singleton<MessageTableAccessor>.create();
         }
 
-        public void Dispose()
-        {
-            drop();
-            foreach (var name in new[] { "system_message", "daily_mission", "catalog" }) File.Delete(TableAccessor.getFilePath(name + ".json"));
-        }
 
-        static void drop()
-        {
-            Tables.GameTableStartupTests.drop<MessageTableAccessor>();
-            Tables.GameTableStartupTests.drop<Daily_MissionTableAccessor>();
-            Tables.GameTableStartupTests.drop<CatalogTableAccessor>();
-        }
 
         static ScrollHolder makeHolder()
         {
@@ -77,14 +68,9 @@ namespace Game.Tests.Common
             set(prefab, "recieveBtn_", child<global::UI.UIButtonEx>(prefab, "recieve"));
             set(prefab, "animRoot_", child<RectTransform>(prefab, "anim"));
 
-            var go = new GameObject("holder", typeof(RectTransform));
-            go.SetActive(false);
-            ((RectTransform)go.transform).sizeDelta = new Vector2(300f, 450f);
-            go.AddComponent<global::UI.UIGraphicPointerInsideChecker>();
-            var holder = go.AddComponent<ScrollHolder>();
-            set(holder, "elementPrefab_", prefab);
-            go.SetActive(true);
-            return holder;
+            return holder<ScrollHolder>(h => {
+                set(h, "elementPrefab_", prefab);
+            });
         }
 
         static Elem row(ScrollHolder holder, string name)

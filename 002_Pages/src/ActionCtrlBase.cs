@@ -34,7 +34,7 @@ public class ActionCtrlBase {
 		// SetAction runs below.
 		var typeSize = EnumHelper<UnitActionType>.Values.Length;
 		operateFunctions_ = new OperateFunction[typeSize];
-		operateFunctions_[(int)UnitActionType.None]                                = orderOperateUndef;
+		operateFunctions_[(int)UnitActionType.Undef]                                = orderOperateUndef;
 		operateFunctions_[(int)UnitActionType.LockOnSame]                          = orderOperateLockOnSame;
 		operateFunctions_[(int)UnitActionType.LockOnSet]                           = orderOperateLockOnSet;
 		operateFunctions_[(int)UnitActionType.LockOnPropagation]                   = orderOperateLockOnPropagation;
@@ -55,7 +55,7 @@ public class ActionCtrlBase {
 		operateFunctions_[(int)UnitActionType.TurnAngles]                          = orderOperateTurnAngles;
 		operateFunctions_[(int)UnitActionType.TurnVector]                          = orderOperateTurnVector;
 		operateFunctions_[(int)UnitActionType.ScaleChange]                         = orderOperateScaleChange;
-		operateFunctions_[(int)UnitActionType.SetCameraDistScale]                  = orderOperateSetCameraDistanceScale;
+		operateFunctions_[(int)UnitActionType.SetCameraDistanceScale]                  = orderOperateSetCameraDistanceScale;
 		operateFunctions_[(int)UnitActionType.Shoot]                               = orderOperateShoot;
 		operateFunctions_[(int)UnitActionType.ShotCombo]                           = orderOperateShotCombo;
 		operateFunctions_[(int)UnitActionType.Charge]                              = orderOperateCharge;
@@ -85,7 +85,7 @@ public class ActionCtrlBase {
 		operateFunctions_[(int)UnitActionType.DisableRelock]                       = orderOperateDisableRelock;
 		operateFunctions_[(int)UnitActionType.DisableMotion]                       = orderOperateDisableMotion;
 		operateFunctions_[(int)UnitActionType.ToggleChangeDamagePopup]             = orderOperateToggleChangeDamagePopup;
-		operateFunctions_[(int)UnitActionType.Appear]                              = orderOperateAppear;
+		operateFunctions_[(int)UnitActionType.Appepar]                              = orderOperateAppear;
 		operateFunctions_[(int)UnitActionType.Dissolve]                            = orderOperateDissolve;
 		operateFunctions_[(int)UnitActionType.Breakdown]                           = orderOperateBreakdown;
 		operateFunctions_[(int)UnitActionType.BreakdownDefense]                    = orderOperateBreakdownDefense;
@@ -95,10 +95,10 @@ public class ActionCtrlBase {
 		operateFunctions_[(int)UnitActionType.WeakTarget]                          = orderOperateWeakTarget;
 		operateFunctions_[(int)UnitActionType.ChanceGauge]                         = orderOperateChanceGauge;
 		operateFunctions_[(int)UnitActionType.LimitGauge]                          = orderOperateLimitGauge;
-		operateFunctions_[(int)UnitActionType.Levelup]                             = orderOperateLevelOff;
+		operateFunctions_[(int)UnitActionType.LevelOff]                             = orderOperateLevelOff;
 		operateFunctions_[(int)UnitActionType.SetDefaultShot]                      = orderOperateSetDefaultShot;
 		operateFunctions_[(int)UnitActionType.SetShotIndexFallback]                = orderOperateSetShotIndexFallback;
-		operateFunctions_[(int)UnitActionType.SetAttachNodeType]                   = orderOperateSetAttachNodeType;
+		operateFunctions_[(int)UnitActionType.SetReferenceNodeType]                   = orderOperateSetAttachNodeType;
 		operateFunctions_[(int)UnitActionType.SetTargetTraceNode]                  = orderOperateSetTargetTraceNode;
 		operateFunctions_[(int)UnitActionType.SendActionEvent]                     = orderOperateSendActionEvent;
 		operateFunctions_[(int)UnitActionType.AnySignal]                           = orderOperateAnySignal;

@@ -10,4 +10,17 @@ public class ActressTableAccessor : ActressTableAccessorBase
 		: base("actress", false)
 	{
 	}
+
+	/// <summary>
+	/// The ex-actress id (voice and demo key) of the actress's first character in chara_base; 0 if she has none.
+	/// </summary>
+	public uint getDefaultExId(uint actressHash)
+	{
+		var cb = Chara_BaseTableAccessor.Instance;
+		foreach (var key in cb.Keys)
+		{
+			if (cb.getActressId(key) == actressHash) return cb.getExActressId(key);
+		}
+		return 0;
+	}
 }

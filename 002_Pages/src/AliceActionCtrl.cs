@@ -1,12 +1,9 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Btl;
-using Btl.Contents.BattleScene;
-using Btl.Utility;
 using BattleUI;
 using CoreDraft;
 using CoreDraft.SystemExt;
-using CoreStandard;
 using Btl.UnitCtrl;
 using InputDir = AttackDefine.InputDir;
 using CommandType = AttackDefine.CommandType;

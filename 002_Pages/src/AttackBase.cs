@@ -4,7 +4,6 @@ using System.Linq;
 using UniRx;
 using UnityEngine;
 using UnitCtrl.Skill;
-using CharaLink;
 
 /// <summary>
 /// Per-unit close-combat controller: each Update moves the attack through None, Dash, Attack and
@@ -475,7 +474,7 @@ public class AttackBase
 	/// </summary>
 	public bool comboContainsEvent( int commandId, AttackDefine.EventType eventType )
 	{
-		AttackBase.ComboPatterns.ComboPattern comboPattern = getComboPattern( commandId );
+		ComboPatterns.ComboPattern comboPattern = getComboPattern( commandId );
 
 		bool isEvent = false;
 		IList<AttackEvents.AttackEvent> eventList = attackEvents.getEvents(
@@ -624,8 +623,8 @@ public class AttackBase
 		int iDir = (int)dir;
 		if( isCancelAttack ) {
 			// 回避時は↑には何の設定をしていても通常に上書き
-			if( dir == AttackDefine.InputDir.Normal ) {
-				int cancelIdx = (int)AttackDefine.InputDir.CancelMove;
+			if( dir == AttackDefine.InputDir.None ) {
+				int cancelIdx = (int)AttackDefine.InputDir.Cancel;
 				if( cancelIdx < iDirMax && 0 != comboPattern.enableInput[ cancelIdx ])
 				{
 					iDir = cancelIdx;
@@ -1838,7 +1837,7 @@ public class AttackBase
 
 	private bool checkActivateCounter(float hitAngle)
 	{
-		AttackBase.ComboPatterns.ComboPattern comboPattern = getCurrentComboPattern();
+		ComboPatterns.ComboPattern comboPattern = getCurrentComboPattern();
 		if (comboPattern != null)
 		{
 			List<float> counterParamList = comboPattern.counterParams;
@@ -1855,7 +1854,7 @@ public class AttackBase
 
 	public List<float> getCounterParams()
 	{
-		AttackBase.ComboPatterns.ComboPattern pattern = getCurrentComboPattern();
+		ComboPatterns.ComboPattern pattern = getCurrentComboPattern();
 		if( null != pattern )
 		{
 			return pattern.counterParams;

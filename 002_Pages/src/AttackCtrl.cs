@@ -211,7 +211,7 @@ public sealed class AttackCtrl
 		var current = getCurrentAttackBase();
 		if (current != null) {
 			current.Update();
-			if (current.state == AttackBase.State.End) {
+			if (current.state == AttackBase.State.None) {
 				if (this.ParentSkillCtrl != null) {
 					switch (currentAttackType_) {
 					// Priority from Normal is Sp, then SpCombo, then Ex. With no skill running,

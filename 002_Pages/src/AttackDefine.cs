@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// 攻撃の定義
 /// </summary>
-public sealed class AttackDefine {
+public sealed partial class AttackDefine {
 	// <summary>
 	// 攻撃の種類
 	// </summary>
@@ -16,6 +16,7 @@ public sealed class AttackDefine {
 		Ex,				// EX
 		Sp,				// 高位
 		SpCombo,		// SP超必
+		None,			// なし
 	}
 
 	// <summary>

@@ -10,4 +10,13 @@ public class AvatarattachmentTableAccessor : AvatarattachmentTableAccessorBase
 		: base("avatarattachment", false)
 	{
 	}
+
+	/// <summary>
+	/// Values of the animationType column. The data decides them and none is in the tree: the viewer's default
+	/// type is 1, and the battle-unique motions take the next one.
+	/// </summary>
+	public static class AnimationType
+	{
+		public const float BattleUnique = 2f;
+	}
 }

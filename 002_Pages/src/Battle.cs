@@ -1,14 +1,8 @@
 using BattleNavigator;
-using Btl.Section.OP;
 using Brarovik.KtbWebSocket;
 using Common;
-using Common.Log;
 using Fx;
-using HttpProtocol;
 using IO;
-using Message;
-using Player;
-using Server;
 using Sound;
 using Sub.UI.SimpleWindow;
 using System;
@@ -19,9 +13,6 @@ using System.Text;
 using UI;
 using UniRx;
 using UnityEngine;
-using WebScoreServer;
-using WebScoreServer.Json;
-using AppInfo = GameData.AppInfo;
 
 /*****************************************************************************/
 #region Battle 本体
@@ -1607,7 +1598,7 @@ public sealed class Battle : MonoBehaviour
 
         yield return null;
 
-        Loader.LoadingPriority = IsOnlineMode ? Loader.LoadingPriorityType.NORMAL : Loader.LoadingPriorityType.LOW;
+        Loader.LoadingPriority = IsOnlineMode ? Loader.LoadingPriorityType.Midlle : Loader.LoadingPriorityType.Low;
 
         BattleCameraSwitcher.Instance.setCameraRender(false);
 
@@ -1713,7 +1704,7 @@ public sealed class Battle : MonoBehaviour
                     }
                     // A frontier start always records the supporter as a friend. The single and
                     // tutorial starts take this value from the reply instead.
-                    setting.supportType = (int)WebApi.Decoder.GameDefine.SupportType.FRIEND;
+                    setting.supportType = (int)Quest_LevelTableAccessor.SupportType.Player;
                     result.questType = setting.questType;
                     result.questInfo = qInfo;
                     result.gameId = decode.Result.Detail.GameId;
@@ -1771,7 +1762,7 @@ public sealed class Battle : MonoBehaviour
                     {
                         return;
                     }
-                    setting.supportType = (int)WebApi.Decoder.GameDefine.SupportType.FRIEND;
+                    setting.supportType = (int)Quest_LevelTableAccessor.SupportType.Player;
                     result.questType = setting.questType;
                     result.questInfo = qInfo;
                     result.gameId = decode.Result.Detail.GameId;

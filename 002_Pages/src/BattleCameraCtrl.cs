@@ -1354,7 +1354,7 @@ public sealed class BattleCameraCtrl:MonoBehaviourEx
 		}
 		if(null != this.camera_) {
 			this.camera_.enabled = flag;
-			QualitySettings.antiAliasing = (!flag) ? Config.GraphicsSettingRegister.Instance.CurrentAntiAliasing : 0;
+			QualitySettings.antiAliasing = (!flag) ? Singleton<Config.GraphicsSettingRegister>.Instance.CurrentAntiAliasing : 0;
 		}
 	}
 

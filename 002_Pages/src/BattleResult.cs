@@ -3,8 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using WebApi.Decoder;
 using System.Linq;
-using WebApi.Decoder.Api.Frontier.Info;
-using StageObject;
 
 
 /// <summary>

@@ -650,7 +650,7 @@ public sealed class BattleScore
 			return false;
 		}
 
-		if (EnemyBase.DestroyState.End != enemyBase.DestroyStateMode)
+		if (EnemyBase.DestroyMode.Normal != enemyBase.DestroyStateMode)
 		{
 			return false;
 		}

@@ -164,7 +164,7 @@ public static class BattleTargetFindHelper
         {
             // The owner's strong second attribute is compared with the target's; when it is
             // Nothing, no target gets the bonus.
-            Second defense =  _summary.ownerInfo.attribute2nd.getStrong();
+            Second defense =  SecondHelper.getStrong( _summary.ownerInfo.attribute2nd );
             if ( defense == Second.Nothing )
             {
                 return 0;

@@ -207,7 +207,7 @@ public sealed class BulletManager : MonoBehaviour
     /// <summary>
     /// 属性ごとに分けた弾リストのプール
     /// </summary>
-    private Container.FlexibleObjectPool<List<BulletBase>> bulletListPool_ = new Container.FlexibleObjectPool<List<BulletBase>>(_i => new List<BulletBase>());
+    private Container.FlexibleObjectPool<List<BulletBase>> bulletListPool_ = new Container.FlexibleObjectPool<List<BulletBase>>(0, null, _i => new List<BulletBase>());
 
     [SerializeField]
     public bool UseFasterBullet;

@@ -16,6 +16,8 @@ public sealed class CollisionAttribute : MonoBehaviour
 		PlayerGimmick,
 		EnemyGimmick,
 		CommonGimmick,
+		Defense,
+		Invalid,
 	}
 
 	public Attribute attribute = Attribute.None;
@@ -31,6 +33,18 @@ public sealed class CollisionAttribute : MonoBehaviour
 	public bool isBullet()
 	{
 		return attribute == Attribute.PlayerBullet || attribute == Attribute.EnemyBullet || attribute == Attribute.CommonBullet;
+	}
+
+	/// <summary>Whether a bullet with the attribute from hits this object: each side's bullets hit the other side, shared bullets hit everything.</summary>
+	public bool isHit(CollisionAttribute from)
+	{
+		switch (from.attribute)
+		{
+			case Attribute.PlayerBullet: return attribute == Attribute.Enemy || attribute == Attribute.EnemyGimmick || attribute == Attribute.CommonGimmick;
+			case Attribute.EnemyBullet: return attribute == Attribute.Player || attribute == Attribute.PlayerGimmick || attribute == Attribute.CommonGimmick || attribute == Attribute.Defense;
+			case Attribute.CommonBullet: return !isBullet();
+			default: return false;
+		}
 	}
 
 	public static int convertLayerId(Attribute attribute)

@@ -264,7 +264,7 @@ public sealed class CutDemoManager : MonoBehaviourEx
 	private void Start()
 	{
 		// メモリセーブモードか
-		if (!isSavingMemory_ && AppInfo.SystemMemorySizeType == SystemMemorySizeType.LESS)
+		if (!isSavingMemory_ && AppInfo.SystemMemorySizeType == AppInfo.MemorySizeType.VeryLow)
 		{
 			// This flag is static and is only ever set to true here. Once a low-memory device is
 			// seen, memory-save mode stays on for every later instance.
@@ -1646,7 +1646,7 @@ public sealed class CutDemoManager : MonoBehaviourEx
 			}
 
 			// Low端末の場合はここで軽めのメモリ開放
-			if (AppInfo.SystemMemorySizeType <= SystemMemorySizeType.NORMAL)
+			if (AppInfo.SystemMemorySizeType <= AppInfo.MemorySizeType.Low)
 			{
 				// The memory release is limited to devices at or below the NORMAL memory class. It
 				// happens while the screen is still covered, before units are shown.
@@ -2548,7 +2548,7 @@ public sealed class CutDemoManager : MonoBehaviourEx
 		string baseResourceName = param.getArg0(pattern);
 		string resourceName = baseResourceName;
 
-		if (slot != CutDemoEvent.PlayerSlot.stageCommon)
+		if (slot != CutDemoEvent.PlayerSlot.None)
 		{
 			if (!battle.isExistPlayer(playerIndex))
 			{

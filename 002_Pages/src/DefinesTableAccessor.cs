@@ -25,6 +25,26 @@ public class DefinesTableAccessor : DefinesTableAccessorBase
 	public float suggestQualityRatio { get { return (float)getDouble("suggestQualityRatio"); } }
 	public int suggestReverseEquipmentAttr { get { return (int)getLong("suggestReverseEquipmentAttr"); } }
 	public int suggestSameEquipmentAttr { get { return (int)getLong("suggestSameEquipmentAttr"); } }
+	public ParameterTable.IArray<double> analyzeBulkBonus { get { return getDoubleArray("analyzeBulkBonus"); } }
+	public int analyzeMinutePerPrice { get { return (int)getLong("analyzeMinutePerPrice"); } }
+	public int analyzeMinutePerTicket { get { return (int)getLong("analyzeMinutePerTicket"); } }
+	public int battleScoreUnitHPBonus { get { return (int)getLong("battleScoreUnitHPBonus"); } }
+	public int battleScoreQuestTimeBonus { get { return (int)getLong("battleScoreQuestTimeBonus"); } }
+	public float battleScoreHPBonusPenalty { get { return (float)getDouble("battleScoreHPBonusPenalty"); } }
+	public float battleScoreAttackHitFactor { get { return (float)getDouble("battleScoreAttackHitFactor"); } }
+	public float battleScoreAttackHitLevelRate { get { return (float)getDouble("battleScoreAttackHitLevelRate"); } }
+	public float battleScoreMagnificationMin { get { return (float)getDouble("battleScoreMagnificationMin"); } }
+	public float battleScoreMagnificationMax { get { return (float)getDouble("battleScoreMagnificationMax"); } }
+	public float battleScoreReasonDefeat { get { return (float)getDouble("battleScoreReasonDefeat"); } }
+	public float battleScoreReasonMelleHit { get { return (float)getDouble("battleScoreReasonMelleHit"); } }
+	/// <summary>Max and min factor, step seconds and step value of the early defeat bonus.</summary>
+	public ParameterTable.IArray<double> battleScoreReasonFastBreak { get { return getDoubleArray("battleScoreReasonFastBreak"); } }
+	public float battleScoreReasonErased { get { return (float)getDouble("battleScoreReasonErased"); } }
+	public float battleScoreReasonChained { get { return (float)getDouble("battleScoreReasonChained"); } }
+	public float battleScoreReasonEscape { get { return (float)getDouble("battleScoreReasonEscape"); } }
+	public float battleScoreReasonHitDamage { get { return (float)getDouble("battleScoreReasonHitDamage"); } }
+	public float battleScoreReasonZeroStamina { get { return (float)getDouble("battleScoreReasonZeroStamina"); } }
+	public float battleScoreReasonHitBulletRatio { get { return (float)getDouble("battleScoreReasonHitBulletRatio"); } }
 
 	/// <summary>
 	/// Loads the "defines" table, not from Resources.

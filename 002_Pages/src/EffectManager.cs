@@ -1,8 +1,6 @@
 using Common;
-using Common.Binary;
-using Common.Effect;
 using Container;
-using Configs;
+using static Configs;
 using Diagnostics;
 using Sub;
 using System;
@@ -11,9 +9,7 @@ using System.Linq;
 using UnityEngine;
 using UniRx;
 using Btl;
-using BtlParameter;
 using RTC;
-using CutDemo;
 using Common.Fx;
 
 /// <summary>

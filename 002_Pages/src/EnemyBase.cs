@@ -1686,7 +1686,7 @@ public sealed class EnemyBase : MonoBehaviourEx
                             {
                                 this.formCtrl_.remove(this.unitBase_);
                             }
-                            Battle.Instance.WaveMan.sendDefeat(this.groupId, this.unitBase_, DestroyMode.Normal, this.IsLastHitContact, this.PerpetratorRootUnit);
+                            Battle.Instance.WaveMan.sendDefeat(this.groupId, this.unitBase_, DestroyMode.Normal, this.IsLastHitContact, this.PerpetratorRootUnit, false);
                         }
                     }
 
@@ -2893,6 +2893,7 @@ public sealed class EnemyBase : MonoBehaviourEx
     {
         Normal = 0,
         Summon = 1,
+        Standard = Normal,
     }
 
     public enum DestroyMode : int
@@ -2901,6 +2902,7 @@ public sealed class EnemyBase : MonoBehaviourEx
         Exit = 1,
         Force = 2, // 特別な理由の時にだけ利用する用 爆発やエフェクトしない
 		Child = 3, // 親がやられて子供も撃破される用に利用する用
+        Batt = Normal,
     }
 
     #region ----------ShotEventParams----------

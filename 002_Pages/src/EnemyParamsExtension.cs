@@ -104,7 +104,7 @@ internal static class EnemyParamsExtension
                 type = (EnemyParams.Type) acc.getType(hash),
                 attribute1st = acc.getAttribute1st(hash),
                 attribute2nd = acc.getAttribute2nd(hash),
-                weakAttr = acc.getWeakAttr(hash).rawData,
+                weakAttr = acc.getWeakAttr(hash),
                 mass = acc.getMass(hash),
                 smashScore = acc.getSmashScore(hash),
                 skillPointRatio = acc.getSkillPointRatio(hash),
@@ -173,7 +173,7 @@ internal static class EnemyParamsExtension
             assignIfValid(ref param.attribute2nd, (int) acc.getAttribute2nd(hash));
             // For weakAttr 0xff means "not set" instead of 0, so a derived row can override it
             // with 0.
-            assignIfValid(ref param.weakAttr, (int) acc.getWeakAttr(hash).rawData, 0xff);
+            assignIfValid(ref param.weakAttr, (int) acc.getWeakAttr(hash), 0xff);
             assignIfValid(ref param.mass, acc.getMass(hash));
             assignIfValid(ref param.smashScore, acc.getSmashScore(hash));
             assignIfValid(ref param.skillPointRatio, acc.getSkillPointRatio(hash));

@@ -1,6 +1,6 @@
 using MsgPackTable;
 
-public class EnemyparameterTableAccessor : EnemyparameterTableAccessorBase
+public partial class EnemyparameterTableAccessor : EnemyparameterTableAccessorBase
 {
 	/// <summary>
 	/// The attribute (Common.Attribute.Second) an enemy or a stage area is weak against; an empty

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Map;
 using Common.Avatar;
 
 /**
@@ -732,9 +731,9 @@ public sealed class FunnelCtrl : Common.EffectBodyBinder{
 			invalidated = true;
 		// サポーター場合はサポートStateに依存
 		} else if (currentUnit_.MainCtrl.Supporter) {
-			Btl.UnitCtrl.UnitSupportCtrl supportCtrl = currentUnit_.MainCtrl.getSupportCtrl();
+			UnitSupportCtrl supportCtrl = currentUnit_.MainCtrl.getSupportCtrl();
 			// サポート中ではない
-			if(supportCtrl.getSupportInfo().state == Battle.SupportDirectionParam.StateEnum.BlEND) {
+			if(supportCtrl.getSupportInfo().state != UnitSupportCtrl.State.Active) {
 				invalidated = true;
 			} else {
 				// サポート中

@@ -1175,5 +1175,10 @@ public sealed partial class Game : MonoBehaviourEx {
 	// 実行モード(0:デバック版 1:BlueStack版 2:TORVATRA EXE版)
 	public static readonly int executeMode_g = 0;
 	public static readonly string[] modeNameTable_ = new string[]{ "デバック版", "BlueStack版", "TORVATRA EXE版" };
+	// Play modes the battle input asks for; executeMode_g here is the build variant (0..2) and takes neither.
+	public static class ExecuteMode {
+		public const int Scenario = 3;
+		public const int Network = 4;
+	}
 	private static uint firstTipsId_ = 0u;
 }

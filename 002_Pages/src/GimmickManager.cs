@@ -1,6 +1,4 @@
 using Common;
-using Common.Mission;
-using Comparers;
 using Container;
 using Diagnostics;
 using RTC;

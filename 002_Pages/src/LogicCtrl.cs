@@ -5,13 +5,7 @@ using System.Linq;
 using UnityEngine;
 using UniRx;
 
-using PMath = Common.Math;
-
-using Btl.UI;
 using Btl.UnitCtrl;
-using Btl.UnitCtrl.Damage;
-using Btl.UnitCtrl.Mode;
-using Btl.UnitCtrl.State;
 using Btl.UnitCtrl.UnitAction;
 
 using Container;
@@ -19,8 +13,6 @@ using Container;
 using CoreDraft.SystemExt;
 
 using Btl.UnitCtrl.Logic;
-
-using CollisionType = Btl.UnitCtrl.Damage.CollisionType;
 
 /// <summary>
 /// ロジック管理。
@@ -1478,7 +1470,7 @@ public sealed class LogicCtrl {
 								var ret = ActionCtrlJudgeFuncs.isRingOut(_p.logicCtrl.unitBase_, axisType, baseXZ);
 								return ret;
 							} },
-						{ (int)LogicJudgeType.IsAnyFlagType, _p => {
+						{ (int)LogicJudgeType.AnyFlag, _p => {
 								UnitActionAnyFlagType flagType = (UnitActionAnyFlagType)_p.param.GetTypeParamInt(0, 0);
 								Func<CheckJudgeDecisionParam, bool> func;
 								if (checkAnyFlagFuncs_g_.TryGetValue((int)flagType, out func) == false) {
@@ -1505,7 +1497,7 @@ public sealed class LogicCtrl {
 								}
 								return LogicJudgeOperantHelper.compareByOperant(type, actualRestTime, restTime);
 							} },
-						{ (int)LogicJudgeType.SpExtEffectSecond, _p => {
+						{ (int)LogicJudgeType.SpAltShotRestTime, _p => {
 								float restTime = _p.param.GetTypeParamFloat(0, 0.0f);
 								LogicJudgeOperant type = (LogicJudgeOperant)_p.param.GetTypeParamInt(1, 0);
 								float actualRestTime = 0.0f;
@@ -1522,7 +1514,7 @@ public sealed class LogicCtrl {
 								}
 								return LogicJudgeOperantHelper.compareByOperant(type, actualRestTime, restTime);
 							} },
-						{ (int)LogicJudgeType.SpExtEffectSecond2, _p => {
+						{ (int)LogicJudgeType.SpecialRestTime, _p => {
 								float restTime = _p.param.GetTypeParamFloat(0, 0.0f);
 								LogicJudgeOperant type = (LogicJudgeOperant)_p.param.GetTypeParamInt(1, 0);
 								float actualRestTime = 0.0f;
@@ -1585,10 +1577,10 @@ public sealed class LogicCtrl {
 };
 
 	private static readonly Dictionary<int, Func<CheckJudgeDecisionParam, bool>> checkAnyFlagFuncs_g_ = new Dictionary<int, Func<CheckJudgeDecisionParam, bool>>{
-		{ (int)UnitActionAnyFlagType.Medium, _p => WaveManager.Instance.hasVMedium() },
-		{ (int)UnitActionAnyFlagType.Active1, _p => findSupportCtrl(_p.logicCtrl.unitBase_)?.ActivateCount == 1 },
-		{ (int)UnitActionAnyFlagType.Attacker, _p => (findSupportCtrl(_p.logicCtrl.unitBase_)?.ActivateCount & 1) == 1 },
-		{ (int)UnitActionAnyFlagType.Defender, _p => (findSupportCtrl(_p.logicCtrl.unitBase_)?.ActivateCount & 1) == 0 }
+		{ (int)UnitActionAnyFlagType.VcolonyStage, _p => WaveManager.Instance.hasVMedium() },
+		{ (int)UnitActionAnyFlagType.SupporterAppearCountIsFirst, _p => findSupportCtrl(_p.logicCtrl.unitBase_)?.ActivateCount == 1 },
+		{ (int)UnitActionAnyFlagType.SupporterAppearCountIsOddNumber, _p => (findSupportCtrl(_p.logicCtrl.unitBase_)?.ActivateCount & 1) == 1 },
+		{ (int)UnitActionAnyFlagType.SupporterAppearCountIsEvenNumber, _p => (findSupportCtrl(_p.logicCtrl.unitBase_)?.ActivateCount & 1) == 0 }
 	};
 
 	private static readonly Func<BulletBase, UniRx.Tuple<LogicCtrl, LogicJudgeConscious, Common.Attribute.FirstFlag>, bool> bulletMatcher_g = (_item, _prm) => {

@@ -4,5 +4,8 @@
 public enum LogicJudgeConscious
 {
 	Lockon,
-	Anybody
+	Anybody,
+	Self,
+	Target = Lockon,
+	Defense = Lockon
 }

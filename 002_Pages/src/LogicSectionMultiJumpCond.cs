@@ -21,6 +21,14 @@ public class LogicSectionMultiJumpCond
 		public string nextLabel;
 		/// <summary>セクションに入ってから抽選を始める秒. -1 はセクションを出るときだけ.</summary>
 		public float judgeStartTime = -1.0f;
+		/// <summary>抽選に使う判定の id. 0 は判定なし (いつでも通る).</summary>
+		public int judgeId;
+		/// <summary>抽選の重み. 0 は選ばれない.</summary>
+		public int weight = 1;
+		/// <summary>直前のセクションのラベルがこれのときだけ飛ぶ. 空は条件なし.</summary>
+		public string prevLabel;
+		/// <summary>このラウンドのときだけ飛ぶ. 0 は条件なし.</summary>
+		public int round;
 	}
 
 	public JudgeItem[] judgeList = new JudgeItem[0];

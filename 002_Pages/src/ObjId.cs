@@ -67,8 +67,8 @@ public sealed class ObjId
 		return string.Format("{0}:{1}:{2}:{3}", (int)type, groupId, fromId, index);
 	}
 
-	/// <summary>A new id; every call without an index gives a distinct one.</summary>
-	public static ObjId generateObjId(ManagedType type)
+	/// <summary>A new id; every call without an index gives a distinct one (Default when no type is named).</summary>
+	public static ObjId generateObjId(ManagedType type = ManagedType.Default)
 	{
 		return new ObjId(generateId(type, Interlocked.Increment(ref serial_g)));
 	}

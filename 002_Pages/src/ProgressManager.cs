@@ -11,6 +11,8 @@ using Sub;
 using WebApi;
 using WebApi.Decoder;
 using FSMBase = StateMachineBase.FSMBase;
+using Decoder = WebApi.Decoder;
+using UniversalFader = Common.UniversalFader;
 
 /// <summary>
 /// バトルのオブザーバー
@@ -336,7 +338,7 @@ public sealed class ProgressManager : MonoBehaviour
 
         // The supporter is attached only when the start setting says Use. Every later
         // areaInfo_.setup call works this out again in the same way.
-        bool attachSupporter = setting_.supportType == App.SupportType.Use;
+        bool attachSupporter = setting_.supportType != (int)Quest_LevelTableAccessor.SupportType.NoSupport;
 
         areaInfo_.setup(setting_, nowArea_, attachSupporter, buffs_, marchInfo_);
 
@@ -352,7 +354,7 @@ public sealed class ProgressManager : MonoBehaviour
     /// </summary>
     private void startFunction()
     {
-        bool attachSupporter = setting_.supportType == App.SupportType.Use;
+        bool attachSupporter = setting_.supportType != (int)Quest_LevelTableAccessor.SupportType.NoSupport;
         areaInfo_.setup(setting_, nowArea_, attachSupporter, buffs_, marchInfo_);
         areaManager_.setup(areaInfo_);
         Battle.Instance.CommTalk.setupArea(nowArea_);
@@ -364,7 +366,7 @@ public sealed class ProgressManager : MonoBehaviour
     /// </summary>
     private void startFunctionClearPool()
     {
-        bool attachSupporter = setting_.supportType == App.SupportType.Use;
+        bool attachSupporter = setting_.supportType != (int)Quest_LevelTableAccessor.SupportType.NoSupport;
         ServiceLocator<PrefabPoolManager>.Instance.unloadAllPrefab();
         areaInfo_.setup(setting_, nowArea_, attachSupporter, buffs_, marchInfo_);
         areaManager_.setup(areaInfo_);
@@ -661,7 +663,7 @@ public sealed class ProgressManager : MonoBehaviour
 
                         // On devices whose memory size type is below 2, resources are unloaded
                         // before the camera turns on. Other devices begin at once.
-                        if (AppInfo.SystemMemorySizeType < 2)
+                        if ((int)AppInfo.SystemMemorySizeType < 2)
                         {
                             RegularGarbageCollector.unloadResources().Subscribe(__ =>
                             {
@@ -2472,7 +2474,7 @@ public sealed class ProgressManager : MonoBehaviour
 
         BattleCameraSwitcher.Instance.setCameraRender(true);
 
-        if (AppInfo.SystemMemorySizeType < 2)
+        if ((int)AppInfo.SystemMemorySizeType < 2)
         {
             yield return RegularGarbageCollector.unloadResources().StartAsCoroutine();
         }
@@ -2511,7 +2513,7 @@ public sealed class ProgressManager : MonoBehaviour
         BattleUI.BattleUICtrl.Instance.Textures.onRemove(BattleUI.UITextures.LoadType.Bustshot);
 
         //ガベージコレクトを促す
-        if (AppInfo.SystemMemorySizeType < 2)
+        if ((int)AppInfo.SystemMemorySizeType < 2)
         {
             yield return RegularGarbageCollector.unloadResources().StartAsCoroutine();
         }

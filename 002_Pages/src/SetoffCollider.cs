@@ -1,5 +1,4 @@
 using UnityEngine;
-using Common.BulletData;
 
 /// <summary>
 /// 起爆コライダー.

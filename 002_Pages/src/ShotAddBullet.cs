@@ -8,7 +8,7 @@ using Btl.UnitCtrl;
 /// </summary>
 public sealed class ShotAddBullet
 {
-    public static IEnumerator executeTrigger(UnitArmsCtrl.ShotEventFuncData evtFuncData, ShotCtrl shotCtrl
+    public static IEnumerator executeTrigger(Btl.UnitCtrl.UnitArmsCtrl.ShotEventFuncData evtFuncData, ShotCtrl shotCtrl
         , Dictionary<int, Transform> nodeList, ShotDefine.ShotParams shotParams, ShotDefine.ShotComplete callback)
 	{
 		UnitBase parent = evtFuncData.parent;

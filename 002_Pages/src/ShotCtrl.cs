@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Btla = Btl.UnitCtrl;
-using StrId = StringHash.StringId;
 
 /// <summary>
 /// 射撃コマンド管理クラス.
@@ -1861,7 +1860,7 @@ public sealed class ShotCtrl
 
             float fadeSpeed = evt.getExtraValue( 0, 0f );
             if( 0f < fadeSpeed ) {
-                avatarCtrl.requestAnim( evt.getMotionId( 0 ), forceEvent:false, checkSameSkill:true, fadeSpeed, forceFinish:isSkill );
+                avatarCtrl.requestAnim( evt.getMotionId( 0 ), false, true, fadeSpeed, isSkill );
             }
             else {
                 avatarCtrl.requestAnim( evt.getMotionId( 0 ), true, false, 0.2f, isSkill );
@@ -2136,7 +2135,7 @@ public sealed class ShotCtrl
 		}
 
 		// A counter of -1 keeps the buff until the battle ends.
-		parent.SkillCtrl.addUnitBuff( StrId.cnv(evt.effectId), personalSyncNumber, continueCounter:-1/*アクティブスキルを含め、戦闘終了まで.*/, ShotMode: false );
+		parent.SkillCtrl.addUnitBuff( StrId.cnv(evt.effectId), personalSyncNumber, -1/*アクティブスキルを含め、戦闘終了まで.*/ );
 	}
 
 // Moveイベント.
@@ -2168,7 +2167,7 @@ public sealed class ShotCtrl
             // choice waits for the move angle.
             if( !string.IsNullOrEmpty( animId ) && evt.motionIds.Count < 2 ) {
                 UnitAvatarCtrl avatarCtrl = parent.AvatarCtrl;
-                avatarCtrl.requestAnim( animId, forceEvent:false, checkSameSkill:true, 0.2f, isSkill );
+                avatarCtrl.requestAnim( animId, false, true, 0.2f, isSkill );
             }
 
 			// Moveイベント.
@@ -2178,9 +2177,9 @@ public sealed class ShotCtrl
 			if ( 2 <= evt.motionIds.Count ) {
 				float degree = parent.MoveCtrl.getEventMoveAngle();
 				if ( degree < 90.0f ){
-                    parent.AvatarCtrl.requestAnim( evt.getMotionId( 0 ), forceEvent:false, checkSameSkill:true, 0.2f, isSkill );
+                    parent.AvatarCtrl.requestAnim( evt.getMotionId( 0 ), false, true, 0.2f, isSkill );
 				} else {
-                    parent.AvatarCtrl.requestAnim( evt.getMotionId( 1 ), forceEvent:false, checkSameSkill:true, 0.2f, isSkill );
+                    parent.AvatarCtrl.requestAnim( evt.getMotionId( 1 ), false, true, 0.2f, isSkill );
 				}
 			}
 		}
@@ -2215,7 +2214,7 @@ public sealed class ShotCtrl
 			string animId = evt.getMotionId(0);
 			if( !string.IsNullOrEmpty( animId ) ) {
                 UnitAvatarCtrl avatarCtrl = parent.AvatarCtrl;
-                avatarCtrl.requestAnim( animId, forceEvent:false, checkSameSkill:true, 0.2f, isSkill );
+                avatarCtrl.requestAnim( animId, false, true, 0.2f, isSkill );
 			}
 
 			parent.MoveCtrl.requestEventNoMove( evt.commandId, evt.extra );
@@ -2252,7 +2251,7 @@ public sealed class ShotCtrl
 			string animId = evt.getMotionId(0);
 			if ( !string.IsNullOrEmpty( animId ) && evt.motionIds.Count < 2 ) {
                 UnitAvatarCtrl avatarCtrl = parent.AvatarCtrl;
-                avatarCtrl.requestAnim( animId, forceEvent:false, checkSameSkill:true, 0.2f, isSkill );
+                avatarCtrl.requestAnim( animId, false, true, 0.2f, isSkill );
 			}
 		}
 		
@@ -2305,7 +2304,7 @@ public sealed class ShotCtrl
 		string animId = evt.getMotionId(0);
 		if ( !string.IsNullOrEmpty( animId ) && evt.motionIds.Count < 2 ) {
             UnitAvatarCtrl avatarCtrl = parent.AvatarCtrl;
-            avatarCtrl.requestAnim( animId, forceEvent:false, checkSameSkill:true, 0.2f, isSkill );
+            avatarCtrl.requestAnim( animId, false, true, 0.2f, isSkill );
 		}
 
 		if ( 0 < evt.seIds.Count ) {
@@ -3406,7 +3405,7 @@ public sealed class ShotCtrl
             bool isSkill = ShotDefine.isSkillCommandId( evt.commandId );
 
             UnitAvatarCtrl avatarCtrl = parent.AvatarCtrl;
-            avatarCtrl.requestAnim( evt.getMotionId( index ), forceEvent:true, checkSameSkill:false, 0.2f, isSkill );
+            avatarCtrl.requestAnim( evt.getMotionId( index ), true, false, 0.2f, isSkill );
 
 			float speed = evt.getMotionSpeed( index );
 			if ( 0 < speed ) {

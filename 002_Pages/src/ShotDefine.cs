@@ -67,6 +67,8 @@ public sealed class ShotDefine
         ArmEx = 0xa0,
         LegEx = 0xc0,
         SpEx = 0xe0,
+        Option1 = Skill1,   ///< 第1パーツのスキル
+        Option2 = Skill2,   ///< 第2パーツのスキル
     }
 
     /// <summary>

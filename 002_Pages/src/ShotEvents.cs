@@ -28,7 +28,7 @@ public sealed class ShotEvents {
         public float freeze = 0.0f;
         public bool forceFreeze = false;
         public float actionFreeze = 0.0f;
-		public ShotDefine.ShotType shotType = ShotDefine.ShotType.UnlimitedLife;
+		public ShotDefine.ShotType shotType = ShotDefine.ShotType.None;
 		public bool fixForward = false;
 		public float interval = 0.0f;
 		public int count = 0;
@@ -43,7 +43,7 @@ public sealed class ShotEvents {
 		public float deviSpeedMax = 0.0f;
 		public float deviSpeedDecay = 0.0f;
 		public bool attachLookTarget = false;
-		public ShotDefine.BulletAngleType bulletAngleType = ShotDefine.BulletAngleType.Player;
+		public ShotDefine.BulletAngleType bulletAngleType = ShotDefine.BulletAngleType.None;
 		public float[] bulletAngleParams = null;
 		public Vector3 nodeOffset = Vector3.zero;
 		public Vector3 bulletOffset = Vector3.zero;
@@ -95,7 +95,7 @@ public sealed class ShotEvents {
 			}
 			return 0.0f;
 		}
-		public float getExtraValue( int index, float defaultValue ) {
+		public float getExtraValue( int index, float defaultValue = 0f ) {
 			if (index < extra.Count) {
 				return extra[index];
 			}

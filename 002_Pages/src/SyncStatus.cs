@@ -22,5 +22,8 @@ public enum SyncStatus
 	/// <summary>
 	/// AreaResult differs from AreaSyncStatus.AreaBattleEnd despite similar meaning.
 	/// </summary>
-	AreaResult = 1230
+	AreaResult = 1230,
+	None = 0,
+	QuestStart1 = 110,
+	Barrier = 106
 }

@@ -9,5 +9,6 @@ public enum UnitActionAxisType
 	XZ,
 	X,
 	Y,
-	Z
+	Z,
+	None = Undef
 }

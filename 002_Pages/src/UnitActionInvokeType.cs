@@ -40,6 +40,7 @@ public enum UnitActionInvokeType
 	Neutral,
 	ComboCommandId,
 	DemoState,
+	LiveShipUnder,
 	/// <summary>
 	/// Sizes per-type tables; members added after Max would fall outside them.
 	/// </summary>

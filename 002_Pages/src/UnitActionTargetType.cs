@@ -5,5 +5,6 @@ public enum UnitActionTargetType
 {
 	Both,
 	Look,
-	Move
+	Move,
+	Lock = Look
 }

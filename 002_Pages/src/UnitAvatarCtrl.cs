@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnitCtrl;
 using Common.Avatar;
+using AvatarBuilder = Common.Avatar.AvatarBuilder;
 using UserData;
 using PMath;
 using System;

@@ -1,5 +1,6 @@
 using BattleUI;
 using Common;
+using UnityEngine;
 
 public sealed partial class UnitBadStatusCtrl : MonoBehaviour
 {

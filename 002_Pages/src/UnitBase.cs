@@ -226,6 +226,22 @@ public sealed class UnitBase : MonoBehaviourEx, CollisionManager.HitResponseObje
 
     // Monobehavior function
 
+    private void Awake()
+    {
+        // The controllers sit on the same object as this unit.
+        mainCtrl_                   = mainCtrl_         ?? GetComponent< UnitMainCtrl >();
+        lockCtrl_                   = lockCtrl_         ?? GetComponent< UnitLockCtrl >();
+        lockAtCtrl_                 = lockAtCtrl_       ?? GetComponent< UnitLookAtCtrl >();
+        actionCtrl_                 = actionCtrl_       ?? GetComponent< PlayerActionCtrl >();
+        chargeCtrl_                 = chargeCtrl_       ?? GetComponent< UnitChargeCtrl >();
+        moveCtrl_                   = moveCtrl_         ?? GetComponent< UnitMoveCtrl >();
+        skillCtrl_                  = skillCtrl_        ?? GetComponent< UnitSkillCtrl >();
+        avatarCtrl_                 = avatarCtrl_       ?? GetComponent< UnitAvatarCtrl >();
+        badStatusCtrl_              = badStatusCtrl_    ?? GetComponent< UnitBadStatusCtrl >();
+        enemyBase_                  = enemyBase_        ?? GetComponent< EnemyBase >();
+        tutorialCtrl_               = tutorialCtrl_     ?? GetComponent< UnitTutorialCtrl >();
+    }
+
     /// <summary>
     /// 初回呼び出し
     /// </summary>
@@ -1041,7 +1057,7 @@ public sealed class UnitBase : MonoBehaviourEx, CollisionManager.HitResponseObje
         var attack          = ActionCtrl?.getAttackCtrl()?.getCurrentAttackBase();
         var comboPattern    = attack?.getCurrentComboPattern();
         if( comboPattern == null ) { return true; }
-        if( comboPattern.commandType == COMMAND_TYPE.DODGE &&
+        if( comboPattern.commandType == (int)AttackDefine.CommandType.Step &&
             damage == 0.0f )
         {
             return false;

@@ -987,7 +987,11 @@ public sealed class UnitBattleParam
 			Long,
 			Short,
 			Arm,
-			Leg
+			Leg,
+			PartsFirst = Arm,
+			PartsSecond = Leg,
+			FirstSkill = Arm,
+			SecondSkill = Leg,
 		}
 		
 		public Dictionary<Part, WeaponAttackParams> paramSet = new Dictionary<Part, WeaponAttackParams> ();

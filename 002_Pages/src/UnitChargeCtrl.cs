@@ -102,6 +102,8 @@ public sealed class UnitChargeCtrl : MonoBehaviour
         Release,
 
         Reset,
+
+        CanTransition = Complete,
     }
 
     public bool EnableCharge

@@ -733,7 +733,7 @@ public sealed class UnitMainCtrl : MonoBehaviour
 
 			if (flag)
 			{
-				parentUnit_.MoveCtrl.playWindTrail(SuperArmorColor);
+				parentUnit_.MoveCtrl.playWindTrail(SuperArmorColor, float.MaxValue);
 			}
 			else
 			{
@@ -1327,7 +1327,7 @@ public sealed class UnitMainCtrl : MonoBehaviour
 		if (UnitManager.Instance.isCurrentPlayer(parentUnit_) && Battle.Instance.IsOnlineMode)
 		{
 			BattleUI.Fx.BattleFxCtrl.Instance.InActiveAllFx();
-			BattleUI.Fx.BattleFxCtrl.Instance.startFx(BattleUI.Fx.BattleFxCtrl.FxType.Failed, null, null, isShowRetryBtn: true);
+			BattleUI.Fx.BattleFxCtrl.Instance.startFx(BattleUI.Fx.BattleFxCtrl.FxType.Failed, null, null);
 			BattleUI.BattleUICtrl.Instance.disableSkillButtons();
 			resurrectTimer_ = 0f;
 		}

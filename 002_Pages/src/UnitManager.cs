@@ -413,7 +413,7 @@ public sealed class UnitManager : MonoBehaviour
 								unitBase_.SkillCtrl.setup();
 								Battle.Instance.RuleBuffs.setEnemyBuff(unitBase_);
 							}
-							if (ENEMY_LINK.NONE != enemyParams_.link && null != info_.ownerUnit)
+							if (EnemyLinkType.None != enemyParams_.link && null != info_.ownerUnit)
 							{
 								unitBase_.setLinkUnit(info_.ownerUnit);
 							}
@@ -549,7 +549,7 @@ public sealed class UnitManager : MonoBehaviour
 							enemyBase.SetShipUnit(parentUnit);
 						}
 					}
-					if (ENEMY_LINK.NONE != enemyParams.link)
+					if (EnemyLinkType.None != enemyParams.link)
 					{
 						unitBase.setLinkUnit(parentUnit);
 					}
@@ -2572,19 +2572,19 @@ public sealed class UnitManager : MonoBehaviour
     {
 		var actionOrderInfo = new UnitActionOrderParamCache.Info() { attribute2nd = enemyParams.attribute2nd };
 
-		for( int i = 0; i < enemyParams.actionSpawn.Length; ++i)
+		for( int i = 0; i < enemyParams.actionSpawn.Count; ++i)
         {
 			getUnitAction(enemyParams.actionSpawn[i], null, actionOrderInfo);
 		}
-		for( int i = 0; i < enemyParams.actionLeave.Length; ++i)
+		for( int i = 0; i < enemyParams.actionLeave.Count; ++i)
         {
 			getUnitAction(enemyParams.actionLeave[i], null, actionOrderInfo);
 		}
-        for (int i = 0; i < enemyParams.actionMain.Length; ++i)
+        for (int i = 0; i < enemyParams.actionMain.Count; ++i)
         {
 			getUnitAction(enemyParams.actionMain[i], null, actionOrderInfo);
 		}
-        for (int i = 0; i < enemyParams.actionPath.Length; ++i)
+        for (int i = 0; i < enemyParams.actionPath.Count; ++i)
         {
 			getUnitAction(enemyParams.actionPath[i], null, actionOrderInfo);
 		}

@@ -8,7 +8,7 @@ using UniRx;
 using BattleUI;
 using Common;
 using Common.Network;
-using ShotDefine;
+using static ShotDefine;
 using UnitCtrl.Skill;
 
 /// <summary>
@@ -150,6 +150,8 @@ public sealed class UnitSkillCtrl : MonoBehaviour
 		SetTarget = 8,
 		IsActiveSkill = 16,
 		IsStageBuff = 32,
+		Buff = 64,
+		MultiTarget = 128,
 	}
 
 	/// <summary>

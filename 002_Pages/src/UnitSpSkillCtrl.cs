@@ -3,9 +3,6 @@ using System.Linq;
 using System.Collections.Generic;
 using UnityEngine;
 using Common;
-using Define;
-using Network;
-using MsgPacker;
 
 /// @file UnitSpSkillCtrl.cs
 /// @brief Spカットインのaddon制御クラス
@@ -508,9 +505,7 @@ public sealed class UnitSpSkillCtrl
 			if ( this.spEffectId_ != string.Empty )
 			{
 				EffectManager.Instance.requestCreateEffectPrefab(
-					spEffectId_,
-					EffectManager.EffectType.OTHER,
-					null
+					spEffectId_
 				);
 			}
 

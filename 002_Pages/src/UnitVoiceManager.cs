@@ -1,10 +1,6 @@
 using System;
 using System.Collections.Generic;
-using BattleFramework.Data;
-using BattleState;
 using BattleUI;
-using BattleUI.BattleWindow;
-using LittleJSON;
 using Sound;
 using UnityEngine;
 

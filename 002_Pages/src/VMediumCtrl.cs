@@ -6,7 +6,7 @@ public sealed class VMediumCtrl
 	//==================================================================================================
 	// 颱風
 
-	public VColony.Root		root;
+	public Common.Fx.VColony.Root		root;
 	public Animator			anim;
 	public Vector3			pos;
 	public float			zScale;

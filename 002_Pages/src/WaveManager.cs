@@ -8,7 +8,6 @@ using UniRx;
 using BattleUI;
 using BattleUI.Fx;
 using Common.Network;
-using Network;
 using WebApi.Decoder;
 using Core;
 using Common.Fx.VColony;
@@ -893,7 +892,7 @@ public sealed class WaveManager : MonoBehaviour
         waveAnalyze();
 
         //ロードした物で不要なものはここで開放する。
-        if (AppInfo.SystemMemorySizeType <= AppInfo.MemorySizeCategoryType.Medium)
+        if (AppInfo.SystemMemorySizeType <= AppInfo.MemorySizeType.Middle)
         {
             yield return RegularGarbageCollector.unloadResources().StartAsCoroutine();
         }
@@ -1171,7 +1170,7 @@ public sealed class WaveManager : MonoBehaviour
             }
 
             string enemyBase = enemyTable.getBaseId(enemy);
-            if (enemyTable.getCategory(!string.IsNullOrEmpty(enemyBase) ? enemyBase : enemy) != EnemyParams.Category.Normal)
+            if ((EnemyParams.Category)enemyTable.getCategory(!string.IsNullOrEmpty(enemyBase) ? enemyBase : enemy) != EnemyParams.Category.Normal)
             {
                 continue;
             }

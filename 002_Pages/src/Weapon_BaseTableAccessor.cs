@@ -4,7 +4,7 @@ using System.Collections.Generic;
 /// Builds only category and attribute per row up front. Every other column is read on demand from
 /// the base table, which stays loaded.
 /// </summary>
-public class Weapon_BaseTableAccessor : MsgPackTable.Weapon_BaseTableAccessorBase, Armament_TableAccessor
+public partial class Weapon_BaseTableAccessor : MsgPackTable.Weapon_BaseTableAccessorBase, Armament_TableAccessor
 {
 	public static Weapon_BaseTableAccessor Instance { get { return Singleton<Weapon_BaseTableAccessor>.Instance; } }
 	public static Weapon_BaseTableAccessor InstanceOrNull { get { return Singleton<Weapon_BaseTableAccessor>.InstanceOrNull; } }

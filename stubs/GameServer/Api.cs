@@ -1,5 +1,5 @@
 // Stand-in for the game server's endpoints: the server list, server and maintenance status,
-// account create and login, user/get_property and the relay login, with plain data; selling endpoints answer as a
+// account create and login, user/get_property, the relay login and the quest lists, with plain data; selling endpoints answer as a
 // store that has not been paid. Unknown paths answer 404; apidebug/v2/server/error answers 500.
 using System;
 using System.Collections.Generic;
@@ -113,6 +113,16 @@ namespace GameServer
                     var agent = new List<object> { map("address", "127.0.0.1:" + relay.Port, "host", "127.0.0.1", "port", (long)relay.Port, "status", "ok", "users", 0L) };
                     result = map("agents", map("rpc", agent, "udp", agent),
                         "cipher", map("key", relay.Key, "mac_key", relay.MacKey, "nonce", relay.Nonce, "seq", 0L, "session_id", relay.SessionId));
+                    break;
+                case "api/v2/quest/get_parts":
+                    // The quest pages' lists: this server holds no quests, so each list is empty.
+                    result = map("parts", new List<object>(), "frontieres", new List<object>());
+                    break;
+                case "api/v2/quest/get_chapters":
+                    result = map("chapters", new List<object>(), "frontieres", new List<object>());
+                    break;
+                case "api/v2/quest/get_sections":
+                    result = map("chapters", new List<object>(), "sections", new List<object>(), "festa_unread_count", 0L);
                     break;
                 case "apidebug/v2/server/error":
                     status = 500;

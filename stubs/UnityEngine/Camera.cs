@@ -30,9 +30,12 @@ namespace UnityEngine
         public int pixelWidth { get { return targetTexture != null ? targetTexture.width : (int)(Screen.width * rect.width); } }
         public int pixelHeight { get { return targetTexture != null ? targetTexture.height : (int)(Screen.height * rect.height); } }
         public float aspect { get { return pixelHeight == 0 ? 1f : (float)pixelWidth / pixelHeight; } set { } }
+        Matrix4x4? m_WorldToCamera;
+        // From the transform, unless set; ResetWorldToCameraMatrix goes back to the transform.
         public Matrix4x4 worldToCameraMatrix
         {
-            get { var m = Matrix4x4.TRS(transform.position, transform.rotation, new Vector3(1f, 1f, -1f)); return m.inverse; }
+            get { if (m_WorldToCamera.HasValue) return m_WorldToCamera.Value; var m = Matrix4x4.TRS(transform.position, transform.rotation, new Vector3(1f, 1f, -1f)); return m.inverse; }
+            set { m_WorldToCamera = value; }
         }
         public Matrix4x4 projectionMatrix
         {
@@ -91,6 +94,6 @@ namespace UnityEngine
         }
         public void Render() { }
         public Rect pixelRect { get { return new Rect(rect.x * Screen.width, rect.y * Screen.height, pixelWidth, pixelHeight); } }
-        public void ResetWorldToCameraMatrix() { }
+        public void ResetWorldToCameraMatrix() { m_WorldToCamera = null; }
     }
 }

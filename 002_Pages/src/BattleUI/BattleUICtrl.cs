@@ -730,7 +730,7 @@ public class BattleUICtrl : MonoBehaviourEx
 	public void playDamageGlitchFx( float pow )
 	{
 		// Devices in the High4GB memory class skip the damage glitch entirely.
-		if ( SystemMemorySizeType.High4GB == AppInfo.SystemMemorySizeType ) { return; }
+		if ( AppInfo.MemorySizeType.Hi == AppInfo.SystemMemorySizeType ) { return; }
 
 		pow = damageGlitchCurve_.Evaluate( pow );
 		// Curve outputs of 0.01 or less are skipped so very weak hits do not trigger the glitch.
@@ -885,7 +885,7 @@ public class BattleUICtrl : MonoBehaviourEx
 	/// </summary>
 	private void Update()
 	{
-		var deltaTime = Statics.fixedDeltaT();
+		var deltaTime = Timer.Statics.fixedDeltaT();
 
 		if ( IsEnablePause ) {
 			if ( IsEscTapped ) {

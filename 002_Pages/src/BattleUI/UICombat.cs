@@ -91,8 +91,8 @@ namespace BattleUI
             var pad = player.ActionCtrl;
             if (pad == null)
                 return false;
-            UILock.RangeMode current = pad.getUIRangeMode();
-            return current == UILock.RangeMode.Middle || current == UILock.RangeMode.Short;
+            PlayerActionCtrl.UIRangeMode current = pad.getUIRangeMode();
+            return current == PlayerActionCtrl.UIRangeMode.COMBAT;
         }
     }
 }

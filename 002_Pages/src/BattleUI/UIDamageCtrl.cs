@@ -20,6 +20,7 @@ namespace BattleUI
             Player,
             Critical,
             Recover,
+            Enemy = Normal,
         }
 
         [SerializeField] UIDamage prefab_ = null;
@@ -90,7 +91,7 @@ namespace BattleUI
             // assigned.
             if (attr != null && attrParam_ != null)
             {
-                handle.setColor(attrParam_.getBattleTextColor(Common.Attribute.getAttributeBase((Byte)attr)));
+                handle.setColor(attrParam_.getBattleTextColor(Common.Attribute.getAttributeBase_0((Byte)attr)));
             }
             setScale(handle, weakness);
         }

@@ -1,5 +1,3 @@
-using Common.Enum;
-using Cutscene;
 using UI.NumericText;
 using UnityEngine;
 

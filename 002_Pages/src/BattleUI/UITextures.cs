@@ -235,7 +235,7 @@ namespace BattleUI
 		{
 			return Observable.Create<Unit>(obs =>
 			{
-				Configs.Asset.loadTexture( abName, id, tex => {
+				SceneResources.loadAsync<Texture2D>( abName, id ).Subscribe( tex => {
 					// The cache key comes from tex.name, not from the requested id, so get(id)
 					// works only when they match.
 					this.add( loadType, tex );

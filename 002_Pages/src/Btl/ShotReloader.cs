@@ -23,6 +23,7 @@ public sealed class ShotReloader
 		Normal		= 0,	// 通常
 		WaitReload	= 1,	// エネルギー切れ
 		Reload		= 2,	// リロード中
+		NotReady	= 3,	// 準備前
 	}
 
 	/// <summary>

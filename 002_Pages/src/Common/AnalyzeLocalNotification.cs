@@ -3,7 +3,7 @@ namespace Common
 	/// <summary>
 	/// 解析完了のローカル通知.
 	/// </summary>
-	public static class AnalyzeLocalNotification
+	public static partial class AnalyzeLocalNotification
 	{
 		/// <summary>
 		/// 登録済みのローカル通知を全て取り消す（起動・復帰時）.

@@ -19,6 +19,12 @@ namespace Common
 		private bool isPlaying_;
 		private bool isLoop_;
 		private float delay_;
+		private bool isPause_;
+
+		/// <summary>Set on the prefab when its Animator fades the effect through alpha.</summary>
+		[SerializeField]
+		private bool isAnimatorUseAlpha_ = false;
+		public bool IsAnimatorUseAlpha { get { return isAnimatorUseAlpha_; } }
 
 		private void init()
 		{
@@ -81,7 +87,7 @@ namespace Common
 		}
 
 		/// <summary>Plays once after delay seconds and goes back to the pool when done.</summary>
-		public void playOneShot(float delay)
+		public void playOneShot(float delay = 0.0f)
 		{
 			isLoop_ = false;
 			start(delay);
@@ -100,6 +106,39 @@ namespace Common
 			isLoop_ = false;
 			foreach (var p in particles_) {
 				p.Stop(false);
+			}
+		}
+
+		/// <summary>Holds the particles where they are until the pause is lifted.</summary>
+		public void setPause(bool isPause)
+		{
+			if (isPause_ == isPause) {
+				return;
+			}
+			init();
+			isPause_ = isPause;
+			foreach (var p in particles_) {
+				if (isPause) { p.Pause(false); }
+				else if (isPlaying_ && delay_ <= 0.0f) { p.Play(false); }
+			}
+		}
+
+		/// <summary>A copy of this body beside it, outside the pool; the caller updates it.</summary>
+		public EffectBody cloneInstantiate()
+		{
+			var clone = Instantiate(this, transform.parent, false);
+			clone.setup(null);
+			clone.reset();
+			clone.gameObject.SetActive(false);
+			return clone;
+		}
+
+		/// <summary>Stops at once and goes back to the pool.</summary>
+		public void release()
+		{
+			reset();
+			if (null != onFinish_) {
+				onFinish_(this);
 			}
 		}
 
@@ -123,7 +162,7 @@ namespace Common
 
 		public void update(float deltaTime)
 		{
-			if (!isPlaying_) {
+			if (!isPlaying_ || isPause_) {
 				return;
 			}
 			if (0.0f < delay_) {

@@ -81,6 +81,7 @@ namespace Config
 		public ReactiveProperty<bool> IsNeverSleep { get; private set; }
 		public ReactiveProperty<int> IsForce9x16Mode { get; private set; }
 		public ReactiveProperty<float> BgmVolume { get; private set; }
+		public ReactiveProperty<float> VoiceVolume { get; private set; }
 		public ReactiveProperty<int> ScenarioAutoFeedSpeed { get; private set; }
 		public ReactiveProperty<int> HomeAvatarCapacity { get; private set; }
 		public ReactiveProperty<bool> HomePartySync { get; private set; }
@@ -130,6 +131,7 @@ namespace Config
 			IsNeverSleep						= param("IsNeverSleep", false);
 			IsForce9x16Mode						= param("IsForce9x16Mode", 0);
 			BgmVolume							= param("BgmVolume", 1f);
+			VoiceVolume							= param("VoiceVolume", 1f);
 			ScenarioAutoFeedSpeed				= param("ScenarioAutoFeedSpeed", 1);
 			HomeAvatarCapacity					= param("HomeAvatarCapacity", 0);
 			HomePartySync						= param("HomePartySync", true);

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using UniRx;
 using WebApi;
 
 namespace Config
@@ -11,6 +12,7 @@ namespace Config
 	public sealed class SessionKeeper : SessionKeeperBase
 	{
 		const string MIGRATION_FINISHED_KEY = "MIGRATION_FINISHED";
+		const double KEEP_ALIVE_SEC = 60.0;
 
 		bool isValid_;
 		bool isAgreeTerms_;
@@ -65,6 +67,25 @@ namespace Config
 			PlayerPrefs.Save();
 		}
 
+		/// <summary>
+		/// True when this session made the account (a first start): the game opens with the first tips.
+		/// </summary>
+		public bool IsFirstEvent { get; private set; }
+
+		/// <summary>
+		/// While subscribed, asks server/maintenance_status every KEEP_ALIVE_SEC and sends on each reply.
+		/// </summary>
+		public UniRx.IObservable<WebApi.Decoder.Api.Server.MaintenanceStatus> OnRefreshKeepAliveContainer()
+		{
+			return Observable.Timer(TimeSpan.FromSeconds(KEEP_ALIVE_SEC))
+				.SelectMany(_ => Observable.Create<WebApi.Decoder.Api.Server.MaintenanceStatus>(obs =>
+				{
+					ServiceLocator<RpcQueue>.Instance.sequential(sender => ((Client)sender).getMentenansStatus().Subscribe(obs));
+					return Disposable.Empty;
+				}))
+				.Repeat();
+		}
+
 		public static AssetVersionParam createAssetVersionParam(WebApi.Decoder.CommonAssetVersionType version)
 		{
 			return new AssetVersionParam { Sheet = (int)version.Sheet, Script = (int)version.Script };
@@ -98,6 +119,7 @@ namespace Config
 						Configs.setPlayerToken(created.Result.Token);
 						Configs.setUserId((int)created.Result.UserId);
 						Configs.setUserHashCode(created.Result.Uh);
+						IsFirstEvent = true;
 					}
 					onLogin(created != null, callback);
 				});

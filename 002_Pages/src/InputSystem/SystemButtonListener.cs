@@ -61,11 +61,15 @@ namespace InputSystem
 		{
 			if (!Input.GetKeyDown(KeyCode.Escape)) return false;
 			if (consumedFrame_g == Time.frameCount) return false;
-			if (isForceDisabled_ || !isActiveAndEnabled) return false;
-			if (Time.unscaledTime - enabledTime_ < controllableMarginTimeLength_) return false;
-			if (front() != this) return false;
+			if (!IsControllableNow) return false;
 			if (isConsume) consumedFrame_g = Time.frameCount;
 			return true;
+		}
+
+		/// <summary>今受け取れるか（有効で、余白の時間を過ぎ、最前面）</summary>
+		public bool IsControllableNow
+		{
+			get { return !isForceDisabled_ && isActiveAndEnabled && Time.unscaledTime - enabledTime_ >= controllableMarginTimeLength_ && front() == this; }
 		}
 
 		/// <summary>このフレームの戻るボタンを処理済みにする</summary>

@@ -30,8 +30,13 @@ namespace PMath
 
 		public static uint compute(byte[] bytes, uint seed = uint.MaxValue)
 		{
+			return compute(bytes, 0, bytes.Length, seed);
+		}
+
+		public static uint compute(byte[] bytes, int offset, int count, uint seed = uint.MaxValue)
+		{
 			uint crc = seed;
-			for (int i = 0; i < bytes.Length; ++i)
+			for (int i = offset; i < offset + count; ++i)
 			{
 				crc = table_g[(crc ^ bytes[i]) & 0xff] ^ (crc >> 8);
 			}

@@ -43,9 +43,10 @@ namespace PMath
 			return min <= v && v <= max;
 		}
 
-		public static bool isIn(int v, int min, int max)
+		/// <summary> min &lt;= v &lt; max (an index against a count). </summary>
+		public static bool isIn(this int v, int min, int max)
 		{
-			return min <= v && v <= max;
+			return min <= v && v < max;
 		}
 
 		/// <summary>
@@ -77,7 +78,7 @@ namespace PMath
 		}
 
 		/// <summary> a / b, or valueOnZero when b is 0. </summary>
-		public static float divSafe(float a, float b, float valueOnZero)
+		public static float divSafe(float a, float b, float valueOnZero = 0f)
 		{
 			return b == 0f ? valueOnZero : a / b;
 		}

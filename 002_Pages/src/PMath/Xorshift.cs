@@ -27,6 +27,9 @@ namespace PMath
 			set { state_ = value == 0 ? 2463534242u : value; }
 		}
 
+		/// <summary> The next value of the sequence. </summary>
+		public uint Random { get { return next(); } }
+
 		public uint next()
 		{
 			uint x = state_;

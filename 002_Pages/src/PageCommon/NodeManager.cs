@@ -15,6 +15,11 @@ public class NodeManager : MonoBehaviourEx {
 	public Dictionary<uint, GameObject> NodeMap { get { return nodeMap_; } }
 
 	protected virtual void Start() {
+		setupCore();
+	}
+
+	/// <summary>Registers the listed nodes and every ScenarioNode below (again: a name already known is replaced).</summary>
+	protected void setupCore() {
 		if(null != nodeList_) {
 			foreach(var node in nodeList_) {
 				addNode(node);

@@ -44,15 +44,16 @@ public class TheaterStage : NodeManager {
 		}
 	}
 
-	/// <summary>Activates the camera controller at idx and deactivates the others.</summary>
-	public void setCameraActive(int idx) {
-		if(null == cameraCtrlList_) {
-			return;
+	/// <summary>Activates the camera controller at idx and deactivates the others; false when the stage has no cameras.</summary>
+	public bool setCameraActive(int idx) {
+		if(null == cameraCtrlList_ || 0 == cameraCtrlList_.Length) {
+			return false;
 		}
 		cameraIdx_ = Mathf.Clamp(idx, 0, cameraCtrlList_.Length - 1);
 		for(int i = 0; i < cameraCtrlList_.Length; ++i) {
 			cameraCtrlList_[i].gameObject.SetActive(i == cameraIdx_);
 		}
+		return true;
 	}
 
 	/// <summary>Draws the camera at idx in front of the others.</summary>
@@ -63,6 +64,24 @@ public class TheaterStage : NodeManager {
 		}
 		float top = cams.Max(c => c.depth);
 		cams[idx].depth = top + 1;
+	}
+
+	/// <summary>
+	/// Applies the scenario_posteffect row id to the stage cameras (the vignetting of VignetteAndChromaticAberration);
+	/// completes at once, or fails when the table has no such row.
+	/// </summary>
+	public UniRx.IObservable<UniRx.Unit> setPostEffect(uint id) {
+		var tbl = Singleton<Scenario_PosteffectTableAccessor>.Instance;
+		if(!tbl.containsKeyHash(id)) {
+			return UniRx.Observable.Throw<UniRx.Unit>(new System.Collections.Generic.KeyNotFoundException("scenario_posteffect: " + id));
+		}
+		foreach(var cam in Camera ?? Enumerable.Empty<Camera>()) {
+			var vaca = cam.GetComponent<UnityStandardAssets.ImageEffects.VignetteAndChromaticAberration>();
+			if(null != vaca) {
+				vaca.intensity = tbl.getVacaVignetting(id);
+			}
+		}
+		return UniRx.Observable.Return(UniRx.Unit.Default);
 	}
 
 	public void setCameraFov(float fov, bool useEffectCam) {

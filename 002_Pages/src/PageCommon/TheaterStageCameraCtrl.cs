@@ -10,7 +10,13 @@ public class TheaterStageCameraCtrl : MonoBehaviourEx {
 	[SerializeField]
 	private Camera camera_ = null;
 
+	[SerializeField]
+	private GameObject lookatObj_ = null;
+
 	public Func<bool> fingerIsInArea = () => true;
+
+	/// <summary>The object the camera looks at (none: null).</summary>
+	public GameObject LookatObj { get { return lookatObj_; } }
 
 	public Camera Camera { get { return camera_ ?? (camera_ = GetComponentInChildren<Camera>(true)); } }
 

@@ -8,6 +8,7 @@ using UniRx;
 using UI;
 using Sub.UI.SimpleWindow;
 using Common.UI;
+using NumericText = UI.NumericText;
 
 namespace Pages
 {

@@ -176,7 +176,7 @@ public sealed class Main
 			SimpleDialog.createOk(
 					FramePageController.WindowRoot,
 					null,
-					Pages.Configs.getMessageStr( "P_QUESTTOP_MSG_EVENT_LIST_EMPTY" ),
+					Configs.getMessageStr( "P_QUESTTOP_MSG_EVENT_LIST_EMPTY" ),
 					a => {
 						backToFesTop_();
 						return true;

@@ -6,7 +6,6 @@ namespace Scenario
 	using System.Linq;
 	using System.Reflection;
 	using Diagnostics;
-	using Extension;
 	using Character;
 	using TextSystem;
 	using UniRx;

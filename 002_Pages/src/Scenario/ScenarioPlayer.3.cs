@@ -4,11 +4,9 @@ using System.Collections.Generic;
 using UnityEngine;
 using System.Linq;
 using UniRx;
-using AppUtil;
 using Common.Avatar;
 using Common;
 using Scenario.Character;
-using Scenario.Script;
 using Sound;
 
 namespace Scenario

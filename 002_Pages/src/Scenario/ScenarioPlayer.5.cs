@@ -405,7 +405,7 @@ namespace Scenario {
     {
       // Creation is asynchronous, so the TVShow commands below can only find the object once
       // loading has finished.
-      createObjectAsync(Util.convArgtoHash(argHandleId), argPrefabName.Str, Util.convArgtoHash(argNodeId), onCreateModel:null, type:Character.AnyObject.ObjType.TVShow);
+      createObjectAsync(Util.convArgtoHash(argHandleId), argPrefabName.Str, Util.convArgtoHash(argNodeId), null, Character.AnyObject.ObjType.TVShow);
     }
 
     /// <summary>

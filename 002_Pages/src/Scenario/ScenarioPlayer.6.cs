@@ -3,35 +3,21 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using Battle;
-using Common.AlterScene;
 using Common.Avatar;
-using Common.Bahavior;
-using Common.Sound;
 using Common.UniversalFader;
 using Diagnostics;
-using PageBattle;
 using PageCommon;
-using PageCommon.AzKara;
-using PageHome;
-using PageHome.Title;
-using PageMypage.StoryReplayData;
-using PageMypage.Surprise;
-using PageScenario;
 using PMath;
 using Scenario.Character;
-using Scenario.Choice;
-using Scenario.Common;
-using Scenario.TheaterStage;
 using UI;
 using UniRx;
 using UnityEngine;
 using UnityEngine.UI;
-using Timer = Timer.Statics;
 using Avatar = Scenario.Character.Avatar;
 
 namespace Scenario
 {
+    using Timer = global::Timer.Statics;
     /// <summary>
     /// シナリオタグの実装ファイル
     /// </summary>

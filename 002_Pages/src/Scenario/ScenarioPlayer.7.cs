@@ -2,8 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Language;
-using Language.Lua;
 using PageCommon;
 using PMath;
 using UniRx;

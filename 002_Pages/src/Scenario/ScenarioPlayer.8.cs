@@ -6,25 +6,15 @@ using System.Linq;
 using System.Reflection;
 using Core;
 using Common.GPUP;
-using Defines;
-using Extension;
-using MainGame;
-using MasterData;
-using Network;
 using PMath;
 using Scenario.Character;
 using Sound;
 using UI;
-using UI.ADV;
-using UI.Live;
-using UI.Live.Effect;
 using UniRx;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityStandardAssets.ImageEffects;
-using Slider = UI.Common.Slider;
 using Object = UnityEngine.Object;
-using DataState = Network.WebAPI.Response.MissionDataCheck_DataList.DataState;
 
 namespace Scenario
 {

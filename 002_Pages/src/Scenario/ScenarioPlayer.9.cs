@@ -14,7 +14,6 @@ namespace Scenario
 
 	using UniRx;
 
-	using UI.CommonComponent;
 
 	using Container = Container;
 

@@ -6,9 +6,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using UniRx;
-using Scenario.Parser;
-using Scenario.Script;
-using Scenario.Loader;
 using PMath;
 using IO;
 
@@ -29,7 +26,7 @@ namespace Scenario
         {
             // With the loading effect on, loading switches to OS priority. With it off, loading
             // runs at background priority.
-            IO.Loader.LoadingPriority = enabled.Bool ? IO.Loader.LoadingPriorityType.OS : IO.Loader.LoadingPriorityType.BG;
+            IO.Loader.LoadingPriority = enabled.Bool ? IO.Loader.LoadingPriorityType.High : IO.Loader.LoadingPriorityType.Low;
             // Any running loading effect is disposed before a new one starts, so at most one is
             // alive at a time.
             if( loadHdl_ != null ) { loadHdl_.Dispose(); loadHdl_ = null; }

@@ -1,18 +1,12 @@
 namespace Scenario
 {
-    using Action.PhysicsSimulator;
-    using AliceModule;
     using BestHTTP;
     using Common;
     using Common.Avatar;
     using Common.KiteScript;
-    using Common.LoadingEffect;
-    using Common.Keyboard;
     using Ionic.Zlib;
     using PageCommon;
-    using PlayerInfo;
     using PMath;
-    using PMath.FrameCounter;
     using Sound;
     using Scenario.Character;
     using Scenario.DynamicAccessory;

@@ -255,7 +255,7 @@ namespace Scenario {
 			// time the effect is shown.
 			IO.Loader.LoadingPriority = enabled.Bool
 				? IO.Loader.LoadingPriorityType.High
-				: IO.Loader.LoadingPriorityType.Normal;
+				: IO.Loader.LoadingPriorityType.Midlle;
 			// Any previous effect is disposed first, so repeated enables never stack two effects.
 			if(this.loadHdl_ != null) {
 				this.loadHdl_.Dispose();

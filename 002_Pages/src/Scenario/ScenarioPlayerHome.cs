@@ -5,9 +5,8 @@ using System.Linq;
 using System.Reflection;
 using Common.Avatar;
 using Common.KiteScript;
-using Common.LoadingEffect;
+using static Common.LoadingEffect;
 using Common.Toast;
-using Configs;
 using Container;
 using Diagnostics;
 using FunctionUtil;
@@ -33,6 +32,7 @@ using UnityEngine.UI;
 using UniRx;
 using WebApi.Decoder;
 using Avatar = Scenario.Character.Avatar;
+using AvatarBuilder = Common.Avatar.AvatarBuilder;
 
 namespace Scenario
 {

@@ -110,6 +110,7 @@ namespace Sound
 		}
 
 		public static IObservable<Unit> loadBGM(IEnumerable<string> musicIds) { return core_g.loadBGM(musicIds); }
+		public static void unloadBGM(IEnumerable<string> musicIds = null) { core_g.unloadBGM(musicIds); }
 		public static void pauseBGM(bool status) { core_g.pauseBGM(status); }
 		public static void setBGMVolume(float volume) { core_g.setBGMVolume(volume); }
 		public static void setBgmEnable(bool enable) { core_g.setBgmEnable(enable); }

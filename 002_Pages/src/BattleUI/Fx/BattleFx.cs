@@ -158,6 +158,9 @@ namespace BattleUI.Fx
 			GameOver,//ゲームオーバー演出(行動不能記念)
 			Retire,//演出入り
 			Retry,//リトライ
+			FailedTimeOver,
+			FailedAllKill,
+			FailedAllKillSync,
 		}
 
 		[SerializeField]

@@ -1,7 +1,6 @@
 using System;
-using BattleInput;
+using static BattleUI.BattleInput;
 using UI;
-using UI.SortieNew;
 using UniRx;
 using UnityEngine;
 

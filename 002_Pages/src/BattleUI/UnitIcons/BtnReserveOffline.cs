@@ -39,7 +39,7 @@ public class BtnReserveOffline : BtnReserveBase
 	{
 		base.setup(uiIndex);
 		// uiIndex 1 maps to Reserve3 and every other index to Reserve2.
-		BattleInput.ButtonType buttonType =(BattleInput.ButtonType)( uiIndex_==1 ?  BattleInput.ButtonType.Reserve3: BattleInput.ButtonType.Reserve2);
+		BattleInput.ButtonType buttonType =(BattleInput.ButtonType)( uiIndex_==1 ?  BattleInput.ButtonType.Change2: BattleInput.ButtonType.Change1);
 		BattleButtonSetupUtility.setupButton(btn_, onPush, buttonType );
 		BattleUICtrl.Instance.ButtonCtrl.addActionButton(btn_);
 		// 推進モード判定

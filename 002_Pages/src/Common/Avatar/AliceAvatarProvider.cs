@@ -677,8 +677,8 @@ namespace Common.Avatar
 
 		private void setupBattle()
 		{
-			this.shortWepSyncAnimMngList_ = this.shortWeaponList_.Select((wep) => new ShortWeaponPartsSyncAnimController(wep)).ToList();
-			this.longWepSyncAnimMngList_ = this.longWeaponList_.Select((wep) => new LongWeaponPartsSyncAnimController(wep)).ToList();
+			this.shortWepSyncAnimMngList_ = this.shortWeaponList_.Select((wep) => new ShortWeaponPartsSyncAnimController(wep, false)).ToList();
+			this.longWepSyncAnimMngList_ = this.longWeaponList_.Select((wep) => new LongWeaponPartsSyncAnimController(wep, false)).ToList();
 			this.armOptSyncAnimMngList_ = this.armAttachList_.Select((opt) => new OptionPartsSyncAnimController(opt, OptionPartsSyncAnimController.Category.Arm)).ToList();
 			this.legOptSyncAnimMngList_ = this.legAttachList_.Select((opt) => new OptionPartsSyncAnimController(opt, OptionPartsSyncAnimController.Category.Leg)).ToList();
 			this.vnrOptSyncAnimMngList_ = this.vernierList_.Select((vnr) => new OptionPartsSyncAnimController(vnr, OptionPartsSyncAnimController.Category.Vernier)).ToList();
@@ -1674,7 +1674,7 @@ namespace Common.Avatar
 			playAnimation(src, callBack, normalizedTime);
 		}
 
-		public void playAnimation(string name, System.Action callBack, float normalizedTime = float.NegativeInfinity)
+		public void playAnimation(string name, System.Action callBack = null, float normalizedTime = float.NegativeInfinity)
 		{
 			if (!this.gameObject.activeInHierarchy) {
 				return;
@@ -1719,7 +1719,7 @@ namespace Common.Avatar
 			playAnimationCrossFade(src, transitionDuration, callBack, normalizedTime);
 		}
 
-		public void playAnimationCrossFade(string name, float transitionDuration, System.Action callBack, float normalizedTime = float.NegativeInfinity)
+		public void playAnimationCrossFade(string name, float transitionDuration, System.Action callBack = null, float normalizedTime = float.NegativeInfinity)
 		{
 			if (!this.gameObject.activeInHierarchy) {
 				return;

@@ -45,6 +45,7 @@ namespace Common.Avatar
             Battle = 0,
             Organization,
             Home,
+            Other,
         }
 
         // ========================================

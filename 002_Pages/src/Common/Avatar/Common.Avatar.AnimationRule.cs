@@ -187,6 +187,8 @@ namespace Common.Avatar
         {
             Normal,
             ActressNumber,
+            RandomMotion,
+            NormalStand,
         }
     }
 }

@@ -81,7 +81,7 @@ namespace Common.Avatar
             }
             else
             {
-                var body = m.Skins.Select(skin => skin.Skin);
+                var body = m.Skins.Select(skin => (Renderer)skin.Skin);
                 var palam = m.OtherSkins.Select(skin => (Renderer)skin);
                 var mesh = m.Meshes;
 

@@ -28,6 +28,7 @@ namespace Common.CatalogHolder
 		{
 			Simple	,
 			Detail	,
+			Normal	,
 		}
 
 	// ================================================================================ //

@@ -1,7 +1,7 @@
 namespace Common.OptionWin
 {
     using UnityEngine;
-    using UI;
+    using global::UI;
 
     /// <summary>
     /// One row of choice buttons; the current choice is shown by making its button

@@ -35,6 +35,12 @@ namespace Common.UI
             refreshVis();
         }
 
+        /// <summary>ボタンを出す・隠す（fast: 演出なしで即座に）</summary>
+        public void setActive(bool active, bool fast = false)
+        {
+            gameObject.SetActive(active);
+        }
+
         /// <summary>選択番号に合わせて表示を切り替える</summary>
         protected virtual void refreshVis()
         {

@@ -9,7 +9,7 @@ namespace Common.UniversalFader
 	/// UniversalFadeCtrl の画面を覆う量（alpha、0 で透明、1 で全面）を時間をかけて変える。
 	/// alpha は Cutoff の反転として渡す。
 	/// </summary>
-	public class UniversalFader : MonoBehaviourEx
+	public class UniversalFader : MonoBehaviourEx, global::Fx.IFader
 	{
 		public const float DEFAULT_SEC = 0.25f;
 		private const float THRESHOLD = 0.0001f;
@@ -60,6 +60,11 @@ namespace Common.UniversalFader
 			}
 			fading_ = fading(alpha_, targetAlpha, seconds, isRealTime, callback);
 			return StartCoroutine(fading_);
+		}
+
+		void global::Fx.IFader.play(bool tgtFaderVis, float seconds, Action onComplete)
+		{
+			play(tgtFaderVis ? 1f : 0f, seconds, onComplete);
 		}
 
 		/// <summary>isFadeOut なら画面を覆い、そうでなければ晴らす。終わると一度流れて完了する。</summary>

@@ -6,6 +6,8 @@ using StateMachineBase;
 using Common.Avatar;
 
 using Scenario.Character;
+using Avatar = Scenario.Character.Avatar;
+using AvatarBuilder = Common.Avatar.AvatarBuilder;
 
 namespace Scenario.AvatarAnimCtrl
 {

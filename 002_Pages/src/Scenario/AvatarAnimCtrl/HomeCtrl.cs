@@ -25,6 +25,10 @@ namespace Scenario.AvatarAnimCtrl
             ChangeCostume,
             FrameIn,
             FrameOut,
+            WalkBack2,
+            WalkIn,
+            VodBack2,
+            VodIn,
         }
 
         // シーンプレイヤー

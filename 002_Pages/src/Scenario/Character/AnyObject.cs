@@ -90,7 +90,7 @@ namespace Scenario.Character
                     obj.transform.SetParent(parentObj.transform, false);
 
                     // レイヤーが違うと描画されない
-                    Util.ChangeLayer(obj, parentObj.layer);
+                    global::Util.ChangeLayer(obj, parentObj.layer);
                 }
 
                 // オブジェクト

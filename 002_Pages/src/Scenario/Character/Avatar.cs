@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 using Common.Avatar;
+using AvatarBuilder = Common.Avatar.AvatarBuilder;
 
 using UniRx;
 
@@ -131,7 +132,7 @@ namespace Scenario.Character
                     // Plays the first registered state; with no states this passes null.
                     AvatarBuilder.AvatarProvider.playAnimation(AnimState.FirstOrDefault());
                     AvatarBuilder.AvatarProvider.transform.SetParent(node.transform, false);
-                    Util.ChangeLayer( AvatarBuilder.AvatarProvider.gameObject, node.layer );
+                    global::Util.ChangeLayer( AvatarBuilder.AvatarProvider.gameObject, node.layer );
 
                     // 輪郭線
                     AvatarBuilder.AvatarProvider.setOutLineWidth(1.2f);

@@ -2,7 +2,7 @@ namespace Scenario.MiniGame
 {
   using System.Collections.Generic;
 	using UnityEngine;
-	using Util;
+	using static Util;
 
   /// ミニゲームベース
 	public abstract class Base : MonoBehaviourEx

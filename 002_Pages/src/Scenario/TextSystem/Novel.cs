@@ -13,7 +13,7 @@ namespace Scenario.TextSystem {
     /// <summary>
     /// Multi-touch is on so any finger's short tap inside the area skips the typing.
     /// </summary>
-    InputSystem.FingerInput fInput_ = new InputSystem.FingerInput(enableMultiTouch: true);
+    InputSystem.FingerInput fInput_ = new InputSystem.FingerInput();
 
     public Novel() {
     }

@@ -3,7 +3,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Common.Log;
 
 namespace UnitCtrl.Skill {
 

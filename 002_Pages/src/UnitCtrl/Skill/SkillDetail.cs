@@ -23,13 +23,13 @@ namespace UnitCtrl.Skill
 			return pct * 0.01f;
 		}
 
-		/// <summary>What a value gains from pct percent and add: 200 with 10% and 5 gains 25.</summary>
+		/// <summary>What a value gains from a ratio pct (0.1 is +10%, as buff totals and SkillValueRange hold it) and add: 200 with 0.1 and 5 gains 25.</summary>
 		public static float calcPercentAdding(float value, float pct, float add)
 		{
-			return value * percentRatio(pct) + add;
+			return value * pct + add;
 		}
 
-		/// <summary>The value with its gain: 200 with 10% and 5 gives 225.</summary>
+		/// <summary>The value with its gain: 200 with 0.1 and 5 gives 225.</summary>
 		public static float calcTotalPercentAdding(float value, float pct, float add = 0.0f)
 		{
 			return value + calcPercentAdding(value, pct, add);

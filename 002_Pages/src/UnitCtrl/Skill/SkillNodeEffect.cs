@@ -3,7 +3,6 @@ using UnityEngine;
 namespace UnitCtrl.Skill
 {
 	using Common;
-	using MasterData;
 
 	//=========================================================================
 	public sealed class SkillNodeEffect

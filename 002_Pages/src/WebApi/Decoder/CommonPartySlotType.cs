@@ -6,5 +6,6 @@ namespace WebApi.Decoder
     public sealed class CommonPartySlotType : JsonSchemaBakedClassGenerator.BakedBase
     {
         public CommonPartySlotType(object yaml) : base(yaml) { }
+        public string UnitId => asMapString("unit_id");
     }
 }

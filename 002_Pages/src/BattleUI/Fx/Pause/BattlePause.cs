@@ -319,7 +319,7 @@ namespace BattleUI.Fx.Pause
 			// エフェクト後、撤退処理
 			BattleFxCtrl.Instance.startFx(
 				BattleFxCtrl.FxType.Retire,
-				onFinish: () =>
+				finishCallback: () =>
 				{
 					Common.AppTime.Instance.play();
 					Battle.Instance.setExitType( true, Battle.ExitActionType.Retire );
@@ -341,7 +341,7 @@ namespace BattleUI.Fx.Pause
 			// エフェクト後、リトライ処理
 			BattleFxCtrl.Instance.startFx(
 				BattleFxCtrl.FxType.Retry,
-				onFinish: () =>
+				finishCallback: () =>
 				{
 					Common.AppTime.Instance.play();
 					Battle.Instance.requestRetry( Battle.RetryActionType.PauseRetry );

@@ -2,7 +2,6 @@ namespace BattleUI.Fx.Pause
 {
 	using UnityEngine;
 	using UnityEngine.UI;
-	using Stage.Target;
 
 	public class ClearConditions : MonoBehaviourEx
 	{

@@ -86,11 +86,11 @@ namespace BattleUI.KeyBind.Edit {
 				a =>
 				{
 					// Closes with the animation when the window's own close handler is called.
-					a.close( isInstant: false );
+					a.close( false );
 				},
-				closeOnClick: false,
-				initToggle: false,
-				initializeOnCreated: ret => ( ret as AlreadyCheckWindow ).setup( parent, selectCodeName, alInfoLabel, onYes, onNo )
+				false,
+				false,
+				ret => ( ret as AlreadyCheckWindow ).setup( parent, selectCodeName, alInfoLabel, onYes, onNo )
 			);
 		}
 
@@ -117,12 +117,12 @@ namespace BattleUI.KeyBind.Edit {
 				// The callback runs before the window closes; each button closes the window after
 				// its callback.
 				onYes?.Invoke();
-				close( isInstant: false );
+				close();
 			} );
 			noBtn_.onClick.AddListener( () =>
 			{
 				onNo?.Invoke();
-				close( isInstant: false );
+				close();
 			} );
 		}
 	}

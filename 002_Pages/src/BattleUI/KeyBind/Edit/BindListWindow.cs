@@ -1,8 +1,9 @@
 using Common;
 using TexClusterForImage;
-using static BattleInput;
+using static BattleUI.BattleInput;
 using BattleUI.KeyBind.Edit.ScrollHolder;
 using UI;
+using FullscreenWindow = Common.FullscreenWindow;
 
 namespace BattleUI.KeyBind.Edit
 {

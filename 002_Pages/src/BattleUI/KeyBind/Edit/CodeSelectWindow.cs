@@ -1,5 +1,5 @@
 using System;
-using static BattleInput;
+using static BattleUI.BattleInput;
 using Sub.UI.SimpleWindow;
 using UI;
 using UnityEngine;
@@ -101,7 +101,7 @@ namespace BattleUI.KeyBind.Edit
 			{
 				return;
 			}
-			InputSystem.GameInput pad = InputSystem.GameInput.Instance;
+			InputSystem.GameInput pad = ServiceLocator<InputSystem.GameInput>.Instance;
 			if (this.editType_ == EditType.Joypad)
 			{
 				if (null == pad)

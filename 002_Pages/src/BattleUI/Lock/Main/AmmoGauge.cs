@@ -71,9 +71,9 @@ namespace BattleUI.Lock.Main
 			// Hides the gauge when any part of the chain is missing or the unit has no range mode
 			// or reload type.
 			if (playerActCtrl == null || shotCtrl == null ||
-				playerActCtrl.getUIRangeMode() == Btl.PlayerActionCtrl.UIRangeMode.NONE ||
+				playerActCtrl.getUIRangeMode() == PlayerActionCtrl.UIRangeMode.NONE ||
 				shotReloader == null ||
-				shotReloader.getReloadType() == Player.PlayerData.ReloadType.NONE) {
+				shotReloader.getReloadType() == Btl.ShotReloader.ReloadType.None) {
 				anim_.SetBool(Common.AnimNHash.Visible, false);
 				return;
 			}

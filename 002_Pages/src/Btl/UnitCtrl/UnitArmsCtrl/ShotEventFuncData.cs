@@ -8,7 +8,7 @@ namespace Btl.UnitCtrl.UnitArmsCtrl {
 		public UnitBase parent = null;
 		public ShotEvents.ShotEvent evt = null;
 		public BulletBase bullet = null;
-		public ShotTiming shotTiming = null;
+		public ShotTiming shotTiming = default;
 
 		public ShotEventFuncData( UnitBase parent, ShotEvents.ShotEvent evt, BulletBase bullet ) {
 			this.parent = parent;

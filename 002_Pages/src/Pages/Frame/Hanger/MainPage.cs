@@ -12,6 +12,10 @@ using Sound;
 using Diagnostics;
 using LoadingEffect = Common.LoadingEffect;
 using UserData;
+using Unit = UniRx.Unit;
+using UniversalFader = Common.UniversalFader;
+using AegisHeader = Common.AegisHeader;
+using TutorialMask = Common.TutorialMask;
 
 namespace Pages.Frame.Hanger
 {

@@ -21,7 +21,7 @@ using Pages.Frame.QuestTop.SubPages.UpdateTop;
 using Pages.Frame.QuestTop.SubPages.FestaTop;
 using Pages.Frame.QuestTop.SubPages.FestaScenaList;
 using Pages.Frame.QuestTop.SubPages.FestaChapList;
-using WebApi.Decoder.Api.Frontier.Top;
+using static WebApi.Decoder.Api.Frontier.Top;
 
 namespace Pages.Frame.QuestTop {
 	[AddComponentMenu("Pages/Frame/QuestTop/SubPageRoot")]

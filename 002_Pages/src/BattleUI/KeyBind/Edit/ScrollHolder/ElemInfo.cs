@@ -1,5 +1,5 @@
 using System;
-using Manager = BattleUI.KeyBind.Edit.Manager;
+using Manager = BattleUI.KeyBind.Manager;
 
 namespace BattleUI.KeyBind.Edit.ScrollHolder
 {

@@ -1,6 +1,6 @@
 using UI;
 using UnityEngine;
-using Manager = BattleUI.KeyBind.Edit.Manager;
+using Manager = BattleUI.KeyBind.Manager;
 
 namespace BattleUI.KeyBind.Edit.ScrollHolder
 {

@@ -231,7 +231,7 @@ namespace BattleUI.KeyBind.Edit.ScrollHolder
             elemInfo.param.setup(pad, key0, key1);
 
             // Managerにアサインする
-            Singleton<InputSystem.Manager>.Instance.assignParam((int)elemInfo.buttonType, elemInfo.param);
+            Singleton<Manager>.Instance.assignParam((int)elemInfo.buttonType, elemInfo.param);
 
             // ラベルを更新する
             this.padBtn_.setLabel(Manager.getDispPeripheralName(elemInfo.param.Pad.peripheral));

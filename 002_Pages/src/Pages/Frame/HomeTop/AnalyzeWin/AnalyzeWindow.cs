@@ -10,7 +10,10 @@ using WebApi.Decoder;
 using WebApi.Decoder.Api.Analyze;
 using UniRx;
 using Timer;
-using WebApi.Decoder.Api.Frontier.EndStage;
+using static WebApi.Decoder.Api.Frontier.EndStage;
+using CatalogHolder = Common.CatalogHolder;
+using GemShopWin = Common.GemShopWin;
+using NumericText = UI.NumericText;
 
 namespace Pages.Frame.HomeTop.AnalyzeWin
 {
@@ -1268,7 +1271,7 @@ namespace Pages.Frame.HomeTop.AnalyzeWin
 					() =>
 					{
 						return tutoM.showHitokoe_OLD("cbase_006_01",
-							"ANALYZE_KOE_30_1", "ANALYZE_KOE_30_2");
+							new string[]{"ANALYZE_KOE_30_1", "ANALYZE_KOE_30_2"});
 					})).Subscribe().AddTo(gameObject);
 		}
 

@@ -5,6 +5,7 @@ using UnityEngine.UI;
 using UniRx;
 using System.Collections.Generic;
 using TexClusterForImage;
+using Gauge = Pages.Frame.StageResult.SubPages.Gauge;
 
 namespace Pages.Frame.HomeTop.CfgMenu
 {	

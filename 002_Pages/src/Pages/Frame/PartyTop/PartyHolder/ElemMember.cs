@@ -11,7 +11,7 @@ using Common;
 using Common.SelectCatWin;
 using Common.Helper;
 using Common.CatalogIcon;
-using Common.Attribute;
+using static Common.Attribute;
 using Common.FestaAdvChara;
 
 using Mp = UI.NumericText.MultiParamController;

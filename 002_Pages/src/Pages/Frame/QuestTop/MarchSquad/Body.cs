@@ -245,7 +245,7 @@ namespace Pages.Frame.QuestTop.MarchSquad
 			}
 			else
 			{
-				Toast.Root.show(Toast.Mode.Normal, msg);
+				Common.Toast.Root.show(Common.Toast.Mode.Normal, msg);
 			}
 
 			// Recomputed after every tap, refused or not, so removing the last member disables

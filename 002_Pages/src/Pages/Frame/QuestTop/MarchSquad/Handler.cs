@@ -66,8 +66,8 @@ namespace Pages.Frame.QuestTop.MarchSquad
 					if (null == this.body_) return;
 					if (this.body_.IsEditMode)
 					{
-						Toast.Root.show(
-							Toast.Mode.Normal,
+						Common.Toast.Root.show(
+							Common.Toast.Mode.Normal,
 							Configs.getMessageStr("P_QUESTTOP_MSG_MARCH_PARTY_EDIT_CANCELL_TOAST"));
 					}
 					this.body_.editModeForceClose();

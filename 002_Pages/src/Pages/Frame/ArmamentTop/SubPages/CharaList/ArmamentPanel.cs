@@ -3,6 +3,8 @@ using UI;
 using UnityEngine;
 using Common;
 using UnityEngine.UI;
+using SelectCatWin = Common.SelectCatWin;
+using CatalogIcon = Common.CatalogIcon;
 
 namespace Pages.Frame.ArmamentTop.SubPages.CharaList {
 	public class ArmamentPanel : MonoBehaviourEx {

@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using UniRx;
 using UnityEngine;
 using UserData;
+using AvatarBuilder = Common.Avatar.AvatarBuilder;
 
 namespace Pages.Frame.GachaTop.SubPages.GachaView
 {

@@ -1,5 +1,5 @@
 using Common.CatalogHolder;
-using InputSystem.FingerInput;
+using static InputSystem.FingerInput;
 using Sub.UI.FastScrollHolder;
 using UnityEngine;
 using UserData;

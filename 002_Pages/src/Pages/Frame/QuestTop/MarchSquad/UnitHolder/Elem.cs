@@ -7,6 +7,8 @@ namespace Pages.Frame.QuestTop.MarchSquad.UnitHolder
 	using UnityEngine;
 	using Pages.Frame.QuestTop.SubPages.FrontierMap.March;
 	using Common.PageLayout.BaseHolders;
+	using FastScrollHolder = Sub.UI.FastScrollHolder;
+	using PlaceableScrollHolder = Sub.UI.PlaceableScrollHolder;
 	
 	/// <summary>
 	/// Scroll row for one stock slot; visuals live in ElemParam.

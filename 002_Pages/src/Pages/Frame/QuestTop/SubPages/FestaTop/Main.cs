@@ -17,7 +17,7 @@ namespace Pages.Frame.QuestTop.SubPages.FestaTop {
 	using Timer;
 	
 	[AddComponentMenu("Pages/Frame/QuestTop/SubPages/FestaTop/Main")]
-	public sealed class Main : SubPageBaseT<Main, Main.StaticParameters, object, object> {
+	public sealed class Main : SubPages.SubPageBaseT<Main, Main.StaticParameters, object, object> {
 		[SerializeField] private Animator mainAnim_;
 		[SerializeField] private RectTransform bodyRoot_;
 		[SerializeField] private UITextEx periodLbl_;
@@ -247,7 +247,7 @@ namespace Pages.Frame.QuestTop.SubPages.FestaTop {
 						Sound.Player.playBGM(fesTbl.getBgm(backableData_g.fesId));
 						// The prologue end callback restores the header, frame pages and fade, and
 						// only then begins the body.
-						AegisHeader.Root.Instance.IsVisible = true;
+						Common.AegisHeader.Root.Instance.IsVisible = true;
 						FramePageController.visibleAll();
 						Foreground.Instance.UniversalFader.play(0f, 0.25f, null, true);
 						AutoSafeAreaRectTransform.setForceSet9x16(return9x16);

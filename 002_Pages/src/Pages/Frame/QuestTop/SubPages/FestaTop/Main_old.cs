@@ -175,7 +175,7 @@ namespace Pages.Frame.QuestTop.SubPages.FestaTop {
 
 			scenaBtn_.onClick.AddListener(
 				() => onScena(backableData_g.fesId));
-			scenaAlMk_.setup(MiniAlertMark.Body.Mode.AlertMark);
+			scenaAlMk_.setup(Common.MiniAlertMark.Body.Mode.AlertMark);
 			scenaAlMk_.Body.amount = backableData_g.unreadSenaCnt;
 
 			btlBtn_.onClick.AddListener(

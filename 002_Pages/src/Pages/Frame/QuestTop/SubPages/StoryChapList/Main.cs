@@ -132,8 +132,7 @@ namespace Pages.Frame.QuestTop.SubPages.StoryChapList {
 					if (info.IsNotStart) {
 						Common.Toast.Root.show(
 							Common.Toast.Mode.Normal,
-							Configs.getMessageStr("P_QUESTTOP_MSG_SCHAP_NOT_START"),
-							isShort:false
+							Configs.getMessageStr("P_QUESTTOP_MSG_SCHAP_NOT_START")
 						);
 					}
 					else if (info.isFrontire) {

@@ -265,7 +265,7 @@ namespace Pages.Frame.QuestTop.SubPages.StorySecList
 							tutoM.showArrow(elem
 									, "MAIN_QUEST_SELECT_SEC"
 									, true
-									, Arrow.Mode.BlockAndNotTellTgt))
+									, Arrow.Mode.BlockAndNotTellTgt))(Unit.Default)
 							.SelectMany(_ => onSelect(elemInfo, onSelected))
 							.Do(_ =>
 							{
@@ -589,7 +589,7 @@ namespace Pages.Frame.QuestTop.SubPages.StorySecList
 								bool isOpenGooMoReviewSection = false;
 
 								ReviewTableAccessor reviewTableAccess = Singleton<ReviewTableAccessor>.Instance;
-								List<uint> saveIndexes = reviewTableAccess.HashKeys;
+								List<uint> saveIndexes = reviewTableAccess.HashKeys.ToList();
 
 								// A section is a review trigger when any review entry's Android
 								// target id equals it.
@@ -626,7 +626,7 @@ namespace Pages.Frame.QuestTop.SubPages.StorySecList
 									// newly opened chapter. A new chapter is not opened while a
 									// tutorial is shown.
 									tutoM.blockWaitSt(1 , ()=>
-													tutoM.showHitokoe_OLD("cbase_006_04" , new []{"FRONTIER_KOE_10_1","FRONTIER_KOE_10_2"}))
+													tutoM.showHitokoe_OLD("cbase_006_04" , new []{"FRONTIER_KOE_10_1","FRONTIER_KOE_10_2"}))(Unit.Default)
 											.SelectMany(tutoM.blockWaitSt(0.5))
 											.SelectMany(tutoM.blockWaitSt<Common.PageLayout.PageFooter>(
 													() => Common.TutorialMask.Root.Instance.showArrow(
@@ -639,7 +639,7 @@ namespace Pages.Frame.QuestTop.SubPages.StorySecList
 								else if(tutoRoot.isFinishedFlag("labo_top_unlock") && !tutoRoot.isFinishedFlag("labo_top_welcome") && Common.Suppression.Instance.isEnable(Common.Suppression.Mode.Party) && Common.Suppression.Instance.isEnable(Common.Suppression.Mode.Laboratory))
 								{
 									tutoM.blockWaitSt(1 , ()=>
-													tutoM.showHitokoe_OLD("cbase_004_01" , "MAINTENANCE_KOE_10_1"))
+													tutoM.showHitokoe_OLD("cbase_004_01" , "MAINTENANCE_KOE_10_1"))(Unit.Default)
 											.SelectMany(tutoM.blockWaitSt(0.5))
 											.SelectMany(tutoM.blockWaitSt<Common.PageLayout.PageFooter>(
 													() => Common.TutorialMask.Root.Instance.showArrow(

@@ -13,13 +13,13 @@ namespace Pages.Frame.QuestTop.SubPages.UpdateSecList
 	using WebApi.Decoder.Api.Quest;
 	using WebApi.Decoder;
 	using Caller = WebApi.Caller;
-	using ChapSecData = WebApi.Decoder.Api.Quest.GetSections.Result;
+	using ChapSecData = WebApi.Decoder.Api.Quest.GetSections.ResultType;
 	using TexCls = TexClusterForImage.ManagerRoot;
 	
 	/// <summary>
 	/// メインクラス.
 	/// </summary>
-	public sealed class Main : SubPageBaseT<Main, Main.StaticParameters, object, object>
+	public sealed class Main : SubPages.SubPageBaseT<Main, Main.StaticParameters, object, object>
 	{
 		[SerializeField]
 		private TexClusterForImage.ImageWithTexCluster banner_ = null;
@@ -222,7 +222,7 @@ namespace Pages.Frame.QuestTop.SubPages.UpdateSecList
 			
 			// Evaluated once when the page is set up. Later changes are not seen by the recommend
 			// button.
-			this.readyCheck_ = Config.BattleReadyCheck.evaluate();
+			this.readyCheck_ = BattleReadyCheck.evaluate();
 			this.holder_.setup(
 				null,
 				(info) => {
@@ -240,7 +240,7 @@ namespace Pages.Frame.QuestTop.SubPages.UpdateSecList
 						return;
 					} else
 					if (!info.isPlayable) {
-						Config.PlayableCheck.openErrorWin(null);
+						PlayableCheck.openErrorWin(null);
 						return;
 					} else
 					if (Common.TimeG.ExpireChecker.isExpire(info.expireAt)) {

@@ -18,7 +18,7 @@ namespace Pages.Frame.QuestTop.SubPages.UpdateTop
 	/// <summary>
 	/// メインクラス.
 	/// </summary>
-	public sealed class Main : SubPageBaseT<Main, Main.StaticParameters, object, object>
+	public sealed class Main : SubPages.SubPageBaseT<Main, Main.StaticParameters, object, object>
 	{
 		[SerializeField]
 		private Holder.ScrollHolder holder_ = null;
@@ -155,7 +155,7 @@ namespace Pages.Frame.QuestTop.SubPages.UpdateTop
 		public void setup(
 			Action<QuestType, uint, uint> onSelected)
 		{
-			this.readyCheck_ = Config.BattleReadyCheck.evaluate();
+			this.readyCheck_ = BattleReadyCheck.evaluate();
 			
 			this.holder_.setup(
 				this.texManager_,

@@ -45,7 +45,7 @@ namespace Pages.Frame.ArmamentTop.SubPages.ScenarioList.Holder
 			isNewRoot_.SetActive(elemInfo.IsNew);
 			disableRoot_.SetActive(!isOpen);
 			enableRoot_.SetActive(isOpen);
-			artImage_.load(elemInfo.btnImage, elemInfo.btnImage);
+			image_.load(elemInfo.btnImage, elemInfo.btnImage);
 			if (!isOpen)
 			{
 				var message = Singleton<MessageTableAccessor>.InstanceOrNull;

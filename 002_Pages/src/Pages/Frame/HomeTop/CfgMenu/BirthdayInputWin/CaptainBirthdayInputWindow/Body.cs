@@ -33,11 +33,11 @@ namespace Pages.Frame.HomeTop.CfgMenu.BirthdayInputWin.CaptainBirthdayInputWindo
 			SimpleWindow.create(
 				parent ?? FramePageController.WindowRoot,
 				"CaptainBirthdayInputWindow",
-				screenRate: new Vector2(678f, 694.4f),
+				size: new Vector2(678f, 694.4f),
 				fadeInAnim: Sub.UI.SimpleWindow.FadingObject.FadeInAnim.ZoomOut1,
 				fadeOutAnim: Sub.UI.SimpleWindow.FadingObject.FadeOutAnim.ZoomOut1,
-				onClickedBackground: a => {
-					a.close(false, onClose: win => {
+				backButtonCallback: a => {
+					a.close(false, closedCallback: win => {
 						if (onClose != null) {
 							// Cancelling by tapping the background reports the same result as the
 							// close button.
@@ -45,9 +45,7 @@ namespace Pages.Frame.HomeTop.CfgMenu.BirthdayInputWin.CaptainBirthdayInputWindo
 						}
 					});
 				},
-				captureScreen: false,
-				unloadAssetBundleOnClosed: false,
-				onCreated: ret => {
+				onLoaded: ret => {
 					((Body)ret).setup(defMonth, defDay, onClose);
 				});
 		}

@@ -8,9 +8,9 @@ using UI;
 using WebApi.Decoder;
 
 [AddComponentMenu("Pages/Frame/QuestTop/SubPages/FestaTop/Bodies/Normal/Root")]
-public sealed class Root : Base {
-	[SerializeField] private NumericText.Root totalPtLbl_;
-	[SerializeField] private NumericText.Root nextPtLbl_;
+public sealed class Root : Bodies.Base {
+	[SerializeField] private UI.NumericText.Root totalPtLbl_;
+	[SerializeField] private UI.NumericText.Root nextPtLbl_;
 	[SerializeField] private GameObject nextPtRoot_;
 	[SerializeField] private UITextEx nextDtLbl_;
 	[SerializeField] private GameObject nextDtRoot_;

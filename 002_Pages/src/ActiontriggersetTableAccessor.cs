@@ -1,0 +1,9 @@
+using MsgPackTable;
+
+public class ActiontriggersetTableAccessor : ActiontriggersetTableAccessorBase
+{
+	public ActiontriggersetTableAccessor()
+		: base("actiontriggerset", false)
+	{
+	}
+}

@@ -1,0 +1,9 @@
+namespace BattleUI.DropItem
+{
+	/// <summary>
+	/// ドロップアイテム一覧：その他のアイテム
+	/// </summary>
+	public class OthersHolder : Holder
+	{
+	}
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// 所持メモカ.
+/// </summary>
+public sealed partial class UserStatus
+{
+	public UserData.MemocaList memocaList = new UserData.MemocaList();
+}

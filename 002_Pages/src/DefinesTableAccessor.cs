@@ -15,6 +15,7 @@ public class DefinesTableAccessor : DefinesTableAccessorBase
 	public bool eyeglassLensReflection { get { return getBool("eyeglassLensReflection"); } }
 	public float multiHostSleepTime { get { return (float)getDouble("multiHostSleepTime"); } }
 	public int qualityMax { get { return (int)getLong("qualityMax"); } }
+	public float materialExpRate { get { return (float)getDouble("materialExpRate"); } }
 	public float spSkillMusicFadeDefaultTime { get { return (float)getDouble("spSkillMusicFadeDefaultTime"); } }
 	public float spSkillMusicFadeStopTime { get { return (float)getDouble("spSkillMusicFadeStopTime"); } }
 	public float spSkillMusicForceStopTime { get { return (float)getDouble("spSkillMusicForceStopTime"); } }
@@ -45,6 +46,8 @@ public class DefinesTableAccessor : DefinesTableAccessorBase
 	public float battleScoreReasonHitDamage { get { return (float)getDouble("battleScoreReasonHitDamage"); } }
 	public float battleScoreReasonZeroStamina { get { return (float)getDouble("battleScoreReasonZeroStamina"); } }
 	public float battleScoreReasonHitBulletRatio { get { return (float)getDouble("battleScoreReasonHitBulletRatio"); } }
+	/// <summary>Scale of the actress points a battle gives, by rarity (index 0 is rarity 1).</summary>
+	public ParameterTable.IArray<double> actressPointScalesByRarity { get { return getDoubleArray("actressPointScalesByRarity"); } }
 
 	/// <summary>
 	/// Loads the "defines" table, not from Resources.

@@ -1,6 +1,6 @@
 using MsgPackTable;
 
-public class Equipment_RecipeTableAccessor : Equipment_RecipeTableAccessorBase
+public class Equipment_RecipeTableAccessor : Equipment_RecipeTableAccessorBase, IsOpenAccessor
 {
 	public static Equipment_RecipeTableAccessor Instance { get { return Singleton<Equipment_RecipeTableAccessor>.Instance; } }
 	/// <summary>

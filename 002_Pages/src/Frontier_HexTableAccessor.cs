@@ -9,4 +9,30 @@ public class Frontier_HexTableAccessor : Frontier_HexTableAccessorBase
 		: base(name, false)
 	{
 	}
+
+	public enum HexType
+	{
+		Normal,
+		Enemy,
+		Boss,
+		Rare,
+		Scenario,
+		Bonus,
+		Heal,
+		MiniGame,
+		Endless,
+		PowUpEne,
+		PowUpAct,
+		PowUpRwd,
+		PowDwnEne,
+		PowDwnAct,
+		PowDwnRwd,
+	}
+
+	public enum TermType
+	{
+		None,
+		Start,
+		End,
+	}
 }

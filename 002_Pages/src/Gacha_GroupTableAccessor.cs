@@ -10,4 +10,12 @@ public class Gacha_GroupTableAccessor : Gacha_GroupTableAccessorBase
 		: base("gacha_group", false)
 	{
 	}
+
+	/// <summary>おまけ（attachment）を付ける条件</summary>
+	public enum AttachmentBehavior : byte { None = 0, Always = 1, WhenDup = 2 }
+
+	public new AttachmentBehavior getAttachmentBehavior(uint keyHash)
+	{
+		return (AttachmentBehavior)base.getAttachmentBehavior(keyHash);
+	}
 }

@@ -1,4 +1,4 @@
-public class Weapon_RecipeTableAccessor : MsgPackTable.Weapon_RecipeTableAccessorBase
+public class Weapon_RecipeTableAccessor : MsgPackTable.Weapon_RecipeTableAccessorBase, IsOpenAccessor
 {
 	public static Weapon_RecipeTableAccessor Instance { get { return Singleton<Weapon_RecipeTableAccessor>.Instance; } }
 	public Weapon_RecipeTableAccessor()

@@ -124,6 +124,11 @@ namespace GameServer
                 case "api/v2/quest/get_sections":
                     result = map("chapters", new List<object>(), "sections", new List<object>(), "festa_unread_count", 0L);
                     break;
+                case "api/v2/dailymission/get_missions":
+                case "api/v2/achievement/get_missions":
+                    // The mission window's lists: this server holds no missions.
+                    result = map("missions", new List<object>());
+                    break;
                 case "apidebug/v2/server/error":
                     status = 500;
                     return null;

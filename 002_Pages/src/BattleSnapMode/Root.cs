@@ -39,7 +39,7 @@ namespace BattleSnapMode
 
 		//プロパティ
 		public static bool EnableHighResoRend {
-			get { return AppInfo.SystemMemorySizeType != AppInfo.MemorySizeType.UnderSpec &&
+			get { return AppInfo.SystemMemorySizeType != AppInfo.MemorySizeType.VeryLow &&
 														AppInfo.SystemMemorySizeType != AppInfo.MemorySizeType.Low; }
 		}
 

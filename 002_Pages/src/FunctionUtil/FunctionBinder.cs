@@ -271,6 +271,7 @@ public class FunctionBinder
 	public void bindSA(string name, Proxy010.FType f) { regist(name, new Proxy010(f)); }
 	public void bindSA(string name, Proxy10.FType f) { regist(name, new Proxy10(f)); }
 	public void bindSA(string name, Proxy11.FType f) { regist(name, new Proxy11(f)); }
+	public void bindSA1r(string name, Proxy11.FType f) { regist(name, new Proxy11(f)); }
 	public void bindSA(string name, Proxy12.FType f) { regist(name, new Proxy12(f)); }
 	public void bindSA(string name, Proxy13.FType f) { regist(name, new Proxy13(f)); }
 	public void bindSA(string name, Proxy14.FType f) { regist(name, new Proxy14(f)); }

@@ -12,6 +12,16 @@ namespace PMath
 			this.y = y;
 		}
 
+		public static Int2 operator -(Int2 a, Int2 b)
+		{
+			return new Int2(a.x - b.x, a.y - b.y);
+		}
+
+		public int normSq()
+		{
+			return x * x + y * y;
+		}
+
 		public override string ToString()
 		{
 			return "(" + x + ", " + y + ")";

@@ -9,7 +9,7 @@ namespace PMath
 	/// </summary>
 	public static class NTween
 	{
-		public static UniRx.IObservable<float> tweenAsObservable(float duration, float from, float to, NTweener.TweenerFunc func)
+		public static UniRx.IObservable<float> tweenAsObservable(this float duration, float from, float to, NTweener.TweenerFunc func)
 		{
 			return rateAsObservable(duration).Select(r => func(from, to, r));
 		}

@@ -76,7 +76,7 @@ namespace Pages
 						// The hip point is shifted 0.07 along the hip's own local x axis, so the
 						// offset turns with the hip.
 						HipWPos = hipTrans_.position + HipWRot * new Vector3(-0.07f, 0f, 0f);
-						if(AppInfo.SystemMemorySizeType == UnitySystemConsts.MemorySizeType.Lew)
+						if(AppInfo.SystemMemorySizeType == AppInfo.MemorySizeType.Low)
 						{
 							RegularGarbageCollector.unloadResources(()=>{});
 						}

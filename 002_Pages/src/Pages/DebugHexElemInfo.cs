@@ -39,7 +39,7 @@ namespace Pages
                 this.desc = Configs.getMessageStr(hexTbl.getDesc(id));
                 this.posX = hexTbl.getX(id);
                 this.posY = hexTbl.getY(id);
-                this.type = hexTbl.getHexType(id);
+                this.type = (Frontier_HexTableAccessor.HexType)hexTbl.getHexType(id);
                 // Premise hexes are stored as hashes in the table and are turned back into string
                 // keys here, so they can be matched against map keys.
                 this.premiseHex = hexTbl.getPremiseHex(id).Select(i => hexTbl.getKeyFromHash(i)).ToArray();

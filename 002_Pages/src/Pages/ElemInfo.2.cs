@@ -46,7 +46,7 @@ namespace Pages
                         {
                             // In upgrade mode only the level cap matters; recipe lists and
                             // favourite or equipped flags are ignored.
-                            if (mode_ == Main.Mode.Upgrade)
+                            if (mode_ == Main.Mode.Strengthen)
                             {
                                 return !isLvMax();
                             }

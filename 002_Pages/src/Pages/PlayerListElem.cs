@@ -112,11 +112,11 @@ namespace Pages
                     [Serializable]
                     private class AttriParam
                     {
-                        public NumericText.Root          baseParam;
-                        public NumericText.Root      attrParam;
-                        public AttrIcon.Handler      attrIcon;
+                        public UI.NumericText.Root          baseParam;
+                        public UI.NumericText.Root      attrParam;
+                        public Common.AttrIcon.Handler      attrIcon;
 
-                        public void setup(AttrTextColor.Handler attrTextColor, uint id, int baseValue, Helper.CalcCharacterParameter.AttrParam.Info attrInfo)
+                        public void setup(Common.AttrTextColor.Handler attrTextColor, uint id, int baseValue, Common.Helper.CalcCharacterParameter.AttrParam.Info attrInfo)
                         {
                             baseParam.setValue(baseValue, false);
 
@@ -142,7 +142,7 @@ namespace Pages
                     [Serializable]
                     private class Gear
                     {
-                        public CatalogIcon.AutoHandler icon;
+                        public Common.CatalogIcon.AutoHandler icon;
                         public GameObject add;
                         public UIGraphicPointerInsideChecker detailBtnPIC;
                     }
@@ -165,7 +165,7 @@ namespace Pages
                     [SerializeField]
                     private UIGraphicPointerInsideChecker kickBtnPIC_;
                     [SerializeField]
-                    private CatalogIcon.AutoHandler charaIcon_;
+                    private Common.CatalogIcon.AutoHandler charaIcon_;
                     [SerializeField]
                     private UIGraphicPointerInsideChecker charaDetailBtnPIC_;
                     [SerializeField]

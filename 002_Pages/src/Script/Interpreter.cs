@@ -353,7 +353,7 @@ namespace Script
 			}
 
 			XmlDocument importDoc = null;
-            if (Configs.ScriptLoadTarget == Configs.ScriptLoadTargetType.GameProgram)
+            if (Configs.ScriptLoadTarget != Configs.LoadTarget.Local)
             {
                 //text assetのロード
                 var scriptEnumerator = loadFile_g(prefix, prefix);
@@ -490,7 +490,7 @@ namespace Script
 
 			BlowFishCS.BlowFish blowFish = new BlowFishCS.BlowFish (agree_str);
 
-            if (Configs.ScriptLoadTarget == Configs.ScriptLoadTargetType.GameProgram)
+            if (Configs.ScriptLoadTarget != Configs.LoadTarget.Local)
             {
                 //text assetのロード
                 var scriptEnumerator = loadFile_g(prefix, prefix);

@@ -83,6 +83,17 @@ namespace Script {
 			variables_[key] = value;
 		}
 
+		/// <summary>
+		/// This scope's own value only, without the parent lookup of getVariable.
+		/// </summary>
+		public object getVariables(string key) {
+			return variables_[key];
+		}
+
+		public void setVariables(string key, object value) {
+			variables_[key] = value;
+		}
+
 		public Functions.Proxy getFuncsiton(string key, bool needRreturnValue, int argc) {
 			// Functions are found by name, whether they return a value, and argument count, so
 			// overloads are kept apart.

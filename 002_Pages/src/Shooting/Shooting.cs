@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 using IO;
-using Configs;
+using static Configs;
 using UniRx;
 using Sound;
 using Timer;
@@ -80,8 +80,7 @@ namespace Shooting
 
             // The callbacks are stored only once the prefab has loaded and been created; disposing
             // before that stops the load, and isExist stays true.
-            disposable.Disposable = AssetPathConverter.convertAssetBundlePathAsync("sgm_0001", false)
-                .loadAssetBundleAsync(null, false)
+            disposable.Disposable = IO.AsyncAssetLoader.loadAssetBundleAsync(AssetPathConverter.convertAssetBundlePathAsync("sgm_0001", false), null, false)
                 .loadAsync<GameObject>("Shooting")
                 .Subscribe((GameObject prefab) => {
                     var inst = GameObject.Instantiate(prefab);

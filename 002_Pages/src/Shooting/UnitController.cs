@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using BrivoLin.Geometory;
 using Shooting.Unit.Character;
 using UnityEngine;
 

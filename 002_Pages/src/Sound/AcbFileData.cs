@@ -198,7 +198,7 @@ namespace Sound
             return Observable.Create<Unit>( obs =>
             {
                 // ロードしたいリソースを任意のバッファに確保し、バイナリを渡す
-                Configs.Excel.ExcelManager.getInstance().assetManager.getBundle(path, acbName, (TextAsset data) =>
+                SceneResources.loadAsync<TextAsset>(path, acbName).Subscribe((TextAsset data) =>
                 {
                     acbAssetData_ = data;
                     acbBin_ = data.bytes;

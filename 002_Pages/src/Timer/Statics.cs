@@ -83,7 +83,7 @@ namespace Timer
             return jpTimeStr2JPTime(timeStr);
         }
 
-        public static int getAge(DateTimeOffset birthDay, DateTimeOffset today)
+        public static int getAge(this DateTimeOffset birthDay, DateTimeOffset today)
         {
             birthDay = getLocalTime(birthDay);
             today = getLocalTime(today);

@@ -193,6 +193,14 @@ namespace UserData
         #region ##### メソッド #####
 
         protected abstract LvData getBaseParamFromLevelCore(uint id, int lv, int upgCnt, long exp, uint[] psvSkl, short quality);
+
+        /// <summary>
+        /// The parameters this item would have at another level, without changing it.
+        /// </summary>
+        public LvData getBaseParamFromLevel(int lv, int upgCnt, short quality)
+        {
+            return getBaseParamFromLevelCore(Id, lv, upgCnt, 0, LvData.PsvSkills, quality);
+        }
         #endregion
 
 

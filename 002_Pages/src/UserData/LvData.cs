@@ -73,6 +73,14 @@ namespace UserData
 			quality_ = quality;
 		}
 
+		/// <summary>
+		/// Replaces the passive skills with the ones a level-up returned (none when null).
+		/// </summary>
+		public void resetParam(uint[] psvSkill = null)
+		{
+			psvSkills_ = psvSkill ?? Container.Statics.empAry<uint>();
+		}
+
 		#endregion
 
 		#region ##### Encode Decort #####

@@ -147,7 +147,7 @@ namespace Common.CatalogHolder
 		/// <summary>
 		/// Elementを追加する
 		/// </summary>
-		public void push(ElemInfo info)
+		public virtual void push(ElemInfo info)
 		{
 			for (InnerElemData elemData=elemDatasFirst_ ; elemData!=null ; elemData=elemData.NextElem)
 			{
@@ -284,6 +284,22 @@ namespace Common.CatalogHolder
 	/// </summary>
 	protected void showElemDetailWin(InnerElemData elemData)
 	{
+		ElemInfo info = elemData.Info;
+		if (!openElemDetailWin(texMngr_, info))
+			return;
+
+		// The new mark is cleared only after a window was requested; setOld returning true means
+		// it changed, and only then is the element redrawn.
+		if (ShowNewMark && UserStatus.Instance.newMarkData.setOld(info.CatId))
+		{
+			var elem = (Elem)elemData.GameObject;
+			elem?.refreshParam();
+		}
+	}
+
+	// The detail window by category; false where none opens. ScrollHoldersRoot.showElemDetailWin shares it.
+	internal static bool openElemDetailWin(TexClusterForImage.ManagerRoot texMngr, ElemInfo info)
+	{
 		// ルートをさかのぼって親をさがす
 		var	root = Common.FullscreenWindow.RootFrame.AllRoots.FirstOrDefault();
 		var	rt = (RectTransform)root?.rectTransform?.parent;
@@ -292,10 +308,9 @@ namespace Common.CatalogHolder
 		// instead.
 		var window = rt ?? Pages.FramePageController.WindowRoot;
 		
-		ElemInfo info = elemData.Info;
 		// An id of 0 opens no window and leaves the new mark as it is.
 		if (info.id==0)
-			return;		
+			return false;		
 
 		var line = Singleton<CatalogTableAccessor>.Instance.get(info.id);
 
@@ -304,7 +319,7 @@ namespace Common.CatalogHolder
 		case CatalogTableAccessor.Category.Character:		// キャラクター
 			// A character without charaData returns before the new mark is cleared.
 			if (info.charaData == null)
-				return;
+				return false;
 
 			Common.DetailWin.Chara.Body.create(window, info.charaData);
 			break;
@@ -322,15 +337,15 @@ namespace Common.CatalogHolder
 		case CatalogTableAccessor.Category.ExpTicket:				// 経験値チケット
 		case CatalogTableAccessor.Category.Ticket:					// チケット
 		case CatalogTableAccessor.Category.FestaPt:					// フェストポイント
-			ItemDetailWindow.create(window, texMngr_, info.CatId);
+			ItemDetailWindow.create(window, texMngr, info.CatId);
 			break;
 		case CatalogTableAccessor.Category.Material:      // 兵種で使用可能なマテリアル
-			MaterialDetailWindow.create(window, texMngr_, info.id);
+			MaterialDetailWindow.create(window, texMngr, info.id);
 			break;
 		case CatalogTableAccessor.Category.Costume:
 		case CatalogTableAccessor.Category.Accessory:
 			// 装備 : 共通情報
-			DetailWin.AcsCos.Body.create(window, texMngr_, info.id);
+			DetailWin.AcsCos.Body.create(window, texMngr, info.id);
 			break;
 		case CatalogTableAccessor.Category.WeaponS:        // 兵装(小)
 		case CatalogTableAccessor.Category.WeaponL:        // 兵装(大)
@@ -352,14 +367,7 @@ namespace Common.CatalogHolder
 			Diagnostics.Error.stop("invalid category:" + line.category, null);
 			break;
 		}
-
-		// The new mark is cleared only after a window was requested; setOld returning true means
-		// it changed, and only then is the element redrawn.
-		if (ShowNewMark && UserStatus.Instance.newMarkData.setOld(info.CatId))
-		{
-			var elem = (Elem)elemData.GameObject;
-			elem?.refreshParam();
-		}
+		return true;
 	}
 
 	}

@@ -36,7 +36,7 @@ namespace Common.PageLayout
 		private IEnumerator fading_;
 		private CanvasGroup group_;
 
-		public virtual void hide(bool isImmediate, bool fadeDirSign)
+		public virtual void hide(bool isImmediate, bool fadeDirSign = true)
 		{
 			hideCore(isImmediate, fadeDirSign);
 		}

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UI;
-using UI.Common;
 using UnityEngine;
 using UnityEngine.UI;
 using Common.PageLayout;
@@ -250,7 +249,7 @@ namespace Common.RewardWin {
                 "SYSTEM_MSG_TST_GET_ACTRESS_TITLE_FAN" :
                 "SYSTEM_MSG_TST_GET_ACTRESS_TITLE_TRUST"),
               arg2: aprt.getTargetValue(rewards[i].Id)),
-            promise: true);
+            withQueue: true);
         }
       }
     }
@@ -300,7 +299,7 @@ namespace Common.RewardWin {
             string.Format(mt.getMessage("TOAST_MSG_REWARDWIN_SMPL_TST"),
               mt.getMessage(cat.get(rwd.catalogId[i]).getName()),
               rwd.amount[i].ToString()),
-            promise: true);
+            withQueue: true);
         }
 
         // On the toast path the overflow check runs at once, since there is no close button to
@@ -328,11 +327,11 @@ namespace Common.RewardWin {
         new Vector2(678f, 694.4f),
         Sub.UI.SimpleWindow.FadingObject.FadeInAnim.ZoomOut1,
         Sub.UI.SimpleWindow.FadingObject.FadeOutAnim.ZoomOut1,
-        (_) => _.close(callback: (win) => {
+        (_) => _.close(closedCallback: (win) => {
           if (onClose != null) {
             openOverFlowWindow(rwd, onClose, parent, isRewardsUpdated);
           }
-        }, isForce: true),
+        }),
         false,
         false,
         (ret) => {
@@ -372,9 +371,9 @@ namespace Common.RewardWin {
         // instance and the next lookup overwrites it; it may still be non-null at the end.
         if (userStatus.characterList.TryGetValue(catId, out var chr)) {
           data = chr;
-        } else if ((data = userStatus.weaponList.getUnique(uniqId, fromLocal: false)) != null &&
+        } else if ((data = userStatus.weaponList.getUnique(uniqId, withError: false)) != null &&
                    wtab.containsKeyHash(catId)) {
-        } else if ((data = userStatus.equipmentList.getUnique(uniqId, fromLocal: false)) != null &&
+        } else if ((data = userStatus.equipmentList.getUnique(uniqId, withError: false)) != null &&
                    etab.containsKeyHash(catId)) {
         }
 
@@ -479,7 +478,7 @@ namespace Common.RewardWin {
             return true;
           });
       } else {
-        Toast.Root.show(Common.Toast.Mode.Normal, mt.getMessage(desc), promise: true);
+        Toast.Root.show(Common.Toast.Mode.Normal, mt.getMessage(desc), withQueue: true);
         cb?.Invoke();
       }
     }

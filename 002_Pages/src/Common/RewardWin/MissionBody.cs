@@ -204,7 +204,7 @@ namespace Common.RewardWin
 				{
 					holder_.push(new ElemInfo(
 						data.Rewards[i],
-						new ElemInfo.DetailInfo((isCurrent || isCleared), isCurrent)));
+						new ElemInfo.DetailInfo((isCurrent || isCleared), isCurrent, 0f, null)));
 				}
 			}
 			if (isCurrent)

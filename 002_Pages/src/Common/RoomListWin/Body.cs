@@ -5,7 +5,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UI;
 using Common.RoomListWin.Holder;
-using WebApi.RequestParams;
 using UniRx;
 using WebApi;
 using WebApi.Decoder.Api.Matching;

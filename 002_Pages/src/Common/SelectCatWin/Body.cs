@@ -267,7 +267,7 @@ namespace Common.SelectCatWin
 		}
 
 		private static CatalogTableAccessor.Line getCat(uint id)
-			=> Singleton<CatalogTableAccessor>.Instance[id];
+			=> Singleton<CatalogTableAccessor>.Instance.get(id);
 
 		private static string getMsg(string key)
 		{
@@ -849,7 +849,7 @@ namespace Common.SelectCatWin
 					// Changing one slot to a different series sends every other slot whose series
 					// no longer matches back to its default piece. The three slots checked are
 					// always the ones other than the slot being edited.
-					var aimArmaSeries = (this.lastSelInfo_.wepData ?? this.lastSelInfo_.equipData).Series;
+					var aimArmaSeries = ((UserData.Arma)this.lastSelInfo_.wepData ?? this.lastSelInfo_.equipData).Series;
 					if (listType_ == ListType.WeaponL)
 					{
 						ch1(aimArmaSeries);

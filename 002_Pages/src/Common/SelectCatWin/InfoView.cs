@@ -501,7 +501,7 @@ namespace Common.SelectCatWin
 
 					// getType is treated as 1-based, with 1 to 3 mapping to light, balance and
 					// heavy. Any other value would index outside the array.
-					type.text = equTypes[equTable.getType(id) - 1];
+					this.type.text = equTypes[equTable.getType(id) - 1];
 				}
 				else
 				{

@@ -74,7 +74,7 @@ namespace Common.SortFilterWin
 						if ( onBackBtn != null ) {
 							onBackBtn((Body)a.Body);
 						}
-						a.close(includeSound:true);
+						a.close(playSE:true);
 					},
 				false,
 				false,
@@ -156,7 +156,7 @@ namespace Common.SortFilterWin
 
 			this.closeBtn_.onClick.AddListener(
 				() => this.close(
-					includeSound:false
+					playSE:false
 				)
 			);
 
@@ -165,7 +165,7 @@ namespace Common.SortFilterWin
 					// The callback runs before close, so it still sees the current chunk settings.
 					submitButtonCallback(this);
 					this.close(
-						includeSound:false
+						playSE:false
 					);
 				}
 			);

@@ -491,34 +491,34 @@ namespace Common.SortFilterWin
 								if ( srcCategory == CatalogTableAccessor.Category.WeaponL ) {
 									cp = new Common.Helper.CalcCharacterParameter(
 										chara	: null,
-										equipA	: null,
-										equipL	: null,
-										weaponS	: null,
-										weaponL	: info.wepData
+										equA	: null,
+										equL	: null,
+										wepS	: null,
+										wepL	: info.wepData
 									);
 								} else if ( srcCategory == CatalogTableAccessor.Category.WeaponS ) {
 									cp = new Common.Helper.CalcCharacterParameter(
 										chara	: null,
-										equipA	: null,
-										equipL	: null,
-										weaponS	: info.wepData,
-										weaponL	: null
+										equA	: null,
+										equL	: null,
+										wepS	: info.wepData,
+										wepL	: null
 									);
 								} else if ( srcCategory == CatalogTableAccessor.Category.EquipA ) {
 									cp = new Common.Helper.CalcCharacterParameter(
 										chara	: null,
-										equipA	: info.equipData,
-										equipL	: null,
-										weaponS	: null,
-										weaponL	: null
+										equA	: info.equipData,
+										equL	: null,
+										wepS	: null,
+										wepL	: null
 									);
 								} else if ( srcCategory == CatalogTableAccessor.Category.EquipL ) {
 									cp = new Common.Helper.CalcCharacterParameter(
 										chara	: null,
-										equipA	: null,
-										equipL	: info.equipData,
-										weaponS	: null,
-										weaponL	: null
+										equA	: null,
+										equL	: info.equipData,
+										wepS	: null,
+										wepL	: null
 									);
 								} else if ( srcCategory == CatalogTableAccessor.Category.Character ) {
 									cp = new Common.Helper.CalcCharacterParameter( info.charaData );
@@ -562,100 +562,100 @@ namespace Common.SortFilterWin
 										} else if ( srcCategory == CatalogTableAccessor.Category.EquipA
 											|| srcCategory == CatalogTableAccessor.Category.EquipL
 										) {
-											result[(int)layoutSettingPerCategory.Category] |= cmpEquAttr( info.equipData, Attribute.Second.Atk_None );
+											result[(int)layoutSettingPerCategory.Category] |= cmpEquAttr( info.equipData, Attribute.Second.Normal );
 										} else if ( srcCategory == CatalogTableAccessor.Category.Character ) {
-											result[(int)layoutSettingPerCategory.Category] |= Singleton<Chara_BaseTableAccessor>.InstanceOrNull.getGoodAttr( cp.setting.chara.Id ) == (byte)Attribute.Second.Atk_None;
+											result[(int)layoutSettingPerCategory.Category] |= Singleton<Chara_BaseTableAccessor>.InstanceOrNull.getGoodAttr( cp.setting.chara.Id ) == (byte)Attribute.Second.Normal;
 										}
 										break;
 									case CategoryParam.AtrGravity:
 										if ( srcCategory == CatalogTableAccessor.Category.WeaponL ) {
-											result[(int)layoutSettingPerCategory.Category] |= cmpWepAttr( cp.Attr.infoL, Attribute.Second.Atk_Gravity );
+											result[(int)layoutSettingPerCategory.Category] |= cmpWepAttr( cp.Attr.infoL, Attribute.Second.Gravity );
 										} else if ( srcCategory == CatalogTableAccessor.Category.WeaponS ) {
-											result[(int)layoutSettingPerCategory.Category] |= cmpWepAttr( cp.Attr.infoS, Attribute.Second.Atk_Gravity );
+											result[(int)layoutSettingPerCategory.Category] |= cmpWepAttr( cp.Attr.infoS, Attribute.Second.Gravity );
 										} else if ( srcCategory == CatalogTableAccessor.Category.EquipA
 											|| srcCategory == CatalogTableAccessor.Category.EquipL
 										) {
-											result[(int)layoutSettingPerCategory.Category] |= cmpEquAttr( info.equipData, Attribute.Second.Atk_Gravity );
+											result[(int)layoutSettingPerCategory.Category] |= cmpEquAttr( info.equipData, Attribute.Second.Gravity );
 										} else if ( srcCategory == CatalogTableAccessor.Category.Character ) {
-											result[(int)layoutSettingPerCategory.Category] |= Singleton<Chara_BaseTableAccessor>.InstanceOrNull.getGoodAttr( cp.setting.chara.Id ) == (byte)Attribute.Second.Atk_Gravity;
+											result[(int)layoutSettingPerCategory.Category] |= Singleton<Chara_BaseTableAccessor>.InstanceOrNull.getGoodAttr( cp.setting.chara.Id ) == (byte)Attribute.Second.Gravity;
 										}
 										break;
 									case CategoryParam.AtrThunder:
 										if ( srcCategory == CatalogTableAccessor.Category.WeaponL ) {
-											result[(int)layoutSettingPerCategory.Category] |= cmpWepAttr( cp.Attr.infoL, Attribute.Second.Atk_Thunder );
+											result[(int)layoutSettingPerCategory.Category] |= cmpWepAttr( cp.Attr.infoL, Attribute.Second.Thunder );
 										} else if ( srcCategory == CatalogTableAccessor.Category.WeaponS ) {
-											result[(int)layoutSettingPerCategory.Category] |= cmpWepAttr( cp.Attr.infoS, Attribute.Second.Atk_Thunder );
+											result[(int)layoutSettingPerCategory.Category] |= cmpWepAttr( cp.Attr.infoS, Attribute.Second.Thunder );
 										} else if ( srcCategory == CatalogTableAccessor.Category.EquipA
 											|| srcCategory == CatalogTableAccessor.Category.EquipL
 										) {
-											result[(int)layoutSettingPerCategory.Category] |= cmpEquAttr( info.equipData, Attribute.Second.Atk_Thunder );
+											result[(int)layoutSettingPerCategory.Category] |= cmpEquAttr( info.equipData, Attribute.Second.Thunder );
 										} else if ( srcCategory == CatalogTableAccessor.Category.Character ) {
-											result[(int)layoutSettingPerCategory.Category] |= Singleton<Chara_BaseTableAccessor>.InstanceOrNull.getGoodAttr( cp.setting.chara.Id ) == (byte)Attribute.Second.Atk_Thunder;
+											result[(int)layoutSettingPerCategory.Category] |= Singleton<Chara_BaseTableAccessor>.InstanceOrNull.getGoodAttr( cp.setting.chara.Id ) == (byte)Attribute.Second.Thunder;
 										}
 										break;
 									case CategoryParam.AtrFire:
 										if ( srcCategory == CatalogTableAccessor.Category.WeaponL ) {
-											result[(int)layoutSettingPerCategory.Category] |= cmpWepAttr( cp.Attr.infoL, Attribute.Second.Atk_Fire );
+											result[(int)layoutSettingPerCategory.Category] |= cmpWepAttr( cp.Attr.infoL, Attribute.Second.Fire );
 										} else if ( srcCategory == CatalogTableAccessor.Category.WeaponS ) {
-											result[(int)layoutSettingPerCategory.Category] |= cmpWepAttr( cp.Attr.infoS, Attribute.Second.Atk_Fire );
+											result[(int)layoutSettingPerCategory.Category] |= cmpWepAttr( cp.Attr.infoS, Attribute.Second.Fire );
 										} else if ( srcCategory == CatalogTableAccessor.Category.EquipA
 											|| srcCategory == CatalogTableAccessor.Category.EquipL
 										) {
-											result[(int)layoutSettingPerCategory.Category] |= cmpEquAttr( info.equipData, Attribute.Second.Atk_Fire );
+											result[(int)layoutSettingPerCategory.Category] |= cmpEquAttr( info.equipData, Attribute.Second.Fire );
 										} else if ( srcCategory == CatalogTableAccessor.Category.Character ) {
-											result[(int)layoutSettingPerCategory.Category] |= Singleton<Chara_BaseTableAccessor>.InstanceOrNull.getGoodAttr( cp.setting.chara.Id ) == (byte)Attribute.Second.Atk_Fire;
+											result[(int)layoutSettingPerCategory.Category] |= Singleton<Chara_BaseTableAccessor>.InstanceOrNull.getGoodAttr( cp.setting.chara.Id ) == (byte)Attribute.Second.Fire;
 										}
 										break;
 									case CategoryParam.AtrIce:
 										if ( srcCategory == CatalogTableAccessor.Category.WeaponL ) {
-											result[(int)layoutSettingPerCategory.Category] |= cmpWepAttr( cp.Attr.infoL, Attribute.Second.Atk_Ice );
+											result[(int)layoutSettingPerCategory.Category] |= cmpWepAttr( cp.Attr.infoL, Attribute.Second.Ice );
 										} else if ( srcCategory == CatalogTableAccessor.Category.WeaponS ) {
-											result[(int)layoutSettingPerCategory.Category] |= cmpWepAttr( cp.Attr.infoS, Attribute.Second.Atk_Ice );
+											result[(int)layoutSettingPerCategory.Category] |= cmpWepAttr( cp.Attr.infoS, Attribute.Second.Ice );
 										} else if ( srcCategory == CatalogTableAccessor.Category.EquipA
 											|| srcCategory == CatalogTableAccessor.Category.EquipL
 										) {
-											result[(int)layoutSettingPerCategory.Category] |= cmpEquAttr( info.equipData, Attribute.Second.Atk_Ice );
+											result[(int)layoutSettingPerCategory.Category] |= cmpEquAttr( info.equipData, Attribute.Second.Ice );
 										} else if ( srcCategory == CatalogTableAccessor.Category.Character ) {
-											result[(int)layoutSettingPerCategory.Category] |= Singleton<Chara_BaseTableAccessor>.InstanceOrNull.getGoodAttr( cp.setting.chara.Id ) == (byte)Attribute.Second.Atk_Ice;
+											result[(int)layoutSettingPerCategory.Category] |= Singleton<Chara_BaseTableAccessor>.InstanceOrNull.getGoodAttr( cp.setting.chara.Id ) == (byte)Attribute.Second.Ice;
 										}
 										break;
 									case CategoryParam.AtrLight:
 										if ( srcCategory == CatalogTableAccessor.Category.WeaponL ) {
-											result[(int)layoutSettingPerCategory.Category] |= cmpWepAttr( cp.Attr.infoL, Attribute.Second.Atk_Light );
+											result[(int)layoutSettingPerCategory.Category] |= cmpWepAttr( cp.Attr.infoL, Attribute.Second.Light );
 										} else if ( srcCategory == CatalogTableAccessor.Category.WeaponS ) {
-											result[(int)layoutSettingPerCategory.Category] |= cmpWepAttr( cp.Attr.infoS, Attribute.Second.Atk_Light );
+											result[(int)layoutSettingPerCategory.Category] |= cmpWepAttr( cp.Attr.infoS, Attribute.Second.Light );
 										} else if ( srcCategory == CatalogTableAccessor.Category.EquipA
 											|| srcCategory == CatalogTableAccessor.Category.EquipL
 										) {
-											result[(int)layoutSettingPerCategory.Category] |= cmpEquAttr( info.equipData, Attribute.Second.Atk_Light );
+											result[(int)layoutSettingPerCategory.Category] |= cmpEquAttr( info.equipData, Attribute.Second.Light );
 										} else if ( srcCategory == CatalogTableAccessor.Category.Character ) {
-											result[(int)layoutSettingPerCategory.Category] |= Singleton<Chara_BaseTableAccessor>.InstanceOrNull.getGoodAttr( cp.setting.chara.Id ) == (byte)Attribute.Second.Atk_Light;
+											result[(int)layoutSettingPerCategory.Category] |= Singleton<Chara_BaseTableAccessor>.InstanceOrNull.getGoodAttr( cp.setting.chara.Id ) == (byte)Attribute.Second.Light;
 										}
 										break;
 									case CategoryParam.AtrCollapse:
 										if ( srcCategory == CatalogTableAccessor.Category.WeaponL ) {
-											result[(int)layoutSettingPerCategory.Category] |= cmpWepAttr( cp.Attr.infoL, Attribute.Second.Atk_Collapse );
+											result[(int)layoutSettingPerCategory.Category] |= cmpWepAttr( cp.Attr.infoL, Attribute.Second.Collapse );
 										} else if ( srcCategory == CatalogTableAccessor.Category.WeaponS ) {
-											result[(int)layoutSettingPerCategory.Category] |= cmpWepAttr( cp.Attr.infoS, Attribute.Second.Atk_Collapse );
+											result[(int)layoutSettingPerCategory.Category] |= cmpWepAttr( cp.Attr.infoS, Attribute.Second.Collapse );
 										} else if ( srcCategory == CatalogTableAccessor.Category.EquipA
 											|| srcCategory == CatalogTableAccessor.Category.EquipL
 										) {
-											result[(int)layoutSettingPerCategory.Category] |= cmpEquAttr( info.equipData, Attribute.Second.Atk_Collapse );
+											result[(int)layoutSettingPerCategory.Category] |= cmpEquAttr( info.equipData, Attribute.Second.Collapse );
 										} else if ( srcCategory == CatalogTableAccessor.Category.Character ) {
-											result[(int)layoutSettingPerCategory.Category] |= Singleton<Chara_BaseTableAccessor>.InstanceOrNull.getGoodAttr( cp.setting.chara.Id ) == (byte)Attribute.Second.Atk_Collapse;
+											result[(int)layoutSettingPerCategory.Category] |= Singleton<Chara_BaseTableAccessor>.InstanceOrNull.getGoodAttr( cp.setting.chara.Id ) == (byte)Attribute.Second.Collapse;
 										}
 										break;
 									case CategoryParam.AtrTheory:
 										if ( srcCategory == CatalogTableAccessor.Category.WeaponL ) {
-											result[(int)layoutSettingPerCategory.Category] |= cmpWepAttr( cp.Attr.infoL, Attribute.Second.Atk_Theory );
+											result[(int)layoutSettingPerCategory.Category] |= cmpWepAttr( cp.Attr.infoL, Attribute.Second.Theory );
 										} else if ( srcCategory == CatalogTableAccessor.Category.WeaponS ) {
-											result[(int)layoutSettingPerCategory.Category] |= cmpWepAttr( cp.Attr.infoS, Attribute.Second.Atk_Theory );
+											result[(int)layoutSettingPerCategory.Category] |= cmpWepAttr( cp.Attr.infoS, Attribute.Second.Theory );
 										} else if ( srcCategory == CatalogTableAccessor.Category.EquipA
 											|| srcCategory == CatalogTableAccessor.Category.EquipL
 										) {
-											result[(int)layoutSettingPerCategory.Category] |= cmpEquAttr( info.equipData, Attribute.Second.Atk_Theory );
+											result[(int)layoutSettingPerCategory.Category] |= cmpEquAttr( info.equipData, Attribute.Second.Theory );
 										} else if ( srcCategory == CatalogTableAccessor.Category.Character ) {
-											result[(int)layoutSettingPerCategory.Category] |= Singleton<Chara_BaseTableAccessor>.InstanceOrNull.getGoodAttr( cp.setting.chara.Id ) == (byte)Attribute.Second.Atk_Theory;
+											result[(int)layoutSettingPerCategory.Category] |= Singleton<Chara_BaseTableAccessor>.InstanceOrNull.getGoodAttr( cp.setting.chara.Id ) == (byte)Attribute.Second.Theory;
 										}
 										break;
 									default:

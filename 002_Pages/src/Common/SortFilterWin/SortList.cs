@@ -1072,7 +1072,7 @@ namespace Common.SortFilterWin {
 
         // The value compared is the actress points gained since the start: the current AP minus
         // the table's initial value. The actressList indexer must hold the actress id.
-        return UserStatus.Instance.actressList[id].AP - actAcc.getInitActressPoint(id);
+        return UserStatus.Instance.actressList[id].AP - (long)actAcc.getInitActressPoint(id);
       };
 
       return this.sortCore(a, b, asc, getActressPoint);
@@ -1108,7 +1108,7 @@ namespace Common.SortFilterWin {
             return 0;
         }
 
-        return UserStatus.Instance.actressList[id].AP - actAcc.getInitActressPoint(id);
+        return UserStatus.Instance.actressList[id].AP - (long)actAcc.getInitActressPoint(id);
       };
 
       return this.sortCore(a, b, asc, getActressPoint);

@@ -50,6 +50,8 @@ namespace Common.UI {
 			public Action<ElemBase> UpCallback { get; set; }
 			public Action<ElemBase> DragBeginCallback { get; set; }
 			public Action<ElemBase> DragEndCallback { get; set; }
+			/// <summary>false から始めさせない (固定の要素など)</summary>
+			public Func<ElemBase, bool> DragCheckCallback { get; set; }
 
 			/// <summary>canvas は画面座標の変換に使う (null ならカメラ無し)</summary>
 			public virtual void setup(Canvas canvas) {
@@ -89,6 +91,7 @@ namespace Common.UI {
 			/// <summary>他の要素をドラッグ中なら false (始めない)</summary>
 			public virtual bool dragStart(ElemBase elem) {
 				if (draggingElem_ != null && draggingElem_ != elem) return false;
+				if (DragCheckCallback != null && !DragCheckCallback(elem)) return false;
 				draggingElem_ = elem;
 				if (DragBeginCallback != null) DragBeginCallback(elem);
 				return true;

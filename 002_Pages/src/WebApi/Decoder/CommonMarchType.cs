@@ -20,7 +20,18 @@ namespace WebApi.Decoder
         public long? NextBonusScore { get { return AsMapAny.ContainsKey("next_bonus_score") ? asMapInteger("next_bonus_score") : (long?)null; } }
         public long ClearCount { get { return asMapInteger("clear_count"); } }
         public IList<CommonRewardType> ClearRewards { get { return AsMapAny.ContainsKey("clear_rewards") ? asMapArrayAny("clear_rewards").Select(i => i == null ? null : new CommonRewardType(i)).ToList() : null; } }
+        /// <summary>
+        /// この戦闘で加わったスコア (ヘックスの分とボーナス)
+        /// </summary>
+        public AdditionScoreType AdditionScore { get { return AsMapAny.ContainsKey("addition_score") && AsMapAny["addition_score"] != null ? new AdditionScoreType(AsMapAny["addition_score"]) : null; } }
         public TeamType Team { get { return AsMapAny.ContainsKey("team") && AsMapAny["team"] != null ? new TeamType(AsMapAny["team"]) : null; } }
+
+        public sealed class AdditionScoreType : JsonSchemaBakedClassGenerator.BakedBase
+        {
+            public AdditionScoreType(object yaml) : base(yaml) { }
+            public long HexScore { get { return asMapInteger("hex_score"); } }
+            public long BonusScore { get { return asMapInteger("bonus_score"); } }
+        }
 
         public sealed class TeamType : JsonSchemaBakedClassGenerator.BakedBase
         {

@@ -176,8 +176,8 @@ namespace Common.DetailWin.Armament
 				(data, 
 				nowSortPri++,
 				 (iswep)
-				 	? ElemInfo.Type.WeaponStatus
-				 	: ElemInfo.Type.EquipStatus
+				 	? ElemInfo.Type.WeaponSpec
+				 	: ElemInfo.Type.EquipSpec
 				)
 			);
 			holder_.push(new ElemInfo(ElemInfo.Type.Flavour, data.Id, nowSortPri++, false));

@@ -60,7 +60,7 @@ namespace Common.DetailWin.Chara
 					if (onClose != null) onClose();
 					sWin.close();
 				},
-				onCreate:(ret)=>{
+				onLoaded:(ret)=>{
 					((Body)ret).setup(texManager, data, isMine, onClose);
 				});
 		}

@@ -648,7 +648,7 @@ namespace Pages.Frame.BattleRoom
 			{
 				return;
 			}
-			if (info.type == PlayerList.ElemInfo.Type.Member)
+			if (info.type == PlayerList.ElemInfo.Type.User)
 			{
 				BRCtrl.requestSyncMainStatus(Pages.Frame.BattleRoom.BattleRoomController.SyncStatus.UserDetail);
 				Common.LoadingEffect.Handle hdl = Common.LoadingEffect.play(Common.LoadingEffect.Type.Connecting);
@@ -960,7 +960,7 @@ namespace Pages.Frame.BattleRoom
 		{
 			string normal = questType.SecTbl.getNormal(secId);
 			string questId = questType.LvTbl.getQuestId(normal);
-			UserStatus.Instance.battleSetting = new BattleStartSetting(isMulti: true, isLinkPersonality: false, questType.Index, new BattleStartSetting.QuestNmlInfo(questType.SecTbl.getKeyFromHash(secId), 1), 0, null, null, questId, 0, BRCtrl.Syncr.RoomPlayerSettings, BRCtrl.Syncr.UserInfos, null, questType.ChapTbl.getName(questType.SecTbl.getChapterId(secId)), questType.SecTbl.getName(secId), questType.StgTbl, 2, -1, -1, -1, -1, 0, 0, 5, isValidBlayb: false, isValidContiCompleteReward: false);
+			UserStatus.Instance.battleSetting = new BattleStartSetting(true, false, questType.Index, new BattleStartSetting.QuestNmlInfo(questType.SecTbl.getKeyFromHash(secId), 1), 0, null, null, questId, 0, BRCtrl.Syncr.RoomPlayerSettings, BRCtrl.Syncr.UserInfos, null, questType.ChapTbl.getName(questType.SecTbl.getChapterId(secId)), questType.SecTbl.getName(secId), questType.StgTbl, 2, -1, -1, -1, -1, 0, 0, 5, false, false);
 		}
 
 		private void onDisconnect(bool isHost, DisconnectType type, bool openDialog = true)

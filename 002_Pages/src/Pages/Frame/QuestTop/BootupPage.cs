@@ -148,8 +148,7 @@ namespace Pages.Frame.QuestTop {
                 uint nowQuestId = 0;
                 // Force and high-order quests are identified by map id; other quest types by
                 // section id.
-                if (nowBattleResult.questType == (int)BattleStartSetting.QuestType.Force || 
-                    nowBattleResult.questType == (int)BattleStartSetting.QuestType.HighOrder) {
+                if (nowBattleResult.questInfo is BattleStartSetting.QuestFroInfo) {
                     var  questInfo = nowBattleResult.questInfo as BattleStartSetting.QuestFroInfo;
                     if (questInfo != null) {
                         nowQuestId = StrId.cnv(questInfo.mapId);

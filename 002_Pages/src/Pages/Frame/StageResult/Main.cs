@@ -4,7 +4,6 @@ using Common.UniversalFader;
 using Debug = UnityEngine.Debug;
 using static Extensions;
 using Config;
-using Effect;
 using Pages.Frame.QuestTop;
 using UI;
 using UI.NumericText;
@@ -15,8 +14,6 @@ using Color = UnityEngine.Color;
 using Constants;
 using Object = System.Object;
 using PMath;
-using Effect.Trigger;
-using Effect.Presenter;
 
 namespace Pages.Frame.StageResult
 {

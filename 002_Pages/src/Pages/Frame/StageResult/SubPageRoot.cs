@@ -288,16 +288,16 @@ namespace Pages.Frame.StageResult
 				{
 					ParentPage.trans<QuestTopPage>(false, new QuestTop.BootupPage.BootupPageOpenParam(
 						QuestTop.SubPageRoot.FirstPageType.StorySecList, 
-						isAlreadyOpen:true,
-						isJumpBattle:true
+						true,
+						fromBtl:true
 					));
 				}
 				else if(quest == QuestType.SingleEvent)
 				{
 					ParentPage.trans<QuestTopPage>(false, new QuestTop.BootupPage.BootupPageOpenParam(
 						QuestTop.SubPageRoot.FirstPageType.EventSecList, 
-						isAlreadyOpen:true,
-						isJumpBattle:true
+						true,
+						fromBtl:true
 					));
 				}
 				else if(quest == QuestType.FrontierQuest || quest == QuestType.FrontierEvent
@@ -305,8 +305,8 @@ namespace Pages.Frame.StageResult
 				{
 					ParentPage.trans<QuestTopPage>(false, new QuestTop.BootupPage.BootupPageOpenParam(
 						QuestTop.SubPageRoot.FirstPageType.FrontierMap, 
-						isAlreadyOpen:true, 
-						isJumpBattle:false
+						true,
+						fromBtl:true
 					));
 				}
 				else
@@ -315,8 +315,8 @@ namespace Pages.Frame.StageResult
 					Diagnostics.Error.warn("invalid quest type:" + quest);
 					ParentPage.trans<QuestTopPage>(false, new QuestTop.BootupPage.BootupPageOpenParam(
 						QuestTop.SubPageRoot.FirstPageType.StoryTop, 
-						isAlreadyOpen:true,
-						dao:false
+						true,
+						fromBtl:true
 					));
 
 				}

@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
-using MiniGame;
+using Scenario.MiniGame;
 using UI;
 
 namespace Scenario.MiniGame.DragAction

@@ -1,8 +1,6 @@
-using SceneStateMachine;
 using UnityEngine;
 using UnityEngine.UI;
 using FunctionUtil;
-using Tween;
 using UI;
 
 namespace Scenario.MiniGame.DragPuzzle

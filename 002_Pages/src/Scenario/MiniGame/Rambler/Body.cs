@@ -3,7 +3,6 @@ using Common.UI;
 using PMath;
 using UniRx;
 using UnityEngine.UI;
-using Renvolor.Lib.Util;
 
 namespace Scenario.MiniGame.Rambler
 {
@@ -11,7 +10,7 @@ namespace Scenario.MiniGame.Rambler
 	/// scenarioから呼ぶメソッド
 	/// スクリプト名には必ず アンダーバー（ _ ）をつけてください。
 	/// </summary>
-	public class Body : Scenario.Base
+	public class Body : Scenario.MiniGame.Base
 	{
 		////////////////////////////////
 

@@ -8,7 +8,7 @@ namespace Scenario.MiniGame.TapAction
 	/// scenarioから呼ぶメソッド
 	/// スクリプト名には必ず アンダーバー（ _ ）をつけてください。
 	/// </summary>
-	public abstract class BodyBase : Scenario.Base
+	public abstract class BodyBase : Scenario.MiniGame.Base
 	{
 		////////////////////////////////
 

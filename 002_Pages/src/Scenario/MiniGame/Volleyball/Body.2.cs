@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using FunctionUtil;
-using Cute;
 using UnityEngine;
-using Constant;
 
 namespace Scenario.MiniGame.Volleyball
 {

@@ -3,9 +3,7 @@ using System.Linq;
 using System.Collections;
 using System.Collections.Generic;
 using FunctionUtil;
-using Cute;
 using UnityEngine;
-using Constant;
 
 namespace Scenario.MiniGame.Volleyball
 {

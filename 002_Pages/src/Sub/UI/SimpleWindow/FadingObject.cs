@@ -146,6 +146,8 @@ namespace Sub.UI.SimpleWindow
 			SlideRight1		= 1,
 			SlideRollUp1	= 2,
 			ZoomOut1		= 3,
+			fadeIn3			= 4,
+			ScaleUp			= 5,
 		};
 
 		public enum FadeOutAnim
@@ -154,6 +156,8 @@ namespace Sub.UI.SimpleWindow
 			SlideRight1		= 1,
 			SlideRollDown1	= 2,
 			ZoomOut1		= 3,
+			fadeOut3		= 4,
+			ScaleDown		= 5,
 		};
 
 		// =									=

@@ -64,8 +64,8 @@ namespace Common.ItemShop.CatalogList.BulkWin
                              // Closes the window without its close animation.
                              a.close( false ) ;
                            }, 
-                           isUseHeader        : false, 
-                           isUseAutoFrameClose: false,
+                           showCloseButton    : false, 
+                           showBodyFrame      : false,
                            // 以下、引き受け先の設定.
                            ( ret ) => {
                              ( ( Body )ret ).setup( texMngr, uid, max, data, callback ) ;

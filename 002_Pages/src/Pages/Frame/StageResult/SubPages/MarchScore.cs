@@ -3,7 +3,6 @@ using UnityEngine;
 using Common.PageLayout;
 using WebApi.Decoder;
 using Debug = UnityEngine.Debug;
-using Effect;
 using UI;
 using Config;
 using Color = UnityEngine.Color;

@@ -3,7 +3,6 @@ using Sound;
 using System.Collections;
 using System.Linq;
 using UI;
-using UIRoot;
 using UnityEngine;
 using UnityEngine.EventSystems;
 

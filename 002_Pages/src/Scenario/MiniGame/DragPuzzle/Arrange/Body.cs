@@ -5,11 +5,10 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
-using UIRoot;
 using UI;
 
 using Scenario.MiniGame.DragPuzzle.DragMove;
-using Configs;
+using static Configs;
 using IO;
 
 using FunctionUtil;

@@ -1,11 +1,9 @@
 using System.Collections;
 using PMath;
-using SceneStateMachine;
-using Tween;
 using UI;
+using FunctionUtil;
 using UnityEngine;
 using UnityEngine.UI;
-using Adv;
 
 namespace Scenario.MiniGame.DragPuzzle.Pipeline
 {

@@ -10,6 +10,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using PMath;
 using InputSystem;
+using Statics = PMath.Statics;
 using UI.NumericText;
 
 namespace Scenario.MiniGame.TapAction.DOA

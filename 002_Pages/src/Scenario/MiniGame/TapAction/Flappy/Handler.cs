@@ -2,7 +2,7 @@ using Diagnostics;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Util;
+using static Util;
 
 namespace Scenario.MiniGame.TapAction.Flappy
 {

@@ -14,7 +14,7 @@ namespace Scenario.MiniGame.TapAction.Flappy
         {
             // Fixed 480x880 target with a 16-bit depth buffer; the raw image is sized to match, so
             // pixels map 1:1.
-            rt_ = new RenderTexture(480, 880, 16, BriroVia.ARGB32);
+            rt_ = new RenderTexture(480, 880, 16, RenderTextureFormat.ARGB32);
             rt_.Create();
             renderCamera_.targetTexture = rt_;
             image_.texture = rt_;

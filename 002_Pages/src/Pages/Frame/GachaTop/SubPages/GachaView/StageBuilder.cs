@@ -7,6 +7,7 @@ using UniRx;
 using UnityEngine;
 using UserData;
 using AvatarBuilder = Common.Avatar.AvatarBuilder;
+using Unit = UniRx.Unit;
 
 namespace Pages.Frame.GachaTop.SubPages.GachaView
 {

@@ -7,6 +7,7 @@ namespace Pages.Frame.Laboratory.SubPages.Memoca {
 
 	using Common;
 	using Common.PageLayout;
+	using CatalogHolder = Common.CatalogHolder;
 	using UI;
 	using Core.PrefabNest;
 	using TexClusterForImage;

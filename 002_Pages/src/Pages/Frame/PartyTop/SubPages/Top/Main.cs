@@ -140,7 +140,7 @@ namespace Pages.Frame.PartyTop.SubPages.Top
       else if (isCossTutoState("main_1stPartyEdit"))
       {
         tutoChain = UniRx.Observable.ReturnUnit()
-          .SelectMany(tutoM.blockWaitSt(1, () => tutoM.showArrow(getPartyElem(1).get<UI.UIFlipButton>("CharaBase"), "MAIN_PARTY_2ND_MEMBER", isNext: false))) // 補充(2人目)ボタン押し
+          .SelectMany(tutoM.blockWaitSt(1, () => tutoM.showArrow(getPartyElem(1).get<UI.UIFlipButton>("CharaBase"), "MAIN_PARTY_2ND_MEMBER", false))) // 補充(2人目)ボタン押し
           .SelectMany(tutoM.blockWaitSt(2))
           .SelectMany(tutoM.blockWaitSt<SelectCatWin.Body>())                            // 枠待ち
           .SelectMany(tutoM.blockWaitSt<CatalogHolder.ScrollHoldersRoot>())              // 表示待ち
@@ -159,16 +159,16 @@ namespace Pages.Frame.PartyTop.SubPages.Top
               // If no element matches this id, sitara is null and reading sitara.id below throws,
               // so the id must exist in the list.
               var sitara = sitaraBodyTarg.Comp.Elements.FirstOrDefault(x => x.charaData?.Id == StrId.cnv("cbase_004_01"));
-              return tutoM.showArrow(sitaraBodyTarg.get<SelectCatWin.Holder.ElemSmpl>(x => x.InfoId == sitara.id), "MAIN_PARTY_SELECT_SITARA");  // 配置する猫を選ぶ
+              return tutoM.showArrow(sitaraBodyTarg.get<SelectCatWin.Holder.ElemSmpl>(x => x.InfoId == sitara.id), "MAIN_PARTY_SELECT_SITARA", false);  // 配置する猫を選ぶ
             }))
           .SelectMany(tutoM.blockWaitSt(0.1))
           .SelectMany(tutoM.blockWaitSt<SelectCatWin.Body>( // 決定ボタン押し
             () => tutoM.showArrow(TutorialMask.Target.find<SelectCatWin.Body>()
                                       .get<UI.UIFlipButton>("DecideButton"),
-                                   "MAIN_PARTY_DECIDE")))
+                                   "MAIN_PARTY_DECIDE", false)))
           .SelectMany(tutoM.blockWaitSt(1))
           .SelectMany(tutoM.blockWaitSt<PageFooter>(() => tutoM.showArrow(TutorialMask.Target.find<PageFooter>().get<UI.UIFlipButton>("homeBtn"),
-                                                                          "MAIN_PARTY_BACK_TO_HOME")))
+                                                                          "MAIN_PARTY_BACK_TO_HOME", false)))
           .SelectMany(_ =>
           {
             // 次のページへ
@@ -191,21 +191,21 @@ namespace Pages.Frame.PartyTop.SubPages.Top
         if (isCossTutoState("main_armamentEnhance"))
         {
           tutoChain = tutoChain
-            .SelectMany(tutoM.blockWaitSt(1, () => tutoM.showArrow(getPartyElem(0).get<UI.UIFlipButton>("RangeButton"), "MAIN_GOTO_PARTY_STRENGTHEN")))
+            .SelectMany(tutoM.blockWaitSt(1, () => tutoM.showArrow(getPartyElem(0).get<UI.UIFlipButton>("RangeButton"), "MAIN_GOTO_PARTY_STRENGTHEN", false)))
             .SelectMany(tutoM.blockWaitSt(1.5))
             .SelectMany(tutoM.blockWaitSt<SelectCatWin.Body>(() => // 強化ボタン押し
               {
                 return tutoM.showArrow(TutorialMask.Target.find<SelectCatWin.Body>()
                                                           .get<SelectCatWin.InfoView>("Before")
                                                           .get<UI.UIFlipButton>("LvUpBtn"),
-                                       "MAIN_PARTY_PUSH_STRENGTHEN", isNext: false);
+                                       "MAIN_PARTY_PUSH_STRENGTHEN", false);
               }))
             .SelectMany(tutoM.blockWaitSt(1.5))
             .SelectMany(tutoM.blockWaitSt<LvUpWin>(() => // 決定ボタン押し
               {
                 return tutoM.showArrow(TutorialMask.Target.find<LvUpWin>()
                                                           .get<UI.UIFlipButton>("submitBtn"),
-                                       "MAIN_PARTY_PUSH_BEGINPOWUP");
+                                       "MAIN_PARTY_PUSH_BEGINPOWUP", false);
               }))
             .SelectMany(tutoM.blockWaitSt(0.1, () => // ウィンドウ消滅待ち
               {
@@ -222,7 +222,7 @@ namespace Pages.Frame.PartyTop.SubPages.Top
               {
                 return tutoM.showArrow(TutorialMask.Target.find<RootFrame>()
                                                            .get<UI.UIFlipButton>("closeBtn"),
-                                       "MAIN_PARTY_PUSH_CLOSE");
+                                       "MAIN_PARTY_PUSH_CLOSE", false);
               }))
               ;
         }
@@ -231,7 +231,7 @@ namespace Pages.Frame.PartyTop.SubPages.Top
           .SelectMany(tutoM.blockWaitSt(1, () => // ユニット編集へ
             {
               return tutoM.showArrow(getPartyElem(0).get<UI.UIFlipButton>("CharaBase"),
-                                     "MAIN_PARTY_SELECT_YOTUYU", isNext: false);
+                                     "MAIN_PARTY_SELECT_YOTUYU", false);
             }))
           .SelectMany(tutoM.blockWaitSt(1.5))
           .SelectMany(tutoM.blockWaitSt<SelectCatWin.Body>(() => // 強化ボタン押し
@@ -239,14 +239,14 @@ namespace Pages.Frame.PartyTop.SubPages.Top
               var lvuBtn = TutorialMask.Target.find<SelectCatWin.Body>()
                                              .get<SelectCatWin.InfoView>("Before")
                                              .get<UI.UIFlipButton>("LvUpBtn");
-              return tutoM.showArrow(lvuBtn, "MAIN_ARW_500_20_4", isNext: false);
+              return tutoM.showArrow(lvuBtn, "MAIN_ARW_500_20_4", false);
             }))
           .SelectMany(tutoM.blockWaitSt(1.5))
           .SelectMany(tutoM.blockWaitSt<LvUpWin>(() => // 決定ボタン押し
             {
               var subm = TutorialMask.Target.find<LvUpWin>()
                                             .get<UI.UIFlipButton>("submitBtn");
-              return tutoM.showArrow(subm, "MAIN_ARW_500_20_5");
+              return tutoM.showArrow(subm, "MAIN_ARW_500_20_5", false);
             }))
           .SelectMany(tutoM.blockWaitSt(0.1, () => // ウィンドウ消滅待ち
             {
@@ -260,7 +260,7 @@ namespace Pages.Frame.PartyTop.SubPages.Top
               var yotuyuClose = TutorialMask.Target.find<RootFrame>()
                                                    .get<UnityEngine.RectTransform>("btm")
                                                    .get<UI.UIFlipButton>("closeBtn");
-              return tutoM.showArrow(yotuyuClose, "MAIN_ARW_500_20_6");
+              return tutoM.showArrow(yotuyuClose, "MAIN_ARW_500_20_6", false);
             }))
           .SelectMany(tutoM.blockWaitSt(0.5, () => // ひとこえ
               tutoM.showHitokoe_OLD("cbase_004_01", new[] { "MAIN_KOE_500_30_1", "MAIN_KOE_500_30_2", "MAIN_KOE_500_30_3" })))
@@ -269,7 +269,7 @@ namespace Pages.Frame.PartyTop.SubPages.Top
             {
               var retBtn = TutorialMask.Target.find<PageFooter>()
                                               .get<UI.UIFlipButton>("homeBtn");
-              return tutoM.showArrow(retBtn, "MAIN_ARW_500_30_4");
+              return tutoM.showArrow(retBtn, "MAIN_ARW_500_30_4", false);
             }))
           ;
       }
@@ -282,7 +282,7 @@ namespace Pages.Frame.PartyTop.SubPages.Top
         tutoChain = UniRx.Observable.ReturnUnit()
                     .SelectMany(tutoM.blockWaitSt(1d, () => tutoM.showArrow(TutorialMask.Target.find<UI.UIFlipButton>("ToLab"),
                                                                             "MAINTENANCE_ARW_40_1",
-                                                                            isNext: false
+                                                                            false
                                                                             )))
                     .Do(_ => td.finishFlag("labo_top_welcome"))
                     ;

@@ -212,12 +212,11 @@ namespace Pages.Frame.QuestTop.SubPages.FestaTop {
 
 						Sound.Player.playBGM(fesTbl.getBgm(backableData_g.fesId));
 
-						AegisHeader.Root.Instance.IsVisible = true;
+						Common.AegisHeader.Root.Instance.IsVisible = true;
 						FramePageController.visibleAll();
 						Foreground.Instance.UniversalFader.play(0f, 0.25f);
 					},
-					isSequentialCall_: true,
-					texMngr_: Game.TexManager);
+					texManager: Game.TexManager);
 			} else {
 				scenarioPlayer_.play();
 				refreshPtAndRwdView();

@@ -15,7 +15,7 @@ namespace Pages.Frame.QuestTop.SubPages.FrontierMap {
 	/// Sub-page for the hex exploration map. Map state lives in the static backableData_g, so it
 	/// outlives this component and is reused when the page is rebuilt without a reload.
 	/// </summary>
-	public sealed class Main : SubPageBaseT<
+	public sealed class Main : SubPages.SubPageBaseT<
 		Main, Main.StaticParameters, object, object
 	> {
 		//----------------------------------------------------------------------

@@ -136,9 +136,10 @@ namespace Pages.Frame.QuestTop.SubPages.FrontierMap
 							() => rootAnim_.hide()
 								.SelectMany( __ =>
 									parent_.Parent.ParentPage.playScenarioStream(
-										scenarioId: "frontier_scr0003",
-										isHardMode: false,
-										prefixStoryScenarioId: PMath.CRC32.compute( "story1" )
+										scriptName: "frontier_scr0003",
+										isClear: false,
+										tipsId: PMath.CRC32.compute( "story1" ),
+										beginAPIStream: null, endAPIStream: null, getOptionParam: null
 										)
 								).Select( __ => Unit.Default )
 								.Do( __ => tutoM.advanceFroTutoStep().Subscribe() )

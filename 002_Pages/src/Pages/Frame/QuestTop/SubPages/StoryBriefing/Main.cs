@@ -15,8 +15,7 @@ using Common.TutorialMask;
 using Sound;
 using Common.FullscreenWindow;
 using PMath;
-using UserStatus = UserData.UserStatus;
-using QuestType = QuestData.QuestType;
+using QuestType = Pages.Frame.QuestTop.QuestType;
 using Party = UserData.Party;
 using Player = Sound.Player;
 using static Common.TimeG;
@@ -353,7 +352,7 @@ namespace Pages.Frame.QuestTop.SubPages.StoryBriefing
 						if (readyCheck_.errorArmCapOver) {
 							SubPages.GearOverWin.Body.create(FramePageController.WindowRoot);
 						} else {
-							readyCheck_.requestErrorWindow(transBattle_);
+							readyCheck_.requestErrorWindow(transBattle_, null);
 						}
 					}
 				}
@@ -386,7 +385,7 @@ namespace Pages.Frame.QuestTop.SubPages.StoryBriefing
 						"cbase_005_01", new string[]{"MAIN_KOE_400_30_1","MAIN_KOE_400_30_2"});
 				})).SelectMany(tutoM.blockWaitSt(0.5, () => {
 					return tutoM.showArrow(
-						submitButton_,
+						new TargetComp<UIButtonEx>(submitButton_),
 						"MAIN_QUEST_SELECT_SALLY",
 						true,
 						Arrow.Mode.Block);
@@ -629,7 +628,7 @@ namespace Pages.Frame.QuestTop.SubPages.StoryBriefing
 						units = stocks.ToDictionary(db => db.Key, ei => new UserData.Unit(ei.Value.chara));
 						continuousParams = stocks.Select(er => er.Value.continuousParam).ToArray();
 					} else {
-						var partySetting = UserData.UserStatus.Instance.partySetting;
+						var partySetting = UserStatus.Instance.partySetting;
 						units = partySetting.getParty(
 							UserData.PlayerParty.Mode.Normal,
 							PartyEditManager.Instance.showingNormalPartyIdx).Units;
@@ -668,7 +667,7 @@ namespace Pages.Frame.QuestTop.SubPages.StoryBriefing
 							openPrmQ.data.SectionId, (int)openPrmQ.difficulty + 1);
 					}
 
-					UserData.UserStatus.Instance.battleSetting = new BattleStartSetting(
+					UserStatus.Instance.battleSetting = new BattleStartSetting(
 						false, // sugorokuEnable
 						false, // merchantEnable
 						backableData_g.openPrm.questType.Index,
@@ -685,12 +684,11 @@ namespace Pages.Frame.QuestTop.SubPages.StoryBriefing
 						backableData_g.openPrm.secTitle,
 						backableData_g.openPrm.questType.StgTbl,
 						2, // playable
-						-1, basicPts:-1, bonusPts:-1, exPts:-1, // pts
-						continuousCnt:0, consecutRound:0,
-						perfecBonusNum: backableData_g.perfectInfo != null ? (int)backableData_g.perfectInfo.SuccessNumberToGachapoint : 0,
-						needPlayFadeInAnim: (int)backableData_g.openPrm.playStatus >= 2,
-						isPresetTarget: backableData_g.presetData.IsEnabled,
-						marchContinuousParams: continuousParams);
+						-1, // pts
+						perfectNum: backableData_g.perfectInfo != null ? (int)backableData_g.perfectInfo.SuccessNumberToGachapoint : 0,
+						isCleared: (int)backableData_g.openPrm.playStatus >= 2,
+						isPresetBattle: backableData_g.presetData.IsEnabled,
+						marchParams: continuousParams);
 
 					var beforeScript = backableData_g.openPrm.beforeScript;
 					// When there is no pre-battle script, the battle is created immediately.
@@ -731,11 +729,10 @@ namespace Pages.Frame.QuestTop.SubPages.StoryBriefing
 							{
 								Game.Instance.createBattle();
 							},
-							loadingEnable:true,
-							outVariables:outVars,
-							texRoot:texManager_,
-							tipsKeyHash:tipsKeyHash,
-							force9x16:Singleton<global::Config.OptionParameters>.Instance.IsForce9x16Mode.Value == 2);
+							texManager:texManager_,
+							constValue:outVars,
+							tipsId:tipsKeyHash,
+							withForce9x16:Singleton<global::Config.OptionParameters>.Instance.IsForce9x16Mode.Value == 2);
 					}
 				})
 				.AddTo(gameObject);

@@ -3,6 +3,7 @@ namespace Pages.Frame.StageResult.SubPages.Reward
 	using Common;
 	using Common.PageLayout;
 	using InputSystem;
+	using Pages.Frame.StageResult.SubPages.Reward.CubeHolder;
 	using Sub.UI.SimpleWindow;
 	using System;
 	using System.Collections.Generic;

@@ -18,7 +18,7 @@ namespace Pages.Frame.BattleRoom.Chat.StampChat.StampHolder {
 		}
 	}
 
-	public abstract class ElementBase<ElemInfo> : FastScrollHolder.ElemBaseInnerTrick
+	public abstract class ElementBase<ElemInfo> : Sub.UI.FastScrollHolder.ElemBaseInnerTrick
 		where ElemInfo : class {
 		[SerializeField] protected RectTransform animRoot_;
 		[SerializeField] protected TexClusterForImage.ImageWithTexCluster artImage_;

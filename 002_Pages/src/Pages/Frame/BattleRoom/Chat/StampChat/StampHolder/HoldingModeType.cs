@@ -6,6 +6,7 @@ namespace Pages.Frame.BattleRoom.Chat.StampChat.StampHolder
 	public enum HoldingModeType
 	{
 		Select,
-		NoChange
+		NoChange,
+		Parallel
 	}
 }

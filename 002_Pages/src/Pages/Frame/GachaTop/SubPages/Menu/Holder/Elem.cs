@@ -5,6 +5,7 @@ using static Common.TimeG;
 using UnityEngine.UI;
 using Sub.UI;
 using Diagnostics;
+using PlaceableScrollHolder = Sub.UI.PlaceableScrollHolder;
 
 namespace Pages.Frame.GachaTop.SubPages.Menu.Holder
 {

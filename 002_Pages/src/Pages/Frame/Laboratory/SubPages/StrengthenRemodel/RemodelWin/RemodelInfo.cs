@@ -9,6 +9,7 @@ using UI.NumericText;
 using UniRx;
 using UnityEngine;
 using UnityEngine.UI;
+using Root = UI.NumericText.Root;
 
 namespace Pages.Frame.Laboratory.SubPages.StrengthenRemodel.RemodelWin
 {

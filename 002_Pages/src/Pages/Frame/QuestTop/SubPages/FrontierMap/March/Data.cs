@@ -24,7 +24,8 @@ namespace Pages.Frame.QuestTop.SubPages.FrontierMap.March {
       Briefing = 0,
       Going = 10,
       Goal = 20,
-      Finished = 30
+      Finished = 30,
+      None = -1
     }
 
     public const int STOCK_UNIT_MAX = 5;

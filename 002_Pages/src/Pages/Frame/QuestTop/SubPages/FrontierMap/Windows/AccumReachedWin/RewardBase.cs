@@ -136,7 +136,7 @@ namespace Pages.Frame.QuestTop.SubPages.FrontierMap.Windows.AccumReachedWin
 										return RxEx.makeFromCB(cb => {
 											var resources = ret.Result.Detail.Rewards.ToArray();
 
-											Common.RewardWin.Body.createForFrontierAccumuBonus(
+											global::Common.RewardWin.Body.createForFrontierAccumuBonus(
 												Game.TexManager,
 												resources,
 												() => {

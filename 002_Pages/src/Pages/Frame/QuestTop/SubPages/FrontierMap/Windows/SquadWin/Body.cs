@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using Common;
+using Toast = Common.Toast;
 using Pages.Frame.QuestTop.SubPages.FrontierMap.March;
 using Sub.UI;
 using TexClusterForImage;

@@ -55,7 +55,7 @@ namespace Pages.Frame.QuestTop.SubPages.FrontierMap.Windows.SquadWin {
 			if(!isSetup_) return;
 			// Editing is offered only before the march has progress. Once any progress state is
 			// set, the window is hidden.
-			if (getMarchData_().CurProgressState == Btl.MarchProgressPermit.ProgressState.None)
+			if (getMarchData_().CurProgressState == Data.ProgressState.None)
 			{
 				edit_.show();
 			}

@@ -3,6 +3,7 @@ using Common.PageLayout;
 using Sub.UI;
 using Sub.UI.FastScrollHolder;
 using Sub.UI.PlaceableScrollHolder;
+using PlaceableScrollHolder = Sub.UI.PlaceableScrollHolder;
 using TexClusterForImage;
 using UI;
 using UI.NumericText;

@@ -4,7 +4,7 @@ using Common.Helper;
 using Sub.UI;
 using TexClusterForImage;
 using UI;
-using UI.NumericText;
+using NumericText = UI.NumericText;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -26,5 +26,6 @@ public sealed partial class UserStatus
 		}
 		resource.update(result.Resource, result.MaxResource);
 		updateUserData(result);
+		updateHomeData(result);
 	}
 }

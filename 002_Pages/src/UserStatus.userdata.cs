@@ -40,6 +40,7 @@ public sealed partial class UserStatus
 		{
 			MaxTotalArmamentAmount = result.Capacities.Armament + result.Capacities.ArmamentExtension;
 			MaxTotalCubeAmount = result.Capacities.Cube;
+			memocaList.MaxTotalAmount = result.Capacities.Memoca + result.Capacities.MemocaExtension;
 		}
 		if (result.Actresses != null)
 		{
@@ -82,6 +83,15 @@ public sealed partial class UserStatus
 		{
 			itemList.update(result.Items);
 		}
+		if (result.ExpirationItems != null)
+		{
+			expItemList.update(result.ExpirationItems);
+		}
+		if (result.FestaResources != null)
+		{
+			updateFestaResources(result.FestaResources);
+		}
+		if (result.ExchangeResources != null) updateExResources(result.ExchangeResources);
 	}
 
 	/// <summary>

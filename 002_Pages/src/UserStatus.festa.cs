@@ -17,3 +17,28 @@ public sealed partial class UserStatus
 		}
 	}
 }
+
+/// <summary>
+/// 開催中の祭（home/top の festa）. The festival's bonus characters are shown only while it runs.
+/// </summary>
+public sealed partial class UserStatus
+{
+	public readonly FestaState festa = new FestaState();
+
+	public sealed class FestaState
+	{
+		/// <summary>The festival the home top last reported; null when none is held.</summary>
+		public CommonFestaType data;
+
+		public void update(CommonFestaType fesData)
+		{
+			data = fesData;
+		}
+
+		/// <summary>True from the festival's start until its end on the server clock.</summary>
+		public bool needShowAdvCharaNow
+		{
+			get { return data != null && data.StartAt <= Timer.ServerClock.CurrentUTS && !Common.TimeG.ExpireChecker.isExpire(data.EndAt); }
+		}
+	}
+}

@@ -7,6 +7,8 @@ using WebApi.Decoder.Api.User;
 /// </summary>
 public sealed partial class UserStatus
 {
+	public User userData = new User();
+
 	public WepList weaponList = new WepList();
 
 	public EquipList equipmentList = new EquipList();
@@ -20,6 +22,8 @@ public sealed partial class UserStatus
 	public List<uint> accessoryList = new List<uint>();
 
 	public Dictionary<uint, Chara> characterList = new Dictionary<uint, Chara>();
+
+	public PlayerParty partySetting = new PlayerParty();
 
 	/// <summary>
 	/// 武装の所持上限（基本枠と拡張枠の和）.
@@ -36,6 +40,10 @@ public sealed partial class UserStatus
 	/// </summary>
 	public void updateUserData(GetProperty.ResultType result)
 	{
+		if (result.Profile != null)
+		{
+			userData.updateParams(result.Profile);
+		}
 		if (result.Capacities != null)
 		{
 			MaxTotalArmamentAmount = result.Capacities.Armament + result.Capacities.ArmamentExtension;

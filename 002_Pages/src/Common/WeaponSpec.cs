@@ -1,7 +1,6 @@
 using UI;
 using UnityEngine;
 using UnityEngine.UI;
-using Amounter;
 using Common.Helper;
 using Common.AttrIcon;
 using Common.AttrTextColor;

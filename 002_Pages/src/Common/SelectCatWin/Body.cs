@@ -103,14 +103,14 @@ namespace Common.SelectCatWin
 					this.strongPoint_.SetActive(true);
 					var cbTable = Singleton<Chara_BaseTableAccessor>.InstanceOrNull;
 
-					if (listType == ListType.WeaponL && cbTable.getGoodLWeapon(cbId) != Weapon_BaseTableAccessor.Category.None)
+					if (listType == ListType.WeaponL && cbTable.getGoodLWeapon(cbId) != 0)
 						this.strongWeapon_.setLIcon(cbTable.getGoodLWeapon(cbId) - 1);
-					else if (listType == ListType.WeaponS && cbTable.getGoodSWeapon(cbId) != Weapon_BaseTableAccessor.Category.None)
+					else if (listType == ListType.WeaponS && cbTable.getGoodSWeapon(cbId) != 0)
 						this.strongWeapon_.setSIcon(cbTable.getGoodSWeapon(cbId) - 1);
 					else
 						this.strongWeapon_.gameObject.SetActive(false);
 
-					if (cbTable.getGoodAttr(cbId) != Attribute_InfoTableAccessor.Type.None)
+					if (cbTable.getGoodAttr(cbId) != 0)
 						this.strongAttr_.setIdx(cbTable.getGoodAttr(cbId) - 4);
 					else
 						Diagnostics.Error.stop("得意属性が無い？");

@@ -111,7 +111,7 @@ namespace Common.MissionWin.AchvHolder
 				1, // Verticalの場合はColumns、Horizontalの場合はRowsが利用される
 				0.0f, // リストの端部マージンのイメージ
 				999, // 読み込んでよいElementNumの最大値
-				isDone?HoldingModeType.Finite:HoldingModeType.Infinite,
+				HoldingModeType.Select,
 				SlidableDirectionType.BothUpDown,
 				null,
 				null,

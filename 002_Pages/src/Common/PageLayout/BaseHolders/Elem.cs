@@ -12,6 +12,9 @@ namespace Common.PageLayout.BaseHolders
 
 		private SlidableDirectionType slidableDirection_ = SlidableDirectionType.OnlyUp;
 
+		/// <summary>情報の画像 (行はこれの大きさで出し入れする)</summary>
+		protected TexClusterForImage.ImageWithTexCluster catalogIcon_ { get { return image_; } }
+
 		public T Info { get { return elemInfo_; } }
 
 		protected override SlidableDirectionType SlidableDirection { get { return slidableDirection_; } }

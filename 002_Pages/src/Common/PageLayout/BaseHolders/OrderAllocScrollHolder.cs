@@ -73,6 +73,12 @@ namespace Common.PageLayout.BaseHolders
 				onHolding: onHolding, onHoldCompleted: onHoldCompleted, onElementSelected: onTapped);
 		}
 
+		/// <summary>Width of the element of this info; a list of fixed width lays out by DefaultElementWidth, which must agree.</summary>
+		protected virtual float getElemWidth(T info)
+		{
+			return DefaultElementWidth;
+		}
+
 		/// <summary>Acts as a short tap on the element of this info (the tutorial taps through it).</summary>
 		public void forceTap(T info)
 		{

@@ -87,6 +87,12 @@ namespace Common.PageLayout.BaseHolders
 			setHoldingMode(holdingMode);
 		}
 
+		/// <summary>ピンチで変えた拡大を初めの 1 に戻す</summary>
+		public void setScale()
+		{
+			setScale(1f);
+		}
+
 		protected override void elementFirstInitializerBody(Sub.UI.FastScrollHolder.ElementBase<T> elem)
 		{
 			base.elementFirstInitializerBody(elem);
@@ -117,6 +123,28 @@ namespace Common.PageLayout.BaseHolders
 		{
 			base.onTapped(param, elemData);
 			if (onElementSelected_ != null && elemData != null && param.isShortTap) onElementSelected_(elemData.Info);
+		}
+
+		private const float FADE_IN_POS = 200f;
+		private const float FADE_IN_TIME = 0.3f;
+		private float fadeInTime_ = -1f;
+
+		protected override float AdditionalOffsetPos { get { return fadeInTime_ < 0f ? 0f : PMath.NTweener.easeOutQuint(FADE_IN_POS, 0f, fadeInTime_ / FADE_IN_TIME); } }
+
+		/// <summary>並べ直した要素をずらした所から元の位置へ滑り込ませる</summary>
+		public void beginFadeIn()
+		{
+			fadeInTime_ = 0f;
+			refreshShowElem();
+		}
+
+		protected override void Update()
+		{
+			base.Update();
+			if (fadeInTime_ < 0f) return;
+			fadeInTime_ += Time.deltaTime;
+			if (FADE_IN_TIME <= fadeInTime_) fadeInTime_ = -1f;
+			refreshShowElem();
 		}
 
 		protected virtual void OnDestroy()

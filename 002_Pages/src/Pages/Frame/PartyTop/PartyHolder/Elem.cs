@@ -821,56 +821,55 @@ namespace Pages.Frame.PartyTop.PartyHolder
 
             /// <summary>
             /// Equipment bonus indexed as [character good attribute][equipment attribute]. Matching
-            /// pairs get same_g, the paired opposites (Cool with Passion, Race with Work, Royal
-            /// with Office) get rev_g, and everything else gets other_g. Cute, Health and NORMAL
-            /// rows get other_g throughout, though the Health row has same_g for Health. Both
-            /// indexes must be keys here, or the lookup throws.
+            /// pairs get same_g, the paired opposites (Thunder with Gravity, Fire with Ice) get rev_g,
+            /// and everything else gets other_g. The none (0) and Normal rows get other_g
+            /// throughout. Both indexes must be keys here, or the lookup throws.
             /// </summary>
             static Dictionary<byte, Dictionary<byte, int>> dressAttrTbl_g = new Dictionary<byte, Dictionary<byte, int>>()
             {
                 {
-                    (byte)Attribute.Cute, new Dictionary<byte, int>(){
-                        {(byte)Attribute.Cute, other_g},{(byte)Attribute.Cool, other_g},{(byte)Attribute.Passion, other_g},{(byte)Attribute.Race, other_g},{(byte)Attribute.Work, other_g},{(byte)Attribute.Health, other_g},{(byte)Attribute.Royal, other_g},{(byte)Attribute.Office, other_g},{(byte)Attribute.NORMAL, other_g},
+                    (byte)0, new Dictionary<byte, int>(){
+                        {(byte)0, other_g},{(byte)Attribute.Second.Thunder, other_g},{(byte)Attribute.Second.Gravity, other_g},{(byte)Attribute.Second.Fire, other_g},{(byte)Attribute.Second.Ice, other_g},{(byte)Attribute.Second.Light, other_g},{(byte)Attribute.Second.Collapse, other_g},{(byte)Attribute.Second.Theory, other_g},{(byte)Attribute.Second.Normal, other_g},
                     }
                 },
                 {
-                    (byte)Attribute.Cool, new Dictionary<byte, int>(){
-                        {(byte)Attribute.Cute, other_g},{(byte)Attribute.Cool, same_g},{(byte)Attribute.Passion, rev_g},{(byte)Attribute.Race, other_g},{(byte)Attribute.Work, other_g},{(byte)Attribute.Health, other_g},{(byte)Attribute.Royal, other_g},{(byte)Attribute.Office, other_g},{(byte)Attribute.NORMAL, other_g},
+                    (byte)Attribute.Second.Thunder, new Dictionary<byte, int>(){
+                        {(byte)0, other_g},{(byte)Attribute.Second.Thunder, same_g},{(byte)Attribute.Second.Gravity, rev_g},{(byte)Attribute.Second.Fire, other_g},{(byte)Attribute.Second.Ice, other_g},{(byte)Attribute.Second.Light, other_g},{(byte)Attribute.Second.Collapse, other_g},{(byte)Attribute.Second.Theory, other_g},{(byte)Attribute.Second.Normal, other_g},
                     }
                 },
                 {
-                    (byte)Attribute.Passion, new Dictionary<byte, int>(){
-                        {(byte)Attribute.Cute, other_g},{(byte)Attribute.Cool, rev_g},{(byte)Attribute.Passion, same_g},{(byte)Attribute.Race, other_g},{(byte)Attribute.Work, other_g},{(byte)Attribute.Health, other_g},{(byte)Attribute.Royal, other_g},{(byte)Attribute.Office, other_g},{(byte)Attribute.NORMAL, other_g},
+                    (byte)Attribute.Second.Gravity, new Dictionary<byte, int>(){
+                        {(byte)0, other_g},{(byte)Attribute.Second.Thunder, rev_g},{(byte)Attribute.Second.Gravity, same_g},{(byte)Attribute.Second.Fire, other_g},{(byte)Attribute.Second.Ice, other_g},{(byte)Attribute.Second.Light, other_g},{(byte)Attribute.Second.Collapse, other_g},{(byte)Attribute.Second.Theory, other_g},{(byte)Attribute.Second.Normal, other_g},
                     }
                 },
                 {
-                    (byte)Attribute.Race, new Dictionary<byte, int>(){
-                        {(byte)Attribute.Cute, other_g},{(byte)Attribute.Cool, other_g},{(byte)Attribute.Passion, other_g},{(byte)Attribute.Race, same_g},{(byte)Attribute.Work, rev_g},{(byte)Attribute.Health, other_g},{(byte)Attribute.Royal, other_g},{(byte)Attribute.Office, other_g},{(byte)Attribute.NORMAL, other_g},
+                    (byte)Attribute.Second.Fire, new Dictionary<byte, int>(){
+                        {(byte)0, other_g},{(byte)Attribute.Second.Thunder, other_g},{(byte)Attribute.Second.Gravity, other_g},{(byte)Attribute.Second.Fire, same_g},{(byte)Attribute.Second.Ice, rev_g},{(byte)Attribute.Second.Light, other_g},{(byte)Attribute.Second.Collapse, other_g},{(byte)Attribute.Second.Theory, other_g},{(byte)Attribute.Second.Normal, other_g},
                     }
                 },
                 {
-                    (byte)Attribute.Work, new Dictionary<byte, int>(){
-                        {(byte)Attribute.Cute, other_g},{(byte)Attribute.Cool, other_g},{(byte)Attribute.Passion, other_g},{(byte)Attribute.Race, rev_g},{(byte)Attribute.Work, same_g},{(byte)Attribute.Health, other_g},{(byte)Attribute.Royal, other_g},{(byte)Attribute.Office, other_g},{(byte)Attribute.NORMAL, other_g},
+                    (byte)Attribute.Second.Ice, new Dictionary<byte, int>(){
+                        {(byte)0, other_g},{(byte)Attribute.Second.Thunder, other_g},{(byte)Attribute.Second.Gravity, other_g},{(byte)Attribute.Second.Fire, rev_g},{(byte)Attribute.Second.Ice, same_g},{(byte)Attribute.Second.Light, other_g},{(byte)Attribute.Second.Collapse, other_g},{(byte)Attribute.Second.Theory, other_g},{(byte)Attribute.Second.Normal, other_g},
                     }
                 },
                 {
-                    (byte)Attribute.Health, new Dictionary<byte, int>(){
-                        {(byte)Attribute.Cute, other_g},{(byte)Attribute.Cool, other_g},{(byte)Attribute.Passion, other_g},{(byte)Attribute.Race, other_g},{(byte)Attribute.Work, other_g},{(byte)Attribute.Health, same_g},{(byte)Attribute.Royal, other_g},{(byte)Attribute.Office, other_g},{(byte)Attribute.NORMAL, other_g},
+                    (byte)Attribute.Second.Light, new Dictionary<byte, int>(){
+                        {(byte)0, other_g},{(byte)Attribute.Second.Thunder, other_g},{(byte)Attribute.Second.Gravity, other_g},{(byte)Attribute.Second.Fire, other_g},{(byte)Attribute.Second.Ice, other_g},{(byte)Attribute.Second.Light, same_g},{(byte)Attribute.Second.Collapse, other_g},{(byte)Attribute.Second.Theory, other_g},{(byte)Attribute.Second.Normal, other_g},
                     }
                 },
                 {
-                    (byte)Attribute.Royal, new Dictionary<byte, int>(){
-                        {(byte)Attribute.Cute, other_g},{(byte)Attribute.Cool, other_g},{(byte)Attribute.Passion, other_g},{(byte)Attribute.Race, other_g},{(byte)Attribute.Work, other_g},{(byte)Attribute.Health, other_g},{(byte)Attribute.Royal, same_g},{(byte)Attribute.Office, rev_g},{(byte)Attribute.NORMAL, other_g},
+                    (byte)Attribute.Second.Collapse, new Dictionary<byte, int>(){
+                        {(byte)0, other_g},{(byte)Attribute.Second.Thunder, other_g},{(byte)Attribute.Second.Gravity, other_g},{(byte)Attribute.Second.Fire, other_g},{(byte)Attribute.Second.Ice, other_g},{(byte)Attribute.Second.Light, other_g},{(byte)Attribute.Second.Collapse, same_g},{(byte)Attribute.Second.Theory, other_g},{(byte)Attribute.Second.Normal, other_g},
                     }
                 },
                 {
-                    (byte)Attribute.Office, new Dictionary<byte, int>(){
-                        {(byte)Attribute.Cute, other_g},{(byte)Attribute.Cool, other_g},{(byte)Attribute.Passion, other_g},{(byte)Attribute.Race, other_g},{(byte)Attribute.Work, other_g},{(byte)Attribute.Health, other_g},{(byte)Attribute.Royal, rev_g},{(byte)Attribute.Office, same_g},{(byte)Attribute.NORMAL, other_g},
+                    (byte)Attribute.Second.Theory, new Dictionary<byte, int>(){
+                        {(byte)0, other_g},{(byte)Attribute.Second.Thunder, other_g},{(byte)Attribute.Second.Gravity, other_g},{(byte)Attribute.Second.Fire, other_g},{(byte)Attribute.Second.Ice, other_g},{(byte)Attribute.Second.Light, other_g},{(byte)Attribute.Second.Collapse, other_g},{(byte)Attribute.Second.Theory, same_g},{(byte)Attribute.Second.Normal, other_g},
                     }
                 },
                 {
-                    (byte)Attribute.NORMAL, new Dictionary<byte, int>(){
-                        {(byte)Attribute.Cute, other_g},{(byte)Attribute.Cool, other_g},{(byte)Attribute.Passion, other_g},{(byte)Attribute.Race, other_g},{(byte)Attribute.Work, other_g},{(byte)Attribute.Health, other_g},{(byte)Attribute.Royal, other_g},{(byte)Attribute.Office, other_g},{(byte)Attribute.NORMAL, other_g},
+                    (byte)Attribute.Second.Normal, new Dictionary<byte, int>(){
+                        {(byte)0, other_g},{(byte)Attribute.Second.Thunder, other_g},{(byte)Attribute.Second.Gravity, other_g},{(byte)Attribute.Second.Fire, other_g},{(byte)Attribute.Second.Ice, other_g},{(byte)Attribute.Second.Light, other_g},{(byte)Attribute.Second.Collapse, other_g},{(byte)Attribute.Second.Theory, other_g},{(byte)Attribute.Second.Normal, other_g},
                     }
                 },
             };
@@ -916,27 +915,8 @@ namespace Pages.Frame.PartyTop.PartyHolder
                 var et = Equipment_BaseTableAccessor.Instance;
                 var cat = et.get(e.Id).category;
                 byte charaAttr = ct.getGoodAttr(charaId);
-                // The attribute comes from the first passive skill group: its first catalog
-                // entry's first ATTR_REVISE_BY_COUNT detail. With no such detail it stays NORMAL.
-                byte eAttr = (byte)Attribute.NORMAL;
-                var skillGroups = et.getPassiveSkills(e.Id);
-                if (skillGroups.Count > 0)
-                {
-                    var eqsTable = Equipment_SkillsTableAccessor.Instance;
-                    var skillCatalogs = eqsTable.getCatalogIds(skillGroups[0]);
-                    var pskillTable = SkillpassiveTableAccessor.Instance;
-                    var sdetails = pskillTable.getDetailList(skillCatalogs[0]);
-                    var skillDetailTable = SkilldetailTableAccessor.Instance;
-                    for (int i = 0; i < sdetails.Count; ++i)
-                    {
-                        if (skillDetailTable.getType(sdetails[i]) == DefinesTable.SkilldetailType.ATTR_REVISE_BY_COUNT)
-                        {
-                            var attrTable = Attack_AttributeTableAccessor.Instance;
-                            eAttr = (byte)attrTable.getArrayIndex(skillDetailTable.getValueStr(sdetails[i]));
-                            break;
-                        }
-                    }
-                }
+                // This version's equipment carries its attribute in the table (as the sort filter reads it).
+                byte eAttr = et.getAttribute2nd(e.Id);
 
                 System.Func<int> attrGetter = () =>
                 {

@@ -196,7 +196,7 @@ namespace Pages.Frame.QuestTop.MarchSquad
 			this.IsEditMode = isEditMode;
 
 			this.unitHolder_.setHoldingMode(this.IsEditMode
-				? Sub.UI.PlaceableScrollHolder.HoldingModeType.Custom
+				? Sub.UI.PlaceableScrollHolder.HoldingModeType.Slide
 				: Sub.UI.PlaceableScrollHolder.HoldingModeType.NoChange);
 
 			this.editStartBtn_.gameObject.SetActive(!this.IsEditMode);

@@ -11,18 +11,11 @@ using Common;
 using UI;
 using page = Pages.Frame.ArmamentTop.SubPages.ScenarioList;
 using pageBase = Common.PageLayout.SubPageBaseT<Pages.Frame.ArmamentTop.SubPages.ScenarioList.Main, Pages.Frame.ArmamentTop.SubPages.ScenarioList.Main.StaticParameters, UserData.Chara, Pages.Frame.ArmamentTop.SubPages.ScenarioList.Main.StaticParameters>;
-using TexLoaderT = TexClusterForImage.TexLoaderT<TexClusterForImage.TexLoaderBase<Cluster<Iss.MediaPack.TextureCluster>>.ItemInfo>;
-using ImageLoaderT = TexClusterForImage.ImageLoaderT<TexClusterForImage.TexLoaderBase<Cluster<Iss.MediaPack.TextureCluster>>.ItemInfo>;
-using FgData = Foreground.Data;
 using charaSelect = Pages.Frame.ArmamentTop.SubPages.ScenarioList.CharaSelect;
 using holder = Pages.Frame.ArmamentTop.SubPages.ScenarioList.Holder;
 using WebApi.Decoder;
 using Kite;
 using WebApi.Decoder.Api.Scenario;
-using static Consts;
-using ST = WebApi.Decoder.ApiResultCode;
-using Term = Scenario.Term;
-using UP = UserParameters.Parameters;
 using ConstValue = Kite.BCInterpreterBuilder.ConstValue;
 using PMath;
 
@@ -47,9 +40,9 @@ namespace Pages.Frame.ArmamentTop.SubPages.ScenarioList
 		[SerializeField]
 		ScenarioHolder subScenarioHolder_;
 		[SerializeField]
-		Tab scenarioTab_;
+		Common.UI.TabButton.Root scenarioTab_;
 		[SerializeField]
-		MiniAlertMark.Handler
+		Common.MiniAlertMark.Handler
 		mainScenarioNew_,
 		subScenarioNew_;
 		[SerializeField]
@@ -59,9 +52,9 @@ namespace Pages.Frame.ArmamentTop.SubPages.ScenarioList
 		[SerializeField]
 		NamePlate namePlate_;
 		[SerializeField]
-		NumericText.Root apView_;
+		UI.NumericText.Root apView_;
 		[SerializeField]
-		NumericText.Root lpView_;
+		UI.NumericText.Root lpView_;
 		
 		[SerializeField]
 		UIFlipButton charaChangeBtn_;
@@ -70,7 +63,7 @@ namespace Pages.Frame.ArmamentTop.SubPages.ScenarioList
 		[SerializeField]
 		GameObject charaSelecter_;
 		[SerializeField]
-		CatalogHolder.ScrollHolder_Old charaHolder_;
+		Common.CatalogHolder.ScrollHolder_Old charaHolder_;
 		[SerializeField]
 		UIFlipButton
 			charaSubmitBtn_;
@@ -162,8 +155,8 @@ namespace Pages.Frame.ArmamentTop.SubPages.ScenarioList
 		charaSelect.ElemInfo selectCharaInfo_;
 		uint actId_;
 		uint charaId_;
-		SortFilterWin.SaveData sortSaveData_;
-		SortFilterWin.SortList sortList_;
+		Common.SortFilterWin.SaveData sortSaveData_;
+		Common.SortFilterWin.SortList sortList_;
 		const string SORT_SAVE_NAME = "ScenarioList";
 		const string SORT_ID = "SORT_SCENARIO_CHARA";
 		#endregion
@@ -183,7 +176,7 @@ namespace Pages.Frame.ArmamentTop.SubPages.ScenarioList
 			var actTbl = Singleton<ActressTableAccessor>.Instance;
 			var ct2 = Singleton<Chara_BaseTableAccessor>.Instance;
 
-			Common.ZaldazoHeader.Root.Instance.IsVisible = true;
+			Common.AegisHeader.Root.Instance.IsVisible = true;
 			namePlate_.show (charaSetting.Id);
 			apView_.setValue ((double)UserStatus.Instance.actressList [charaSetting.ActressId].AP);
 			lpView_.setValue ((double)UserStatus.Instance.actressList [charaSetting.ActressId].LP);
@@ -196,14 +189,14 @@ namespace Pages.Frame.ArmamentTop.SubPages.ScenarioList
 
 			setImageColor ();
 
-			mainScenarioNew_.setup (MiniAlertMark.Body.Mode.AlertMark);
-			subScenarioNew_.setup (MiniAlertMark.Body.Mode.AlertMark);
+			mainScenarioNew_.setup (Common.MiniAlertMark.Body.Mode.AlertMark);
+			subScenarioNew_.setup (Common.MiniAlertMark.Body.Mode.AlertMark);
 			
 			var seName = PMath.CRC32.compute ("button_positive");
 			
 			// ソート設定
-			sortList_ = new SortFilterWin.SortList ();
-			sortSaveData_ = new SortFilterWin.SaveData (SORT_SAVE_NAME, null, sortList_.createSortSetting (SORT_ID));
+			sortList_ = new Common.SortFilterWin.SortList ();
+			sortSaveData_ = new Common.SortFilterWin.SaveData (SORT_SAVE_NAME, null, sortList_.createSortSetting (SORT_ID));
 			
 			// メインストーリーとそれ以外に分ける
 			var st = Singleton<Actress_ScenarioTableAccessor>.Instance;
@@ -242,7 +235,7 @@ namespace Pages.Frame.ArmamentTop.SubPages.ScenarioList
 					Sound.Player.playSE (seName);
 					playScenario (info);
 				} else {
-					Toast.Root.show (Toast.Mode.Normal, mTbl.getMessage ("P_ARMATOP_MSG_SCENALIST_NOT_OPEN"));
+					Common.Toast.Root.show (Common.Toast.Mode.Normal, mTbl.getMessage ("P_ARMATOP_MSG_SCENALIST_NOT_OPEN"));
 					notOpenFunc ();
 				}
 			};
@@ -365,7 +358,7 @@ namespace Pages.Frame.ArmamentTop.SubPages.ScenarioList
 				mainEntity.hide (true, showSub);
 				mainEntity.show (false, showSub);
 			};
-			scenarioTab_.tabChange (0);
+			scenarioTab_.selectedIndex = 0; scenarioTab_.onChanged (0, 0);
 			
 			//変更シーケンス
 			charaChangeBtn_.onClick.AddListener (() => {
@@ -378,7 +371,7 @@ namespace Pages.Frame.ArmamentTop.SubPages.ScenarioList
 			
 			resumeBtn_.onClick.AddListener (() => {
 				var chara = UserStatus.Instance.characterList[charaId_];
-				CharaDetailWin.Resume.Body.create (texManager, chara);
+				Common.DetailWin.Chara.Body.create (FramePageController.WindowRoot, chara);
 			});
 			//==========
 			
@@ -390,9 +383,9 @@ namespace Pages.Frame.ArmamentTop.SubPages.ScenarioList
 				if (sortSaveData_ == null) {
 					return;
 				}
-				SortFilterWin.Body.create (
-					FramePageController.WindowRoot, texManager:texManager,
-					onChanged:
+				Common.SortFilterWin.Body.create (
+					FramePageController.WindowRoot, texMngr:texManager,
+					onSubmit:
 					filWin => {
 						var sortSetting = filWin.getCurrentSort ();
 						var elements = new List<charaSelect.ElemInfo> ();
@@ -407,7 +400,7 @@ namespace Pages.Frame.ArmamentTop.SubPages.ScenarioList
 						// ソートラベル設定
 						setSortLabel ();
 					},
-					filSetting:sortSaveData_.filterSetting,
+					onBackBtn:null, filterSetting:sortSaveData_.filterSetting,
 					sortSetting:sortSaveData_.sortSetting);
 			});
 			
@@ -510,7 +503,7 @@ namespace Pages.Frame.ArmamentTop.SubPages.ScenarioList
 			sortAscDsc_.text = Configs.getMessageStr (sortSaveData_.sortSetting.currentIsAsc ? "SYSTEM_MSG_SORT_FLT_WIN_SORT_LABEL_ASC" : "SYSTEM_MSG_SORT_FLT_WIN_SORT_LABEL_DSC");
 		}
 		
-		void setCatHolder (IEnumerable<charaSelect.ElemInfo> elements, SortFilterWin.SortChunk.Setting sortSetting)
+		void setCatHolder (IEnumerable<charaSelect.ElemInfo> elements, Common.SortFilterWin.SortChunk.Setting sortSetting)
 		{
 			charaHolder_.removeAll ();
 			charaHolder_.resetViewPos (0);
@@ -536,7 +529,7 @@ namespace Pages.Frame.ArmamentTop.SubPages.ScenarioList
 				playScenarioHandle_.Dispose ();
 				playScenarioHandle_ = null;
 			}
-			Common.ZaldazoHeader.Root.Instance.IsVisible = true;
+			Common.AegisHeader.Root.Instance.IsVisible = true;
 		}
 		
 		void playScenario (holder.ElemInfo info)
@@ -631,12 +624,12 @@ namespace Pages.Frame.ArmamentTop.SubPages.ScenarioList
 			WebApi.Decoder.CommonRewardType[] rewards = null;
 			bool wait = false;
 			var startObs = Observable.Create<Unit> (obs => {
-				WebAPI.api_scenario_start (cbtid, aTbl.getId (scenarioHash),
+				WebApi.Caller.api_scenario_start_scenario (new Dictionary<string, object> { { "unit_id", cbtid }, { "scenario_id", aTbl.getId (scenarioHash) } },
 					r => {
 						rewards = r.Result.Rewards.ToArray ();
 						modifiyList (r.Result.ModifiedScenarios.Actress);
 						obs.OnNext (Unit.Default);
-					}).RunOn(ServiceLocator<Scenario.ScenarioPlayer>.Instance.ApiExecutor);
+					}).Subscribe ();
 				return Disposable.Empty;
 			});
 			yield return Observable.WhenAll (startObs, Game.gcCollectAsObservable ()).StartAsCoroutine (cancel);
@@ -660,7 +653,7 @@ namespace Pages.Frame.ArmamentTop.SubPages.ScenarioList
 
 			if (rewards.Length > 0) {
 				wait = true;
-				RewardWin.Body.createForScenario (texManager_, rewards, () => {
+				Common.RewardWin.Body.createForScenario (texManager_, rewards, () => {
 					wait = false;
 				}, null);
 				while (wait) {
@@ -670,7 +663,7 @@ namespace Pages.Frame.ArmamentTop.SubPages.ScenarioList
 			
 			var handle = Common.LoadingEffect.play (Common.LoadingEffect.Type.Connecting);
 			var endObs = Observable.Create<Unit> (obs => {
-				WebAPI.api_scenario_end (isActress, scenarioId, 
+				WebApi.Caller.api_scenario_end_scenario (new Dictionary<string, object> { { "type", isActress ? 1 : 0 }, { "scenario_id", scenarioId } },
 					ret => {
 						handle.Dispose ();
 						handle = null;
@@ -680,7 +673,7 @@ namespace Pages.Frame.ArmamentTop.SubPages.ScenarioList
 						modifiyList (ret.Result.ModifiedScenarios.Actress);
 
 						obs.OnNext (Unit.Default);
-					}).RunOn(ServiceLocator<Scenario.ScenarioPlayer>.Instance.ApiExecutor);
+					}).Subscribe ();
 				return Disposable.Empty;
 			});
 			yield return Observable.WhenAll (endObs, Game.gcCollectAsObservable ()).StartAsCoroutine (cancel);

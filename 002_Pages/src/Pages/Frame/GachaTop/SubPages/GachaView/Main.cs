@@ -223,9 +223,9 @@ namespace Pages.Frame.GachaTop.SubPages.GachaView
 					.SelectMany(tutoM.blockWaitSt(0.5f, () => tutoM.showArrow(Common.TutorialMask.Target.find<UI.UIFlipButton>("GachaDetailBtn"), null, true)))
 					.SelectMany(tutoM.blockWaitSt(0.5f, () => UpdateAsObservable().First(_ => Common.FullscreenWindow.RootFrame.AllRoots.Count() == 0)))
 					.SelectMany(tutoM.blockWaitSt(1f, ()
-						=> tutoM.showArrow(Common.TutorialMask.Target.find<UI.UIFlipButton>("tktPlayBtnBulk"), "MAIN_ARW_600_30_1")))
+						=> tutoM.showArrow(Common.TutorialMask.Target.find<UI.UIFlipButton>("tktPlayBtnBulk"), "MAIN_ARW_600_30_1", false)))
 					.SelectMany(tutoM.blockWaitSt(1f, ()
-						=> tutoM.showArrow(Common.TutorialMask.Target.find<UI.UIFlipButton>("button_Yes"), "MAIN_ARW_600_30_2")));
+						=> tutoM.showArrow(Common.TutorialMask.Target.find<UI.UIFlipButton>("button_Yes"), "MAIN_ARW_600_30_2", false)));
 			}
 
 			// Tied to gameObject, so the sequence stops when the page is destroyed.

@@ -1,0 +1,6 @@
+namespace Common.ItemShop.CatalogList
+{
+  public sealed class ScrollHolder : ScrollHolderBase<ElemInfo>
+  {
+  }
+}

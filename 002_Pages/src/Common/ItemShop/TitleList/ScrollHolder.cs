@@ -1,0 +1,6 @@
+namespace Common.ItemShop.TitleList
+{
+  public sealed class ScrollHolder : ScrollHolderBase<ElemInfo>
+  {
+  }
+}

@@ -1,0 +1,22 @@
+namespace Pages.Frame.QuestTop.FestaBtn
+{
+	using UnityEngine;
+
+	/// <summary>
+	/// 祭ボタン: its alert mark counts the festival's unread episodes; a tap opens the festival
+	/// top shown last.
+	/// </summary>
+	[AddComponentMenu("Pages/Frame/QuestTop/FestaBtn/Handle")]
+	public sealed class Handle : MonoBehaviourEx
+	{
+		[SerializeField] private UI.UIButtonEx btn_ = null;
+		[SerializeField] private Common.MiniAlertMark.Handler alMk_ = null;
+
+		public void setup(TexClusterForImage.ManagerRoot texManager, int unreadCnt)
+		{
+			alMk_.setup(Common.MiniAlertMark.Body.Mode.AlertMark);
+			alMk_.Body.amount = unreadCnt;
+			btn_.onClick.AddListener(() => FramePageController.transFestaPage(0));
+		}
+	}
+}

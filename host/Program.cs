@@ -21,7 +21,7 @@ namespace Host
         static readonly Dictionary<string, string[][]> Scenes = new Dictionary<string, string[][]>
         {
             { "login", new[] { new[] { "GameInitializer" }, new[] { "Login", "Login" } } },
-            { "title", new[] { new[] { "Title", "Title.Title" } } },
+            { "title", new[] { new[] { "Foreground" }, new[] { "Title", "Title.Title" } } },
             { "install", new[] { new[] { "Install", "Install" } } },
             { "game", new[] { new[] { "GameInitializer" }, new[] { "Foreground" }, new[] { "Game" } } },
         };

@@ -60,7 +60,7 @@ namespace UnityEngine
             if (componentType == typeof(Transform)) return m_Transform;
             if (componentType == typeof(RectTransform)) return ToRectTransform();
             foreach (var rc in componentType.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (var t in ((RequireComponent)rc).Types()) if (GetComponent(t) == null) AddComponent(t);
+                foreach (var t in ((RequireComponent)rc).Types()) if (Own(t) == null) AddComponent(t);
             var c = (Component)Activator.CreateInstance(componentType, true);
             ObjectCloner.InitSerializedDefaults(c, 0);
             AttachComponent(c);
@@ -84,10 +84,22 @@ namespace UnityEngine
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
         public Component GetComponent(Type type)
         {
+            return Own(type) ?? Carry(type);
+        }
+        // The component as it is, never carried (for the stand-in's own look-ups).
+        internal T Own<T>() where T : Component { return (T)Own(typeof(T)); }
+        internal Component Own(Type type)
+        {
             foreach (var c in m_Components) if (IsAlive(c) && type.IsInstanceOfType(c)) return c;
-            // A placeholder prefab carries the component its user asks for.
-            if (m_IsPlaceholder && m_IsAsset && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract) return AddComponent(type);
             return null;
+        }
+        // A placeholder (a blank prefab, a copy of one, or a blank part filled into a copy) carries the component its user
+        // asks for (GetComponent, or GetComponentInChildren when no child has it).
+        Component Carry(Type type)
+        {
+            if (!m_IsPlaceholder || !typeof(Component).IsAssignableFrom(type)) return null;
+            type = Placeholder.Concrete(type, name);
+            return type == null ? null : AddComponent(type);
         }
         public Component GetComponent(string type)
         {
@@ -112,14 +124,18 @@ namespace UnityEngine
         public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
         public Component GetComponentInChildren(Type type, bool includeInactive)
         {
+            return OwnInChildren(type, includeInactive) ?? (includeInactive || activeInHierarchy ? Carry(type) : null);
+        }
+        Component OwnInChildren(Type type, bool includeInactive)
+        {
             if (includeInactive || activeInHierarchy)
             {
-                var c = GetComponent(type);
+                var c = Own(type);
                 if (c != null) return c;
             }
             foreach (var child in m_Transform.m_Children)
             {
-                var c = child.gameObject.GetComponentInChildren(type, includeInactive);
+                var c = child.gameObject.OwnInChildren(type, includeInactive);
                 if (c != null) return c;
             }
             return null;
@@ -144,7 +160,7 @@ namespace UnityEngine
             for (var t = m_Transform; t != null; t = t.m_Parent)
             {
                 if (!t.gameObject.activeInHierarchy) continue;
-                var c = t.gameObject.GetComponent(type);
+                var c = t.gameObject.Own(type);
                 if (c != null) return c;
             }
             return null;

@@ -51,6 +51,7 @@ namespace UnityEngine
             go.m_ActiveSelf = src.m_ActiveSelf;
             go.tag = src.tag;
             go.layer = src.layer;
+            go.m_IsPlaceholder = src.m_IsPlaceholder;
             if (src.transform is RectTransform) go.AddComponent<RectTransform>();
             go.transform.CopyFrom(src.transform, false);
             map[src] = go;

@@ -31,6 +31,24 @@ namespace UnityEngine
             return o;
         }
 
+        // The class a placeholder carries when asked for a type: the type itself, or for an abstract one its concrete subclass
+        // in its own assembly that bears the placeholder's name, else the first one by full name.
+        internal static Type Concrete(Type type, string name)
+        {
+            if (!type.IsAbstract) return type;
+            Type best = null;
+            Type[] types;
+            try { types = type.Assembly.GetTypes(); }
+            catch (System.Reflection.ReflectionTypeLoadException e) { types = e.Types; }
+            foreach (var t in types)
+            {
+                if (t == null || t.IsAbstract || !type.IsAssignableFrom(t)) continue;
+                if (t.Name == name.Replace("(Clone)", "")) return t;
+                if (best == null || string.CompareOrdinal(t.FullName, best.FullName) < 0) best = t;
+            }
+            return best;
+        }
+
         // Fills the object references that the editor would have wired into a placeholder's serialized fields.
         internal static void Fill(GameObject root, int depth)
         {
@@ -45,7 +63,7 @@ namespace UnityEngine
                         {
                             if (ft.IsAbstract) continue;
                             var child = new GameObject(f.Name);
-                            child.m_IsAsset = true;
+                            child.m_IsAsset = child.m_IsPlaceholder = true;
                             if (ft == typeof(RectTransform) || c.transform is RectTransform) child.AddComponent<RectTransform>();
                             child.transform.SetParent(c.transform, false);
                             child.m_IsAsset = false;

@@ -8,7 +8,7 @@ namespace UnityEngine.UI
 
         protected Graphic graphic
         {
-            get { if (m_Graphic == null) m_Graphic = GetComponent<Graphic>(); return m_Graphic; }
+            get { if (m_Graphic == null) m_Graphic = gameObject.Own<Graphic>(); return m_Graphic; }
         }
 
         public abstract void ModifyMesh(VertexHelper vh);

@@ -10,7 +10,7 @@ namespace UnityEngine
                 var root = this;
                 for (var t = transform.parent; t != null; t = t.parent)
                 {
-                    var c = t.GetComponent<Canvas>();
+                    var c = t.gameObject.Own<Canvas>();
                     if (c != null) root = c;
                 }
                 return root;

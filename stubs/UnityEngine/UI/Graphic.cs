@@ -168,7 +168,7 @@ namespace UnityEngine.UI
                     if (filter == null || (behaviour != null && !behaviour.isActiveAndEnabled)) continue;
                     if (!filter.IsRaycastLocationValid(sp, eventCamera)) return false;
                 }
-                if (t.GetComponent<Canvas>() != null && t.GetComponent<Canvas>().isActiveAndEnabled) break;
+                if (t.gameObject.Own<Canvas>() != null && t.gameObject.Own<Canvas>().isActiveAndEnabled) break;
             }
             return true;
         }

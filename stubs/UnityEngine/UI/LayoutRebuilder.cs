@@ -12,8 +12,8 @@ namespace UnityEngine.UI
         public static void MarkLayoutForRebuild(RectTransform rect)
         {
             if (rect == null) return;
-            var group = rect.GetComponent<GridLayoutGroup>();
-            if (group == null && rect.parent != null) group = rect.parent.GetComponent<GridLayoutGroup>();
+            var group = rect.gameObject.Own<GridLayoutGroup>();
+            if (group == null && rect.parent != null) group = rect.parent.gameObject.Own<GridLayoutGroup>();
             if (group == null || s_Pending.Contains(group)) return;
             s_Pending.Add(group);
             EngineLoop.LateUpdated -= Rebuild;

@@ -1,6 +1,7 @@
 // Part of the Unity stand-in (no Unity type): the screen and touch of the host example. Print lists the active UI
-// (each active Text with its text, each active Button) by transform path in hierarchy order; Click taps a Button by
-// its path: pointer down, up and click go to it as the event system sends them for a tap over it.
+// (each active Text with its text, each active Button and Toggle) by transform path in hierarchy order; Click taps a Button by
+// its path: pointer down, up and click go to it as the event system sends them for a tap over it; Touch touches any other
+// object (a tap area) by its path.
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine.EventSystems;
@@ -39,6 +40,8 @@ namespace UnityEngine.UI
                     if (text.isActiveAndEnabled) output.WriteLine("[Text]   " + PathOf(go.transform) + ": \"" + text.text + "\"");
                 foreach (var button in go.GetComponents<Button>())
                     if (button.isActiveAndEnabled) output.WriteLine("[Button] " + PathOf(go.transform) + (button.IsInteractable() ? "" : " (disabled)"));
+                foreach (var toggle in go.GetComponents<Toggle>())
+                    if (toggle.isActiveAndEnabled) output.WriteLine("[Toggle] " + PathOf(go.transform) + (toggle.isOn ? ": on" : ": off"));
             }
         }
 
@@ -72,11 +75,24 @@ namespace UnityEngine.UI
             data.rawPointerPress = target;
             ExecuteEvents.Execute(data.pointerPress, data, ExecuteEvents.pointerUpHandler);
             bool clicked = data.pointerPress == clickHandler && ExecuteEvents.Execute(clickHandler, data, ExecuteEvents.pointerClickHandler);
-            var selectable = clickHandler != null ? clickHandler.GetComponent<Selectable>() : null;
+            var selectable = clickHandler != null ? clickHandler.Own<Selectable>() : null;
             clicked &= selectable == null || selectable.IsInteractable();
             data.pointerPress = null;
             for (var t = target.transform; t != null; t = t.parent) ExecuteEvents.Execute(t.gameObject, data, ExecuteEvents.pointerExitHandler);
             return clicked;
+        }
+
+        // Touches an active object that is no button (a tap area): the pointer enters it, and the device sees a press and
+        // release at its centre over the next two frames (Input.Click). False when no active object has that path.
+        public static bool Touch(string path)
+        {
+            var target = Find(path);
+            if (target == null) return false;
+            var rt = target.transform as RectTransform;
+            var data = new PointerEventData(EventSystem.current) { position = rt != null ? RectTransformUtility.WorldToScreenPoint(null, rt.TransformPoint(rt.rect.center)) : Vector2.zero };
+            for (var t = target.transform; t != null; t = t.parent) ExecuteEvents.Execute(t.gameObject, data, ExecuteEvents.pointerEnterHandler);
+            Input.Click(data.position);
+            return true;
         }
     }
 }

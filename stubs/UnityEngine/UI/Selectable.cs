@@ -57,7 +57,7 @@ namespace UnityEngine.UI
 
         protected override void Awake()
         {
-            if (m_TargetGraphic == null) m_TargetGraphic = GetComponent<Graphic>();
+            if (m_TargetGraphic == null) m_TargetGraphic = gameObject.Own<Graphic>();
         }
 
         protected override void OnEnable()

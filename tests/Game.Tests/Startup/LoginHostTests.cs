@@ -43,6 +43,8 @@ namespace Game.Tests.Startup
             Configs.initialize(new Config.ConfigsParameters());
             Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
             Configs.resetPlayerToken();
+            // A new install: no account copy held by an earlier test (Login would recover it and wait on its dialog).
+            System.IO.File.Delete(System.IO.Path.Combine(AppInfo.DiskPath, "account.dat"));
             DeviceAnswerTests.giveAppVersion("1.0.0");
             return server;
         }

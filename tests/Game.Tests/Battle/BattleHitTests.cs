@@ -14,8 +14,11 @@ namespace Game.Tests.Battle
         // player's option can set them.
         readonly int showMode_ = Config.OptionParameters.Instance.BattleDamageShowMode.Value;
         public BattleHitTests() { Config.OptionParameters.Instance.BattleDamageShowMode.Value = 2; }
+        static readonly List<string> written_ = new List<string>();
         public void Dispose()
         {
+            // Later readers of these tables load their own files.
+            foreach (var file in written_) TableAccessor.Instance.unload(file);
             Config.OptionParameters.Instance.BattleDamageShowMode.Value = showMode_;
             BattleScore.terminate();
             UnitVoiceManager.release();
@@ -61,6 +64,8 @@ namespace Game.Tests.Battle
                 table[row["id"]] = packed;
             }
             System.IO.File.WriteAllBytes(TableAccessor.getFilePath(name + ".json"), new JsonTablePacker().Pack(new Dictionary<object, object> { { name, table } }));
+            TableAccessor.Instance.unload(name + ".json");
+            written_.Add(name + ".json");
         }
 
         class Scene

@@ -5,15 +5,16 @@ using Xunit;
 
 namespace Game.Tests.Battle
 {
-    // A player's shot hitting an enemy: the contact the physics engine reports is queued, and the
-    // battle's frame resolves it through the bullet's hit log into damage and the bad status it builds.
+    // Battle rules over frames in the battle scene's managers: a player's shot hitting an enemy (the contact the
+    // physics engine reports is queued, and the battle's frame resolves it into damage and the bad status it
+    // builds), and an area ending on its time limit.
     [Collection("EngineLoop")]
-    public class BattleHitTests : System.IDisposable
+    public class BattleRuleTests : System.IDisposable
     {
         // The damage numbers belong to the battle UI, which this scene leaves out: they are off, as the
         // player's option can set them.
         readonly int showMode_ = Config.OptionParameters.Instance.BattleDamageShowMode.Value;
-        public BattleHitTests() { Config.OptionParameters.Instance.BattleDamageShowMode.Value = 2; }
+        public BattleRuleTests() { Config.OptionParameters.Instance.BattleDamageShowMode.Value = 2; }
         static readonly List<string> written_ = new List<string>();
         public void Dispose()
         {
@@ -41,7 +42,7 @@ namespace Game.Tests.Battle
                 var ps = m.GetParameters();
                 if (!m.Name.StartsWith("get") || ps.Length != 1 || ps[0].ParameterType != typeof(uint)) continue;
                 var t = m.ReturnType;
-                row[char.ToLowerInvariant(m.Name[3]) + m.Name.Substring(4)] = t == typeof(string) ? "" : t.IsGenericType || t.IsArray ? new List<object>() : (object)0f;
+                row[char.ToLowerInvariant(m.Name[3]) + m.Name.Substring(4)] = t == typeof(string) ? "" : t == typeof(bool) ? false : t.IsGenericType || t.IsArray ? new List<object>() : (object)0f;
             }
             row["id"] = id;
             foreach (var (column, value) in values) row[column] = value;
@@ -75,11 +76,12 @@ namespace Game.Tests.Battle
             public UnitBadStatusCtrl badStatus;
         }
 
-        static Scene Build()
+        static Scene Build(bool withEnemy = true)
         {
             EngineLoop.Reset();
             Table<MsgPackTable.BattledefinesTableAccessorBase>("battleDefines",
-                Row<MsgPackTable.BattledefinesTableAccessorBase>("badStatusActivateThreshold", ("value", 100f)));
+                Row<MsgPackTable.BattledefinesTableAccessorBase>("badStatusActivateThreshold", ("value", 100f)),
+                Row<MsgPackTable.BattledefinesTableAccessorBase>("radarFirstPoolSize", ("value", 2f)));
             // 500 HP, defence 50, a 25% resist to bullets (first attribute 2).
             Table<MsgPackTable.EnemyparameterTableAccessorBase>("enemyparameter", Row<MsgPackTable.EnemyparameterTableAccessorBase>("ene_a",
                 ("hp", 500f), ("defence", 50f), ("model", "model"), ("registAry", new List<object> { 0f, 0f, 0.25f })));
@@ -129,6 +131,7 @@ namespace Game.Tests.Battle
             Set(s.battle, "collisionManager_", root.AddComponent<CollisionManager>());
             Set(s.battle, "bulletManager_", root.AddComponent<BulletManager>());
             root.AddComponent<EffectManager>();
+            root.AddComponent<BulletRadarManager>();
             var camera = new GameObject("camera");
             camera.transform.SetParent(root.transform);
             camera.AddComponent<Camera>();
@@ -138,6 +141,8 @@ namespace Game.Tests.Battle
             BattleScore.initialize(1, 1, 0);
             BattleScoreV2.initialize(1, 1);
             UnitVoiceManager.initialize();
+            var follow = BattleCameraCtrl.Instance.gameObject.AddComponent<FollowupCameraCtrl>();
+            Set(s.battle, "followCamera_", follow);
             var log = new BattleLogManager();
             log.setup();
             Set(s.battle, "battleLogManager_", log);
@@ -150,6 +155,18 @@ namespace Game.Tests.Battle
             player.AddComponent<UnitSkillCtrl>();
             s.player.getBattleParam().attackParams.longAtk = 100f;
 
+            if (withEnemy) Enemy(s, root);
+            player.SetActive(true);
+            s.player.objId = ObjId.generateObjId(ObjId.ManagedType.Player, 0);
+            UnitManager.Instance.addUnitBase(UnitManager.Type.Player, s.player, 0);
+            EngineLoop.Frame();
+            UnitCtrl.Skill.SkillValueRange.LongAttackPct = null;
+            s.player.SkillCtrl.setup();
+            return s;
+        }
+
+        static void Enemy(Scene s, GameObject root)
+        {
             // The enemy as UnitManager generates it: its base prefab set up from its enemyparameter row.
             var enemy = new GameObject("enemy");
             enemy.SetActive(false);
@@ -160,13 +177,6 @@ namespace Game.Tests.Battle
             enemy.AddComponent<CollisionAttribute>();
             enemy.SetActive(true);
             Assert.True(enemyBase.Setup(new GameObject("model"), root.GetComponent<UnitManager>().getEnemyParams("ene_a"), null, false, new[] { -1, -1, -1, -1 }, -1, "0"));
-            player.SetActive(true);
-            s.player.objId = ObjId.generateObjId(ObjId.ManagedType.Player, 0);
-            UnitManager.Instance.addUnitBase(UnitManager.Type.Player, s.player, 0);
-            EngineLoop.Frame();
-            UnitCtrl.Skill.SkillValueRange.LongAttackPct = null;
-            s.player.SkillCtrl.setup();
-            return s;
         }
 
         // A bullet as the shot code fires it: allocated with its parameters, played, owned and armed by the player.
@@ -227,6 +237,59 @@ namespace Game.Tests.Battle
             Assert.Equal(378f - 7f, s.enemy.getHitPoint());
             Assert.True(EngineLoop.RunUntil(() => !s.badStatus.isActiveBadStatus("slp_poison"), 60));
             Assert.Equal(378f - 21f, s.enemy.getHitPoint());
+        }
+
+        // The battle in its first area: the stage row names the area's wave file, which WaveManager reads
+        // (the wave's enemies and formations are assets, which these tests have not got).
+        static WaveManager StartArea(Scene s, bool timeLimitClears)
+        {
+            var one = new List<object> { 0f };
+            Table<MsgPackTable.Stage_Data_TableAccessorBase>("stage_data_story", Row<MsgPackTable.Stage_Data_TableAccessorBase>("st_test",
+                ("areaNum", 1f), ("mode", one), ("scriptFiles", new List<object> { "" }), ("conditionArgNum1", one), ("conditionArgNum2", one),
+                ("conditionArgStr1", new List<object> { "" }), ("zakoLevel", one), ("bossLevel", one), ("zakoRound", one), ("bossRound", one),
+                ("map", one), ("wave", new List<object> { "wave_test" }), ("weakAttr", one)));
+            Table<MsgPackTable.Wave_DataTableAccessorBase>("wave_test");
+            Set(s.battle, "setting_", new BattleStartSetting(false, false, 0, null, 0, null, null, "st_test", 1, new global::UserData.Unit[4], null, null,
+                stageTable: new Stage_Data_TableAccessor("stage_data_story")));
+            var wave = s.battle.WaveMan;
+            wave.setup(new BattleAreaInfo { stageName = "st_test", areaNum = 1, lastAreaNum = 1 });
+
+            // What the area script does: a 1 s time limit (setAreaTimeLimit), then the wave battle starts
+            // (startWaveBattle) with the area's clock at zero.
+            var cond = s.battle.AreaMan.FinishCondition;
+            cond.setLimitTime(timeLimitClears, 1.0f);
+            ServiceLocator<global::Common.AppTime>.Instance.clearAreaTime();
+            cond.areaStart();
+            wave.startWaveBattle();
+            return wave;
+        }
+
+        [Fact]
+        public void AnAreaWhoseTimeLimitClearsItEndsWhenTheTimeIsUp()
+        {
+            var s = Build(withEnemy: false);
+            var wave = StartArea(s, timeLimitClears: true);
+            var cond = s.battle.AreaMan.FinishCondition;
+
+            Assert.False(EngineLoop.RunUntil(() => wave.IsClearedBattle, 25));
+            Assert.True(0f < cond.getAreaRemainingTime());
+            Assert.True(EngineLoop.RunUntil(() => wave.IsClearedBattle, 15));
+            Assert.True(cond.IsClearArea);
+            Assert.False(cond.IsGameOver);
+        }
+
+        [Fact]
+        public void OtherwiseTheTimeRunningOutIsAGameOver()
+        {
+            var s = Build(withEnemy: false);
+            var wave = StartArea(s, timeLimitClears: false);
+            var cond = s.battle.AreaMan.FinishCondition;
+
+            Assert.True(EngineLoop.RunUntil(() => cond.IsGameOver, 40));
+            Assert.True(cond.IsTimeOver);
+            EngineLoop.Frame();
+            Assert.False(wave.IsClearedBattle);
+            Assert.False(cond.IsClearArea);
         }
     }
 }

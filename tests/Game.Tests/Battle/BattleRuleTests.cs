@@ -114,6 +114,7 @@ namespace Game.Tests.Battle
             header.SetActive(false);
             Set(header.AddComponent<global::Common.AegisHeader.Root>(), "clock_", header.AddComponent<global::Common.AegisHeader.Clock>());
             header.SetActive(true);
+            new GameObject("sync").AddComponent<Synchronizer2>();
 
             var s = new Scene();
             var root = new GameObject("battle");
@@ -153,6 +154,7 @@ namespace Game.Tests.Battle
             s.player = player.AddComponent<UnitBase>();
             player.AddComponent<CollisionAttribute>().attribute = CollisionAttribute.Attribute.Player;
             player.AddComponent<UnitSkillCtrl>();
+            player.AddComponent<UnitMainCtrl>();
             s.player.getBattleParam().attackParams.longAtk = 100f;
 
             if (withEnemy) Enemy(s, root);
@@ -176,7 +178,12 @@ namespace Game.Tests.Battle
             s.badStatus = enemy.AddComponent<UnitBadStatusCtrl>();
             enemy.AddComponent<CollisionAttribute>();
             enemy.SetActive(true);
+            s.enemy.objId = ObjId.generateGroup2ObjId(0, 0);
             Assert.True(enemyBase.Setup(new GameObject("model"), root.GetComponent<UnitManager>().getEnemyParams("ene_a"), null, false, new[] { -1, -1, -1, -1 }, -1, "0"));
+            // Activated as its group spawns.
+            enemyBase.activate();
+            enemyBase.Activate();
+            UnitManager.Instance.addUnitBase(EnemyParams.calcType(enemyBase.enemyParams.category), s.enemy);
         }
 
         // A bullet as the shot code fires it: allocated with its parameters, played, owned and armed by the player.
@@ -290,6 +297,22 @@ namespace Game.Tests.Battle
             EngineLoop.Frame();
             Assert.False(wave.IsClearedBattle);
             Assert.False(cond.IsClearArea);
+        }
+
+        [Fact]
+        public void AShotTakingTheLastHitPointsDestroysTheEnemy()
+        {
+            var s = Build();
+            StartArea(s, timeLimitClears: false);
+            s.enemy.setHitPoint(50f);
+            Hit(s.enemy, Shot(s, "p_shot"));
+            EngineLoop.Frame();
+            Assert.Equal(0f, s.enemy.getHitPoint());
+            Assert.False(s.enemy.isAlive);
+            // Its destruction runs over the next frames and the unit manager drops it.
+            EngineLoop.RunUntil(() => false, 30);
+            Assert.True(s.enemy == null);
+            Assert.Equal(0, UnitManager.Instance.getEnemyListCount());
         }
     }
 }

@@ -34,4 +34,12 @@ public class MessageTableAccessor : System_MessageTableAccessorBase
 	{
 		return getJp(id);
 	}
+
+	/// <summary>
+	/// Ends with one value once the rows can be read; the constructor has read them already.
+	/// </summary>
+	public UniRx.IObservable<UniRx.Unit> setupAsync()
+	{
+		return UniRx.Observable.ReturnUnit();
+	}
 }

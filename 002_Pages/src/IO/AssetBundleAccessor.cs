@@ -23,6 +23,14 @@ namespace IO
 		}
 
 		/// <summary>
+		/// The bundle's operator (asset names, loads); null before setup.
+		/// </summary>
+		public AssetBundleOperator Operator
+		{
+			get { return bundle_ == null ? null : new AssetBundleOperator(bundle_); }
+		}
+
+		/// <summary>
 		/// Takes the bundle; with isForceSync, later loads read synchronously. isDisableEmulation concerns editor
 		/// emulation only.
 		/// </summary>

@@ -197,13 +197,13 @@ namespace Scenario {
 				ServiceLocator<AliceScriptViewer>.clear();
 			}
 			
-			if (Common.Avatar.AvatarAssetsCache.Valid) {
-				Common.Avatar.AvatarAssetsCache.InstanceOrNull.Dispose();
-				Common.Avatar.AvatarAssetsCache.clear();
+			if (Singleton<Common.Avatar.AvatarAssetsCache>.Valid) {
+				Singleton<Common.Avatar.AvatarAssetsCache>.InstanceOrNull.Dispose();
+				Singleton<Common.Avatar.AvatarAssetsCache>.clear();
 			}
-			if (Config.GraphicsSettingRegister.Valid) {
-				Config.GraphicsSettingRegister.Instance.clear();
-				Config.GraphicsSettingRegister.clear();
+			if (Singleton<Config.GraphicsSettingRegister>.Valid) {
+				Singleton<Config.GraphicsSettingRegister>.Instance.clear();
+				Singleton<Config.GraphicsSettingRegister>.clear();
 			}
 			if (texManager_ != null) {
 				texManager_.Dispose();
@@ -233,7 +233,7 @@ namespace Scenario {
 			allErrorLogOutputPath_		= PlayerPrefs.GetString(LAST_ERRORLOG_OUTPUTPATH_KEY, @"..\..\scripts\AllErrorLog.txt");
 			guiScale_					= PlayerPrefs.GetFloat(LAST_GUI_SCALE_KEY, 0.75f);
 			
-			FullscreenWindow.RootFrame.staticSetup(rectTransform);
+			Common.FullscreenWindow.RootFrame.staticSetup(rectTransform);
 
 			Common.PrefabPoolManager pool = ServiceLocator<Common.PrefabPoolManager>.Instance;
 			Common.Suppression suppression = ServiceLocator<Common.Suppression>.Instance;

@@ -14,15 +14,22 @@ namespace Game.Tests.UI
     {
         public FullscreenWindowTests() { EngineLoop.Reset(); }
 
+        // The path converter's cache knows each asset's bundle file (no asset table here).
+        internal static void keepBundlePath(string bundle, params string[] names)
+        {
+            var cacheType = typeof(IO.AssetPathConverterBase).GetNestedType("AssetNameToPathCache", BindingFlags.NonPublic);
+            var cache = typeof(Singleton<>).MakeGenericType(cacheType).GetProperty("Instance").GetValue(null);
+            foreach (var name in names)
+                cacheType.GetMethod("add", new[] { typeof(int), typeof(string) }).Invoke(cache, new object[] { (name + true.ToString()).GetHashCode(), bundle });
+        }
+
         static RectTransform Setup()
         {
             Configs.initialize(new Config.ConfigsParameters());
             // The body's bundle: a file on disk, its path known to the path converter's cache (no asset table here).
             var bundle = Path.Combine(Path.GetTempPath(), "fullscreen-window-test.unity3d");
             File.WriteAllBytes(bundle, new byte[0]);
-            var cacheType = typeof(IO.AssetPathConverterBase).GetNestedType("AssetNameToPathCache", BindingFlags.NonPublic);
-            var cache = typeof(Singleton<>).MakeGenericType(cacheType).GetProperty("Instance").GetValue(null);
-            cacheType.GetMethod("add", new[] { typeof(int), typeof(string) }).Invoke(cache, new object[] { ("FullScWinTest_Body" + true.ToString()).GetHashCode(), bundle });
+            keepBundlePath(bundle, "FullScWinTest_Body");
 
             var windows = (RectTransform)new GameObject("windows", typeof(RectTransform)).transform;
             var frame = new GameObject("frame", typeof(RectTransform)).AddComponent<RootFrame>();

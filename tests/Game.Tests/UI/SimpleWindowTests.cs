@@ -21,10 +21,7 @@ namespace Game.Tests.UI
             Configs.initialize(new Config.ConfigsParameters());
             var bundle = Path.Combine(Path.GetTempPath(), "simple-window-test.unity3d");
             File.WriteAllBytes(bundle, new byte[0]);
-            var cacheType = typeof(IO.AssetPathConverterBase).GetNestedType("AssetNameToPathCache", BindingFlags.NonPublic);
-            var cache = typeof(Singleton<>).MakeGenericType(cacheType).GetProperty("Instance").GetValue(null);
-            foreach (var name in new[] { "SimpleWindow", "BackBlackCurtain", "CaptainBirthdayConfirmWindow" })
-                cacheType.GetMethod("add", new[] { typeof(int), typeof(string) }).Invoke(cache, new object[] { (name + true.ToString()).GetHashCode(), bundle });
+            FullscreenWindowTests.keepBundlePath(bundle, "SimpleWindow", "BackBlackCurtain", "CaptainBirthdayConfirmWindow");
             // The bundle is one the game keeps loaded (as its local bundles), so no download is asked for.
             ServiceLocator<IO.AssetCache>.Instance.loadAsync("", bundle, AssetBundle.LoadFromFile(bundle)).Subscribe();
             // The prefabs the window and its curtain cached in an earlier test were destroyed with that test's objects.

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.AssetBundle: a bundle file read from disk; its assets are blank placeholders of the asked type.
+// Stand-in for Unity's UnityEngine.AssetBundle: a bundle file read from disk; its assets are those provided under their names (AssetBundle.tools.cs), else blank placeholders of the asked type.
 using System;
 
 namespace UnityEngine

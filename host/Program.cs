@@ -1,6 +1,6 @@
 // The host example: does Unity's part and no more. It builds each scene's root objects under the scene's name, loads
 // "login", runs the frame loop, starts the game server stand-in on loopback and points GAME_SERVER_URL at it, prints the
-// log and the screen (UnityEngine.UI.ScreenView) every few frames, and taps the buttons named on the command line or
+// log, a line when a scene loads or a page opens, and the screen (UnityEngine.UI.ScreenView) every few frames, and taps the buttons named on the command line or
 // standard input (their screen paths), each once its object has been on two screen prints in a row.
 //   dotnet run --project host -- [--frames N] [--every N] [button path]...
 using System;
@@ -23,7 +23,7 @@ namespace Host
             { "login", new[] { new[] { "GameInitializer" }, new[] { "Login", "Login" } } },
             { "title", new[] { new[] { "Foreground" }, new[] { "Title", "Title.Title" } } },
             { "install", new[] { new[] { "Install", "Install" } } },
-            { "game", new[] { new[] { "GameInitializer" }, new[] { "Foreground" }, new[] { "Game" } } },
+            { "game", new[] { new[] { "GameInitializer" }, new[] { "Foreground" }, new[] { "Game" }, new[] { "AegisHeader", "Common.AegisHeader.Root" } } },
         };
 
         public static int Main(string[] args)
@@ -52,6 +52,7 @@ namespace Host
                 Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.BaseUrl);
                 Console.WriteLine("game server stand-in on " + server.BaseUrl);
                 SetUpDevice();
+                GameServer.Tables.WriteBuiltIn(System.IO.Path.Combine(Application.dataPath, "Resources"));
                 // The Unity stand-in's Debug writes the log to the console; exceptions get their stack here.
                 Application.logMessageReceived += (text, trace, type) => { if (type == LogType.Exception) Console.Error.WriteLine(trace); };
 
@@ -68,12 +69,16 @@ namespace Host
 
                 var scene_ = "";
                 var seenBefore = false;
+                var pages = new HashSet<Pages.PageBase>();
                 for (int frame = 1; frame <= frames; frame++)
                 {
                     EngineLoop.Frame();
                     Thread.Sleep(1);    // replies from the server stand-in come in on other threads
                     var active = SceneManager.GetActiveScene().name;
                     if (active != scene_) Console.WriteLine("=== scene " + (scene_ = active) + " (frame " + frame + ")");
+                    foreach (var page in UnityEngine.Object.FindObjectsOfType<Pages.PageBase>().OrderBy(Depth))
+                        if (pages.Add(page)) Console.WriteLine("=== page " + page.GetType().FullName + " (frame " + frame + ")");
+                    pages.RemoveWhere(p => p == null);
                     if (frame % every == 0)
                     {
                         Console.WriteLine("--- screen, frame " + frame);
@@ -116,6 +121,8 @@ namespace Host
             }
             return prefabs;
         }
+
+        static int Depth(Component c) { int d = 0; for (var t = c.transform; t != null; t = t.parent) d++; return d; }
 
         // The Android device's answers that start-up asks for: the app's package and its version (AppCoreInfo.getAppVersion).
         static void SetUpDevice()

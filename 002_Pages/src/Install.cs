@@ -17,6 +17,7 @@ public class Install : MonoBehaviour
 	}
 
 	const string nextSceneName_g = "game";
+	const string listName_g = "localAssets.json";
 
 	static InstallType installType_g = InstallType.Internal;
 
@@ -35,6 +36,9 @@ public class Install : MonoBehaviour
 
 	IEnumerator Start()
 	{
+		// The list of the app's own assets comes from the asset host, gzipped, under the name it is kept by.
+		var listUrl = Loader.getBaseUrl(listName_g, Configs.LoadTarget.Server, true, false) + listName_g;
+		yield return AsyncAssetLoader.downloadBinaryAssetAsync(listUrl).First().StartAsCoroutine(r => Configs.InternalFileListJSON = Ionic.Zlib.GZipStream.UncompressString(r));
 		var newList = Json.Deserialize(Configs.InternalFileListJSON ?? string.Empty) as Dictionary<string, object>
 			?? new Dictionary<string, object>();
 		var oldList = Json.Deserialize(Configs.FileListJSON ?? string.Empty) as Dictionary<string, object>

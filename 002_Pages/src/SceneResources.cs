@@ -38,11 +38,12 @@ public static class SceneResources
 	}
 
 	/// <summary>
-	/// Null when the bundle or the asset is not there.
+	/// From the bundle file of that name where the installer put it (the app's data folder); null when the bundle or the
+	/// asset is not there.
 	/// </summary>
 	public static T load<T>(string assetBundleName, string name) where T : UnityEngine.Object
 	{
-		var bundle = AssetBundle.LoadFromFile(assetBundleName);
+		var bundle = AssetBundle.LoadFromFile(System.IO.Path.Combine(AppInfo.DiskPath, assetBundleName));
 		return bundle != null ? bundle.LoadAsset<T>(name) : null;
 	}
 

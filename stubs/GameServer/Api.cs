@@ -18,6 +18,9 @@ namespace GameServer
             public string SessionId;
         }
 
+        // The tutorial steps every user is at: the last of each chain (Tables.cs holds them), so start-up opens the home page.
+        public const string MainStep = "main_end", FrontierStep = "frontier_end";
+
         readonly Server server_;
         readonly Dictionary<string, User> users_ = new Dictionary<string, User>();
         readonly User guest_ = new User { Token = string.Empty, Uh = string.Empty, UserId = 1, SessionId = newHex(16) };
@@ -67,7 +70,7 @@ namespace GameServer
                     result = map("envs", server_.EmptyServerList ? new List<object>() : new List<object> { map(
                         "name", "local",
                         "api_address", server_.BaseUrl,
-                        "asset_address", server_.BaseUrl + "/asset/",
+                        "asset_address", server_.BaseUrl + "/asset",
                         "apk_address", string.Empty,
                         "boot_mode", "pub",
                         "db_version", "0",
@@ -176,7 +179,7 @@ namespace GameServer
 
         static Dictionary<string, object> tutorialProgress()
         {
-            return map("main_id", string.Empty, "main_step", 0L, "frontier_id", string.Empty, "frontier_step", 0L, "flags", new List<object>());
+            return map("main_id", MainStep, "main_step", 0L, "frontier_id", FrontierStep, "frontier_step", 0L, "flags", new List<object>());
         }
 
         static long now()

@@ -1,6 +1,7 @@
 // Stand-in for the game's web API server and its server list ("reception"): an HTTP server on
 // 127.0.0.1 that reads the bodies WebApi.Client sends (MessagePack, ciphered as Brarovik.Cipher does,
-// or a JSON form) and answers the start-up endpoints with plain data in the same format.
+// or a JSON form) and answers the start-up endpoints with plain data in the same format; GETs under /asset/ get the
+// asset host's files (Tables.cs).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -66,6 +67,14 @@ namespace GameServer
                 var req = ctx.Request;
                 var res = ctx.Response;
                 var path = req.Url.AbsolutePath.TrimStart('/');
+                if (path.StartsWith("asset/"))
+                {
+                    lock (Calls) Calls.Add(path);
+                    var file = Tables.File(path);
+                    if (file == null) reply(res, 404, "text/plain", Encoding.UTF8.GetBytes(path + ": 404"), null);
+                    else reply(res, 200, "application/octet-stream", file, null);
+                    return;
+                }
                 byte[] body;
                 using (var ms = new MemoryStream())
                 {

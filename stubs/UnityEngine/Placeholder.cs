@@ -1,4 +1,5 @@
-// Part of the Unity stand-in (no Unity type): blank stand-ins for the art and prefabs these machines lack.
+// Part of the Unity stand-in (no Unity type): blank stand-ins for the art and prefabs these machines lack; a text asset is
+// read from <dataPath>/Resources/<path>.bytes when there is one.
 using System;
 
 namespace UnityEngine
@@ -23,13 +24,16 @@ namespace UnityEngine
             if (type == typeof(Texture) || type == typeof(Texture2D)) o = new Texture2D(2, 2);
             else if (type == typeof(Sprite)) o = Sprite.Create(new Texture2D(2, 2), new Rect(0f, 0f, 2f, 2f), new Vector2(0.5f, 0.5f));
             else if (type == typeof(Material)) o = new Material((Shader)null);
-            else if (type == typeof(TextAsset)) o = new TextAsset("");
+            else if (type == typeof(TextAsset)) o = new TextAsset(path != null && System.IO.File.Exists(BuiltIn(path)) ? System.IO.File.ReadAllBytes(BuiltIn(path)) : new byte[0]);
             else if (typeof(ScriptableObject).IsAssignableFrom(type) && !type.IsAbstract) o = ScriptableObject.CreateInstance(type);
             else if (!type.IsAbstract && type.GetConstructor(Type.EmptyTypes) != null) o = (Object)Activator.CreateInstance(type);
             else return null;
             o.name = name;
             return o;
         }
+
+        // A text asset the app's build holds, when the host has put one there: <dataPath>/Resources/<path>.bytes.
+        static string BuiltIn(string path) { return System.IO.Path.Combine(System.IO.Path.Combine(Application.dataPath, "Resources"), path + ".bytes"); }
 
         // The class a placeholder carries when asked for a type: the type itself, or for an abstract one its concrete subclass
         // in its own assembly that bears the placeholder's name, else the first one by full name.

@@ -1,4 +1,5 @@
-// Stand-in for Unity's UnityEngine.Resources: no asset files are here: every load gives a blank placeholder of the asked type.
+// Stand-in for Unity's UnityEngine.Resources: no asset files are here: every load gives a blank placeholder of the asked type
+// (a text asset has the bytes of <dataPath>/Resources/<path>.bytes when there is one).
 using System;
 
 namespace UnityEngine

@@ -4,26 +4,31 @@ using Xunit;
 
 namespace Game.Tests.Startup
 {
-    // The install scene, as the title leaves for it: the assets the app holds are installed, then the game scene
-    // follows through SceneChanger's fade.
+    // The install scene, as the title leaves for it: the app's asset list comes from the asset host (the game server
+    // stand-in), the files it names are installed, then the game scene follows through SceneChanger's fade.
     [Collection("EngineLoop")]
     public class InstallSceneTests
     {
         [Fact]
         public void InstallGoesOnToTheGameScene()
         {
-            EngineLoop.Reset();
-            Configs.initialize(new Config.ConfigsParameters());
-            var gameBuilt = false;
-            SceneManager.RegisterScene("install", () => new GameObject("Install").AddComponent<Install>());
-            SceneManager.RegisterScene("game", () => gameBuilt = true);
+            LoginHostTests.withServer(server =>
+            {
+                Configs.setup(server.BaseUrl, server.BaseUrl + "/asset");
+                Configs.FileListJSON = "{}";
+                var gameBuilt = false;
+                SceneManager.RegisterScene("install", () => new GameObject("Install").AddComponent<Install>());
+                SceneManager.RegisterScene("game", () => gameBuilt = true);
 
-            Install.setInstallType(Install.InstallType.Internal);
-            SceneManager.LoadScene("install");
+                Install.setInstallType(Install.InstallType.Internal);
+                SceneManager.LoadScene("install");
 
-            Assert.True(EngineLoop.RunUntil(() => gameBuilt, 300));
-            Assert.Equal("game", SceneManager.GetActiveScene().name);
-            Assert.Equal(1f, IO.AssetInstaller2.Progress);
+                Assert.True(LoginHostTests.pump(() => gameBuilt));
+                Assert.Equal("game", SceneManager.GetActiveScene().name);
+                Assert.Equal(1f, IO.AssetInstaller2.Progress);
+                TableAccessor.Instance.unload("tutorial_progress.json");
+                Assert.NotNull(TableAccessor.Instance.getMap("tutorial_progress.json", false));
+            });
         }
     }
 }

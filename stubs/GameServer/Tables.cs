@@ -1,0 +1,89 @@
+// Stand-in for the game's asset host, as far as start-up reads it: the list of the app's own assets (localAssets.json,
+// gzipped JSON: file name → size, hash, ver), the asset bundles and the master-data tables it names, packed as the client reads them
+// (JsonTablePacker: { table: { row key: { CRC32 of the column name: value } } }). Only the rows and columns start-up reads.
+using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Text;
+
+namespace GameServer
+{
+    public static class Tables
+    {
+        const string ListName = "localAssets.json";
+
+        // table → row key → column → value
+        static readonly Dictionary<string, Dictionary<string, Dictionary<string, object>>> tables_g = new Dictionary<string, Dictionary<string, Dictionary<string, object>>>
+        {
+            // The tutorial's main and frontier chains: one last step each, which the user's tutorial_progress names (done).
+            { "tutorial_progress", new Dictionary<string, Dictionary<string, object>>
+                {
+                    { Api.MainStep, row("id", Api.MainStep, "stepIndex", 1L, "next", 0L, "sectionId", 0L) },
+                    { Api.FrontierStep, row("id", Api.FrontierStep, "stepIndex", 1L, "next", 0L, "sectionId", 0L) },
+                } },
+            // The fade into the home page (TransitionFade.Trans.Home): no images, black, untiled.
+            { "universal_fade", new Dictionary<string, Dictionary<string, object>>
+                {
+                    { "Home", row("id", "Home", "mainTexName", "", "ruleTexName", "", "subTexName", "", "ruleStep", 0.0, "mainColor", 0L, "subOffset", new List<object>()) },
+                } },
+        };
+
+        // Tables the game scene's start-up opens whose missing rows read as the getters' defaults: served with no rows.
+        static readonly string[] empty_g = { "universal_tips", "sound_effect", "defines", "system_message", "catalog", "actress", "chara_base",
+            "weapon_base", "equipment_base", "armament_default", "accessory_base", "costume_base", "tutorial_flag", "performance_assessment" };
+
+        static Tables()
+        {
+            foreach (var t in empty_g) tables_g[t] = new Dictionary<string, Dictionary<string, object>>();
+        }
+
+        // Asset bundles the app installs that start-up opens by file name: the pages' prefabs. Any bundle asked (by its name
+        // or its hashed name) is served: its content is not read (the Unity stand-in's bundles give blank placeholders), so
+        // each is the bundle signature alone.
+        static readonly string[] bundles_g = { "pageAssets.unity3d" };
+
+        // The tables the app's build holds (Resources) that start-up opens, with no rows: the asset bundles' file data base
+        // (read as a whole), the title's messages, sounds and settings and the error messages (missing rows read as defaults).
+        static readonly string[] builtIn_g = { "assetbundle", "pregame_message", "pregame_sound", "error_message", "pregame_defines" };
+
+        /// <summary>Writes the app's built-in tables where the Unity stand-in's Resources reads them (the host's part).</summary>
+        public static void WriteBuiltIn(string resourcesDir)
+        {
+            Directory.CreateDirectory(resourcesDir);
+            foreach (var t in builtIn_g)
+                System.IO.File.WriteAllBytes(Path.Combine(resourcesDir, t + ".bytes"), new JsonTablePacker().Pack(new Dictionary<string, object> { { t, new Dictionary<string, object>() } }));
+        }
+
+        /// <summary>The file at that asset path (its last part names it), or null.</summary>
+        public static byte[] File(string path)
+        {
+            var name = path.Substring(path.LastIndexOf('/') + 1);
+            if (name == ListName)
+            {
+                var list = tables_g.Keys.Select(t => t + ".json").Concat(bundles_g).ToDictionary(f => f, f => (object)new Dictionary<string, object> { { "size", (long)File(f).Length }, { "hash", 0L }, { "ver", 1L } });
+                using (var ms = new MemoryStream())
+                {
+                    using (var gz = new GZipStream(ms, CompressionLevel.Optimal)) { var b = Encoding.UTF8.GetBytes(Body.WriteJson(list)); gz.Write(b, 0, b.Length); }
+                    return ms.ToArray();
+                }
+            }
+            if (name.EndsWith(".unity3d")) return Encoding.ASCII.GetBytes("UnityFS\0");
+            var table = name.EndsWith(".json") ? name.Substring(0, name.Length - 5) : null;
+            return table != null && tables_g.ContainsKey(table) ? pack(table) : null;
+        }
+
+        static byte[] pack(string table)
+        {
+            var rows = tables_g[table].ToDictionary(r => r.Key, r => (object)r.Value.ToDictionary(c => (object)PMath.CRC32.compute(c.Key), c => c.Value));
+            return new JsonTablePacker().Pack(new Dictionary<string, object> { { table, rows } });
+        }
+
+        static Dictionary<string, object> row(params object[] kv)
+        {
+            var d = new Dictionary<string, object>();
+            for (int i = 0; i < kv.Length; i += 2) d[(string)kv[i]] = kv[i + 1];
+            return d;
+        }
+    }
+}

@@ -15,7 +15,6 @@ namespace Game.Tests.Startup
             LoginHostTests.withServer(server =>
             {
                 Configs.setup(server.BaseUrl, server.BaseUrl + "/asset");
-                Configs.FileListJSON = "{}";
                 var gameBuilt = false;
                 SceneManager.RegisterScene("install", () => new GameObject("Install").AddComponent<Install>());
                 SceneManager.RegisterScene("game", () => gameBuilt = true);

@@ -43,9 +43,11 @@ namespace Game.Tests.Startup
             Configs.initialize(new Config.ConfigsParameters());
             Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
             Configs.resetPlayerToken();
-            // A new install: no account copy held by an earlier test (Login would recover it and wait on its dialog).
+            // A new install: no account copy held by an earlier test (Login would recover it and wait on its dialog), no assets.
             System.IO.File.Delete(System.IO.Path.Combine(AppInfo.DiskPath, "account.dat"));
+            Configs.FileListJSON = "{}";
             DeviceAnswerTests.giveAppVersion("1.0.0");
+            GameServer.Tables.WriteBuiltIn(System.IO.Path.Combine(Application.dataPath, "Resources"));
             return server;
         }
 

@@ -31,5 +31,51 @@ namespace Game.Tests.Startup
                 Assert.Contains("api/v2/server/status", server.Calls);
             });
         }
+
+        // Each scene's objects as the host builds them: blank prefabs carrying the game's classes, copied with their
+        // references wired.
+        static void scene(string name, params System.Type[][] roots)
+        {
+            var prefabs = new System.Collections.Generic.List<GameObject>();
+            foreach (var root in roots)
+            {
+                var prefab = (GameObject)Resources.Load("scenes/" + root[0].Name, typeof(GameObject));
+                foreach (var t in root) prefab.GetComponent(t);
+                prefabs.Add(prefab);
+            }
+            SceneManager.RegisterScene(name, () => prefabs.ForEach(p => Object.Instantiate(p).name = p.name));
+        }
+
+        static bool tap(string path)
+        {
+            return LoginHostTests.pump(() => UnityEngine.UI.ScreenView.Find(path) != null)
+                && (UnityEngine.UI.ScreenView.Click(path) || UnityEngine.UI.ScreenView.Touch(path));
+        }
+
+        [Fact]
+        public void TitleTapGoesThroughTermsAndInstallToTheHomePage()
+        {
+            LoginHostTests.withServer(server =>
+            {
+                Singleton<Boot.LoginHostSelector>.clear();
+                scene("login", new[] { typeof(GameInitializer) }, new[] { typeof(Login) });
+                scene("title", new[] { typeof(Foreground) }, new[] { typeof(Title.Title) });
+                scene("install", new[] { typeof(Install) });
+                scene("game", new[] { typeof(GameInitializer) }, new[] { typeof(Foreground) }, new[] { typeof(Foreground).Assembly.GetType("Game") }, new[] { typeof(global::Common.AegisHeader.Root) });
+                SceneManager.LoadScene("login");
+                Assert.True(LoginHostTests.pump(() => SceneManager.GetActiveScene().name == "title"));
+                // Taps on the title count once it has set up: it is touched until the terms window opens.
+                const string terms = "Title/ui_/dialogRoot_/ResourcesSimpleWindow(Clone)/contentRoot_/TermsWindow(Clone)/";
+                var opened = false;
+                for (int i = 0; i < 10 && !opened; i++)
+                    opened = tap("Title/ui_/nextArea_") && EngineLoop.RunUntil(() => UnityEngine.UI.ScreenView.Find(terms + "agreeBtn_") != null, 30);
+                Assert.True(opened);
+                Assert.True(tap(terms + "toggle_") && tap(terms + "torvatraToggle_") && tap(terms + "agreeBtn_"));
+
+                Assert.True(LoginHostTests.pump(() => Object.FindObjectOfType<global::Pages.Frame.HomeTopPage>() != null));
+                Assert.Equal("game", SceneManager.GetActiveScene().name);
+                Assert.Contains("api/v2/account/agree_tos", server.Calls);
+            });
+        }
     }
 }

@@ -38,11 +38,11 @@ public static class SceneResources
 	}
 
 	/// <summary>
-	/// Null when the bundle or the asset is not there.
+	/// Null when the bundle or the asset is not there. A scene's bundle (pageAssets.unity3d) is one the app holds.
 	/// </summary>
 	public static T load<T>(string assetBundleName, string name) where T : UnityEngine.Object
 	{
-		var bundle = AssetBundle.LoadFromFile(assetBundleName);
+		var bundle = AssetBundle.LoadFromFile(System.IO.Path.Combine(Application.streamingAssetsPath, assetBundleName));
 		return bundle != null ? bundle.LoadAsset<T>(name) : null;
 	}
 

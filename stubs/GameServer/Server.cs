@@ -66,6 +66,7 @@ namespace GameServer
                 var req = ctx.Request;
                 var res = ctx.Response;
                 var path = req.Url.AbsolutePath.TrimStart('/');
+                if (path.StartsWith("asset/")) { lock (api_.Calls) api_.Calls.Add(path); Assets.Serve(res, path); return; }
                 byte[] body;
                 using (var ms = new MemoryStream())
                 {

@@ -87,6 +87,7 @@ namespace UnityEngine
             foreach (var c in m_Components) if (IsAlive(c) && type.IsInstanceOfType(c)) return c;
             // A placeholder prefab carries the component its user asks for.
             if (m_IsPlaceholder && m_IsAsset && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract) return AddComponent(type);
+            if (m_IsBlankCopy && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract) return AddToBlankCopy(type);
             return null;
         }
         public Component GetComponent(string type)

@@ -28,6 +28,7 @@ namespace UnityEngine
                 root.m_IsAsset = true;
                 Placeholder.Fill(root, 0);
                 root.m_IsAsset = false;
+                root.m_IsBlankCopy = srcGo.m_IsBundlePrefab && srcGo.m_Components.Count == 1 && srcGo.transform.m_Children.Count == 0;
             }
             var t = root.transform;
             if (parent != null)

@@ -13,7 +13,7 @@ namespace UnityEngine
         {
             string key = systemTypeInstance.FullName + ":" + path;
             Object o;
-            if (!s_Loaded.TryGetValue(key, out o) || !Object.IsAlive(o)) s_Loaded[key] = o = Placeholder.Create(systemTypeInstance, path);
+            if (!s_Loaded.TryGetValue(key, out o) || !Object.IsAlive(o)) s_Loaded[key] = o = FromFolder(systemTypeInstance, path) ?? Placeholder.Create(systemTypeInstance, path);
             return o;
         }
         internal static void ResetState() { s_Loaded.Clear(); }

@@ -1,0 +1,38 @@
+// Stand-in for the game server's page endpoints: what the home page and each section page ask for when they open,
+// answered as for a fresh account (no banners, badges, unread scenarios, lobbies or gachas on offer).
+using System;
+using System.Collections.Generic;
+
+namespace GameServer
+{
+    static class Pages
+    {
+        /// <summary>
+        /// The result for a page's path, or null when the path is not a page's.
+        /// </summary>
+        public static Dictionary<string, object> Answer(string path, Dictionary<string, object> param)
+        {
+            switch (path)
+            {
+                case "api/v2/home/top":
+                    return result("badges", list(), "banners", list(), "event_rewards", list(), "has_rejoinable_lobby", false,
+                        "last_login_at", DateTimeOffset.UtcNow.ToUnixTimeSeconds(), "login_count_today", 1L, "support_reward", null,
+                        "unread_scenarios", list(), "web_version", 0L);
+                default:
+                    return null;
+            }
+        }
+
+        static List<object> list()
+        {
+            return new List<object>();
+        }
+
+        static Dictionary<string, object> result(params object[] kv)
+        {
+            var d = new Dictionary<string, object>();
+            for (int i = 0; i < kv.Length; i += 2) d.Add((string)kv[i], kv[i + 1]);
+            return d;
+        }
+    }
+}

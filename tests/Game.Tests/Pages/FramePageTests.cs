@@ -1,0 +1,130 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+using Game.Tests.WebApi;
+using FramePageController = global::Pages.FramePageController;
+using HomeMain = global::Pages.Frame.HomeTop.MainPage;
+
+namespace Game.Tests.Pages
+{
+    // The page tree as the game scene builds it (Game.phaseHomePage: PageRoot → FramePage → BootupPage, which opens the
+    // start page through FramePageController once the controller's prefab has loaded), against the game server stand-in.
+    [Collection("Engine")]
+    public class FramePageTests : Common.TablesTest
+    {
+        readonly GameServer.Server server_;
+
+        public FramePageTests()
+        {
+            server_ = CallerTests.start();
+            // The app's own files: its asset list (none installed yet) and the scene's page bundle.
+            Directory.CreateDirectory(Path.Combine(Application.dataPath, "Resources"));
+            File.WriteAllBytes(Path.Combine(Application.dataPath, "Resources/assetbundle.bytes"),
+                new JsonTablePacker().Pack(new Dictionary<object, object> { { "assetbundle", new Dictionary<object, object>() } }));
+            File.WriteAllBytes(Path.Combine(Application.streamingAssetsPath, "pageAssets.unity3d"), new byte[0]);
+            // The master data's page fades (their pictures are blank here).
+            reads<Universal_FadeTableAccessor>();
+            columns("universal_fade", new[] { "Home", "Solo" }.ToDictionary(k => k, k => new Dictionary<string, object> {
+                { "id", k }, { "mainTexName", "" }, { "ruleTexName", "" }, { "subTexName", "" }, { "mainColor", 0xffffffffL },
+                { "ruleStep", 0.1 }, { "subOffset", new List<object> { 1.0, 1.0, 0.0, 0.0 } } }));
+        }
+
+        public override void Dispose()
+        {
+            EngineLoop.Reset();
+            server_.Dispose();
+            File.Delete(Path.Combine(Application.dataPath, "Resources/assetbundle.bytes"));
+            File.Delete(Path.Combine(Application.streamingAssetsPath, "pageAssets.unity3d"));
+            base.Dispose();
+        }
+
+        static GameObject prefab(System.Type type)
+        {
+            var p = (GameObject)Resources.Load("scenes/" + type.FullName, typeof(GameObject));
+            p.GetComponent(type);
+            return p;
+        }
+
+        static T child<T>(GameObject parent, string name) where T : Component
+        {
+            var go = new GameObject(name, typeof(RectTransform));
+            go.transform.SetParent(parent.transform, false);
+            return go.AddComponent<T>();
+        }
+
+        // The foreground with its universal fader and the fader's control, as the scene holds them.
+        static GameObject foreground()
+        {
+            var fg = prefab(typeof(Foreground));
+            var fader = child<global::Common.UniversalFader.UniversalFader>(fg, "universalFader");
+            var ctrl = child<global::Common.UniversalFader.UniversalFadeGraphicCtrl>(fader.gameObject, "fade");
+            Common.Wiring.set(ctrl, "graphic_", ctrl.gameObject.AddComponent<UnityEngine.UI.Image>());
+            Common.Wiring.set(fader, "universalFadeCtrl_", ctrl);
+            Common.Wiring.set(fg.GetComponent<Foreground>(), "universalFader_", fader);
+            return fg;
+        }
+
+        // The game scene after Game.setup, which the login left with its loader and server time: the page root made
+        // as Game.phaseHomePage makes it, the home page as the start page.
+        HomeMain openHome()
+        {
+            ServiceLocator<IO.Loader>.create();
+            Timer.ServerClock.update(System.DateTimeOffset.UtcNow.ToUnixTimeSeconds());
+            var roots = new[] { prefab(typeof(GameInitializer)), foreground(), prefab(typeof(global::Common.AegisHeader.Root)), prefab(typeof(global::Common.Toast.Root)) };
+            SceneManager.RegisterScene("game", () => { foreach (var p in roots) Object.Instantiate(p).name = p.name; });
+            SceneManager.LoadScene("game");
+            EngineLoop.Frame();
+            Sound.Player.setup(() => { });
+            ServiceLocator<global::Common.Suppression>.create();
+            global::Pages.Frame.BootupPage.startPage_g = global::Pages.Frame.BootupPage.Page.Home;
+            global::Pages.PageRoot.create(new GameObject("safeArea", typeof(RectTransform)).transform, null);
+
+            HomeMain home = null;
+            Assert.True(CallerTests.pump(() => (home = Object.FindObjectOfType<HomeMain>()) != null && home.HomeInfo != null));
+            return home;
+        }
+
+        [Fact]
+        public void TheStartPageIsHomeWithItsInfoFromTheServer()
+        {
+            var home = openHome();
+            Assert.True(FramePageController.IsActive);
+            Assert.IsType<global::Pages.Frame.HomeTopPage>(home.ParentPage);
+            Assert.Contains("api/v2/home/top", server_.Calls);
+            Assert.False(home.HomeInfo.HasRejoinableLobby);
+        }
+
+        [Fact]
+        public void QuestTopReplacesHomeAndReadsTheStoryParts()
+        {
+            var home = openHome();
+            Assert.True(FramePageController.transQuestPage(false));
+            Assert.True(FramePageController.IsTrans);
+            Assert.True(CallerTests.pump(() => server_.Calls.Contains("api/v2/quest/get_parts")));
+            Assert.NotNull(Object.FindObjectOfType<global::Pages.Frame.QuestTopPage>());
+            Assert.False(FramePageController.IsTrans);
+            Assert.True(home == null);
+        }
+
+        [Fact]
+        public void AMaintainedSectionIsRefusedAndHomeStays()
+        {
+            var home = openHome();
+            global::Common.Suppression.Instance.update(new global::WebApi.Decoder.Api.Server.MaintenanceStatus.ResultType(new Dictionary<string, object> {
+                { "statuses", new List<object> { new Dictionary<string, object> {
+                    { "target", (long)global::Common.Suppression.Mode.Party }, { "start_at", 0L }, { "end_plan_at", long.MaxValue }, { "message", "party under maintenance" } } } } }));
+
+            Assert.False(FramePageController.transPartyTopPage());
+            Assert.False(FramePageController.IsTrans);
+            EngineLoop.Frame();
+            // The server's message is shown as a warning toast.
+            var toast = Common.Wiring.get<global::Common.Toast.Body[]>(Object.FindObjectOfType<global::Common.Toast.Root>(), "bodies_").Single(b => b.Visible);
+            Assert.Equal("party under maintenance", Common.Wiring.get<global::UI.UITextEx>(toast, "label_").text);
+            Assert.True(home != null);
+            Assert.Null(Object.FindObjectOfType<global::Pages.Frame.PartyTopPage>());
+        }
+    }
+}

@@ -28,7 +28,6 @@ namespace UnityEngine
                 root.m_IsAsset = true;
                 Placeholder.Fill(root, 0);
                 root.m_IsAsset = false;
-                root.m_IsBlankCopy = srcGo.m_IsBundlePrefab && srcGo.m_Components.Count == 1 && srcGo.transform.m_Children.Count == 0;
             }
             var t = root.transform;
             if (parent != null)
@@ -52,6 +51,7 @@ namespace UnityEngine
             go.m_ActiveSelf = src.m_ActiveSelf;
             go.tag = src.tag;
             go.layer = src.layer;
+            go.m_IsPlaceholder = src.m_IsPlaceholder;
             if (src.transform is RectTransform) go.AddComponent<RectTransform>();
             go.transform.CopyFrom(src.transform, false);
             map[src] = go;

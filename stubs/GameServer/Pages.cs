@@ -1,5 +1,5 @@
 // Stand-in for the game server's page endpoints: what the home page and each section page ask for when they open,
-// answered as for a fresh account (no banners, badges, unread scenarios, lobbies or gachas on offer).
+// answered as for a fresh account (no banners, badges, unread scenarios, festa, gachas on offer or analyze orders).
 using System;
 using System.Collections.Generic;
 
@@ -18,6 +18,17 @@ namespace GameServer
                     return result("badges", list(), "banners", list(), "event_rewards", list(), "has_rejoinable_lobby", false,
                         "last_login_at", DateTimeOffset.UtcNow.ToUnixTimeSeconds(), "login_count_today", 1L, "support_reward", null,
                         "unread_scenarios", list(), "web_version", 0L);
+                case "api/v2/festa/get_info":
+                    // No festa is held.
+                    return result("festa", null, "user_festa", null, "is_first", false, "unread_count", 0L);
+                case "api/v2/scenario/get_list":
+                    return result("scenarios", result("actress", list(), "unit", list()));
+                case "api/v2/gacha3/get_list":
+                    // No gacha is on offer; the user's gacha rank is the first, with no gems spent.
+                    return result("headers", list(), "exchange_headers", list(),
+                        "gacha_rank", result("rank", 1L, "gem", 0L, "current_rank_gem", 0L, "next_rank_gem", 0L));
+                case "api/v2/analyze/get_orders":
+                    return result("orders", list());
                 default:
                     return null;
             }

@@ -52,7 +52,7 @@ namespace Host
                 Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.BaseUrl);
                 Console.WriteLine("game server stand-in on " + server.BaseUrl);
                 SetUpDevice();
-                GameServer.Tables.WriteBuiltIn(System.IO.Path.Combine(Application.dataPath, "Resources"));
+                GameServer.Tables.WriteBuiltIn();
                 // The Unity stand-in's Debug writes the log to the console; exceptions get their stack here.
                 Application.logMessageReceived += (text, trace, type) => { if (type == LogType.Exception) Console.Error.WriteLine(trace); };
 

@@ -71,8 +71,8 @@ namespace GameServer
                 {
                     lock (Calls) Calls.Add(path);
                     var file = Tables.File(path);
-                    if (file == null) reply(res, 404, "text/plain", Encoding.UTF8.GetBytes(path + ": 404"), null);
-                    else reply(res, 200, "application/octet-stream", file, null);
+                    if (file != null) reply(res, 200, "application/octet-stream", file, null);
+                    else Assets.Serve(res, path);
                     return;
                 }
                 byte[] body;

@@ -1,5 +1,5 @@
 // Stand-in for the game's asset host, as far as start-up reads it: the list of the app's own assets (localAssets.json,
-// gzipped JSON: file name → size, hash, ver), the asset bundles and the master-data tables it names, packed as the client reads them
+// gzipped JSON: file name → size, hash, ver) and the master-data tables it names, packed as the client reads them
 // (JsonTablePacker: { table: { row key: { CRC32 of the column name: value } } }). Only the rows and columns start-up reads.
 using System.Collections.Generic;
 using System.IO;
@@ -38,37 +38,36 @@ namespace GameServer
             foreach (var t in empty_g) tables_g[t] = new Dictionary<string, Dictionary<string, object>>();
         }
 
-        // Asset bundles the app installs that start-up opens by file name: the pages' prefabs. Any bundle asked (by its name
-        // or its hashed name) is served: its content is not read (the Unity stand-in's bundles give blank placeholders), so
-        // each is the bundle signature alone.
-        static readonly string[] bundles_g = { "pageAssets.unity3d" };
-
         // The tables the app's build holds (Resources) that start-up opens, with no rows: the asset bundles' file data base
         // (read as a whole), the title's messages, sounds and settings and the error messages (missing rows read as defaults).
         static readonly string[] builtIn_g = { "assetbundle", "pregame_message", "pregame_sound", "error_message", "pregame_defines" };
 
-        /// <summary>Writes the app's built-in tables where the Unity stand-in's Resources reads them (the host's part).</summary>
-        public static void WriteBuiltIn(string resourcesDir)
+        /// <summary>
+        /// Puts the files the app's build holds where the Unity stand-in reads them (the host's part): the built-in tables
+        /// in &lt;dataPath&gt;/Resources, the scene's page bundle (blank) in the streaming assets.
+        /// </summary>
+        public static void WriteBuiltIn()
         {
+            var resourcesDir = Path.Combine(UnityEngine.Application.dataPath, "Resources");
             Directory.CreateDirectory(resourcesDir);
+            System.IO.File.WriteAllBytes(Path.Combine(UnityEngine.Application.streamingAssetsPath, "pageAssets.unity3d"), new byte[0]);
             foreach (var t in builtIn_g)
                 System.IO.File.WriteAllBytes(Path.Combine(resourcesDir, t + ".bytes"), new JsonTablePacker().Pack(new Dictionary<string, object> { { t, new Dictionary<string, object>() } }));
         }
 
-        /// <summary>The file at that asset path (its last part names it), or null.</summary>
+        /// <summary>The file at that asset path (its last part names it), or null (Assets.cs serves the bundles).</summary>
         public static byte[] File(string path)
         {
             var name = path.Substring(path.LastIndexOf('/') + 1);
             if (name == ListName)
             {
-                var list = tables_g.Keys.Select(t => t + ".json").Concat(bundles_g).ToDictionary(f => f, f => (object)new Dictionary<string, object> { { "size", (long)File(f).Length }, { "hash", 0L }, { "ver", 1L } });
+                var list = tables_g.Keys.ToDictionary(t => t + ".json", t => (object)new Dictionary<string, object> { { "size", (long)pack(t).Length }, { "hash", 0L }, { "ver", 1L } });
                 using (var ms = new MemoryStream())
                 {
                     using (var gz = new GZipStream(ms, CompressionLevel.Optimal)) { var b = Encoding.UTF8.GetBytes(Body.WriteJson(list)); gz.Write(b, 0, b.Length); }
                     return ms.ToArray();
                 }
             }
-            if (name.EndsWith(".unity3d")) return Encoding.ASCII.GetBytes("UnityFS\0");
             var table = name.EndsWith(".json") ? name.Substring(0, name.Length - 5) : null;
             return table != null && tables_g.ContainsKey(table) ? pack(table) : null;
         }

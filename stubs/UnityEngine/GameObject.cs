@@ -99,7 +99,7 @@ namespace UnityEngine
         {
             if (!m_IsPlaceholder || !typeof(Component).IsAssignableFrom(type)) return null;
             type = Placeholder.Concrete(type, name);
-            return type == null ? null : AddComponent(type);
+            return type == null ? null : Placeholder.Carried(this, type);
         }
         public Component GetComponent(string type)
         {

@@ -23,6 +23,8 @@ namespace Game.Tests.Startup
             finally
             {
                 AndroidDevice.Clear();
+                // The tables read from what the test installed are not kept for the next test.
+                typeof(TableAccessor).GetField("instance_g", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
             }
         }
 

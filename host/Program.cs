@@ -1,7 +1,7 @@
 // The host example: does Unity's part and no more. It builds each scene's root objects under the scene's name, loads
 // "login", runs the frame loop, starts the game server stand-in on loopback and points GAME_SERVER_URL at it, prints the
 // log, a line when a scene loads or a page opens, and the screen (UnityEngine.UI.ScreenView) every few frames, and taps the buttons named on the command line or
-// standard input (their screen paths), each once its object has been on two screen prints in a row.
+// standard input (their screen paths), each once its object has been on the screen at two prints in a row.
 //   dotnet run --project host -- [--frames N] [--every N] [button path]...
 using System;
 using System.Collections.Generic;
@@ -45,8 +45,9 @@ namespace Host
             input.Start();
 
             // A fresh install each run unless UNITY_DATA_DIR is set: the server stand-in starts with no users either.
+            string fresh = null;
             if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("UNITY_DATA_DIR")))
-                Environment.SetEnvironmentVariable("UNITY_DATA_DIR", System.IO.Directory.CreateTempSubdirectory("host-").FullName);
+                Environment.SetEnvironmentVariable("UNITY_DATA_DIR", fresh = System.IO.Directory.CreateTempSubdirectory("host-").FullName);
             using (var server = new GameServer.Server(FreePort()))
             {
                 Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.BaseUrl);
@@ -83,20 +84,22 @@ namespace Host
                     {
                         Console.WriteLine("--- screen, frame " + frame);
                         ScreenView.Print(Console.Out);
-                        // The next tap waits until its object has been on the screen at two prints in a row (seen, then tapped).
+                        // The next tap waits until its object was on the screen at the print before as well (seen, then tapped).
                         string click = null;
                         lock (clicks) if (clicks.Count > 0) click = clicks.Peek();
                         var seen = click != null && ScreenView.Find(click) != null;
                         if (seen && seenBefore)
                         {
-                            seen = false;
                             lock (clicks) clicks.Dequeue();
                             Console.WriteLine("--- tap " + click + ": " + (ScreenView.Click(click) ? "ok" : ScreenView.Touch(click) ? "touched" : "not taken"));
+                            lock (clicks) click = clicks.Count > 0 ? clicks.Peek() : null;
+                            seen = click != null && ScreenView.Find(click) != null;
                         }
                         seenBefore = seen;
                     }
                 }
             }
+            if (fresh != null) try { System.IO.Directory.Delete(fresh, true); } catch (Exception) { }
             return 0;
         }
 

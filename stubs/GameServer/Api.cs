@@ -195,7 +195,7 @@ namespace GameServer
             return string.Concat(b.Select(x => x.ToString("x2")));
         }
 
-        static Dictionary<string, object> map(params object[] kv)
+        internal static Dictionary<string, object> map(params object[] kv)
         {
             var d = new Dictionary<string, object>();
             for (int i = 0; i < kv.Length; i += 2) d[(string)kv[i]] = kv[i + 1];

@@ -19,13 +19,13 @@ namespace GameServer
             // The tutorial's main and frontier chains: one last step each, which the user's tutorial_progress names (done).
             { "tutorial_progress", new Dictionary<string, Dictionary<string, object>>
                 {
-                    { Api.MainStep, row("id", Api.MainStep, "stepIndex", 1L, "next", 0L, "sectionId", 0L) },
-                    { Api.FrontierStep, row("id", Api.FrontierStep, "stepIndex", 1L, "next", 0L, "sectionId", 0L) },
+                    { Api.MainStep, Api.map("id", Api.MainStep, "stepIndex", 1L, "next", 0L, "sectionId", 0L) },
+                    { Api.FrontierStep, Api.map("id", Api.FrontierStep, "stepIndex", 1L, "next", 0L, "sectionId", 0L) },
                 } },
             // The fade into the home page (TransitionFade.Trans.Home): no images, black, untiled.
             { "universal_fade", new Dictionary<string, Dictionary<string, object>>
                 {
-                    { "Home", row("id", "Home", "mainTexName", "", "ruleTexName", "", "subTexName", "", "ruleStep", 0.0, "mainColor", 0L, "subOffset", new List<object>()) },
+                    { "Home", Api.map("id", "Home", "mainTexName", "", "ruleTexName", "", "subTexName", "", "ruleStep", 0.0, "mainColor", 0L, "subOffset", new List<object>()) },
                 } },
         };
 
@@ -76,13 +76,6 @@ namespace GameServer
         {
             var rows = tables_g[table].ToDictionary(r => r.Key, r => (object)r.Value.ToDictionary(c => (object)PMath.CRC32.compute(c.Key), c => c.Value));
             return new JsonTablePacker().Pack(new Dictionary<string, object> { { table, rows } });
-        }
-
-        static Dictionary<string, object> row(params object[] kv)
-        {
-            var d = new Dictionary<string, object>();
-            for (int i = 0; i < kv.Length; i += 2) d[(string)kv[i]] = kv[i + 1];
-            return d;
         }
     }
 }

@@ -77,5 +77,30 @@ namespace Game.Tests.Startup
                 Assert.Contains("api/v2/account/agree_tos", server.Calls);
             });
         }
-    }
+    
+        [Fact]
+        public void AnAccountLostFromTheSettingsIsRecoveredFromItsCopyAfterTheDialog()
+        {
+            LoginHostTests.withServer(server =>
+            {
+                Singleton<Boot.LoginHostSelector>.clear();
+                // The app's data folder holds a copy of the account that the settings have lost.
+                Configs.setPlayerToken("token-1");
+                Configs.setUserId(42);
+                Configs.setUserHashCode("hash-1");
+                Singleton<Config.AccountHolder>.Instance.save();
+                Configs.resetPlayerToken();
+                scene("login", new[] { typeof(GameInitializer) }, new[] { typeof(Login) });
+                var titleBuilt = false;
+                SceneManager.RegisterScene("title", () => titleBuilt = true);
+                SceneManager.LoadScene("login");
+
+                Assert.True(tap("ErrorRestartGameDialog(Clone)/okButton_"));
+                Assert.True(LoginHostTests.pump(() => titleBuilt));
+                Assert.Equal(42, Configs.UserId);
+                Assert.Contains("api/v2/account/login", server.Calls);
+                Assert.DoesNotContain("api/v2/account/create", server.Calls);
+            });
+        }
+}
 }

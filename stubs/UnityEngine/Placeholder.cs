@@ -57,6 +57,7 @@ namespace UnityEngine
                 for (var t = c.GetType(); t != null && t.Assembly != typeof(Object).Assembly; t = t.BaseType)
                     foreach (var f in t.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
                     {
+                        if (IsHolder(f)) { FillNested(c, f.GetValue(c), depth); continue; }
                         if (!typeof(Object).IsAssignableFrom(f.FieldType) || !ObjectCloner.IsSerialized(f) || Object.IsAlive((Object)f.GetValue(c))) continue;
                         var ft = f.FieldType;
                         if (ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft))

@@ -73,7 +73,7 @@ namespace Game.Tests.Pages
         {
             ServiceLocator<IO.Loader>.create();
             Timer.ServerClock.update(System.DateTimeOffset.UtcNow.ToUnixTimeSeconds());
-            var roots = new[] { prefab(typeof(GameInitializer)), foreground(), prefab(typeof(global::Common.AegisHeader.Root)), prefab(typeof(global::Common.Toast.Root)) };
+            var roots = new[] { prefab(typeof(GameInitializer)), foreground(), prefab(typeof(global::Common.AegisHeader.Root)), prefab(typeof(global::Common.Toast.Root)), prefab(typeof(global::Common.TutorialMask.Root)) };
             SceneManager.RegisterScene("game", () => { foreach (var p in roots) Object.Instantiate(p).name = p.name; });
             SceneManager.LoadScene("game");
             EngineLoop.Frame();
@@ -103,7 +103,9 @@ namespace Game.Tests.Pages
             var home = openHome();
             Assert.True(FramePageController.transQuestPage(false));
             Assert.True(FramePageController.IsTrans);
-            Assert.True(CallerTests.pump(() => server_.Calls.Contains("api/v2/quest/get_parts")));
+            // The story top, its first sub-page, is shown once the server has given its parts.
+            Assert.True(CallerTests.pump(() => Object.FindObjectOfType<global::Pages.Frame.QuestTop.SubPages.StoryTop.Main>()?.CurrentFadingState == global::Common.PageLayout.FadeIORootBase.FadingState.Shown));
+            Assert.Contains("api/v2/quest/get_parts", server_.Calls);
             Assert.NotNull(Object.FindObjectOfType<global::Pages.Frame.QuestTopPage>());
             Assert.False(FramePageController.IsTrans);
             Assert.True(home == null);

@@ -7,6 +7,7 @@ namespace Common.PageLayout
 	/// 表示・非表示を、AnimRoot を FadeDirection の向きにずらしながら透明度を変えるフェードで切り替える。
 	/// フェードは Timer.Statics.fixedDeltaT でフレームごとに進む。
 	/// </summary>
+	[RequireComponent(typeof(RectTransform))]
 	public abstract class FadeIORootBase : MonoBehaviourEx
 	{
 		public enum FadingState

@@ -1,5 +1,6 @@
 // Stand-in for the game server's page endpoints: what the home page and each section page ask for when they open,
-// answered as for a fresh account (no banners, badges, unread scenarios, festa, gachas on offer or analyze orders).
+// answered as for a fresh account (no banners, badges, unread scenarios, festa, gachas on offer, analyze orders, inbox,
+// friends or invitations).
 using System;
 using System.Collections.Generic;
 
@@ -29,6 +30,15 @@ namespace GameServer
                         "gacha_rank", result("rank", 1L, "gem", 0L, "current_rank_gem", 0L, "next_rank_gem", 0L));
                 case "api/v2/analyze/get_orders":
                     return result("orders", list());
+                // The home menu's windows: inbox, friends and room invitations, all empty.
+                case "api/v2/inbox/get_receivables":
+                    return result("receivables", list());
+                case "api/v2/user/get_follow":
+                    return result("following", list(), "following_count", 0L);
+                case "api/v2/user/get_follower":
+                    return result("followers", list(), "follower_count", 0L);
+                case "api/v2/matching/list_invitation":
+                    return result("lobbies", list());
                 default:
                     return null;
             }

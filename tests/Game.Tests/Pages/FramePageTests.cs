@@ -7,6 +7,7 @@ using Xunit;
 using Game.Tests.WebApi;
 using FramePageController = global::Pages.FramePageController;
 using HomeMain = global::Pages.Frame.HomeTop.MainPage;
+using Menu = global::Pages.Frame.HomeTop.Menu;
 
 namespace Game.Tests.Pages
 {
@@ -27,6 +28,12 @@ namespace Game.Tests.Pages
             File.WriteAllBytes(Path.Combine(Application.streamingAssetsPath, "pageAssets.unity3d"), new byte[0]);
             // The master data's page fades (their pictures are blank here).
             reads<Universal_FadeTableAccessor>();
+            reads<Tutorial_ProgressTableAccessor>();
+            reads<Tutorial_FlagTableAccessor>();
+            reads<UserStatus>();
+            columns("tutorial_progress", new[] { "main_end", "frontier_end" }.ToDictionary(k => k, k => new Dictionary<string, object> {
+                { "id", k }, { "stepIndex", 1L }, { "next", 0L }, { "sectionId", 0L } }));
+            columns("tutorial_flag", new Dictionary<string, Dictionary<string, object>>());
             columns("universal_fade", new[] { "Home", "Solo" }.ToDictionary(k => k, k => new Dictionary<string, object> {
                 { "id", k }, { "mainTexName", "" }, { "ruleTexName", "" }, { "subTexName", "" }, { "mainColor", 0xffffffffL },
                 { "ruleStep", 0.1 }, { "subOffset", new List<object> { 1.0, 1.0, 0.0, 0.0 } } }));
@@ -67,10 +74,42 @@ namespace Game.Tests.Pages
             return fg;
         }
 
+        static T part<T>(GameObject parent, string name) where T : Component
+        {
+            var go = (GameObject)Resources.Load("pages/" + name, typeof(GameObject));
+            go.AddComponent<RectTransform>();
+            go.transform.SetParent(parent.transform, false);
+            return go.GetComponent<T>();
+        }
+
+        // The home page's prefab as far as the test taps it: the menu's top line of six buttons, in the order of
+        // Menu.Root.setup (story, multi, party, analyze, gacha, config).
+        static void provideHome()
+        {
+            var prefab = (GameObject)Resources.Load("pages/" + HomeMain.PrefabName, typeof(GameObject));
+            var root = part<Menu.Root>(prefab, "menuRoot");
+            var top = part<Menu.TopMenu>(root.gameObject, "topMenu");
+            var resType = typeof(Menu.TopMenu).GetNestedType("BtnRes", System.Reflection.BindingFlags.NonPublic);
+            var res = System.Array.CreateInstance(resType, 6);
+            var names = new[] { "story", "multi", "party", "analyze", "gacha", "config" };
+            for (int i = 0; i < names.Length; i++)
+            {
+                var r = System.Activator.CreateInstance(resType);
+                resType.GetField("name").SetValue(r, names[i]);
+                res.SetValue(r, i);
+            }
+            Common.Wiring.set(top, "btnRes_", res);
+            Common.Wiring.set(root, "topMenu_", top);
+            Common.Wiring.set(root, "btnPrefab_", part<Menu.Button>(root.gameObject, "btnPrefab"));
+            Common.Wiring.set(prefab.GetComponent<HomeMain>(), "menuRoot_", root);
+            AssetBundle.Provide(HomeMain.PrefabName, prefab);
+        }
+
         // The game scene after Game.setup, which the login left with its loader and server time: the page root made
         // as Game.phaseHomePage makes it, the home page as the start page.
         HomeMain openHome()
         {
+            provideHome();
             ServiceLocator<IO.Loader>.create();
             Timer.ServerClock.update(System.DateTimeOffset.UtcNow.ToUnixTimeSeconds());
             var roots = new[] { prefab(typeof(GameInitializer)), foreground(), prefab(typeof(global::Common.AegisHeader.Root)), prefab(typeof(global::Common.Toast.Root)), prefab(typeof(global::Common.TutorialMask.Root)) };
@@ -78,6 +117,11 @@ namespace Game.Tests.Pages
             SceneManager.LoadScene("game");
             EngineLoop.Frame();
             Sound.Player.setup(() => { });
+            // Game.setup keeps the account's property: this account has played through the tutorial (its progress is
+            // at the last step of the master data's chains).
+            UserStatus.Instance.updateUserParams(new global::WebApi.Decoder.Api.User.GetProperty.ResultType(new Dictionary<string, object> {
+                { "tutorial_progress", new Dictionary<string, object> { { "main_id", "main_end" }, { "main_step", 1L },
+                    { "frontier_id", "frontier_end" }, { "frontier_step", 1L }, { "flags", new List<object>() } } } }));
             ServiceLocator<global::Common.Suppression>.create();
             global::Pages.Frame.BootupPage.startPage_g = global::Pages.Frame.BootupPage.Page.Home;
             global::Pages.PageRoot.create(new GameObject("safeArea", typeof(RectTransform)).transform, null);
@@ -98,10 +142,11 @@ namespace Game.Tests.Pages
         }
 
         [Fact]
-        public void QuestTopReplacesHomeAndReadsTheStoryParts()
+        public void TheMenusStoryButtonOpensQuestTopWithTheStoryParts()
         {
             var home = openHome();
-            Assert.True(FramePageController.transQuestPage(false));
+            var story = Object.FindObjectsOfType<Menu.Button>().Single(b => b.name == "btn_story");
+            Common.Wiring.get<global::UI.UIButtonEx>(story, "button_").onClick.Invoke();
             Assert.True(FramePageController.IsTrans);
             // The story top, its first sub-page, is shown once the server has given its parts.
             Assert.True(CallerTests.pump(() => Object.FindObjectOfType<global::Pages.Frame.QuestTop.SubPages.StoryTop.Main>()?.CurrentFadingState == global::Common.PageLayout.FadeIORootBase.FadingState.Shown));

@@ -26,17 +26,17 @@ namespace Game.Tests.Pages
             File.WriteAllBytes(Path.Combine(Application.dataPath, "Resources/assetbundle.bytes"),
                 new JsonTablePacker().Pack(new Dictionary<object, object> { { "assetbundle", new Dictionary<object, object>() } }));
             File.WriteAllBytes(Path.Combine(Application.streamingAssetsPath, "pageAssets.unity3d"), new byte[0]);
-            // The master data's page fades (their pictures are blank here).
+            // The master data: the page fades (their pictures are blank here) and the tutorial's chains, each of one step.
             reads<Universal_FadeTableAccessor>();
             reads<Tutorial_ProgressTableAccessor>();
             reads<Tutorial_FlagTableAccessor>();
             reads<UserStatus>();
-            columns("tutorial_progress", new[] { "main_end", "frontier_end" }.ToDictionary(k => k, k => new Dictionary<string, object> {
-                { "id", k }, { "stepIndex", 1L }, { "next", 0L }, { "sectionId", 0L } }));
-            columns("tutorial_flag", new Dictionary<string, Dictionary<string, object>>());
             columns("universal_fade", new[] { "Home", "Solo" }.ToDictionary(k => k, k => new Dictionary<string, object> {
                 { "id", k }, { "mainTexName", "" }, { "ruleTexName", "" }, { "subTexName", "" }, { "mainColor", 0xffffffffL },
                 { "ruleStep", 0.1 }, { "subOffset", new List<object> { 1.0, 1.0, 0.0, 0.0 } } }));
+            columns("tutorial_progress", new[] { "main_end", "frontier_end" }.ToDictionary(k => k, k => new Dictionary<string, object> {
+                { "id", k }, { "stepIndex", 1L }, { "next", 0L }, { "sectionId", 0L } }));
+            columns("tutorial_flag", new Dictionary<string, Dictionary<string, object>>());
         }
 
         public override void Dispose()
@@ -107,7 +107,7 @@ namespace Game.Tests.Pages
 
         // The game scene after Game.setup, which the login left with its loader and server time: the page root made
         // as Game.phaseHomePage makes it, the home page as the start page.
-        HomeMain openHome()
+        void startPages()
         {
             provideHome();
             ServiceLocator<IO.Loader>.create();
@@ -125,7 +125,16 @@ namespace Game.Tests.Pages
             ServiceLocator<global::Common.Suppression>.create();
             global::Pages.Frame.BootupPage.startPage_g = global::Pages.Frame.BootupPage.Page.Home;
             global::Pages.PageRoot.create(new GameObject("safeArea", typeof(RectTransform)).transform, null);
+        }
 
+        HomeMain openHome()
+        {
+            startPages();
+            return waitHome();
+        }
+
+        HomeMain waitHome()
+        {
             HomeMain home = null;
             Assert.True(CallerTests.pump(() => (home = Object.FindObjectOfType<HomeMain>()) != null && home.HomeInfo != null));
             return home;
@@ -134,7 +143,10 @@ namespace Game.Tests.Pages
         [Fact]
         public void TheStartPageIsHomeWithItsInfoFromTheServer()
         {
-            var home = openHome();
+            startPages();
+            // Until the controller's prefab has loaded, a transition is ignored.
+            Assert.False(FramePageController.transQuestPage(false));
+            var home = waitHome();
             Assert.True(FramePageController.IsActive);
             Assert.IsType<global::Pages.Frame.HomeTopPage>(home.ParentPage);
             Assert.Contains("api/v2/home/top", server_.Calls);
@@ -164,7 +176,8 @@ namespace Game.Tests.Pages
                 { "statuses", new List<object> { new Dictionary<string, object> {
                     { "target", (long)global::Common.Suppression.Mode.Party }, { "start_at", 0L }, { "end_plan_at", long.MaxValue }, { "message", "party under maintenance" } } } } }));
 
-            Assert.False(FramePageController.transPartyTopPage());
+            var party = Object.FindObjectsOfType<Menu.Button>().Single(b => b.name == "btn_party");
+            Common.Wiring.get<global::UI.UIButtonEx>(party, "button_").onClick.Invoke();
             Assert.False(FramePageController.IsTrans);
             EngineLoop.Frame();
             // The server's message is shown as a warning toast.

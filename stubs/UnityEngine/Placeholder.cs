@@ -56,25 +56,7 @@ namespace UnityEngine
             foreach (var c in root.GetComponentsInChildren<MonoBehaviour>(true))
                 for (var t = c.GetType(); t != null && t.Assembly != typeof(Object).Assembly; t = t.BaseType)
                     foreach (var f in t.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
-                    {
-                        if (IsHolder(f)) { FillNested(c, f.GetValue(c), depth); continue; }
-                        if (!typeof(Object).IsAssignableFrom(f.FieldType) || !ObjectCloner.IsSerialized(f) || Object.IsAlive((Object)f.GetValue(c))) continue;
-                        var ft = f.FieldType;
-                        if (ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft))
-                        {
-                            if (ft.IsAbstract) continue;
-                            var child = new GameObject(f.Name);
-                            child.m_IsAsset = child.m_IsPlaceholder = true;
-                            if (ft == typeof(RectTransform) || c.transform is RectTransform) child.AddComponent<RectTransform>();
-                            child.transform.SetParent(c.transform, false);
-                            child.m_IsAsset = false;
-                            Object value = child;
-                            if (ft != typeof(GameObject)) value = child.GetComponent(ft) ?? child.AddComponent(ft);
-                            f.SetValue(c, value);
-                            Fill(child, depth + 1);
-                        }
-                        else f.SetValue(c, Create(ft, f.Name));
-                    }
+                        FillField(c, c, f, depth);
         }
     }
 }

@@ -1,5 +1,5 @@
 // Part of the Unity stand-in (no Unity type): a component carried by a placeholder in a scene comes with its serialized
-// references wired (as Instantiate fills a placeholder's copy), before it wakes; the references inside the
+// references wired (as Instantiate fills a placeholder's copy) before it and its new parts wake; the references inside the
 // [Serializable] classes a placeholder's component holds are filled as its own are.
 using System;
 using System.Reflection;
@@ -11,14 +11,20 @@ namespace UnityEngine
         internal static Component Carried(GameObject go, Type type)
         {
             if (go.m_IsAsset) return go.AddComponent(type);
-            bool wasActive = go.m_ActiveSelf;
-            if (wasActive) go.SetActive(false);
-            var c = go.AddComponent(type);
+            // Nothing wakes while the parts are wired; then what is new wakes, as a prefab's copy does.
             go.m_IsAsset = true;
+            var c = go.AddComponent(type);
             Fill(go, 0);
             go.m_IsAsset = false;
-            if (wasActive) go.SetActive(true);
+            Wake(go);
             return c;
+        }
+
+        static void Wake(GameObject go)
+        {
+            if (!go.activeInHierarchy) return;
+            foreach (var c in go.m_Components.ToArray()) if (Object.IsAlive(c)) Life.Activate(c);
+            foreach (var t in go.transform.m_Children.ToArray()) Wake(t.gameObject);
         }
 
         // One serialized field of c, or of a [Serializable] class c holds: a blank child carrying the field's type, or a

@@ -11,7 +11,7 @@ namespace GameServer
         /// <summary>
         /// The result for a page's path, or null when the path is not a page's.
         /// </summary>
-        public static Dictionary<string, object> Answer(string path, Dictionary<string, object> param)
+        public static Dictionary<string, object> Answer(string path)
         {
             switch (path)
             {

@@ -76,7 +76,7 @@ namespace Game.Tests.Battle
             public UnitBadStatusCtrl badStatus;
         }
 
-        static Scene Build(bool withEnemy = true)
+        static Scene Build(bool withEnemy = true, string enemyId = "ene_a")
         {
             EngineLoop.Reset();
             Table<MsgPackTable.BattledefinesTableAccessorBase>("battleDefines",
@@ -84,16 +84,21 @@ namespace Game.Tests.Battle
                 Row<MsgPackTable.BattledefinesTableAccessorBase>("radarFirstPoolSize", ("value", 2f)));
             // 500 HP, defence 50, a 25% resist to bullets (first attribute 2).
             Table<MsgPackTable.EnemyparameterTableAccessorBase>("enemyparameter", Row<MsgPackTable.EnemyparameterTableAccessorBase>("ene_a",
-                ("hp", 500f), ("defence", 50f), ("model", "model"), ("registAry", new List<object> { 0f, 0f, 0.25f })));
+                ("hp", 500f), ("defence", 50f), ("model", "model"), ("registAry", new List<object> { 0f, 0f, 0.25f })),
+                // A tougher one with half the poison build-up resisted.
+                Row<MsgPackTable.EnemyparameterTableAccessorBase>("ene_b",
+                ("hp", 2000f), ("defence", 50f), ("model", "model"), ("registAry", new List<object> { 0f, 0f, 0.25f }), ("badStatusResist", "rst_poison")));
+            Table<MsgPackTable.BadstatusresistTableAccessorBase>("badstatusresist", Row<MsgPackTable.BadstatusresistTableAccessorBase>("rst_poison",
+                ("targetTypes", new List<object> { 2 * 10000 + 1 }), ("values", new List<object> { 0.5f })));
             // A player's shot at full damage; the second also builds 60 of poison a hit.
             Table<MsgPackTable.BulletparameterTableAccessorBase>("playerBulletParameter",
                 Row<MsgPackTable.BulletparameterTableAccessorBase>("p_shot", ("damageRatio", 1f), ("attribute1st", 2f)),
                 Row<MsgPackTable.BulletparameterTableAccessorBase>("p_poison", ("damageRatio", 1f), ("attribute1st", 2f), ("badStatusWreak", "wrk_poison")));
             Table<MsgPackTable.BadstatuswreakTableAccessorBase>("badstatuswreak", Row<MsgPackTable.BadstatuswreakTableAccessorBase>("wrk_poison",
                 ("statusIds", new List<object> { "slp_poison" }), ("values", new List<object> { 60f })));
-            // Poison: 7 damage every 0.5 s for 1.2 s.
+            // Poison: 7 damage every 0.5 s for 1.2 s; each time it is set off, the build-up it needs grows by half.
             Table<MsgPackTable.BadstatusTableAccessorBase>("badstatus", Row<MsgPackTable.BadstatusTableAccessorBase>("bst_slp_poison",
-                ("category", 2f), ("type", 1f), ("time", 1.2f), ("damage", 7f), ("damageInterval", 0.5f)));
+                ("category", 2f), ("type", 1f), ("time", 1.2f), ("damage", 7f), ("damageInterval", 0.5f), ("addThresholdRatio", 0.5f)));
             Table<MsgPackTable.DefinesTableAccessorBase>("defines",
                 Row<MsgPackTable.DefinesTableAccessorBase>("battleScoreReasonFastBreak", ("value", new List<object> { 0.5, 0.0, 2.0, 0.1 })));
             Singleton<BattledefinesTableAccessor>.clear();
@@ -102,6 +107,7 @@ namespace Game.Tests.Battle
             Singleton<BulletparameterTableAccessor>.clear();
             Singleton<BadstatuswreakTableAccessor>.clear();
             Singleton<BadstatusTableAccessor>.clear();
+            Singleton<BadstatusresistTableAccessor>.clear();
             UnitBadStatusCtrl.clearCache();
 
             // What the game has running when a battle starts: the sound player and the header.
@@ -157,7 +163,7 @@ namespace Game.Tests.Battle
             player.AddComponent<UnitMainCtrl>();
             s.player.getBattleParam().attackParams.longAtk = 100f;
 
-            if (withEnemy) Enemy(s, root);
+            if (withEnemy) Enemy(s, root, enemyId);
             player.SetActive(true);
             s.player.objId = ObjId.generateObjId(ObjId.ManagedType.Player, 0);
             UnitManager.Instance.addUnitBase(UnitManager.Type.Player, s.player, 0);
@@ -167,7 +173,7 @@ namespace Game.Tests.Battle
             return s;
         }
 
-        static void Enemy(Scene s, GameObject root)
+        static void Enemy(Scene s, GameObject root, string enemyId)
         {
             // The enemy as UnitManager generates it: its base prefab set up from its enemyparameter row.
             var enemy = new GameObject("enemy");
@@ -179,7 +185,7 @@ namespace Game.Tests.Battle
             enemy.AddComponent<CollisionAttribute>();
             enemy.SetActive(true);
             s.enemy.objId = ObjId.generateGroup2ObjId(0, 0);
-            Assert.True(enemyBase.Setup(new GameObject("model"), root.GetComponent<UnitManager>().getEnemyParams("ene_a"), null, false, new[] { -1, -1, -1, -1 }, -1, "0"));
+            Assert.True(enemyBase.Setup(new GameObject("model"), root.GetComponent<UnitManager>().getEnemyParams(enemyId), null, false, new[] { -1, -1, -1, -1 }, -1, "0"));
             // Activated as its group spawns.
             enemyBase.activate();
             enemyBase.Activate();
@@ -313,6 +319,34 @@ namespace Game.Tests.Battle
             EngineLoop.RunUntil(() => false, 30);
             Assert.True(s.enemy == null);
             Assert.Equal(0, UnitManager.Instance.getEnemyListCount());
+        }
+
+        [Fact]
+        public void AResistedPoisonNeedsTwiceTheShotsAndThenTheThresholdRises()
+        {
+            var s = Build(enemyId: "ene_b");
+            for (int i = 0; i < 3; ++i)
+            {
+                Hit(s.enemy, Shot(s, "p_poison"));
+                EngineLoop.Frame();
+            }
+            // 3 x 30 of 100.
+            Assert.False(s.badStatus.isActiveBadStatus("slp_poison"));
+            Hit(s.enemy, Shot(s, "p_poison"));
+            EngineLoop.Frame();
+            EngineLoop.Frame();
+            Assert.True(s.badStatus.isActiveBadStatus("slp_poison"));
+            Assert.True(EngineLoop.RunUntil(() => !s.badStatus.isActiveBadStatus("slp_poison"), 60));
+
+            // Once it has run it needs 150: four more shots no longer set it off.
+            for (int i = 0; i < 4; ++i)
+            {
+                Hit(s.enemy, Shot(s, "p_poison"));
+                EngineLoop.Frame();
+            }
+            EngineLoop.Frame();
+            Assert.True(s.enemy.isAlive);
+            Assert.False(s.badStatus.isActiveBadStatus("slp_poison"));
         }
     }
 }

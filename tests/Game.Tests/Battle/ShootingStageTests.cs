@@ -112,7 +112,12 @@ namespace Game.Tests.Battle
             Set(s.shooting, "gameManager_", s.game);
             Set(s.shooting, "title_", title);
             Set(s.shooting, "result_", result);
-            Set(s.shooting, "exitBtn_", Child<global::Shooting.ExitBtn>(root, "exit"));
+            // The exit button at the lower left, clear of the taps on the title and the result.
+            var exit = Child<global::Shooting.ExitBtn>(root, "exit");
+            var rect = (RectTransform)exit.transform;
+            rect.sizeDelta = new Vector2(80, 80);
+            rect.position = new Vector3(50, 50, 0);
+            Set(s.shooting, "exitBtn_", exit);
             root.SetActive(true);
             return s;
         }
@@ -167,6 +172,17 @@ namespace Game.Tests.Battle
             Assert.False(s.result.activeSelf);
             Assert.Equal(0u, s.score.Score);
             Assert.True(global::Shooting.Shooting.isPlayed);
+        }
+
+        [Fact]
+        public void TheExitButtonLeavesTheShooter()
+        {
+            var s = Begin(0.3f);
+            Assert.True(EngineLoop.RunUntil(() => s.title.activeSelf, 30));
+            UnityEngine.Input.Click(new Vector2(50, 50));
+            for (int i = 0; i < 3; ++i) EngineLoop.Frame();
+            Assert.True(s.shooting == null);
+            Assert.Null(global::Shooting.Shooting.Instance);
         }
     }
 }

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.Battle.SceneWiring;
 
 namespace Game.Tests.Battle
 {
@@ -24,13 +24,6 @@ namespace Game.Tests.Battle
             BattleScore.terminate();
             UnitVoiceManager.release();
             UnitCtrl.Skill.SkillValueRange.LongAttackPct = null;
-        }
-
-        static void Set(object o, string field, object value)
-        {
-            FieldInfo f = null;
-            for (var t = o.GetType(); f == null && t != null; t = t.BaseType) f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            f.SetValue(o, value);
         }
 
         // A table row with every column the accessor reads, empty, then the given values.

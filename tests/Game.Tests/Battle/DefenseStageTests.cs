@@ -1,6 +1,6 @@
-using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.Battle.SceneWiring;
 
 namespace Game.Tests.Battle
 {
@@ -9,27 +9,6 @@ namespace Game.Tests.Battle
     [Collection("EngineLoop")]
     public class DefenseStageTests
     {
-        static void Set(object o, string field, object value)
-        {
-            var t = o.GetType();
-            FieldInfo f = null;
-            for (; f == null && t != null; t = t.BaseType) f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            f.SetValue(o, value);
-        }
-
-        static T Child<T>(GameObject parent, string name) where T : Component
-        {
-            var go = typeof(T) == typeof(global::Defense.ExitBtn) ? new GameObject(name, typeof(RectTransform)) : new GameObject(name);
-            go.transform.SetParent(parent.transform);
-            return go.AddComponent<T>();
-        }
-
-        static global::UI.NumericText.Root Number(GameObject parent, string name)
-        {
-            var root = Child<global::UI.NumericText.Root>(parent, name);
-            Set(root, "text_", root.gameObject.AddComponent<UnityEngine.UI.Text>());
-            return root;
-        }
 
         class Scene
         {
@@ -147,12 +126,6 @@ namespace Game.Tests.Battle
             Set(s.defense, "stageList_", new[] { stage });
             root.SetActive(true);
             return s;
-        }
-
-        static void Tap()
-        {
-            UnityEngine.Input.Click(new Vector2(300, 400));
-            for (int i = 0; i < 3; ++i) EngineLoop.Frame();
         }
 
         static Collider Enemy(Scene s)

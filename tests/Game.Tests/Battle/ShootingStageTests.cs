@@ -1,7 +1,7 @@
-using System.Reflection;
 using Shooting.Unit.Character;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.Battle.SceneWiring;
 
 namespace Game.Tests.Battle
 {
@@ -10,19 +10,6 @@ namespace Game.Tests.Battle
     [Collection("EngineLoop")]
     public class ShootingStageTests
     {
-        static void Set(object o, string field, object value)
-        {
-            FieldInfo f = null;
-            for (var t = o.GetType(); f == null && t != null; t = t.BaseType) f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            f.SetValue(o, value);
-        }
-
-        static T Child<T>(GameObject parent, string name) where T : Component
-        {
-            var go = typeof(T) == typeof(global::Shooting.ExitBtn) ? new GameObject(name, typeof(RectTransform)) : new GameObject(name);
-            go.transform.SetParent(parent.transform);
-            return go.AddComponent<T>();
-        }
 
         static T Pool<T>(GameObject parent, string name) where T : Component
         {
@@ -30,13 +17,6 @@ namespace Game.Tests.Battle
             Set(pool, "mat_", new Material((Shader)null));
             Set(pool, "maxNum_", 16);
             return pool;
-        }
-
-        static global::UI.NumericText.Root Number(GameObject parent, string name)
-        {
-            var root = Child<global::UI.NumericText.Root>(parent, name);
-            Set(root, "text_", root.gameObject.AddComponent<UnityEngine.UI.Text>());
-            return root;
         }
 
         static T Model<T>(string name) where T : ScriptableObject
@@ -120,12 +100,6 @@ namespace Game.Tests.Battle
             Set(s.shooting, "exitBtn_", exit);
             root.SetActive(true);
             return s;
-        }
-
-        static void Tap()
-        {
-            UnityEngine.Input.Click(new Vector2(300, 400));
-            for (int i = 0; i < 3; ++i) EngineLoop.Frame();
         }
 
         static Scene Begin(float gameTime)

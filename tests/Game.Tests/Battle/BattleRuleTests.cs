@@ -77,7 +77,7 @@ namespace Game.Tests.Battle
                 Row<MsgPackTable.BattledefinesTableAccessorBase>("radarFirstPoolSize", ("value", 2f)));
             // 500 HP, defence 50, a 25% resist to bullets (first attribute 2).
             Table<MsgPackTable.EnemyparameterTableAccessorBase>("enemyparameter", Row<MsgPackTable.EnemyparameterTableAccessorBase>("ene_a",
-                ("hp", 500f), ("defence", 50f), ("model", "model"), ("registAry", new List<object> { 0f, 0f, 0.25f })),
+                ("hp", 500f), ("defence", 50f), ("attack", 200f), ("model", "model"), ("registAry", new List<object> { 0f, 0f, 0.25f })),
                 // A tougher one with half the poison build-up resisted.
                 Row<MsgPackTable.EnemyparameterTableAccessorBase>("ene_b",
                 ("hp", 2000f), ("defence", 50f), ("model", "model"), ("registAry", new List<object> { 0f, 0f, 0.25f }), ("badStatusResist", "rst_poison")));
@@ -87,6 +87,8 @@ namespace Game.Tests.Battle
             Table<MsgPackTable.BulletparameterTableAccessorBase>("playerBulletParameter",
                 Row<MsgPackTable.BulletparameterTableAccessorBase>("p_shot", ("damageRatio", 1f), ("attribute1st", 2f)),
                 Row<MsgPackTable.BulletparameterTableAccessorBase>("p_poison", ("damageRatio", 1f), ("attribute1st", 2f), ("badStatusWreak", "wrk_poison")));
+            Table<MsgPackTable.BulletparameterTableAccessorBase>("enemyBulletParameter",
+                Row<MsgPackTable.BulletparameterTableAccessorBase>("e_shot", ("damageRatio", 1f), ("attribute1st", 2f)));
             Table<MsgPackTable.BadstatuswreakTableAccessorBase>("badstatuswreak", Row<MsgPackTable.BadstatuswreakTableAccessorBase>("wrk_poison",
                 ("statusIds", new List<object> { "slp_poison" }), ("values", new List<object> { 60f })));
             // Poison: 7 damage every 0.5 s for 1.2 s; each time it is set off, the build-up it needs grows by half.
@@ -154,7 +156,12 @@ namespace Game.Tests.Battle
             player.AddComponent<CollisionAttribute>().attribute = CollisionAttribute.Attribute.Player;
             player.AddComponent<UnitSkillCtrl>();
             player.AddComponent<UnitMainCtrl>();
-            s.player.getBattleParam().attackParams.longAtk = 100f;
+            // The player's parameters as its unit data gives them: 1000 HP, attack 100, defence 100.
+            var param = s.player.getBattleParam();
+            param.maxHitPoint = 1000f;
+            param.attackParams.longAtk = 100f;
+            param.baseDefence = 100f;
+            s.player.setHitPoint(param.maxHitPoint);
 
             if (withEnemy) Enemy(s, root, enemyId);
             player.SetActive(true);
@@ -185,24 +192,27 @@ namespace Game.Tests.Battle
             UnitManager.Instance.addUnitBase(EnemyParams.calcType(enemyBase.enemyParams.category), s.enemy);
         }
 
-        // A bullet as the shot code fires it: allocated with its parameters, played, owned and armed by the player.
-        static BulletBase Shot(Scene s, string bulletId)
+        // A bullet as the shot code fires it: allocated with its parameters, played, owned and armed by its shooter
+        // (ShotDefine: a player's from its own attack, an enemy's from its enemy attack).
+        static BulletBase Shot(Scene s, string bulletId, bool byEnemy = false)
         {
+            var owner = byEnemy ? s.enemy : s.player;
             var go = new GameObject(bulletId);
             go.SetActive(false);
             var bullet = go.AddComponent<BulletBase>();
-            go.AddComponent<CollisionAttribute>().attribute = CollisionAttribute.Attribute.PlayerBullet;
+            go.AddComponent<CollisionAttribute>().attribute = byEnemy ? CollisionAttribute.Attribute.EnemyBullet : CollisionAttribute.Attribute.PlayerBullet;
             go.AddComponent<SphereCollider>();
             go.AddComponent<Rigidbody>();
             go.SetActive(true);
             // The shooter's attribute: a bullet, with no second attribute.
             bullet.setup(BulletParams.getBulletParams(bulletId, BulletParams.convAttribute((int)global::Common.Attribute.First.Bullet, 0)));
             bullet.play();
-            bullet.setOwnerUnit(s.player);
-            bullet.setOwnerLevel(s.player);
-            bullet.addHitEffectIdList(s.player.hitEffectLongAddList_.ToArray(), s.player.hitEffectLongScaleAddList_.ToArray());
-            var p = s.player.getBattleParam();
-            bullet.setupShotAttackParams(p.getAttackParams(), null, p.buffParams, p.spDamageRatio);
+            bullet.setOwnerUnit(owner);
+            bullet.setOwnerLevel(owner);
+            bullet.addHitEffectIdList(owner.hitEffectLongAddList_.ToArray(), owner.hitEffectLongScaleAddList_.ToArray());
+            var p = owner.getBattleParam();
+            if (byEnemy) bullet.setupEnemyAttackParams(p.getAttackParamsEn(), p.buffParams);
+            else bullet.setupShotAttackParams(p.getAttackParams(), null, p.buffParams, p.spDamageRatio);
             return bullet;
         }
 
@@ -340,6 +350,17 @@ namespace Game.Tests.Battle
             EngineLoop.Frame();
             Assert.True(s.enemy.isAlive);
             Assert.False(s.badStatus.isActiveBadStatus("slp_poison"));
+        }
+
+        [Fact]
+        public void AnEnemysShotLowersThePlayersHitPointsByItsAttackLessTheirDefence()
+        {
+            var s = Build();
+            Hit(s.player, Shot(s, "e_shot", byEnemy: true));
+            EngineLoop.Frame();
+            // 200 - 100 * 0.4 + 1 = 161.
+            Assert.Equal(839f, s.player.getHitPoint());
+            Assert.Equal(500f, s.enemy.getHitPoint());
         }
     }
 }

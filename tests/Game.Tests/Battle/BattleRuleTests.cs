@@ -86,6 +86,8 @@ namespace Game.Tests.Battle
             // A player's shot at full damage; the second also builds 60 of poison a hit.
             Table<MsgPackTable.BulletparameterTableAccessorBase>("playerBulletParameter",
                 Row<MsgPackTable.BulletparameterTableAccessorBase>("p_shot", ("damageRatio", 1f), ("attribute1st", 2f)),
+                // A beam that stays on its target: it hits again after 0.5 s, twice at most.
+                Row<MsgPackTable.BulletparameterTableAccessorBase>("p_beam", ("damageRatio", 1f), ("attribute1st", 2f), ("hitDelay", 0.5f), ("hitCountMax", 2f)),
                 Row<MsgPackTable.BulletparameterTableAccessorBase>("p_poison", ("damageRatio", 1f), ("attribute1st", 2f), ("badStatusWreak", "wrk_poison")));
             Table<MsgPackTable.BulletparameterTableAccessorBase>("enemyBulletParameter",
                 Row<MsgPackTable.BulletparameterTableAccessorBase>("e_shot", ("damageRatio", 1f), ("attribute1st", 2f)));
@@ -216,11 +218,11 @@ namespace Game.Tests.Battle
             return bullet;
         }
 
-        static void Hit(UnitBase target, BulletBase bullet)
+        static void Hit(UnitBase target, BulletBase bullet, string message = "OnCollisionEnter")
         {
             var c = new Collision { collider = bullet.GetComponent<Collider>() };
             c.contacts = new[] { new ContactPoint { point = target.transform.position, otherCollider = c.collider } };
-            target.gameObject.SendMessage("OnCollisionEnter", c, SendMessageOptions.DontRequireReceiver);
+            target.gameObject.SendMessage(message, c, SendMessageOptions.DontRequireReceiver);
         }
 
         [Fact]
@@ -361,6 +363,24 @@ namespace Game.Tests.Battle
             // 200 - 100 * 0.4 + 1 = 161.
             Assert.Equal(839f, s.player.getHitPoint());
             Assert.Equal(500f, s.enemy.getHitPoint());
+        }
+
+        [Fact]
+        public void ABulletStayingOnItsTargetHitsAgainAfterItsDelayUpToItsCount()
+        {
+            var s = Build();
+            var beam = Shot(s, "p_beam");
+            var hp = new List<float>();
+            for (int i = 0; i < 60; ++i)
+            {
+                Hit(s.enemy, beam, "OnCollisionStay");
+                EngineLoop.Frame();
+                hp.Add(s.enemy.getHitPoint());
+            }
+            Assert.Equal(439f, hp[0]);
+            Assert.Equal(439f, hp[13]);     // 0.47 s on
+            Assert.Equal(378f, hp[16]);     // 0.57 s on
+            Assert.Equal(378f, hp[59]);
         }
     }
 }

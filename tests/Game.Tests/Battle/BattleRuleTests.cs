@@ -5,9 +5,9 @@ using static Game.Tests.Battle.SceneWiring;
 
 namespace Game.Tests.Battle
 {
-    // Battle rules over frames in the battle scene's managers: a player's shot hitting an enemy (the contact the
-    // physics engine reports is queued, and the battle's frame resolves it into damage and the bad status it
-    // builds), and an area ending on its time limit.
+    // Battle rules over frames in the battle scene's managers: shots hitting units (the contact the physics engine
+    // reports is queued, and the battle's frame resolves it into damage, the bad status it builds and the unit's
+    // end), and an area ending on its time limit. The units are set up from their table rows as UnitManager does.
     [Collection("EngineLoop")]
     public class BattleRuleTests : System.IDisposable
     {
@@ -44,7 +44,7 @@ namespace Game.Tests.Battle
 
         // Written as the table build writes it (see TableTests.writeTable); array columns also under their name,
         // which some generated getters read by.
-        static void Table<TAccessor>(string name, params Dictionary<string, object>[] rows)
+        static void Table(string name, params Dictionary<string, object>[] rows)
         {
             var table = new Dictionary<object, object>();
             foreach (var row in rows)
@@ -72,31 +72,30 @@ namespace Game.Tests.Battle
         static Scene Build(bool withEnemy = true, string enemyId = "ene_a")
         {
             EngineLoop.Reset();
-            Table<MsgPackTable.BattledefinesTableAccessorBase>("battleDefines",
-                Row<MsgPackTable.BattledefinesTableAccessorBase>("badStatusActivateThreshold", ("value", 100f)),
-                Row<MsgPackTable.BattledefinesTableAccessorBase>("radarFirstPoolSize", ("value", 2f)));
+            Table("battleDefines",
+                Row<MsgPackTable.BattledefinesTableAccessorBase>("badStatusActivateThreshold", ("value", 100f)));
             // 500 HP, defence 50, a 25% resist to bullets (first attribute 2).
-            Table<MsgPackTable.EnemyparameterTableAccessorBase>("enemyparameter", Row<MsgPackTable.EnemyparameterTableAccessorBase>("ene_a",
+            Table("enemyparameter", Row<MsgPackTable.EnemyparameterTableAccessorBase>("ene_a",
                 ("hp", 500f), ("defence", 50f), ("attack", 200f), ("model", "model"), ("registAry", new List<object> { 0f, 0f, 0.25f })),
                 // A tougher one with half the poison build-up resisted.
                 Row<MsgPackTable.EnemyparameterTableAccessorBase>("ene_b",
                 ("hp", 2000f), ("defence", 50f), ("model", "model"), ("registAry", new List<object> { 0f, 0f, 0.25f }), ("badStatusResist", "rst_poison")));
-            Table<MsgPackTable.BadstatusresistTableAccessorBase>("badstatusresist", Row<MsgPackTable.BadstatusresistTableAccessorBase>("rst_poison",
+            Table("badstatusresist", Row<MsgPackTable.BadstatusresistTableAccessorBase>("rst_poison",
                 ("targetTypes", new List<object> { 2 * 10000 + 1 }), ("values", new List<object> { 0.5f })));
             // A player's shot at full damage; the second also builds 60 of poison a hit.
-            Table<MsgPackTable.BulletparameterTableAccessorBase>("playerBulletParameter",
+            Table("playerBulletParameter",
                 Row<MsgPackTable.BulletparameterTableAccessorBase>("p_shot", ("damageRatio", 1f), ("attribute1st", 2f)),
                 // A beam that stays on its target: it hits again after 0.5 s, twice at most.
                 Row<MsgPackTable.BulletparameterTableAccessorBase>("p_beam", ("damageRatio", 1f), ("attribute1st", 2f), ("hitDelay", 0.5f), ("hitCountMax", 2f)),
                 Row<MsgPackTable.BulletparameterTableAccessorBase>("p_poison", ("damageRatio", 1f), ("attribute1st", 2f), ("badStatusWreak", "wrk_poison")));
-            Table<MsgPackTable.BulletparameterTableAccessorBase>("enemyBulletParameter",
+            Table("enemyBulletParameter",
                 Row<MsgPackTable.BulletparameterTableAccessorBase>("e_shot", ("damageRatio", 1f), ("attribute1st", 2f)));
-            Table<MsgPackTable.BadstatuswreakTableAccessorBase>("badstatuswreak", Row<MsgPackTable.BadstatuswreakTableAccessorBase>("wrk_poison",
+            Table("badstatuswreak", Row<MsgPackTable.BadstatuswreakTableAccessorBase>("wrk_poison",
                 ("statusIds", new List<object> { "slp_poison" }), ("values", new List<object> { 60f })));
             // Poison: 7 damage every 0.5 s for 1.2 s; each time it is set off, the build-up it needs grows by half.
-            Table<MsgPackTable.BadstatusTableAccessorBase>("badstatus", Row<MsgPackTable.BadstatusTableAccessorBase>("bst_slp_poison",
+            Table("badstatus", Row<MsgPackTable.BadstatusTableAccessorBase>("bst_slp_poison",
                 ("category", 2f), ("type", 1f), ("time", 1.2f), ("damage", 7f), ("damageInterval", 0.5f), ("addThresholdRatio", 0.5f)));
-            Table<MsgPackTable.DefinesTableAccessorBase>("defines",
+            Table("defines",
                 Row<MsgPackTable.DefinesTableAccessorBase>("battleScoreReasonFastBreak", ("value", new List<object> { 0.5, 0.0, 2.0, 0.1 })));
             Singleton<BattledefinesTableAccessor>.clear();
             Singleton<DefinesTableAccessor>.clear();
@@ -262,11 +261,11 @@ namespace Game.Tests.Battle
         static WaveManager StartArea(Scene s, bool timeLimitClears)
         {
             var one = new List<object> { 0f };
-            Table<MsgPackTable.Stage_Data_TableAccessorBase>("stage_data_story", Row<MsgPackTable.Stage_Data_TableAccessorBase>("st_test",
+            Table("stage_data_story", Row<MsgPackTable.Stage_Data_TableAccessorBase>("st_test",
                 ("areaNum", 1f), ("mode", one), ("scriptFiles", new List<object> { "" }), ("conditionArgNum1", one), ("conditionArgNum2", one),
                 ("conditionArgStr1", new List<object> { "" }), ("zakoLevel", one), ("bossLevel", one), ("zakoRound", one), ("bossRound", one),
                 ("map", one), ("wave", new List<object> { "wave_test" }), ("weakAttr", one)));
-            Table<MsgPackTable.Wave_DataTableAccessorBase>("wave_test");
+            Table("wave_test");
             Set(s.battle, "setting_", new BattleStartSetting(false, false, 0, null, 0, null, null, "st_test", 1, new global::UserData.Unit[4], null, null,
                 stageTable: new Stage_Data_TableAccessor("stage_data_story")));
             var wave = s.battle.WaveMan;

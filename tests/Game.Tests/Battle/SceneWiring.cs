@@ -1,4 +1,5 @@
 using System.Reflection;
+using UniRx;
 using UnityEngine;
 
 namespace Game.Tests.Battle
@@ -24,6 +25,27 @@ namespace Game.Tests.Battle
         {
             var root = Child<global::UI.NumericText.Root>(parent, name);
             Set(root, "text_", root.gameObject.AddComponent<UnityEngine.UI.Text>());
+            return root;
+        }
+
+        // A bundle the game keeps loaded, holding the given assets: an empty file whose path the asset path
+        // converter knows for the bundle's name (isFullPath as the caller asks for it), the assets given by name.
+        internal static void KeepBundle(string name, bool isFullPath, params Object[] assets)
+        {
+            var bundle = System.IO.Path.Combine(System.IO.Path.GetTempPath(), name + ".unity3d");
+            System.IO.File.WriteAllBytes(bundle, new byte[0]);
+            var cacheType = typeof(IO.AssetPathConverterBase).GetNestedType("AssetNameToPathCache", BindingFlags.NonPublic);
+            var cache = typeof(Singleton<>).MakeGenericType(cacheType).GetProperty("Instance").GetValue(null);
+            cacheType.GetMethod("add", new[] { typeof(int), typeof(string) }).Invoke(cache, new object[] { (name + isFullPath.ToString()).GetHashCode(), bundle });
+            ServiceLocator<IO.AssetCache>.Instance.loadAsync("", bundle, AssetBundle.LoadFromFile(bundle)).Subscribe();
+            foreach (var asset in assets) AssetBundle.Provide(asset.name, asset);
+        }
+
+        // A prefab built by a test: kept under an asset, so it wakes only as an instance.
+        internal static GameObject AsPrefab(GameObject root)
+        {
+            root.transform.SetParent(Resources.Load<GameObject>("test-prefabs").transform, false);
+            root.SetActive(true);
             return root;
         }
 

@@ -5,8 +5,9 @@ using static Game.Tests.Battle.SceneWiring;
 
 namespace Game.Tests.Battle
 {
-    // The shooting minigame (stage types 100 and up): from its title through one timed play to its result.
-    // The test builds what the "Shooting" prefab holds; the frames run the game's own loop.
+    // The shooting minigame (stage types 100 and up), started as Game.phaseMiniGame starts it (Shooting.create): from its
+    // title through one timed play to its result, and out. The test builds what the "Shooting" prefab holds and keeps
+    // it in its bundle; the frames run the game's own loop.
     [Collection("EngineLoop")]
     public class ShootingStageTests
     {
@@ -37,7 +38,7 @@ namespace Game.Tests.Battle
         }
 
         // One wave: at 0.5 s an enemy of 2 lives enters straight above the ship, which fires up the middle.
-        static Scene Build(float gameTime)
+        static GameObject Build(float gameTime)
         {
             var enemy = Model<ModelInfoEnemy>("enemy");
             enemy.life = 2;
@@ -98,14 +99,29 @@ namespace Game.Tests.Battle
             rect.sizeDelta = new Vector2(80, 80);
             rect.position = new Vector3(50, 50, 0);
             Set(s.shooting, "exitBtn_", exit);
-            root.SetActive(true);
-            return s;
+            return AsPrefab(root);
         }
+
+        static int requested_, ended_;
 
         static Scene Begin(float gameTime)
         {
             EngineLoop.Reset();
-            var s = Build(gameTime);
+            Configs.initialize(new Config.ConfigsParameters());
+            KeepBundle("sgm_0001", false, Build(gameTime));
+            requested_ = ended_ = 0;
+            global::Shooting.Shooting.create(() => ended_++, () => requested_++);
+            Assert.True(EngineLoop.RunUntil(() => global::Shooting.Shooting.Instance != null, 30));
+            var shooting = global::Shooting.Shooting.Instance;
+            var s = new Scene
+            {
+                shooting = shooting,
+                game = shooting.GameManager,
+                score = shooting.GetComponentInChildren<global::Shooting.ScoreManager>(true),
+                time = shooting.GetComponentInChildren<global::Shooting.TimeManager>(true),
+                title = shooting.GetComponentInChildren<global::Shooting.Title>(true).gameObject,
+                result = shooting.GetComponentInChildren<global::Shooting.Result>(true).gameObject,
+            };
             EngineLoop.Frame();
             Assert.True(s.title.activeSelf);
             Tap();
@@ -155,8 +171,11 @@ namespace Game.Tests.Battle
             Assert.True(EngineLoop.RunUntil(() => s.title.activeSelf, 30));
             UnityEngine.Input.Click(new Vector2(50, 50));
             for (int i = 0; i < 3; ++i) EngineLoop.Frame();
+            // The stage reports the request to leave, then its end as it goes.
             Assert.True(s.shooting == null);
             Assert.Null(global::Shooting.Shooting.Instance);
+            Assert.Equal(1, requested_);
+            Assert.Equal(1, ended_);
         }
     }
 }

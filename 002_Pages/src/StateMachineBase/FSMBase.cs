@@ -7,9 +7,9 @@ namespace StateMachineBase
 	/// </summary>
 	public partial class FSMBase
 	{
-		public const int SignalBoot = -1;
+		public const int SignalBoot = -3;
 		public const int SignalUpdate = -2;
-		public const int SignalTerm = -3;
+		public const int SignalTerm = -1;
 
 		public static class eState
 		{

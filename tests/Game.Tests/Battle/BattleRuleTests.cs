@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using UniRx;
 using UnityEngine;
 using Xunit;
 using static Game.Tests.Battle.SceneWiring;
@@ -73,7 +74,8 @@ namespace Game.Tests.Battle
         {
             EngineLoop.Reset();
             Table("battleDefines",
-                Row<MsgPackTable.BattledefinesTableAccessorBase>("badStatusActivateThreshold", ("value", 100f)));
+                Row<MsgPackTable.BattledefinesTableAccessorBase>("badStatusActivateThreshold", ("value", 100f)),
+                Row<MsgPackTable.BattledefinesTableAccessorBase>("radarFirstPoolSize", ("value", 2f)));
             // 500 HP, defence 50, a 25% resist to bullets (first attribute 2).
             Table("enemyparameter", Row<MsgPackTable.EnemyparameterTableAccessorBase>("ene_a",
                 ("hp", 500f), ("defence", 50f), ("attack", 200f), ("model", "model"), ("registAry", new List<object> { 0f, 0f, 0.25f })),
@@ -122,13 +124,14 @@ namespace Game.Tests.Battle
             var root = new GameObject("battle");
             root.SetActive(false);
             s.battle = root.AddComponent<global::Battle>();
-            root.AddComponent<UnitManager>();
+            Set(s.battle, "unitManager_", root.AddComponent<UnitManager>());
             var progress = root.AddComponent<ProgressManager>();
             var area = root.AddComponent<AreaManager>();
             var wave = root.AddComponent<WaveManager>();
             Set(s.battle, "progressManager_", progress);
             Set(progress, "areaManager_", area);
             Set(progress, "waveManager_", wave);
+            Set(wave, "spSkillSpawnMan_", root.AddComponent<SPSkillSpawnManager>());
             Set(area, "waveManager_", wave);
             Set(area, "cutDemoManager_", root.AddComponent<CutDemoManager>());
             Set(s.battle, "collisionManager_", root.AddComponent<CollisionManager>());
@@ -256,29 +259,34 @@ namespace Game.Tests.Battle
             Assert.Equal(378f - 21f, s.enemy.getHitPoint());
         }
 
-        // The battle in its first area: the stage row names the area's wave file, which WaveManager reads
-        // (the wave's enemies and formations are assets, which these tests have not got).
-        static WaveManager StartArea(Scene s, bool timeLimitClears)
+        // The battle in its first area: the stage row names the area's wave file, which WaveManager reads and runs.
+        static WaveManager StartArea(Scene s, System.Action<AreaFinishCondition> rule, params Dictionary<string, object>[] waveRows)
         {
             var one = new List<object> { 0f };
             Table("stage_data_story", Row<MsgPackTable.Stage_Data_TableAccessorBase>("st_test",
                 ("areaNum", 1f), ("mode", one), ("scriptFiles", new List<object> { "" }), ("conditionArgNum1", one), ("conditionArgNum2", one),
                 ("conditionArgStr1", new List<object> { "" }), ("zakoLevel", one), ("bossLevel", one), ("zakoRound", one), ("bossRound", one),
                 ("map", one), ("wave", new List<object> { "wave_test" }), ("weakAttr", one)));
-            Table("wave_test");
+            Table("wave_test", waveRows);
             Set(s.battle, "setting_", new BattleStartSetting(false, false, 0, null, 0, null, null, "st_test", 1, new global::UserData.Unit[4], null, null,
                 stageTable: new Stage_Data_TableAccessor("stage_data_story")));
             var wave = s.battle.WaveMan;
             wave.setup(new BattleAreaInfo { stageName = "st_test", areaNum = 1, lastAreaNum = 1 });
 
-            // What the area script does: a 1 s time limit (setAreaTimeLimit), then the wave battle starts
-            // (startWaveBattle) with the area's clock at zero.
+            // What the area script does: it sets the area's rule, then the wave battle starts (startWaveBattle) with
+            // the area's clock at zero.
             var cond = s.battle.AreaMan.FinishCondition;
-            cond.setLimitTime(timeLimitClears, 1.0f);
+            rule(cond);
             ServiceLocator<global::Common.AppTime>.Instance.clearAreaTime();
             cond.areaStart();
             wave.startWaveBattle();
             return wave;
+        }
+
+        // A 1 s time limit (setAreaTimeLimit).
+        static WaveManager StartArea(Scene s, bool timeLimitClears)
+        {
+            return StartArea(s, cond => cond.setLimitTime(timeLimitClears, 1.0f));
         }
 
         [Fact]
@@ -380,6 +388,51 @@ namespace Game.Tests.Battle
             Assert.Equal(439f, hp[13]);     // 0.47 s on
             Assert.Equal(378f, hp[16]);     // 0.57 s on
             Assert.Equal(378f, hp[59]);
+        }
+
+        [Fact]
+        public void TheAreaClearsWhenEveryEnemyOfItsWaveIsDestroyed()
+        {
+            var s = Build(withEnemy: false);
+            // The assets the wave needs, in their bundles: the enemy base prefab and the enemy's model, the
+            // formations, and the action every enemy leaves with.
+            var enemyBase = new GameObject("EnemyBase");
+            enemyBase.SetActive(false);
+            enemyBase.AddComponent<UnitBase>();
+            enemyBase.AddComponent<EnemyBase>();
+            enemyBase.AddComponent<UnitLockCtrl>();
+            enemyBase.AddComponent<UnitBadStatusCtrl>();
+            enemyBase.AddComponent<CollisionAttribute>();
+            var form = new GameObject("form_enemy_default");
+            form.SetActive(false);
+            form.AddComponent<SplineWalker>();
+            new GameObject("0").transform.SetParent(form.transform);
+            var leave = ScriptableObject.CreateInstance<UnitActionData>();
+            leave.name = "act_cmn_disappear";
+            foreach (var asset in new Object[] { AsPrefab(enemyBase), AsPrefab(new GameObject("model")), AsPrefab(form), AsPrefab(new GameObject("form_start_default")), leave })
+                KeepBundle(asset.name, true, asset);
+            var ready = false;
+            UnitManager.Instance.setup().Subscribe(_ => ready = true);
+            Assert.True(EngineLoop.RunUntil(() => ready, 30));
+
+            // One group of one enemy, spawned when the wave battle starts; the area clears when all are destroyed.
+            var wave = StartArea(s, cond => cond.setEnemyAllDestroy(true, true), Row<MsgPackTable.Wave_DataTableAccessorBase>("1",
+                ("enemy", "ene_a"), ("condition", "waitStartSignal"), ("underLevel", -1f), ("upperLevel", -1f),
+                ("actions", new List<object> { -1f, -1f, -1f, -1f }), ("logic", -1f), ("angle", new List<object> { 0f, 0f }), ("position", new List<object> { 0f, 0f, 10f })));
+            Assert.True(EngineLoop.RunUntil(() => UnitManager.Instance.getEnemyListCount() == 1, 60));
+            var enemy = UnitManager.Instance.getEnemyList()[0];
+            Assert.Equal(500f, enemy.getHitPoint());
+            EngineLoop.RunUntil(() => false, 15);
+            Assert.False(wave.IsClearedBattle);
+
+            s.enemy = enemy;
+            enemy.setHitPoint(50f);
+            Hit(enemy, Shot(s, "p_shot"));
+            Assert.True(EngineLoop.RunUntil(() => wave.IsClearedBattle, 30));
+            var area = s.battle.AreaMan.FinishCondition;
+            Assert.True(area.IsEnemyAllDead);
+            Assert.True(area.IsClearArea);
+            Assert.False(area.IsGameOver);
         }
     }
 }

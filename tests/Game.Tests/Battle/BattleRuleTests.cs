@@ -318,22 +318,6 @@ namespace Game.Tests.Battle
         }
 
         [Fact]
-        public void AShotTakingTheLastHitPointsDestroysTheEnemy()
-        {
-            var s = Build();
-            StartArea(s, timeLimitClears: false);
-            s.enemy.setHitPoint(50f);
-            Hit(s.enemy, Shot(s, "p_shot"));
-            EngineLoop.Frame();
-            Assert.Equal(0f, s.enemy.getHitPoint());
-            Assert.False(s.enemy.isAlive);
-            // Its destruction runs over the next frames and the unit manager drops it.
-            EngineLoop.RunUntil(() => false, 30);
-            Assert.True(s.enemy == null);
-            Assert.Equal(0, UnitManager.Instance.getEnemyListCount());
-        }
-
-        [Fact]
         public void AResistedPoisonNeedsTwiceTheShotsAndThenTheThresholdRises()
         {
             var s = Build(enemyId: "ene_b");
@@ -433,6 +417,9 @@ namespace Game.Tests.Battle
             Assert.True(area.IsEnemyAllDead);
             Assert.True(area.IsClearArea);
             Assert.False(area.IsGameOver);
+            // The destroyed enemy's object goes over the next frames.
+            Assert.True(EngineLoop.RunUntil(() => enemy == null, 30));
+            Assert.Equal(0, UnitManager.Instance.getEnemyListCount());
         }
     }
 }

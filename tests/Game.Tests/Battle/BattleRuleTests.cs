@@ -1,13 +1,14 @@
 using System.Collections.Generic;
-using System.Reflection;
+using UniRx;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.Battle.SceneWiring;
 
 namespace Game.Tests.Battle
 {
-    // Battle rules over frames in the battle scene's managers: a player's shot hitting an enemy (the contact the
-    // physics engine reports is queued, and the battle's frame resolves it into damage and the bad status it
-    // builds), and an area ending on its time limit.
+    // Battle rules over frames in the battle scene's managers: shots hitting units (the contact the physics engine
+    // reports is queued, and the battle's frame resolves it into damage, the bad status it builds and the unit's
+    // end), and an area ending on its time limit. The units are set up from their table rows as UnitManager does.
     [Collection("EngineLoop")]
     public class BattleRuleTests : System.IDisposable
     {
@@ -24,13 +25,6 @@ namespace Game.Tests.Battle
             BattleScore.terminate();
             UnitVoiceManager.release();
             UnitCtrl.Skill.SkillValueRange.LongAttackPct = null;
-        }
-
-        static void Set(object o, string field, object value)
-        {
-            FieldInfo f = null;
-            for (var t = o.GetType(); f == null && t != null; t = t.BaseType) f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            f.SetValue(o, value);
         }
 
         // A table row with every column the accessor reads, empty, then the given values.
@@ -51,7 +45,7 @@ namespace Game.Tests.Battle
 
         // Written as the table build writes it (see TableTests.writeTable); array columns also under their name,
         // which some generated getters read by.
-        static void Table<TAccessor>(string name, params Dictionary<string, object>[] rows)
+        static void Table(string name, params Dictionary<string, object>[] rows)
         {
             var table = new Dictionary<object, object>();
             foreach (var row in rows)
@@ -76,25 +70,34 @@ namespace Game.Tests.Battle
             public UnitBadStatusCtrl badStatus;
         }
 
-        static Scene Build(bool withEnemy = true)
+        static Scene Build(bool withEnemy = true, string enemyId = "ene_a")
         {
             EngineLoop.Reset();
-            Table<MsgPackTable.BattledefinesTableAccessorBase>("battleDefines",
+            Table("battleDefines",
                 Row<MsgPackTable.BattledefinesTableAccessorBase>("badStatusActivateThreshold", ("value", 100f)),
                 Row<MsgPackTable.BattledefinesTableAccessorBase>("radarFirstPoolSize", ("value", 2f)));
             // 500 HP, defence 50, a 25% resist to bullets (first attribute 2).
-            Table<MsgPackTable.EnemyparameterTableAccessorBase>("enemyparameter", Row<MsgPackTable.EnemyparameterTableAccessorBase>("ene_a",
-                ("hp", 500f), ("defence", 50f), ("model", "model"), ("registAry", new List<object> { 0f, 0f, 0.25f })));
+            Table("enemyparameter", Row<MsgPackTable.EnemyparameterTableAccessorBase>("ene_a",
+                ("hp", 500f), ("defence", 50f), ("attack", 200f), ("model", "model"), ("registAry", new List<object> { 0f, 0f, 0.25f })),
+                // A tougher one with half the poison build-up resisted.
+                Row<MsgPackTable.EnemyparameterTableAccessorBase>("ene_b",
+                ("hp", 2000f), ("defence", 50f), ("model", "model"), ("registAry", new List<object> { 0f, 0f, 0.25f }), ("badStatusResist", "rst_poison")));
+            Table("badstatusresist", Row<MsgPackTable.BadstatusresistTableAccessorBase>("rst_poison",
+                ("targetTypes", new List<object> { 2 * 10000 + 1 }), ("values", new List<object> { 0.5f })));
             // A player's shot at full damage; the second also builds 60 of poison a hit.
-            Table<MsgPackTable.BulletparameterTableAccessorBase>("playerBulletParameter",
+            Table("playerBulletParameter",
                 Row<MsgPackTable.BulletparameterTableAccessorBase>("p_shot", ("damageRatio", 1f), ("attribute1st", 2f)),
+                // A beam that stays on its target: it hits again after 0.5 s, twice at most.
+                Row<MsgPackTable.BulletparameterTableAccessorBase>("p_beam", ("damageRatio", 1f), ("attribute1st", 2f), ("hitDelay", 0.5f), ("hitCountMax", 2f)),
                 Row<MsgPackTable.BulletparameterTableAccessorBase>("p_poison", ("damageRatio", 1f), ("attribute1st", 2f), ("badStatusWreak", "wrk_poison")));
-            Table<MsgPackTable.BadstatuswreakTableAccessorBase>("badstatuswreak", Row<MsgPackTable.BadstatuswreakTableAccessorBase>("wrk_poison",
+            Table("enemyBulletParameter",
+                Row<MsgPackTable.BulletparameterTableAccessorBase>("e_shot", ("damageRatio", 1f), ("attribute1st", 2f)));
+            Table("badstatuswreak", Row<MsgPackTable.BadstatuswreakTableAccessorBase>("wrk_poison",
                 ("statusIds", new List<object> { "slp_poison" }), ("values", new List<object> { 60f })));
-            // Poison: 7 damage every 0.5 s for 1.2 s.
-            Table<MsgPackTable.BadstatusTableAccessorBase>("badstatus", Row<MsgPackTable.BadstatusTableAccessorBase>("bst_slp_poison",
-                ("category", 2f), ("type", 1f), ("time", 1.2f), ("damage", 7f), ("damageInterval", 0.5f)));
-            Table<MsgPackTable.DefinesTableAccessorBase>("defines",
+            // Poison: 7 damage every 0.5 s for 1.2 s; each time it is set off, the build-up it needs grows by half.
+            Table("badstatus", Row<MsgPackTable.BadstatusTableAccessorBase>("bst_slp_poison",
+                ("category", 2f), ("type", 1f), ("time", 1.2f), ("damage", 7f), ("damageInterval", 0.5f), ("addThresholdRatio", 0.5f)));
+            Table("defines",
                 Row<MsgPackTable.DefinesTableAccessorBase>("battleScoreReasonFastBreak", ("value", new List<object> { 0.5, 0.0, 2.0, 0.1 })));
             Singleton<BattledefinesTableAccessor>.clear();
             Singleton<DefinesTableAccessor>.clear();
@@ -102,6 +105,7 @@ namespace Game.Tests.Battle
             Singleton<BulletparameterTableAccessor>.clear();
             Singleton<BadstatuswreakTableAccessor>.clear();
             Singleton<BadstatusTableAccessor>.clear();
+            Singleton<BadstatusresistTableAccessor>.clear();
             UnitBadStatusCtrl.clearCache();
 
             // What the game has running when a battle starts: the sound player and the header.
@@ -120,13 +124,14 @@ namespace Game.Tests.Battle
             var root = new GameObject("battle");
             root.SetActive(false);
             s.battle = root.AddComponent<global::Battle>();
-            root.AddComponent<UnitManager>();
+            Set(s.battle, "unitManager_", root.AddComponent<UnitManager>());
             var progress = root.AddComponent<ProgressManager>();
             var area = root.AddComponent<AreaManager>();
             var wave = root.AddComponent<WaveManager>();
             Set(s.battle, "progressManager_", progress);
             Set(progress, "areaManager_", area);
             Set(progress, "waveManager_", wave);
+            Set(wave, "spSkillSpawnMan_", root.AddComponent<SPSkillSpawnManager>());
             Set(area, "waveManager_", wave);
             Set(area, "cutDemoManager_", root.AddComponent<CutDemoManager>());
             Set(s.battle, "collisionManager_", root.AddComponent<CollisionManager>());
@@ -155,9 +160,14 @@ namespace Game.Tests.Battle
             player.AddComponent<CollisionAttribute>().attribute = CollisionAttribute.Attribute.Player;
             player.AddComponent<UnitSkillCtrl>();
             player.AddComponent<UnitMainCtrl>();
-            s.player.getBattleParam().attackParams.longAtk = 100f;
+            // The player's parameters as its unit data gives them: 1000 HP, attack 100, defence 100.
+            var param = s.player.getBattleParam();
+            param.maxHitPoint = 1000f;
+            param.attackParams.longAtk = 100f;
+            param.baseDefence = 100f;
+            s.player.setHitPoint(param.maxHitPoint);
 
-            if (withEnemy) Enemy(s, root);
+            if (withEnemy) Enemy(s, root, enemyId);
             player.SetActive(true);
             s.player.objId = ObjId.generateObjId(ObjId.ManagedType.Player, 0);
             UnitManager.Instance.addUnitBase(UnitManager.Type.Player, s.player, 0);
@@ -167,7 +177,7 @@ namespace Game.Tests.Battle
             return s;
         }
 
-        static void Enemy(Scene s, GameObject root)
+        static void Enemy(Scene s, GameObject root, string enemyId)
         {
             // The enemy as UnitManager generates it: its base prefab set up from its enemyparameter row.
             var enemy = new GameObject("enemy");
@@ -179,39 +189,42 @@ namespace Game.Tests.Battle
             enemy.AddComponent<CollisionAttribute>();
             enemy.SetActive(true);
             s.enemy.objId = ObjId.generateGroup2ObjId(0, 0);
-            Assert.True(enemyBase.Setup(new GameObject("model"), root.GetComponent<UnitManager>().getEnemyParams("ene_a"), null, false, new[] { -1, -1, -1, -1 }, -1, "0"));
+            Assert.True(enemyBase.Setup(new GameObject("model"), root.GetComponent<UnitManager>().getEnemyParams(enemyId), null, false, new[] { -1, -1, -1, -1 }, -1, "0"));
             // Activated as its group spawns.
             enemyBase.activate();
             enemyBase.Activate();
             UnitManager.Instance.addUnitBase(EnemyParams.calcType(enemyBase.enemyParams.category), s.enemy);
         }
 
-        // A bullet as the shot code fires it: allocated with its parameters, played, owned and armed by the player.
-        static BulletBase Shot(Scene s, string bulletId)
+        // A bullet as the shot code fires it: allocated with its parameters, played, owned and armed by its shooter
+        // (ShotDefine: a player's from its own attack, an enemy's from its enemy attack).
+        static BulletBase Shot(Scene s, string bulletId, bool byEnemy = false)
         {
+            var owner = byEnemy ? s.enemy : s.player;
             var go = new GameObject(bulletId);
             go.SetActive(false);
             var bullet = go.AddComponent<BulletBase>();
-            go.AddComponent<CollisionAttribute>().attribute = CollisionAttribute.Attribute.PlayerBullet;
+            go.AddComponent<CollisionAttribute>().attribute = byEnemy ? CollisionAttribute.Attribute.EnemyBullet : CollisionAttribute.Attribute.PlayerBullet;
             go.AddComponent<SphereCollider>();
             go.AddComponent<Rigidbody>();
             go.SetActive(true);
             // The shooter's attribute: a bullet, with no second attribute.
             bullet.setup(BulletParams.getBulletParams(bulletId, BulletParams.convAttribute((int)global::Common.Attribute.First.Bullet, 0)));
             bullet.play();
-            bullet.setOwnerUnit(s.player);
-            bullet.setOwnerLevel(s.player);
-            bullet.addHitEffectIdList(s.player.hitEffectLongAddList_.ToArray(), s.player.hitEffectLongScaleAddList_.ToArray());
-            var p = s.player.getBattleParam();
-            bullet.setupShotAttackParams(p.getAttackParams(), null, p.buffParams, p.spDamageRatio);
+            bullet.setOwnerUnit(owner);
+            bullet.setOwnerLevel(owner);
+            bullet.addHitEffectIdList(owner.hitEffectLongAddList_.ToArray(), owner.hitEffectLongScaleAddList_.ToArray());
+            var p = owner.getBattleParam();
+            if (byEnemy) bullet.setupEnemyAttackParams(p.getAttackParamsEn(), p.buffParams);
+            else bullet.setupShotAttackParams(p.getAttackParams(), null, p.buffParams, p.spDamageRatio);
             return bullet;
         }
 
-        static void Hit(UnitBase target, BulletBase bullet)
+        static void Hit(UnitBase target, BulletBase bullet, string message = "OnCollisionEnter")
         {
             var c = new Collision { collider = bullet.GetComponent<Collider>() };
             c.contacts = new[] { new ContactPoint { point = target.transform.position, otherCollider = c.collider } };
-            target.gameObject.SendMessage("OnCollisionEnter", c, SendMessageOptions.DontRequireReceiver);
+            target.gameObject.SendMessage(message, c, SendMessageOptions.DontRequireReceiver);
         }
 
         [Fact]
@@ -246,29 +259,34 @@ namespace Game.Tests.Battle
             Assert.Equal(378f - 21f, s.enemy.getHitPoint());
         }
 
-        // The battle in its first area: the stage row names the area's wave file, which WaveManager reads
-        // (the wave's enemies and formations are assets, which these tests have not got).
-        static WaveManager StartArea(Scene s, bool timeLimitClears)
+        // The battle in its first area: the stage row names the area's wave file, which WaveManager reads and runs.
+        static WaveManager StartArea(Scene s, System.Action<AreaFinishCondition> rule, params Dictionary<string, object>[] waveRows)
         {
             var one = new List<object> { 0f };
-            Table<MsgPackTable.Stage_Data_TableAccessorBase>("stage_data_story", Row<MsgPackTable.Stage_Data_TableAccessorBase>("st_test",
+            Table("stage_data_story", Row<MsgPackTable.Stage_Data_TableAccessorBase>("st_test",
                 ("areaNum", 1f), ("mode", one), ("scriptFiles", new List<object> { "" }), ("conditionArgNum1", one), ("conditionArgNum2", one),
                 ("conditionArgStr1", new List<object> { "" }), ("zakoLevel", one), ("bossLevel", one), ("zakoRound", one), ("bossRound", one),
                 ("map", one), ("wave", new List<object> { "wave_test" }), ("weakAttr", one)));
-            Table<MsgPackTable.Wave_DataTableAccessorBase>("wave_test");
+            Table("wave_test", waveRows);
             Set(s.battle, "setting_", new BattleStartSetting(false, false, 0, null, 0, null, null, "st_test", 1, new global::UserData.Unit[4], null, null,
                 stageTable: new Stage_Data_TableAccessor("stage_data_story")));
             var wave = s.battle.WaveMan;
             wave.setup(new BattleAreaInfo { stageName = "st_test", areaNum = 1, lastAreaNum = 1 });
 
-            // What the area script does: a 1 s time limit (setAreaTimeLimit), then the wave battle starts
-            // (startWaveBattle) with the area's clock at zero.
+            // What the area script does: it sets the area's rule, then the wave battle starts (startWaveBattle) with
+            // the area's clock at zero.
             var cond = s.battle.AreaMan.FinishCondition;
-            cond.setLimitTime(timeLimitClears, 1.0f);
+            rule(cond);
             ServiceLocator<global::Common.AppTime>.Instance.clearAreaTime();
             cond.areaStart();
             wave.startWaveBattle();
             return wave;
+        }
+
+        // A 1 s time limit (setAreaTimeLimit).
+        static WaveManager StartArea(Scene s, bool timeLimitClears)
+        {
+            return StartArea(s, cond => cond.setLimitTime(timeLimitClears, 1.0f));
         }
 
         [Fact]
@@ -300,18 +318,107 @@ namespace Game.Tests.Battle
         }
 
         [Fact]
-        public void AShotTakingTheLastHitPointsDestroysTheEnemy()
+        public void AResistedPoisonNeedsTwiceTheShotsAndThenTheThresholdRises()
+        {
+            var s = Build(enemyId: "ene_b");
+            for (int i = 0; i < 3; ++i)
+            {
+                Hit(s.enemy, Shot(s, "p_poison"));
+                EngineLoop.Frame();
+            }
+            // 3 x 30 of 100.
+            Assert.False(s.badStatus.isActiveBadStatus("slp_poison"));
+            Hit(s.enemy, Shot(s, "p_poison"));
+            EngineLoop.Frame();
+            EngineLoop.Frame();
+            Assert.True(s.badStatus.isActiveBadStatus("slp_poison"));
+            Assert.True(EngineLoop.RunUntil(() => !s.badStatus.isActiveBadStatus("slp_poison"), 60));
+
+            // Once it has run it needs 150: four more shots no longer set it off.
+            for (int i = 0; i < 4; ++i)
+            {
+                Hit(s.enemy, Shot(s, "p_poison"));
+                EngineLoop.Frame();
+            }
+            EngineLoop.Frame();
+            Assert.True(s.enemy.isAlive);
+            Assert.False(s.badStatus.isActiveBadStatus("slp_poison"));
+        }
+
+        [Fact]
+        public void AnEnemysShotLowersThePlayersHitPointsByItsAttackLessTheirDefence()
         {
             var s = Build();
-            StartArea(s, timeLimitClears: false);
-            s.enemy.setHitPoint(50f);
-            Hit(s.enemy, Shot(s, "p_shot"));
+            Hit(s.player, Shot(s, "e_shot", byEnemy: true));
             EngineLoop.Frame();
-            Assert.Equal(0f, s.enemy.getHitPoint());
-            Assert.False(s.enemy.isAlive);
-            // Its destruction runs over the next frames and the unit manager drops it.
-            EngineLoop.RunUntil(() => false, 30);
-            Assert.True(s.enemy == null);
+            // 200 - 100 * 0.4 + 1 = 161.
+            Assert.Equal(839f, s.player.getHitPoint());
+            Assert.Equal(500f, s.enemy.getHitPoint());
+        }
+
+        [Fact]
+        public void ABulletStayingOnItsTargetHitsAgainAfterItsDelayUpToItsCount()
+        {
+            var s = Build();
+            var beam = Shot(s, "p_beam");
+            var hp = new List<float>();
+            for (int i = 0; i < 60; ++i)
+            {
+                Hit(s.enemy, beam, "OnCollisionStay");
+                EngineLoop.Frame();
+                hp.Add(s.enemy.getHitPoint());
+            }
+            Assert.Equal(439f, hp[0]);
+            Assert.Equal(439f, hp[13]);     // 0.47 s on
+            Assert.Equal(378f, hp[16]);     // 0.57 s on
+            Assert.Equal(378f, hp[59]);
+        }
+
+        [Fact]
+        public void TheAreaClearsWhenEveryEnemyOfItsWaveIsDestroyed()
+        {
+            var s = Build(withEnemy: false);
+            // The assets the wave needs, in their bundles: the enemy base prefab and the enemy's model, the
+            // formations, and the action every enemy leaves with.
+            var enemyBase = new GameObject("EnemyBase");
+            enemyBase.SetActive(false);
+            enemyBase.AddComponent<UnitBase>();
+            enemyBase.AddComponent<EnemyBase>();
+            enemyBase.AddComponent<UnitLockCtrl>();
+            enemyBase.AddComponent<UnitBadStatusCtrl>();
+            enemyBase.AddComponent<CollisionAttribute>();
+            var form = new GameObject("form_enemy_default");
+            form.SetActive(false);
+            form.AddComponent<SplineWalker>();
+            new GameObject("0").transform.SetParent(form.transform);
+            var leave = ScriptableObject.CreateInstance<UnitActionData>();
+            leave.name = "act_cmn_disappear";
+            foreach (var asset in new Object[] { AsPrefab(enemyBase), AsPrefab(new GameObject("model")), AsPrefab(form), AsPrefab(new GameObject("form_start_default")), leave })
+                KeepBundle(asset.name, true, asset);
+            var ready = false;
+            UnitManager.Instance.setup().Subscribe(_ => ready = true);
+            Assert.True(EngineLoop.RunUntil(() => ready, 30));
+
+            // One group of one enemy, spawned when the wave battle starts; the area clears when all are destroyed.
+            var wave = StartArea(s, cond => cond.setEnemyAllDestroy(true, true), Row<MsgPackTable.Wave_DataTableAccessorBase>("1",
+                ("enemy", "ene_a"), ("condition", "waitStartSignal"), ("underLevel", -1f), ("upperLevel", -1f),
+                ("actions", new List<object> { -1f, -1f, -1f, -1f }), ("logic", -1f), ("angle", new List<object> { 0f, 0f }), ("position", new List<object> { 0f, 0f, 10f })));
+            Assert.True(EngineLoop.RunUntil(() => UnitManager.Instance.getEnemyListCount() == 1, 60));
+            var enemy = UnitManager.Instance.getEnemyList()[0];
+            Assert.Equal(500f, enemy.getHitPoint());
+            EngineLoop.RunUntil(() => false, 15);
+            Assert.False(wave.IsClearedBattle);
+
+            s.enemy = enemy;
+            enemy.setHitPoint(50f);
+            Hit(enemy, Shot(s, "p_shot"));
+            Assert.True(EngineLoop.RunUntil(() => wave.IsClearedBattle, 30));
+            var area = s.battle.AreaMan.FinishCondition;
+            Assert.True(area.IsEnemyAllDead);
+            Assert.True(area.IsClearArea);
+            Assert.False(area.IsGameOver);
+            // The destroyed enemy's object goes over the next frames.
+            Assert.True(EngineLoop.RunUntil(() => enemy == null, 30));
             Assert.Equal(0, UnitManager.Instance.getEnemyListCount());
         }
     }

@@ -1,28 +1,16 @@
-using System.Reflection;
 using Shooting.Unit.Character;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.Battle.SceneWiring;
 
 namespace Game.Tests.Battle
 {
-    // The shooting minigame (stage types 100 and up): from its title through one timed play to its result.
-    // The test builds what the "Shooting" prefab holds; the frames run the game's own loop.
+    // The shooting minigame (stage types 100 and up), started as Game.phaseMiniGame starts it (Shooting.create): from its
+    // title through one timed play to its result, and out. The test builds what the "Shooting" prefab holds and keeps
+    // it in its bundle; the frames run the game's own loop.
     [Collection("EngineLoop")]
     public class ShootingStageTests
     {
-        static void Set(object o, string field, object value)
-        {
-            FieldInfo f = null;
-            for (var t = o.GetType(); f == null && t != null; t = t.BaseType) f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            f.SetValue(o, value);
-        }
-
-        static T Child<T>(GameObject parent, string name) where T : Component
-        {
-            var go = typeof(T) == typeof(global::Shooting.ExitBtn) ? new GameObject(name, typeof(RectTransform)) : new GameObject(name);
-            go.transform.SetParent(parent.transform);
-            return go.AddComponent<T>();
-        }
 
         static T Pool<T>(GameObject parent, string name) where T : Component
         {
@@ -30,13 +18,6 @@ namespace Game.Tests.Battle
             Set(pool, "mat_", new Material((Shader)null));
             Set(pool, "maxNum_", 16);
             return pool;
-        }
-
-        static global::UI.NumericText.Root Number(GameObject parent, string name)
-        {
-            var root = Child<global::UI.NumericText.Root>(parent, name);
-            Set(root, "text_", root.gameObject.AddComponent<UnityEngine.UI.Text>());
-            return root;
         }
 
         static T Model<T>(string name) where T : ScriptableObject
@@ -57,7 +38,7 @@ namespace Game.Tests.Battle
         }
 
         // One wave: at 0.5 s an enemy of 2 lives enters straight above the ship, which fires up the middle.
-        static Scene Build(float gameTime)
+        static GameObject Build(float gameTime)
         {
             var enemy = Model<ModelInfoEnemy>("enemy");
             enemy.life = 2;
@@ -112,21 +93,35 @@ namespace Game.Tests.Battle
             Set(s.shooting, "gameManager_", s.game);
             Set(s.shooting, "title_", title);
             Set(s.shooting, "result_", result);
-            Set(s.shooting, "exitBtn_", Child<global::Shooting.ExitBtn>(root, "exit"));
-            root.SetActive(true);
-            return s;
+            // The exit button at the lower left, clear of the taps on the title and the result.
+            var exit = Child<global::Shooting.ExitBtn>(root, "exit");
+            var rect = (RectTransform)exit.transform;
+            rect.sizeDelta = new Vector2(80, 80);
+            rect.position = new Vector3(50, 50, 0);
+            Set(s.shooting, "exitBtn_", exit);
+            return AsPrefab(root);
         }
 
-        static void Tap()
-        {
-            UnityEngine.Input.Click(new Vector2(300, 400));
-            for (int i = 0; i < 3; ++i) EngineLoop.Frame();
-        }
+        static int requested_, ended_;
 
         static Scene Begin(float gameTime)
         {
             EngineLoop.Reset();
-            var s = Build(gameTime);
+            Configs.initialize(new Config.ConfigsParameters());
+            KeepBundle("sgm_0001", false, Build(gameTime));
+            requested_ = ended_ = 0;
+            global::Shooting.Shooting.create(() => ended_++, () => requested_++);
+            Assert.True(EngineLoop.RunUntil(() => global::Shooting.Shooting.Instance != null, 30));
+            var shooting = global::Shooting.Shooting.Instance;
+            var s = new Scene
+            {
+                shooting = shooting,
+                game = shooting.GameManager,
+                score = shooting.GetComponentInChildren<global::Shooting.ScoreManager>(true),
+                time = shooting.GetComponentInChildren<global::Shooting.TimeManager>(true),
+                title = shooting.GetComponentInChildren<global::Shooting.Title>(true).gameObject,
+                result = shooting.GetComponentInChildren<global::Shooting.Result>(true).gameObject,
+            };
             EngineLoop.Frame();
             Assert.True(s.title.activeSelf);
             Tap();
@@ -167,6 +162,20 @@ namespace Game.Tests.Battle
             Assert.False(s.result.activeSelf);
             Assert.Equal(0u, s.score.Score);
             Assert.True(global::Shooting.Shooting.isPlayed);
+        }
+
+        [Fact]
+        public void TheExitButtonLeavesTheShooter()
+        {
+            var s = Begin(0.3f);
+            Assert.True(EngineLoop.RunUntil(() => s.title.activeSelf, 30));
+            UnityEngine.Input.Click(new Vector2(50, 50));
+            for (int i = 0; i < 3; ++i) EngineLoop.Frame();
+            // The stage reports the request to leave, then its end as it goes.
+            Assert.True(s.shooting == null);
+            Assert.Null(global::Shooting.Shooting.Instance);
+            Assert.Equal(1, requested_);
+            Assert.Equal(1, ended_);
         }
     }
 }

@@ -55,6 +55,7 @@ namespace Common.Avatar
         private bool isLookAtMinY_;
         private float lookAtMinY_;
         private float lookAtWeight_;
+        private float weightHead_ = 1f;
         private SerialDisposable lookAtWeightDisp_ = new SerialDisposable();
 
         public AvatarSetting Setting { get; set; }
@@ -186,6 +187,14 @@ namespace Common.Avatar
                 .Subscribe(w => lookAtWeight_ = w);
         }
 
+        /// <summary>How far the head turns toward the look-at point (0..1).</summary>
+        public float WeightHead { get { return weightHead_; } }
+
+        public void setWeightHead(float weight)
+        {
+            weightHead_ = weight;
+        }
+
         /// <summary>Keeps the look-at point at least limit high.</summary>
         public void setIkLookAtMinY(bool flag, float limit)
         {
@@ -201,7 +210,7 @@ namespace Common.Avatar
         void OnAnimatorIK(int layerIndex)
         {
             if (null == Anim) return;
-            Anim.SetLookAtWeight(isLookAt_ ? lookAtWeight_ : 0f);
+            Anim.SetLookAtWeight(isLookAt_ ? lookAtWeight_ : 0f, 0f, weightHead_);
             if (!isLookAt_) return;
             var pos = null != lookAtTarget_ ? lookAtTarget_.transform.position : transform.position + transform.forward;
             if (isLookAtMinY_ && pos.y < lookAtMinY_) pos.y = lookAtMinY_;

@@ -1101,7 +1101,7 @@ namespace Scenario.MiniGame.TapAction.DOA
 
 			// 進み具合UIのリセット
 			progUI_.reset(footHoldPrmList_.Count(a =>
-				(FootHold.FootHoldType.Common == a.type) ||
+				(FootHold.FootHoldType.NormalFloat == a.type) ||
 				(FootHold.FootHoldType.LastFloat == a.type)));
 		}
 

@@ -450,18 +450,18 @@ namespace Scenario.MiniGame.TapAction.DOA
 			switch ( state )
 			{
 				//初期化
-				case StateMachineBase.FSMBase.State.E_STATE_ENTER:
+				case StateMachineBase.FSMBase.STATE_ENTER:
 					break;
 
 				//更新
-				case StateMachineBase.FSMBase.State.E_STATE_UPDATE:
+				case StateMachineBase.FSMBase.STATE_UPDATE:
 					// Each update snaps the character to the foothold surface so it rides the
 					// waves.
 					landFootHold();
 					break;
 
 				//破棄
-				case StateMachineBase.FSMBase.State.E_STATE_EXIT:
+				case StateMachineBase.FSMBase.STATE_RELEASE:
 					break;
 			}
 
@@ -476,7 +476,7 @@ namespace Scenario.MiniGame.TapAction.DOA
 			switch ( state )
 			{
 				//初期化
-				case StateMachineBase.FSMBase.State.E_STATE_ENTER:
+				case StateMachineBase.FSMBase.STATE_ENTER:
 					state_.resetStateParam();
 					isMove_ = false;
 					if( onStanding_ != null ) onStanding_();
@@ -486,7 +486,7 @@ namespace Scenario.MiniGame.TapAction.DOA
 					break;
 
 				//更新
-				case StateMachineBase.FSMBase.State.E_STATE_UPDATE:
+				case StateMachineBase.FSMBase.STATE_UPDATE:
 					if ( isMove_ == true )
 					{
 						state_.resetTransParam();
@@ -498,7 +498,7 @@ namespace Scenario.MiniGame.TapAction.DOA
 					break;
 
 				//破棄
-				case StateMachineBase.FSMBase.State.E_STATE_EXIT:
+				case StateMachineBase.FSMBase.STATE_RELEASE:
 					break;
 			}
 
@@ -513,7 +513,7 @@ namespace Scenario.MiniGame.TapAction.DOA
 			switch ( state )
 			{
 				//初期化
-				case StateMachineBase.FSMBase.State.E_STATE_ENTER:
+				case StateMachineBase.FSMBase.STATE_ENTER:
 					state_.resetStateParam();
 					if( onJumping_ != null ) onJumping_();
 					//----
@@ -521,7 +521,7 @@ namespace Scenario.MiniGame.TapAction.DOA
 					break;
 
 				//更新
-				case StateMachineBase.FSMBase.State.E_STATE_UPDATE:
+				case StateMachineBase.FSMBase.STATE_UPDATE:
 					state_.stateTime += state_.dt;
 					if ( state_.transSec <= state_.stateTime )
 					{
@@ -533,7 +533,7 @@ namespace Scenario.MiniGame.TapAction.DOA
 					break;
 
 				//破棄
-				case StateMachineBase.FSMBase.State.E_STATE_EXIT:
+				case StateMachineBase.FSMBase.STATE_RELEASE:
 					break;
 			}
 
@@ -548,7 +548,7 @@ namespace Scenario.MiniGame.TapAction.DOA
 			switch ( state )
 			{
 				//初期化
-				case StateMachineBase.FSMBase.State.E_STATE_ENTER:
+				case StateMachineBase.FSMBase.STATE_ENTER:
 					state_.resetStateParam();
 					if( onMoving_ != null ) onMoving_();
 					//----
@@ -556,7 +556,7 @@ namespace Scenario.MiniGame.TapAction.DOA
 					break;
 
 				//更新
-				case StateMachineBase.FSMBase.State.E_STATE_UPDATE:
+				case StateMachineBase.FSMBase.STATE_UPDATE:
 					state_.stateTime += state_.dt;
 					// divSafe falls back to 1 when moveSec is zero, so the move finishes in one
 					// frame.
@@ -584,7 +584,7 @@ namespace Scenario.MiniGame.TapAction.DOA
 					break;
 
 				//破棄
-				case StateMachineBase.FSMBase.State.E_STATE_EXIT:
+				case StateMachineBase.FSMBase.STATE_RELEASE:
 					break;
 			}
 
@@ -599,7 +599,7 @@ namespace Scenario.MiniGame.TapAction.DOA
 			switch ( state )
 			{
 				//初期化
-				case StateMachineBase.FSMBase.State.E_STATE_ENTER:
+				case StateMachineBase.FSMBase.STATE_ENTER:
 					state_.resetStateParam();
 					Sound.Player.playSE( "doaxvv_se009" );
 					//----
@@ -616,7 +616,7 @@ namespace Scenario.MiniGame.TapAction.DOA
 					break;
 
 				//更新
-				case StateMachineBase.FSMBase.State.E_STATE_UPDATE:
+				case StateMachineBase.FSMBase.STATE_UPDATE:
 					state_.stateTime += state_.dt;
 					if ( state_.transSec <= state_.stateTime )
 					{
@@ -631,7 +631,7 @@ namespace Scenario.MiniGame.TapAction.DOA
 					break;
 
 				//破棄
-				case StateMachineBase.FSMBase.State.E_STATE_EXIT:
+				case StateMachineBase.FSMBase.STATE_RELEASE:
 					break;
 			}
 
@@ -646,7 +646,7 @@ namespace Scenario.MiniGame.TapAction.DOA
 			switch ( state )
 			{
 				//初期化
-				case StateMachineBase.FSMBase.State.E_STATE_ENTER:
+				case StateMachineBase.FSMBase.STATE_ENTER:
 					state_.resetStateParam();
 					Sound.Player.playSE( "doaxvv_se009" );
 					//----
@@ -655,7 +655,7 @@ namespace Scenario.MiniGame.TapAction.DOA
 					break;
 
 				//更新
-				case StateMachineBase.FSMBase.State.E_STATE_UPDATE:
+				case StateMachineBase.FSMBase.STATE_UPDATE:
 					state_.stateTime += state_.dt;
 					if ( state_.transSec <= state_.stateTime )
 					{
@@ -667,7 +667,7 @@ namespace Scenario.MiniGame.TapAction.DOA
 					break;
 
 				//破棄
-				case StateMachineBase.FSMBase.State.E_STATE_EXIT:
+				case StateMachineBase.FSMBase.STATE_RELEASE:
 					// isMove_ is cleared on exit from a fall, so the character stays idle until
 					// played again.
 					isMove_ = false;
@@ -684,7 +684,7 @@ namespace Scenario.MiniGame.TapAction.DOA
 			switch ( state )
 			{
 				//初期化
-				case StateMachineBase.FSMBase.State.E_STATE_ENTER:
+				case StateMachineBase.FSMBase.STATE_ENTER:
 					state_.resetStateParam();
 					if( onGoal_ != null ) onGoal_();
 					//----
@@ -694,7 +694,7 @@ namespace Scenario.MiniGame.TapAction.DOA
 					break;
 
 				//更新
-				case StateMachineBase.FSMBase.State.E_STATE_UPDATE:
+				case StateMachineBase.FSMBase.STATE_UPDATE:
 					state_.stateTime += state_.dt;
 					if ( state_.transSec <= state_.stateTime )
 					{
@@ -706,7 +706,7 @@ namespace Scenario.MiniGame.TapAction.DOA
 					break;
 
 				//破棄
-				case StateMachineBase.FSMBase.State.E_STATE_EXIT:
+				case StateMachineBase.FSMBase.STATE_RELEASE:
 					break;
 			}
 
@@ -721,14 +721,14 @@ namespace Scenario.MiniGame.TapAction.DOA
 			switch ( state )
 			{
 				//初期化
-				case StateMachineBase.FSMBase.State.E_STATE_ENTER:
+				case StateMachineBase.FSMBase.STATE_ENTER:
 					state_.resetStateParam();
 					//----
 					playVoice( voiceGoal_.voiceId, 1f );
 					break;
 
 				//更新
-				case StateMachineBase.FSMBase.State.E_STATE_UPDATE:
+				case StateMachineBase.FSMBase.STATE_UPDATE:
 					state_.stateTime += state_.dt;
 					float moveRatio = Mathf.Clamp01( PMath.Statics.divSafe( state_.stateTime, state_.moveSec, 1f ) );
 
@@ -747,7 +747,7 @@ namespace Scenario.MiniGame.TapAction.DOA
 					break;
 
 				//破棄
-				case StateMachineBase.FSMBase.State.E_STATE_EXIT:
+				case StateMachineBase.FSMBase.STATE_RELEASE:
 					break;
 			}
 
@@ -762,7 +762,7 @@ namespace Scenario.MiniGame.TapAction.DOA
 			switch ( state )
 			{
 				//初期化
-				case StateMachineBase.FSMBase.State.E_STATE_ENTER:
+				case StateMachineBase.FSMBase.STATE_ENTER:
 					state_.resetStateParam();
 					Sound.Player.playSE( "doaxvv_se009" );
 					//----
@@ -771,7 +771,7 @@ namespace Scenario.MiniGame.TapAction.DOA
 					break;
 
 				//更新
-				case StateMachineBase.FSMBase.State.E_STATE_UPDATE:
+				case StateMachineBase.FSMBase.STATE_UPDATE:
 					state_.stateTime += state_.dt;
 					if ( state_.transSec <= state_.stateTime )
 					{
@@ -783,7 +783,7 @@ namespace Scenario.MiniGame.TapAction.DOA
 					break;
 
 				//破棄
-				case StateMachineBase.FSMBase.State.E_STATE_EXIT:
+				case StateMachineBase.FSMBase.STATE_RELEASE:
 					isMove_ = false;
 					break;
 			}

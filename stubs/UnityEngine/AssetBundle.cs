@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.AssetBundle: a bundle file read from disk; its assets are blank placeholders of the asked type.
+// Stand-in for Unity's UnityEngine.AssetBundle: a bundle file read from disk; its assets are those provided under their names (AssetBundle.tools.cs), else blank placeholders of the asked type.
 using System;
 
 namespace UnityEngine
@@ -23,7 +23,7 @@ namespace UnityEngine
         }
         public Object LoadAsset(string name) { return LoadAsset(name, typeof(Object)); }
         public T LoadAsset<T>(string name) where T : Object { return (T)LoadAsset(name, typeof(T)); }
-        public Object LoadAsset(string name, Type type) { return Held(name, type) ?? Placeholder.Create(type, name); }
+        public Object LoadAsset(string name, Type type) { return Provided(name, type) ?? Placeholder.Create(type, name); }
         public AssetBundleRequest LoadAssetAsync(string name) { return LoadAssetAsync(name, typeof(Object)); }
         public AssetBundleRequest LoadAssetAsync<T>(string name) { return LoadAssetAsync(name, typeof(T)); }
         public AssetBundleRequest LoadAssetAsync(string name, Type type) { return Request(new[] { LoadAsset(name, type) }); }

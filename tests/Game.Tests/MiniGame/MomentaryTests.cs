@@ -69,8 +69,9 @@ namespace Game.Tests.MiniGame
         // What the minigame's prefab holds: the body, the flag and two fakes, the reaction timer, its tap button on top.
         static void BuildPrefab()
         {
-            var root = new GameObject("MiniGameMomentary", typeof(RectTransform));
-            root.SetActive(false);
+            var lib = new GameObject("bundle");
+            lib.SetActive(false);   // the prefab itself stays out of the scene
+            var root = Ui("MiniGameMomentary", lib);
             var body = root.AddComponent<Momentary.Body>();
             Set(body, "flag_", Ui("flag", root));
             Set(body, "fakeList_", new[] { Ui("fake0", root), Ui("fake1", root) });
@@ -80,8 +81,7 @@ namespace Game.Tests.MiniGame
             var btn = Ui("btn", root);   // the tap area over the whole game
             btn.AddComponent<Image>();
             Set(body, "btn_", btn.AddComponent<UIButtonEx>());
-            AssetBundle.AddPrefab("MiniGameMomentary", root);
-            root.SetActive(true);
+            AssetBundle.Provide("MiniGameMomentary", root);
         }
 
         // The minigame's bundle as the scene's downloads leave it: the path of its name known, the bundle in the asset cache.

@@ -27,9 +27,7 @@ namespace Scenario.SelectWindow
 			private uint cbaseId_;
 			private uint selected_;
 
-			public TexClusterForImage.ManagerRoot TexManager { get; private set; }
-			public bool IsUseProperty { get; private set; }
-
+			/// <summary>The list names each entry by its table id; it shows no icons (texManager) nor the user's own data (isUseProperty).</summary>
 			public static void create(
 					RectTransform parent,
 					TexClusterForImage.ManagerRoot texManager,
@@ -54,8 +52,6 @@ namespace Scenario.SelectWindow
 					body =>
 					{
 						var self = (Body)body;
-						self.TexManager = texManager;
-						self.IsUseProperty = isUseProperty;
 						self.costumeMap_ = costumeMap;
 						self.onSelect_ = onSelect;
 						self.lbl_ = new[] { charaTitle, charaSubmit, cosTitle, cosSubmit, cosBack };

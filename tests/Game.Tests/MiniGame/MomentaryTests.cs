@@ -89,9 +89,7 @@ namespace Game.Tests.MiniGame
         {
             var path = Path.Combine(dir_, name + ".unity3d");
             File.WriteAllText(path, "UnityFS");
-            var pathCache = typeof(IO.AssetPathConverterBase).GetNestedType("AssetNameToPathCache", BindingFlags.NonPublic);
-            var cache = typeof(Singleton<>).MakeGenericType(pathCache).GetProperty("Instance").GetValue(null);
-            pathCache.GetMethod("add", new[] { typeof(int), typeof(string) }).Invoke(cache, new object[] { (name + true).GetHashCode(), path });
+            UI.FullscreenWindowTests.keepBundlePath(path, name);
             var bundle = new IO.AssetBundleAccessor();
             bundle.setupAsync(AssetBundle.LoadFromFile(path), false, true).Subscribe();
             ServiceLocator<IO.AssetCache>.Instance.load("", path, bundle);

@@ -960,7 +960,7 @@ namespace Script
 			StateStack.State state = this.stateStack_.peek ();
 			//比較フラグが偽なら右辺を発行
 			if (state.CompareFlag == false) {
-				var enumerator = this.evalExpr (lhs, true);
+				var enumerator = this.evalStatement (lhs);
 				while (enumerator.MoveNext ()) {
 					yield return null;
 				}
@@ -1043,7 +1043,7 @@ namespace Script
 			attribute.Value = prefix + nodeName;
 			gotoNode.Attributes.Append (attribute);
 			StateStack.State state2 = new StateStack.State (labelNode, new Environment (this.globalEnvironment_), 0);
-			this.stateStack_.push (state1);
+			// Only the sub's state goes on the stack: its exitsub pops it and the caller goes on after the gosub.
 			this.stateStack_.push (state2);
 			yield break;
 		}
@@ -1117,7 +1117,7 @@ namespace Script
 		private IEnumerator evalFunctionCall (XmlNode node, bool needRreturnValue)
 		{
 			XmlElement element = (XmlElement)node;
-			string name = element.InnerText;
+			string name = element.GetAttribute (Interpreter.ID_ATTROBUTE_NAME);
 			//複数の引数ノードがある場合1つに纏める.
 			XmlNode lhs;
 			XmlNode rhs;
@@ -1238,9 +1238,7 @@ namespace Script
 			}
 
 			//排他される元の関数に戻す. .
-			if (orgDepth >= 0) {
-				this.stateStack_.push (origin);
-			}
+			this.stateStack_.push (origin);
 		}
 		/// <summary>
 		/// 指定した名前のノードを探してノードを返します.

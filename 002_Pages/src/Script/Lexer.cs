@@ -123,6 +123,7 @@ namespace Script
 		internal Lexer(TextReader @in)
 		{
 			this.zzReader = @in;
+			line = 1;
 		}
 
 		internal Lexer(System.IO.Stream @in):this(new System.IO.StreamReader(@in))

@@ -35,6 +35,7 @@ namespace Script
 		private string text_;
 		private int savedToken_ = -1;
 		private string savedText_;
+		private int line_;
 
 		public bool process(string name, System.IO.TextReader reader, Messages messages)
 		{
@@ -54,7 +55,7 @@ namespace Script
 					}
 				}
 			} catch (System.FormatException e) {
-				ErrorMessage = "error: " + e.Message + " file = " + name + " line = " + Lexer.Line;
+				ErrorMessage = "error: " + e.Message + " file = " + name + " line = " + line_;
 				return false;
 			}
 			return true;
@@ -69,6 +70,7 @@ namespace Script
 				return;
 			}
 			Yylval = null;
+			line_ = Lexer.Line;   // the line the token starts on; reading a line break counts it
 			Yytoken token = lexer_.yylex();
 			if (token == null) {
 				throw new System.FormatException("unexpected end of file");
@@ -276,7 +278,7 @@ namespace Script
 			return e;
 		}
 
-		// name(引数, ..) → <call id="name" prefix="file">name</call> / <call ..><value_list>..</value_list></call>; name → <var>
+		// name(引数, ..) → <call id="name" prefix="file"><value_list>..</value_list></call>; name → <var>
 		private XmlElement call(string name)
 		{
 			if (accept("(") == false) {
@@ -292,7 +294,9 @@ namespace Script
 				}
 				args.AppendChild(expression(0));
 			}
-			e.AppendChild(args.HasChildNodes ? (XmlNode)args : XmlDoc.CreateTextNode(name));
+			if (args.HasChildNodes) {
+				e.AppendChild(args);
+			}
 			return e;
 		}
 	}

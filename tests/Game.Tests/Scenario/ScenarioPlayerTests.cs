@@ -84,5 +84,68 @@ namespace Game.Tests.Scenario
                 Assert.False(player.IsPlayingAsObservable.Value);
             }
         }
+
+        global::Scenario.ScenarioPlayer player_;
+        readonly List<string> marks_ = new List<string>();
+
+        // Requests name with the page's binder; the frame at which the player reported the end (-1: none yet).
+        int[] request(string name, string label = "", Dictionary<string, Kite.BCInterpreterBuilder.ConstValue> constValue = null)
+        {
+            if (player_ == null) player_ = new GameObject("scenario").AddComponent<global::Scenario.ScenarioPlayer>();
+            var finished = new[] { -1 };
+            player_.request(name, () => finished[0] = Time.frameCount, labelId: label, constValue: constValue,
+                additionalBinder: (ref FunctionBinder b) => b.bindSA("mark", (ScrArg s) => marks_.Add(s.Str)));
+            return finished;
+        }
+
+        void frames(int[] finished)
+        {
+            for (int i = 0; i < 100 && finished[0] < 0; ++i) EngineLoop.Frame();
+        }
+
+        [Fact]
+        public void TheScriptJumpsToTheStartLabelAndReadsThePagesConstants()
+        {
+            write("tst_j", "<jumpto>" + call("getStartLabel") + "</jumpto>"
+                + "<label id=\"tst_j:first\"/>" + call("mark", "<string>first</string>")
+                + "<label id=\"tst_j:cleared\"/>"
+                + "<if><eq><var>Scenario_Clear_Flag</var><integer>1</integer></eq>"
+                + "<state_block>" + call("mark", "<string>again</string>") + "</state_block>"
+                + "<else><state_block>" + call("mark", "<string>new</string>") + "</state_block></else></if>");
+            var flag = new Dictionary<string, Kite.BCInterpreterBuilder.ConstValue> { { "Scenario_Clear_Flag", new Kite.BCInterpreterBuilder.ConstValue(1) } };
+            frames(request("tst_j", "cleared", flag));
+            Assert.Equal(new[] { "again" }, marks_);
+
+            marks_.Clear();
+            flag["Scenario_Clear_Flag"] = new Kite.BCInterpreterBuilder.ConstValue(0);
+            frames(request("tst_j", "first", flag));
+            Assert.Equal(new[] { "first", "new" }, marks_);
+        }
+
+        [Fact]
+        public void ANewRequestStopsTheRunningScriptWhichStillReportsItsEnd()
+        {
+            write("tst_long", call("mark", "<string>long</string>") + call("waitSecOrTap", "<number>10</number>") + call("mark", "<string>never</string>"));
+            write("tst_short", call("mark", "<string>short</string>"));
+            var first = request("tst_long");
+            for (int i = 0; i < 5; ++i) EngineLoop.Frame();
+            Assert.Equal(-1, first[0]);
+            var second = request("tst_short");
+            frames(second);
+            Assert.True(first[0] > 0 && first[0] <= second[0]);
+            Assert.Equal(new[] { "long", "short" }, marks_);
+            Assert.False(player_.IsPlaying);
+        }
+
+        [Fact]
+        public void AScriptErrorEndsThePlayAndStillReportsTheEnd()
+        {
+            write("tst_err", call("mark", "<string>before</string>") + call("noSuchFunction") + call("mark", "<string>after</string>"));
+            var finished = request("tst_err");
+            frames(finished);
+            Assert.True(finished[0] > 0);
+            Assert.Equal(new[] { "before" }, marks_);
+            Assert.False(player_.IsPlaying);
+        }
     }
 }

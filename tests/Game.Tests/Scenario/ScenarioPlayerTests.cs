@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using FunctionUtil;
 using UnityEngine;
+using UniRx;
 using Xunit;
 
 namespace Game.Tests.Scenario
@@ -10,14 +11,15 @@ namespace Game.Tests.Scenario
     // A scenario as a page asks ScenarioPlayer for one: with the scripts loaded locally (Configs.ScriptLoadTarget),
     // the player's Kite wrapper reads a plain token-tree script from dataPath/../../../scripts/src/<parts>/<name>.xml,
     // adds the page's binder to its own, runs the script over frames and reports the end through the request.
-    // (Message text comes from the message tables, which the code always decrypts; the layouts with the message
-    // windows and choices are prefabs. Neither is here, so the script branches on the page's start label.)
+    // (Message lines come from the message tables, which the code always decrypts, so the text shown here is a
+    // choice's title and commands, which the script names itself.)
     [Collection("Engine")]
     public class ScenarioPlayerTests : IDisposable
     {
         readonly string root_ = Path.Combine(Path.GetTempPath(), "scen-" + Guid.NewGuid().ToString("N"));
         readonly string oldDataDir_ = System.Environment.GetEnvironmentVariable("UNITY_DATA_DIR");
         Configs.LoadTarget scriptTarget_;
+        bool madeButtonBundle_;
 
         public ScenarioPlayerTests()
         {
@@ -38,6 +40,7 @@ namespace Game.Tests.Scenario
             Configs.setLoadTargets(Configs.AssetLoadTarget, Configs.TableLoadTarget, scriptTarget_);
             System.Environment.SetEnvironmentVariable("UNITY_DATA_DIR", oldDataDir_);
             Directory.Delete(root_, true);
+            if (madeButtonBundle_) File.Delete(Script.EffectiveSprite.bundleName_g);
         }
 
         void write(string name, string body)
@@ -52,55 +55,43 @@ namespace Game.Tests.Scenario
             return "<call id=\"" + id + "\" prefix=\"t\">" + (args.Length > 0 ? "<value_list>" + args + "</value_list>" : "") + "</call>";
         }
 
-        static int frameOf(string mark) { return int.Parse(mark.Substring(mark.IndexOf('@') + 1)); }
-
-        [Fact]
-        public void AScriptBranchesOnTheStartLabelWaitsOverFramesAndReportsItsEnd()
-        {
-            write("tst_a", call("mark", "<string>start</string>")
-                + "<if><eq>" + call("getStartLabel") + "<string>b</string></eq>"
-                + "<state_block>" + call("mark", "<string>b</string>") + "</state_block>"
-                + "<else><state_block>" + call("mark", "<string>other</string>") + "</state_block></else></if>"
-                + "<assign id=\"tapped\">" + call("waitSecOrTap", "<number>0.2</number>") + "</assign>"
-                + call("mark", "<var>tapped</var>"));
-            var player = new GameObject("scenario").AddComponent<global::Scenario.ScenarioPlayer>();
-            var marks = new List<string>();
-            foreach (var label in new[] { "b", "a" }) {
-                marks.Clear();
-                int finishedAt = -1, frames = 0;
-                player.request("tst_a", () => finishedAt = frames, labelId: label,
-                    additionalBinder: (ref FunctionBinder b) => b.bindSA("mark", (ScrArg s) => marks.Add(s.Str + "@" + frames)));
-                Assert.True(player.IsPlaying);
-                while (finishedAt < 0 && frames < 100) { EngineLoop.Frame(); frames++; }
-
-                Assert.Equal(3, marks.Count);
-                Assert.StartsWith("start@", marks[0]);
-                Assert.StartsWith(label == "b" ? "b@" : "other@", marks[1]);
-                Assert.StartsWith("0@", marks[2]);                                // false: the time ran out, no tap
-                Assert.InRange(frameOf(marks[2]) - frameOf(marks[1]), 6, 8);      // 0.2 s at 1/30 s a frame
-                Assert.InRange(finishedAt, frameOf(marks[2]), frameOf(marks[2]) + 2);
-                Assert.False(player.IsPlaying);
-                EngineLoop.Frame();
-                Assert.False(player.IsPlayingAsObservable.Value);
-            }
-        }
-
         global::Scenario.ScenarioPlayer player_;
         readonly List<string> marks_ = new List<string>();
+        readonly List<int> markFrames_ = new List<int>();
 
         // Requests name with the page's binder; the frame at which the player reported the end (-1: none yet).
-        int[] request(string name, string label = "", Dictionary<string, Kite.BCInterpreterBuilder.ConstValue> constValue = null)
+        int[] request(string name, string label = "", Dictionary<string, Kite.BCInterpreterBuilder.ConstValue> constValue = null, GameObject layouterParent = null)
         {
             if (player_ == null) player_ = new GameObject("scenario").AddComponent<global::Scenario.ScenarioPlayer>();
             var finished = new[] { -1 };
-            player_.request(name, () => finished[0] = Time.frameCount, labelId: label, constValue: constValue,
-                additionalBinder: (ref FunctionBinder b) => b.bindSA("mark", (ScrArg s) => marks_.Add(s.Str)));
+            player_.request(name, () => finished[0] = Time.frameCount, labelId: label, constValue: constValue, layouterParent: layouterParent,
+                additionalBinder: (ref FunctionBinder b) => b.bindSA("mark", (ScrArg s) => { marks_.Add(s.Str); markFrames_.Add(Time.frameCount); }));
             return finished;
         }
 
         void frames(int[] finished)
         {
             for (int i = 0; i < 100 && finished[0] < 0; ++i) EngineLoop.Frame();
+        }
+
+        [Fact]
+        public void ATimedWaitHoldsTheScriptForItsSecondsOverFramesThenTheEndIsReported()
+        {
+            write("tst_w", call("mark", "<string>start</string>")
+                + "<assign id=\"tapped\">" + call("waitSecOrTap", "<number>0.2</number>") + "</assign>" + call("mark", "<var>tapped</var>"));
+            for (int run = 0; run < 2; ++run) {      // the player plays a second request as the first
+                marks_.Clear();
+                markFrames_.Clear();
+                var finished = request("tst_w");
+                Assert.True(player_.IsPlaying);
+                frames(finished);
+                Assert.Equal(new[] { "start", "0" }, marks_);                 // false: the time ran out, no tap
+                Assert.InRange(markFrames_[1] - markFrames_[0], 6, 8);        // 0.2 s at 1/30 s a frame
+                Assert.InRange(finished[0], markFrames_[1], markFrames_[1] + 2);
+                Assert.False(player_.IsPlaying);
+                EngineLoop.Frame();
+                Assert.False(player_.IsPlayingAsObservable.Value);
+            }
         }
 
         [Fact]
@@ -146,6 +137,74 @@ namespace Game.Tests.Scenario
             Assert.True(finished[0] > 0);
             Assert.Equal(new[] { "before" }, marks_);
             Assert.False(player_.IsPlaying);
+        }
+
+        static T child<T>(GameObject parent, string name) where T : Component
+        {
+            var go = new GameObject(name, typeof(RectTransform));
+            go.transform.SetParent(parent.transform, false);
+            return go.AddComponent<T>();
+        }
+
+        static void set(object o, string field, object value)
+        {
+            o.GetType().GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(o, value);
+        }
+
+        // The bundles a layout and its choice buttons come from, the prefabs wired as the editor would: the layout with
+        // its message window, the selector and its title; a button with its image, label and argument carrier.
+        void provideLayout()
+        {
+            var bundle = Path.Combine(root_, "layout.unity3d");
+            File.WriteAllBytes(bundle, new byte[0]);
+            global::Game.Tests.UI.FullscreenWindowTests.keepBundlePath(bundle, "TestLayout");
+            ServiceLocator<IO.AssetCache>.Instance.loadAsync("", bundle, AssetBundle.LoadFromFile(bundle)).Subscribe();
+            madeButtonBundle_ = !File.Exists(Script.EffectiveSprite.bundleName_g);
+            if (madeButtonBundle_) File.WriteAllBytes(Script.EffectiveSprite.bundleName_g, new byte[0]);
+
+            var layout = new GameObject("TestLayout", typeof(RectTransform));
+            layout.SetActive(false);
+            var cmpt = layout.AddComponent<global::Scenario.AliceLayoutComponents>();
+            set(cmpt, "messageWindow_", child<global::Scenario.MessageWindow>(layout, "Msg"));
+            set(cmpt, "addMWList_", new global::Scenario.MessageWindow[0]);
+            set(cmpt, "selectorTitle_", child<global::UI.UITextEx>(layout, "title"));
+            set(cmpt, "commandSelector_", child<Script.CommandSelector>(layout, "selector"));
+            layout.SetActive(true);
+            AssetBundle.Provide("TestLayout", layout);
+
+            var button = new GameObject("selectButton", typeof(RectTransform));
+            button.AddComponent<global::UI.UIButtonEx>().targetGraphic = button.AddComponent<UnityEngine.UI.Image>();
+            button.AddComponent<Script.ButtonEventMediator>();
+            child<UnityEngine.UI.Text>(button, "label");
+            AssetBundle.Provide("selectButton", button);
+        }
+
+        [Fact]
+        public void AScriptShowsAChoiceInItsLayoutAndBranchesOnTheReadersPick()
+        {
+            provideLayout();
+            write("tst_c", call("createLayouter", "<string>TestLayout</string>")
+                + call("setSelectTitle", "<string>Which way?</string>")
+                + call("addSelectCommand", "<string>Left</string>") + call("addSelectCommand", "<string>Right</string>")
+                + "<assign id=\"picked\">" + call("showSelectCommand") + "</assign>"
+                + "<if><eq><var>picked</var><integer>1</integer></eq>"
+                + "<state_block>" + call("mark", "<string>right</string>") + "</state_block>"
+                + "<else><state_block>" + call("mark", "<string>left</string>") + "</state_block></else></if>");
+            var page = new GameObject("page", typeof(RectTransform));
+            var finished = request("tst_c", layouterParent: page);
+            global::UI.UIButtonEx[] choices = null;
+            Assert.True(EngineLoop.RunUntil(() => (choices = page.GetComponentsInChildren<global::UI.UIButtonEx>()).Length > 0, 60));
+            Assert.Equal(new[] { "Left", "Right" }, Array.ConvertAll(choices, b => b.GetComponentInChildren<UnityEngine.UI.Text>().text));
+            Assert.Equal("Which way?", page.GetComponentInChildren<Script.CommandSelector>().getTitle());
+            for (int i = 0; i < 5; ++i) EngineLoop.Frame();
+            Assert.Equal(-1, finished[0]);      // the script waits for the reader
+            Assert.Empty(marks_);
+
+            choices[1].onClick.Invoke();
+            frames(finished);
+            Assert.Equal(new[] { "right" }, marks_);
+            Assert.True(finished[0] > 0);
+            Assert.Empty(page.GetComponentsInChildren<global::UI.UIButtonEx>());
         }
     }
 }

@@ -141,6 +141,43 @@ namespace Game.Tests.Scenario
             Assert.Equal(new[] { "42" }, marks);
         }
 
+        List<string> marks(string body)
+        {
+            var marks = new List<string>();
+            var binder = new FunctionBinder();
+            binder.bindSA("mark", (ScrArg s) => marks.Add(s.Str));
+            var player = load("t", body, binder);
+            for (int n = 0; player.update() && n < 200; ++n) { }
+            Assert.False(player.isError(), player.ErrorMessage);
+            return marks;
+        }
+
+        [Fact]
+        public void AFunctionsLocalsStayInItWhileItsAssignmentsToGlobalsLastAndItMayCallItself()
+        {
+            Assert.Equal(new[] { "15", "16", "120" }, marks("<assign id=\"g\"><integer>1</integer></assign>"
+                + "<function id=\"t:f\"><identifire_list><var>a</var></identifire_list><block>"
+                + "<assign id=\"loc\"><add><var>a</var><integer>10</integer></add></assign>"
+                + "<assign id=\"g\"><add><var>g</var><var>loc</var></add></assign><return><var>loc</var></return></block></function>"
+                + "<function id=\"t:fact\"><identifire_list><var>n</var></identifire_list><block>"
+                + "<if><le><var>n</var><integer>1</integer></le><state_block><return><integer>1</integer></return></state_block></if>"
+                + "<return><mul><var>n</var>" + call("fact", "<sub><var>n</var><integer>1</integer></sub>") + "</mul></return></block></function>"
+                + call("mark", call("f", "<integer>5</integer>")) + call("mark", "<var>g</var>") + call("mark", call("fact", "<integer>5</integer>"))));
+        }
+
+        [Fact]
+        public void AGotoBackToALabelLoopsUntilItsConditionFailsAndElifPicksTheFirstTrueBranch()
+        {
+            Assert.Equal(new[] { "3", "two" }, marks("<assign id=\"i\"><integer>0</integer></assign><label id=\"t:top\"/>"
+                + "<assign id=\"i\"><add><var>i</var><integer>1</integer></add></assign>"
+                + "<if><ll><var>i</var><integer>3</integer></ll><state_block><goto><string>top</string></goto></state_block></if>"
+                + call("mark", "<var>i</var>")
+                + "<if><eq><var>i</var><integer>1</integer></eq><state_block>" + call("mark", "<string>one</string>") + "</state_block>"
+                + "<elif><ge><var>i</var><integer>2</integer></ge><state_block>" + call("mark", "<string>two</string>") + "</state_block></elif>"
+                + "<elif><eq><var>i</var><integer>3</integer></eq><state_block>" + call("mark", "<string>three</string>") + "</state_block></elif>"
+                + "<else><state_block>" + call("mark", "<string>other</string>") + "</state_block></else></if>"));
+        }
+
         [Fact]
         public void ArgumentsABoundFunctionKeepsAreNotOverwrittenByLaterCalls()
         {

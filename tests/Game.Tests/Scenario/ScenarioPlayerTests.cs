@@ -169,6 +169,7 @@ namespace Game.Tests.Scenario
             set(cmpt, "addMWList_", new global::Scenario.MessageWindow[0]);
             set(cmpt, "selectorTitle_", child<global::UI.UITextEx>(layout, "title"));
             set(cmpt, "commandSelector_", child<Script.CommandSelector>(layout, "selector"));
+            set(cmpt, "collider_", child<global::UI.UIGraphicPointerInsideChecker>(layout, "tapArea"));
             layout.SetActive(true);
             AssetBundle.Provide("TestLayout", layout);
 
@@ -205,6 +206,22 @@ namespace Game.Tests.Scenario
             Assert.Equal(new[] { "right" }, marks_);
             Assert.True(finished[0] > 0);
             Assert.Empty(page.GetComponentsInChildren<global::UI.UIButtonEx>());
+        }
+
+        [Fact]
+        public void ATapOnTheLayoutEndsATimedWaitEarlyAndTheScriptSeesTheTap()
+        {
+            provideLayout();
+            write("tst_t", call("createLayouter", "<string>TestLayout</string>") + call("mark", "<string>wait</string>")
+                + "<assign id=\"tapped\">" + call("waitSecOrTap", "<number>10</number>") + "</assign>" + call("mark", "<var>tapped</var>"));
+            var page = new GameObject("page", typeof(RectTransform));
+            var finished = request("tst_t", layouterParent: page);
+            Assert.True(EngineLoop.RunUntil(() => marks_.Count == 1, 60));
+            for (int i = 0; i < 3; ++i) EngineLoop.Frame();
+            Assert.True(UnityEngine.UI.ScreenView.Touch(UnityEngine.UI.ScreenView.PathOf(page.GetComponentInChildren<global::UI.UIGraphicPointerInsideChecker>().transform)));
+            frames(finished);
+            Assert.Equal(new[] { "wait", "1" }, marks_);
+            Assert.InRange(markFrames_[1] - markFrames_[0], 3, 10);
         }
     }
 }

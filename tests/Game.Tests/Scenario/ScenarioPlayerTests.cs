@@ -24,11 +24,18 @@ namespace Game.Tests.Scenario
         public ScenarioPlayerTests()
         {
             EngineLoop.Reset();
-            System.Environment.SetEnvironmentVariable("UNITY_DATA_DIR", Path.Combine(root_, "a", "b"));
-            Configs.initialize(new Config.ConfigsParameters());
+            Configs.initialize(new Config.ConfigsParameters());     // before the data folder moves: Configs keeps its paths
+            // Only the data folder moves: the other folders are the ones the other tests use.
+            var data = Path.Combine(root_, "a", "b");
+            Directory.CreateDirectory(data);
+            Directory.CreateSymbolicLink(Path.Combine(data, "persistent"), Application.persistentDataPath);
+            Directory.CreateSymbolicLink(Path.Combine(data, "cache"), Application.temporaryCachePath);
+            Directory.CreateSymbolicLink(Path.Combine(data, "StreamingAssets"), Application.streamingAssetsPath);
+            System.Environment.SetEnvironmentVariable("UNITY_DATA_DIR", data);
             scriptTarget_ = Configs.ScriptLoadTarget;
             Configs.setLoadTargets(Configs.AssetLoadTarget, Configs.TableLoadTarget, Configs.LoadTarget.Local);
             // The player keeps the BGM to restore; the sound player starts with no effect table.
+            File.Delete(TableAccessor.getFilePath("sound_effect.json"));
             TableAccessor.Instance.unload("sound_effect.json");
             Singleton<Sound_EffectTableAccessor>.clear();
             Sound.PlayerConfigUnity.initialize(new Config.SoundConfigsParametersUnity());
@@ -39,6 +46,7 @@ namespace Game.Tests.Scenario
         {
             Configs.setLoadTargets(Configs.AssetLoadTarget, Configs.TableLoadTarget, scriptTarget_);
             System.Environment.SetEnvironmentVariable("UNITY_DATA_DIR", oldDataDir_);
+            foreach (var link in new[] { "persistent", "cache", "StreamingAssets" }) Directory.Delete(Path.Combine(root_, "a", "b", link));
             Directory.Delete(root_, true);
             if (madeButtonBundle_) File.Delete(Script.EffectiveSprite.bundleName_g);
         }

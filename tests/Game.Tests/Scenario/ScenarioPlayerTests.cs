@@ -48,7 +48,7 @@ namespace Game.Tests.Scenario
             System.Environment.SetEnvironmentVariable("UNITY_DATA_DIR", oldDataDir_);
             foreach (var link in new[] { "persistent", "cache", "StreamingAssets" }) Directory.Delete(Path.Combine(root_, "a", "b", link));
             Directory.Delete(root_, true);
-            if (madeButtonBundle_) File.Delete(Script.EffectiveSprite.bundleName_g);
+            if (madeButtonBundle_) File.Delete(buttonBundle());
         }
 
         void write(string name, string body)
@@ -161,14 +161,17 @@ namespace Game.Tests.Scenario
 
         // The bundles a layout and its choice buttons come from, the prefabs wired as the editor would: the layout with
         // its message window, the selector and its title; a button with its image, label and argument carrier.
+        // The buttons' bundle is one the app holds (SceneResources opens it among the streaming assets).
+        static string buttonBundle() { return Path.Combine(Application.streamingAssetsPath, Script.EffectiveSprite.bundleName_g); }
+
         void provideLayout()
         {
             var bundle = Path.Combine(root_, "layout.unity3d");
             File.WriteAllBytes(bundle, new byte[0]);
             global::Game.Tests.UI.FullscreenWindowTests.keepBundlePath(bundle, "TestLayout");
             ServiceLocator<IO.AssetCache>.Instance.loadAsync("", bundle, AssetBundle.LoadFromFile(bundle)).Subscribe();
-            madeButtonBundle_ = !File.Exists(Script.EffectiveSprite.bundleName_g);
-            if (madeButtonBundle_) File.WriteAllBytes(Script.EffectiveSprite.bundleName_g, new byte[0]);
+            madeButtonBundle_ = !File.Exists(buttonBundle());
+            if (madeButtonBundle_) File.WriteAllBytes(buttonBundle(), new byte[0]);
 
             var layout = new GameObject("TestLayout", typeof(RectTransform));
             layout.SetActive(false);

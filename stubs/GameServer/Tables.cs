@@ -22,10 +22,11 @@ namespace GameServer
                     { Api.MainStep, Api.map("id", Api.MainStep, "stepIndex", 1L, "next", 0L, "sectionId", 0L) },
                     { Api.FrontierStep, Api.map("id", Api.FrontierStep, "stepIndex", 1L, "next", 0L, "sectionId", 0L) },
                 } },
-            // The fade into the home page (TransitionFade.Trans.Home): no images, black, untiled.
+            // The fades into the home page and the quest top (TransitionFade.Trans.Home, Solo): no images, black, untiled.
             { "universal_fade", new Dictionary<string, Dictionary<string, object>>
                 {
                     { "Home", Api.map("id", "Home", "mainTexName", "", "ruleTexName", "", "subTexName", "", "ruleStep", 0.0, "mainColor", 0L, "subOffset", new List<object>()) },
+                    { "Solo", Api.map("id", "Solo", "mainTexName", "", "ruleTexName", "", "subTexName", "", "ruleStep", 0.0, "mainColor", 0L, "subOffset", new List<object>()) },
                 } },
         };
 

@@ -22,12 +22,9 @@ namespace GameServer
                     { Api.MainStep, Api.map("id", Api.MainStep, "stepIndex", 1L, "next", 0L, "sectionId", 0L) },
                     { Api.FrontierStep, Api.map("id", Api.FrontierStep, "stepIndex", 1L, "next", 0L, "sectionId", 0L) },
                 } },
-            // The fades into the home page and the quest top (TransitionFade.Trans.Home, Solo): no images, black, untiled.
-            { "universal_fade", new Dictionary<string, Dictionary<string, object>>
-                {
-                    { "Home", Api.map("id", "Home", "mainTexName", "", "ruleTexName", "", "subTexName", "", "ruleStep", 0.0, "mainColor", 0L, "subOffset", new List<object>()) },
-                    { "Solo", Api.map("id", "Solo", "mainTexName", "", "ruleTexName", "", "subTexName", "", "ruleStep", 0.0, "mainColor", 0L, "subOffset", new List<object>()) },
-                } },
+            // The page fades (TransitionFade.Trans: into home and each section): no images, black, untiled.
+            { "universal_fade", new[] { "Home", "Solo", "Multi", "Festa", "Party", "Hanger", "CharaList", "Gacha", "Config", "Laboratory" }.ToDictionary(t => t,
+                t => Api.map("id", t, "mainTexName", "", "ruleTexName", "", "subTexName", "", "ruleStep", 0.0, "mainColor", 0L, "subOffset", new List<object>())) },
         };
 
         // Tables the game scene's start-up opens whose missing rows read as the getters' defaults: served with no rows.

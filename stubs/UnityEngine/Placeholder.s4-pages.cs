@@ -50,8 +50,9 @@ namespace UnityEngine
             child.m_IsAsset = child.m_IsPlaceholder = true;
             if (ft == typeof(RectTransform) || c.transform is RectTransform) child.AddComponent<RectTransform>();
             child.transform.SetParent(c.transform, false);
-            child.m_IsAsset = false;
+            // Its component is added while it is still a blank asset: carried now, it would fill its own parts again from the top.
             f.SetValue(holder, ft == typeof(GameObject) ? (Object)child : child.GetComponent(ft) ?? child.AddComponent(ft));
+            child.m_IsAsset = false;
             Fill(child, depth + 1);
         }
     }

@@ -60,8 +60,8 @@ namespace BattleNavigator
 			}
 			instance_g.setup();
 			// A failed load leaves the navigator silent but must not hold the battle's start.
-			AliceVoicePlayer.Instance.loadVoiceAsset(cueSheet_g, cueSheet_g, cueSheet_g)
-				.Subscribe(_ => { }, _ => onReady?.Invoke(), () => onReady?.Invoke());
+			AliceVoicePlayer.Instance.loadVoiceAsset(cueSheet_g, cueSheet_g, cueSheet_g).First()
+				.Subscribe(_ => onReady?.Invoke(), _ => onReady?.Invoke());
 		}
 
 		public static void release()

@@ -106,7 +106,8 @@ namespace Common.Network
 
 		public bool isHost(string userName)
 		{
-			return null != userName && userName == hostId_;
+			// Offline, before any members are fixed, this client alone is the host.
+			return null != userName && (userName == hostId_ || !IsFixedMember && !IsOnlineMode);
 		}
 	}
 }

@@ -1,0 +1,168 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+using Game.Tests.WebApi;
+
+namespace Game.Tests.Battle
+{
+    // A battle started from the story briefing, as the game scene runs it against the game server stand-in: Game leaves
+    // the home page for phaseBattle, which loads the battle prefab; Battle asks the server to start the stage, sets up
+    // its units, camera and bullets, and ProgressManager brings up the battle UI and loads the stage and its first area.
+    // The area's script is where it stops: a script from its bundle comes with a ciphered message table, and its key is
+    // not in this tree (Kite.KitePlayer.decryptStr), so the script never links and the wave battle never starts.
+    [Collection("EngineLoop")]
+    public class BattleRunTests : Common.TablesTest
+    {
+        readonly GameServer.Server server_;
+        readonly List<string> installed_ = new List<string>();
+
+        public BattleRunTests()
+        {
+            server_ = CallerTests.start();
+            // The app as installed: its built-in files, and the master data the install fetched from the asset host.
+            GameServer.Tables.WriteBuiltIn();
+            using (var gz = new System.IO.Compression.GZipStream(new MemoryStream(GameServer.Tables.File("localAssets.json")), System.IO.Compression.CompressionMode.Decompress))
+            using (var list = System.Text.Json.JsonDocument.Parse(gz))
+                foreach (var file in list.RootElement.EnumerateObject())
+                {
+                    File.WriteAllBytes(TableAccessor.getFilePath(file.Name), GameServer.Tables.File(file.Name));
+                    installed_.Add(file.Name);
+                }
+            reads<BattledefinesTableAccessor>();
+            reads<DefinesTableAccessor>();
+            reads<MapTableAccessor>();
+        }
+
+        public override void Dispose()
+        {
+            EngineLoop.Reset();
+            server_.Dispose();
+            UserStatus.Instance.battleSetting = null;
+            typeof(global::Pages.Frame.QuestTop.QuestType).GetField("stgTbl_g", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            foreach (var file in installed_) File.Delete(TableAccessor.getFilePath(file));
+            typeof(TableAccessor).GetField("instance_g", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            base.Dispose();
+        }
+
+        static GameObject prefab(System.Type type, bool ui = false)
+        {
+            var p = ui ? ((RectTransform)Resources.Load("scenes/" + type.FullName, typeof(RectTransform))).gameObject : (GameObject)Resources.Load("scenes/" + type.FullName, typeof(GameObject));
+            p.GetComponent(type);
+            return p;
+        }
+
+        static T child<T>(GameObject parent, string name) where T : Component
+        {
+            var go = new GameObject(name, typeof(RectTransform));
+            go.transform.SetParent(parent.transform, false);
+            return go.AddComponent<T>();
+        }
+
+        // The foreground with its universal fader and the fader's control, as the scene holds them.
+        static GameObject foreground()
+        {
+            var fg = prefab(typeof(Foreground));
+            var fader = child<global::Common.UniversalFader.UniversalFader>(fg, "universalFader");
+            var ctrl = child<global::Common.UniversalFader.UniversalFadeGraphicCtrl>(fader.gameObject, "fade");
+            Common.Wiring.set(ctrl, "graphic_", ctrl.gameObject.AddComponent<UnityEngine.UI.Image>());
+            Common.Wiring.set(fader, "universalFadeCtrl_", ctrl);
+            Common.Wiring.set(fg.GetComponent<Foreground>(), "universalFader_", fader);
+            return fg;
+        }
+
+        // A table of one row as the table build writes it (TableTests.writeTable): every column the generated accessor reads
+        // (empty), then the given values; array columns also under their name, which some getters read by.
+        void table<TAccessor>(string name, string id, params object[] kv)
+        {
+            var row = new Dictionary<string, object>();
+            foreach (var m in typeof(TAccessor).GetMethods().Where(m => m.Name.StartsWith("get") && m.GetParameters().Select(p => p.ParameterType).SequenceEqual(new[] { typeof(uint) })))
+            {
+                var t = m.ReturnType;
+                row[char.ToLowerInvariant(m.Name[3]) + m.Name.Substring(4)] = t == typeof(string) ? "" : t == typeof(bool) ? false : t.IsGenericType || t.IsArray ? new List<object>() : (object)0L;
+            }
+            row["id"] = id;
+            for (int i = 0; i < kv.Length; i += 2) row[(string)kv[i]] = kv[i + 1];
+            var packed = new Dictionary<object, object>();
+            foreach (var c in row)
+            {
+                packed[StrId.cnv(c.Key)] = c.Value;
+                if (c.Value is List<object>) packed[c.Key] = c.Value;
+            }
+            table(name, new Dictionary<object, object> { { id, packed } });
+            TableAccessor.Instance.unload(name + ".json");
+        }
+
+        // The battle scene's prefab as the editor built it: the battle and its managers on one object, the camera under
+        // it; and the battle UI's prefab with its skill buttons (special, first, second). The battle's other screens are UI
+        // prefabs too.
+        static void battlePrefabs()
+        {
+            var battle = prefab(typeof(global::Battle));
+            foreach (var t in new[] { typeof(UnitManager), typeof(ProgressManager), typeof(AreaManager), typeof(WaveManager), typeof(CutDemoManager),
+                typeof(CollisionManager), typeof(BulletManager), typeof(EffectManager), typeof(BulletRadarManager), typeof(BattleCameraSwitcher) })
+                battle.GetComponent(t);
+            var camera = new GameObject("camera");
+            camera.transform.SetParent(battle.transform);
+            camera.AddComponent<Camera>();
+            Common.Wiring.set(battle.GetComponent<BattleCameraSwitcher>(), "battleCamera_", camera.AddComponent<BattleCameraCtrl>());
+            foreach (var f in new[] { "progressManager_", "unitManager_", "bulletManager_", "collisionManager_" })
+                Common.Wiring.set(battle.GetComponent<global::Battle>(), f, battle.GetComponent(typeof(global::Battle).GetField(f, BindingFlags.NonPublic | BindingFlags.Instance).FieldType));
+            Common.Wiring.set(battle.GetComponent<ProgressManager>(), "areaManager_", battle.GetComponent<AreaManager>());
+            Common.Wiring.set(battle.GetComponent<ProgressManager>(), "waveManager_", battle.GetComponent<WaveManager>());
+            Common.Wiring.set(battle.GetComponent<AreaManager>(), "waveManager_", battle.GetComponent<WaveManager>());
+            Common.Wiring.set(battle.GetComponent<AreaManager>(), "cutDemoManager_", battle.GetComponent<CutDemoManager>());
+            AssetBundle.Provide("battle", battle);
+
+            var ui = prefab(typeof(BattleUI.BattleUICtrl), ui: true);
+            Common.Wiring.set(ui.GetComponent<BattleUI.BattleUICtrl>(), "skillButtonList", Enumerable.Range(0, 3).Select(i => child<BattleUI.UISkillButton>(ui, "skill" + i)).ToList());
+            AssetBundle.Provide("BattleUICtrl", ui);
+            foreach (var name in new[] { "BattleAreaResult", "BattlePause", "BattleTitleProduction" })
+                AssetBundle.Provide(name, ((RectTransform)Resources.Load("scenes/" + name, typeof(RectTransform))).gameObject);
+        }
+
+        [Fact]
+        public void ABattleFromTheBriefingStartsOnTheServerAndLoadsItsFirstArea()
+        {
+            // The game scene at its home page.
+            var game = typeof(Foreground).Assembly.GetType("Game");
+            var roots = new[] { prefab(typeof(GameInitializer)), foreground(), prefab(game, ui: true), prefab(typeof(global::Common.AegisHeader.Root)), prefab(typeof(Synchronizer2)) };
+            SceneManager.RegisterScene("game", () => { foreach (var p in roots) Object.Instantiate(p).name = p.name; });
+            SceneManager.LoadScene("game");
+            Assert.True(CallerTests.pump(() => Object.FindObjectOfType<global::Pages.PageRoot>() != null));
+
+            // The stage: one area on its map, with its script and wave; the battle's score rules and its first radars.
+            var one = new List<object> { 0L };
+            var origin = new List<object> { 0.0, 0.0, 0.0 };
+            table<MsgPackTable.MapTableAccessorBase>("map", "map_test", "prefab", "map_test", "stageStartDemoPos", origin, "stageClearDemoPos", origin, "areaClearDemoPos", origin);
+            table<MsgPackTable.Stage_Data_TableAccessorBase>("stage_data_story", "st_test", "areaNum", 1L, "mode", one, "scriptFiles", new List<object> { "bt_test" },
+                "conditionArgNum1", one, "conditionArgNum2", one, "conditionArgStr1", new List<object> { "" }, "zakoLevel", one, "bossLevel", one, "zakoRound", one,
+                "bossRound", one, "map", new List<object> { (long)StrId.cnv("map_test") }, "wave", new List<object> { "wave_test" }, "weakAttr", one);
+            table<MsgPackTable.DefinesTableAccessorBase>("defines", "battleScoreReasonFastBreak", "value", new List<object> { 0.5, 0.0, 2.0, 0.1 });
+            table<MsgPackTable.BattledefinesTableAccessorBase>("battleDefines", "radarFirstPoolSize", "value", 1.0);
+            Singleton<DefinesTableAccessor>.clear();
+            // The area's script (Kite's token tree): a 1 s time limit that clears the area, the wave battle, the area's end.
+            string call(string id, string args = "") => "<call id=\"" + id + "\" prefix=\"bt_test\">" + (args.Length > 0 ? "<value_list>" + args + "</value_list>" : "") + "</call>";
+            AssetBundle.Provide("bt_test", new TextAsset("<root scriptSpecVersion=\"100\"><bt_test>" + call("setAreaTimeLimit", "<boolean>true</boolean><number>1</number>")
+                + call("startWaveBattle") + call("waitEndWaveBattle") + call("setClearArea") + call("setEndArea") + "</bt_test></root>") { name = "bt_test" });
+            battlePrefabs();
+
+            // What the story briefing does on its start button with no script before the battle (StoryBriefing.Main.transBattle).
+            var questType = global::Pages.Frame.QuestTop.QuestType.SingleQuest;
+            UserStatus.Instance.battleSetting = new BattleStartSetting(false, false, questType.Index, new BattleStartSetting.QuestNmlInfo("sec_test", 1), 0, null, null,
+                "st_test", 0, new global::UserData.Unit[4], null, null, "chapter", "section", questType.StgTbl, 2, -1);
+            game.GetMethod("createBattle").Invoke(game.GetProperty("Instance").GetValue(null), null);
+
+            global::Battle battle = null;
+            Assert.True(CallerTests.pump(() => (battle = global::Battle.Instance) != null && battle.AreaMan.IsReady));
+            Assert.Null(Object.FindObjectOfType<global::Pages.PageRoot>());
+            Assert.Contains("api/v2/singlequest/start_stage", server_.Calls);
+            Assert.False(string.IsNullOrEmpty(battle.GameId));
+            Assert.NotNull(BattleUI.BattleUICtrl.Instance);
+            Assert.Equal(1, battle.NowStageDataLine.areas.Count);
+        }
+    }
+}

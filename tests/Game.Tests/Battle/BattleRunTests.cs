@@ -11,18 +11,33 @@ namespace Game.Tests.Battle
 {
     // A battle started from the story briefing, as the game scene runs it against the game server stand-in: Game leaves
     // the home page for phaseBattle, which loads the battle prefab; Battle asks the server to start the stage, sets up
-    // its units, camera and bullets, and ProgressManager brings up the battle UI and loads the stage and its first area.
-    // The area's script is where it stops: a script from its bundle comes with a ciphered message table, and its key is
-    // not in this tree (Kite.KitePlayer.decryptStr), so the script never links and the wave battle never starts.
+    // its units, camera and bullets; ProgressManager brings up the battle UI and loads the stage and its first area, whose
+    // script sets the area's time limit and starts the wave battle. (A script from its bundle comes with a ciphered
+    // message table whose key is not in this tree, so the scripts load as a local build loads them.) It goes no further
+    // yet: the fresh account on the server stand-in holds no units, so the party is empty, and the start of the wave
+    // battle reads the current player (Battle.IsEnableCautionAegis), which stops the area's script.
     [Collection("EngineLoop")]
     public class BattleRunTests : Common.TablesTest
     {
         readonly GameServer.Server server_;
         readonly List<string> installed_ = new List<string>();
+        readonly string root_ = Path.Combine(Path.GetTempPath(), "battle-" + System.Guid.NewGuid().ToString("N"));
+        readonly string oldDataDir_ = System.Environment.GetEnvironmentVariable("UNITY_DATA_DIR");
+        readonly Configs.LoadTarget scriptTarget_;
 
         public BattleRunTests()
         {
             server_ = CallerTests.start();
+            // The scripts load as a local build loads them (Configs.ScriptLoadTarget), from dataPath/../../../scripts/src:
+            // the data folder moves under this test's folder, the others stay (ScenarioPlayerTests does the same).
+            var data = Path.Combine(root_, "a", "b");
+            Directory.CreateDirectory(data);
+            Directory.CreateSymbolicLink(Path.Combine(data, "persistent"), Application.persistentDataPath);
+            Directory.CreateSymbolicLink(Path.Combine(data, "cache"), Application.temporaryCachePath);
+            Directory.CreateSymbolicLink(Path.Combine(data, "StreamingAssets"), Application.streamingAssetsPath);
+            System.Environment.SetEnvironmentVariable("UNITY_DATA_DIR", data);
+            scriptTarget_ = Configs.ScriptLoadTarget;
+            Configs.setLoadTargets(Configs.AssetLoadTarget, Configs.TableLoadTarget, Configs.LoadTarget.Local);
             // The app as installed: its built-in files, and the master data the install fetched from the asset host.
             GameServer.Tables.WriteBuiltIn();
             using (var gz = new System.IO.Compression.GZipStream(new MemoryStream(GameServer.Tables.File("localAssets.json")), System.IO.Compression.CompressionMode.Decompress))
@@ -41,6 +56,10 @@ namespace Game.Tests.Battle
         {
             EngineLoop.Reset();
             server_.Dispose();
+            Configs.setLoadTargets(Configs.AssetLoadTarget, Configs.TableLoadTarget, scriptTarget_);
+            System.Environment.SetEnvironmentVariable("UNITY_DATA_DIR", oldDataDir_);
+            foreach (var link in new[] { "persistent", "cache", "StreamingAssets" }) Directory.Delete(Path.Combine(root_, "a", "b", link));
+            Directory.Delete(root_, true);
             UserStatus.Instance.battleSetting = null;
             typeof(global::Pages.Frame.QuestTop.QuestType).GetField("stgTbl_g", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             foreach (var file in installed_) File.Delete(TableAccessor.getFilePath(file));
@@ -125,7 +144,7 @@ namespace Game.Tests.Battle
         }
 
         [Fact]
-        public void ABattleFromTheBriefingStartsOnTheServerAndLoadsItsFirstArea()
+        public void ABattleFromTheBriefingStartsOnTheServerAndStartsTheWaveBattleOfItsFirstArea()
         {
             // The game scene at its home page.
             var game = typeof(Foreground).Assembly.GetType("Game");
@@ -146,8 +165,9 @@ namespace Game.Tests.Battle
             Singleton<DefinesTableAccessor>.clear();
             // The area's script (Kite's token tree): a 1 s time limit that clears the area, the wave battle, the area's end.
             string call(string id, string args = "") => "<call id=\"" + id + "\" prefix=\"bt_test\">" + (args.Length > 0 ? "<value_list>" + args + "</value_list>" : "") + "</call>";
-            AssetBundle.Provide("bt_test", new TextAsset("<root scriptSpecVersion=\"100\"><bt_test>" + call("setAreaTimeLimit", "<boolean>true</boolean><number>1</number>")
-                + call("startWaveBattle") + call("waitEndWaveBattle") + call("setClearArea") + call("setEndArea") + "</bt_test></root>") { name = "bt_test" });
+            Directory.CreateDirectory(Path.Combine(root_, "scripts", "src", "bt"));
+            File.WriteAllText(Path.Combine(root_, "scripts", "src", "bt", "bt_test.xml"), "<root scriptSpecVersion=\"100\"><bt_test>" + call("setAreaTimeLimit", "<boolean>true</boolean><number>1</number>")
+                + call("startWaveBattle") + call("waitEndWaveBattle") + call("setClearArea") + call("setEndArea") + "</bt_test></root>");
             battlePrefabs();
 
             // What the story briefing does on its start button with no script before the battle (StoryBriefing.Main.transBattle).
@@ -157,12 +177,14 @@ namespace Game.Tests.Battle
             game.GetMethod("createBattle").Invoke(game.GetProperty("Instance").GetValue(null), null);
 
             global::Battle battle = null;
-            Assert.True(CallerTests.pump(() => (battle = global::Battle.Instance) != null && battle.AreaMan.IsReady));
+            Assert.True(CallerTests.pump(() => (battle = global::Battle.Instance) != null && battle.WaveMan.IsRunningWave));
             Assert.Null(Object.FindObjectOfType<global::Pages.PageRoot>());
             Assert.Contains("api/v2/singlequest/start_stage", server_.Calls);
             Assert.False(string.IsNullOrEmpty(battle.GameId));
             Assert.NotNull(BattleUI.BattleUICtrl.Instance);
-            Assert.Equal(1, battle.NowStageDataLine.areas.Count);
+            Assert.Single(battle.NowStageDataLine.areas);
+            Assert.True(battle.AreaMan.IsReady);
+            Assert.InRange(battle.AreaMan.FinishCondition.getAreaRemainingTime(), 0.5f, 1f);
         }
     }
 }

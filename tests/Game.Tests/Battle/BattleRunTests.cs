@@ -6,6 +6,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 using Game.Tests.WebApi;
+using FramePageTests = Game.Tests.Pages.FramePageTests;
 
 namespace Game.Tests.Battle
 {
@@ -30,12 +31,7 @@ namespace Game.Tests.Battle
             server_ = CallerTests.start();
             // The scripts load as a local build loads them (Configs.ScriptLoadTarget), from dataPath/../../../scripts/src:
             // the data folder moves under this test's folder, the others stay (ScenarioPlayerTests does the same).
-            var data = Path.Combine(root_, "a", "b");
-            Directory.CreateDirectory(data);
-            Directory.CreateSymbolicLink(Path.Combine(data, "persistent"), Application.persistentDataPath);
-            Directory.CreateSymbolicLink(Path.Combine(data, "cache"), Application.temporaryCachePath);
-            Directory.CreateSymbolicLink(Path.Combine(data, "StreamingAssets"), Application.streamingAssetsPath);
-            System.Environment.SetEnvironmentVariable("UNITY_DATA_DIR", data);
+            Scenario.ScenarioPlayerTests.moveDataFolder(root_);
             scriptTarget_ = Configs.ScriptLoadTarget;
             Configs.setLoadTargets(Configs.AssetLoadTarget, Configs.TableLoadTarget, Configs.LoadTarget.Local);
             // The app as installed: its built-in files, and the master data the install fetched from the asset host.
@@ -67,30 +63,12 @@ namespace Game.Tests.Battle
             base.Dispose();
         }
 
-        static GameObject prefab(System.Type type, bool ui = false)
+        // A blank prefab carrying the type, as a UI object.
+        static GameObject uiPrefab(System.Type type)
         {
-            var p = ui ? ((RectTransform)Resources.Load("scenes/" + type.FullName, typeof(RectTransform))).gameObject : (GameObject)Resources.Load("scenes/" + type.FullName, typeof(GameObject));
+            var p = ((RectTransform)Resources.Load("scenes/" + type.FullName, typeof(RectTransform))).gameObject;
             p.GetComponent(type);
             return p;
-        }
-
-        static T child<T>(GameObject parent, string name) where T : Component
-        {
-            var go = new GameObject(name, typeof(RectTransform));
-            go.transform.SetParent(parent.transform, false);
-            return go.AddComponent<T>();
-        }
-
-        // The foreground with its universal fader and the fader's control, as the scene holds them.
-        static GameObject foreground()
-        {
-            var fg = prefab(typeof(Foreground));
-            var fader = child<global::Common.UniversalFader.UniversalFader>(fg, "universalFader");
-            var ctrl = child<global::Common.UniversalFader.UniversalFadeGraphicCtrl>(fader.gameObject, "fade");
-            Common.Wiring.set(ctrl, "graphic_", ctrl.gameObject.AddComponent<UnityEngine.UI.Image>());
-            Common.Wiring.set(fader, "universalFadeCtrl_", ctrl);
-            Common.Wiring.set(fg.GetComponent<Foreground>(), "universalFader_", fader);
-            return fg;
         }
 
         // A table of one row as the table build writes it (TableTests.writeTable): every column the generated accessor reads
@@ -120,7 +98,7 @@ namespace Game.Tests.Battle
         // prefabs too.
         static void battlePrefabs()
         {
-            var battle = prefab(typeof(global::Battle));
+            var battle = FramePageTests.prefab(typeof(global::Battle));
             foreach (var t in new[] { typeof(UnitManager), typeof(ProgressManager), typeof(AreaManager), typeof(WaveManager), typeof(CutDemoManager),
                 typeof(CollisionManager), typeof(BulletManager), typeof(EffectManager), typeof(BulletRadarManager), typeof(BattleCameraSwitcher) })
                 battle.GetComponent(t);
@@ -136,8 +114,8 @@ namespace Game.Tests.Battle
             Common.Wiring.set(battle.GetComponent<AreaManager>(), "cutDemoManager_", battle.GetComponent<CutDemoManager>());
             AssetBundle.Provide("battle", battle);
 
-            var ui = prefab(typeof(BattleUI.BattleUICtrl), ui: true);
-            Common.Wiring.set(ui.GetComponent<BattleUI.BattleUICtrl>(), "skillButtonList", Enumerable.Range(0, 3).Select(i => child<BattleUI.UISkillButton>(ui, "skill" + i)).ToList());
+            var ui = uiPrefab(typeof(BattleUI.BattleUICtrl));
+            Common.Wiring.set(ui.GetComponent<BattleUI.BattleUICtrl>(), "skillButtonList", Enumerable.Range(0, 3).Select(i => FramePageTests.child<BattleUI.UISkillButton>(ui, "skill" + i)).ToList());
             AssetBundle.Provide("BattleUICtrl", ui);
             foreach (var name in new[] { "BattleAreaResult", "BattlePause", "BattleTitleProduction" })
                 AssetBundle.Provide(name, ((RectTransform)Resources.Load("scenes/" + name, typeof(RectTransform))).gameObject);
@@ -148,7 +126,7 @@ namespace Game.Tests.Battle
         {
             // The game scene at its home page.
             var game = typeof(Foreground).Assembly.GetType("Game");
-            var roots = new[] { prefab(typeof(GameInitializer)), foreground(), prefab(game, ui: true), prefab(typeof(global::Common.AegisHeader.Root)), prefab(typeof(Synchronizer2)) };
+            var roots = new[] { FramePageTests.prefab(typeof(GameInitializer)), FramePageTests.foreground(), uiPrefab(game), FramePageTests.prefab(typeof(global::Common.AegisHeader.Root)), FramePageTests.prefab(typeof(Synchronizer2)) };
             SceneManager.RegisterScene("game", () => { foreach (var p in roots) Object.Instantiate(p).name = p.name; });
             SceneManager.LoadScene("game");
             Assert.True(CallerTests.pump(() => Object.FindObjectOfType<global::Pages.PageRoot>() != null));
@@ -185,6 +163,27 @@ namespace Game.Tests.Battle
             Assert.Single(battle.NowStageDataLine.areas);
             Assert.True(battle.AreaMan.IsReady);
             Assert.InRange(battle.AreaMan.FinishCondition.getAreaRemainingTime(), 0.5f, 1f);
+        }
+    }
+}
+
+namespace Game.Tests.Battle
+{
+    // Who decides the battle's progress syncs (BattleProgressContainer): offline the player alone is the host; once the
+    // battle's members are fixed, the first of them (no room server) is, and no one else.
+    public class RoomHostTests
+    {
+        [Fact]
+        public void OfflineThePlayerIsTheHostUntilTheMembersAreFixed()
+        {
+            var info = new global::Common.Network.RoomMemberInfo();
+            info.setup(null, false, "20");
+            Assert.True(info.IsHost);
+
+            info.fixedMemberList(null, "game", new long[] { 10, 20 });
+            Assert.False(info.IsHost);
+            Assert.True(info.isHost("10"));
+            Assert.Equal(2, info.id2Slot("20"));
         }
     }
 }

@@ -48,14 +48,14 @@ namespace Game.Tests.Pages
             base.Dispose();
         }
 
-        static GameObject prefab(System.Type type)
+        internal static GameObject prefab(System.Type type)
         {
             var p = (GameObject)Resources.Load("scenes/" + type.FullName, typeof(GameObject));
             p.GetComponent(type);
             return p;
         }
 
-        static T child<T>(GameObject parent, string name) where T : Component
+        internal static T child<T>(GameObject parent, string name) where T : Component
         {
             var go = new GameObject(name, typeof(RectTransform));
             go.transform.SetParent(parent.transform, false);
@@ -63,7 +63,7 @@ namespace Game.Tests.Pages
         }
 
         // The foreground with its universal fader and the fader's control, as the scene holds them.
-        static GameObject foreground()
+        internal static GameObject foreground()
         {
             var fg = prefab(typeof(Foreground));
             var fader = child<global::Common.UniversalFader.UniversalFader>(fg, "universalFader");

@@ -25,13 +25,7 @@ namespace Game.Tests.Scenario
         {
             EngineLoop.Reset();
             Configs.initialize(new Config.ConfigsParameters());     // before the data folder moves: Configs keeps its paths
-            // Only the data folder moves: the other folders are the ones the other tests use.
-            var data = Path.Combine(root_, "a", "b");
-            Directory.CreateDirectory(data);
-            Directory.CreateSymbolicLink(Path.Combine(data, "persistent"), Application.persistentDataPath);
-            Directory.CreateSymbolicLink(Path.Combine(data, "cache"), Application.temporaryCachePath);
-            Directory.CreateSymbolicLink(Path.Combine(data, "StreamingAssets"), Application.streamingAssetsPath);
-            System.Environment.SetEnvironmentVariable("UNITY_DATA_DIR", data);
+            moveDataFolder(root_);
             scriptTarget_ = Configs.ScriptLoadTarget;
             Configs.setLoadTargets(Configs.AssetLoadTarget, Configs.TableLoadTarget, Configs.LoadTarget.Local);
             // The player keeps the BGM to restore; the sound player starts with no effect table.
@@ -40,6 +34,18 @@ namespace Game.Tests.Scenario
             Singleton<Sound_EffectTableAccessor>.clear();
             Sound.PlayerConfigUnity.initialize(new Config.SoundConfigsParametersUnity());
             Sound.Player.setup(() => { });
+        }
+
+        // Only the data folder moves, to <root>/a/b, so that the local scripts (dataPath/../../../scripts/src) are under
+        // root: the other folders are the ones the other tests use.
+        internal static void moveDataFolder(string root)
+        {
+            var data = Path.Combine(root, "a", "b");
+            Directory.CreateDirectory(data);
+            Directory.CreateSymbolicLink(Path.Combine(data, "persistent"), Application.persistentDataPath);
+            Directory.CreateSymbolicLink(Path.Combine(data, "cache"), Application.temporaryCachePath);
+            Directory.CreateSymbolicLink(Path.Combine(data, "StreamingAssets"), Application.streamingAssetsPath);
+            System.Environment.SetEnvironmentVariable("UNITY_DATA_DIR", data);
         }
 
         public void Dispose()

@@ -17,14 +17,14 @@ namespace Game.Tests.Pages
     {
         // Each scene's objects as the host builds them: blank prefabs carrying the game's classes, copied with their
         // references wired.
-        static GameObject prefab(System.Type type)
+        internal static GameObject prefab(System.Type type)
         {
             var p = (GameObject)Resources.Load("scenes/" + type.FullName, typeof(GameObject));
             p.GetComponent(type);
             return p;
         }
 
-        static T part<T>(GameObject parent, string name) where T : Component
+        internal static T part<T>(GameObject parent, string name) where T : Component
         {
             var go = (GameObject)Resources.Load("pages/" + name, typeof(GameObject));
             go.AddComponent<RectTransform>();

@@ -39,7 +39,7 @@ namespace UnityEngine
             EngineLoop.Post(req.Complete);
             return req;
         }
-        public string[] GetAllAssetNames() { return new string[0]; }
+        public string[] GetAllAssetNames() { return ProvidedNames(name); }
         public bool Contains(string name) { return false; }
         public void Unload(bool unloadAllLoadedObjects) { DestroyImmediate(this); }
         public T[] LoadAssetWithSubAssets<T>(string name) where T : Object { return new[] { LoadAsset<T>(name) }; }

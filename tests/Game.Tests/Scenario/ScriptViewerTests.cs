@@ -1,0 +1,78 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UniRx;
+using Xunit;
+using Viewer = global::Scenario.AliceScriptViewer;
+
+namespace Game.Tests.Scenario
+{
+    // The script viewer's scene as GameInitializer names it (aliceScriptViewer): the initializer and the viewer's root
+    // (AliceScriptViewer with its debug player). The viewer lists the scripts of the script bundle in the asset cache
+    // and plays the one picked; with the scripts loaded locally the player reads the test's own plain script.
+    [Collection("Engine")]
+    public class ScriptViewerTests : IDisposable
+    {
+        readonly string root_ = Path.Combine(Path.GetTempPath(), "viewer-" + Guid.NewGuid().ToString("N"));
+        readonly string oldDataDir_ = Environment.GetEnvironmentVariable("UNITY_DATA_DIR");
+        Configs.LoadTarget scriptTarget_;
+
+        public ScriptViewerTests()
+        {
+            EngineLoop.Reset();
+            Configs.initialize(new Config.ConfigsParameters());
+            ScenarioPlayerTests.moveDataFolder(root_);
+            scriptTarget_ = Configs.ScriptLoadTarget;
+            Configs.setLoadTargets(Configs.AssetLoadTarget, Configs.TableLoadTarget, Configs.LoadTarget.Local);
+            GameServer.Tables.WriteBuiltIn();
+        }
+
+        public void Dispose()
+        {
+            Configs.setLoadTargets(Configs.AssetLoadTarget, Configs.TableLoadTarget, scriptTarget_);
+            Environment.SetEnvironmentVariable("UNITY_DATA_DIR", oldDataDir_);
+            foreach (var link in new[] { "persistent", "cache", "StreamingAssets" }) Directory.Delete(Path.Combine(root_, "a", "b", link));
+            Directory.Delete(root_, true);
+        }
+
+        [Fact]
+        public void TheViewerListsTheBundlesScriptsAndPlaysThePickedOne()
+        {
+            var dir = Path.Combine(root_, "scripts", "src", "tst");
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(Path.Combine(dir, "tst_v.xml"), "<root scriptSpecVersion=\"100\"><tst_v><call id=\"waitSecOrTap\" prefix=\"t\"><value_list><number>1</number></value_list></call></tst_v></root>");
+            var bundle = Path.Combine(root_, "scriptAssets.unity3d");
+            File.WriteAllBytes(bundle, new byte[0]);
+            AssetBundle.ProvideNames("scriptAssets.unity3d", "assets/scriptassets/tst_v.bytes", "assets/scriptassets/tst_w.bytes", "assets/scriptassets/readme.txt");
+            ServiceLocator<IO.AssetCache>.Instance.loadAsync("", bundle, AssetBundle.LoadFromFile(bundle)).Subscribe();
+
+            PlayerPrefs.SetString("AliceScriptViewer:ScriptId", "tst_v");
+            var roots = new[] { Pages.FramePageTests.prefab(typeof(GameInitializer)), Pages.FramePageTests.prefab(typeof(Foreground)), Pages.FramePageTests.prefab(typeof(Viewer)) };
+            roots[2].GetComponent(typeof(global::Scenario.ScenarioPlayerDebug));
+            SceneManager.RegisterScene("aliceScriptViewer", () => { foreach (var p in roots) UnityEngine.Object.Instantiate(p).name = p.name; });
+            SceneManager.LoadScene("aliceScriptViewer");
+            Viewer viewer = null;
+            Assert.True(EngineLoop.RunUntil(() => (viewer = Viewer.Instance) != null && get<bool>(viewer, "init_"), 200));
+            // The list: the bundle's scripts (.bytes) by their name's first part.
+            var list = get<System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<string>>>(viewer, "fileList_");
+            Assert.Equal(new[] { "tst" }, list.Keys);
+            Assert.Equal(new[] { "tst_v", "tst_w" }, list["tst"]);
+            Assert.Equal("tst_v", get<string>(viewer, "selectScriptId_"));     // the one picked last time
+
+            // Play (the viewer's button): the view goes off while the script plays and comes back at its end.
+            typeof(Viewer).GetMethod("play", Flags).Invoke(viewer, new object[] { get<string>(viewer, "selectScriptId_"), "", "" });
+            var player = ServiceLocator<global::Scenario.ScenarioPlayerDebug>.Instance;
+            var start = Time.frameCount;
+            Assert.True(player.IsPlaying);
+            Assert.False(get<bool>(viewer, "viewEnabled_"));
+            Assert.True(EngineLoop.RunUntil(() => !player.IsPlaying && get<bool>(viewer, "viewEnabled_"), 100));
+            Assert.InRange(Time.frameCount - start, 40, 60);        // the fades (about 20 frames) and the script's 1 s wait at 1/30 s a frame
+            Assert.Empty(get<System.Collections.Generic.List<string>>(viewer, "log_"));     // no error logged on the way
+        }
+
+        const System.Reflection.BindingFlags Flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+        static T get<T>(object o, string field) { return (T)o.GetType().GetField(field, Flags).GetValue(o); }
+    }
+}

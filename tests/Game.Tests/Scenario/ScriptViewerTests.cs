@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UniRx;
@@ -9,9 +8,11 @@ using Viewer = global::Scenario.AliceScriptViewer;
 
 namespace Game.Tests.Scenario
 {
-    // The script viewer's scene as GameInitializer names it (aliceScriptViewer): the initializer and the viewer's root
-    // (AliceScriptViewer with its debug player). The viewer lists the scripts of the script bundle in the asset cache
-    // and plays the one picked; with the scripts loaded locally the player reads the test's own plain script.
+    // The script viewer's scene as GameInitializer names it (aliceScriptViewer), built as the host builds scenes: the
+    // initializer, Foreground (the player fades through it) and the viewer's root (AliceScriptViewer with its debug
+    // player). The viewer lists the scripts of the script bundle (scriptAssets.unity3d) that it finds in the asset cache,
+    // which nothing in this version loads: the test puts it there, as ScenarioPlayerTests does a layout's bundle. The
+    // picked script plays with the scripts loaded locally, so the player reads the test's own plain script.
     [Collection("Engine")]
     public class ScriptViewerTests : IDisposable
     {
@@ -35,6 +36,7 @@ namespace Game.Tests.Scenario
             Environment.SetEnvironmentVariable("UNITY_DATA_DIR", oldDataDir_);
             foreach (var link in new[] { "persistent", "cache", "StreamingAssets" }) Directory.Delete(Path.Combine(root_, "a", "b", link));
             Directory.Delete(root_, true);
+            PlayerPrefs.DeleteKey("AliceScriptViewer:ScriptId");
         }
 
         [Fact]

@@ -72,6 +72,9 @@ namespace Game.Tests.Scenario
             Assert.True(EngineLoop.RunUntil(() => !player.IsPlaying && get<bool>(viewer, "viewEnabled_"), 100));
             Assert.InRange(Time.frameCount - start, 40, 60);        // the fades (about 20 frames) and the script's 1 s wait at 1/30 s a frame
             Assert.Empty(get<System.Collections.Generic.List<string>>(viewer, "log_"));     // no error logged on the way
+            // Then the play's clean-up runs to its end (left running, it would hold back the next one, as a battle's).
+            Assert.True(RegularGarbageCollector.IsRunning);
+            Assert.True(EngineLoop.RunUntil(() => !RegularGarbageCollector.IsRunning, 200));
         }
 
         const System.Reflection.BindingFlags Flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;

@@ -54,6 +54,7 @@ namespace Host
                 Console.WriteLine("game server stand-in on " + server.BaseUrl);
                 SetUpDevice();
                 GameServer.Tables.WriteBuiltIn();
+                HomePrefab.Provide();
                 // The Unity stand-in's Debug writes the log to the console; exceptions get their stack here.
                 Application.logMessageReceived += (text, trace, type) => { if (type == LogType.Exception) Console.Error.WriteLine(trace); };
 

@@ -23,12 +23,15 @@ namespace UnityEngine
             foreach (var kv in map)
                 if (kv.Key is Component && !(kv.Key is Transform)) CopyFields(kv.Key, kv.Value, map);
 
-            if (srcGo.m_IsPlaceholder && srcGo.transform.m_Parent == null)
+            if (srcGo.m_IsPlaceholder && (srcGo.transform.m_Parent == null || srcGo.m_IsAsset))
             {
                 root.m_IsAsset = true;
                 Placeholder.Fill(root, 0);
                 root.m_IsAsset = false;
             }
+            else    // a part taken for a prefab (Placeholder.FillField) stays one in a copy that is not filled
+                foreach (var kv in map)
+                    if (kv.Key is GameObject && kv.Key != srcGo) ((GameObject)kv.Value).m_IsAsset = ((GameObject)kv.Key).m_IsAsset;
             var t = root.transform;
             if (parent != null)
             {

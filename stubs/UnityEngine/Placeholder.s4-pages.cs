@@ -52,8 +52,18 @@ namespace UnityEngine
             child.transform.SetParent(c.transform, false);
             // Its component is added while it is still a blank asset: carried now, it would fill its own parts again from the top.
             f.SetValue(holder, ft == typeof(GameObject) ? (Object)child : child.GetComponent(ft) ?? child.AddComponent(ft));
-            child.m_IsAsset = false;
+            // Past the depth that is filled, a part with references of its own is taken for a prefab: it stays a blank asset
+            // (never woken with them empty), and Instantiate fills its copy.
+            child.m_IsAsset = depth >= 2 && Holds(ft);
             Fill(child, depth + 1);
+        }
+
+        static bool Holds(Type t)
+        {
+            for (; t != null && t.Assembly != typeof(Object).Assembly; t = t.BaseType)
+                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (typeof(Object).IsAssignableFrom(f.FieldType) && ObjectCloner.IsSerialized(f)) return true;
+            return false;
         }
     }
 }

@@ -32,29 +32,6 @@ namespace Game.Tests.Pages
             return go.GetComponent<T>();
         }
 
-        // The home page's prefab as far as the test taps it: the menu's top line of six buttons, in the order of
-        // Menu.Root.setup (story, multi, party, analyze, gacha, config).
-        static void provideHome()
-        {
-            var prefab = (GameObject)Resources.Load("pages/" + HomeMain.PrefabName, typeof(GameObject));
-            var root = part<Menu.Root>(prefab, "menuRoot");
-            var top = part<Menu.TopMenu>(root.gameObject, "topMenu");
-            var resType = typeof(Menu.TopMenu).GetNestedType("BtnRes", System.Reflection.BindingFlags.NonPublic);
-            var res = System.Array.CreateInstance(resType, 6);
-            var names = new[] { "story", "multi", "party", "analyze", "gacha", "config" };
-            for (int i = 0; i < names.Length; i++)
-            {
-                var r = System.Activator.CreateInstance(resType);
-                resType.GetField("name").SetValue(r, names[i]);
-                res.SetValue(r, i);
-            }
-            Common.Wiring.set(top, "btnRes_", res);
-            Common.Wiring.set(root, "topMenu_", top);
-            Common.Wiring.set(root, "btnPrefab_", part<Menu.Button>(root.gameObject, "btnPrefab"));
-            Common.Wiring.set(prefab.GetComponent<HomeMain>(), "menuRoot_", root);
-            AssetBundle.Provide(HomeMain.PrefabName, prefab);
-        }
-
         // The install scene, then the game scene (with the toasts and the tutorial mask it holds besides), as the title
         // leaves for them.
         static void startPages(GameServer.Server server)
@@ -62,7 +39,8 @@ namespace Game.Tests.Pages
             Configs.setup(server.BaseUrl, server.BaseUrl + "/asset");
             // A scene change that an earlier test's reset cut short would hold back this one.
             typeof(SceneChanger).GetField("subject_g", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
-            provideHome();
+            // The home page's prefab as the host provides it: its top menu line of six buttons.
+            Host.HomePrefab.Provide();
             var roots = new[] { prefab(typeof(GameInitializer)), prefab(typeof(Foreground)), prefab(typeof(Foreground).Assembly.GetType("Game")),
                 prefab(typeof(global::Common.AegisHeader.Root)), prefab(typeof(global::Common.Toast.Root)), prefab(typeof(global::Common.TutorialMask.Root)) };
             SceneManager.RegisterScene("install", () => new GameObject("Install").AddComponent<Install>());

@@ -1,0 +1,49 @@
+// The host's prefab data beyond a blank placeholder: the home page's top menu line, without which the home page shows no
+// section buttons (TopMenu.setup reads one entry a button). The tests of the page tree provide it the same way.
+using System;
+using System.Reflection;
+using UnityEngine;
+using Menu = Pages.Frame.HomeTop.Menu;
+
+namespace Host
+{
+    public static class HomePrefab
+    {
+        // The menu's top line of six buttons, in the order of Menu.Root.setup (story, multi, party, analyze, gacha, config);
+        // the rest of the page is filled as any placeholder is.
+        public static void Provide()
+        {
+            var prefab = (GameObject)Resources.Load("pages/" + Pages.Frame.HomeTop.MainPage.PrefabName, typeof(GameObject));
+            var root = part<Menu.Root>(prefab, "menuRoot");
+            var top = part<Menu.TopMenu>(root.gameObject, "topMenu");
+            var resType = typeof(Menu.TopMenu).GetNestedType("BtnRes", BindingFlags.NonPublic);
+            var names = new[] { "story", "multi", "party", "analyze", "gacha", "config" };
+            var res = Array.CreateInstance(resType, names.Length);
+            for (int i = 0; i < names.Length; i++)
+            {
+                var r = Activator.CreateInstance(resType);
+                resType.GetField("name").SetValue(r, names[i]);
+                res.SetValue(r, i);
+            }
+            set(top, "btnRes_", res);
+            set(root, "topMenu_", top);
+            set(prefab.GetComponent<Pages.Frame.HomeTop.MainPage>(), "menuRoot_", root);
+            AssetBundle.Provide(Pages.Frame.HomeTop.MainPage.PrefabName, prefab);
+        }
+
+        static T part<T>(GameObject parent, string name) where T : Component
+        {
+            var go = (GameObject)Resources.Load("pages/" + name, typeof(GameObject));
+            go.AddComponent<RectTransform>();
+            go.transform.SetParent(parent.transform, false);
+            return go.GetComponent<T>();
+        }
+
+        static void set(object o, string field, object value)
+        {
+            FieldInfo f = null;
+            for (var t = o.GetType(); f == null; t = t.BaseType) f = t.GetField(field, BindingFlags.NonPublic | BindingFlags.Instance);
+            f.SetValue(o, value);
+        }
+    }
+}

@@ -1,6 +1,6 @@
 // The host example: does Unity's part and no more. It builds each scene's root objects under the scene's name, loads
 // "login", runs the frame loop, starts the game server stand-in on loopback and points GAME_SERVER_URL at it, prints the
-// log, a line when a scene loads or a page opens, and the screen (UnityEngine.UI.ScreenView) every few frames, and taps the buttons named on the command line or
+// log, a line when a scene loads or a page or sub-page opens, and the screen (UnityEngine.UI.ScreenView) every few frames, and taps the buttons named on the command line or
 // standard input (their screen paths), each once its object has been on the screen at two prints in a row.
 //   dotnet run --project host -- [--frames N] [--every N] [button path]...
 using System;
@@ -71,15 +71,16 @@ namespace Host
 
                 var scene_ = "";
                 var seenBefore = false;
-                var pages = new HashSet<Pages.PageBase>();
+                var pages = new HashSet<MonoBehaviour>();
                 for (int frame = 1; frame <= frames; frame++)
                 {
                     EngineLoop.Frame();
                     Thread.Sleep(1);    // replies from the server stand-in come in on other threads
                     var active = SceneManager.GetActiveScene().name;
                     if (active != scene_) Console.WriteLine("=== scene " + (scene_ = active) + " (frame " + frame + ")");
-                    foreach (var page in UnityEngine.Object.FindObjectsOfType<Pages.PageBase>().OrderBy(Depth))
-                        if (pages.Add(page)) Console.WriteLine("=== page " + page.GetType().FullName + " (frame " + frame + ")");
+                    // The pages and the sub-pages inside them (a section's first sub-page shows what it opened on).
+                    foreach (var page in UnityEngine.Object.FindObjectsOfType<Pages.PageBase>().Concat<MonoBehaviour>(UnityEngine.Object.FindObjectsOfType<Common.PageLayout.SubPageBase>()).OrderBy(Depth))
+                        if (pages.Add(page)) Console.WriteLine("=== " + (page is Pages.PageBase ? "page " : "sub-page ") + page.GetType().FullName + " (frame " + frame + ")");
                     pages.RemoveWhere(p => p == null);
                     if (frame % every == 0)
                     {

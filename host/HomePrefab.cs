@@ -29,6 +29,8 @@ namespace Host
             set(root, "topMenu_", top);
             set(prefab.GetComponent<Pages.Frame.HomeTop.MainPage>(), "menuRoot_", root);
             AssetBundle.Provide(Pages.Frame.HomeTop.MainPage.PrefabName, prefab);
+            // The full-screen window frame that the menu's config opens in is laid out on the canvas (RootFrame.create).
+            AssetBundle.Provide("FullscreenWindowFrame", ((RectTransform)Resources.Load("pages/FullscreenWindowFrame", typeof(RectTransform))).gameObject);
         }
 
         static T part<T>(GameObject parent, string name) where T : Component

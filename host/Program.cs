@@ -54,6 +54,9 @@ namespace Host
                 Console.WriteLine("game server stand-in on " + server.BaseUrl);
                 SetUpDevice();
                 GameServer.Tables.WriteBuiltIn();
+                // Beside the page bundle, the app holds the window bundles it loads at once by name (SceneResources.load): blank.
+                foreach (var bundle in new[] { "SimpleWindow", "BackBlackCurtain", "FullscreenWindowFrame", "CfgMenuWindow" })
+                    System.IO.File.WriteAllBytes(System.IO.Path.Combine(Application.streamingAssetsPath, bundle + ".unity3d"), new byte[0]);
                 HomePrefab.Provide();
                 // The Unity stand-in's Debug writes the log to the console; exceptions get their stack here.
                 Application.logMessageReceived += (text, trace, type) => { if (type == LogType.Exception) Console.Error.WriteLine(trace); };
@@ -120,7 +123,9 @@ namespace Host
                     UnityEngine.Debug.LogError("scene object " + root[0] + ": class " + string.Join(", ", components.Where((n, i) => types[i] == null)) + " is not in the build");
                     continue;
                 }
-                var prefab = (GameObject)Resources.Load("scenes/" + root[0], typeof(GameObject));
+                // Game sits on the canvas: the full-screen windows open on its RectTransform (Game.setup, RootFrame.staticSetup).
+                var prefab = root[0] == "Game" ? ((RectTransform)Resources.Load("scenes/Game", typeof(RectTransform))).gameObject
+                    : (GameObject)Resources.Load("scenes/" + root[0], typeof(GameObject));
                 foreach (var t in types) prefab.GetComponent(t);
                 prefabs.Add(prefab);
             }

@@ -1,7 +1,7 @@
 // The host example: does Unity's part and no more. It builds each scene's root objects under the scene's name, loads
 // "login", runs the frame loop, starts the game server stand-in on loopback and points GAME_SERVER_URL at it, prints the
 // log, a line when a scene loads or a page or sub-page opens, and the screen (UnityEngine.UI.ScreenView) every few frames, and taps the buttons named on the command line or
-// standard input (their screen paths), each once its object has been on the screen at two prints in a row.
+// standard input (their screen paths, or key:Escape for the device's back key), each once its object has been on the screen at two prints in a row.
 //   dotnet run --project host -- [--frames N] [--every N] [button path]...
 using System;
 using System.Collections.Generic;
@@ -89,16 +89,22 @@ namespace Host
                     {
                         Console.WriteLine("--- screen, frame " + frame);
                         ScreenView.Print(Console.Out);
-                        // The next tap waits until its object was on the screen at the print before as well (seen, then tapped).
+                        // The next tap waits until its object was on the screen at the print before as well (seen, then tapped);
+                        // "key:Escape" (the device's back key) is pressed at the second print from the step before.
                         string click = null;
                         lock (clicks) if (clicks.Count > 0) click = clicks.Peek();
-                        var seen = click != null && ScreenView.Find(click) != null;
+                        var seen = click != null && (click.StartsWith("key:") || ScreenView.Find(click) != null);
                         if (seen && seenBefore)
                         {
                             lock (clicks) clicks.Dequeue();
-                            Console.WriteLine("--- tap " + click + ": " + (ScreenView.Click(click) ? "ok" : ScreenView.Touch(click) ? "touched" : "not taken"));
+                            if (click.StartsWith("key:"))
+                            {
+                                Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), click.Substring(4)));
+                                Console.WriteLine("--- " + click);
+                            }
+                            else Console.WriteLine("--- tap " + click + ": " + (ScreenView.Click(click) ? "ok" : ScreenView.Touch(click) ? "touched" : "not taken"));
                             lock (clicks) click = clicks.Count > 0 ? clicks.Peek() : null;
-                            seen = click != null && ScreenView.Find(click) != null;
+                            seen = click != null && (click.StartsWith("key:") || ScreenView.Find(click) != null);
                         }
                         seenBefore = seen;
                     }

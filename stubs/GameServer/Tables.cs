@@ -1,6 +1,6 @@
 // Stand-in for the game's asset host, as far as start-up reads it: the list of the app's own assets (localAssets.json,
 // gzipped JSON: file name → size, hash, ver) and the master-data tables it names, packed as the client reads them
-// (JsonTablePacker: { table: { row key: { CRC32 of the column name: value } } }). Only the rows and columns start-up reads.
+// (JsonTablePacker: { table: { row key: { CRC32 of the column name: value } } }). Only the rows and columns start-up and the home page read.
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
@@ -25,11 +25,22 @@ namespace GameServer
             // The page fades (TransitionFade.Trans: into home and each section): no images, black, untiled.
             { "universal_fade", new[] { "Home", "Solo", "Multi", "Festa", "Party", "Hanger", "CharaList", "Gacha", "Config", "Laboratory" }.ToDictionary(t => t,
                 t => Api.map("id", t, "mainTexName", "", "ruleTexName", "", "subTexName", "", "ruleStep", 0.0, "mainColor", 0L, "subOffset", new List<object>())) },
+            // The sort and filter settings of the home page's category holder and of the windows its menu opens (SortList):
+            // the default order; the holder's categories one filter (favourites), as it resets their selection.
+            { "sort_scene", new[] { "CHARA", "CHARA_FOLDER", "LWEAPON", "SWEAPON", "EQUIPA", "EQUIPL", "COSTUME", "ACCESSORY", "PRESENT", "SPSKILL" }
+                .Select(k => "SORT_SELECT_" + k).Concat(new[] { "SORT_CUBELIST", "SORT_TITLELIST" }).ToDictionary(k => k,
+                k => Api.map("id", k, "sortKind", ids("DEFAULT"), "filterKind1", k.StartsWith("SORT_SELECT_") ? ids("FAV") : ids(),
+                    "filterKind2", ids(), "filterKind3", ids(), "filterKind4", ids())) },
+            // Level 1 of the player and multi levels (a fresh account's), the last: no exp to the next.
+            { "user_level", new Dictionary<string, Dictionary<string, object>> { { "1", Api.map("id", 1L, "exp", 0L, "follow", 0L, "follower", 0L) } } },
+            { "user_multi_level", new Dictionary<string, Dictionary<string, object>> { { "1", Api.map("id", 1L, "exp", 0L) } } },
         };
 
         // Tables the game scene's start-up opens whose missing rows read as the getters' defaults: served with no rows.
         static readonly string[] empty_g = { "universal_tips", "sound_effect", "defines", "system_message", "catalog", "actress", "chara_base",
-            "weapon_base", "equipment_base", "armament_default", "accessory_base", "costume_base", "tutorial_flag", "performance_assessment" };
+            "weapon_base", "equipment_base", "armament_default", "accessory_base", "costume_base", "tutorial_flag", "performance_assessment", "music" };
+
+        static List<object> ids(params string[] names) => names.Select(n => (object)(long)StrId.cnv(n)).ToList();
 
         static Tables()
         {

@@ -72,7 +72,7 @@ namespace Game.Tests.Pages
             Assert.True(Startup.LoginHostTests.pump(() => Object.FindObjectOfType<global::Pages.Frame.BootupPage>() != null));
         }
 
-        static HomeMain openHome(GameServer.Server server)
+        internal static HomeMain openHome(GameServer.Server server)
         {
             startPages(server);
             return waitHome();

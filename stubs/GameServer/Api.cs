@@ -27,6 +27,8 @@ namespace GameServer
         long nextUserId_ = 2;
 
         public readonly List<string> Calls = new List<string>();
+        // The story sections the server holds (get_sections answers them): a test gives them, as plain maps.
+        public readonly List<object> Sections = new List<object>();
 
         public Api(Server server)
         {
@@ -125,7 +127,20 @@ namespace GameServer
                     result = map("chapters", new List<object>(), "frontieres", new List<object>());
                     break;
                 case "api/v2/quest/get_sections":
-                    result = map("chapters", new List<object>(), "sections", new List<object>(), "festa_unread_count", 0L);
+                    lock (Sections) result = map("chapters", new List<object>(), "sections", new List<object>(Sections), "festa_unread_count", 0L);
+                    break;
+                case "api/v2/singlequest/start_scenario":
+                    result = map("detail", map("game_id", newHex(8), "has_trailer", false, "modified_sections", new List<object>(),
+                        "quest_type", param["quest_type"], "section_id", param["section_id"]));
+                    break;
+                case "api/v2/singlequest/end_scenario":
+                    // The section's scenario is read (status 2: clear) and sent back as modified; no rewards.
+                    List<object> modified;
+                    lock (Sections) modified = Sections.Cast<Dictionary<string, object>>().Where(sec => Equals(sec["section_id"], param["section_id"])).ToList<object>();
+                    foreach (Dictionary<string, object> sec in modified) ((Dictionary<string, object>)sec["scenario"])["status"] = 2L;
+                    var p = property(user);
+                    result = map("detail", map("clear_rewards", new List<object>(), "other_rewards", new List<object>(), "open_chapter_ids", new List<object>(),
+                        "modified_sections", modified, "inventory", null, "resource", p["resource"], "max_resource", p["max_resource"], "profile", p["profile"]));
                     break;
                 case "api/v2/dailymission/get_missions":
                 case "api/v2/achievement/get_missions":

@@ -38,6 +38,7 @@ namespace GameServer
 
         /// <summary>Paths in the order they were called (tests read it).</summary>
         public List<string> Calls { get { return api_.Calls; } }
+        public List<object> Sections { get { return api_.Sections; } }
 
         public Server(int port)
         {

@@ -1,7 +1,7 @@
 // The host example: does Unity's part and no more. It builds each scene's root objects under the scene's name, loads
 // "login", runs the frame loop, starts the game server stand-in on loopback and points GAME_SERVER_URL at it, prints the
-// log, a line when a scene loads or a page opens, and the screen (UnityEngine.UI.ScreenView) every few frames, and taps the buttons named on the command line or
-// standard input (their screen paths), each once its object has been on the screen at two prints in a row.
+// log, a line when a scene loads or a page or sub-page opens, and the screen (UnityEngine.UI.ScreenView) every few frames, and taps the buttons named on the command line or
+// standard input (their screen paths, or key:Escape for the device's back key), each once its object has been on the screen at two prints in a row.
 //   dotnet run --project host -- [--frames N] [--every N] [button path]...
 using System;
 using System.Collections.Generic;
@@ -54,6 +54,10 @@ namespace Host
                 Console.WriteLine("game server stand-in on " + server.BaseUrl);
                 SetUpDevice();
                 GameServer.Tables.WriteBuiltIn();
+                // Beside the page bundle, the app holds the window bundles it loads at once by name (SceneResources.load): blank.
+                foreach (var bundle in new[] { "SimpleWindow", "BackBlackCurtain", "FullscreenWindowFrame", "CfgMenuWindow" })
+                    System.IO.File.WriteAllBytes(System.IO.Path.Combine(Application.streamingAssetsPath, bundle + ".unity3d"), new byte[0]);
+                HomePrefab.Provide();
                 // The Unity stand-in's Debug writes the log to the console; exceptions get their stack here.
                 Application.logMessageReceived += (text, trace, type) => { if (type == LogType.Exception) Console.Error.WriteLine(trace); };
 
@@ -70,30 +74,37 @@ namespace Host
 
                 var scene_ = "";
                 var seenBefore = false;
-                var pages = new HashSet<Pages.PageBase>();
+                var pages = new HashSet<MonoBehaviour>();
                 for (int frame = 1; frame <= frames; frame++)
                 {
                     EngineLoop.Frame();
                     Thread.Sleep(1);    // replies from the server stand-in come in on other threads
                     var active = SceneManager.GetActiveScene().name;
                     if (active != scene_) Console.WriteLine("=== scene " + (scene_ = active) + " (frame " + frame + ")");
-                    foreach (var page in UnityEngine.Object.FindObjectsOfType<Pages.PageBase>().OrderBy(Depth))
-                        if (pages.Add(page)) Console.WriteLine("=== page " + page.GetType().FullName + " (frame " + frame + ")");
+                    // The pages and the sub-pages inside them (a section's first sub-page shows what it opened on).
+                    foreach (var page in UnityEngine.Object.FindObjectsOfType<Pages.PageBase>().Concat<MonoBehaviour>(UnityEngine.Object.FindObjectsOfType<Common.PageLayout.SubPageBase>()).OrderBy(Depth))
+                        if (pages.Add(page)) Console.WriteLine("=== " + (page is Pages.PageBase ? "page " : "sub-page ") + page.GetType().FullName + " (frame " + frame + ")");
                     pages.RemoveWhere(p => p == null);
                     if (frame % every == 0)
                     {
                         Console.WriteLine("--- screen, frame " + frame);
                         ScreenView.Print(Console.Out);
-                        // The next tap waits until its object was on the screen at the print before as well (seen, then tapped).
+                        // The next tap waits until its object was on the screen at the print before as well (seen, then tapped);
+                        // "key:Escape" (the device's back key) is pressed at the second print from the step before.
                         string click = null;
                         lock (clicks) if (clicks.Count > 0) click = clicks.Peek();
-                        var seen = click != null && ScreenView.Find(click) != null;
+                        var seen = click != null && (click.StartsWith("key:") || ScreenView.Find(click) != null);
                         if (seen && seenBefore)
                         {
                             lock (clicks) clicks.Dequeue();
-                            Console.WriteLine("--- tap " + click + ": " + (ScreenView.Click(click) ? "ok" : ScreenView.Touch(click) ? "touched" : "not taken"));
+                            if (click.StartsWith("key:"))
+                            {
+                                Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), click.Substring(4)));
+                                Console.WriteLine("--- " + click);
+                            }
+                            else Console.WriteLine("--- tap " + click + ": " + (ScreenView.Click(click) ? "ok" : ScreenView.Touch(click) ? "touched" : "not taken"));
                             lock (clicks) click = clicks.Count > 0 ? clicks.Peek() : null;
-                            seen = click != null && ScreenView.Find(click) != null;
+                            seen = click != null && (click.StartsWith("key:") || ScreenView.Find(click) != null);
                         }
                         seenBefore = seen;
                     }
@@ -118,7 +129,9 @@ namespace Host
                     UnityEngine.Debug.LogError("scene object " + root[0] + ": class " + string.Join(", ", components.Where((n, i) => types[i] == null)) + " is not in the build");
                     continue;
                 }
-                var prefab = (GameObject)Resources.Load("scenes/" + root[0], typeof(GameObject));
+                // Game sits on the canvas: the full-screen windows open on its RectTransform (Game.setup, RootFrame.staticSetup).
+                var prefab = root[0] == "Game" ? ((RectTransform)Resources.Load("scenes/Game", typeof(RectTransform))).gameObject
+                    : (GameObject)Resources.Load("scenes/" + root[0], typeof(GameObject));
                 foreach (var t in types) prefab.GetComponent(t);
                 prefabs.Add(prefab);
             }

@@ -1,5 +1,6 @@
 // The host's prefab data beyond a blank placeholder: the home page's top menu line, without which the home page shows no
-// section buttons (TopMenu.setup reads one entry a button). The tests of the page tree provide it the same way.
+// section buttons (TopMenu.setup reads one entry a button), and its category holder's background lists. The tests of the
+// page tree provide it the same way.
 using System;
 using System.Reflection;
 using UnityEngine;
@@ -27,6 +28,20 @@ namespace Host
             }
             set(top, "btnRes_", res);
             set(root, "topMenu_", top);
+            // The category holder's background lists, one a background mode (Home, Hanger), empty (setBGMode reads one a mode).
+            var cat = part<Common.UI.BtmCatHolder.Handler>(root.gameObject, "catSelecter_");
+            var body = part<Common.UI.BtmCatHolder.Root>(cat.gameObject, "prefab_");
+            var visType = typeof(Common.UI.BtmCatHolder.Root).GetNestedType("BGVisObjs", BindingFlags.NonPublic);
+            var vis = Array.CreateInstance(visType, 2);
+            for (int i = 0; i < vis.Length; i++)
+            {
+                var v = Activator.CreateInstance(visType);
+                visType.GetField("list").SetValue(v, Array.CreateInstance(typeof(Common.UI.BtmCatHolder.Root).GetNestedType("BGVisObj", BindingFlags.NonPublic), 0));
+                vis.SetValue(v, i);
+            }
+            set(body, "bgVisList_", vis);
+            set(cat, "prefab_", body);
+            set(root, "catSelecter_", cat);
             set(prefab.GetComponent<Pages.Frame.HomeTop.MainPage>(), "menuRoot_", root);
             AssetBundle.Provide(Pages.Frame.HomeTop.MainPage.PrefabName, prefab);
             // The full-screen window frame that the menu's config opens in is laid out on the canvas (RootFrame.create).

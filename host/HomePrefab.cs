@@ -46,6 +46,19 @@ namespace Host
             AssetBundle.Provide(Pages.Frame.HomeTop.MainPage.PrefabName, prefab);
             // The full-screen window frame that the menu's config opens in is laid out on the canvas (RootFrame.create).
             AssetBundle.Provide("FullscreenWindowFrame", ((RectTransform)Resources.Load("pages/FullscreenWindowFrame", typeof(RectTransform))).gameObject);
+            // So is the analyze window's body (its set-up looks for the stage result from its rect's root).
+            AssetBundle.Provide("AnalyzeWindow", ((RectTransform)Resources.Load("pages/AnalyzeWindow", typeof(RectTransform))).gameObject);
+            // The gacha header's rank gauge and the party editor's scroll holder lie deeper than a blank prefab is filled:
+            // one part given on the page brings them within it.
+            withPart<Pages.Frame.GachaTop.MainPage, Pages.Frame.GachaTop.SubPageRoot>("Pages_Frame_GachaTop_MainPage", "subPageRoot_");
+            withPart<Pages.Frame.PartyTop.SubPages.Top.Main, Pages.Frame.PartyTop.PartyEditModule>("PartySubPageTop", "partyEditModulePrefab_");
+        }
+
+        static void withPart<TPage, TPart>(string prefabName, string field) where TPage : Component where TPart : Component
+        {
+            var prefab = (GameObject)Resources.Load("pages/" + prefabName, typeof(GameObject));
+            set(prefab.GetComponent<TPage>(), field, part<TPart>(prefab, field));
+            AssetBundle.Provide(prefabName, prefab);
         }
 
         static T part<T>(GameObject parent, string name) where T : Component

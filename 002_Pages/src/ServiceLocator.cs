@@ -96,6 +96,7 @@ public static class ServiceLocator<T> where T : class
 			var comp = inst as Component;
 			if (comp != null)
 			{
+				comp.gameObject.SetActive(false);	// out of FindObjectOfType's reach until the end of the frame
 				UnityEngine.Object.Destroy(comp.gameObject);
 			}
 		}

@@ -124,7 +124,8 @@ namespace UnityEngine
         public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
         public Component GetComponentInChildren(Type type, bool includeInactive)
         {
-            return OwnInChildren(type, includeInactive) ?? (includeInactive || activeInHierarchy ? Carry(type) : null);
+            // A scene's root carries nothing for its children: a look-up over the whole scene asks whether a part is there.
+            return OwnInChildren(type, includeInactive) ?? ((includeInactive || activeInHierarchy) && transform.m_Parent != null ? Carry(type) : null);
         }
         Component OwnInChildren(Type type, bool includeInactive)
         {

@@ -14,19 +14,12 @@ namespace GameServer
             switch (path)
             {
                 case "api/v2/singlequest/start_stage":
-                    return map("status", 0L, "detail", map("game_id", System.Guid.NewGuid().ToString("N"), "quest_type", param["quest_type"],
+                    return Api.map("status", 0L, "detail", Api.map("game_id", System.Guid.NewGuid().ToString("N"), "quest_type", param["quest_type"],
                         "section_id", param["section_id"], "level", param["level"], "party_number", param["party_number"], "support_type", 2L,
                         "party", new List<object>(), "drop_plan", new List<object>(), "modified_sections", new List<object>()));
                 default:
                     return null;
             }
-        }
-
-        static Dictionary<string, object> map(params object[] kv)
-        {
-            var d = new Dictionary<string, object>();
-            for (int i = 0; i < kv.Length; i += 2) d.Add((string)kv[i], kv[i + 1]);
-            return d;
         }
     }
 }

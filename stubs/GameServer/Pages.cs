@@ -16,29 +16,29 @@ namespace GameServer
             switch (path)
             {
                 case "api/v2/home/top":
-                    return result("badges", list(), "banners", list(), "event_rewards", list(), "has_rejoinable_lobby", false,
+                    return Api.map("badges", list(), "banners", list(), "event_rewards", list(), "has_rejoinable_lobby", false,
                         "last_login_at", DateTimeOffset.UtcNow.ToUnixTimeSeconds(), "login_count_today", 1L, "support_reward", null,
                         "unread_scenarios", list(), "web_version", 0L);
                 case "api/v2/festa/get_info":
                     // No festa is held.
-                    return result("festa", null, "user_festa", null, "is_first", false, "unread_count", 0L);
+                    return Api.map("festa", null, "user_festa", null, "is_first", false, "unread_count", 0L);
                 case "api/v2/scenario/get_list":
-                    return result("scenarios", result("actress", list(), "unit", list()));
+                    return Api.map("scenarios", Api.map("actress", list(), "unit", list()));
                 case "api/v2/gacha3/get_list":
                     // No gacha is on offer; the user's gacha rank is the first, with no gems spent.
-                    return result("headers", list(), "exchange_headers", list(),
-                        "gacha_rank", result("rank", 1L, "gem", 0L, "current_rank_gem", 0L, "next_rank_gem", 0L));
+                    return Api.map("headers", list(), "exchange_headers", list(),
+                        "gacha_rank", Api.map("rank", 1L, "gem", 0L, "current_rank_gem", 0L, "next_rank_gem", 0L));
                 case "api/v2/analyze/get_orders":
-                    return result("orders", list());
+                    return Api.map("orders", list());
                 // The home menu's windows: inbox, friends and room invitations, all empty.
                 case "api/v2/inbox/get_receivables":
-                    return result("receivables", list());
+                    return Api.map("receivables", list());
                 case "api/v2/user/get_follow":
-                    return result("following", list(), "following_count", 0L);
+                    return Api.map("following", list(), "following_count", 0L);
                 case "api/v2/user/get_follower":
-                    return result("followers", list(), "follower_count", 0L);
+                    return Api.map("followers", list(), "follower_count", 0L);
                 case "api/v2/matching/list_invitation":
-                    return result("lobbies", list());
+                    return Api.map("lobbies", list());
                 default:
                     return null;
             }
@@ -47,13 +47,6 @@ namespace GameServer
         static List<object> list()
         {
             return new List<object>();
-        }
-
-        static Dictionary<string, object> result(params object[] kv)
-        {
-            var d = new Dictionary<string, object>();
-            for (int i = 0; i < kv.Length; i += 2) d.Add((string)kv[i], kv[i + 1]);
-            return d;
         }
     }
 }

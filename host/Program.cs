@@ -93,7 +93,7 @@ namespace Host
                         // "key:Escape" (the device's back key) is pressed at the second print from the step before.
                         string click = null;
                         lock (clicks) if (clicks.Count > 0) click = clicks.Peek();
-                        var seen = click != null && (click.StartsWith("key:") || ScreenView.Find(click) != null);
+                        var seen = Seen(click);
                         if (seen && seenBefore)
                         {
                             lock (clicks) clicks.Dequeue();
@@ -104,7 +104,7 @@ namespace Host
                             }
                             else Console.WriteLine("--- tap " + click + ": " + (ScreenView.Click(click) ? "ok" : ScreenView.Touch(click) ? "touched" : "not taken"));
                             lock (clicks) click = clicks.Count > 0 ? clicks.Peek() : null;
-                            seen = click != null && (click.StartsWith("key:") || ScreenView.Find(click) != null);
+                            seen = Seen(click);
                         }
                         seenBefore = seen;
                     }
@@ -137,6 +137,9 @@ namespace Host
             }
             return prefabs;
         }
+
+        // A tap's object is on the screen (a key is always there to press).
+        static bool Seen(string click) { return click != null && (click.StartsWith("key:") || ScreenView.Find(click) != null); }
 
         static int Depth(Component c) { int d = 0; for (var t = c.transform; t != null; t = t.parent) d++; return d; }
 

@@ -61,7 +61,7 @@ namespace Host
             AssetBundle.Provide(prefabName, prefab);
         }
 
-        static T part<T>(GameObject parent, string name) where T : Component
+        public static T part<T>(GameObject parent, string name) where T : Component
         {
             var go = (GameObject)Resources.Load("pages/" + name, typeof(GameObject));
             go.AddComponent<RectTransform>();

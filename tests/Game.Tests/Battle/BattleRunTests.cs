@@ -115,7 +115,7 @@ namespace Game.Tests.Battle
             AssetBundle.Provide("battle", battle);
 
             var ui = uiPrefab(typeof(BattleUI.BattleUICtrl));
-            Common.Wiring.set(ui.GetComponent<BattleUI.BattleUICtrl>(), "skillButtonList", Enumerable.Range(0, 3).Select(i => FramePageTests.part<BattleUI.UISkillButton>(ui, "skill" + i)).ToList());
+            Common.Wiring.set(ui.GetComponent<BattleUI.BattleUICtrl>(), "skillButtonList", Enumerable.Range(0, 3).Select(i => Host.HomePrefab.part<BattleUI.UISkillButton>(ui, "skill" + i)).ToList());
             AssetBundle.Provide("BattleUICtrl", ui);
             foreach (var name in new[] { "BattleAreaResult", "BattlePause", "BattleTitleProduction" })
                 AssetBundle.Provide(name, ((RectTransform)Resources.Load("scenes/" + name, typeof(RectTransform))).gameObject);

@@ -34,9 +34,7 @@ namespace Game.Tests.Battle
         {
             var bundle = System.IO.Path.Combine(System.IO.Path.GetTempPath(), name + ".unity3d");
             System.IO.File.WriteAllBytes(bundle, new byte[0]);
-            var cacheType = typeof(IO.AssetPathConverterBase).GetNestedType("AssetNameToPathCache", BindingFlags.NonPublic);
-            var cache = typeof(Singleton<>).MakeGenericType(cacheType).GetProperty("Instance").GetValue(null);
-            cacheType.GetMethod("add", new[] { typeof(int), typeof(string) }).Invoke(cache, new object[] { (name + isFullPath.ToString()).GetHashCode(), bundle });
+            UI.FullscreenWindowTests.keepBundlePath(bundle, isFullPath, name);
             ServiceLocator<IO.AssetCache>.Instance.loadAsync("", bundle, AssetBundle.LoadFromFile(bundle)).Subscribe();
             foreach (var asset in assets) AssetBundle.Provide(asset.name, asset);
         }

@@ -24,14 +24,6 @@ namespace Game.Tests.Pages
             return p;
         }
 
-        internal static T part<T>(GameObject parent, string name) where T : Component
-        {
-            var go = (GameObject)Resources.Load("pages/" + name, typeof(GameObject));
-            go.AddComponent<RectTransform>();
-            go.transform.SetParent(parent.transform, false);
-            return go.GetComponent<T>();
-        }
-
         // The install scene, then the game scene (with the toasts and the tutorial mask it holds besides), as the title
         // leaves for them.
         static void startPages(GameServer.Server server)

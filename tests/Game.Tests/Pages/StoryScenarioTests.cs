@@ -64,10 +64,10 @@ namespace Game.Tests.Pages
                 var page = (global::Pages.Frame.QuestTop.SubPages.StorySecList.Main)Resources.Load("pages/QuestSubPageStorySecList", typeof(global::Pages.Frame.QuestTop.SubPages.StorySecList.Main));
                 Common.Wiring.set(page, "onlyDfcObj_", System.Array.CreateInstance(typeof(global::Pages.Frame.QuestTop.SubPages.StorySecList.Main).GetNestedType("ToggleVisObj", System.Reflection.BindingFlags.NonPublic), 0));
                 // Its list takes taps in its area, one row a section.
-                var holder = FramePageTests.part<global::Pages.Frame.QuestTop.SubPages.StorySecList.Holder.ScrollHolder>(page.gameObject, "holder_");
+                var holder = Host.HomePrefab.part<global::Pages.Frame.QuestTop.SubPages.StorySecList.Holder.ScrollHolder>(page.gameObject, "holder_");
                 holder.gameObject.AddComponent<global::UI.UIGraphicPointerInsideChecker>();
                 ((RectTransform)holder.transform).sizeDelta = new Vector2(400f, 400f);
-                var row1 = FramePageTests.part<global::Pages.Frame.QuestTop.SubPages.StorySecList.Holder.Elem>(holder.gameObject, "elementPrefab_");
+                var row1 = Host.HomePrefab.part<global::Pages.Frame.QuestTop.SubPages.StorySecList.Holder.Elem>(holder.gameObject, "elementPrefab_");
                 row1.rectTransform.sizeDelta = new Vector2(400f, 100f);
                 Common.Wiring.set(holder, "elementPrefab_", row1);
                 Common.Wiring.set(page, "holder_", holder);

@@ -153,18 +153,6 @@ namespace Game.Tests.Scenario
             Assert.False(player_.IsPlaying);
         }
 
-        static T child<T>(GameObject parent, string name) where T : Component
-        {
-            var go = new GameObject(name, typeof(RectTransform));
-            go.transform.SetParent(parent.transform, false);
-            return go.AddComponent<T>();
-        }
-
-        static void set(object o, string field, object value)
-        {
-            o.GetType().GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(o, value);
-        }
-
         // The bundles a layout and its choice buttons come from, the prefabs wired as the editor would: the layout with
         // its message window, the selector and its title; a button with its image, label and argument carrier.
         // The buttons' bundle is one the app holds (SceneResources opens it among the streaming assets).
@@ -182,18 +170,18 @@ namespace Game.Tests.Scenario
             var layout = new GameObject("TestLayout", typeof(RectTransform));
             layout.SetActive(false);
             var cmpt = layout.AddComponent<global::Scenario.AliceLayoutComponents>();
-            set(cmpt, "messageWindow_", child<global::Scenario.MessageWindow>(layout, "Msg"));
-            set(cmpt, "addMWList_", new global::Scenario.MessageWindow[0]);
-            set(cmpt, "selectorTitle_", child<global::UI.UITextEx>(layout, "title"));
-            set(cmpt, "commandSelector_", child<Script.CommandSelector>(layout, "selector"));
-            set(cmpt, "collider_", child<global::UI.UIGraphicPointerInsideChecker>(layout, "tapArea"));
+            Common.Wiring.set(cmpt, "messageWindow_", Common.Wiring.child<global::Scenario.MessageWindow>(layout.transform, "Msg"));
+            Common.Wiring.set(cmpt, "addMWList_", new global::Scenario.MessageWindow[0]);
+            Common.Wiring.set(cmpt, "selectorTitle_", Common.Wiring.child<global::UI.UITextEx>(layout.transform, "title"));
+            Common.Wiring.set(cmpt, "commandSelector_", Common.Wiring.child<Script.CommandSelector>(layout.transform, "selector"));
+            Common.Wiring.set(cmpt, "collider_", Common.Wiring.child<global::UI.UIGraphicPointerInsideChecker>(layout.transform, "tapArea"));
             layout.SetActive(true);
             AssetBundle.Provide("TestLayout", layout);
 
             var button = new GameObject("selectButton", typeof(RectTransform));
             button.AddComponent<global::UI.UIButtonEx>().targetGraphic = button.AddComponent<UnityEngine.UI.Image>();
             button.AddComponent<Script.ButtonEventMediator>();
-            child<UnityEngine.UI.Text>(button, "label");
+            Common.Wiring.child<UnityEngine.UI.Text>(button.transform, "label");
             AssetBundle.Provide("selectButton", button);
         }
 

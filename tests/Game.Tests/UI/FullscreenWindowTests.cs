@@ -15,12 +15,14 @@ namespace Game.Tests.UI
         public FullscreenWindowTests() { EngineLoop.Reset(); }
 
         // The path converter's cache knows each asset's bundle file (no asset table here).
-        internal static void keepBundlePath(string bundle, params string[] names)
+        internal static void keepBundlePath(string bundle, params string[] names) { keepBundlePath(bundle, true, names); }
+
+        internal static void keepBundlePath(string bundle, bool isFullPath, params string[] names)
         {
             var cacheType = typeof(IO.AssetPathConverterBase).GetNestedType("AssetNameToPathCache", BindingFlags.NonPublic);
             var cache = typeof(Singleton<>).MakeGenericType(cacheType).GetProperty("Instance").GetValue(null);
             foreach (var name in names)
-                cacheType.GetMethod("add", new[] { typeof(int), typeof(string) }).Invoke(cache, new object[] { (name + true.ToString()).GetHashCode(), bundle });
+                cacheType.GetMethod("add", new[] { typeof(int), typeof(string) }).Invoke(cache, new object[] { (name + isFullPath.ToString()).GetHashCode(), bundle });
         }
 
         static RectTransform Setup()

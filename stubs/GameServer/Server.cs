@@ -30,6 +30,9 @@ namespace GameServer
         /// <summary>What api/v2/relay/login hands over: the relay stand-in's port on this machine and its cipher; unset, that path answers 404.</summary>
         public RelayAgent Relay { get; set; }
 
+        /// <summary>The account's party as the quest starts hand it over (slot, unit, weapons, equipments); a fresh account holds none, tests give it units.</summary>
+        public List<Dictionary<string, object>> Party { get; } = new List<Dictionary<string, object>>();
+
         public sealed class RelayAgent
         {
             public int Port;

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UserData;
 using WebApi.Decoder.Api.User;
 
@@ -87,6 +88,8 @@ public sealed partial class UserStatus
 				characterList[chara.Id] = chara;
 			}
 		}
+		// The parties (always sent: party type → its parties) come after the units: a slot takes its character from them.
+		partySetting.update(result.Parties.Values.SelectMany(l => (IEnumerable<object>)l).Select(p => new WebApi.Decoder.CommonPartyType(p)), characterList);
 		if (result.Items != null)
 		{
 			itemList.update(result.Items);

@@ -93,6 +93,7 @@ namespace GameServer
                         user = new User { Token = newHex(16), Uh = newHex(16), UserId = nextUserId_++, LoginId = 1, SessionId = newHex(16) };
                         users_[user.Token] = user;
                     }
+                    lock (server_.Party) server_.Party.Add(Server.Starter());
                     result = map("token", user.Token, "uh", user.Uh, "user_id", user.UserId, "login_id", user.LoginId,
                         "session_id", user.SessionId, "asset_version", assetVersion(), "tutorial_progress", tutorialProgress());
                     break;
@@ -104,8 +105,8 @@ namespace GameServer
                     result = map();
                     break;
                 case "api/v2/user/get_property":
-                    // Each part of the user is sent when its "need_<part>" flag is set.
-                    result = property(user).Where(kv => param.ContainsKey("need_" + kv.Key) && true.Equals(param["need_" + kv.Key]))
+                    // Each part of the user is sent when its "need_<part>" flag is set; the parties always (the reply's one required part).
+                    result = property(user).Where(kv => kv.Key == "parties" || param.ContainsKey("need_" + kv.Key) && true.Equals(param["need_" + kv.Key]))
                         .ToDictionary(kv => kv.Key, kv => kv.Value);
                     break;
                 case "api/v2/relay/login":
@@ -170,22 +171,29 @@ namespace GameServer
             return reply;
         }
 
-        static Dictionary<string, object> property(User user)
+        Dictionary<string, object> property(User user)
         {
             var d = map(
-                "profile", map("user_id", user.UserId, "name", "Player" + user.UserId, "comment", string.Empty, "title_id", string.Empty,
+                "profile", map("user_id", user.UserId, "name", "Player" + user.UserId, "comment", string.Empty, "title_id", Server.StarterTitleId,
                     "level", 1L, "exp", 0L, "multi_level", 1L, "multi_exp", 0L, "last_login_at", now()),
                 "resource", map("energy", 100L, "gacha_point", 0L, "gem", 0L, "gold", 0L),
                 "max_resource", map("energy", 100L, "gold", 99999999L),
                 "capacities", map("accessory", 100L, "armament", 100L, "armament_extension", 0L, "costume", 100L, "cube", 100L, "memoca", 100L, "memoca_extension", 0L),
                 "setting", map("parental_pass", 0L, "push_notify", 0L, "stopper", 0L),
-                "tutorial_progress", tutorialProgress(),
-                "parties", map());
-            foreach (var list in new[] { "actresses", "units", "weapons", "equipments", "accessories", "costumes", "items", "memocas", "titles",
+                "tutorial_progress", tutorialProgress());
+            foreach (var list in new[] { "actresses", "accessories", "costumes", "items", "memocas",
                 "item_effects", "olders", "expiration_items", "analyze_orders", "exchange_resources", "festa_resources", "arbeit_projects" })
             {
                 d[list] = new List<object>();
             }
+            d["titles"] = new List<object> { Server.StarterTitleId };
+            // The account's characters are its party's units, with their weapons and equipment.
+            List<Dictionary<string, object>> party;
+            lock (server_.Party) party = server_.Party.OrderBy(m => (long)m["slot"]).ToList();
+            d["units"] = party.Select(m => m["unit"]).ToList();
+            d["weapons"] = party.SelectMany(m => (List<object>)m["weapons"]).ToList();
+            d["equipments"] = party.SelectMany(m => (List<object>)m["equipments"]).ToList();
+            d["parties"] = Pages.Parties(party);
             return d;
         }
 

@@ -3,6 +3,7 @@
 // friends or invitations).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace GameServer
 {
@@ -42,6 +43,23 @@ namespace GameServer
                 default:
                     return null;
             }
+        }
+
+        /// <summary>
+        /// The account's parties as user/get_property sends them (party type → its parties): normal party 0 is the held party
+        /// (each slot's unit), the favourite and rental party 0 its first unit.
+        /// </summary>
+        public static Dictionary<string, object> Parties(List<Dictionary<string, object>> party)
+        {
+            var slots = new List<object>();
+            foreach (var m in party)
+            {
+                while (slots.Count <= (long)m["slot"]) slots.Add(Api.map("unit_id", "none"));
+                slots[(int)(long)m["slot"]] = Api.map("unit_id", ((Dictionary<string, object>)m["unit"])["unit_id"]);
+            }
+            var first = new List<object>(slots.Take(Math.Min(1, slots.Count)));
+            Func<string, List<object>, object> one = (type, s) => new List<object> { Api.map("party_type", type, "party_number", 0L, "slots", s) };
+            return Api.map("normal", one("normal", slots), "favorite", one("favorite", first), "rental", one("rental", first));
         }
 
         static List<object> list()

@@ -30,8 +30,24 @@ namespace GameServer
         /// <summary>What api/v2/relay/login hands over: the relay stand-in's port on this machine and its cipher; unset, that path answers 404.</summary>
         public RelayAgent Relay { get; set; }
 
-        /// <summary>The account's party as the quest starts hand it over (slot, unit, weapons, equipments); a fresh account holds none, tests give it units.</summary>
+        /// <summary>The account's party as the quest starts hand it over (slot, unit, weapons, equipments): its units are the account's
+        /// characters; account create gives the starter (the tutorial's first battle takes party 0 before any gacha), tests give units.</summary>
         public List<Dictionary<string, object>> Party { get; } = new List<Dictionary<string, object>>();
+
+        /// <summary>The character a new account starts with, in slot 0, with its two weapons and two pieces of equipment (Tables.Account.cs holds their rows).</summary>
+        public static Dictionary<string, object> Starter()
+        {
+            Func<string, string, long, object> arma = (kind, id, number) => Api.map(kind + "_id", id, kind + "_number", number, "level", 1L, "gradeup_count", 0L,
+                "exp", 0L, "passive_skills", new List<object>(), "quality", 0L, "memoca_slots", new List<object>(), "is_favorite", false, "equipped_unit_id", StarterId);
+            return Api.map("slot", 0L,
+                "unit", Api.map("unit_id", StarterId, "level", 1L, "gradeup_count", 0L, "exp", 0L, "passive_skills", new List<object>(), "affection_point", 0L,
+                    "costume_id", "starter_costume", "accessory_ids", new List<object>(), "combat_weapon_number", 1L, "shooting_weapon_number", 2L,
+                    "arm_number", 1L, "leg_number", 2L, "sp_skill_id", "starter_sp", "created_at", 0L),
+                "weapons", new List<object> { arma("weapon", "starter_wep_short", 1), arma("weapon", "starter_wep_long", 2) },
+                "equipments", new List<object> { arma("equipment", "starter_eq_arm", 1), arma("equipment", "starter_eq_leg", 2) });
+        }
+
+        public const string StarterId = "starter_chara", StarterTitleId = "starter_title";
 
         public sealed class RelayAgent
         {

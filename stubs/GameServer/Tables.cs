@@ -9,7 +9,7 @@ using System.Text;
 
 namespace GameServer
 {
-    public static class Tables
+    public static partial class Tables
     {
         const string ListName = "localAssets.json";
 
@@ -45,6 +45,7 @@ namespace GameServer
         static Tables()
         {
             foreach (var t in empty_g) tables_g[t] = new Dictionary<string, Dictionary<string, object>>();
+            addAccount();
         }
 
         // The tables the app's build holds (Resources) that start-up opens, with no rows: the asset bundles' file data base
@@ -83,7 +84,9 @@ namespace GameServer
 
         static byte[] pack(string table)
         {
-            var rows = tables_g[table].ToDictionary(r => r.Key, r => (object)r.Value.ToDictionary(c => (object)PMath.CRC32.compute(c.Key), c => c.Value));
+            // Each column under its name's hash and its name (the settings' getters read "value" by name).
+            var rows = tables_g[table].ToDictionary(r => r.Key, r => (object)r.Value.SelectMany(c => new[] { (object)PMath.CRC32.compute(c.Key), c.Key }.Select(k => (k, c.Value)))
+                .ToDictionary(kv => kv.Item1, kv => kv.Item2));
             return new JsonTablePacker().Pack(new Dictionary<string, object> { { table, rows } });
         }
     }

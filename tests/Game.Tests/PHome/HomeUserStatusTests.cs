@@ -15,7 +15,7 @@ namespace Game.Tests.PHome
 
         static global::WebApi.Decoder.Api.User.GetProperty.ResultType property(params object[] orders)
         {
-            return new global::WebApi.Decoder.Api.User.GetProperty.ResultType(new Dictionary<string, object> { { "analyze_orders", new List<object>(orders) } });
+            return new global::WebApi.Decoder.Api.User.GetProperty.ResultType(new Dictionary<string, object> { { "analyze_orders", new List<object>(orders) }, { "parties", new Dictionary<string, object>() } });
         }
 
         static global::WebApi.Decoder.CommonInventoryType inventory(List<object> items, List<object> costumes)

@@ -18,6 +18,8 @@ namespace Game.Tests.Startup
         {
             try
             {
+                // The start tables an earlier test's game scene read are read again from what this one installs.
+                Tables.GameTableStartupTests.dropStartTables();
                 using (var server = start()) test(server);
             }
             finally

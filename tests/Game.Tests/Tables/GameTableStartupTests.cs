@@ -16,7 +16,7 @@ namespace Game.Tests.Tables
             Singleton<T>.clear();
         }
 
-        static void dropStartTables()
+        internal static void dropStartTables()
         {
             drop<DefinesTableAccessor>();
             drop<MessageTableAccessor>();

@@ -144,6 +144,7 @@ namespace Game.Tests.UserData
                 { "costumes", new List<object> { "cos_1" } },
                 { "capacities", new Dictionary<string, object> { { "accessory", 100L }, { "armament", 300L }, { "armament_extension", 50L },
                     { "costume", 100L }, { "cube", 80L }, { "memoca", 100L }, { "memoca_extension", 0L } } },
+                { "parties", new Dictionary<string, object>() },
             });
             var us = new UserStatus();
             us.itemList.setAmount(StrId.cnv("old_item"), 9);

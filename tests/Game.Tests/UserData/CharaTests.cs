@@ -143,6 +143,7 @@ namespace Game.Tests.UserData
                     { "combat_weapon_number", 0L }, { "shooting_weapon_number", 8L }, { "arm_number", 0L }, { "leg_number", 0L },
                     { "affection_point", 12L }, { "costume_id", "none" }, { "accessory_ids", new List<object>() },
                     { "sp_skill_id", "none" }, { "created_at", 1700000000L } } } },
+                { "parties", new Dictionary<string, object>() },
             });
             var us = UserStatus.Instance;
             us.updateUserData(result);

@@ -20,6 +20,9 @@ namespace GameServer
             rows<MsgPackTable.Weapon_GradeupTableAccessorBase>("weapon_gradeup", ("grade0", new object[0]));
             rows<MsgPackTable.Equipment_GradeupTableAccessorBase>("equipment_gradeup", ("grade0", new object[0]));
             rows<MsgPackTable.Costume_BaseTableAccessorBase>("costume_base", ("starter_costume", new object[0]));
+            // The hanger's motions: one for every character, short and long weapon (mode 0 and 1), without a condition.
+            rows<MsgPackTable.Hanger_MotionTableAccessorBase>("hanger_motion", ("hanger_short", new object[] { "mode", 0L, "name", "hanger_short" }),
+                ("hanger_long", new object[] { "mode", 1L, "name", "hanger_long" }));
             // The config menu's header: the captain's birthday before the player gives one (a guess: the tree names no date).
             rows<MsgPackTable.DefinesTableAccessorBase>("defines", ("cfgDefaultBirthday", new object[] { "value", "2020/01/01" }));
             // The armament series (a piece's and a character's) and exchange limits the characters look up: none.

@@ -1,0 +1,47 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using static Game.Tests.Common.Wiring;
+using FramePageTests = Game.Tests.Pages.FramePageTests;
+using Menu = global::Pages.Frame.HomeTop.Menu;
+
+namespace Game.Tests.PConfig
+{
+    // The config page as a player reaches it: the home menu's config button opens the config menu window, whose header
+    // shows the account's character (the first of its rental party, from user/get_property), and its option button closes
+    // the window and opens the config page through FramePageController.
+    [Collection("Engine")]
+    public class ConfigPageTests
+    {
+        // The window bundles the app holds among its streaming assets (the host writes the same, blank).
+        internal static void windowBundles()
+        {
+            foreach (var bundle in new[] { "FullscreenWindowFrame", "CfgMenuWindow" })
+                System.IO.File.WriteAllBytes(System.IO.Path.Combine(Application.streamingAssetsPath, bundle + ".unity3d"), new byte[0]);
+        }
+
+        [Fact]
+        public void TheConfigMenusOptionButtonOpensTheConfigPage()
+        {
+            Startup.LoginHostTests.withServer(server =>
+            {
+                server.Party.Add(GameServer.Server.Starter());
+                windowBundles();
+                FramePageTests.openHome(server);
+                var config = Object.FindObjectsOfType<Menu.Button>().Single(b => b.name == "btn_config");
+                get<global::UI.UIButtonEx>(config, "button_").onClick.Invoke();
+
+                global::Pages.Frame.HomeTop.CfgMenu.Body menu = null;
+                Assert.True(Startup.LoginHostTests.pump(() => (menu = Object.FindObjectOfType<global::Pages.Frame.HomeTop.CfgMenu.Body>()) != null));
+                EngineLoop.Frame();
+                var rental = UserStatus.Instance.partySetting.getParty(global::UserData.PlayerParty.Mode.Rental, 0);
+                Assert.Equal(StrId.cnv(GameServer.Server.StarterId), rental.Units[0].Character.Id);
+
+                get<global::UI.UIButtonEx>(menu, "optionBtn_").onClick.Invoke();
+                Assert.True(Startup.LoginHostTests.pump(() => Object.FindObjectOfType<global::Pages.Frame.Config.MainPage>() != null));
+                Assert.IsType<global::Pages.Frame.ConfigPage>(Object.FindObjectOfType<global::Pages.Frame.Config.MainPage>().ParentPage);
+                Assert.Null(Object.FindObjectOfType<global::Pages.Frame.HomeTop.MainPage>());
+            });
+        }
+    }
+}

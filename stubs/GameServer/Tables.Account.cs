@@ -9,26 +9,33 @@ namespace GameServer
     {
         static void addAccount()
         {
-            rows<MsgPackTable.CatalogTableAccessorBase>("catalog", (Server.StarterId, new object[] { "type", 30L, "icon", "icon_" + Server.StarterId + ".unity3d" }), ("starter_wep_short", new object[] { "type", 50L }),
-                ("starter_wep_long", new object[] { "type", 55L }), ("starter_eq_arm", new object[] { "type", 70L }), ("starter_eq_leg", new object[] { "type", 75L }));
-            rows<MsgPackTable.Chara_BaseTableAccessorBase>("chara_base", (Server.StarterId, new object[] { "maxLv", 2L }));
-            rows<MsgPackTable.Weapon_BaseTableAccessorBase>("weapon_base", ("starter_wep_short", new object[] { "category", 1L, "maxLv", 2L }),
-                ("starter_wep_long", new object[] { "category", 2L, "maxLv", 2L }));
-            rows<MsgPackTable.Equipment_BaseTableAccessorBase>("equipment_base", ("starter_eq_arm", new object[] { "category", 1L, "maxLv", 2L }),
-                ("starter_eq_leg", new object[] { "category", 2L, "maxLv", 2L }));
+            // Their kinds (character, short and long weapon, arm and leg equipment) and icons.
+            rows<MsgPackTable.CatalogTableAccessorBase>("catalog", new[] { (Server.StarterId, 30L), ("wepshort_001", 50L), ("weplong_001", 55L), ("eqarm_001", 70L), ("eqleg_001", 75L) }
+                .Select(c => (c.Item1, new object[] { "type", c.Item2, "icon", "icon_" + c.Item1 + ".unity3d" })).ToArray());
+            rows<MsgPackTable.Chara_BaseTableAccessorBase>("chara_base", (Server.StarterId, new object[] { "maxLv", 2L, "image", "img_" + Server.StarterId + ".unity3d" }));
+            // A weapon's long and short attributes, one a second attribute (normal to existence): none.
+            var attrs = Enumerable.Repeat((object)0L, 8).ToList();
+            var wepAttrs = new object[] { "longAttrMin", attrs, "longAttrMax", attrs, "shortAttrMin", attrs, "shortAttrMax", attrs };
+            rows<MsgPackTable.Weapon_BaseTableAccessorBase>("weapon_base", ("wepshort_001", new object[] { "category", 1L, "maxLv", 2L }.Concat(wepAttrs).ToArray()),
+                ("weplong_001", new object[] { "category", 2L, "maxLv", 2L }.Concat(wepAttrs).ToArray()));
+            rows<MsgPackTable.Equipment_BaseTableAccessorBase>("equipment_base", ("eqarm_001", new object[] { "category", 1L, "maxLv", 2L }),
+                ("eqleg_001", new object[] { "category", 2L, "maxLv", 2L }));
             // Their grade-up lines: the weapons' and equipment's (grade-up type and rarity 0).
-            rows<MsgPackTable.Weapon_GradeupTableAccessorBase>("weapon_gradeup", ("grade0", new object[0]));
+            rows<MsgPackTable.Weapon_GradeupTableAccessorBase>("weapon_gradeup", ("grade0", new object[] { "gradeupLongAttr", attrs, "gradeupShortAttr", attrs }));
             rows<MsgPackTable.Equipment_GradeupTableAccessorBase>("equipment_gradeup", ("grade0", new object[0]));
-            rows<MsgPackTable.Costume_BaseTableAccessorBase>("costume_base", ("starter_costume", new object[0]));
+            rows<MsgPackTable.Costume_BaseTableAccessorBase>("costume_base", ("costume_001", new object[0]));
+            // The models of its avatar's parts (its costume and equipment).
+            rows<MsgPackTable.AvatarpartsTableAccessorBase>("avatarparts", ("costume_001", new object[] { "modelName", "costume_001" }),
+                ("eqarm_001", new object[] { "modelName", "eqarm_001" }), ("eqleg_001", new object[] { "modelName", "eqleg_001" }));
             // The hanger's motions: one for every character, short and long weapon (mode 0 and 1), without a condition.
             rows<MsgPackTable.Hanger_MotionTableAccessorBase>("hanger_motion", ("hanger_short", new object[] { "mode", 0L, "name", "hanger_short" }),
                 ("hanger_long", new object[] { "mode", 1L, "name", "hanger_long" }));
             // The config menu's header: the captain's birthday before the player gives one (a guess: the tree names no date).
             rows<MsgPackTable.DefinesTableAccessorBase>("defines", ("cfgDefaultBirthday", new object[] { "value", "2020/01/01" }));
-            // The armament series (a piece's and a character's) and exchange limits the characters look up: none.
+            // The armament series (a piece's and a character's) and exchange limits the characters look up, the avatar's attachments and active skills: none.
             // The title a new account wears (the config menu's header shows its image).
-            rows<MsgPackTable.Title_BaseTableAccessorBase>("title_base", (Server.StarterTitleId, new object[] { "image", "title_" + Server.StarterTitleId + ".unity3d" }));
-            foreach (var t in new[] { "armament_series", "armament_exchange_limit" }) tables_g[t] = new Dictionary<string, Dictionary<string, object>>();
+            rows<MsgPackTable.Title_BaseTableAccessorBase>("title_base", (Server.StarterTitleId, new object[] { "image", Server.StarterTitleId + ".unity3d" }));
+            foreach (var t in new[] { "armament_series", "armament_exchange_limit", "avatarattachment", "skillActive" }) tables_g[t] = new Dictionary<string, Dictionary<string, object>>();
         }
 
         // Rows as the table build writes them: every column the accessor reads by a row's hash (empty), then the given values.

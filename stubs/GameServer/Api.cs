@@ -152,7 +152,7 @@ namespace GameServer
                     status = 500;
                     return null;
                 default:
-                    if ((result = Pages.Answer(path)) != null) break;
+                    if ((result = Pages.Answer(path, param, server_)) != null) break;
                     if ((result = Battle.Answer(path, param, server_.Party)) != null) break;
                     if (path.StartsWith("api/v2/payment/") || path == "api/v2/beta/can_purchase" || path == "api/v2/beta/inappbilling_request")
                     {
@@ -189,11 +189,16 @@ namespace GameServer
             d["titles"] = new List<object> { Server.StarterTitleId };
             // The account's characters are its party's units, with their weapons and equipment.
             List<Dictionary<string, object>> party;
-            lock (server_.Party) party = server_.Party.OrderBy(m => (long)m["slot"]).ToList();
+            Dictionary<string, string> firsts;
+            lock (server_.Party)
+            {
+                party = server_.Party.OrderBy(m => (long)m["slot"]).ToList();
+                firsts = new Dictionary<string, string>(server_.PartyFirst);
+            }
             d["units"] = party.Select(m => m["unit"]).ToList();
             d["weapons"] = party.SelectMany(m => (List<object>)m["weapons"]).ToList();
             d["equipments"] = party.SelectMany(m => (List<object>)m["equipments"]).ToList();
-            d["parties"] = Pages.Parties(party);
+            d["parties"] = Pages.Parties(party, firsts);
             return d;
         }
 

@@ -1,6 +1,6 @@
 // Stand-in for the game server's page endpoints: what the home page and each section page ask for when they open,
 // answered as for a fresh account (no banners, badges, unread scenarios, festa, gachas on offer, analyze orders, inbox,
-// friends or invitations).
+// friends or invitations); the account's parties and their edits.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -12,10 +12,13 @@ namespace GameServer
         /// <summary>
         /// The result for a page's path, or null when the path is not a page's.
         /// </summary>
-        public static Dictionary<string, object> Answer(string path)
+        public static Dictionary<string, object> Answer(string path, Dictionary<string, object> param, Server server)
         {
             switch (path)
             {
+                case "api/v2/party/modify":
+                    modify(param, server);
+                    return Api.map();
                 case "api/v2/home/top":
                     return Api.map("badges", list(), "banners", list(), "event_rewards", list(), "has_rejoinable_lobby", false,
                         "last_login_at", DateTimeOffset.UtcNow.ToUnixTimeSeconds(), "login_count_today", 1L, "support_reward", null,
@@ -45,11 +48,31 @@ namespace GameServer
             }
         }
 
+        // A party edit (its slots a list or a map by slot of unit ids, "none" for an empty one): the held units named in the
+        // normal party take their slots; the favourite or rental party 0 keeps its first unit's id.
+        static void modify(Dictionary<string, object> param, Server server)
+        {
+            var slots = param["slots"] as Dictionary<string, object>;
+            var ids = (slots != null ? slots.Select(kv => (int.Parse(kv.Key), kv.Value)) : ((List<object>)param["slots"]).Select((v, i) => (i, v)))
+                .ToDictionary(p => p.Item1, p => (string)((Dictionary<string, object>)p.Item2)["unit_id"]);
+            var type = (string)param["party_type"];
+            lock (server.Party)
+            {
+                if (type != "normal")
+                {
+                    server.PartyFirst[type] = ids[0];
+                    return;
+                }
+                foreach (var m in server.Party)
+                    foreach (var id in ids.Where(id => id.Value == (string)((Dictionary<string, object>)m["unit"])["unit_id"])) m["slot"] = (long)id.Key;
+            }
+        }
+
         /// <summary>
         /// The account's parties as user/get_property sends them (party type → its parties): normal party 0 is the held party
-        /// (each slot's unit), the favourite and rental party 0 its first unit.
+        /// (each slot's unit), the favourite and rental party 0 the unit last put there, else the party's first unit.
         /// </summary>
-        public static Dictionary<string, object> Parties(List<Dictionary<string, object>> party)
+        public static Dictionary<string, object> Parties(List<Dictionary<string, object>> party, Dictionary<string, string> firsts)
         {
             var slots = new List<object>();
             foreach (var m in party)
@@ -57,9 +80,9 @@ namespace GameServer
                 while (slots.Count <= (long)m["slot"]) slots.Add(Api.map("unit_id", "none"));
                 slots[(int)(long)m["slot"]] = Api.map("unit_id", ((Dictionary<string, object>)m["unit"])["unit_id"]);
             }
-            var first = new List<object>(slots.Take(Math.Min(1, slots.Count)));
+            Func<string, List<object>> first = type => firsts.ContainsKey(type) ? new List<object> { Api.map("unit_id", firsts[type]) } : new List<object>(slots.Take(1));
             Func<string, List<object>, object> one = (type, s) => new List<object> { Api.map("party_type", type, "party_number", 0L, "slots", s) };
-            return Api.map("normal", one("normal", slots), "favorite", one("favorite", first), "rental", one("rental", first));
+            return Api.map("normal", one("normal", slots), "favorite", one("favorite", first("favorite")), "rental", one("rental", first("rental")));
         }
 
         static List<object> list()

@@ -34,6 +34,9 @@ namespace GameServer
         /// characters; account create gives the starter (the tutorial's first battle takes party 0 before any gacha), tests give units.</summary>
         public List<Dictionary<string, object>> Party { get; } = new List<Dictionary<string, object>>();
 
+        /// <summary>The unit the account last put in its favourite or rental party 0 (party/modify), by party type; unset, the party's first.</summary>
+        public Dictionary<string, string> PartyFirst { get; } = new Dictionary<string, string>();
+
         /// <summary>The character a new account starts with, in slot 0, with its two weapons and two pieces of equipment (Tables.Account.cs holds their rows).</summary>
         public static Dictionary<string, object> Starter()
         {

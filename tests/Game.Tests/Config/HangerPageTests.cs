@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -33,6 +34,69 @@ namespace Game.Tests.PConfig
                 Assert.True(Startup.LoginHostTests.pump(() => (hanger = Object.FindObjectOfType<global::Pages.Frame.Hanger.MainPage>()) != null));
                 Assert.Equal(starter, get<global::UserData.Chara>(hanger, "chara_").Id);
                 Assert.Null(Object.FindObjectOfType<global::Pages.Frame.PartyTopPage>());
+            });
+        }
+
+        static global::Pages.Frame.Hanger.MainPage openHanger(uint charaId)
+        {
+            global::Pages.FramePageController.transHangerPage(charaId);
+            global::Pages.Frame.Hanger.MainPage hanger = null;
+            Assert.True(Startup.LoginHostTests.pump(() => (hanger = Object.FindObjectOfType<global::Pages.Frame.Hanger.MainPage>()) != null && get<bool>(hanger, "isInitialized_")));
+            return hanger;
+        }
+
+        static void back(global::Pages.Frame.Hanger.MainPage hanger)
+        {
+            get<global::UI.UIButtonEx>(get<global::Pages.Frame.Hanger.UIRoot>(hanger, "uiRoot_"), "backBtn_").onClick.Invoke();
+        }
+
+        // At the tutorial's gear step the hanger takes the character's gear off for the player to put on, and back is refused.
+        [Fact]
+        public void AtTheTutorialsGearStepTheGearIsOffAndBackIsRefused()
+        {
+            Startup.LoginHostTests.withServer(server =>
+            {
+                server.Party.Add(GameServer.Server.Starter());
+                Host.ConfigPrefab.Provide();
+                FramePageTests.openHome(server);
+                Dictionary<string, object> step(string id, long index) => new Dictionary<string, object> { { "id", id }, { "stepIndex", index }, { "next", 0L }, { "sectionId", 0L } };
+                Tables.TableTests.writeTable("tutorial_progress", new Dictionary<string, Dictionary<string, object>> {
+                    { "main_armaChg", step("main_armaChg", 5) }, { "frontier_end", step("frontier_end", 1) } });
+                Tables.GameTableStartupTests.drop<Tutorial_ProgressTableAccessor>();
+                UserStatus.Instance.tutorialData.reset(new global::WebApi.Decoder.CommonTutorialProgressType(new Dictionary<string, object> {
+                    { "main_id", "main_armaChg" }, { "main_step", 0L }, { "frontier_id", "frontier_end" }, { "frontier_step", 0L }, { "flags", new List<object>() } }));
+                try
+                {
+                    var hanger = openHanger(StrId.cnv(GameServer.Server.StarterId));
+                    var chara = get<global::UserData.Chara>(hanger, "chara_");
+                    Assert.Null(chara.WepShort);
+                    Assert.Null(chara.LegEquip);
+                    back(hanger);
+                    for (int i = 0; i < 60; i++) EngineLoop.Frame();
+                    Assert.True(hanger != null);
+                    Assert.Null(Object.FindObjectOfType<global::Pages.Frame.PartyTopPage>());
+                    Assert.Null(Object.FindObjectOfType<global::Pages.Frame.HomeTopPage>());
+                }
+                finally
+                {
+                    Tables.GameTableStartupTests.drop<Tutorial_ProgressTableAccessor>();
+                }
+            });
+        }
+
+        // Opened with no character named, the hanger shows the first of the favourite party the server sent; back goes home.
+        [Fact]
+        public void WithNoCharacterTheHangerShowsTheFavouritePartysFirstAndGoesBackHome()
+        {
+            Startup.LoginHostTests.withServer(server =>
+            {
+                server.Party.Add(GameServer.Server.Starter());
+                Host.ConfigPrefab.Provide();
+                FramePageTests.openHome(server);
+                var hanger = openHanger(0);
+                Assert.Equal(StrId.cnv(GameServer.Server.StarterId), get<global::UserData.Chara>(hanger, "chara_").Id);
+                back(hanger);
+                Assert.True(Startup.LoginHostTests.pump(() => Object.FindObjectOfType<global::Pages.Frame.HomeTop.MainPage>() != null));
             });
         }
     }

@@ -19,9 +19,7 @@ namespace Game.Tests.PConfig
         {
             Startup.LoginHostTests.withServer(server =>
             {
-                server.Party.Add(GameServer.Server.Starter());
-                Host.ConfigPrefab.Provide();
-                FramePageTests.openHome(server);
+                home(server);
                 var party = Object.FindObjectsOfType<Menu.Button>().Single(b => b.name == "btn_party");
                 get<global::UI.UIButtonEx>(party, "button_").onClick.Invoke();
 
@@ -35,6 +33,14 @@ namespace Game.Tests.PConfig
                 Assert.Equal(starter, get<global::UserData.Chara>(hanger, "chara_").Id);
                 Assert.Null(Object.FindObjectOfType<global::Pages.Frame.PartyTopPage>());
             });
+        }
+
+        // The home page of an account holding the starter, with the host's prefab data for the hanger.
+        static void home(GameServer.Server server)
+        {
+            server.Party.Add(GameServer.Server.Starter());
+            Host.ConfigPrefab.Provide();
+            FramePageTests.openHome(server);
         }
 
         static global::Pages.Frame.Hanger.MainPage openHanger(uint charaId)
@@ -56,9 +62,7 @@ namespace Game.Tests.PConfig
         {
             Startup.LoginHostTests.withServer(server =>
             {
-                server.Party.Add(GameServer.Server.Starter());
-                Host.ConfigPrefab.Provide();
-                FramePageTests.openHome(server);
+                home(server);
                 Dictionary<string, object> step(string id, long index) => new Dictionary<string, object> { { "id", id }, { "stepIndex", index }, { "next", 0L }, { "sectionId", 0L } };
                 Tables.TableTests.writeTable("tutorial_progress", new Dictionary<string, Dictionary<string, object>> {
                     { "main_armaChg", step("main_armaChg", 5) }, { "frontier_end", step("frontier_end", 1) } });
@@ -90,9 +94,7 @@ namespace Game.Tests.PConfig
         {
             Startup.LoginHostTests.withServer(server =>
             {
-                server.Party.Add(GameServer.Server.Starter());
-                Host.ConfigPrefab.Provide();
-                FramePageTests.openHome(server);
+                home(server);
                 var hanger = openHanger(0);
                 Assert.Equal(StrId.cnv(GameServer.Server.StarterId), get<global::UserData.Chara>(hanger, "chara_").Id);
                 back(hanger);

@@ -1,7 +1,7 @@
-using System.Reflection;
 using BattleUI;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.Common.Wiring;
 
 namespace Game.Tests.Battle
 {
@@ -11,9 +11,6 @@ namespace Game.Tests.Battle
     public class ResistIconTests
     {
         public ResistIconTests() { EngineLoop.Reset(); }
-
-        static void set(object target, string field, object value) =>
-            target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
 
         static Sprite sprite() => Sprite.Create(null, new Rect(0, 0, 1, 1), Vector2.zero);
 

@@ -17,7 +17,9 @@ namespace Game.Tests.Common
 
         internal static T get<T>(object o, string field)
         {
-            return (T)o.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+            FieldInfo f = null;
+            for (var t = o.GetType(); f == null && t != null; t = t.BaseType) f = t.GetField(field, BindingFlags.NonPublic | BindingFlags.Instance);
+            return (T)f.GetValue(o);
         }
 
         // A list as a page holds it (300 x 450, with the pointer checker scroll holders read), wired while inactive.

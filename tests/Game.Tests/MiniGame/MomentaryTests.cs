@@ -12,6 +12,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using UniRx;
 using Xunit;
+using static Game.Tests.Common.Wiring;
 using Momentary = Scenario.MiniGame.TapAction.Momentary;
 
 namespace Game.Tests.MiniGame
@@ -45,20 +46,6 @@ namespace Game.Tests.MiniGame
             }
         }
 
-        static object Get(object o, string field)
-        {
-            FieldInfo f = null;
-            for (var t = o.GetType(); f == null && t != null; t = t.BaseType) f = t.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic);
-            return f.GetValue(o);
-        }
-
-        static void Set(object o, string field, object value)
-        {
-            FieldInfo f = null;
-            for (var t = o.GetType(); f == null && t != null; t = t.BaseType) f = t.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic);
-            f.SetValue(o, value);
-        }
-
         static GameObject Ui(string name, GameObject parent)
         {
             var go = new GameObject(name, typeof(RectTransform));
@@ -73,14 +60,14 @@ namespace Game.Tests.MiniGame
             lib.SetActive(false);   // the prefab itself stays out of the scene
             var root = Ui("MiniGameMomentary", lib);
             var body = root.AddComponent<Momentary.Body>();
-            Set(body, "flag_", Ui("flag", root));
-            Set(body, "fakeList_", new[] { Ui("fake0", root), Ui("fake1", root) });
+            set(body, "flag_", Ui("flag", root));
+            set(body, "fakeList_", new[] { Ui("fake0", root), Ui("fake1", root) });
             var timer = Ui("timer", root).AddComponent<global::UI.NumericText.Root>();
-            Set(timer, "text_", timer.gameObject.AddComponent<Text>());
-            Set(body, "timer_", timer);
+            set(timer, "text_", timer.gameObject.AddComponent<Text>());
+            set(body, "timer_", timer);
             var btn = Ui("btn", root);   // the tap area over the whole game
             btn.AddComponent<Image>();
-            Set(body, "btn_", btn.AddComponent<UIButtonEx>());
+            set(body, "btn_", btn.AddComponent<UIButtonEx>());
             AssetBundle.Provide("MiniGameMomentary", root);
         }
 
@@ -139,8 +126,8 @@ namespace Game.Tests.MiniGame
             s.kite = new AliceKitePlayer { LoadingMode = KitePlayer.ScriptLoadingMode.LocalDebug };
             var setup = s.kite.setup("mg", new Finder { Dir = dir_ }, null);
             while (setup.MoveNext()) { }
-            var wrapper = Get(s.player, "kitePlayer_");
-            Set(wrapper, "player_", s.kite);
+            var wrapper = get<object>(s.player, "kitePlayer_");
+            set(wrapper, "player_", s.kite);
             var binder = new FunctionBinder();
             typeof(global::Scenario.ScenarioPlayer).GetMethod("bind", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(s.player, new object[] { binder });
             s.player.addBindFunction("ScenarioPlayer", binder);
@@ -171,14 +158,14 @@ namespace Game.Tests.MiniGame
             Assert.NotNull(game);   // the prefab's copy, under the node the script named
             Assert.True(Step(s));
             Assert.True(Step(s));
-            Assert.True(((GameObject)Get(game, "flag_")).activeSelf);   // the flag is up from the start
+            Assert.True(((GameObject)get<object>(game, "flag_")).activeSelf);   // the flag is up from the start
             Assert.Empty(marks_);   // play holds the script until the round ends
             Tap();
             while (Step(s) && frames++ < 40) { }
             Assert.False(s.kite.isError(), s.kite.ErrorMessage);
             Assert.Equal(Win, marks_[0]);
             Assert.True(marks_[1] >= 0 && marks_[1] < 60000);
-            Assert.False(((UIButtonEx)Get(game, "btn_")).gameObject.activeSelf);   // no input once the round is over
+            Assert.False(((UIButtonEx)get<object>(game, "btn_")).gameObject.activeSelf);   // no input once the round is over
             EngineLoop.Frame();
             Assert.Null(Game(s));   // deleteMiniGame took the game away
         }

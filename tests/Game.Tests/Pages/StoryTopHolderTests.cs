@@ -1,10 +1,10 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using Pages.Frame.QuestTop.SubPages.StoryTop.Holder;
 using UnityEngine;
 using WebApi.Decoder;
 using Xunit;
+using static Game.Tests.Common.Wiring;
 
 namespace Game.Tests.Pages
 {
@@ -15,40 +15,23 @@ namespace Game.Tests.Pages
     {
         public StoryTopHolderTests() { EngineLoop.Reset(); }
 
-        static void Set(object o, string field, object value)
-        {
-            o.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(o, value);
-        }
-
-        static T Get<T>(object o, string field)
-        {
-            return (T)o.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
-        }
-
-        static T Child<T>(Component parent, string name) where T : Component
-        {
-            var go = new GameObject(name, typeof(RectTransform));
-            go.transform.SetParent(parent.transform, false);
-            return go.GetComponent<T>() ?? go.AddComponent<T>();
-        }
-
         static ScrollHolder MakeHolder()
         {
             var prefab = new GameObject("part", typeof(RectTransform)).AddComponent<Elem>();
             prefab.rectTransform.sizeDelta = new Vector2(200f, 100f);
-            Set(prefab, "title_", Child<global::UI.UITextEx>(prefab, "title"));
-            Set(prefab, "ttlIndexLbl_", Child<global::UI.UITextEx>(prefab, "index"));
-            Set(prefab, "desc_", Child<global::UI.UITextEx>(prefab, "desc"));
-            Set(prefab, "playStatusRoot_", Enumerable.Range(0, 5).Select(i => Child<RectTransform>(prefab, "status" + i).gameObject).ToArray());
-            Set(prefab, "animRoot_", Child<RectTransform>(prefab, "anim"));
-            Set(prefab, "canvasGroup_", prefab.gameObject.AddComponent<CanvasGroup>());
+            set(prefab, "title_", child<global::UI.UITextEx>(prefab, "title"));
+            set(prefab, "ttlIndexLbl_", child<global::UI.UITextEx>(prefab, "index"));
+            set(prefab, "desc_", child<global::UI.UITextEx>(prefab, "desc"));
+            set(prefab, "playStatusRoot_", Enumerable.Range(0, 5).Select(i => child<RectTransform>(prefab, "status" + i).gameObject).ToArray());
+            set(prefab, "animRoot_", child<RectTransform>(prefab, "anim"));
+            set(prefab, "canvasGroup_", prefab.gameObject.AddComponent<CanvasGroup>());
 
             var go = new GameObject("holder", typeof(RectTransform));
             go.SetActive(false);
             ((RectTransform)go.transform).sizeDelta = new Vector2(200f, 100f);
             go.AddComponent<global::UI.UIGraphicPointerInsideChecker>();
             var holder = go.AddComponent<ScrollHolder>();
-            Set(holder, "elemPrefab_", prefab);
+            set(holder, "elemPrefab_", prefab);
             go.SetActive(true);
             return holder;
         }
@@ -58,7 +41,7 @@ namespace Game.Tests.Pages
             return new CommonQuestPartInfoType(new Dictionary<string, object> { { "part_id", id }, { "status", status } });
         }
 
-        static ElemInfo InfoOf(Elem e) { return Get<ElemInfo>(e, "elemInfo_"); }
+        static ElemInfo InfoOf(Elem e) { return get<ElemInfo>(e, "elemInfo_"); }
 
         // Freed elements stay in the pool, parked far off-screen.
         static Elem Shown(ScrollHolder holder, uint id)
@@ -92,19 +75,19 @@ namespace Game.Tests.Pages
                 EngineLoop.Frame();
 
                 var first = Shown(holder, StrId.cnv("part_01"));
-                Assert.Equal("The first part", Get<global::UI.UITextEx>(first, "title_").text);
-                Assert.Equal("01", Get<global::UI.UITextEx>(first, "ttlIndexLbl_").text);
-                Assert.Equal("Where it begins", Get<global::UI.UITextEx>(first, "desc_").text);
+                Assert.Equal("The first part", get<global::UI.UITextEx>(first, "title_").text);
+                Assert.Equal("01", get<global::UI.UITextEx>(first, "ttlIndexLbl_").text);
+                Assert.Equal("Where it begins", get<global::UI.UITextEx>(first, "desc_").text);
                 // Status 2 is Clear: only its object is on.
-                Assert.Equal(new[] { false, false, true, false, false }, Get<GameObject[]>(first, "playStatusRoot_").Select(g => g.activeSelf).ToArray());
+                Assert.Equal(new[] { false, false, true, false, false }, get<GameObject[]>(first, "playStatusRoot_").Select(g => g.activeSelf).ToArray());
                 Assert.Equal("bnr_part_01", InfoOf(first).SpriteName);
 
                 holder.snapNext();
                 Assert.True(EngineLoop.RunUntil(() => holder.CurrentPageInfo.id == StrId.cnv("part_02"), 60));
                 var second = Shown(holder, StrId.cnv("part_02"));
                 Assert.Equal(ElemInfo.Kind.Event, InfoOf(second).kind);
-                Assert.Equal("02", Get<global::UI.UITextEx>(second, "ttlIndexLbl_").text);
-                Assert.True(Get<GameObject[]>(second, "playStatusRoot_")[0].activeSelf);
+                Assert.Equal("02", get<global::UI.UITextEx>(second, "ttlIndexLbl_").text);
+                Assert.True(get<GameObject[]>(second, "playStatusRoot_")[0].activeSelf);
             }
             finally
             {

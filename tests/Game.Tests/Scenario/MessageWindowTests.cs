@@ -1,10 +1,10 @@
 using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 using Scenario;
 using UI;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.Common.Wiring;
 
 namespace Game.Tests.Scenario
 {
@@ -14,14 +14,6 @@ namespace Game.Tests.Scenario
     public class MessageWindowTests
     {
         public MessageWindowTests() { EngineLoop.Reset(); }
-
-        static void set(object o, string name, object value)
-        {
-            var t = o.GetType();
-            FieldInfo f = null;
-            for (; f == null && t != null; t = t.BaseType) f = t.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance);
-            f.SetValue(o, value);
-        }
 
         static T child<T>(GameObject parent, string name) where T : Component
         {

@@ -1,8 +1,7 @@
-// The host's prefab data for the hanger beyond a blank placeholder: its stage's avatar with the two motions it falls back
-// to (Avatar.createModelCore reads one a weapon kind), and the party top's page element (a party) with its three
-// members' suggest buttons (Elem.firstInitialize wires one a member) and a member's attribute colours, through which a
-// member opens the hanger. The hanger
-// tests provide it the same way.
+// The host's prefab data for the hanger and the config menu beyond a blank placeholder: the hanger stage's avatar with the
+// two motions it falls back to (Avatar.createModelCore reads one a weapon kind); the party top's page element (a party)
+// with its three members' suggest buttons (Elem.firstInitialize wires one a member) and a member's attribute colours,
+// through which a member opens the hanger; the config menu's character window. The hanger tests provide it the same way.
 using UnityEngine;
 using Hanger = Pages.Frame.Hanger;
 using PartyTop = Pages.Frame.PartyTop;
@@ -20,6 +19,10 @@ namespace Host
             HomePrefab.set(stage, "avatar_", avatar);
             HomePrefab.set(prefab.GetComponent<Hanger.MainPage>(), "stagePrefab_", stage);
             AssetBundle.Provide(Hanger.MainPage.PrefabName, prefab);
+            // The window the config menu's header opens to change the character: a bundle the app holds (blank), its body laid
+            // out on the canvas.
+            System.IO.File.WriteAllBytes(System.IO.Path.Combine(Application.streamingAssetsPath, "SelectFullWindow.unity3d"), new byte[0]);
+            AssetBundle.Provide("SelectFullWindow", ((RectTransform)Resources.Load("pages/SelectFullWindow", typeof(RectTransform))).gameObject);
 
             // The party top's editor (HomePrefab gives its module), down to the party element.
             var top = (GameObject)Resources.Load("pages/PartySubPageTop", typeof(GameObject));

@@ -1,5 +1,6 @@
-// Stand-in for the asset host's master data, as far as the account's characters read it: the rows of the starter
-// character (Server.Starter), its weapons, equipment and costume, each row with every column its generated accessor reads.
+// Stand-in for the asset host's master data, as far as the account reads it: the rows of the starter character
+// (Server.Starter), its weapons, equipment, costume and title, the hanger's motions and the captain's default birthday,
+// each row with every column its generated accessor reads.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -32,9 +33,9 @@ namespace GameServer
                 ("hanger_long", new object[] { "mode", 1L, "name", "hanger_long" }));
             // The config menu's header: the captain's birthday before the player gives one (a guess: the tree names no date).
             rows<MsgPackTable.DefinesTableAccessorBase>("defines", ("cfgDefaultBirthday", new object[] { "value", "2020/01/01" }));
-            // The armament series (a piece's and a character's) and exchange limits the characters look up, the avatar's attachments and active skills: none.
             // The title a new account wears (the config menu's header shows its image).
             rows<MsgPackTable.Title_BaseTableAccessorBase>("title_base", (Server.StarterTitleId, new object[] { "image", Server.StarterTitleId + ".unity3d" }));
+            // The armament series (a piece's and a character's) and exchange limits the characters look up, the avatar's attachments and active skills: none.
             foreach (var t in new[] { "armament_series", "armament_exchange_limit", "avatarattachment", "skillActive" }) tables_g[t] = new Dictionary<string, Dictionary<string, object>>();
         }
 

@@ -240,10 +240,10 @@ namespace BattleUI
 					// works only when they match.
 					this.add( loadType, tex );
 					obs.OnNext(Unit.Default);
+					obs.OnCompleted();
 				} );
 
-				// Returns no disposable and never calls OnCompleted; the observable only emits
-				// once per load.
+				// Returns no disposable; the observable emits once per load.
 				return null;
 				});
 		}

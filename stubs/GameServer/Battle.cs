@@ -1,5 +1,7 @@
 // Stand-in for the game server's quest battle endpoints: a solo stage starts with a new game id and the user's party
-// (the units the server holds for the account) and no drops planned.
+// (the units the server holds for the account) and no drops planned; it ends with nothing gained, so the account after
+// it is the account before it.
+using System;
 using System.Collections.Generic;
 
 namespace GameServer
@@ -9,7 +11,7 @@ namespace GameServer
         /// <summary>
         /// The result for a battle's path, or null when the path is not a battle's.
         /// </summary>
-        public static Dictionary<string, object> Answer(string path, Dictionary<string, object> param, List<Dictionary<string, object>> party)
+        public static Dictionary<string, object> Answer(string path, Dictionary<string, object> param, List<Dictionary<string, object>> party, Func<Dictionary<string, object>> property)
         {
             switch (path)
             {
@@ -17,6 +19,20 @@ namespace GameServer
                     return Api.map("status", 0L, "detail", Api.map("game_id", System.Guid.NewGuid().ToString("N"), "quest_type", param["quest_type"],
                         "section_id", param["section_id"], "level", param["level"], "party_number", param["party_number"], "support_type", 2L,
                         "party", party.ConvertAll(u => (object)u), "drop_plan", new List<object>(), "modified_sections", new List<object>()));
+                case "api/v2/singlequest/end_stage":
+                    // No drops were planned and no rewards are held: the rewards are nothing and the inventory gains nothing.
+                    var p = property();
+                    var account = Api.map("profile", p["profile"], "resource", p["resource"], "max_resource", p["max_resource"], "capacities", p["capacities"],
+                        "actresses", p["actresses"], "units", party.ConvertAll(u => u["unit"]));
+                    var inventory = Api.map();
+                    foreach (var list in new[] { "achievements", "actresses", "equipments", "expiration_items", "items", "memocas", "offerboards", "units",
+                        "user_festas", "weapons", "accessories", "costumes" })
+                        inventory[list] = new List<object>();
+                    return Api.map("detail", Api.map("before", account, "after", account, "inventory", inventory,
+                        "basic_rewards", Api.map("user_exp", 0L, "user_multi_exp", 0L, "unit_exp", 0L, "gold", 0L, "energy", 0L, "converted_energy", 0L, "actress_point", 0L),
+                        "treasures", new List<object>(), "clear_rewards", new List<object>(), "complete_rewards", new List<object>(),
+                        "actress_point_reward_ids", new List<object>(), "actress_point_rewards", new List<object>(), "stage_missions", new List<object>(), "modified_sections", new List<object>(),
+                        "follow_forecast", 0L));
                 default:
                     return null;
             }

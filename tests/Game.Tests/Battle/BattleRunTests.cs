@@ -15,7 +15,8 @@ namespace Game.Tests.Battle
     // over the account's party (one unit with its weapons and equipment, which the test gives the server); Battle makes the
     // unit from it through the master tables and UnitManager puts its body (the PlayerBase prefab) among its units, its
     // avatar built from the parts' bundles (blank, from the asset host stand-in); ProgressManager brings up the battle UI
-    // and loads the stage and its first area, whose script sets the area's time limit and starts the wave battle. (The
+    // and loads the stage and its first area, whose script sets the area's time limit and starts the wave battle; the time
+    // limit clears the area, the battle ends on the server (end_stage) and the game opens the stage result page. (The
     // area's script loads as a local build loads it: from its bundle it comes with a ciphered message table whose key is
     // not in this tree.)
     [Collection("EngineLoop")]
@@ -135,14 +136,14 @@ namespace Game.Tests.Battle
         }
 
         [Fact]
-        public void ABattleFromTheBriefingMakesThePartysUnitAndStartsTheWaveBattle()
+        public void ABattleFromTheBriefingRunsWithThePartysUnitToTheStageResultPage()
         {
             // The game scene at its home page.
             var game = typeof(Foreground).Assembly.GetType("Game");
             var roots = new[] { FramePageTests.prefab(typeof(GameInitializer)), FramePageTests.prefab(typeof(Foreground)), uiPrefab(game), FramePageTests.prefab(typeof(global::Common.AegisHeader.Root)), FramePageTests.prefab(typeof(Synchronizer2)) };
             SceneManager.RegisterScene("game", () => { foreach (var p in roots) Object.Instantiate(p).name = p.name; });
             SceneManager.LoadScene("game");
-            Assert.True(CallerTests.pump(() => Object.FindObjectOfType<global::Pages.PageRoot>() != null));
+            Assert.True(CallerTests.pump(() => Object.FindObjectOfType<global::Pages.Frame.HomeTopPage>() != null));
 
             // The stage: one area on its map, with its script and wave; the battle's score rules and its first radars.
             var one = new List<object> { 0L };
@@ -221,6 +222,13 @@ namespace Game.Tests.Battle
             // With its unit set up, the battle brings up its UI and starts the area's wave battle.
             Assert.True(CallerTests.pump(() => battle.WaveMan.IsRunningWave));
             Assert.Same(unit, UnitManager.Instance.getCurrentPlayer());
+            // The area's 1 s time limit clears it: the battle ends won, tells the server (end_stage, whose answer the result keeps),
+            // and Game opens the stage result page with its single-battle result.
+            Assert.True(CallerTests.pump(() => Object.FindObjectOfType<global::Pages.Frame.StageResult.SubPages.Single.Main>() != null));
+            Assert.Contains("api/v2/singlequest/end_stage", server_.Calls);
+            Assert.True(UserStatus.Instance.btlResult.isCleared);
+            Assert.NotNull(UserStatus.Instance.btlResult.endBattle);
+            Assert.NotNull(Object.FindObjectOfType<global::Pages.Frame.StageResultPage>());
         }
     }
 }

@@ -113,10 +113,10 @@ namespace Game.Tests.Battle
             foreach (var t in new[] { typeof(UnitManager), typeof(ProgressManager), typeof(AreaManager), typeof(WaveManager), typeof(CutDemoManager),
                 typeof(CollisionManager), typeof(BulletManager), typeof(EffectManager), typeof(BulletRadarManager), typeof(BattleCameraSwitcher) })
                 battle.GetComponent(t);
-            var camera = new GameObject("camera");
+            var camera = FramePageTests.prefab(typeof(BattleCameraCtrl));
             camera.transform.SetParent(battle.transform);
             camera.AddComponent<Camera>();
-            Common.Wiring.set(battle.GetComponent<BattleCameraSwitcher>(), "battleCamera_", camera.AddComponent<BattleCameraCtrl>());
+            Common.Wiring.set(battle.GetComponent<BattleCameraSwitcher>(), "battleCamera_", camera.GetComponent<BattleCameraCtrl>());
             foreach (var f in new[] { "progressManager_", "unitManager_", "bulletManager_", "collisionManager_" })
                 Common.Wiring.set(battle.GetComponent<global::Battle>(), f, battle.GetComponent(typeof(global::Battle).GetField(f, BindingFlags.NonPublic | BindingFlags.Instance).FieldType));
             Common.Wiring.set(battle.GetComponent<ProgressManager>(), "areaManager_", battle.GetComponent<AreaManager>());

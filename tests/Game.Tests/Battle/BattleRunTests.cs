@@ -186,6 +186,8 @@ namespace Game.Tests.Battle
             table<MsgPackTable.CombopatternTableAccessorBase>("combopattern", "combo_test_0", "commandMax", 1L);
             table<MsgPackTable.Costume_BaseTableAccessorBase>("costume_base", "cos_1_b_001");
             table<MsgPackTable.AvatarpartsTableAccessorBase>("avatarparts", ("cos_1_b_001", new object[] { "modelName", "cos_1_b_001" }), ("eq_arm", new object[] { "modelName", "arm_2" }), ("eq_leg", new object[] { "modelName", "leg_3" }));
+            table<MsgPackTable.AvatarattachmentTableAccessorBase>("avatarattachment", "sp_test", "categoryType", "spSkill", "modelName", "sp_test");
+            reads<AvatarattachmentTableAccessor>();
             reads<SkillactiveTableAccessor>();
             reads<Costume_BaseTableAccessor>();
             reads<AvatarpartsTableAccessor>();

@@ -331,6 +331,9 @@ namespace Common.Avatar
             }
 
             AvatarProvider.setup(avatarPartsSet_, attachPartsSet_, animMng_, setting);
+            foreach (var attach in attaches) {
+                if (attach.Category == "spSkill") AvatarProvider.setupSp(attach);
+            }
 
             if (shadow != null) {
                 shadowObj_ = UnityEngine.Object.Instantiate(shadow);

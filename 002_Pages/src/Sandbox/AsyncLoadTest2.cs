@@ -9,15 +9,12 @@ using System.Collections;
 
 
 
-using Asset = IO.ResourcesExtension.Asset;
-using Linerplate;
 using UniRx;
 using Container;
 using IO;
 
 
 
-using Debug = Diagnostics.Debug;
 namespace Sandbox
 {
     using UnityObject = UnityEngine.Object;

@@ -7,15 +7,12 @@ using UnityEngine.UI;
 
 
 
-using Asset = IO.ResourcesExtension.Asset;
-using Linerplate;
 using UniRx;
 using Container;
 using IO;
 
 
 
-using Debug = Diagnostics.Debug;
 namespace Sandbox
 {
     using UnityObject = UnityEngine.Object;

@@ -2,8 +2,6 @@ using UnityEngine;
 using System;
 
 
-using Asset = IO.ResourcesExtension.Asset;
-using Debug = Diagnostics.Debug;
 namespace Sandbox
 {
     using UnityObject = UnityEngine.Object;

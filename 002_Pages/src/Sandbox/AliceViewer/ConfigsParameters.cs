@@ -1,5 +1,4 @@
 using UnityEngine;
-using CollectionUtility;
 using System.Collections.Generic;
 using Fx;
 using WebApi;

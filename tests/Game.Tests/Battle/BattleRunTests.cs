@@ -20,9 +20,9 @@ namespace Game.Tests.Battle
     [Collection("EngineLoop")]
     public class BattleRunTests : Common.TablesTest
     {
-        readonly GameServer.Server server_;
+        internal readonly GameServer.Server server_;
         readonly List<string> installed_ = new List<string>();
-        readonly string root_ = Path.Combine(Path.GetTempPath(), "battle-" + System.Guid.NewGuid().ToString("N"));
+        internal readonly string root_ = Path.Combine(Path.GetTempPath(), "battle-" + System.Guid.NewGuid().ToString("N"));
         readonly string oldDataDir_ = System.Environment.GetEnvironmentVariable("UNITY_DATA_DIR");
         readonly Configs.LoadTarget scriptTarget_;
 
@@ -64,7 +64,7 @@ namespace Game.Tests.Battle
         }
 
         // A blank prefab carrying the type, as a UI object.
-        static GameObject uiPrefab(System.Type type)
+        internal static GameObject uiPrefab(System.Type type)
         {
             var p = ((RectTransform)Resources.Load("scenes/" + type.FullName, typeof(RectTransform))).gameObject;
             p.GetComponent(type);
@@ -73,7 +73,7 @@ namespace Game.Tests.Battle
 
         // A table of one row as the table build writes it (TableTests.writeTable): every column the generated accessor reads
         // (empty), then the given values; array columns also under their name, which some getters read by.
-        void table<TAccessor>(string name, string id, params object[] kv)
+        internal void table<TAccessor>(string name, string id, params object[] kv)
         {
             var row = new Dictionary<string, object>();
             foreach (var m in typeof(TAccessor).GetMethods().Where(m => m.Name.StartsWith("get") && m.GetParameters().Select(p => p.ParameterType).SequenceEqual(new[] { typeof(uint) })))
@@ -96,7 +96,7 @@ namespace Game.Tests.Battle
         // The battle scene's prefab as the editor built it: the battle and its managers on one object, the camera under
         // it; and the battle UI's prefab with its skill buttons (special, first, second). The battle's other screens are UI
         // prefabs too.
-        static void battlePrefabs()
+        internal static void battlePrefabs()
         {
             var battle = FramePageTests.prefab(typeof(global::Battle));
             foreach (var t in new[] { typeof(UnitManager), typeof(ProgressManager), typeof(AreaManager), typeof(WaveManager), typeof(CutDemoManager),

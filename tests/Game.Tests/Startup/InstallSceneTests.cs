@@ -27,6 +27,8 @@ namespace Game.Tests.Startup
                 Assert.Equal(1f, IO.AssetInstaller2.Progress);
                 TableAccessor.Instance.unload("tutorial_progress.json");
                 Assert.NotNull(TableAccessor.Instance.getMap("tutorial_progress.json", false));
+                // The clean-up the scene change started runs to its end (left running, it would hold back the next one).
+                Assert.True(LoginHostTests.pump(() => !RegularGarbageCollector.IsRunning));
             });
         }
     }

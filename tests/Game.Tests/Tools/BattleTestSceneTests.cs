@@ -1,0 +1,75 @@
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+using Game.Tests.WebApi;
+using FramePageTests = Game.Tests.Pages.FramePageTests;
+using QuestType = global::Pages.Frame.QuestTop.QuestType;
+
+namespace Game.Tests.Tools
+{
+    // The battleTest scene, one of the scenes that GameInitializer names as loading the game's resources: the game scene's
+    // objects under that name (no scene file is in the tree; nothing in the program loads it), whose Game holds the debug
+    // start data. Nothing in this version reads that data at start or makes a DebugBattleStartSetting (the quest top's debug
+    // page that did is not in the tree): the test makes one from the scene's debug start data, marks it a debug battle, and
+    // starts it as the pages start a battle (Game.createBattle), against the battle's set-up of BattleRunTests.
+    [Collection("EngineLoop")]
+    public class BattleTestSceneTests : System.IDisposable
+    {
+        readonly Battle.BattleRunTests run_ = new Battle.BattleRunTests();
+
+        public void Dispose() { run_.Dispose(); }
+
+        [Fact]
+        public void ADebugBattleStartsAtTheDebugStartsAreaWithoutTheServer()
+        {
+            var game = typeof(Foreground).Assembly.GetType("Game");
+            global::Pages.PageBase.faderGetter_g = null;
+            var roots = new[] { FramePageTests.prefab(typeof(GameInitializer)), FramePageTests.prefab(typeof(Foreground)), Battle.BattleRunTests.uiPrefab(game), FramePageTests.prefab(typeof(global::Common.AegisHeader.Root)), FramePageTests.prefab(typeof(Synchronizer2)) };
+            SceneManager.RegisterScene("battleTest", () => { foreach (var p in roots) Object.Instantiate(p).name = p.name; });
+            SceneManager.LoadScene("battleTest");
+            Assert.True(CallerTests.pump(() => Object.FindObjectOfType<global::Pages.PageRoot>() != null));
+            Assert.NotNull(global::Pages.PageBase.faderGetter_g);      // set by GameInitializer for the scenes it loads resources for
+
+            // A stage of two areas, each with its own script (a time limit of 1 s in the first, 2 s in the second) and wave.
+            var two = new List<object> { 0L, 0L };
+            var origin = new List<object> { 0.0, 0.0, 0.0 };
+            run_.table<MsgPackTable.MapTableAccessorBase>("map", "map_test", "prefab", "map_test", "stageStartDemoPos", origin, "stageClearDemoPos", origin, "areaClearDemoPos", origin);
+            run_.table<MsgPackTable.Stage_Data_TableAccessorBase>("stage_data_story", "st_debug", "areaNum", 2L, "mode", two, "scriptFiles", new List<object> { "bt_test1", "bt_test2" },
+                "conditionArgNum1", two, "conditionArgNum2", two, "conditionArgStr1", new List<object> { "", "" }, "zakoLevel", two, "bossLevel", two, "zakoRound", two,
+                "bossRound", two, "map", new List<object> { (long)StrId.cnv("map_test"), (long)StrId.cnv("map_test") }, "wave", new List<object> { "wave_test", "wave_test" }, "weakAttr", two);
+            run_.table<MsgPackTable.DefinesTableAccessorBase>("defines", "battleScoreReasonFastBreak", "value", new List<object> { 0.5, 0.0, 2.0, 0.1 });
+            run_.table<MsgPackTable.BattledefinesTableAccessorBase>("battleDefines", "radarFirstPoolSize", "value", 1.0);
+            Singleton<DefinesTableAccessor>.clear();
+            Directory.CreateDirectory(Path.Combine(run_.root_, "scripts", "src", "bt"));
+            foreach (var area in new[] { 1, 2 })
+            {
+                string call(string id, string args = "") => "<call id=\"" + id + "\" prefix=\"bt_test" + area + "\">" + (args.Length > 0 ? "<value_list>" + args + "</value_list>" : "") + "</call>";
+                File.WriteAllText(Path.Combine(run_.root_, "scripts", "src", "bt", "bt_test" + area + ".xml"), "<root scriptSpecVersion=\"100\"><bt_test" + area + ">"
+                    + call("setAreaTimeLimit", "<boolean>true</boolean><number>" + area + "</number>") + call("startWaveBattle") + call("waitEndWaveBattle") + call("setClearArea") + call("setEndArea") + "</bt_test" + area + "></root>");
+            }
+            Battle.BattleRunTests.battlePrefabs();
+
+            // The debug start data as the scene sets it: the stage, and its second area to start at.
+            var instance = game.GetProperty("Instance").GetValue(null);
+            dynamic d = game.GetProperty("DStartData").GetValue(instance);
+            d.stageCode = "st_debug";
+            d.areaNo = 2;
+            QuestType questType = QuestType.getFromIndex((long)d.questType);
+            var setting = new DebugBattleStartSetting(false, true, questType.Index, "sec_test", 1, (int)d.PartyIndex, null, null, (string)d.stageCode, (int)d.areaNo,
+                new global::UserData.Unit[4], (int)d.zakoLevel, (int)d.bossLevel, (int)d.zakoRound, (int)d.bossRound, null, null, "chapter", "section", questType.StgTbl);
+            setting.isDebugMode = true;
+            UserStatus.Instance.battleSetting = setting;
+            game.GetMethod("createBattle").Invoke(instance, null);
+
+            global::Battle battle = null;
+            Assert.True(CallerTests.pump(() => (battle = global::Battle.Instance) != null && battle.WaveMan.IsRunningWave));
+            Assert.True(battle.IsDebugMode);
+            Assert.DoesNotContain("api/v2/singlequest/start_stage", run_.server_.Calls);
+            Assert.Equal(2, battle.ProgressMan.AreaInfo.areaNum);
+            Assert.Equal("bt_test2", battle.ProgressMan.AreaInfo.scriptFileName);
+            Assert.InRange(battle.AreaMan.FinishCondition.getAreaRemainingTime(), 1.5f, 2f);
+        }
+    }
+}

@@ -21,14 +21,21 @@ namespace Game.Tests.Tools
 
         public void Dispose() { run_.Dispose(); }
 
+        static readonly System.Type game = typeof(Foreground).Assembly.GetType("Game");
+
+        // The game scene's objects (as BattleRunTests builds them) under the given name, loaded.
+        internal static void loadGameScene(string name)
+        {
+            var roots = new[] { FramePageTests.prefab(typeof(GameInitializer)), FramePageTests.prefab(typeof(Foreground)), Battle.BattleRunTests.uiPrefab(game), FramePageTests.prefab(typeof(global::Common.AegisHeader.Root)), FramePageTests.prefab(typeof(Synchronizer2)) };
+            SceneManager.RegisterScene(name, () => { foreach (var p in roots) Object.Instantiate(p).name = p.name; });
+            SceneManager.LoadScene(name);
+        }
+
         [Fact]
         public void ADebugBattleStartsAtTheDebugStartsAreaWithoutTheServer()
         {
-            var game = typeof(Foreground).Assembly.GetType("Game");
             global::Pages.PageBase.faderGetter_g = null;
-            var roots = new[] { FramePageTests.prefab(typeof(GameInitializer)), FramePageTests.prefab(typeof(Foreground)), Battle.BattleRunTests.uiPrefab(game), FramePageTests.prefab(typeof(global::Common.AegisHeader.Root)), FramePageTests.prefab(typeof(Synchronizer2)) };
-            SceneManager.RegisterScene("battleTest", () => { foreach (var p in roots) Object.Instantiate(p).name = p.name; });
-            SceneManager.LoadScene("battleTest");
+            loadGameScene("battleTest");
             Assert.True(CallerTests.pump(() => Object.FindObjectOfType<global::Pages.PageRoot>() != null));
             Assert.NotNull(global::Pages.PageBase.faderGetter_g);      // set by GameInitializer for the scenes it loads resources for
 

@@ -1,9 +1,8 @@
 using System.Reflection;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 using Game.Tests.WebApi;
-using FramePageTests = Game.Tests.Pages.FramePageTests;
+using static Game.Tests.Common.Wiring;
 
 namespace Game.Tests.Tools
 {
@@ -30,13 +29,10 @@ namespace Game.Tests.Tools
             typeof(AppInfo).GetField("version_g", Static).SetValue(null, "1.0.0.dev1");
             typeof(AppInfo).GetField("devType_g", Static).SetValue(null, AppInfo.DevelopmentType.Invalid);
             Timer.ServerClock.update(System.DateTimeOffset.UtcNow.ToUnixTimeSeconds());     // as the login's replies leave it
-            var game = typeof(Foreground).Assembly.GetType("Game");
-            var roots = new[] { FramePageTests.prefab(typeof(GameInitializer)), FramePageTests.prefab(typeof(Foreground)), Battle.BattleRunTests.uiPrefab(game), FramePageTests.prefab(typeof(global::Common.AegisHeader.Root)) };
-            SceneManager.RegisterScene("game", () => { foreach (var p in roots) Object.Instantiate(p).name = p.name; });
-            SceneManager.LoadScene("game");
+            BattleTestSceneTests.loadGameScene("game");
             EngineLoop.Frame();
 
-            var window = ((Component)Object.FindObjectOfType(game)).GetComponent<Sub.ExceptionWindow>();
+            var window = ((Component)Object.FindObjectOfType(typeof(Foreground).Assembly.GetType("Game"))).GetComponent<Sub.ExceptionWindow>();
             Assert.NotNull(window);
             UnityEngine.Debug.LogException(new System.InvalidOperationException("first"));
             UnityEngine.Debug.LogException(new System.InvalidOperationException("second"));
@@ -45,7 +41,5 @@ namespace Game.Tests.Tools
             Assert.Contains("first", get<string>(window, "condition_"));
             Assert.Equal("Exception", get<string>(window, "type_"));
         }
-
-        static T get<T>(object o, string field) { return (T)o.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o); }
     }
 }

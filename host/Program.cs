@@ -52,6 +52,7 @@ namespace Host
             {
                 Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.BaseUrl);
                 Console.WriteLine("game server stand-in on " + server.BaseUrl);
+                StoryPrefab.Provide();
                 SetUpDevice();
                 GameServer.Tables.WriteBuiltIn();
                 // Beside the page bundle, the app holds the window bundles it loads at once by name (SceneResources.load): blank.

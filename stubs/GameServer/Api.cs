@@ -27,12 +27,13 @@ namespace GameServer
         long nextUserId_ = 2;
 
         public readonly List<string> Calls = new List<string>();
-        // The story sections the server holds (get_sections answers them): a test gives them, as plain maps.
+        // The story sections the server holds (get_sections answers them): the story's (Story.cs) and those a test gives, as plain maps.
         public readonly List<object> Sections = new List<object>();
 
         public Api(Server server)
         {
             server_ = server;
+            Sections.AddRange(Story.Sections());
         }
 
         User find(string token)
@@ -119,16 +120,6 @@ namespace GameServer
                     result = map("agents", map("rpc", agent, "udp", agent),
                         "cipher", map("key", relay.Key, "mac_key", relay.MacKey, "nonce", relay.Nonce, "seq", 0L, "session_id", relay.SessionId));
                     break;
-                case "api/v2/quest/get_parts":
-                    // The quest pages' lists: this server holds no quests, so each list is empty.
-                    result = map("parts", new List<object>(), "frontieres", new List<object>());
-                    break;
-                case "api/v2/quest/get_chapters":
-                    result = map("chapters", new List<object>(), "frontieres", new List<object>());
-                    break;
-                case "api/v2/quest/get_sections":
-                    lock (Sections) result = map("chapters", new List<object>(), "sections", new List<object>(Sections), "festa_unread_count", 0L);
-                    break;
                 case "api/v2/singlequest/start_scenario":
                     result = map("detail", map("game_id", newHex(8), "has_trailer", false, "modified_sections", new List<object>(),
                         "quest_type", param["quest_type"], "section_id", param["section_id"]));
@@ -152,6 +143,7 @@ namespace GameServer
                     return null;
                 default:
                     if ((result = Pages.Answer(path)) != null) break;
+                    if ((result = Story.Answer(path, param, Sections)) != null) break;
                     if ((result = Battle.Answer(path, param, server_.Party)) != null) break;
                     if (path.StartsWith("api/v2/payment/") || path == "api/v2/beta/can_purchase" || path == "api/v2/beta/inappbilling_request")
                     {

@@ -9,7 +9,7 @@ using System.Text;
 
 namespace GameServer
 {
-    public static class Tables
+    public static partial class Tables
     {
         const string ListName = "localAssets.json";
 
@@ -45,6 +45,7 @@ namespace GameServer
         static Tables()
         {
             foreach (var t in empty_g) tables_g[t] = new Dictionary<string, Dictionary<string, object>>();
+            addStory();
         }
 
         // The tables the app's build holds (Resources) that start-up opens, with no rows: the asset bundles' file data base

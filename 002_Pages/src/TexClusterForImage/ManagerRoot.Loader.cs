@@ -7,7 +7,9 @@ namespace TexClusterForImage
 	{
 		partial void loadTextureCore(string texName, string abName, ref IObservable<Texture2D> ret)
 		{
-			ret = SceneResources.loadAsync<Texture2D>(abName, texName);
+			// The bundle is named as the images name it; its path comes from the asset path converter, as SceneResources.loadAsync(name) does.
+			ret = Observable.Return(abName).SelectMany(name => Configs.AssetPathConverter.convertAssetBundlePathAsync(name, true))
+				.SelectMany(path => SceneResources.loadAsync<Texture2D>(path, texName));
 		}
 	}
 }

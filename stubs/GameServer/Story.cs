@@ -1,0 +1,70 @@
+// Stand-in for the game server's story endpoints: the quest top's lists (parts, chapters, sections) of the story the
+// server holds, and the stage information the story briefing asks for (no supporters, no preset party, no advantage units).
+// The story is one part with one chapter of two sections, a scenario and a battle (Tables.Story.cs holds their rows);
+// a test may give more sections (Server.Sections).
+using System.Collections.Generic;
+using System.Linq;
+
+namespace GameServer
+{
+    public static class Story
+    {
+        public const string Part = "part_host", Chapter = "chap_host", ScenarioSection = "sec_host_01", BattleSection = "sec_host_02";
+
+        /// <summary>The story's sections as a fresh account sees them: new, unread and not fought.</summary>
+        public static IEnumerable<object> Sections()
+        {
+            yield return section(ScenarioSection, "scenario", level(), "normal", null, "hard", null);
+            yield return section(BattleSection, "scenario", null, "normal", level(), "hard", level());
+        }
+
+        /// <summary>
+        /// The result for a story path, or null when the path is not one.
+        /// </summary>
+        public static Dictionary<string, object> Answer(string path, Dictionary<string, object> param, List<object> sections)
+        {
+            switch (path)
+            {
+                case "api/v2/quest/get_parts":
+                    var parts = new List<object>();
+                    if (asked(param, "quest_type").Any(t => System.Convert.ToInt64(t) == 1)) parts.Add(Api.map("part_id", Part, "quest_type", 1L, "status", 0L));
+                    return Api.map("parts", parts, "frontieres", new List<object>());
+                case "api/v2/quest/get_chapters":
+                    var chapters = new List<object>();
+                    if (asked(param, "part_id").Contains(Part))
+                        chapters.Add(Api.map("chapter_id", Chapter, "part_id", Part, "quest_type", 1L, "status", 0L, "progress", Api.map("normal", 0L, "hard", 0L)));
+                    return Api.map("chapters", chapters, "frontieres", new List<object>());
+                case "api/v2/quest/get_sections":
+                    // The sections of the chapters asked for.
+                    var chapterIds = asked(param, "chapter_id").ToList();
+                    lock (sections)
+                        return Api.map("chapters", new List<object>(), "festa_unread_count", 0L,
+                            "sections", sections.Where(s => chapterIds.Contains(((Dictionary<string, object>)s)["chapter_id"])).ToList());
+                case "api/v2/singlequest/get_stage_info":
+                    return Api.map("advantage_units", new List<object>(), "supporters", new List<object>());
+                default:
+                    return null;
+            }
+        }
+
+        // The values of a key that a request asks for: its own, or those of its conditions.
+        static IEnumerable<object> asked(Dictionary<string, object> param, string key)
+        {
+            object v;
+            if (param.TryGetValue(key, out v)) return new[] { v };
+            return param.TryGetValue("conditions", out v) ? ((IEnumerable<object>)v).Cast<Dictionary<string, object>>().Where(c => c.ContainsKey(key)).Select(c => c[key]) : new object[0];
+        }
+
+        static Dictionary<string, object> level()
+        {
+            return Api.map("status", 0L, "high_score", 0L, "missions", new List<object>());
+        }
+
+        static Dictionary<string, object> section(string id, params object[] levels)
+        {
+            var s = Api.map("section_id", id, "part_id", Part, "chapter_id", Chapter, "quest_type", 1L, "start_at", 0L, "banner_label", "");
+            for (int i = 0; i < levels.Length; i += 2) s[(string)levels[i]] = levels[i + 1];
+            return s;
+        }
+    }
+}

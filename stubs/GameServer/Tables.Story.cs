@@ -1,0 +1,54 @@
+// The rows of the story the server holds (Story.cs): its part, chapter, two sections and their levels, the scenario's
+// script name and the battle's stage (one area, its script and wave, on one map; the other stage tables empty, and the review table the end of a scenario reads), with the
+// battle rules its start reads.
+using System.Collections.Generic;
+using System.Linq;
+
+namespace GameServer
+{
+    public static partial class Tables
+    {
+        /// <summary>The script of the story's scenario section and of its battle's area (the host puts them as plain scripts).</summary>
+        public const string StoryScript = "host_story", AreaScript = "bt_host";
+
+        static void addStory()
+        {
+            uint part = PMath.CRC32.compute(Story.Part), chapter = PMath.CRC32.compute(Story.Chapter);
+            add<MsgPackTable.Story_Quest_PartTableAccessorBase>("story_quest_part", Story.Part, "sortPriority", 1L, "titleIndex", 1L, "banner", "bnr_part_host");
+            add<MsgPackTable.Quest_ChapterTableAccessorBase>("story_quest_chapter", Story.Chapter, "partId", (long)part, "sortPriority", 1L, "titleIndex", 1L,
+                "listBanner", "bnr_chap_host", "topBanner", "bnr_chap_host");
+            add<MsgPackTable.Quest_SectionTableAccessorBase>("story_quest_section", Story.ScenarioSection, "partId", (long)part, "chapterId", (long)chapter,
+                "sortPriority", 1L, "titleIndex", 1L, "scenario", "lv_host_01");
+            add<MsgPackTable.Quest_SectionTableAccessorBase>("story_quest_section", Story.BattleSection, "partId", (long)part, "chapterId", (long)chapter,
+                "sortPriority", 2L, "titleIndex", 2L, "normal", "lv_host_02", "hard", "lv_host_02");
+            add<MsgPackTable.Quest_LevelTableAccessorBase>("story_quest_level", "lv_host_01", "questId", StoryScript);
+            add<MsgPackTable.Quest_LevelTableAccessorBase>("story_quest_level", "lv_host_02", "questId", "st_host", "recomLv", 1L);
+            // The stage: one area on its map, with its script and wave; the battle's score rules and its first radars.
+            var one = new List<object> { 0L };
+            var origin = new List<object> { 0.0, 0.0, 0.0 };
+            add<MsgPackTable.MapTableAccessorBase>("map", "map_host", "prefab", "map_host", "stageStartDemoPos", origin, "stageClearDemoPos", origin, "areaClearDemoPos", origin);
+            add<MsgPackTable.Stage_Data_TableAccessorBase>("stage_data_story", "st_host", "areaNum", 1L, "mode", one, "scriptFiles", new List<object> { AreaScript },
+                "conditionArgNum1", one, "conditionArgNum2", one, "conditionArgStr1", new List<object> { "" }, "zakoLevel", one, "bossLevel", one, "zakoRound", one,
+                "bossRound", one, "map", new List<object> { (long)PMath.CRC32.compute("map_host") }, "wave", new List<object> { "wave_host" }, "weakAttr", one);
+            foreach (var t in new[] { "review", "stage_data_update", "stage_data_update_ev_sgl", "stage_data_update_ev_mlt", "stage_data_frontier" })
+                tables_g[t] = new Dictionary<string, Dictionary<string, object>>();
+            add<MsgPackTable.DefinesTableAccessorBase>("defines", "battleScoreReasonFastBreak", "value", new List<object> { 0.5, 0.0, 2.0, 0.1 });
+            add<MsgPackTable.BattledefinesTableAccessorBase>("battleDefines", "radarFirstPoolSize", "value", 1.0);
+        }
+
+        // A row as the table build writes it: every column the generated accessor reads (empty), then the given values.
+        static void add<TAccessor>(string table, string id, params object[] kv)
+        {
+            var row = new Dictionary<string, object>();
+            foreach (var m in typeof(TAccessor).GetMethods().Where(m => m.Name.StartsWith("get") && m.GetParameters().Select(p => p.ParameterType).SequenceEqual(new[] { typeof(uint) })))
+            {
+                var t = m.ReturnType;
+                row[char.ToLowerInvariant(m.Name[3]) + m.Name.Substring(4)] = t == typeof(string) ? "" : t == typeof(bool) ? false : t.IsGenericType || t.IsArray ? new List<object>() : (object)0L;
+            }
+            row["id"] = id;
+            for (int i = 0; i < kv.Length; i += 2) row[(string)kv[i]] = kv[i + 1];
+            if (!tables_g.ContainsKey(table)) tables_g[table] = new Dictionary<string, Dictionary<string, object>>();
+            tables_g[table][id] = row;
+        }
+    }
+}

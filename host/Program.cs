@@ -23,7 +23,7 @@ namespace Host
             { "login", new[] { new[] { "GameInitializer" }, new[] { "Login", "Login" } } },
             { "title", new[] { new[] { "Foreground" }, new[] { "Title", "Title.Title" } } },
             { "install", new[] { new[] { "Install", "Install" } } },
-            { "game", new[] { new[] { "GameInitializer" }, new[] { "Foreground" }, new[] { "Game" }, new[] { "AegisHeader", "Common.AegisHeader.Root" }, new[] { "TutorialMask", "Common.TutorialMask.Root" } } },
+            { "game", new[] { new[] { "GameInitializer" }, new[] { "Foreground" }, new[] { "Game" }, new[] { "AegisHeader", "Common.AegisHeader.Root" }, new[] { "TutorialMask", "Common.TutorialMask.Root" }, new[] { "Synchronizer2" } } },
         };
 
         public static int Main(string[] args)

@@ -1,7 +1,8 @@
 // The host's part for the story: the app runs as a local build, which reads its scripts as plain files from
 // dataPath/../../../scripts/src (the scripts of the game server stand-in's story, the host's own); and the prefab data for
 // the story's sub-pages beyond a blank placeholder: the chapter and section lists take taps in their area, one row an
-// element (a blank list is as small as its rows and shows none of them). The tests of the story chain provide it the same way.
+// element (a blank list is as small as its rows and shows none of them), the briefing's area icons, the dialog's texts'
+// font, and the battle scene's prefabs. The tests of the story chain provide it the same way.
 using System;
 using System.IO;
 using System.Reflection;
@@ -26,7 +27,7 @@ namespace Host
                 Configs.setLoadTargets(Configs.AssetLoadTarget, Configs.TableLoadTarget, Configs.LoadTarget.Local);
                 EngineLoop.Updated -= local;
             };
-            Lists();
+            Prefabs();
         }
 
         /// <summary>The story's scripts as plain files in dir/scripts/src, where a local build whose data folder lies two levels below dir reads them.</summary>
@@ -40,13 +41,74 @@ namespace Host
                 + call(area, "waitEndWaveBattle") + call(area, "setClearArea") + call(area, "setEndArea"));
         }
 
-        /// <summary>The chapter and section lists' prefab data.</summary>
-        public static void Lists()
+        /// <summary>The story sub-pages' prefab data, and the battle's.</summary>
+        public static void Prefabs()
         {
             list<QuestTop.StoryChapList.Main, QuestTop.StoryChapList.ScrollHolder, QuestTop.StoryChapList.Elem>("QuestSubPageStoryChapList", "elementPrefab_");
             var sections = list<QuestTop.StorySecList.Main, QuestTop.StorySecList.Holder.ScrollHolder, QuestTop.StorySecList.Holder.Elem>("QuestSubPageStorySecList", "elementPrefab_");
             // The section list's objects shown for one difficulty: none.
             HomePrefab.set(sections, "onlyDfcObj_", Array.CreateInstance(typeof(QuestTop.StorySecList.Main).GetNestedType("ToggleVisObj", BindingFlags.NonPublic), 0));
+            // The briefing's parts that lie deeper than a blank prefab is filled: each area's weak-attribute icon.
+            var briefing = (GameObject)Resources.Load("pages/QuestSubPageStoryBriefing", typeof(GameObject));
+            chain(briefing.GetComponent<QuestTop.StoryBriefing.Main>(), ("areaHolder_", typeof(QuestTop.StoryBriefing.AreaHolder.ScrollHolder)),
+                ("elementPrefab_", typeof(QuestTop.StoryBriefing.AreaHolder.Elem)), ("icon_", typeof(QuestTop.StoryBriefing.AreaHolder.OneIcon)));
+            AssetBundle.Provide("QuestSubPageStoryBriefing", briefing);
+            // The dialog the briefing asks on (the battle-ready check): its title and text measure themselves in their font.
+            var dialog = ((RectTransform)Resources.Load("pages/SimpleDialog", typeof(RectTransform))).gameObject.GetComponent<Sub.UI.SimpleWindow.SimpleDialog>();
+            foreach (var field in new[] { "title_", "desc_" })
+            {
+                var text = HomePrefab.part<UI.UITextEx>(dialog.gameObject, "SimpleDialog/" + field);
+                text.font = new Font();
+                HomePrefab.set(dialog, field, text);
+            }
+            AssetBundle.Provide("SimpleDialog", dialog.gameObject);
+            Battle();
+        }
+
+        /// <summary>
+        /// The battle scene's prefab as the editor built it: the battle and its managers on one object, the camera under it;
+        /// the battle UI's prefab with its skill buttons (special, first, second); the battle's other screens as UI prefabs.
+        /// </summary>
+        public static void Battle()
+        {
+            var battle = (GameObject)Resources.Load("scenes/" + typeof(global::Battle).FullName, typeof(GameObject));
+            foreach (var t in new[] { typeof(global::Battle), typeof(UnitManager), typeof(ProgressManager), typeof(AreaManager), typeof(WaveManager), typeof(CutDemoManager),
+                typeof(CollisionManager), typeof(BulletManager), typeof(EffectManager), typeof(BulletRadarManager), typeof(BattleCameraSwitcher) })
+                battle.GetComponent(t);
+            var camera = new GameObject("camera");
+            camera.transform.SetParent(battle.transform);
+            camera.AddComponent<Camera>();
+            HomePrefab.set(battle.GetComponent<BattleCameraSwitcher>(), "battleCamera_", camera.AddComponent<BattleCameraCtrl>());
+            foreach (var f in new[] { "progressManager_", "unitManager_", "bulletManager_", "collisionManager_" })
+                HomePrefab.set(battle.GetComponent<global::Battle>(), f, battle.GetComponent(typeof(global::Battle).GetField(f, BindingFlags.NonPublic | BindingFlags.Instance).FieldType));
+            HomePrefab.set(battle.GetComponent<ProgressManager>(), "areaManager_", battle.GetComponent<AreaManager>());
+            HomePrefab.set(battle.GetComponent<ProgressManager>(), "waveManager_", battle.GetComponent<WaveManager>());
+            HomePrefab.set(battle.GetComponent<AreaManager>(), "waveManager_", battle.GetComponent<WaveManager>());
+            HomePrefab.set(battle.GetComponent<AreaManager>(), "cutDemoManager_", battle.GetComponent<CutDemoManager>());
+            AssetBundle.Provide("battle", battle);
+
+            var ui = ((RectTransform)Resources.Load("scenes/" + typeof(BattleUI.BattleUICtrl).FullName, typeof(RectTransform))).gameObject;
+            var buttons = new System.Collections.Generic.List<BattleUI.UISkillButton>();
+            for (int i = 0; i < 3; i++) buttons.Add(HomePrefab.part<BattleUI.UISkillButton>(ui, "skill" + i));
+            HomePrefab.set(ui.GetComponent<BattleUI.BattleUICtrl>(), "skillButtonList", buttons);
+            AssetBundle.Provide("BattleUICtrl", ui);
+            foreach (var name in new[] { "BattleAreaResult", "BattlePause", "BattleTitleProduction" })
+                AssetBundle.Provide(name, ((RectTransform)Resources.Load("scenes/" + name, typeof(RectTransform))).gameObject);
+        }
+
+        // Parts one inside the other, each set in the field of the one before (named under it: the same name loads the same part).
+        static void chain(Component owner, params (string field, Type type)[] links)
+        {
+            var path = "pages/" + owner.name;
+            foreach (var (field, type) in links)
+            {
+                var go = (GameObject)Resources.Load(path += "/" + field, typeof(GameObject));
+                go.AddComponent<RectTransform>();
+                go.transform.SetParent(owner.transform, false);
+                var part = go.GetComponent(type);
+                HomePrefab.set(owner, field, part);
+                owner = part;
+            }
         }
 
         // A script as Kite's token tree, in the folders its name gives (bt_host: bt/bt_host.xml).

@@ -26,7 +26,7 @@ namespace GameServer
             // The stage: one area on its map, with its script and wave; the battle's score rules and its first radars.
             var one = new List<object> { 0L };
             var origin = new List<object> { 0.0, 0.0, 0.0 };
-            add<MsgPackTable.MapTableAccessorBase>("map", "map_host", "prefab", "map_host", "stageStartDemoPos", origin, "stageClearDemoPos", origin, "areaClearDemoPos", origin);
+            add<MsgPackTable.MapTableAccessorBase>("map", "map_host", "prefab", "map_host", "icon", "icon_map_host", "stageStartDemoPos", origin, "stageClearDemoPos", origin, "areaClearDemoPos", origin);
             add<MsgPackTable.Stage_Data_TableAccessorBase>("stage_data_story", "st_host", "areaNum", 1L, "mode", one, "scriptFiles", new List<object> { AreaScript },
                 "conditionArgNum1", one, "conditionArgNum2", one, "conditionArgStr1", new List<object> { "" }, "zakoLevel", one, "bossLevel", one, "zakoRound", one,
                 "bossRound", one, "map", new List<object> { (long)PMath.CRC32.compute("map_host") }, "wave", new List<object> { "wave_host" }, "weakAttr", one);

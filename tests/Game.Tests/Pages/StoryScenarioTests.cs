@@ -43,7 +43,7 @@ namespace Game.Tests.Pages
                 FramePageTests.openHome(server);
                 writeScript();
                 // The lists as the host provides them: they take taps in their area, one row a section.
-                Host.StoryPrefab.Lists();
+                Host.StoryPrefab.Prefabs();
 
                 // The quest top opens on the chapter's sections, as it does on the way back from a stage.
                 Assert.True(FramePageController.manualTrans<global::Pages.Frame.QuestTopPage>(null, global::Common.UniversalFader.TransitionFade.Trans.Solo,

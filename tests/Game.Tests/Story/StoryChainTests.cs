@@ -57,10 +57,14 @@ namespace Game.Tests.Story
                 Configs.setLoadTargets(Configs.AssetLoadTarget, Configs.TableLoadTarget, Configs.LoadTarget.Local);
                 Host.StoryPrefab.Scripts(root_);
                 Host.StoryPrefab.Prefabs();
+                Pages.StoryScenarioTests.windowBundles();
 
                 var story = Object.FindObjectsOfType<global::Pages.Frame.HomeTop.Menu.Button>().Single(b => b.name == "btn_story");
                 Common.Wiring.get<global::UI.UIButtonEx>(story, "button_").onClick.Invoke();
                 tap(shown<QuestTop.StoryTop.Main, QuestTop.StoryTop.Holder.Elem>(e => e.Info != null));
+                // The part's banner is fetched as its bundle (a bare name would ask the asset host for a file it does not have).
+                var banner = "/" + PMath.MD5.compute(Singleton<Story_Quest_PartTableAccessor>.Instance.getBanner(StrId.cnv(GameServer.Story.Part))) + ".unity3d";
+                Assert.True(Startup.LoginHostTests.pump(() => server.Calls.Any(c => c.EndsWith(banner))));
                 tap(shown<QuestTop.StoryChapList.Main, QuestTop.StoryChapList.Elem>(e => e.Info != null));
                 Assert.Contains("api/v2/quest/get_chapters", server.Calls);
                 tap(shown<QuestTop.StorySecList.Main, QuestTop.StorySecList.Holder.Elem>(e => e.Info != null && e.Info.scenarioId == 0));

@@ -4,12 +4,15 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 using FramePageController = global::Pages.FramePageController;
+using QuestTop = global::Pages.Frame.QuestTop.SubPages;
 
 namespace Game.Tests.Pages
 {
-    // A story section's scenario as the section list plays it: the tap, the server's start, Game's ScenarioPlayerQuest
-    // (QuestTop.BootupPage.playScenarioStream) over frames, the server's end, and the list showing the section read. The
-    // story is the game server stand-in's (its first section a scenario).
+    // The story as a reader taps through it from the home page's story button: the story top's part, the part's chapter,
+    // the chapter's battle section, whose briefing asks the server for the stage. A story section's scenario as the section
+    // list plays it: the tap, the server's start, Game's ScenarioPlayerQuest (QuestTop.BootupPage.playScenarioStream) over
+    // frames, the server's end, and the list showing the section read. The story is the game server stand-in's (its first
+    // section a scenario, its second a battle), with the host's prefab data and scripts.
     [Collection("Engine")]
     public class StoryScenarioTests : System.IDisposable
     {
@@ -19,6 +22,7 @@ namespace Game.Tests.Pages
 
         public void Dispose()
         {
+            EngineLoop.Reset();
             Configs.setLoadTargets(Configs.AssetLoadTarget, Configs.TableLoadTarget, scriptTarget_);
             System.Environment.SetEnvironmentVariable("UNITY_DATA_DIR", oldDataDir_);
             foreach (var link in new[] { "persistent", "cache", "StreamingAssets" }) Directory.Delete(Path.Combine(root_, "a", "b", link));
@@ -27,44 +31,72 @@ namespace Game.Tests.Pages
             typeof(global::Pages.Frame.QuestTop.QuestType).GetField("stgTbl_g", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
         }
 
-        // The story's scripts, read locally as plain text (its scenario: a 0.2 s wait, 6 frames).
-        void writeScript()
+        // The home page, with the story's scripts read locally as plain text (its scenario: a 0.2 s wait, 6 frames), the
+        // story's prefab data as the host provides it (the lists take taps in their area, one row an element) and the window
+        // bundles the dialogs open.
+        void openHome(GameServer.Server server)
         {
+            FramePageTests.openHome(server);
             Scenario.ScenarioPlayerTests.moveDataFolder(root_);
             scriptTarget_ = Configs.ScriptLoadTarget;
             Configs.setLoadTargets(Configs.AssetLoadTarget, Configs.TableLoadTarget, Configs.LoadTarget.Local);
             Host.StoryPrefab.Scripts(root_);
+            Host.StoryPrefab.Prefabs();
+            foreach (var bundle in new[] { "SimpleWindow", "BackBlackCurtain" }) File.WriteAllBytes(Path.Combine(Application.streamingAssetsPath, bundle + ".unity3d"), new byte[0]);
         }
 
-        // The quest top opened on the story chapter's sections, as it does on the way back from a stage (the lists as the host
-        // provides them: they take taps in their area, one row a section); the scenario section's row once shown.
-        global::Pages.Frame.QuestTop.SubPages.StorySecList.Holder.Elem openSections(GameServer.Server server)
+        // The quest top opened on the story chapter's sections, as it does on the way back from a stage; the scenario section's
+        // row once shown.
+        QuestTop.StorySecList.Holder.Elem openSections(GameServer.Server server)
         {
-            FramePageTests.openHome(server);
-            writeScript();
-            Host.StoryPrefab.Prefabs();
-            windowBundles();
+            openHome(server);
             Assert.True(FramePageController.manualTrans<global::Pages.Frame.QuestTopPage>(null, global::Common.UniversalFader.TransitionFade.Trans.Solo,
                 new global::Pages.Frame.QuestTop.BootupPage.BootupPageOpenParam(global::Pages.Frame.QuestTop.SubPageRoot.FirstPageType.StorySecList, false,
                     partId: StrId.cnv(GameServer.Story.Part), chapId: StrId.cnv(GameServer.Story.Chapter))));
-            global::Pages.Frame.QuestTop.SubPages.StorySecList.Holder.Elem elem = null;
-            Assert.True(Startup.LoginHostTests.pump(() => (elem = Object.FindObjectsOfType<global::Pages.Frame.QuestTop.SubPages.StorySecList.Holder.Elem>().FirstOrDefault(e => e.Info?.scenarioId > 0)) != null && !FramePageController.IsTrans));
+            var elem = shown<QuestTop.StorySecList.Main, QuestTop.StorySecList.Holder.Elem>(e => e.Info?.scenarioId > 0);
             Assert.Contains("api/v2/quest/get_sections", server.Calls);
             return elem;
         }
 
-        // The window bundles the app holds among its streaming assets, which the dialogs open at once (blank, as the host puts them).
-        internal static void windowBundles()
+        // The first element of the kind with its information, once its sub-page is shown.
+        static T shown<TPage, T>(System.Func<T, bool> which) where TPage : global::Common.PageLayout.SubPageBase where T : Component
         {
-            foreach (var bundle in new[] { "SimpleWindow", "BackBlackCurtain" }) File.WriteAllBytes(Path.Combine(Application.streamingAssetsPath, bundle + ".unity3d"), new byte[0]);
+            T found = null;
+            Assert.True(Startup.LoginHostTests.pump(() => Object.FindObjectOfType<TPage>()?.CurrentFadingState == global::Common.PageLayout.FadeIORootBase.FadingState.Shown
+                && (found = Object.FindObjectsOfType<T>().FirstOrDefault(which)) != null));
+            return found;
         }
 
-        static void tap(Component c) { Assert.True(UnityEngine.UI.ScreenView.Touch(UnityEngine.UI.ScreenView.PathOf(c.transform))); }
+        // A tap on an element, in the frame after it was filled (the story top's pages are laid out in the frame after).
+        static void tap(Component c)
+        {
+            EngineLoop.Frame();
+            Assert.True(UnityEngine.UI.ScreenView.Touch(UnityEngine.UI.ScreenView.PathOf(c.transform)));
+        }
 
         // The server's scenario section, as the server holds it.
         static Dictionary<string, object> scenarioSection(GameServer.Server server)
         {
             return server.Sections.Cast<Dictionary<string, object>>().Single(s => (string)s["section_id"] == GameServer.Story.ScenarioSection);
+        }
+
+        [Fact]
+        public void TheStoryTopLeadsThroughPartAndChapterToABattleSectionsBriefingAndItsBattle()
+        {
+            Startup.LoginHostTests.withServer(server =>
+            {
+                openHome(server);
+                var story = Object.FindObjectsOfType<global::Pages.Frame.HomeTop.Menu.Button>().Single(b => b.name == "btn_story");
+                Common.Wiring.get<global::UI.UIButtonEx>(story, "button_").onClick.Invoke();
+                tap(shown<QuestTop.StoryTop.Main, QuestTop.StoryTop.Holder.Elem>(e => e.Info != null));
+                // The part's banner is fetched as its bundle (a bare name would ask the asset host for a file it does not have).
+                var banner = "/" + PMath.MD5.compute(Singleton<Story_Quest_PartTableAccessor>.Instance.getBanner(StrId.cnv(GameServer.Story.Part))) + ".unity3d";
+                Assert.True(Startup.LoginHostTests.pump(() => server.Calls.Any(c => c.EndsWith(banner))));
+                tap(shown<QuestTop.StoryChapList.Main, QuestTop.StoryChapList.Elem>(e => e.Info != null));
+                Assert.Contains("api/v2/quest/get_chapters", server.Calls);
+                tap(shown<QuestTop.StorySecList.Main, QuestTop.StorySecList.Holder.Elem>(e => e.Info != null && e.Info.scenarioId == 0));
+                Assert.True(Startup.LoginHostTests.pump(() => Object.FindObjectOfType<QuestTop.StoryBriefing.Main>() != null && server.Calls.Contains("api/v2/singlequest/get_stage_info")));
+            });
         }
 
         [Fact]
@@ -83,9 +115,9 @@ namespace Game.Tests.Pages
                 Assert.True(Startup.LoginHostTests.pump(() => !player.IsPlaying));
                 Assert.InRange(Time.frameCount - start, 6, 10);
                 Assert.True(Startup.LoginHostTests.pump(() => server.Calls.Contains("api/v2/singlequest/end_scenario")));
-                Assert.True(Startup.LoginHostTests.pump(() => Object.FindObjectsOfType<global::Pages.Frame.QuestTop.SubPages.StorySecList.Holder.Elem>()
-                    .Any(e => e.Info?.playStatus == global::Pages.Frame.QuestTop.SubPages.StorySecList.Holder.ElemInfo.PlayStatus.Clear)));
-                Assert.NotNull(Object.FindObjectOfType<global::Pages.Frame.QuestTop.SubPages.StorySecList.Main>());
+                Assert.True(Startup.LoginHostTests.pump(() => Object.FindObjectsOfType<QuestTop.StorySecList.Holder.Elem>()
+                    .Any(e => e.Info?.playStatus == QuestTop.StorySecList.Holder.ElemInfo.PlayStatus.Clear)));
+                Assert.NotNull(Object.FindObjectOfType<QuestTop.StorySecList.Main>());
             });
         }
 

@@ -27,6 +27,14 @@ namespace Host
                 Configs.setLoadTargets(Configs.AssetLoadTarget, Configs.TableLoadTarget, Configs.LoadTarget.Local);
                 EngineLoop.Updated -= local;
             };
+            // A line when Game's story scenario player starts or ends a scenario, and when a battle has begun.
+            bool playing = false, battle = false;
+            EngineLoop.Updated += () =>
+            {
+                var player = ServiceLocator<Scenario.ScenarioPlayerQuest>.InstanceOrNull;
+                if (player != null && player.IsPlaying != playing) Console.WriteLine("=== scenario " + ((playing = player.IsPlaying) ? "playing" : "ended") + " (frame " + Time.frameCount + ")");
+                if ((global::Battle.Instance != null) != battle) Console.WriteLine("=== battle " + ((battle = !battle) ? "begun" : "ended") + " (frame " + Time.frameCount + ")");
+            };
             Prefabs();
         }
 

@@ -23,7 +23,7 @@ namespace Host
             { "login", new[] { new[] { "GameInitializer" }, new[] { "Login", "Login" } } },
             { "title", new[] { new[] { "Foreground" }, new[] { "Title", "Title.Title" } } },
             { "install", new[] { new[] { "Install", "Install" } } },
-            { "game", new[] { new[] { "GameInitializer" }, new[] { "Foreground" }, new[] { "Game" }, new[] { "AegisHeader", "Common.AegisHeader.Root" }, new[] { "TutorialMask", "Common.TutorialMask.Root" } } },
+            { "game", new[] { new[] { "GameInitializer" }, new[] { "Foreground" }, new[] { "Game" }, new[] { "AegisHeader", "Common.AegisHeader.Root" }, new[] { "TutorialMask", "Common.TutorialMask.Root" }, new[] { "Synchronizer2" } } },
         };
 
         public static int Main(string[] args)
@@ -52,6 +52,7 @@ namespace Host
             {
                 Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.BaseUrl);
                 Console.WriteLine("game server stand-in on " + server.BaseUrl);
+                StoryPrefab.Provide();
                 SetUpDevice();
                 GameServer.Tables.WriteBuiltIn();
                 // Beside the page bundle, the app holds the window bundles it loads at once by name (SceneResources.load): blank.

@@ -46,6 +46,7 @@ namespace GameServer
         {
             foreach (var t in empty_g) tables_g[t] = new Dictionary<string, Dictionary<string, object>>();
             addAccount();
+            addStory();
         }
 
         // The tables the app's build holds (Resources) that start-up opens, with no rows: the asset bundles' file data base

@@ -4,11 +4,15 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 using FramePageController = global::Pages.FramePageController;
+using QuestTop = global::Pages.Frame.QuestTop.SubPages;
 
 namespace Game.Tests.Pages
 {
-    // A story section's scenario as the section list plays it: the tap, the server's start, Game's ScenarioPlayerQuest
-    // (QuestTop.BootupPage.playScenarioStream) over frames, the server's end, and the list showing the section read.
+    // The story as a reader taps through it from the home page's story button: the story top's part, the part's chapter,
+    // the chapter's battle section, whose briefing asks the server for the stage. A story section's scenario as the section
+    // list plays it: the tap, the server's start, Game's ScenarioPlayerQuest (QuestTop.BootupPage.playScenarioStream) over
+    // frames, the server's end, and the list showing the section read. The story is the game server stand-in's (its first
+    // section a scenario, its second a battle), with the host's prefab data and scripts.
     [Collection("Engine")]
     public class StoryScenarioTests : System.IDisposable
     {
@@ -18,32 +22,81 @@ namespace Game.Tests.Pages
 
         public void Dispose()
         {
+            EngineLoop.Reset();
             Configs.setLoadTargets(Configs.AssetLoadTarget, Configs.TableLoadTarget, scriptTarget_);
             System.Environment.SetEnvironmentVariable("UNITY_DATA_DIR", oldDataDir_);
             foreach (var link in new[] { "persistent", "cache", "StreamingAssets" }) Directory.Delete(Path.Combine(root_, "a", "b", link));
             Directory.Delete(root_, true);
-            Tables.GameTableStartupTests.drop<Story_Quest_SectionTableAccessor>();
-            Tables.GameTableStartupTests.drop<Story_Quest_LevelTableAccessor>();
-            foreach (var t in new[] { "story_quest_section", "story_quest_level" }) File.Delete(TableAccessor.getFilePath(t + ".json"));
+            // The section list's battle section read the stage tables, which the quest types keep.
+            typeof(global::Pages.Frame.QuestTop.QuestType).GetField("stgTbl_g", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
         }
 
-        // The script, read locally as plain text: a 0.2 s wait (6 frames).
-        void writeScript()
+        // The home page, with the story's scripts read locally as plain text (its scenario: a 0.2 s wait, 6 frames), the
+        // story's prefab data as the host provides it (the lists take taps in their area, one row an element) and the window
+        // bundles the dialogs open.
+        void openHome(GameServer.Server server)
         {
+            FramePageTests.openHome(server);
             Scenario.ScenarioPlayerTests.moveDataFolder(root_);
             scriptTarget_ = Configs.ScriptLoadTarget;
             Configs.setLoadTargets(Configs.AssetLoadTarget, Configs.TableLoadTarget, Configs.LoadTarget.Local);
-            var dir = Path.Combine(root_, "scripts", "src", "tst");
-            Directory.CreateDirectory(dir);
-            File.WriteAllText(Path.Combine(dir, "tst_story.xml"), "<root scriptSpecVersion=\"100\"><tst_story>"
-                + "<call id=\"waitSecOrTap\" prefix=\"t\"><value_list><number>0.2</number></value_list></call></tst_story></root>");
+            Host.StoryPrefab.Scripts(root_);
+            Host.StoryPrefab.Prefabs();
+            foreach (var bundle in new[] { "SimpleWindow", "BackBlackCurtain" }) File.WriteAllBytes(Path.Combine(Application.streamingAssetsPath, bundle + ".unity3d"), new byte[0]);
         }
 
-        static Dictionary<string, object> row(params object[] kv)
+        // The quest top opened on the story chapter's sections, as it does on the way back from a stage; the scenario section's
+        // row once shown.
+        QuestTop.StorySecList.Holder.Elem openSections(GameServer.Server server)
         {
-            var d = new Dictionary<string, object>();
-            for (int i = 0; i < kv.Length; i += 2) d.Add((string)kv[i], kv[i + 1]);
-            return d;
+            openHome(server);
+            Assert.True(FramePageController.manualTrans<global::Pages.Frame.QuestTopPage>(null, global::Common.UniversalFader.TransitionFade.Trans.Solo,
+                new global::Pages.Frame.QuestTop.BootupPage.BootupPageOpenParam(global::Pages.Frame.QuestTop.SubPageRoot.FirstPageType.StorySecList, false,
+                    partId: StrId.cnv(GameServer.Story.Part), chapId: StrId.cnv(GameServer.Story.Chapter))));
+            var elem = shown<QuestTop.StorySecList.Main, QuestTop.StorySecList.Holder.Elem>(e => e.Info?.scenarioId > 0);
+            Assert.Contains("api/v2/quest/get_sections", server.Calls);
+            return elem;
+        }
+
+        // The first element of the kind with its information, once its sub-page is shown.
+        static T shown<TPage, T>(System.Func<T, bool> which) where TPage : global::Common.PageLayout.SubPageBase where T : Component
+        {
+            T found = null;
+            Assert.True(Startup.LoginHostTests.pump(() => Object.FindObjectOfType<TPage>()?.CurrentFadingState == global::Common.PageLayout.FadeIORootBase.FadingState.Shown
+                && (found = Object.FindObjectsOfType<T>().FirstOrDefault(which)) != null));
+            return found;
+        }
+
+        // A tap on an element, in the frame after it was filled (the story top's pages are laid out in the frame after).
+        static void tap(Component c)
+        {
+            EngineLoop.Frame();
+            Assert.True(UnityEngine.UI.ScreenView.Touch(UnityEngine.UI.ScreenView.PathOf(c.transform)));
+        }
+
+        // The server's scenario section, as the server holds it.
+        static Dictionary<string, object> scenarioSection(GameServer.Server server)
+        {
+            return server.Sections.Cast<Dictionary<string, object>>().Single(s => (string)s["section_id"] == GameServer.Story.ScenarioSection);
+        }
+
+        [Fact]
+        public void TheStoryTopLeadsThroughPartAndChapterToABattleSectionsBriefingAndItsBattle()
+        {
+            Startup.LoginHostTests.withServer(server =>
+            {
+                openHome(server);
+                var story = Object.FindObjectsOfType<global::Pages.Frame.HomeTop.Menu.Button>().Single(b => b.name == "btn_story");
+                Common.Wiring.get<global::UI.UIButtonEx>(story, "button_").onClick.Invoke();
+                tap(shown<QuestTop.StoryTop.Main, QuestTop.StoryTop.Holder.Elem>(e => e.Info != null));
+                // The part's banner is fetched as its bundle (a bare name would ask the asset host for a file it does not have).
+                var banner = "/" + PMath.MD5.compute(Singleton<Story_Quest_PartTableAccessor>.Instance.getBanner(StrId.cnv(GameServer.Story.Part))) + ".unity3d";
+                Assert.True(Startup.LoginHostTests.pump(() => server.Calls.Any(c => c.EndsWith(banner))));
+                tap(shown<QuestTop.StoryChapList.Main, QuestTop.StoryChapList.Elem>(e => e.Info != null));
+                Assert.Contains("api/v2/quest/get_chapters", server.Calls);
+                tap(shown<QuestTop.StorySecList.Main, QuestTop.StorySecList.Holder.Elem>(e => e.Info != null && e.Info.scenarioId == 0));
+                Assert.True(Startup.LoginHostTests.pump(() => Object.FindObjectOfType<QuestTop.StoryBriefing.Main>() != null && server.Calls.Contains("api/v2/singlequest/get_stage_info")));
+            });
         }
 
         [Fact]
@@ -51,38 +104,10 @@ namespace Game.Tests.Pages
         {
             Startup.LoginHostTests.withServer(server =>
             {
-                FramePageTests.openHome(server);
-                writeScript();
-                // One chapter's one section, a scenario whose level names the test's script.
-                Tables.GameTableStartupTests.drop<Story_Quest_SectionTableAccessor>();
-                Tables.GameTableStartupTests.drop<Story_Quest_LevelTableAccessor>();
-                Tables.TableTests.writeTable("story_quest_section", new Dictionary<string, Dictionary<string, object>> { { "sec_01", row("id", "sec_01",
-                    "sortPriority", 1, "titleIndex", 1, "name", "", "desc", "", "normal", "", "hard", "", "scenario", "lv_sec_01", "tips", 0, "titleStr", "", "banner", "") } });
-                Tables.TableTests.writeTable("story_quest_level", new Dictionary<string, Dictionary<string, object>> { { "lv_sec_01", row("questId", "tst_story", "recomLv", 0, "stageMission1", 0, "stageMission2", 0, "stageMission3", 0) } });
-                server.Sections.Add(row("section_id", "sec_01", "part_id", "part_01", "chapter_id", "chap_01", "quest_type", 1L, "start_at", 0L, "banner_label", "",
-                    "scenario", row("status", 0L, "high_score", 0L, "missions", new List<object>()), "normal", null, "hard", null));
-                var page = (global::Pages.Frame.QuestTop.SubPages.StorySecList.Main)Resources.Load("pages/QuestSubPageStorySecList", typeof(global::Pages.Frame.QuestTop.SubPages.StorySecList.Main));
-                Common.Wiring.set(page, "onlyDfcObj_", System.Array.CreateInstance(typeof(global::Pages.Frame.QuestTop.SubPages.StorySecList.Main).GetNestedType("ToggleVisObj", System.Reflection.BindingFlags.NonPublic), 0));
-                // Its list takes taps in its area, one row a section.
-                var holder = Host.HomePrefab.part<global::Pages.Frame.QuestTop.SubPages.StorySecList.Holder.ScrollHolder>(page.gameObject, "holder_");
-                holder.gameObject.AddComponent<global::UI.UIGraphicPointerInsideChecker>();
-                ((RectTransform)holder.transform).sizeDelta = new Vector2(400f, 400f);
-                var row1 = Host.HomePrefab.part<global::Pages.Frame.QuestTop.SubPages.StorySecList.Holder.Elem>(holder.gameObject, "elementPrefab_");
-                row1.rectTransform.sizeDelta = new Vector2(400f, 100f);
-                Common.Wiring.set(holder, "elementPrefab_", row1);
-                Common.Wiring.set(page, "holder_", holder);
-                AssetBundle.Provide("QuestSubPageStorySecList", page.gameObject);
-
-                // The quest top opens on the chapter's sections, as it does on the way back from a stage.
-                Assert.True(FramePageController.manualTrans<global::Pages.Frame.QuestTopPage>(null, global::Common.UniversalFader.TransitionFade.Trans.Solo,
-                    new global::Pages.Frame.QuestTop.BootupPage.BootupPageOpenParam(global::Pages.Frame.QuestTop.SubPageRoot.FirstPageType.StorySecList, false,
-                        partId: StrId.cnv("part_01"), chapId: StrId.cnv("chap_01"))));
-                global::Pages.Frame.QuestTop.SubPages.StorySecList.Holder.Elem elem = null;
-                Assert.True(Startup.LoginHostTests.pump(() => (elem = Object.FindObjectsOfType<global::Pages.Frame.QuestTop.SubPages.StorySecList.Holder.Elem>().FirstOrDefault(e => e.Info != null)) != null && !FramePageController.IsTrans));
-                Assert.Contains("api/v2/quest/get_sections", server.Calls);
+                var elem = openSections(server);
 
                 // The reader taps the section: the scenario plays over frames, then its end is reported and the list shows it read.
-                Assert.True(UnityEngine.UI.ScreenView.Touch(UnityEngine.UI.ScreenView.PathOf(elem.transform)));
+                tap(elem);
                 var player = ServiceLocator<global::Scenario.ScenarioPlayerQuest>.Instance;
                 Assert.True(Startup.LoginHostTests.pump(() => player.IsPlaying));
                 Assert.Contains("api/v2/singlequest/start_scenario", server.Calls);
@@ -90,9 +115,38 @@ namespace Game.Tests.Pages
                 Assert.True(Startup.LoginHostTests.pump(() => !player.IsPlaying));
                 Assert.InRange(Time.frameCount - start, 6, 10);
                 Assert.True(Startup.LoginHostTests.pump(() => server.Calls.Contains("api/v2/singlequest/end_scenario")));
-                Assert.True(Startup.LoginHostTests.pump(() => Object.FindObjectsOfType<global::Pages.Frame.QuestTop.SubPages.StorySecList.Holder.Elem>()
-                    .Any(e => e.Info?.playStatus == global::Pages.Frame.QuestTop.SubPages.StorySecList.Holder.ElemInfo.PlayStatus.Clear)));
-                Assert.True(page != null && Object.FindObjectOfType<global::Pages.Frame.QuestTop.SubPages.StorySecList.Main>() != null);
+                Assert.True(Startup.LoginHostTests.pump(() => Object.FindObjectsOfType<QuestTop.StorySecList.Holder.Elem>()
+                    .Any(e => e.Info?.playStatus == QuestTop.StorySecList.Holder.ElemInfo.PlayStatus.Clear)));
+                Assert.NotNull(Object.FindObjectOfType<QuestTop.StorySecList.Main>());
+            });
+        }
+
+        [Fact]
+        public void ANewSectionWhoseStartIsAheadIsNotPlayedButToasted()
+        {
+            Startup.LoginHostTests.withServer(server =>
+            {
+                scenarioSection(server)["start_at"] = System.DateTimeOffset.UtcNow.ToUnixTimeSeconds() + 86400;
+                tap(openSections(server));
+                Assert.True(Startup.LoginHostTests.pump(() => Common.Wiring.get<global::Common.Toast.Body[]>(Object.FindObjectOfType<global::Common.Toast.Root>(), "bodies_").Any(b => b.Visible)));
+                Assert.DoesNotContain("api/v2/singlequest/start_scenario", server.Calls);
+            });
+        }
+
+        [Fact]
+        public void ACompletedScenarioIsPlayedAgainOnlyWhenTheReaderAgrees()
+        {
+            Startup.LoginHostTests.withServer(server =>
+            {
+                ((Dictionary<string, object>)scenarioSection(server)["scenario"])["status"] = 3L;
+                tap(openSections(server));
+                // The reader is asked first: nothing plays until the answer, and a yes plays it.
+                global::UI.UIButtonEx yes = null;
+                Assert.True(Startup.LoginHostTests.pump(() => (yes = Object.FindObjectsOfType<global::UI.UIButtonEx>().FirstOrDefault(b => b.name == "btnBasePositive_(Clone)")) != null));
+                for (int i = 0; i < 30; i++) EngineLoop.Frame();
+                Assert.DoesNotContain("api/v2/singlequest/start_scenario", server.Calls);
+                yes.onClick.Invoke();
+                Assert.True(Startup.LoginHostTests.pump(() => server.Calls.Contains("api/v2/singlequest/start_scenario")));
             });
         }
     }

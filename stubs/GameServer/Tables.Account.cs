@@ -39,24 +39,10 @@ namespace GameServer
             foreach (var t in new[] { "armament_series", "armament_exchange_limit", "avatarattachment", "skillActive" }) tables_g[t] = new Dictionary<string, Dictionary<string, object>>();
         }
 
-        // Rows as the table build writes them: every column the accessor reads by a row's hash (empty), then the given values.
+        // Rows as the table build writes them (Tables.Story.cs: add).
         static void rows<TAccessor>(string table, params (string id, object[] kv)[] rows)
         {
-            Dictionary<string, Dictionary<string, object>> t;
-            if (!tables_g.TryGetValue(table, out t)) tables_g[table] = t = new Dictionary<string, Dictionary<string, object>>();
-            foreach (var (id, kv) in rows)
-            {
-                var row = new Dictionary<string, object>();
-                foreach (var m in typeof(TAccessor).GetMethods().Where(m => m.Name.StartsWith("get") && m.GetParameters().Select(p => p.ParameterType).SequenceEqual(new[] { typeof(uint) })))
-                {
-                    var type = m.ReturnType;
-                    row[char.ToLowerInvariant(m.Name[3]) + m.Name.Substring(4)] = type == typeof(string) ? "" : type == typeof(bool) ? false
-                        : type.IsGenericType || type.IsArray ? new List<object>() : (object)0L;
-                }
-                row["id"] = id;
-                for (int i = 0; i < kv.Length; i += 2) row[(string)kv[i]] = kv[i + 1];
-                t[id] = row;
-            }
+            foreach (var (id, kv) in rows) add<TAccessor>(table, id, kv);
         }
     }
 }

@@ -69,7 +69,7 @@ namespace Host
             return go.GetComponent<T>();
         }
 
-        static void set(object o, string field, object value)
+        public static void set(object o, string field, object value)
         {
             FieldInfo f = null;
             for (var t = o.GetType(); f == null; t = t.BaseType) f = t.GetField(field, BindingFlags.NonPublic | BindingFlags.Instance);

@@ -58,6 +58,7 @@ namespace Host
                 foreach (var bundle in new[] { "SimpleWindow", "BackBlackCurtain", "FullscreenWindowFrame", "CfgMenuWindow" })
                     System.IO.File.WriteAllBytes(System.IO.Path.Combine(Application.streamingAssetsPath, bundle + ".unity3d"), new byte[0]);
                 HomePrefab.Provide();
+                LabPrefab.Provide();
                 // The Unity stand-in's Debug writes the log to the console; exceptions get their stack here.
                 Application.logMessageReceived += (text, trace, type) => { if (type == LogType.Exception) Console.Error.WriteLine(trace); };
 

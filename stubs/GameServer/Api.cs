@@ -153,6 +153,7 @@ namespace GameServer
                 default:
                     if ((result = Pages.Answer(path)) != null) break;
                     if ((result = Battle.Answer(path, param, server_.Party)) != null) break;
+                    if ((result = Lab.Answer(path, param)) != null) break;
                     if (path.StartsWith("api/v2/payment/") || path == "api/v2/beta/can_purchase" || path == "api/v2/beta/inappbilling_request")
                     {
                         // Nothing is ever paid for: code 1 with status 0 and no rewards.
@@ -196,7 +197,7 @@ namespace GameServer
 
         static Dictionary<string, object> tutorialProgress()
         {
-            return map("main_id", MainStep, "main_step", 0L, "frontier_id", FrontierStep, "frontier_step", 0L, "flags", new List<object>());
+            return map("main_id", MainStep, "main_step", 0L, "frontier_id", FrontierStep, "frontier_step", 0L, "flags", Lab.Flags());
         }
 
         static long now()

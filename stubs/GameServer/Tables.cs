@@ -45,6 +45,7 @@ namespace GameServer
         static Tables()
         {
             foreach (var t in empty_g) tables_g[t] = new Dictionary<string, Dictionary<string, object>>();
+            Lab.AddRows(tables_g);
         }
 
         // The tables the app's build holds (Resources) that start-up opens, with no rows: the asset bundles' file data base

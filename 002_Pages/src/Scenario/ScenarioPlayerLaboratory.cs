@@ -14,7 +14,8 @@ public class ScenarioPlayerLaboratory : ScenarioPlayer {
 
 	/// <summary>
 	/// isStopBgm stops the music as the script starts, isStopBgmEnd as it ends; isEndFade fades the
-	/// screen at the end. onComplete and then onCompleteCallBack run when the script has finished.
+	/// screen at the end. onComplete and then onCompleteCallBack run when the script has finished. The page's
+	/// sub-pages stay on the screen over the stage (as the home's stage scripts keep the frame visible).
 	/// </summary>
 	public void request(string scriptName, Action onComplete, bool isEndFade, bool isStopBgm, bool isStopBgmEnd,
 			TexClusterForImage.ManagerRoot texManager, string scenarioEventNo, Action onCompleteCallBack, GameObject layouterRoot) {
@@ -30,6 +31,7 @@ public class ScenarioPlayerLaboratory : ScenarioPlayer {
 					onCompleteCallBack?.Invoke();
 				},
 				isEndFade,
+				isFrameVisible: true,
 				texManager: texManager,
 				layouterParent: layouterRoot);
 	}

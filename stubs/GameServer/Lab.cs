@@ -1,0 +1,39 @@
+// Stand-in for the game server's part in the laboratory and the armament top: the tutorial flags that open the laboratory
+// and its sub-pages to a user past the tutorial (their rows in the tutorial flag table, and the flags each user's progress
+// reports as set), and the endpoints those pages read.
+using System.Collections.Generic;
+using System.Linq;
+
+namespace GameServer
+{
+    static class Lab
+    {
+        // The laboratory's unlocks and their first-visit guides, all done at the tutorial's end (Api.MainStep): key → flag id.
+        static readonly string[] flags_g = { "labo_top_unlock", "labo_top_welcome", "labo_inheri_unlock", "labo_inheri_guide", "labo_mmc_unlock", "labo_mmc_guide" };
+
+        /// <summary>The flag ids the user's tutorial progress reports as set.</summary>
+        public static List<object> Flags()
+        {
+            return flags_g.Select((f, i) => (object)(long)(i + 1)).ToList();
+        }
+
+        /// <summary>The flags' rows in the tutorial flag table (kept on the server); the strengthen and remodel recipes, none.</summary>
+        public static void AddRows(Dictionary<string, Dictionary<string, Dictionary<string, object>>> tables)
+        {
+            foreach (var t in new[] { "weapon_recipe", "equipment_recipe" }) tables[t] = new Dictionary<string, Dictionary<string, object>>();
+            tables["tutorial_flag"] = flags_g.Select((f, i) => new { f, i }).ToDictionary(x => x.f, x => Api.map("id", x.f, "flagId", (long)(x.i + 1), "onServer", true));
+        }
+
+        /// <summary>
+        /// The result for a laboratory or armament path, or null when the path is not one of theirs.
+        /// </summary>
+        public static Dictionary<string, object> Answer(string path, Dictionary<string, object> param)
+        {
+            switch (path)
+            {
+                default:
+                    return null;
+            }
+        }
+    }
+}

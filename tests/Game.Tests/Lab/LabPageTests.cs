@@ -1,0 +1,62 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using Wiring = Game.Tests.Common.Wiring;
+using FadingState = global::Common.PageLayout.FadeIORootBase.FadingState;
+using Menu = global::Pages.Frame.HomeTop.Menu;
+using PartyTop = global::Pages.Frame.PartyTop.SubPages.Top.Main;
+using LabTop = global::Pages.Frame.Laboratory.SubPages.Top.Main;
+using CharaList = global::Pages.Frame.ArmamentTop.SubPages.CharaList.Main;
+
+namespace Game.Tests.Lab
+{
+    // The laboratory and the armament top as the party top's buttons open them, from home, against the game server stand-in.
+    [Collection("Engine")]
+    public class LabPageTests
+    {
+        static bool shown<T>() where T : global::Common.PageLayout.SubPageBase
+        {
+            return Object.FindObjectOfType<T>()?.CurrentFadingState == FadingState.Shown;
+        }
+
+        // Home, then the menu's party button, up to the party top sub-page shown.
+        static PartyTop openParty(GameServer.Server server)
+        {
+            global::Game.Tests.Pages.FramePageTests.openHome(server);
+            Host.LabPrefab.Provide();
+            var party = Object.FindObjectsOfType<Menu.Button>().Single(b => b.name == "btn_party");
+            Wiring.get<global::UI.UIButtonEx>(party, "button_").onClick.Invoke();
+            Assert.True(Startup.LoginHostTests.pump(shown<PartyTop>));
+            return Object.FindObjectOfType<PartyTop>();
+        }
+
+        [Fact]
+        public void ThePartysLabButtonOpensTheLaboratoryTop()
+        {
+            Startup.LoginHostTests.withServer(server =>
+            {
+                var toLab = Wiring.get<global::UI.UIButtonEx>(openParty(server), "toLabBtn_");
+                // The server reports the laboratory unlocked (a user past the tutorial), so the button takes the tap.
+                Assert.True(toLab.interactable);
+                toLab.onClick.Invoke();
+                Assert.True(Startup.LoginHostTests.pump(shown<LabTop>));
+                Assert.NotNull(Object.FindObjectOfType<global::Pages.Frame.LaboratoryPage>());
+                Assert.True(Wiring.get<global::UI.UIButtonEx>(Object.FindObjectOfType<LabTop>(), "memocaBtn_").interactable);
+            });
+        }
+
+        [Fact]
+        public void TheCharacterListOpenedFromThePartyGoesBackToTheParty()
+        {
+            Startup.LoginHostTests.withServer(server =>
+            {
+                Wiring.get<global::UI.UIButtonEx>(openParty(server), "toCharaLstBtn_").onClick.Invoke();
+                Assert.True(Startup.LoginHostTests.pump(shown<CharaList>));
+                // Back from the first sub-page leaves the armament top for the page it was opened from.
+                Object.FindObjectOfType<global::Pages.Frame.ArmamentTop.SubPageRoot>().backOneSubPage(1);
+                Assert.True(Startup.LoginHostTests.pump(shown<PartyTop>));
+                Assert.Null(Object.FindObjectOfType<global::Pages.Frame.ArmamentTopPage>());
+            });
+        }
+    }
+}

@@ -1,6 +1,7 @@
 // The host's prefab data for the laboratory beyond a blank placeholder: the stage its sub-page root plays the laboratory's
-// script on has the "bg" node that the background hangs under (SubPageRoot.playScript). The tests of the laboratory
-// provide it the same way.
+// script on has the "bg" node that the background hangs under (SubPageRoot.playScript), and each sub-page's armament list
+// is a part of its own, so that the list's scroll holder lies within the depth a blank prefab is filled to. The tests of
+// the laboratory provide it the same way.
 using UnityEngine;
 using Laboratory = Pages.Frame.Laboratory;
 
@@ -11,15 +12,29 @@ namespace Host
         public static void Provide()
         {
             var prefab = (GameObject)Resources.Load("pages/" + Laboratory.MainPage.PrefabName, typeof(GameObject));
-            var root = HomePrefab.part<Laboratory.SubPageRoot>(prefab, "subPageRoot_");
-            var stage = (GameObject)Resources.Load("pages/stagePrefab_", typeof(GameObject));
+            var root = HomePrefab.part<Laboratory.SubPageRoot>(prefab, "Laboratory/subPageRoot_");
+            var stage = (GameObject)Resources.Load("pages/Laboratory/stagePrefab_", typeof(GameObject));
             stage.GetComponent<PageCommon.TheaterStage>();
-            var bg = (GameObject)Resources.Load("pages/bg", typeof(GameObject));
+            var bg = (GameObject)Resources.Load("pages/Laboratory/bg", typeof(GameObject));
             bg.GetComponent<PageCommon.ScenarioNode>();
             bg.transform.SetParent(stage.transform, false);
             HomePrefab.set(root, "stagePrefab_", stage.GetComponent<PageCommon.TheaterStage>());
+            // (Its own part: the gacha page's sub-page root is another.)
             HomePrefab.set(prefab.GetComponent<Laboratory.MainPage>(), "subPageRoot_", root);
             AssetBundle.Provide(Laboratory.MainPage.PrefabName, prefab);
+            armaList<Laboratory.SubPages.StrengthenRemodel.Main>("LaboratorySubPageStrengthenRemodel");
+            armaList<Laboratory.SubPages.Inheritance.Main>("LaboratorySubPageInheritance");
+            armaList<Laboratory.SubPages.Memoca.Main>("LaboratorySubPageMemoca");
+            armaList<Laboratory.SubPages.Sale.Main>("LaboratorySubPageSale");
+        }
+
+        // The page's component is added before its list is given, so the rest of it is filled when it is instantiated.
+        static void armaList<TPage>(string prefabName) where TPage : Component
+        {
+            var prefab = (GameObject)Resources.Load("pages/" + prefabName, typeof(GameObject));
+            var list = HomePrefab.part<Pages.Frame.ArmamentTop.SubPages.ArmamentList.ArmaBlockHandler>(prefab, prefabName + "/armaHandler_");
+            HomePrefab.set(prefab.AddComponent<TPage>(), "armaHandler_", list);
+            AssetBundle.Provide(prefabName, prefab);
         }
     }
 }

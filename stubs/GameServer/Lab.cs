@@ -17,10 +17,20 @@ namespace GameServer
             return flags_g.Select((f, i) => (object)(long)(i + 1)).ToList();
         }
 
-        /// <summary>The flags' rows in the tutorial flag table (kept on the server); the strengthen and remodel recipes, none.</summary>
+        /// <summary>
+        /// The flags' rows in the tutorial flag table (kept on the server); the strengthen and remodel recipes, none; the sort
+        /// settings of the laboratory's armament lists (each sub-page, each tab) and of the scenario list: the default order, no filter.
+        /// </summary>
         public static void AddRows(Dictionary<string, Dictionary<string, Dictionary<string, object>>> tables)
         {
             foreach (var t in new[] { "weapon_recipe", "equipment_recipe" }) tables[t] = new Dictionary<string, Dictionary<string, object>>();
+            var none = new List<object>();
+            var sorts = from page in new[] { "STRENGTEHN", "REMODEL", "INHERITANCE", "MEMOCA", "SALE" }
+                        from tab in new[] { "LWEAPON", "SWEAPON", "EQUIPA", "EQUIPL" }
+                        select "SORT_LAB_" + page + "_" + tab;
+            foreach (var k in sorts.Concat(new[] { "SORT_SCENARIO_CHARA" }))
+                tables["sort_scene"][k] = Api.map("id", k, "sortKind", new List<object> { (long)StrId.cnv("DEFAULT") },
+                    "filterKind1", none, "filterKind2", none, "filterKind3", none, "filterKind4", none);
             tables["tutorial_flag"] = flags_g.Select((f, i) => new { f, i }).ToDictionary(x => x.f, x => Api.map("id", x.f, "flagId", (long)(x.i + 1), "onServer", true));
         }
 

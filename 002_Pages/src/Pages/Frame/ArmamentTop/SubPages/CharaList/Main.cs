@@ -37,6 +37,8 @@ namespace Pages.Frame.ArmamentTop.SubPages.CharaList
 			prevBtn_.onClick.AddListener(() => show(cur_ - 1));
 			nextBtn_.onClick.AddListener(() => show(cur_ + 1));
 			scenarioBtn_.onClick.AddListener(() => onScenario(charas_[cur_]));
+			// With no character there is no scenario list to open.
+			scenarioBtn_.interactable = charas_.Length > 0;
 			show(0);
 		}
 

@@ -22,6 +22,8 @@ namespace Host
             // (Its own part: the gacha page's sub-page root is another.)
             HomePrefab.set(prefab.GetComponent<Laboratory.MainPage>(), "subPageRoot_", root);
             AssetBundle.Provide(Laboratory.MainPage.PrefabName, prefab);
+            // The window of tips that the remodel list shows on its first visit is a bundle the app holds (blank).
+            System.IO.File.WriteAllBytes(System.IO.Path.Combine(Application.streamingAssetsPath, "TutorialTipsWindow.unity3d"), new byte[0]);
             armaList<Laboratory.SubPages.StrengthenRemodel.Main>("LaboratorySubPageStrengthenRemodel");
             armaList<Laboratory.SubPages.Inheritance.Main>("LaboratorySubPageInheritance");
             armaList<Laboratory.SubPages.Memoca.Main>("LaboratorySubPageMemoca");

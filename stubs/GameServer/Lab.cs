@@ -18,12 +18,12 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The flags' rows in the tutorial flag table (kept on the server); the strengthen and remodel recipes, none; the sort
+        /// The flags' rows in the tutorial flag table (kept on the server); the strengthen and remodel recipes, none; the actresses' scenarios, none; the sort
         /// settings of the laboratory's armament lists (each sub-page, each tab) and of the scenario list: the default order, no filter.
         /// </summary>
         public static void AddRows(Dictionary<string, Dictionary<string, Dictionary<string, object>>> tables)
         {
-            foreach (var t in new[] { "weapon_recipe", "equipment_recipe" }) tables[t] = new Dictionary<string, Dictionary<string, object>>();
+            foreach (var t in new[] { "weapon_recipe", "equipment_recipe", "actress_scenario" }) tables[t] = new Dictionary<string, Dictionary<string, object>>();
             var none = new List<object>();
             var sorts = from page in new[] { "STRENGTEHN", "REMODEL", "INHERITANCE", "MEMOCA", "SALE" }
                         from tab in new[] { "LWEAPON", "SWEAPON", "EQUIPA", "EQUIPL" }

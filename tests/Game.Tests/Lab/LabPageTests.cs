@@ -22,6 +22,8 @@ namespace Game.Tests.Lab
         // Home, then the menu's party button, up to the party top sub-page shown.
         static PartyTop openParty(GameServer.Server server)
         {
+            // The party element's parts as the host gives them (ConfigPrefab), with the laboratory's.
+            Host.ConfigPrefab.Provide();
             global::Game.Tests.Pages.FramePageTests.openHome(server);
             Host.LabPrefab.Provide();
             var party = Object.FindObjectsOfType<Menu.Button>().Single(b => b.name == "btn_party");

@@ -1,0 +1,152 @@
+// The host's part for the story: the app runs as a local build, which reads its scripts as plain files from
+// dataPath/../../../scripts/src (the scripts of the game server stand-in's story, the host's own); and the prefab data for
+// the story's sub-pages beyond a blank placeholder: the chapter and section lists take taps in their area, one row an
+// element (a blank list is as small as its rows and shows none of them), the briefing's area icons, the dialog's texts'
+// font, and the battle scene's prefabs. The tests of the story chain provide it the same way.
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using QuestTop = Pages.Frame.QuestTop.SubPages;
+
+namespace Host
+{
+    public static class StoryPrefab
+    {
+        /// <summary>Before the app's files are put in place: its data folder moves two levels down, so that the scripts lie in the
+        /// data folder given; scripts load locally once the game has set up its configuration.</summary>
+        public static void Provide()
+        {
+            var dir = Environment.GetEnvironmentVariable("UNITY_DATA_DIR");
+            Environment.SetEnvironmentVariable("UNITY_DATA_DIR", Path.Combine(dir, "app", "build"));
+            Scripts(dir);
+            Action local = null;
+            EngineLoop.Updated += local = () =>
+            {
+                if (!Configs.IsInitialized) return;
+                Configs.setLoadTargets(Configs.AssetLoadTarget, Configs.TableLoadTarget, Configs.LoadTarget.Local);
+                EngineLoop.Updated -= local;
+            };
+            // A line when Game's story scenario player starts or ends a scenario, and when a battle has begun.
+            bool playing = false, battle = false;
+            EngineLoop.Updated += () =>
+            {
+                var player = ServiceLocator<Scenario.ScenarioPlayerQuest>.InstanceOrNull;
+                if (player != null && player.IsPlaying != playing) Console.WriteLine("=== scenario " + ((playing = player.IsPlaying) ? "playing" : "ended") + " (frame " + Time.frameCount + ")");
+                if ((global::Battle.Instance != null) != battle) Console.WriteLine("=== battle " + ((battle = !battle) ? "begun" : "ended") + " (frame " + Time.frameCount + ")");
+            };
+            Prefabs();
+        }
+
+        /// <summary>The story's scripts as plain files in dir/scripts/src, where a local build whose data folder lies two levels below dir reads them.</summary>
+        public static void Scripts(string dir)
+        {
+            // The story's scenario, a 0.2 s wait (its lines would come from the ciphered message tables); the battle's
+            // area, a 60 s time limit that clears it, and its wave battle.
+            script(dir, GameServer.Tables.StoryScript, call(GameServer.Tables.StoryScript, "waitSecOrTap", "<number>0.2</number>"));
+            var area = GameServer.Tables.AreaScript;
+            script(dir, area, call(area, "setAreaTimeLimit", "<boolean>true</boolean><number>60</number>") + call(area, "startWaveBattle")
+                + call(area, "waitEndWaveBattle") + call(area, "setClearArea") + call(area, "setEndArea"));
+        }
+
+        /// <summary>The story sub-pages' prefab data, and the battle's.</summary>
+        public static void Prefabs()
+        {
+            list<QuestTop.StoryChapList.Main, QuestTop.StoryChapList.ScrollHolder, QuestTop.StoryChapList.Elem>("QuestSubPageStoryChapList", "elementPrefab_");
+            var sections = list<QuestTop.StorySecList.Main, QuestTop.StorySecList.Holder.ScrollHolder, QuestTop.StorySecList.Holder.Elem>("QuestSubPageStorySecList", "elementPrefab_");
+            // The section list's objects shown for one difficulty: none.
+            HomePrefab.set(sections, "onlyDfcObj_", Array.CreateInstance(typeof(QuestTop.StorySecList.Main).GetNestedType("ToggleVisObj", BindingFlags.NonPublic), 0));
+            // The briefing's parts that lie deeper than a blank prefab is filled: each area's weak-attribute icon.
+            var briefing = (GameObject)Resources.Load("pages/QuestSubPageStoryBriefing", typeof(GameObject));
+            chain(briefing.GetComponent<QuestTop.StoryBriefing.Main>(), ("areaHolder_", typeof(QuestTop.StoryBriefing.AreaHolder.ScrollHolder)),
+                ("elementPrefab_", typeof(QuestTop.StoryBriefing.AreaHolder.Elem)), ("icon_", typeof(QuestTop.StoryBriefing.AreaHolder.OneIcon)));
+            AssetBundle.Provide("QuestSubPageStoryBriefing", briefing);
+            // The dialog the briefing asks on (the battle-ready check): its title and text measure themselves in their font.
+            var dialog = ((RectTransform)Resources.Load("pages/SimpleDialog", typeof(RectTransform))).gameObject.GetComponent<Sub.UI.SimpleWindow.SimpleDialog>();
+            foreach (var field in new[] { "title_", "desc_" })
+            {
+                var text = HomePrefab.part<UI.UITextEx>(dialog.gameObject, "SimpleDialog/" + field);
+                text.font = new Font();
+                HomePrefab.set(dialog, field, text);
+            }
+            AssetBundle.Provide("SimpleDialog", dialog.gameObject);
+            Battle();
+        }
+
+        /// <summary>
+        /// The battle scene's prefab as the editor built it: the battle and its managers on one object, the camera under it;
+        /// the battle UI's prefab with its skill buttons (special, first, second); the battle's other screens as UI prefabs.
+        /// </summary>
+        public static void Battle()
+        {
+            var battle = (GameObject)Resources.Load("scenes/" + typeof(global::Battle).FullName, typeof(GameObject));
+            foreach (var t in new[] { typeof(global::Battle), typeof(UnitManager), typeof(ProgressManager), typeof(AreaManager), typeof(WaveManager), typeof(CutDemoManager),
+                typeof(CollisionManager), typeof(BulletManager), typeof(EffectManager), typeof(BulletRadarManager), typeof(BattleCameraSwitcher) })
+                battle.GetComponent(t);
+            var camera = new GameObject("camera");
+            camera.transform.SetParent(battle.transform);
+            camera.AddComponent<Camera>();
+            HomePrefab.set(battle.GetComponent<BattleCameraSwitcher>(), "battleCamera_", camera.AddComponent<BattleCameraCtrl>());
+            foreach (var f in new[] { "progressManager_", "unitManager_", "bulletManager_", "collisionManager_" })
+                HomePrefab.set(battle.GetComponent<global::Battle>(), f, battle.GetComponent(typeof(global::Battle).GetField(f, BindingFlags.NonPublic | BindingFlags.Instance).FieldType));
+            HomePrefab.set(battle.GetComponent<ProgressManager>(), "areaManager_", battle.GetComponent<AreaManager>());
+            HomePrefab.set(battle.GetComponent<ProgressManager>(), "waveManager_", battle.GetComponent<WaveManager>());
+            HomePrefab.set(battle.GetComponent<AreaManager>(), "waveManager_", battle.GetComponent<WaveManager>());
+            HomePrefab.set(battle.GetComponent<AreaManager>(), "cutDemoManager_", battle.GetComponent<CutDemoManager>());
+            AssetBundle.Provide("battle", battle);
+
+            var ui = ((RectTransform)Resources.Load("scenes/" + typeof(BattleUI.BattleUICtrl).FullName, typeof(RectTransform))).gameObject;
+            var buttons = new System.Collections.Generic.List<BattleUI.UISkillButton>();
+            for (int i = 0; i < 3; i++) buttons.Add(HomePrefab.part<BattleUI.UISkillButton>(ui, "skill" + i));
+            HomePrefab.set(ui.GetComponent<BattleUI.BattleUICtrl>(), "skillButtonList", buttons);
+            AssetBundle.Provide("BattleUICtrl", ui);
+            foreach (var name in new[] { "BattleAreaResult", "BattlePause", "BattleTitleProduction" })
+                AssetBundle.Provide(name, ((RectTransform)Resources.Load("scenes/" + name, typeof(RectTransform))).gameObject);
+        }
+
+        // Parts one inside the other, each set in the field of the one before (named under it: the same name loads the same part).
+        static void chain(Component owner, params (string field, Type type)[] links)
+        {
+            var path = "pages/" + owner.name;
+            foreach (var (field, type) in links)
+            {
+                var go = (GameObject)Resources.Load(path += "/" + field, typeof(GameObject));
+                go.AddComponent<RectTransform>();
+                go.transform.SetParent(owner.transform, false);
+                var part = go.GetComponent(type);
+                HomePrefab.set(owner, field, part);
+                owner = part;
+            }
+        }
+
+        // A script as Kite's token tree, in the folders its name gives (bt_host: bt/bt_host.xml).
+        static void script(string dir, string name, string body)
+        {
+            var folder = Path.Combine(dir, "scripts", "src", name.Substring(0, name.LastIndexOf('_')).Replace('_', '/'));
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(Path.Combine(folder, name + ".xml"), "<root scriptSpecVersion=\"100\"><" + name + ">" + body + "</" + name + "></root>");
+        }
+
+        static string call(string prefix, string id, string args = "")
+        {
+            return "<call id=\"" + id + "\" prefix=\"" + prefix + "\">" + (args.Length > 0 ? "<value_list>" + args + "</value_list>" : "") + "</call>";
+        }
+
+        // A sub-page whose list (holder_) is 400 wide and high with rows of 100, given as its prefab (its parts are named
+        // under the page: the same name loads the same part).
+        public static TPage list<TPage, THolder, TElem>(string prefabName, string elemField) where TPage : Component where THolder : Component where TElem : Component
+        {
+            var prefab = (GameObject)Resources.Load("pages/" + prefabName, typeof(GameObject));
+            var page = prefab.GetComponent<TPage>();
+            var holder = HomePrefab.part<THolder>(prefab, prefabName + "/holder_");
+            holder.gameObject.AddComponent<UI.UIGraphicPointerInsideChecker>();
+            ((RectTransform)holder.transform).sizeDelta = new Vector2(400f, 400f);
+            var elem = HomePrefab.part<TElem>(holder.gameObject, prefabName + "/" + elemField);
+            ((RectTransform)elem.transform).sizeDelta = new Vector2(400f, 100f);
+            HomePrefab.set(holder, elemField, elem);
+            HomePrefab.set(page, "holder_", holder);
+            AssetBundle.Provide(prefabName, prefab);
+            return page;
+        }
+    }
+}

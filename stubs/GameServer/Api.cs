@@ -146,6 +146,7 @@ namespace GameServer
                     if ((result = Pages.Answer(path, param, server_)) != null) break;
                     if ((result = Story.Answer(path, param, Sections)) != null) break;
                     if ((result = Battle.Answer(path, param, server_.Party, () => property(user))) != null) break;
+                    if ((result = Lab.Answer(path, param)) != null) break;
                     if (path.StartsWith("api/v2/payment/") || path == "api/v2/beta/can_purchase" || path == "api/v2/beta/inappbilling_request")
                     {
                         // Nothing is ever paid for: code 1 with status 0 and no rewards.
@@ -201,7 +202,7 @@ namespace GameServer
 
         static Dictionary<string, object> tutorialProgress()
         {
-            return map("main_id", MainStep, "main_step", 0L, "frontier_id", FrontierStep, "frontier_step", 0L, "flags", new List<object>());
+            return map("main_id", MainStep, "main_step", 0L, "frontier_id", FrontierStep, "frontier_step", 0L, "flags", Lab.Flags());
         }
 
         static long now()

@@ -23,7 +23,7 @@ namespace Host
             { "login", new[] { new[] { "GameInitializer" }, new[] { "Login", "Login" } } },
             { "title", new[] { new[] { "Foreground" }, new[] { "Title", "Title.Title" } } },
             { "install", new[] { new[] { "Install", "Install" } } },
-            { "game", new[] { new[] { "GameInitializer" }, new[] { "Foreground" }, new[] { "Game" }, new[] { "AegisHeader", "Common.AegisHeader.Root" }, new[] { "TutorialMask", "Common.TutorialMask.Root" } } },
+            { "game", new[] { new[] { "GameInitializer" }, new[] { "Foreground" }, new[] { "Game" }, new[] { "AegisHeader", "Common.AegisHeader.Root" }, new[] { "TutorialMask", "Common.TutorialMask.Root" }, new[] { "WebSocketServer" }, new[] { "Synchronizer2" } } },
         };
 
         public static int Main(string[] args)
@@ -49,6 +49,7 @@ namespace Host
             if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("UNITY_DATA_DIR")))
                 Environment.SetEnvironmentVariable("UNITY_DATA_DIR", fresh = System.IO.Directory.CreateTempSubdirectory("host-").FullName);
             using (var server = new GameServer.Server(FreePort()))
+            using (OtherPlayer.Start(server))
             {
                 Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.BaseUrl);
                 Console.WriteLine("game server stand-in on " + server.BaseUrl);
@@ -58,6 +59,7 @@ namespace Host
                 foreach (var bundle in new[] { "SimpleWindow", "BackBlackCurtain", "FullscreenWindowFrame", "CfgMenuWindow" })
                     System.IO.File.WriteAllBytes(System.IO.Path.Combine(Application.streamingAssetsPath, bundle + ".unity3d"), new byte[0]);
                 HomePrefab.Provide();
+                RoomPrefab.Provide();
                 // The Unity stand-in's Debug writes the log to the console; exceptions get their stack here.
                 Application.logMessageReceived += (text, trace, type) => { if (type == LogType.Exception) Console.Error.WriteLine(trace); };
 
@@ -109,6 +111,8 @@ namespace Host
                         seenBefore = seen;
                     }
                 }
+                // Quitting closes the relay connection, whose network threads would keep the process alive.
+                Singleton<Brarovik.KtbWebSocket.KtbWebSocket3>.InstanceOrNull?.Dispose();
             }
             if (fresh != null) try { System.IO.Directory.Delete(fresh, true); } catch (Exception) { }
             return 0;

@@ -62,7 +62,7 @@ public static class SceneResources
 
 	public static IObservable<T> loadAsync<T>(string assetBundleName, string name) where T : UnityEngine.Object
 	{
-		return track(AsyncAssetLoader.loadAssetBundleAsync(assetBundleName).loadAsync<T>(name));
+		return track(AsyncAssetLoader.loadAssetBundleAsync(Configs.AssetPathConverter.convertAssetBundlePathAsync(assetBundleName, true)).loadAsync<T>(name));
 	}
 
 	/// <summary>

@@ -33,6 +33,9 @@ namespace GameServer
         /// <summary>The account's party as the quest starts hand it over (slot, unit, weapons, equipments); a fresh account holds none, tests give it units.</summary>
         public List<Dictionary<string, object>> Party { get; } = new List<Dictionary<string, object>>();
 
+        /// <summary>The multi-play lobbies the server holds (Multi.cs).</summary>
+        public Multi Multi { get; } = new Multi();
+
         public sealed class RelayAgent
         {
             public int Port;

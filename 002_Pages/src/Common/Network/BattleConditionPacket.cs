@@ -3,20 +3,20 @@ using RTC.Protocol;
 namespace Common.Network
 {
 	/// <summary>
-	/// ホストのバトル状況: 番号, 外にいるか, ゲームID, メンバーのユーザID. 未設定(clear 後)は 0 バイト.
+	/// ホストのバトル状況: 番号, 外にいるか, ゲームID, メンバーのユーザID. 未設定(clear 後, ゲームID が空)は 0 バイト.
 	/// </summary>
 	public class BattleConditionPacket
 	{
 		public int counter;
 		public bool isOutside;
-		public string gameId;
+		public string gameId = string.Empty;
 		public long[] members;
 
 		public int Size
 		{
 			get
 			{
-				if (gameId == null)
+				if (string.IsNullOrEmpty(gameId))
 				{
 					return 0;
 				}
@@ -28,7 +28,7 @@ namespace Common.Network
 		{
 			counter = 0;
 			isOutside = false;
-			gameId = null;
+			gameId = string.Empty;
 			members = null;
 		}
 
@@ -42,7 +42,7 @@ namespace Common.Network
 
 		public void pack(ref Packer packer)
 		{
-			if (gameId == null)
+			if (string.IsNullOrEmpty(gameId))
 			{
 				return;
 			}

@@ -72,6 +72,7 @@ namespace Pages.Frame.BattleRoom
 				Room = server.RoomId;
 				IsRoomHost = null != Syncr && Syncr.IsGameHost;
 			}
+			server.setup();
 			Syncr.setup(server);
 		}
 
@@ -95,7 +96,8 @@ namespace Pages.Frame.BattleRoom
 		public void joinRoom(Action onJoined)
 		{
 			var server = WebSocketServer.Instance;
-			server.connect()
+			// A new connection completes without a value (only one already open gives one).
+			server.connect().Concat(Observable.ReturnUnit()).First()
 				.SelectMany(_ => IsRoomHost ? server.createRoom(Lobby, Room) : server.joinRoom(Lobby, Room, 0))
 				.First()
 				.Subscribe(_ => onJoined(), _ => fail());

@@ -1,0 +1,124 @@
+// Stand-in for the game server's multi-play lobbies (matching/*): the server holds the lobbies users open, each with its
+// members, up to four (the relay room's capacity); a join answers state 0 with the lobby, or a state the client shows as
+// "the room is gone" (1: no such lobby, 2: full or not taking members). A lobby's id is its relay room's name.
+using System.Collections.Generic;
+using System.Linq;
+
+namespace GameServer
+{
+    public sealed class Multi
+    {
+        public const int Capacity = 4;
+        public const long StateJoined = 0, StateMissing = 1, StateFull = 2;
+
+        sealed class Lobby
+        {
+            public Dictionary<string, object> Info;
+            public readonly List<long> Members = new List<long>();
+            public bool Accepting = true;
+        }
+
+        // The multi section the server's lobbies are in, as the tables the asset host serves hold it: one part and chapter,
+        // one section whose level names a stage of one area on one map.
+        public const string Part = "mpart_01", Chapter = "mchap_01", Section = "msec_01", Level = "mlv_01", Stage = "mst_01", Map = "mmap_01";
+
+        internal static readonly Dictionary<string, Dictionary<string, Dictionary<string, object>>> TableRows = new Dictionary<string, Dictionary<string, Dictionary<string, object>>>
+        {
+            { "update_quest_part", row<MsgPackTable.Update_Quest_PartTableAccessorBase>(Part) },
+            { "update_quest_chapter", row<MsgPackTable.Quest_ChapterTableAccessorBase>(Chapter, "partId", (long)StrId.cnv(Part)) },
+            { "update_quest_section", row<MsgPackTable.Quest_SectionTableAccessorBase>(Section, "normal", Level, "partId", (long)StrId.cnv(Part), "chapterId", (long)StrId.cnv(Chapter)) },
+            { "update_quest_level", row<MsgPackTable.Quest_LevelTableAccessorBase>(Level, "questId", Stage) },
+            { "stage_data_update", row<MsgPackTable.Stage_Data_TableAccessorBase>(Stage, "areaNum", 1L, "mode", one(0L), "scriptFiles", one(""), "conditionArgNum1", one(0L),
+                "conditionArgNum2", one(0L), "conditionArgStr1", one(""), "zakoLevel", one(0L), "bossLevel", one(0L), "zakoRound", one(0L), "bossRound", one(0L),
+                "map", one((long)StrId.cnv(Map)), "wave", one(""), "weakAttr", one(0L)) },
+            // The area's map, whose icon the room's area list shows.
+            { "map", row<MsgPackTable.MapTableAccessorBase>(Map, "icon", Map) },
+        };
+
+        readonly List<Lobby> lobbies_ = new List<Lobby>();
+        long nextId_ = 1001;
+
+        /// <summary>
+        /// Opens a lobby for a section, owned by that user (its first member), as create_lobby does; returns its id.
+        /// </summary>
+        public string Open(long ownerId, long questType, string sectionId, string comment = "")
+        {
+            var lobby = new Lobby();
+            lock (lobbies_)
+            {
+                lobby.Info = Api.map("lobby_id", (nextId_++).ToString(), "quest_type", questType, "section_id", sectionId, "comment", comment,
+                    "member_count", 1L, "tags", Api.map("rank", 0L, "round", 0L),
+                    "owner", Api.map("profile", Api.map("user_id", ownerId, "name", "Player" + ownerId, "comment", string.Empty, "level", 1L,
+                        "multi_level", 1L, "title_id", string.Empty, "follow_status", 0L, "is_online", true, "last_access_at", 0L), "unit", null));
+                lobby.Members.Add(ownerId);
+                lobbies_.Add(lobby);
+            }
+            return (string)lobby.Info["lobby_id"];
+        }
+
+        /// <summary>
+        /// The result for a matching path, or null when the path is not one.
+        /// </summary>
+        public Dictionary<string, object> Answer(string path, Dictionary<string, object> param, long userId)
+        {
+            lock (lobbies_)
+            {
+                switch (path)
+                {
+                    case "api/v2/matching/create_lobby":
+                        var id = Open(userId, System.Convert.ToInt64(param["quest_type"]), (string)param["section_id"], param.ContainsKey("comment") ? (string)param["comment"] : "");
+                        return Api.map("lobby", find(id).Info);
+                    case "api/v2/matching/recommended_join_lobby":
+                        // Any lobby of another user that takes members.
+                        return join(lobbies_.FirstOrDefault(l => l.Accepting && l.Members.Count < Capacity && !l.Members.Contains(userId)), userId);
+                    case "api/v2/matching/join_lobby":
+                        // By id: the room list sends lobby_id, the id search room_id.
+                        return join(find(param.ContainsKey("lobby_id") ? param["lobby_id"] : param["room_id"]), userId);
+                    case "api/v2/matching/describe_lobby":
+                        var lobby = find(param["lobby_id"]);
+                        return Api.map("lobby", lobby == null ? null : lobby.Info);
+                    case "api/v2/matching/accept_lobby":
+                    case "api/v2/matching/refuse_lobby":
+                        var own = find(param["lobby_id"]);
+                        if (own != null && own.Members[0] == userId) own.Accepting = path.EndsWith("accept_lobby");
+                        return Api.map("lobby", own == null ? null : own.Info);
+                    default:
+                        return null;
+                }
+            }
+        }
+
+        Lobby find(object id)
+        {
+            return lobbies_.FirstOrDefault(l => (string)l.Info["lobby_id"] == System.Convert.ToString(id));
+        }
+
+        // A table's row with every column its accessor reads (blank), then the given ones.
+        static Dictionary<string, Dictionary<string, object>> row<TAccessor>(string id, params object[] kv)
+        {
+            var row = new Dictionary<string, object>();
+            foreach (var m in typeof(TAccessor).GetMethods().Where(m => m.Name.StartsWith("get") && m.GetParameters().Select(p => p.ParameterType).SequenceEqual(new[] { typeof(uint) })))
+            {
+                var t = m.ReturnType;
+                row[char.ToLowerInvariant(m.Name[3]) + m.Name.Substring(4)] = t == typeof(string) ? "" : t == typeof(bool) ? false : t.IsGenericType || t.IsArray ? new List<object>() : (object)0L;
+            }
+            row["id"] = id;
+            for (int i = 0; i < kv.Length; i += 2) row[(string)kv[i]] = kv[i + 1];
+            return new Dictionary<string, Dictionary<string, object>> { { id, row } };
+        }
+
+        static List<object> one(object value) { return new List<object> { value }; }
+
+        static Dictionary<string, object> join(Lobby lobby, long userId)
+        {
+            if (lobby == null) return Api.map("state", StateMissing);
+            if (!lobby.Members.Contains(userId))
+            {
+                if (!lobby.Accepting || lobby.Members.Count >= Capacity) return Api.map("state", StateFull);
+                lobby.Members.Add(userId);
+                lobby.Info["member_count"] = (long)lobby.Members.Count;
+            }
+            return Api.map("state", StateJoined, "lobby", lobby.Info);
+        }
+    }
+}

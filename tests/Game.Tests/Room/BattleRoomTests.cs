@@ -1,0 +1,84 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using FramePageController = global::Pages.FramePageController;
+using Menu = global::Pages.Frame.HomeTop.Menu;
+using UpdateTop = global::Pages.Frame.QuestTop.SubPages.UpdateTop;
+
+namespace Game.Tests.Room
+{
+    // The battle room as multi opens it: the home menu's multi button opens the quest top on its update top, whose
+    // recommended join asks the server for a lobby to enter; the room page then logs in to the relay and joins the
+    // lobby's room there (the host example's other player holds the lobby and has opened its room).
+    [Collection("Engine")]
+    public class BattleRoomTests
+    {
+        static bool pump(System.Func<bool> done) { return Startup.LoginHostTests.pump(done); }
+
+        // Home, then the multi button and the update top's recommended join; the scene holds the relay client and the
+        // synchronizer as the game scene does.
+        static void tapRecommendedJoin(GameServer.Server server)
+        {
+            Pages.FramePageTests.openHome(server);
+            new GameObject("WebSocketServer").AddComponent<WebSocketServer>();
+            new GameObject("Synchronizer2").AddComponent<Synchronizer2>();
+            Host.RoomPrefab.Provide();
+            var multi = Object.FindObjectsOfType<Menu.Button>().Single(b => b.name == "btn_multi");
+            Common.Wiring.get<global::UI.UIButtonEx>(multi, "button_").onClick.Invoke();
+            UpdateTop.Main top = null;
+            Assert.True(pump(() => (top = Object.FindObjectOfType<UpdateTop.Main>()) != null && !FramePageController.IsTrans));
+            Common.Wiring.get<global::UI.UIButtonEx>(top, "recommendBtn_").onClick.Invoke();
+            Assert.True(pump(() => server.Calls.Contains("api/v2/matching/recommended_join_lobby")));
+        }
+
+        [Fact]
+        public void TheRecommendedJoinOpensTheBattleRoomInTheOtherPlayersRoom()
+        {
+            Startup.LoginHostTests.withServer(server =>
+            {
+                try
+                {
+                    using (Host.OtherPlayer.Start(server))
+                    {
+                        tapRecommendedJoin(server);
+                        global::Pages.Frame.BattleRoom.MainPage room = null;
+                        Assert.True(pump(() => (room = Object.FindObjectOfType<global::Pages.Frame.BattleRoom.MainPage>()) != null));
+                        var ctrl = global::Pages.Frame.BattleRoom.BattleRoomController.Instance;
+                        Assert.False(ctrl.IsRoomHost);
+                        Assert.Equal(GameServer.Multi.Section, ctrl.QuestType.SecTbl.getKeyFromHash(ctrl.SectionId));
+                        // Joined on the relay: the room's two members, and the page takes taps; no battle has started.
+                        Assert.True(pump(() => WebSocketServer.Instance.IsInRoom && WebSocketServer.Instance.MemberList?.Count == 2
+                            && Common.Wiring.get<global::UI.UIButtonEx>(room, "roomOutButton_").interactable));
+                        Assert.Equal(ctrl.Room, WebSocketServer.Instance.RoomId);
+                        Assert.Contains("api/v2/relay/login", server.Calls);
+                        Assert.False(Synchronizer2.Instance.IsInBattle());
+                    }
+                }
+                finally
+                {
+                    Singleton<Brarovik.KtbWebSocket.KtbWebSocket3>.InstanceOrNull?.Dispose();
+                    Singleton<Brarovik.KtbWebSocket.KtbWebSocket3>.clear();
+                }
+            });
+        }
+
+        [Fact]
+        public void WithNoLobbyToJoinTheErrorWindowOpensAndTheRoomDoesNot()
+        {
+            Startup.LoginHostTests.withServer(server =>
+            {
+                // The error window's frame and curtain, blank bundles among the app's files (as the host puts them).
+                foreach (var bundle in new[] { "SimpleWindow", "BackBlackCurtain" })
+                    System.IO.File.WriteAllBytes(System.IO.Path.Combine(Application.streamingAssetsPath, bundle + ".unity3d"), new byte[0]);
+                foreach (var t in new[] { typeof(global::Sub.UI.SimpleWindow.SimpleWindow).GetNestedType("WindowPrefabCache", System.Reflection.BindingFlags.NonPublic),
+                    typeof(global::Sub.UI.SimpleWindow.BackBlackCurtain).GetNestedType("PrefabCache", System.Reflection.BindingFlags.NonPublic) })
+                    typeof(Singleton<>).MakeGenericType(t).GetMethod("clear").Invoke(null, null);
+                tapRecommendedJoin(server);
+                Assert.True(pump(() => Object.FindObjectOfType<global::Sub.UI.SimpleWindow.SimpleDialog>() != null));
+                Assert.Null(Object.FindObjectOfType<global::Pages.Frame.BattleRoomPage>());
+                Assert.False(FramePageController.IsTrans);
+                Assert.NotNull(Object.FindObjectOfType<UpdateTop.Main>());
+            });
+        }
+    }
+}

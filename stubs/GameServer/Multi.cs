@@ -94,7 +94,7 @@ namespace GameServer
         }
 
         // A table's row with every column its accessor reads (blank), then the given ones.
-        static Dictionary<string, Dictionary<string, object>> row<TAccessor>(string id, params object[] kv)
+        internal static Dictionary<string, Dictionary<string, object>> row<TAccessor>(string id, params object[] kv)
         {
             var row = new Dictionary<string, object>();
             foreach (var m in typeof(TAccessor).GetMethods().Where(m => m.Name.StartsWith("get") && m.GetParameters().Select(p => p.ParameterType).SequenceEqual(new[] { typeof(uint) })))

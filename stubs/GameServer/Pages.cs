@@ -1,6 +1,6 @@
 // Stand-in for the game server's page endpoints: what the home page and each section page ask for when they open,
-// answered as for a fresh account (no banners, badges, unread scenarios, festa, gachas on offer, analyze orders, inbox,
-// friends or invitations).
+// answered as for a fresh account (no banners, badges, unread scenarios, gachas on offer, analyze orders, inbox,
+// friends or invitations); the home top names the festival the server holds (Festa.cs).
 using System;
 using System.Collections.Generic;
 
@@ -17,11 +17,8 @@ namespace GameServer
             {
                 case "api/v2/home/top":
                     return Api.map("badges", list(), "banners", list(), "event_rewards", list(), "has_rejoinable_lobby", false,
-                        "last_login_at", DateTimeOffset.UtcNow.ToUnixTimeSeconds(), "login_count_today", 1L, "support_reward", null,
+                        "festa", Festa.Info(), "last_login_at", DateTimeOffset.UtcNow.ToUnixTimeSeconds(), "login_count_today", 1L, "support_reward", null,
                         "unread_scenarios", list(), "web_version", 0L);
-                case "api/v2/festa/get_info":
-                    // No festa is held.
-                    return Api.map("festa", null, "user_festa", null, "is_first", false, "unread_count", 0L);
                 case "api/v2/scenario/get_list":
                     return Api.map("scenarios", Api.map("actress", list(), "unit", list()));
                 case "api/v2/gacha3/get_list":

@@ -45,7 +45,7 @@ namespace GameServer
         static Tables()
         {
             foreach (var t in empty_g) tables_g[t] = new Dictionary<string, Dictionary<string, object>>();
-            foreach (var t in Multi.TableRows) tables_g[t.Key] = t.Value;
+            foreach (var t in Multi.TableRows.Concat(Festa.TableRows)) tables_g[t.Key] = t.Value;
         }
 
         // The tables the app's build holds (Resources) that start-up opens, with no rows: the asset bundles' file data base

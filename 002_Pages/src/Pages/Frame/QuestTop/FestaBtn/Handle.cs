@@ -4,7 +4,7 @@ namespace Pages.Frame.QuestTop.FestaBtn
 
 	/// <summary>
 	/// 祭ボタン: its alert mark counts the festival's unread episodes; a tap opens the festival
-	/// top shown last.
+	/// top of the festival held.
 	/// </summary>
 	[AddComponentMenu("Pages/Frame/QuestTop/FestaBtn/Handle")]
 	public sealed class Handle : MonoBehaviourEx
@@ -16,7 +16,11 @@ namespace Pages.Frame.QuestTop.FestaBtn
 		{
 			alMk_.setup(Common.MiniAlertMark.Body.Mode.AlertMark);
 			alMk_.Body.amount = unreadCnt;
-			btn_.onClick.AddListener(() => FramePageController.transFestaPage(0));
+			// The festival the home top reported (the page looks it up by id), else the one shown last.
+			btn_.onClick.AddListener(() => {
+				var fes = UserStatus.Instance.festa.data;
+				FramePageController.transFestaPage(fes == null ? 0 : StrId.cnv(fes.FestaId));
+			});
 		}
 	}
 }

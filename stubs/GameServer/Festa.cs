@@ -1,0 +1,44 @@
+// Stand-in for the game server's festival endpoints: the server holds one festival, open for a week from the server's
+// start, of the plain kind (no town), with no scenarios, gachas or rewards yet; the festival table's row names its body.
+using System;
+using System.Collections.Generic;
+
+namespace GameServer
+{
+    public static class Festa
+    {
+        public const string Id = "fes_01", Body = "FestaBodyNormal";
+
+        internal static readonly Dictionary<string, Dictionary<string, Dictionary<string, object>>> TableRows = new Dictionary<string, Dictionary<string, Dictionary<string, object>>>
+        {
+            { "festa", Multi.row<MsgPackTable.FestaTableAccessorBase>(Id, "bodyPrefab", Body) },
+        };
+
+        static readonly long start_g = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+
+        /// <summary>The held festival as the server reports it (home/top and festa/get_info).</summary>
+        public static Dictionary<string, object> Info()
+        {
+            var end = start_g + 7 * 24 * 3600;
+            return Api.map("festa_id", Id, "start_at", start_g, "end_at", end, "distribution_end_at", end);
+        }
+
+        /// <summary>
+        /// The result for a festival's path, or null when the path is not one.
+        /// </summary>
+        public static Dictionary<string, object> Answer(string path, long userId)
+        {
+            switch (path)
+            {
+                case "api/v2/festa/get_info":
+                    // The held festival whatever festa_id asks (the client asks by the one it shows, or none).
+                    return Api.map("festa", Info(),
+                        "user_festa", Api.map("festa_id", Id, "user_id", userId, "point", 0L, "exchanged_point", 0L),
+                        "festa_scenarios", new List<object>(), "gacha_list", new List<object>(), "facilities", new List<object>(),
+                        "festa_resources", new List<object>(), "is_first", false, "unread_count", 0L);
+                default:
+                    return null;
+            }
+        }
+    }
+}

@@ -93,8 +93,8 @@ namespace GameServer
             return lobbies_.FirstOrDefault(l => (string)l.Info["lobby_id"] == System.Convert.ToString(id));
         }
 
-        // A table's row with every column its accessor reads (blank), then the given ones.
-        internal static Dictionary<string, Dictionary<string, object>> row<TAccessor>(string id, params object[] kv)
+        // A table's row with every column its accessor reads (blank), then the given ones (the battle tests' tables too).
+        public static Dictionary<string, Dictionary<string, object>> row<TAccessor>(string id, params object[] kv)
         {
             var row = new Dictionary<string, object>();
             foreach (var m in typeof(TAccessor).GetMethods().Where(m => m.Name.StartsWith("get") && m.GetParameters().Select(p => p.ParameterType).SequenceEqual(new[] { typeof(uint) })))

@@ -75,14 +75,7 @@ namespace Game.Tests.Battle
         // (empty), then the given values; array columns also under their name, which some getters read by.
         void table<TAccessor>(string name, string id, params object[] kv)
         {
-            var row = new Dictionary<string, object>();
-            foreach (var m in typeof(TAccessor).GetMethods().Where(m => m.Name.StartsWith("get") && m.GetParameters().Select(p => p.ParameterType).SequenceEqual(new[] { typeof(uint) })))
-            {
-                var t = m.ReturnType;
-                row[char.ToLowerInvariant(m.Name[3]) + m.Name.Substring(4)] = t == typeof(string) ? "" : t == typeof(bool) ? false : t.IsGenericType || t.IsArray ? new List<object>() : (object)0L;
-            }
-            row["id"] = id;
-            for (int i = 0; i < kv.Length; i += 2) row[(string)kv[i]] = kv[i + 1];
+            var row = GameServer.Multi.row<TAccessor>(id, kv)[id];
             var packed = new Dictionary<object, object>();
             foreach (var c in row)
             {

@@ -58,6 +58,8 @@ namespace Game.Tests.Room
                 {
                     Singleton<Brarovik.KtbWebSocket.KtbWebSocket3>.InstanceOrNull?.Dispose();
                     Singleton<Brarovik.KtbWebSocket.KtbWebSocket3>.clear();
+                    // The stage tables the room's area list loaded are not kept for the next test.
+                    typeof(global::Pages.Frame.QuestTop.QuestType).GetField("stgTbl_g", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
                 }
             });
         }

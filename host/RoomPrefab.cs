@@ -1,6 +1,6 @@
 // The host's prefab data for the battle room beyond a blank placeholder: the room page's chat panel, a field of the
-// abstract chat type that a blank prefab leaves unset (the free-input chat, the first of its kinds). The tests of the room
-// provide it the same way.
+// abstract chat type that a blank prefab leaves unset (the free-input chat, the first of its kinds), and the multi page's
+// window bundles. The tests of the room provide it the same way.
 using UnityEngine;
 using BattleRoom = Pages.Frame.BattleRoom;
 
@@ -14,6 +14,9 @@ namespace Host
             var chat = HomePrefab.part<BattleRoom.Chat.FreeInputChat.Root>(prefab, "chat_");
             typeof(BattleRoom.MainPage).GetField("chat_", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(prefab.GetComponent<BattleRoom.MainPage>(), chat);
             AssetBundle.Provide(BattleRoom.MainPage.PrefabName, prefab);
+            // The multi page's windows (the room list, the room id search) load their bundles from the app's files: blank.
+            foreach (var bundle in new[] { "RoomListWindow", "QuestIDSearchWin" })
+                System.IO.File.WriteAllBytes(System.IO.Path.Combine(Application.streamingAssetsPath, bundle + ".unity3d"), new byte[0]);
         }
     }
 }

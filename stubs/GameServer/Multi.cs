@@ -1,6 +1,7 @@
 // Stand-in for the game server's multi-play lobbies (matching/*): the server holds the lobbies users open, each with its
-// members, up to four (the relay room's capacity); a join answers state 0 with the lobby, or a state the client shows as
-// "the room is gone" (1: no such lobby, 2: full or not taking members). A lobby's id is its relay room's name.
+// members, up to four (the relay room's capacity), and lists and joins those of a section or any; a join answers state 0
+// with the lobby, or a state the client shows as "the room is gone" (1: no such lobby, 2: full or not taking members).
+// A lobby's id is its relay room's name.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -70,7 +71,14 @@ namespace GameServer
                         return Api.map("lobby", find(id).Info);
                     case "api/v2/matching/recommended_join_lobby":
                         // Any lobby of another user that takes members.
-                        return join(lobbies_.FirstOrDefault(l => l.Accepting && l.Members.Count < Capacity && !l.Members.Contains(userId)), userId);
+                        return join(open(userId).FirstOrDefault(), userId);
+                    case "api/v2/matching/random_join_lobby":
+                        return join(open(userId).FirstOrDefault(l => section(l, param)), userId);
+                    case "api/v2/matching/list_lobby":
+                        return Api.map("lobbies", open(userId).Where(l => section(l, param)).Select(l => (object)l.Info).ToList());
+                    case "api/v2/matching/list_mutual_follow_lobby":
+                        // The server holds no follows (user/get_follow answers none).
+                        return Api.map("lobbies", new List<object>());
                     case "api/v2/matching/join_lobby":
                         // By id: the room list sends lobby_id, the id search room_id.
                         return join(find(param.ContainsKey("lobby_id") ? param["lobby_id"] : param["room_id"]), userId);
@@ -86,6 +94,17 @@ namespace GameServer
                         return null;
                 }
             }
+        }
+
+        // The lobbies of other users that take members.
+        IEnumerable<Lobby> open(long userId)
+        {
+            return lobbies_.Where(l => l.Accepting && l.Members.Count < Capacity && !l.Members.Contains(userId));
+        }
+
+        static bool section(Lobby lobby, Dictionary<string, object> param)
+        {
+            return System.Convert.ToInt64(lobby.Info["quest_type"]) == System.Convert.ToInt64(param["quest_type"]) && Equals(lobby.Info["section_id"], param["section_id"]);
         }
 
         Lobby find(object id)

@@ -1,4 +1,5 @@
 using System.Linq;
+using UniRx;
 using UnityEngine;
 using Xunit;
 using FramePageController = global::Pages.FramePageController;
@@ -17,12 +18,26 @@ namespace Game.Tests.Room
 
         // Home, then the multi button and the update top's recommended join; the scene holds the relay client and the
         // synchronizer as the game scene does.
-        static void tapRecommendedJoin(GameServer.Server server)
+        static global::Pages.Frame.HomeTop.MainPage openHome(GameServer.Server server)
         {
-            Pages.FramePageTests.openHome(server);
+            var home = Pages.FramePageTests.openHome(server);
             new GameObject("WebSocketServer").AddComponent<WebSocketServer>();
             new GameObject("Synchronizer2").AddComponent<Synchronizer2>();
             Host.RoomPrefab.Provide();
+            return home;
+        }
+
+        // The relay connection and the stage tables the room's area list loaded are not kept for the next test.
+        static void dropRoom()
+        {
+            Singleton<Brarovik.KtbWebSocket.KtbWebSocket3>.InstanceOrNull?.Dispose();
+            Singleton<Brarovik.KtbWebSocket.KtbWebSocket3>.clear();
+            typeof(global::Pages.Frame.QuestTop.QuestType).GetField("stgTbl_g", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+        }
+
+        static void tapRecommendedJoin(GameServer.Server server)
+        {
+            openHome(server);
             var multi = Object.FindObjectsOfType<Menu.Button>().Single(b => b.name == "btn_multi");
             Common.Wiring.get<global::UI.UIButtonEx>(multi, "button_").onClick.Invoke();
             UpdateTop.Main top = null;
@@ -56,10 +71,43 @@ namespace Game.Tests.Room
                 }
                 finally
                 {
-                    Singleton<Brarovik.KtbWebSocket.KtbWebSocket3>.InstanceOrNull?.Dispose();
-                    Singleton<Brarovik.KtbWebSocket.KtbWebSocket3>.clear();
-                    // The stage tables the room's area list loaded are not kept for the next test.
-                    typeof(global::Pages.Frame.QuestTop.QuestType).GetField("stgTbl_g", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+                    dropRoom();
+                }
+            });
+        }
+
+        // The lobby the user opened (create_lobby, as the room list's create does) makes the user the room's host: the
+        // room page opens the relay room and lets others match into the lobby.
+        [Fact]
+        public void TheUsersOwnLobbyOpensTheRoomOnTheRelayAsItsHost()
+        {
+            Startup.LoginHostTests.withServer(server =>
+            {
+                try
+                {
+                    using (Host.OtherPlayer.Start(server))
+                    {
+                        var home = openHome(server);
+                        // This flow makes no account: the server knows the client as its guest user (1).
+                        Configs.setUserId(1, true);
+                        global::WebApi.Decoder.Api.Matching.CreateLobby created = null;
+                        global::WebApi.Caller.api_matching_create_lobby(new System.Collections.Generic.Dictionary<string, object> {
+                            { "quest_type", global::Pages.Frame.QuestTop.QuestType.MultiQuest.Index }, { "section_id", GameServer.Multi.Section }, { "comment", "" } })
+                            .Subscribe(r => created = r);
+                        Assert.True(pump(() => created != null));
+                        var lobby = created.Result.Lobby;
+                        home.ParentPage.transWithFading<global::Pages.Frame.BattleRoomPage>(new global::Pages.Frame.BattleRoom.MainPage.MainPageOpenParam(
+                            global::Pages.Frame.QuestTop.QuestType.getFromIndex(lobby.QuestType), StrId.cnv(lobby.SectionId), lobby, null, false));
+                        Assert.True(pump(() => WebSocketServer.Instance.IsInRoom && server.Calls.Contains("api/v2/matching/accept_lobby")));
+                        Assert.True(global::Pages.Frame.BattleRoom.BattleRoomController.Instance.IsRoomHost);
+                        Assert.Equal(lobby.LobbyId, WebSocketServer.Instance.RoomId);
+                        Assert.Single(WebSocketServer.Instance.MemberList);
+                    }
+                }
+                finally
+                {
+                    Configs.setUserId(0, true);
+                    dropRoom();
                 }
             });
         }

@@ -1,4 +1,3 @@
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 using FestaTop = global::Pages.Frame.QuestTop.SubPages.FestaTop;
@@ -24,8 +23,7 @@ namespace Game.Tests.Room
                 Assert.True(Startup.LoginHostTests.pump(() => (body = Object.FindObjectOfType<FestaTop.Bodies.Base>()) != null));
                 Assert.Contains("api/v2/festa/get_info", server.Calls);
                 Assert.NotNull(Object.FindObjectOfType<FestaTop.Main>());
-                var battle = (global::UI.UIButtonEx)typeof(FestaTop.Bodies.Base).GetField("btlBtn_", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(body);
-                Assert.True(battle.interactable);
+                Assert.True(Common.Wiring.get<global::UI.UIButtonEx>(body, "btlBtn_").interactable);
             });
         }
     }

@@ -36,6 +36,8 @@ namespace Game.Tests.Common
         public MissionListTests()
         {
             EngineLoop.Reset();
+            // The rows' icons load through the asset path converter of the settings.
+            Configs.initialize(new Config.ConfigsParameters());
             table("system_message", new Dictionary<object, object> {
                 { "MSN_MSG_RECYCLED", new Dictionary<object, object> { { 2395922670u, "Recycle {0} times" } } },
                 { "MSN_MSG_PROGRESS", new Dictionary<object, object> { { 2395922670u, "{0}/{1}" } } },

@@ -16,28 +16,38 @@ namespace Game.Tests.Room
     {
         static bool pump(System.Func<bool> done) { return Startup.LoginHostTests.pump(done); }
 
-        // Home, then the multi button and the update top's recommended join; the scene holds the relay client and the
-        // synchronizer as the game scene does.
-        static global::Pages.Frame.HomeTop.MainPage openHome(GameServer.Server server)
+        // A test at the home page with the relay stand-in and the other player's lobby and room; the scene holds the relay
+        // client and the synchronizer as the game scene does. This flow makes no account: the server knows the client as its
+        // guest user (1). The user, the relay connection and the stage tables the room loaded are not kept for the next test.
+        static void withRoom(System.Action<GameServer.Server, global::Pages.Frame.HomeTop.MainPage> test)
         {
-            var home = Pages.FramePageTests.openHome(server);
-            new GameObject("WebSocketServer").AddComponent<WebSocketServer>();
-            new GameObject("Synchronizer2").AddComponent<Synchronizer2>();
-            Host.RoomPrefab.Provide();
-            return home;
+            Startup.LoginHostTests.withServer(server =>
+            {
+                try
+                {
+                    using (Host.OtherPlayer.Start(server))
+                    {
+                        var home = Pages.FramePageTests.openHome(server);
+                        new GameObject("WebSocketServer").AddComponent<WebSocketServer>();
+                        new GameObject("Synchronizer2").AddComponent<Synchronizer2>();
+                        Host.RoomPrefab.Provide();
+                        Configs.setUserId(1, true);
+                        test(server, home);
+                    }
+                }
+                finally
+                {
+                    Configs.setUserId(0, true);
+                    Singleton<Brarovik.KtbWebSocket.KtbWebSocket3>.InstanceOrNull?.Dispose();
+                    Singleton<Brarovik.KtbWebSocket.KtbWebSocket3>.clear();
+                    typeof(global::Pages.Frame.QuestTop.QuestType).GetField("stgTbl_g", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+                }
+            });
         }
 
-        // The relay connection and the stage tables the room's area list loaded are not kept for the next test.
-        static void dropRoom()
-        {
-            Singleton<Brarovik.KtbWebSocket.KtbWebSocket3>.InstanceOrNull?.Dispose();
-            Singleton<Brarovik.KtbWebSocket.KtbWebSocket3>.clear();
-            typeof(global::Pages.Frame.QuestTop.QuestType).GetField("stgTbl_g", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
-        }
-
+        // The home menu's multi button, then the update top's recommended join.
         static void tapRecommendedJoin(GameServer.Server server)
         {
-            openHome(server);
             var multi = Object.FindObjectsOfType<Menu.Button>().Single(b => b.name == "btn_multi");
             Common.Wiring.get<global::UI.UIButtonEx>(multi, "button_").onClick.Invoke();
             UpdateTop.Main top = null;
@@ -49,30 +59,20 @@ namespace Game.Tests.Room
         [Fact]
         public void TheRecommendedJoinOpensTheBattleRoomInTheOtherPlayersRoom()
         {
-            Startup.LoginHostTests.withServer(server =>
+            withRoom((server, home) =>
             {
-                try
-                {
-                    using (Host.OtherPlayer.Start(server))
-                    {
-                        tapRecommendedJoin(server);
-                        global::Pages.Frame.BattleRoom.MainPage room = null;
-                        Assert.True(pump(() => (room = Object.FindObjectOfType<global::Pages.Frame.BattleRoom.MainPage>()) != null));
-                        var ctrl = global::Pages.Frame.BattleRoom.BattleRoomController.Instance;
-                        Assert.False(ctrl.IsRoomHost);
-                        Assert.Equal(GameServer.Multi.Section, ctrl.QuestType.SecTbl.getKeyFromHash(ctrl.SectionId));
-                        // Joined on the relay: the room's two members, and the page takes taps; no battle has started.
-                        Assert.True(pump(() => WebSocketServer.Instance.IsInRoom && WebSocketServer.Instance.MemberList?.Count == 2
-                            && Common.Wiring.get<global::UI.UIButtonEx>(room, "roomOutButton_").interactable));
-                        Assert.Equal(ctrl.Room, WebSocketServer.Instance.RoomId);
-                        Assert.Contains("api/v2/relay/login", server.Calls);
-                        Assert.False(Synchronizer2.Instance.IsInBattle());
-                    }
-                }
-                finally
-                {
-                    dropRoom();
-                }
+                tapRecommendedJoin(server);
+                global::Pages.Frame.BattleRoom.MainPage room = null;
+                Assert.True(pump(() => (room = Object.FindObjectOfType<global::Pages.Frame.BattleRoom.MainPage>()) != null));
+                var ctrl = global::Pages.Frame.BattleRoom.BattleRoomController.Instance;
+                Assert.False(ctrl.IsRoomHost);
+                Assert.Equal(GameServer.Multi.Section, ctrl.QuestType.SecTbl.getKeyFromHash(ctrl.SectionId));
+                // Joined on the relay: the room's two members, and the page takes taps; no battle has started.
+                Assert.True(pump(() => WebSocketServer.Instance.IsInRoom && WebSocketServer.Instance.MemberList?.Count == 2
+                    && Common.Wiring.get<global::UI.UIButtonEx>(room, "roomOutButton_").interactable));
+                Assert.Equal(ctrl.Room, WebSocketServer.Instance.RoomId);
+                Assert.Contains("api/v2/relay/login", server.Calls);
+                Assert.False(Synchronizer2.Instance.IsInBattle());
             });
         }
 
@@ -81,34 +81,20 @@ namespace Game.Tests.Room
         [Fact]
         public void TheUsersOwnLobbyOpensTheRoomOnTheRelayAsItsHost()
         {
-            Startup.LoginHostTests.withServer(server =>
+            withRoom((server, home) =>
             {
-                try
-                {
-                    using (Host.OtherPlayer.Start(server))
-                    {
-                        var home = openHome(server);
-                        // This flow makes no account: the server knows the client as its guest user (1).
-                        Configs.setUserId(1, true);
-                        global::WebApi.Decoder.Api.Matching.CreateLobby created = null;
-                        global::WebApi.Caller.api_matching_create_lobby(new System.Collections.Generic.Dictionary<string, object> {
-                            { "quest_type", global::Pages.Frame.QuestTop.QuestType.MultiQuest.Index }, { "section_id", GameServer.Multi.Section }, { "comment", "" } })
-                            .Subscribe(r => created = r);
-                        Assert.True(pump(() => created != null));
-                        var lobby = created.Result.Lobby;
-                        home.ParentPage.transWithFading<global::Pages.Frame.BattleRoomPage>(new global::Pages.Frame.BattleRoom.MainPage.MainPageOpenParam(
-                            global::Pages.Frame.QuestTop.QuestType.getFromIndex(lobby.QuestType), StrId.cnv(lobby.SectionId), lobby, null, false));
-                        Assert.True(pump(() => WebSocketServer.Instance.IsInRoom && server.Calls.Contains("api/v2/matching/accept_lobby")));
-                        Assert.True(global::Pages.Frame.BattleRoom.BattleRoomController.Instance.IsRoomHost);
-                        Assert.Equal(lobby.LobbyId, WebSocketServer.Instance.RoomId);
-                        Assert.Single(WebSocketServer.Instance.MemberList);
-                    }
-                }
-                finally
-                {
-                    Configs.setUserId(0, true);
-                    dropRoom();
-                }
+                global::WebApi.Decoder.Api.Matching.CreateLobby created = null;
+                global::WebApi.Caller.api_matching_create_lobby(new System.Collections.Generic.Dictionary<string, object> {
+                    { "quest_type", global::Pages.Frame.QuestTop.QuestType.MultiQuest.Index }, { "section_id", GameServer.Multi.Section }, { "comment", "" } })
+                    .Subscribe(r => created = r);
+                Assert.True(pump(() => created != null));
+                var lobby = created.Result.Lobby;
+                home.ParentPage.transWithFading<global::Pages.Frame.BattleRoomPage>(new global::Pages.Frame.BattleRoom.MainPage.MainPageOpenParam(
+                    global::Pages.Frame.QuestTop.QuestType.getFromIndex(lobby.QuestType), StrId.cnv(lobby.SectionId), lobby, null, false));
+                Assert.True(pump(() => WebSocketServer.Instance.IsInRoom && server.Calls.Contains("api/v2/matching/accept_lobby")));
+                Assert.True(global::Pages.Frame.BattleRoom.BattleRoomController.Instance.IsRoomHost);
+                Assert.Equal(lobby.LobbyId, WebSocketServer.Instance.RoomId);
+                Assert.Single(WebSocketServer.Instance.MemberList);
             });
         }
 
@@ -123,6 +109,7 @@ namespace Game.Tests.Room
                 foreach (var t in new[] { typeof(global::Sub.UI.SimpleWindow.SimpleWindow).GetNestedType("WindowPrefabCache", System.Reflection.BindingFlags.NonPublic),
                     typeof(global::Sub.UI.SimpleWindow.BackBlackCurtain).GetNestedType("PrefabCache", System.Reflection.BindingFlags.NonPublic) })
                     typeof(Singleton<>).MakeGenericType(t).GetMethod("clear").Invoke(null, null);
+                Pages.FramePageTests.openHome(server);
                 tapRecommendedJoin(server);
                 Assert.True(pump(() => Object.FindObjectOfType<global::Sub.UI.SimpleWindow.SimpleDialog>() != null));
                 Assert.Null(Object.FindObjectOfType<global::Pages.Frame.BattleRoomPage>());

@@ -53,6 +53,7 @@ namespace Host
             {
                 Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.BaseUrl);
                 Console.WriteLine("game server stand-in on " + server.BaseUrl);
+                StoryPrefab.Provide();
                 SetUpDevice();
                 GameServer.Tables.WriteBuiltIn();
                 // Beside the page bundle, the app holds the window bundles it loads at once by name (SceneResources.load): blank.
@@ -60,6 +61,7 @@ namespace Host
                     System.IO.File.WriteAllBytes(System.IO.Path.Combine(Application.streamingAssetsPath, bundle + ".unity3d"), new byte[0]);
                 HomePrefab.Provide();
                 RoomPrefab.Provide();
+                ConfigPrefab.Provide();
                 // The Unity stand-in's Debug writes the log to the console; exceptions get their stack here.
                 Application.logMessageReceived += (text, trace, type) => { if (type == LogType.Exception) Console.Error.WriteLine(trace); };
 

@@ -9,10 +9,10 @@ namespace GameServer
     {
         public const string Id = "fes_01", Body = "FestaBodyNormal";
 
-        internal static readonly Dictionary<string, Dictionary<string, Dictionary<string, object>>> TableRows = new Dictionary<string, Dictionary<string, Dictionary<string, object>>>
+        internal static void addTables()
         {
-            { "festa", Multi.row<MsgPackTable.FestaTableAccessorBase>(Id, "bodyPrefab", Body) },
-        };
+            Tables.add<MsgPackTable.FestaTableAccessorBase>("festa", Id, "bodyPrefab", Body);
+        }
 
         static readonly long start_g = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 

@@ -23,18 +23,18 @@ namespace GameServer
         // one section whose level names a stage of one area on one map.
         public const string Part = "mpart_01", Chapter = "mchap_01", Section = "msec_01", Level = "mlv_01", Stage = "mst_01", Map = "mmap_01";
 
-        internal static readonly Dictionary<string, Dictionary<string, Dictionary<string, object>>> TableRows = new Dictionary<string, Dictionary<string, Dictionary<string, object>>>
+        internal static void addTables()
         {
-            { "update_quest_part", row<MsgPackTable.Update_Quest_PartTableAccessorBase>(Part) },
-            { "update_quest_chapter", row<MsgPackTable.Quest_ChapterTableAccessorBase>(Chapter, "partId", (long)StrId.cnv(Part)) },
-            { "update_quest_section", row<MsgPackTable.Quest_SectionTableAccessorBase>(Section, "normal", Level, "partId", (long)StrId.cnv(Part), "chapterId", (long)StrId.cnv(Chapter)) },
-            { "update_quest_level", row<MsgPackTable.Quest_LevelTableAccessorBase>(Level, "questId", Stage) },
-            { "stage_data_update", row<MsgPackTable.Stage_Data_TableAccessorBase>(Stage, "areaNum", 1L, "mode", one(0L), "scriptFiles", one(""), "conditionArgNum1", one(0L),
+            Tables.add<MsgPackTable.Update_Quest_PartTableAccessorBase>("update_quest_part", Part);
+            Tables.add<MsgPackTable.Quest_ChapterTableAccessorBase>("update_quest_chapter", Chapter, "partId", (long)StrId.cnv(Part));
+            Tables.add<MsgPackTable.Quest_SectionTableAccessorBase>("update_quest_section", Section, "normal", Level, "partId", (long)StrId.cnv(Part), "chapterId", (long)StrId.cnv(Chapter));
+            Tables.add<MsgPackTable.Quest_LevelTableAccessorBase>("update_quest_level", Level, "questId", Stage);
+            Tables.add<MsgPackTable.Stage_Data_TableAccessorBase>("stage_data_update", Stage, "areaNum", 1L, "mode", one(0L), "scriptFiles", one(""), "conditionArgNum1", one(0L),
                 "conditionArgNum2", one(0L), "conditionArgStr1", one(""), "zakoLevel", one(0L), "bossLevel", one(0L), "zakoRound", one(0L), "bossRound", one(0L),
-                "map", one((long)StrId.cnv(Map)), "wave", one(""), "weakAttr", one(0L)) },
+                "map", one((long)StrId.cnv(Map)), "wave", one(""), "weakAttr", one(0L));
             // The area's map, whose icon the room's area list shows.
-            { "map", row<MsgPackTable.MapTableAccessorBase>(Map, "icon", Map) },
-        };
+            Tables.add<MsgPackTable.MapTableAccessorBase>("map", Map, "icon", Map);
+        }
 
         readonly List<Lobby> lobbies_ = new List<Lobby>();
         long nextId_ = 1001;
@@ -110,20 +110,6 @@ namespace GameServer
         Lobby find(object id)
         {
             return lobbies_.FirstOrDefault(l => (string)l.Info["lobby_id"] == System.Convert.ToString(id));
-        }
-
-        // A table's row with every column its accessor reads (blank), then the given ones (the battle tests' tables too).
-        public static Dictionary<string, Dictionary<string, object>> row<TAccessor>(string id, params object[] kv)
-        {
-            var row = new Dictionary<string, object>();
-            foreach (var m in typeof(TAccessor).GetMethods().Where(m => m.Name.StartsWith("get") && m.GetParameters().Select(p => p.ParameterType).SequenceEqual(new[] { typeof(uint) })))
-            {
-                var t = m.ReturnType;
-                row[char.ToLowerInvariant(m.Name[3]) + m.Name.Substring(4)] = t == typeof(string) ? "" : t == typeof(bool) ? false : t.IsGenericType || t.IsArray ? new List<object>() : (object)0L;
-            }
-            row["id"] = id;
-            for (int i = 0; i < kv.Length; i += 2) row[(string)kv[i]] = kv[i + 1];
-            return new Dictionary<string, Dictionary<string, object>> { { id, row } };
         }
 
         static List<object> one(object value) { return new List<object> { value }; }

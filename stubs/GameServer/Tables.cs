@@ -9,7 +9,7 @@ using System.Text;
 
 namespace GameServer
 {
-    public static class Tables
+    public static partial class Tables
     {
         const string ListName = "localAssets.json";
 
@@ -42,10 +42,27 @@ namespace GameServer
 
         static List<object> ids(params string[] names) => names.Select(n => (object)(long)StrId.cnv(n)).ToList();
 
+        /// <summary>A row as the table build writes it: every column the generated accessor reads by a row's hash (empty), then the given values.</summary>
+        public static Dictionary<string, object> row<TAccessor>(string id, params object[] kv)
+        {
+            var row = new Dictionary<string, object>();
+            foreach (var m in typeof(TAccessor).GetMethods().Where(m => m.Name.StartsWith("get") && m.GetParameters().Select(p => p.ParameterType).SequenceEqual(new[] { typeof(uint) })))
+            {
+                var t = m.ReturnType;
+                row[char.ToLowerInvariant(m.Name[3]) + m.Name.Substring(4)] = t == typeof(string) ? "" : t == typeof(bool) ? false : t.IsGenericType || t.IsArray ? new List<object>() : (object)0L;
+            }
+            row["id"] = id;
+            for (int i = 0; i < kv.Length; i += 2) row[(string)kv[i]] = kv[i + 1];
+            return row;
+        }
+
         static Tables()
         {
             foreach (var t in empty_g) tables_g[t] = new Dictionary<string, Dictionary<string, object>>();
-            foreach (var t in Multi.TableRows.Concat(Festa.TableRows)) tables_g[t.Key] = t.Value;
+            addAccount();
+            addStory();
+            Multi.addTables();
+            Festa.addTables();
         }
 
         // The tables the app's build holds (Resources) that start-up opens, with no rows: the asset bundles' file data base
@@ -84,7 +101,9 @@ namespace GameServer
 
         static byte[] pack(string table)
         {
-            var rows = tables_g[table].ToDictionary(r => r.Key, r => (object)r.Value.ToDictionary(c => (object)PMath.CRC32.compute(c.Key), c => c.Value));
+            // Each column under its name's hash and its name (the settings' getters read "value" by name).
+            var rows = tables_g[table].ToDictionary(r => r.Key, r => (object)r.Value.SelectMany(c => new[] { (object)PMath.CRC32.compute(c.Key), c.Key }.Select(k => (k, c.Value)))
+                .ToDictionary(kv => kv.Item1, kv => kv.Item2));
             return new JsonTablePacker().Pack(new Dictionary<string, object> { { table, rows } });
         }
     }

@@ -39,7 +39,7 @@ namespace GameServer
             foreach (var t in new[] { "armament_series", "armament_exchange_limit", "avatarattachment", "skillActive" }) tables_g[t] = new Dictionary<string, Dictionary<string, object>>();
         }
 
-        // Rows as the table build writes them (Tables.Story.cs: add).
+        // Rows added to a table (add).
         static void rows<TAccessor>(string table, params (string id, object[] kv)[] rows)
         {
             foreach (var (id, kv) in rows) add<TAccessor>(table, id, kv);

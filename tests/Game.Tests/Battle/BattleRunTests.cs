@@ -87,14 +87,7 @@ namespace Game.Tests.Battle
 
         static Dictionary<object, object> row<TAccessor>(string id, object[] kv)
         {
-            var row = new Dictionary<string, object>();
-            foreach (var m in typeof(TAccessor).GetMethods().Where(m => m.Name.StartsWith("get") && m.GetParameters().Select(p => p.ParameterType).SequenceEqual(new[] { typeof(uint) })))
-            {
-                var t = m.ReturnType;
-                row[char.ToLowerInvariant(m.Name[3]) + m.Name.Substring(4)] = t == typeof(string) ? "" : t == typeof(bool) ? false : t.IsGenericType || t.IsArray ? new List<object>() : (object)0L;
-            }
-            row["id"] = id;
-            for (int i = 0; i < kv.Length; i += 2) row[(string)kv[i]] = kv[i + 1];
+            var row = GameServer.Tables.row<TAccessor>(id, kv);
             var packed = new Dictionary<object, object>();
             foreach (var c in row)
             {

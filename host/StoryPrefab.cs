@@ -75,7 +75,8 @@ namespace Host
 
         /// <summary>
         /// The battle scene's prefab as the editor built it: the battle and its managers on one object, the camera under it;
-        /// the battle UI's prefab with its skill buttons (special, first, second); the battle's other screens as UI prefabs.
+        /// the battle UI's prefab with its skill buttons (special, first, second); the party unit's body; the battle's other
+        /// screens as UI prefabs.
         /// </summary>
         public static void Battle()
         {
@@ -83,10 +84,10 @@ namespace Host
             foreach (var t in new[] { typeof(global::Battle), typeof(UnitManager), typeof(ProgressManager), typeof(AreaManager), typeof(WaveManager), typeof(CutDemoManager),
                 typeof(CollisionManager), typeof(BulletManager), typeof(EffectManager), typeof(BulletRadarManager), typeof(BattleCameraSwitcher) })
                 battle.GetComponent(t);
-            var camera = new GameObject("camera");
+            var camera = (GameObject)Resources.Load("scenes/" + typeof(BattleCameraCtrl).FullName, typeof(GameObject));
             camera.transform.SetParent(battle.transform);
             camera.AddComponent<Camera>();
-            HomePrefab.set(battle.GetComponent<BattleCameraSwitcher>(), "battleCamera_", camera.AddComponent<BattleCameraCtrl>());
+            HomePrefab.set(battle.GetComponent<BattleCameraSwitcher>(), "battleCamera_", camera.GetComponent<BattleCameraCtrl>());
             foreach (var f in new[] { "progressManager_", "unitManager_", "bulletManager_", "collisionManager_" })
                 HomePrefab.set(battle.GetComponent<global::Battle>(), f, battle.GetComponent(typeof(global::Battle).GetField(f, BindingFlags.NonPublic | BindingFlags.Instance).FieldType));
             HomePrefab.set(battle.GetComponent<ProgressManager>(), "areaManager_", battle.GetComponent<AreaManager>());
@@ -100,6 +101,12 @@ namespace Host
             for (int i = 0; i < 3; i++) buttons.Add(HomePrefab.part<BattleUI.UISkillButton>(ui, "skill" + i));
             HomePrefab.set(ui.GetComponent<BattleUI.BattleUICtrl>(), "skillButtonList", buttons);
             AssetBundle.Provide("BattleUICtrl", ui);
+            // The party unit's body: the unit and its controls on one object (UnitBase finds them there), kept under an asset so
+            // that it wakes only as an instance.
+            var unit = new GameObject("PlayerBase", typeof(UnitBase), typeof(UnitMainCtrl), typeof(UnitLockCtrl), typeof(UnitLookAtCtrl), typeof(PlayerActionCtrl),
+                typeof(UnitChargeCtrl), typeof(UnitMoveCtrl), typeof(UnitSkillCtrl), typeof(UnitAvatarCtrl), typeof(UnitBadStatusCtrl));
+            unit.transform.SetParent(Resources.Load<GameObject>("host-prefabs").transform, false);
+            AssetBundle.Provide("PlayerBase", unit);
             foreach (var name in new[] { "BattleAreaResult", "BattlePause", "BattleTitleProduction" })
                 AssetBundle.Provide(name, ((RectTransform)Resources.Load("scenes/" + name, typeof(RectTransform))).gameObject);
         }

@@ -36,19 +36,7 @@ namespace GameServer
             add<MsgPackTable.BattledefinesTableAccessorBase>("battleDefines", "radarFirstPoolSize", "value", 1.0);
         }
 
-        // A row as the table build writes it: every column the generated accessor reads (empty), then the given values.
-        static void add<TAccessor>(string table, string id, params object[] kv)
-        {
-            var row = new Dictionary<string, object>();
-            foreach (var m in typeof(TAccessor).GetMethods().Where(m => m.Name.StartsWith("get") && m.GetParameters().Select(p => p.ParameterType).SequenceEqual(new[] { typeof(uint) })))
-            {
-                var t = m.ReturnType;
-                row[char.ToLowerInvariant(m.Name[3]) + m.Name.Substring(4)] = t == typeof(string) ? "" : t == typeof(bool) ? false : t.IsGenericType || t.IsArray ? new List<object>() : (object)0L;
-            }
-            row["id"] = id;
-            for (int i = 0; i < kv.Length; i += 2) row[(string)kv[i]] = kv[i + 1];
-            if (!tables_g.ContainsKey(table)) tables_g[table] = new Dictionary<string, Dictionary<string, object>>();
-            tables_g[table][id] = row;
-        }
+        // A row as the table build writes it (Tables.Account.cs).
+        static void add<TAccessor>(string table, string id, params object[] kv) { rows<TAccessor>(table, (id, kv)); }
     }
 }

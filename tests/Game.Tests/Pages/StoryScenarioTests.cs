@@ -23,6 +23,7 @@ namespace Game.Tests.Pages
         public void Dispose()
         {
             EngineLoop.Reset();
+            UserStatus.Instance.battleSetting = null;
             Configs.setLoadTargets(Configs.AssetLoadTarget, Configs.TableLoadTarget, scriptTarget_);
             System.Environment.SetEnvironmentVariable("UNITY_DATA_DIR", oldDataDir_);
             foreach (var link in new[] { "persistent", "cache", "StreamingAssets" }) Directory.Delete(Path.Combine(root_, "a", "b", link));
@@ -37,12 +38,17 @@ namespace Game.Tests.Pages
         void openHome(GameServer.Server server)
         {
             FramePageTests.openHome(server);
+            // The game scene's synchronizer, which the briefing and the battle read (the host has it among the scene's roots).
+            Object.Instantiate(FramePageTests.prefab(typeof(Synchronizer2))).name = "Synchronizer2";
             Scenario.ScenarioPlayerTests.moveDataFolder(root_);
             scriptTarget_ = Configs.ScriptLoadTarget;
             Configs.setLoadTargets(Configs.AssetLoadTarget, Configs.TableLoadTarget, Configs.LoadTarget.Local);
             Host.StoryPrefab.Scripts(root_);
             Host.StoryPrefab.Prefabs();
             foreach (var bundle in new[] { "SimpleWindow", "BackBlackCurtain" }) File.WriteAllBytes(Path.Combine(Application.streamingAssetsPath, bundle + ".unity3d"), new byte[0]);
+            // The prefabs the window and its curtain cached in an earlier test were destroyed with that test's objects.
+            foreach (var t in new[] { typeof(Sub.UI.SimpleWindow.SimpleWindow).GetNestedType("WindowPrefabCache", System.Reflection.BindingFlags.NonPublic), typeof(Sub.UI.SimpleWindow.BackBlackCurtain).GetNestedType("PrefabCache", System.Reflection.BindingFlags.NonPublic) })
+                typeof(Singleton<>).MakeGenericType(t).GetMethod("clear").Invoke(null, null);
         }
 
         // The quest top opened on the story chapter's sections, as it does on the way back from a stage; the scenario section's
@@ -95,7 +101,19 @@ namespace Game.Tests.Pages
                 tap(shown<QuestTop.StoryChapList.Main, QuestTop.StoryChapList.Elem>(e => e.Info != null));
                 Assert.Contains("api/v2/quest/get_chapters", server.Calls);
                 tap(shown<QuestTop.StorySecList.Main, QuestTop.StorySecList.Holder.Elem>(e => e.Info != null && e.Info.scenarioId == 0));
-                Assert.True(Startup.LoginHostTests.pump(() => Object.FindObjectOfType<QuestTop.StoryBriefing.Main>() != null && server.Calls.Contains("api/v2/singlequest/get_stage_info")));
+                var submit = shown<QuestTop.StoryBriefing.Main, global::UI.UIButtonEx>(b => b.name == "submitButton_");
+                Assert.Contains("api/v2/singlequest/get_stage_info", server.Calls);
+
+                // The start: a fresh account's energy is at its cap, which the ready check asks to go on past; then the pages
+                // leave for the battle, which starts the stage on the server.
+                submit.onClick.Invoke();
+                global::UI.UIButtonEx yes = null;
+                Assert.True(Startup.LoginHostTests.pump(() => (yes = Object.FindObjectsOfType<global::UI.UIButtonEx>().FirstOrDefault(b => b.name == "btnBasePositive_(Clone)")) != null));
+                Assert.DoesNotContain("api/v2/singlequest/start_stage", server.Calls);
+                yes.onClick.Invoke();
+                Assert.True(Startup.LoginHostTests.pump(() => server.Calls.Contains("api/v2/singlequest/start_stage")));
+                Assert.NotNull(global::Battle.Instance);
+                Assert.Null(Object.FindObjectOfType<global::Pages.PageRoot>());
             });
         }
 

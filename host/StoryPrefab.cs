@@ -5,6 +5,7 @@
 // font, and the battle scene's prefabs. The tests of the story chain provide it the same way.
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using QuestTop = Pages.Frame.QuestTop.SubPages;
@@ -31,8 +32,9 @@ namespace Host
             bool playing = false, battle = false;
             EngineLoop.Updated += () =>
             {
-                var player = ServiceLocator<Scenario.ScenarioPlayerQuest>.InstanceOrNull;
-                if (player != null && player.IsPlaying != playing) Console.WriteLine("=== scenario " + ((playing = player.IsPlaying) ? "playing" : "ended") + " (frame " + Time.frameCount + ")");
+                var players = new Scenario.ScenarioPlayerBase[] { ServiceLocator<Scenario.ScenarioPlayerQuest>.InstanceOrNull, ServiceLocator<Scenario.ScenarioPlayer>.InstanceOrNull };
+                var now = players.Any(p => p != null && p.IsPlaying);
+                if (now != playing) Console.WriteLine("=== scenario " + ((playing = now) ? "playing" : "ended") + " (frame " + Time.frameCount + ")");
                 if ((global::Battle.Instance != null) != battle) Console.WriteLine("=== battle " + ((battle = !battle) ? "begun" : "ended") + " (frame " + Time.frameCount + ")");
             };
             Prefabs();
@@ -41,9 +43,10 @@ namespace Host
         /// <summary>The story's scripts as plain files in dir/scripts/src, where a local build whose data folder lies two levels below dir reads them.</summary>
         public static void Scripts(string dir)
         {
-            // The story's scenario, a 0.2 s wait (its lines would come from the ciphered message tables); the battle's
+            // The story's scenario and the scene before its battle, a 0.2 s wait each (their lines would come from the ciphered message tables); the battle's
             // area, a 60 s time limit that clears it, and its wave battle.
-            script(dir, GameServer.Tables.StoryScript, call(GameServer.Tables.StoryScript, "waitSecOrTap", "<number>0.2</number>"));
+            foreach (var name in new[] { GameServer.Tables.StoryScript, GameServer.Tables.BeforeBattleScript })
+                script(dir, name, call(name, "waitSecOrTap", "<number>0.2</number>"));
             var area = GameServer.Tables.AreaScript;
             script(dir, area, call(area, "setAreaTimeLimit", "<boolean>true</boolean><number>60</number>") + call(area, "startWaveBattle")
                 + call(area, "waitEndWaveBattle") + call(area, "setClearArea") + call(area, "setEndArea"));

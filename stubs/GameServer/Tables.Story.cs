@@ -8,8 +8,8 @@ namespace GameServer
 {
     public static partial class Tables
     {
-        /// <summary>The script of the story's scenario section and of its battle's area (the host puts them as plain scripts).</summary>
-        public const string StoryScript = "host_story", AreaScript = "bt_host";
+        /// <summary>The scripts of the story's scenario section, of its battle section before the battle and of the battle's area (the host puts them as plain scripts).</summary>
+        public const string StoryScript = "host_story", BeforeBattleScript = "host_before", AreaScript = "bt_host";
 
         static void addStory()
         {
@@ -20,7 +20,7 @@ namespace GameServer
             add<MsgPackTable.Quest_SectionTableAccessorBase>("story_quest_section", Story.ScenarioSection, "partId", (long)part, "chapterId", (long)chapter,
                 "sortPriority", 1L, "titleIndex", 1L, "scenario", "lv_host_01");
             add<MsgPackTable.Quest_SectionTableAccessorBase>("story_quest_section", Story.BattleSection, "partId", (long)part, "chapterId", (long)chapter,
-                "sortPriority", 2L, "titleIndex", 2L, "normal", "lv_host_02", "hard", "lv_host_02");
+                "sortPriority", 2L, "titleIndex", 2L, "normal", "lv_host_02", "hard", "lv_host_02", "beforeScriptId", BeforeBattleScript);
             add<MsgPackTable.Quest_LevelTableAccessorBase>("story_quest_level", "lv_host_01", "questId", StoryScript);
             add<MsgPackTable.Quest_LevelTableAccessorBase>("story_quest_level", "lv_host_02", "questId", "st_host", "recomLv", 1L);
             // The stage: one area on its map, with its script and wave; the battle's score rules and its first radars.

@@ -9,7 +9,8 @@ using QuestTop = global::Pages.Frame.QuestTop.SubPages;
 namespace Game.Tests.Pages
 {
     // The story as a reader taps through it from the home page's story button: the story top's part, the part's chapter,
-    // the chapter's battle section, whose briefing asks the server for the stage. A story section's scenario as the section
+    // the chapter's battle section, whose briefing asks the server for the stage and starts the battle after the section's
+    // scene before it. A story section's scenario as the section
     // list plays it: the tap, the server's start, Game's ScenarioPlayerQuest (QuestTop.BootupPage.playScenarioStream) over
     // frames, the server's end, and the list showing the section read. The story is the game server stand-in's (its first
     // section a scenario, its second a battle), with the host's prefab data and scripts.
@@ -111,6 +112,10 @@ namespace Game.Tests.Pages
                 Assert.True(Startup.LoginHostTests.pump(() => (yes = Object.FindObjectsOfType<global::UI.UIButtonEx>().FirstOrDefault(b => b.name == "btnBasePositive_(Clone)")) != null));
                 Assert.DoesNotContain("api/v2/singlequest/start_stage", server.Calls);
                 yes.onClick.Invoke();
+                // The section's scene before the battle plays first.
+                var before = ServiceLocator<global::Scenario.ScenarioPlayer>.Instance;
+                Assert.True(Startup.LoginHostTests.pump(() => before.IsPlaying));
+                Assert.DoesNotContain("api/v2/singlequest/start_stage", server.Calls);
                 Assert.True(Startup.LoginHostTests.pump(() => server.Calls.Contains("api/v2/singlequest/start_stage")));
                 Assert.NotNull(global::Battle.Instance);
                 Assert.Null(Object.FindObjectOfType<global::Pages.PageRoot>());

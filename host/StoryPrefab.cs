@@ -75,7 +75,8 @@ namespace Host
 
         /// <summary>
         /// The battle scene's prefab as the editor built it: the battle and its managers on one object, the camera under it;
-        /// the battle UI's prefab with its skill buttons (special, first, second); the battle's other screens as UI prefabs.
+        /// the battle UI's prefab with its skill buttons (special, first, second); the battle's other screens as UI prefabs;
+        /// a party unit's body.
         /// </summary>
         public static void Battle()
         {
@@ -83,10 +84,10 @@ namespace Host
             foreach (var t in new[] { typeof(global::Battle), typeof(UnitManager), typeof(ProgressManager), typeof(AreaManager), typeof(WaveManager), typeof(CutDemoManager),
                 typeof(CollisionManager), typeof(BulletManager), typeof(EffectManager), typeof(BulletRadarManager), typeof(BattleCameraSwitcher) })
                 battle.GetComponent(t);
-            var camera = new GameObject("camera");
+            var camera = (GameObject)Resources.Load("scenes/" + typeof(BattleCameraCtrl).FullName, typeof(GameObject));
             camera.transform.SetParent(battle.transform);
             camera.AddComponent<Camera>();
-            HomePrefab.set(battle.GetComponent<BattleCameraSwitcher>(), "battleCamera_", camera.AddComponent<BattleCameraCtrl>());
+            HomePrefab.set(battle.GetComponent<BattleCameraSwitcher>(), "battleCamera_", camera.GetComponent<BattleCameraCtrl>());
             foreach (var f in new[] { "progressManager_", "unitManager_", "bulletManager_", "collisionManager_" })
                 HomePrefab.set(battle.GetComponent<global::Battle>(), f, battle.GetComponent(typeof(global::Battle).GetField(f, BindingFlags.NonPublic | BindingFlags.Instance).FieldType));
             HomePrefab.set(battle.GetComponent<ProgressManager>(), "areaManager_", battle.GetComponent<AreaManager>());
@@ -102,6 +103,14 @@ namespace Host
             AssetBundle.Provide("BattleUICtrl", ui);
             foreach (var name in new[] { "BattleAreaResult", "BattlePause", "BattleTitleProduction" })
                 AssetBundle.Provide(name, ((RectTransform)Resources.Load("scenes/" + name, typeof(RectTransform))).gameObject);
+            // A party unit's body, built as it is (kept under an asset, it wakes only as a copy): the unit and its controls on
+            // one object, where UnitBase finds them.
+            var unit = new GameObject("PlayerBase");
+            unit.transform.SetParent(((GameObject)Resources.Load("prefabs", typeof(GameObject))).transform, false);
+            foreach (var t in new[] { typeof(UnitBase), typeof(UnitMainCtrl), typeof(UnitLockCtrl), typeof(UnitLookAtCtrl), typeof(PlayerActionCtrl), typeof(UnitChargeCtrl),
+                typeof(UnitMoveCtrl), typeof(UnitSkillCtrl), typeof(UnitAvatarCtrl), typeof(UnitBadStatusCtrl) })
+                unit.AddComponent(t);
+            AssetBundle.Provide("PlayerBase", unit);
         }
 
         // Parts one inside the other, each set in the field of the one before (named under it: the same name loads the same part).

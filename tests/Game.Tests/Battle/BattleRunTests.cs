@@ -104,36 +104,8 @@ namespace Game.Tests.Battle
             return packed;
         }
 
-        // The battle scene's prefab as the editor built it: the battle and its managers on one object, the camera under
-        // it; and the battle UI's prefab with its skill buttons (special, first, second). The battle's other screens are UI
-        // prefabs too.
-        internal static void battlePrefabs()
-        {
-            var battle = FramePageTests.prefab(typeof(global::Battle));
-            foreach (var t in new[] { typeof(UnitManager), typeof(ProgressManager), typeof(AreaManager), typeof(WaveManager), typeof(CutDemoManager),
-                typeof(CollisionManager), typeof(BulletManager), typeof(EffectManager), typeof(BulletRadarManager), typeof(BattleCameraSwitcher) })
-                battle.GetComponent(t);
-            var camera = FramePageTests.prefab(typeof(BattleCameraCtrl));
-            camera.transform.SetParent(battle.transform);
-            camera.AddComponent<Camera>();
-            Common.Wiring.set(battle.GetComponent<BattleCameraSwitcher>(), "battleCamera_", camera.GetComponent<BattleCameraCtrl>());
-            foreach (var f in new[] { "progressManager_", "unitManager_", "bulletManager_", "collisionManager_" })
-                Common.Wiring.set(battle.GetComponent<global::Battle>(), f, battle.GetComponent(typeof(global::Battle).GetField(f, BindingFlags.NonPublic | BindingFlags.Instance).FieldType));
-            Common.Wiring.set(battle.GetComponent<ProgressManager>(), "areaManager_", battle.GetComponent<AreaManager>());
-            Common.Wiring.set(battle.GetComponent<ProgressManager>(), "waveManager_", battle.GetComponent<WaveManager>());
-            Common.Wiring.set(battle.GetComponent<AreaManager>(), "waveManager_", battle.GetComponent<WaveManager>());
-            Common.Wiring.set(battle.GetComponent<AreaManager>(), "cutDemoManager_", battle.GetComponent<CutDemoManager>());
-            AssetBundle.Provide("battle", battle);
-
-            var ui = uiPrefab(typeof(BattleUI.BattleUICtrl));
-            Common.Wiring.set(ui.GetComponent<BattleUI.BattleUICtrl>(), "skillButtonList", Enumerable.Range(0, 3).Select(i => Host.HomePrefab.part<BattleUI.UISkillButton>(ui, "skill" + i)).ToList());
-            AssetBundle.Provide("BattleUICtrl", ui);
-            // The party unit's body: the unit and its controls on one object (UnitBase finds them there).
-            AssetBundle.Provide("PlayerBase", SceneWiring.AsPrefab(new GameObject("PlayerBase", typeof(UnitBase), typeof(UnitMainCtrl), typeof(UnitLockCtrl), typeof(UnitLookAtCtrl),
-                typeof(PlayerActionCtrl), typeof(UnitChargeCtrl), typeof(UnitMoveCtrl), typeof(UnitSkillCtrl), typeof(UnitAvatarCtrl), typeof(UnitBadStatusCtrl))));
-            foreach (var name in new[] { "BattleAreaResult", "BattlePause", "BattleTitleProduction" })
-                AssetBundle.Provide(name, ((RectTransform)Resources.Load("scenes/" + name, typeof(RectTransform))).gameObject);
-        }
+        // The battle's prefabs as the host provides them (the battle scene's, its UI's and screens', a party unit's body).
+        internal static void battlePrefabs() => Host.StoryPrefab.Battle();
 
         [Fact]
         public void ABattleFromTheBriefingRunsWithThePartysUnitToTheStageResultPage()

@@ -76,7 +76,7 @@ namespace Host
         /// <summary>
         /// The battle scene's prefab as the editor built it: the battle and its managers on one object, the camera under it;
         /// the battle UI's prefab with its skill buttons (special, first, second); the battle's other screens as UI prefabs;
-        /// a party unit's body.
+        /// a party unit's body and the account's arm and leg models.
         /// </summary>
         public static void Battle()
         {
@@ -103,14 +103,20 @@ namespace Host
             AssetBundle.Provide("BattleUICtrl", ui);
             foreach (var name in new[] { "BattleAreaResult", "BattlePause", "BattleTitleProduction" })
                 AssetBundle.Provide(name, ((RectTransform)Resources.Load("scenes/" + name, typeof(RectTransform))).gameObject);
-            // A party unit's body, built as it is (kept under an asset, it wakes only as a copy): the unit and its controls on
-            // one object, where UnitBase finds them.
-            var unit = new GameObject("PlayerBase");
-            unit.transform.SetParent(((GameObject)Resources.Load("prefabs", typeof(GameObject))).transform, false);
-            foreach (var t in new[] { typeof(UnitBase), typeof(UnitMainCtrl), typeof(UnitLockCtrl), typeof(UnitLookAtCtrl), typeof(PlayerActionCtrl), typeof(UnitChargeCtrl),
-                typeof(UnitMoveCtrl), typeof(UnitSkillCtrl), typeof(UnitAvatarCtrl), typeof(UnitBadStatusCtrl) })
-                unit.AddComponent(t);
-            AssetBundle.Provide("PlayerBase", unit);
+            // A party unit's body: the unit and its controls on one object, where UnitBase finds them; the arm and leg models
+            // of the account's character: a skin mesh each, with no avatar of their own (the body's is the avatar).
+            AssetBundle.Provide("PlayerBase", built("PlayerBase", typeof(UnitBase), typeof(UnitMainCtrl), typeof(UnitLockCtrl), typeof(UnitLookAtCtrl), typeof(PlayerActionCtrl),
+                typeof(UnitChargeCtrl), typeof(UnitMoveCtrl), typeof(UnitSkillCtrl), typeof(UnitAvatarCtrl), typeof(UnitBadStatusCtrl)));
+            foreach (var model in GameServer.Tables.LimbModels) AssetBundle.Provide(model, built(model, typeof(Core.Mesh.RelocatedSkinMeshPrefab)));
+        }
+
+        // A prefab built as it is (no placeholder), kept under an asset so that it wakes only as a copy.
+        static GameObject built(string name, params Type[] components)
+        {
+            var go = new GameObject(name);
+            go.transform.SetParent(((GameObject)Resources.Load("prefabs", typeof(GameObject))).transform, false);
+            foreach (var t in components) go.AddComponent(t);
+            return go;
         }
 
         // Parts one inside the other, each set in the field of the one before (named under it: the same name loads the same part).

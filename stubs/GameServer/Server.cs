@@ -44,7 +44,7 @@ namespace GameServer
                 "exp", 0L, "passive_skills", new List<object>(), "quality", 0L, "memoca_slots", new List<object>(), "is_favorite", false, "equipped_unit_id", StarterId);
             return Api.map("slot", 0L,
                 "unit", Api.map("unit_id", StarterId, "level", 1L, "gradeup_count", 0L, "exp", 0L, "passive_skills", new List<object>(), "affection_point", 0L,
-                    "costume_id", "costume_001", "accessory_ids", new List<object>(), "combat_weapon_number", 1L, "shooting_weapon_number", 2L,
+                    "costume_id", "costume_001_b_001", "accessory_ids", new List<object>(), "combat_weapon_number", 1L, "shooting_weapon_number", 2L,
                     "arm_number", 1L, "leg_number", 2L, "sp_skill_id", "sp_001", "created_at", 0L),
                 "weapons", new List<object> { arma("weapon", "wepshort_001", 1), arma("weapon", "weplong_001", 2) },
                 "equipments", new List<object> { arma("equipment", "eqarm_001", 1), arma("equipment", "eqleg_001", 2) });

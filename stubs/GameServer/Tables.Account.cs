@@ -24,9 +24,10 @@ namespace GameServer
             // Their grade-up lines: the weapons' and equipment's (grade-up type and rarity 0).
             rows<MsgPackTable.Weapon_GradeupTableAccessorBase>("weapon_gradeup", ("grade0", new object[] { "gradeupLongAttr", attrs, "gradeupShortAttr", attrs }));
             rows<MsgPackTable.Equipment_GradeupTableAccessorBase>("equipment_gradeup", ("grade0", new object[0]));
-            rows<MsgPackTable.Costume_BaseTableAccessorBase>("costume_base", ("costume_001", new object[0]));
+            // The costume's id in the form the battle's clip rules read (AnimationRuleEditorManager.getBattleMode): chara number, bone id.
+            rows<MsgPackTable.Costume_BaseTableAccessorBase>("costume_base", ("costume_001_b_001", new object[0]));
             // The models of its avatar's parts (its costume and equipment).
-            rows<MsgPackTable.AvatarpartsTableAccessorBase>("avatarparts", ("costume_001", new object[] { "modelName", "costume_001" }),
+            rows<MsgPackTable.AvatarpartsTableAccessorBase>("avatarparts", ("costume_001_b_001", new object[] { "modelName", "costume_001_b_001" }),
                 ("eqarm_001", new object[] { "modelName", "eqarm_001" }), ("eqleg_001", new object[] { "modelName", "eqleg_001" }));
             // The hanger's motions: one for every character, short and long weapon (mode 0 and 1), without a condition.
             rows<MsgPackTable.Hanger_MotionTableAccessorBase>("hanger_motion", ("hanger_short", new object[] { "mode", 0L, "name", "hanger_short" }),

@@ -46,6 +46,7 @@ namespace GameServer
         {
             foreach (var t in empty_g) tables_g[t] = new Dictionary<string, Dictionary<string, object>>();
             addAccount();
+            addBattle();
             addStory();
         }
 

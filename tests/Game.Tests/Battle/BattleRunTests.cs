@@ -146,7 +146,7 @@ namespace Game.Tests.Battle
                 { "equipments", new List<object> { arma("equipment", "eq_arm", 1), arma("equipment", "eq_leg", 2) } } });
             // The rows the unit is made of: its kinds, the weapons' and equipment's slots, levels, grade-ups and skills, the
             // character and its icons, the short weapon's combo, and the avatar's costume and the models of its parts (the
-            // body's name in the form the clip rules read: chara number, bone id).
+            // body's name in the form the clip rules read: chara number, bone id; the arm and leg models as the host gives them).
             table<MsgPackTable.CatalogTableAccessorBase>("catalog", ("chr_test", new object[] { "type", 30L }), ("wep_short", new object[] { "type", 50L }),
                 ("wep_long", new object[] { "type", 55L }), ("eq_arm", new object[] { "type", 70L }), ("eq_leg", new object[] { "type", 75L }));
             table<MsgPackTable.Weapon_BaseTableAccessorBase>("weapon_base", ("wep_short", new object[] { "category", 1L, "maxLv", 2L, "comboId", "combo_test" }), ("wep_long", new object[] { "category", 2L, "maxLv", 2L }));
@@ -157,7 +157,7 @@ namespace Game.Tests.Battle
             table<MsgPackTable.SkillactiveTableAccessorBase>("skillActive", ("sp_test", new object[] { "buttonIcon", "icon_sp", "spLogo", "logo_sp" }), ("skl_arm", new object[] { "buttonIcon", "icon_arm" }), ("skl_leg", new object[] { "buttonIcon", "icon_leg" }));
             table<MsgPackTable.CombopatternTableAccessorBase>("combopattern", "combo_test_0", "commandMax", 1L);
             table<MsgPackTable.Costume_BaseTableAccessorBase>("costume_base", "cos_1_b_001");
-            table<MsgPackTable.AvatarpartsTableAccessorBase>("avatarparts", ("cos_1_b_001", new object[] { "modelName", "cos_1_b_001" }), ("eq_arm", new object[] { "modelName", "arm_2" }), ("eq_leg", new object[] { "modelName", "leg_3" }));
+            table<MsgPackTable.AvatarpartsTableAccessorBase>("avatarparts", ("cos_1_b_001", new object[] { "modelName", "cos_1_b_001" }), ("eq_arm", new object[] { "modelName", GameServer.Tables.LimbModels[0] }), ("eq_leg", new object[] { "modelName", GameServer.Tables.LimbModels[1] }));
             table<MsgPackTable.AvatarattachmentTableAccessorBase>("avatarattachment", "sp_test", "categoryType", "spSkill", "modelName", "sp_test");
             reads<AvatarattachmentTableAccessor>();
             reads<SkillactiveTableAccessor>();
@@ -170,8 +170,6 @@ namespace Game.Tests.Battle
             reads<Weapon_GradeupTableAccessor>();
             reads<Equipment_GradeupTableAccessor>();
             reads<CombopatternTableAccessor>();
-            // The arm and leg models as their bundles hold them: a skin mesh each (no skins), no avatar of their own.
-            foreach (var model in new[] { "arm_2", "leg_3" }) AssetBundle.Provide(model, SceneWiring.AsPrefab(new GameObject(model, typeof(Core.Mesh.RelocatedSkinMeshPrefab))));
 
             // What the story briefing does on its start button with no script before the battle (StoryBriefing.Main.transBattle).
             var questType = global::Pages.Frame.QuestTop.QuestType.SingleQuest;

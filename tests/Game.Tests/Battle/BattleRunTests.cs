@@ -12,7 +12,7 @@ namespace Game.Tests.Battle
 {
     // A battle started from the story briefing, as the game scene runs it against the game server stand-in: Game leaves
     // the home page for phaseBattle, which loads the battle prefab; Battle asks the server to start the stage, which hands
-    // over the account's party (one unit with its weapons and equipment, which the test gives the server); Battle makes the
+    // over the account's party (its starter with its weapons and equipment, which the test gives the server); Battle makes the
     // unit from it through the master tables and UnitManager puts its body (the PlayerBase prefab) among its units, its
     // avatar built from the parts' bundles (blank, from the asset host stand-in); ProgressManager brings up the battle UI
     // and loads the stage and its first area, whose script sets the area's time limit and starts the wave battle; the time
@@ -75,17 +75,7 @@ namespace Game.Tests.Battle
 
         // A table of one row as the table build writes it (TableTests.writeTable): every column the generated accessor reads
         // (empty), then the given values; array columns also under their name, which some getters read by.
-        internal void table<TAccessor>(string name, string id, params object[] kv) => table<TAccessor>(name, (id, kv));
-
-        void table<TAccessor>(string name, params (string id, object[] kv)[] rows)
-        {
-            var packedRows = new Dictionary<object, object>();
-            foreach (var (id, kv) in rows) packedRows[id] = row<TAccessor>(id, kv);
-            table(name, packedRows);
-            TableAccessor.Instance.unload(name + ".json");
-        }
-
-        static Dictionary<object, object> row<TAccessor>(string id, object[] kv)
+        internal void table<TAccessor>(string name, string id, params object[] kv)
         {
             var row = new Dictionary<string, object>();
             foreach (var m in typeof(TAccessor).GetMethods().Where(m => m.Name.StartsWith("get") && m.GetParameters().Select(p => p.ParameterType).SequenceEqual(new[] { typeof(uint) })))
@@ -101,7 +91,8 @@ namespace Game.Tests.Battle
                 packed[StrId.cnv(c.Key)] = c.Value;
                 if (c.Value is List<object>) packed[c.Key] = c.Value;
             }
-            return packed;
+            table(name, new Dictionary<object, object> { { id, packed } });
+            TableAccessor.Instance.unload(name + ".json");
         }
 
         // The battle's prefabs as the host provides them (the battle scene's, its UI's and screens', a party unit's body).
@@ -134,31 +125,9 @@ namespace Game.Tests.Battle
                 + call("startWaveBattle") + call("waitEndWaveBattle") + call("setClearArea") + call("setEndArea") + "</bt_test></root>");
             battlePrefabs();
 
-            // The account's party on the server: one unit in slot 0 with its two weapons and two pieces of equipment.
-            Dictionary<string, object> arma(string kind, string id, long number) => new Dictionary<string, object> { { kind + "_id", id }, { kind + "_number", number },
-                { "level", 1L }, { "gradeup_count", 0L }, { "exp", 0L }, { "passive_skills", new List<object>() }, { "quality", 0L }, { "memoca_slots", new List<object>() },
-                { "is_favorite", false }, { "equipped_unit_id", "chr_test" } };
-            server_.Party.Add(new Dictionary<string, object> { { "slot", 0L }, { "unit", new Dictionary<string, object> { { "unit_id", "chr_test" }, { "level", 1L },
-                { "gradeup_count", 0L }, { "exp", 0L }, { "passive_skills", new List<object>() }, { "affection_point", 0L }, { "costume_id", "cos_1_b_001" },
-                { "accessory_ids", new List<object>() }, { "combat_weapon_number", 1L }, { "shooting_weapon_number", 2L }, { "arm_number", 1L }, { "leg_number", 2L },
-                { "sp_skill_id", "sp_test" }, { "created_at", 0L } } },
-                { "weapons", new List<object> { arma("weapon", "wep_short", 1), arma("weapon", "wep_long", 2) } },
-                { "equipments", new List<object> { arma("equipment", "eq_arm", 1), arma("equipment", "eq_leg", 2) } } });
-            // The rows the unit is made of: its kinds, the weapons' and equipment's slots, levels, grade-ups and skills, the
-            // character and its icons, the short weapon's combo, and the avatar's costume and the models of its parts (the
-            // body's name in the form the clip rules read: chara number, bone id; the arm and leg models as the host gives them).
-            table<MsgPackTable.CatalogTableAccessorBase>("catalog", ("chr_test", new object[] { "type", 30L }), ("wep_short", new object[] { "type", 50L }),
-                ("wep_long", new object[] { "type", 55L }), ("eq_arm", new object[] { "type", 70L }), ("eq_leg", new object[] { "type", 75L }));
-            table<MsgPackTable.Weapon_BaseTableAccessorBase>("weapon_base", ("wep_short", new object[] { "category", 1L, "maxLv", 2L, "comboId", "combo_test" }), ("wep_long", new object[] { "category", 2L, "maxLv", 2L }));
-            table<MsgPackTable.Equipment_BaseTableAccessorBase>("equipment_base", ("eq_arm", new object[] { "category", 1L, "maxLv", 2L, "activeSkill", "skl_arm" }), ("eq_leg", new object[] { "category", 2L, "maxLv", 2L, "activeSkill", "skl_leg" }));
-            table<MsgPackTable.Weapon_GradeupTableAccessorBase>("weapon_gradeup", "grade0");
-            table<MsgPackTable.Equipment_GradeupTableAccessorBase>("equipment_gradeup", "grade0");
-            table<MsgPackTable.Chara_BaseTableAccessorBase>("chara_base", "chr_test", "maxLv", 2L, "battleIcon", "icon_chr");
-            table<MsgPackTable.SkillactiveTableAccessorBase>("skillActive", ("sp_test", new object[] { "buttonIcon", "icon_sp", "spLogo", "logo_sp" }), ("skl_arm", new object[] { "buttonIcon", "icon_arm" }), ("skl_leg", new object[] { "buttonIcon", "icon_leg" }));
-            table<MsgPackTable.CombopatternTableAccessorBase>("combopattern", "combo_test_0", "commandMax", 1L);
-            table<MsgPackTable.Costume_BaseTableAccessorBase>("costume_base", "cos_1_b_001");
-            table<MsgPackTable.AvatarpartsTableAccessorBase>("avatarparts", ("cos_1_b_001", new object[] { "modelName", "cos_1_b_001" }), ("eq_arm", new object[] { "modelName", GameServer.Tables.LimbModels[0] }), ("eq_leg", new object[] { "modelName", GameServer.Tables.LimbModels[1] }));
-            table<MsgPackTable.AvatarattachmentTableAccessorBase>("avatarattachment", "sp_test", "categoryType", "spSkill", "modelName", "sp_test");
+            // The account's party on the server: its starter in slot 0 with its two weapons and two pieces of equipment, made of
+            // the rows the install fetched from the asset host.
+            server_.Party.Add(GameServer.Server.Starter());
             reads<AvatarattachmentTableAccessor>();
             reads<SkillactiveTableAccessor>();
             reads<Costume_BaseTableAccessor>();
@@ -181,14 +150,14 @@ namespace Game.Tests.Battle
             // (the PlayerBase prefab) among the unit manager's units.
             global::Battle battle = null;
             UnitBase unit = null;
-            var chara = StrId.cnv("chr_test");
+            var chara = StrId.cnv(GameServer.Server.StarterId);
             Assert.True(CallerTests.pump(() => (battle = global::Battle.Instance) != null && (unit = Object.FindObjectsOfType<UnitBase>().FirstOrDefault(u => u.charaBaseId == chara)) != null));
             Assert.Null(Object.FindObjectOfType<global::Pages.PageRoot>());
             Assert.Contains("api/v2/singlequest/start_stage", server_.Calls);
             Assert.False(string.IsNullOrEmpty(battle.GameId));
             Assert.Single(battle.NowStageDataLine.areas);
             var member = UserStatus.Instance.battleSetting.playerSettings[0].Character;
-            Assert.Equal(new[] { "wep_short", "wep_long", "eq_arm", "eq_leg" }.Select(StrId.cnv), new[] { member.WepShort.Id, member.WepLong.Id, member.ArmEquip.Id, member.LegEquip.Id });
+            Assert.Equal(new[] { "wepshort_001", "weplong_001", "eqarm_001", "eqleg_001" }.Select(StrId.cnv), new[] { member.WepShort.Id, member.WepLong.Id, member.ArmEquip.Id, member.LegEquip.Id });
             Assert.Equal(1, member.LvData.Lv);
             Assert.Same(UnitManager.Instance.transform, unit.transform.parent);
             // With its unit set up, the battle brings up its UI and starts the area's wave battle.

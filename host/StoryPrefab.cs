@@ -78,8 +78,8 @@ namespace Host
 
         /// <summary>
         /// The battle scene's prefab as the editor built it: the battle and its managers on one object, the camera under it;
-        /// the battle UI's prefab with its skill buttons (special, first, second); the party unit's body; the battle's other
-        /// screens as UI prefabs.
+        /// the battle UI's prefab with its skill buttons (special, first, second); the battle's other screens as UI prefabs;
+        /// a party unit's body and the account's arm and leg models.
         /// </summary>
         public static void Battle()
         {
@@ -104,14 +104,22 @@ namespace Host
             for (int i = 0; i < 3; i++) buttons.Add(HomePrefab.part<BattleUI.UISkillButton>(ui, "skill" + i));
             HomePrefab.set(ui.GetComponent<BattleUI.BattleUICtrl>(), "skillButtonList", buttons);
             AssetBundle.Provide("BattleUICtrl", ui);
-            // The party unit's body: the unit and its controls on one object (UnitBase finds them there), kept under an asset so
-            // that it wakes only as an instance.
-            var unit = new GameObject("PlayerBase", typeof(UnitBase), typeof(UnitMainCtrl), typeof(UnitLockCtrl), typeof(UnitLookAtCtrl), typeof(PlayerActionCtrl),
-                typeof(UnitChargeCtrl), typeof(UnitMoveCtrl), typeof(UnitSkillCtrl), typeof(UnitAvatarCtrl), typeof(UnitBadStatusCtrl));
-            unit.transform.SetParent(Resources.Load<GameObject>("host-prefabs").transform, false);
-            AssetBundle.Provide("PlayerBase", unit);
             foreach (var name in new[] { "BattleAreaResult", "BattlePause", "BattleTitleProduction" })
                 AssetBundle.Provide(name, ((RectTransform)Resources.Load("scenes/" + name, typeof(RectTransform))).gameObject);
+            // A party unit's body: the unit and its controls on one object, where UnitBase finds them; the arm and leg models
+            // of the account's character: a skin mesh each, with no avatar of their own (the body's is the avatar).
+            AssetBundle.Provide("PlayerBase", built("PlayerBase", typeof(UnitBase), typeof(UnitMainCtrl), typeof(UnitLockCtrl), typeof(UnitLookAtCtrl), typeof(PlayerActionCtrl),
+                typeof(UnitChargeCtrl), typeof(UnitMoveCtrl), typeof(UnitSkillCtrl), typeof(UnitAvatarCtrl), typeof(UnitBadStatusCtrl)));
+            foreach (var model in GameServer.Tables.LimbModels) AssetBundle.Provide(model, built(model, typeof(Core.Mesh.RelocatedSkinMeshPrefab)));
+        }
+
+        // A prefab built as it is (no placeholder), kept under an asset so that it wakes only as a copy.
+        static GameObject built(string name, params Type[] components)
+        {
+            var go = new GameObject(name);
+            go.transform.SetParent(((GameObject)Resources.Load("prefabs", typeof(GameObject))).transform, false);
+            foreach (var t in components) go.AddComponent(t);
+            return go;
         }
 
         // Parts one inside the other, each set in the field of the one before (named under it: the same name loads the same part).

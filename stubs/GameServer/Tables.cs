@@ -60,6 +60,7 @@ namespace GameServer
         {
             foreach (var t in empty_g) tables_g[t] = new Dictionary<string, Dictionary<string, object>>();
             addAccount();
+            addBattle();
             addStory();
             Lab.AddRows(tables_g);
             Multi.addTables();

@@ -162,44 +162,8 @@ namespace Game.Tests.Battle
                 + call("startWaveBattle") + call("waitEndWaveBattle") + call("setClearArea") + call("setEndArea") + "</bt_test></root>");
             battlePrefabs();
 
-            // The account's party on the server: one unit in slot 0 with its two weapons and two pieces of equipment.
-            Dictionary<string, object> arma(string kind, string id, long number) => new Dictionary<string, object> { { kind + "_id", id }, { kind + "_number", number },
-                { "level", 1L }, { "gradeup_count", 0L }, { "exp", 0L }, { "passive_skills", new List<object>() }, { "quality", 0L }, { "memoca_slots", new List<object>() },
-                { "is_favorite", false }, { "equipped_unit_id", "chr_test" } };
-            server_.Party.Add(new Dictionary<string, object> { { "slot", 0L }, { "unit", new Dictionary<string, object> { { "unit_id", "chr_test" }, { "level", 1L },
-                { "gradeup_count", 0L }, { "exp", 0L }, { "passive_skills", new List<object>() }, { "affection_point", 0L }, { "costume_id", "cos_1_b_001" },
-                { "accessory_ids", new List<object>() }, { "combat_weapon_number", 1L }, { "shooting_weapon_number", 2L }, { "arm_number", 1L }, { "leg_number", 2L },
-                { "sp_skill_id", "sp_test" }, { "created_at", 0L } } },
-                { "weapons", new List<object> { arma("weapon", "wep_short", 1), arma("weapon", "wep_long", 2) } },
-                { "equipments", new List<object> { arma("equipment", "eq_arm", 1), arma("equipment", "eq_leg", 2) } } });
-            // The rows the unit is made of: its kinds, the weapons' and equipment's slots, levels, grade-ups and skills, the
-            // character and its icons, the short weapon's combo, and the avatar's costume and the models of its parts (the
-            // body's name in the form the clip rules read: chara number, bone id).
-            table<MsgPackTable.CatalogTableAccessorBase>("catalog", ("chr_test", new object[] { "type", 30L }), ("wep_short", new object[] { "type", 50L }),
-                ("wep_long", new object[] { "type", 55L }), ("eq_arm", new object[] { "type", 70L }), ("eq_leg", new object[] { "type", 75L }));
-            table<MsgPackTable.Weapon_BaseTableAccessorBase>("weapon_base", ("wep_short", new object[] { "category", 1L, "maxLv", 2L, "comboId", "combo_test" }), ("wep_long", new object[] { "category", 2L, "maxLv", 2L }));
-            table<MsgPackTable.Equipment_BaseTableAccessorBase>("equipment_base", ("eq_arm", new object[] { "category", 1L, "maxLv", 2L, "activeSkill", "skl_arm" }), ("eq_leg", new object[] { "category", 2L, "maxLv", 2L, "activeSkill", "skl_leg" }));
-            table<MsgPackTable.Weapon_GradeupTableAccessorBase>("weapon_gradeup", "grade0");
-            table<MsgPackTable.Equipment_GradeupTableAccessorBase>("equipment_gradeup", "grade0");
-            table<MsgPackTable.Chara_BaseTableAccessorBase>("chara_base", "chr_test", "maxLv", 2L, "battleIcon", "icon_chr");
-            table<MsgPackTable.SkillactiveTableAccessorBase>("skillActive", ("sp_test", new object[] { "buttonIcon", "icon_sp", "spLogo", "logo_sp" }), ("skl_arm", new object[] { "buttonIcon", "icon_arm" }), ("skl_leg", new object[] { "buttonIcon", "icon_leg" }));
-            table<MsgPackTable.CombopatternTableAccessorBase>("combopattern", "combo_test_0", "commandMax", 1L);
-            table<MsgPackTable.Costume_BaseTableAccessorBase>("costume_base", "cos_1_b_001");
-            table<MsgPackTable.AvatarpartsTableAccessorBase>("avatarparts", ("cos_1_b_001", new object[] { "modelName", "cos_1_b_001" }), ("eq_arm", new object[] { "modelName", "arm_2" }), ("eq_leg", new object[] { "modelName", "leg_3" }));
-            table<MsgPackTable.AvatarattachmentTableAccessorBase>("avatarattachment", "sp_test", "categoryType", "spSkill", "modelName", "sp_test");
-            reads<AvatarattachmentTableAccessor>();
-            reads<SkillactiveTableAccessor>();
-            reads<Costume_BaseTableAccessor>();
-            reads<AvatarpartsTableAccessor>();
-            reads<Chara_BaseTableAccessor>();
-            reads<CatalogTableAccessor>();
-            reads<Weapon_BaseTableAccessor>();
-            reads<Equipment_BaseTableAccessor>();
-            reads<Weapon_GradeupTableAccessor>();
-            reads<Equipment_GradeupTableAccessor>();
-            reads<CombopatternTableAccessor>();
-            // The arm and leg models as their bundles hold them: a skin mesh each (no skins), no avatar of their own.
-            foreach (var model in new[] { "arm_2", "leg_3" }) AssetBundle.Provide(model, SceneWiring.AsPrefab(new GameObject(model, typeof(Core.Mesh.RelocatedSkinMeshPrefab))));
+            // The account's party on the server.
+            server_.Party.Add(partyUnit());
 
             // What the story briefing does on its start button with no script before the battle (StoryBriefing.Main.transBattle).
             var questType = global::Pages.Frame.QuestTop.QuestType.SingleQuest;
@@ -231,6 +195,50 @@ namespace Game.Tests.Battle
             Assert.True(UserStatus.Instance.btlResult.isCleared);
             Assert.NotNull(UserStatus.Instance.btlResult.endBattle);
             Assert.NotNull(Object.FindObjectOfType<global::Pages.Frame.StageResultPage>());
+        }
+
+        // A unit of the account's party (as the server holds it: one unit in slot 0 with its two weapons and two pieces of
+        // equipment) and the master rows and model bundles it is made of.
+        internal Dictionary<string, object> partyUnit()
+        {
+            Dictionary<string, object> arma(string kind, string id, long number) => new Dictionary<string, object> { { kind + "_id", id }, { kind + "_number", number },
+                { "level", 1L }, { "gradeup_count", 0L }, { "exp", 0L }, { "passive_skills", new List<object>() }, { "quality", 0L }, { "memoca_slots", new List<object>() },
+                { "is_favorite", false }, { "equipped_unit_id", "chr_test" } };
+            var party = new Dictionary<string, object> { { "slot", 0L }, { "unit", new Dictionary<string, object> { { "unit_id", "chr_test" }, { "level", 1L },
+                { "gradeup_count", 0L }, { "exp", 0L }, { "passive_skills", new List<object>() }, { "affection_point", 0L }, { "costume_id", "cos_1_b_001" },
+                { "accessory_ids", new List<object>() }, { "combat_weapon_number", 1L }, { "shooting_weapon_number", 2L }, { "arm_number", 1L }, { "leg_number", 2L },
+                { "sp_skill_id", "sp_test" }, { "created_at", 0L } } },
+                { "weapons", new List<object> { arma("weapon", "wep_short", 1), arma("weapon", "wep_long", 2) } },
+                { "equipments", new List<object> { arma("equipment", "eq_arm", 1), arma("equipment", "eq_leg", 2) } } };
+            // The rows the unit is made of: its kinds, the weapons' and equipment's slots, levels, grade-ups and skills, the
+            // character and its icons, the short weapon's combo, and the avatar's costume and the models of its parts (the
+            // body's name in the form the clip rules read: chara number, bone id).
+            table<MsgPackTable.CatalogTableAccessorBase>("catalog", ("chr_test", new object[] { "type", 30L }), ("wep_short", new object[] { "type", 50L }),
+                ("wep_long", new object[] { "type", 55L }), ("eq_arm", new object[] { "type", 70L }), ("eq_leg", new object[] { "type", 75L }));
+            table<MsgPackTable.Weapon_BaseTableAccessorBase>("weapon_base", ("wep_short", new object[] { "category", 1L, "maxLv", 2L, "comboId", "combo_test" }), ("wep_long", new object[] { "category", 2L, "maxLv", 2L }));
+            table<MsgPackTable.Equipment_BaseTableAccessorBase>("equipment_base", ("eq_arm", new object[] { "category", 1L, "maxLv", 2L, "activeSkill", "skl_arm" }), ("eq_leg", new object[] { "category", 2L, "maxLv", 2L, "activeSkill", "skl_leg" }));
+            table<MsgPackTable.Weapon_GradeupTableAccessorBase>("weapon_gradeup", "grade0");
+            table<MsgPackTable.Equipment_GradeupTableAccessorBase>("equipment_gradeup", "grade0");
+            table<MsgPackTable.Chara_BaseTableAccessorBase>("chara_base", "chr_test", "maxLv", 2L, "battleIcon", "icon_chr");
+            table<MsgPackTable.SkillactiveTableAccessorBase>("skillActive", ("sp_test", new object[] { "buttonIcon", "icon_sp", "spLogo", "logo_sp" }), ("skl_arm", new object[] { "buttonIcon", "icon_arm" }), ("skl_leg", new object[] { "buttonIcon", "icon_leg" }));
+            table<MsgPackTable.CombopatternTableAccessorBase>("combopattern", "combo_test_0", "commandMax", 1L);
+            table<MsgPackTable.Costume_BaseTableAccessorBase>("costume_base", "cos_1_b_001");
+            table<MsgPackTable.AvatarpartsTableAccessorBase>("avatarparts", ("cos_1_b_001", new object[] { "modelName", "cos_1_b_001" }), ("eq_arm", new object[] { "modelName", "arm_2" }), ("eq_leg", new object[] { "modelName", "leg_3" }));
+            table<MsgPackTable.AvatarattachmentTableAccessorBase>("avatarattachment", "sp_test", "categoryType", "spSkill", "modelName", "sp_test");
+            reads<AvatarattachmentTableAccessor>();
+            reads<SkillactiveTableAccessor>();
+            reads<Costume_BaseTableAccessor>();
+            reads<AvatarpartsTableAccessor>();
+            reads<Chara_BaseTableAccessor>();
+            reads<CatalogTableAccessor>();
+            reads<Weapon_BaseTableAccessor>();
+            reads<Equipment_BaseTableAccessor>();
+            reads<Weapon_GradeupTableAccessor>();
+            reads<Equipment_GradeupTableAccessor>();
+            reads<CombopatternTableAccessor>();
+            // The arm and leg models as their bundles hold them: a skin mesh each (no skins), no avatar of their own.
+            foreach (var model in new[] { "arm_2", "leg_3" }) AssetBundle.Provide(model, SceneWiring.AsPrefab(new GameObject(model, typeof(Core.Mesh.RelocatedSkinMeshPrefab))));
+            return party;
         }
     }
 }

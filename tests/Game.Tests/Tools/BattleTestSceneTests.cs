@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -13,7 +14,8 @@ namespace Game.Tests.Tools
     // objects under that name (no scene file is in the tree; nothing in the program loads it), whose Game holds the debug
     // start data. Nothing in this version reads that data at start or makes a DebugBattleStartSetting (the quest top's debug
     // page that did is not in the tree): the test makes one from the scene's debug start data, marks it a debug battle, and
-    // starts it as the pages start a battle (Game.createBattle), against the battle's set-up of BattleRunTests.
+    // starts it as the pages start a battle (Game.createBattle), against the battle's set-up of BattleRunTests. The debug
+    // battle skips the server (start_stage, end_stage), starts at the area the data names, and at its end starts again.
     [Collection("EngineLoop")]
     public class BattleTestSceneTests : System.IDisposable
     {
@@ -32,7 +34,7 @@ namespace Game.Tests.Tools
         }
 
         [Fact]
-        public void ADebugBattleStartsAtTheDebugStartsAreaWithoutTheServer()
+        public void ADebugBattleStartsAtTheDebugStartsAreaWithoutTheServerAndStartsAgainAtItsEnd()
         {
             global::Pages.PageBase.faderGetter_g = null;
             loadGameScene("battleTest");
@@ -67,6 +69,11 @@ namespace Game.Tests.Tools
             var setting = new DebugBattleStartSetting(false, true, questType.Index, "sec_test", 1, (int)d.PartyIndex, null, null, (string)d.stageCode, (int)d.areaNo,
                 new global::UserData.Unit[4], (int)d.zakoLevel, (int)d.bossLevel, (int)d.zakoRound, (int)d.bossRound, null, null, "chapter", "section", questType.StgTbl);
             setting.isDebugMode = true;
+            // Its party: the account's unit, made as the party the server hands over is made.
+            var party = run_.partyUnit();
+            List<T> list<T>(string key, System.Func<object, T> make) => ((List<object>)party[key]).Select(make).ToList();
+            setting.updateBattleStartSettingParty(new[] { new KeyValuePair<int, BattleStartSetting.UnitMakeData>(0, new BattleStartSetting.UnitMakeData(new global::WebApi.Decoder.CommonUnitV2Type(party["unit"]),
+                list("weapons", w => new global::WebApi.Decoder.CommonWeaponV2Type(w)), list("equipments", e => new global::WebApi.Decoder.CommonEquipmentV2Type(e)))) }, null);
             UserStatus.Instance.battleSetting = setting;
             game.GetMethod("createBattle").Invoke(instance, null);
 
@@ -77,6 +84,13 @@ namespace Game.Tests.Tools
             Assert.Equal(2, battle.ProgressMan.AreaInfo.areaNum);
             Assert.Equal("bt_test2", battle.ProgressMan.AreaInfo.scriptFileName);
             Assert.InRange(battle.AreaMan.FinishCondition.getAreaRemainingTime(), 1.5f, 2f);
+
+            // Its 2 s time limit clears the area, the last: the debug battle ends without the server's end_stage or a result
+            // page, and Game starts it again (ProgressManager marks the debug start data's gotoBattle).
+            Assert.True(CallerTests.pump(() => global::Battle.Instance != null && global::Battle.Instance != battle));
+            Assert.True((bool)d.gotoBattle);
+            Assert.DoesNotContain("api/v2/singlequest/end_stage", run_.server_.Calls);
+            Assert.Null(Object.FindObjectOfType<global::Pages.Frame.StageResultPage>());
         }
     }
 }

@@ -118,20 +118,8 @@ namespace Game.Tests.Battle
                 + call("startWaveBattle") + call("waitEndWaveBattle") + call("setClearArea") + call("setEndArea") + "</bt_test></root>");
             battlePrefabs();
 
-            // The account's party on the server: its starter in slot 0 with its two weapons and two pieces of equipment, made of
-            // the rows the install fetched from the asset host.
-            server_.Party.Add(GameServer.Server.Starter());
-            reads<AvatarattachmentTableAccessor>();
-            reads<SkillactiveTableAccessor>();
-            reads<Costume_BaseTableAccessor>();
-            reads<AvatarpartsTableAccessor>();
-            reads<Chara_BaseTableAccessor>();
-            reads<CatalogTableAccessor>();
-            reads<Weapon_BaseTableAccessor>();
-            reads<Equipment_BaseTableAccessor>();
-            reads<Weapon_GradeupTableAccessor>();
-            reads<Equipment_GradeupTableAccessor>();
-            reads<CombopatternTableAccessor>();
+            // The account's party on the server.
+            server_.Party.Add(partyUnit());
 
             // What the story briefing does on its start button with no script before the battle (StoryBriefing.Main.transBattle).
             var questType = global::Pages.Frame.QuestTop.QuestType.SingleQuest;
@@ -163,6 +151,24 @@ namespace Game.Tests.Battle
             Assert.True(UserStatus.Instance.btlResult.isCleared);
             Assert.NotNull(UserStatus.Instance.btlResult.endBattle);
             Assert.NotNull(Object.FindObjectOfType<global::Pages.Frame.StageResultPage>());
+        }
+
+        // A unit of the account's party as the server holds it (its starter in slot 0 with its two weapons and two pieces of
+        // equipment), made of the rows the install fetched from the asset host.
+        internal Dictionary<string, object> partyUnit()
+        {
+            reads<AvatarattachmentTableAccessor>();
+            reads<SkillactiveTableAccessor>();
+            reads<Costume_BaseTableAccessor>();
+            reads<AvatarpartsTableAccessor>();
+            reads<Chara_BaseTableAccessor>();
+            reads<CatalogTableAccessor>();
+            reads<Weapon_BaseTableAccessor>();
+            reads<Equipment_BaseTableAccessor>();
+            reads<Weapon_GradeupTableAccessor>();
+            reads<Equipment_GradeupTableAccessor>();
+            reads<CombopatternTableAccessor>();
+            return GameServer.Server.Starter();
         }
     }
 }

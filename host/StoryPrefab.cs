@@ -103,6 +103,12 @@ namespace Host
             var buttons = new System.Collections.Generic.List<BattleUI.UISkillButton>();
             for (int i = 0; i < 3; i++) buttons.Add(HomePrefab.part<BattleUI.UISkillButton>(ui, "skill" + i));
             HomePrefab.set(ui.GetComponent<BattleUI.BattleUICtrl>(), "skillButtonList", buttons);
+            // The player's status icons: a row of four images (a guess: the tree gives no count; a blank row of none pages by zero).
+            var status = HomePrefab.part<BattleUI.UIStatusIconCtrl>(ui, "statusIconCtrl_");
+            var icons = HomePrefab.part<BattleUI.Sprites.Root>(status.gameObject, "statusIconCtrl_/root_");
+            HomePrefab.set(icons, "images_", Enumerable.Range(0, 4).Select(i => HomePrefab.part<UI.UIImageEx>(icons.gameObject, "statusIconCtrl_/image" + i)).ToArray());
+            HomePrefab.set(status, "root_", icons);
+            HomePrefab.set(ui.GetComponent<BattleUI.BattleUICtrl>(), "statusIconCtrl_", status);
             AssetBundle.Provide("BattleUICtrl", ui);
             foreach (var name in new[] { "BattleAreaResult", "BattlePause", "BattleTitleProduction" })
                 AssetBundle.Provide(name, ((RectTransform)Resources.Load("scenes/" + name, typeof(RectTransform))).gameObject);

@@ -1,22 +1,17 @@
 namespace Btl.UnitCtrl.Enemy
 {
+	/// <summary>
+	/// None is 0; Change is the last motion.
+	/// </summary>
 	public enum CommonMotionType
 	{
-		None = 0,
+		None,
 		Wait,
-		Front,
 		Back,
+		Front,
 		Left,
 		Right,
-		Attack,
-		Float,
 		Dead,
-		Runaway,
-		Max,
-		/// <summary>
-		/// Stagger sits outside the ordinary range, so a state named after it must exist separately
-		/// in the controller.
-		/// </summary>
-		Stagger = 91,
+		Change
 	}
 }

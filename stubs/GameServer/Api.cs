@@ -27,12 +27,13 @@ namespace GameServer
         long nextUserId_ = 2;
 
         public readonly List<string> Calls = new List<string>();
-        // The story sections the server holds (get_sections answers them): a test gives them, as plain maps.
+        // The story sections the server holds (get_sections answers them): the story's (Story.cs) and those a test gives, as plain maps.
         public readonly List<object> Sections = new List<object>();
 
         public Api(Server server)
         {
             server_ = server;
+            Sections.AddRange(Story.Sections());
         }
 
         User find(string token)
@@ -93,6 +94,7 @@ namespace GameServer
                         user = new User { Token = newHex(16), Uh = newHex(16), UserId = nextUserId_++, LoginId = 1, SessionId = newHex(16) };
                         users_[user.Token] = user;
                     }
+                    lock (server_.Party) server_.Party.Add(Server.Starter());
                     result = map("token", user.Token, "uh", user.Uh, "user_id", user.UserId, "login_id", user.LoginId,
                         "session_id", user.SessionId, "asset_version", assetVersion(), "tutorial_progress", tutorialProgress());
                     break;
@@ -104,8 +106,8 @@ namespace GameServer
                     result = map();
                     break;
                 case "api/v2/user/get_property":
-                    // Each part of the user is sent when its "need_<part>" flag is set.
-                    result = property(user).Where(kv => param.ContainsKey("need_" + kv.Key) && true.Equals(param["need_" + kv.Key]))
+                    // Each part of the user is sent when its "need_<part>" flag is set; the parties always (the reply's one required part).
+                    result = property(user).Where(kv => kv.Key == "parties" || param.ContainsKey("need_" + kv.Key) && true.Equals(param["need_" + kv.Key]))
                         .ToDictionary(kv => kv.Key, kv => kv.Value);
                     break;
                 case "api/v2/relay/login":
@@ -118,16 +120,6 @@ namespace GameServer
                     var agent = new List<object> { map("address", "127.0.0.1:" + relay.Port, "host", "127.0.0.1", "port", (long)relay.Port, "status", "ok", "users", 0L) };
                     result = map("agents", map("rpc", agent, "udp", agent),
                         "cipher", map("key", relay.Key, "mac_key", relay.MacKey, "nonce", relay.Nonce, "seq", 0L, "session_id", relay.SessionId));
-                    break;
-                case "api/v2/quest/get_parts":
-                    // The quest pages' lists: this server holds no quests, so each list is empty.
-                    result = map("parts", new List<object>(), "frontieres", new List<object>());
-                    break;
-                case "api/v2/quest/get_chapters":
-                    result = map("chapters", new List<object>(), "frontieres", new List<object>());
-                    break;
-                case "api/v2/quest/get_sections":
-                    lock (Sections) result = map("chapters", new List<object>(), "sections", new List<object>(Sections), "festa_unread_count", 0L);
                     break;
                 case "api/v2/singlequest/start_scenario":
                     result = map("detail", map("game_id", newHex(8), "has_trailer", false, "modified_sections", new List<object>(),
@@ -151,8 +143,9 @@ namespace GameServer
                     status = 500;
                     return null;
                 default:
-                    if ((result = Pages.Answer(path)) != null) break;
-                    if ((result = Battle.Answer(path, param, server_.Party)) != null) break;
+                    if ((result = Pages.Answer(path, param, server_)) != null) break;
+                    if ((result = Story.Answer(path, param, Sections)) != null) break;
+                    if ((result = Battle.Answer(path, param, server_.Party, () => property(user))) != null) break;
                     if (path.StartsWith("api/v2/payment/") || path == "api/v2/beta/can_purchase" || path == "api/v2/beta/inappbilling_request")
                     {
                         // Nothing is ever paid for: code 1 with status 0 and no rewards.
@@ -170,22 +163,34 @@ namespace GameServer
             return reply;
         }
 
-        static Dictionary<string, object> property(User user)
+        Dictionary<string, object> property(User user)
         {
             var d = map(
-                "profile", map("user_id", user.UserId, "name", "Player" + user.UserId, "comment", string.Empty, "title_id", string.Empty,
+                "profile", map("user_id", user.UserId, "name", "Player" + user.UserId, "comment", string.Empty, "title_id", Server.StarterTitleId,
                     "level", 1L, "exp", 0L, "multi_level", 1L, "multi_exp", 0L, "last_login_at", now()),
                 "resource", map("energy", 100L, "gacha_point", 0L, "gem", 0L, "gold", 0L),
                 "max_resource", map("energy", 100L, "gold", 99999999L),
                 "capacities", map("accessory", 100L, "armament", 100L, "armament_extension", 0L, "costume", 100L, "cube", 100L, "memoca", 100L, "memoca_extension", 0L),
                 "setting", map("parental_pass", 0L, "push_notify", 0L, "stopper", 0L),
-                "tutorial_progress", tutorialProgress(),
-                "parties", map());
-            foreach (var list in new[] { "actresses", "units", "weapons", "equipments", "accessories", "costumes", "items", "memocas", "titles",
+                "tutorial_progress", tutorialProgress());
+            foreach (var list in new[] { "actresses", "accessories", "costumes", "items", "memocas",
                 "item_effects", "olders", "expiration_items", "analyze_orders", "exchange_resources", "festa_resources", "arbeit_projects" })
             {
                 d[list] = new List<object>();
             }
+            d["titles"] = new List<object> { Server.StarterTitleId };
+            // The account's characters are its party's units, with their weapons and equipment.
+            List<Dictionary<string, object>> party;
+            Dictionary<string, string> firsts;
+            lock (server_.Party)
+            {
+                party = server_.Party.OrderBy(m => (long)m["slot"]).ToList();
+                firsts = new Dictionary<string, string>(server_.PartyFirst);
+            }
+            d["units"] = party.Select(m => m["unit"]).ToList();
+            d["weapons"] = party.SelectMany(m => (List<object>)m["weapons"]).ToList();
+            d["equipments"] = party.SelectMany(m => (List<object>)m["equipments"]).ToList();
+            d["parties"] = Pages.Parties(party, firsts);
             return d;
         }
 

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -13,7 +14,8 @@ namespace Game.Tests.Tools
     // objects under that name (no scene file is in the tree; nothing in the program loads it), whose Game holds the debug
     // start data. Nothing in this version reads that data at start or makes a DebugBattleStartSetting (the quest top's debug
     // page that did is not in the tree): the test makes one from the scene's debug start data, marks it a debug battle, and
-    // starts it as the pages start a battle (Game.createBattle), against the battle's set-up of BattleRunTests.
+    // starts it as the pages start a battle (Game.createBattle), against the battle's set-up of BattleRunTests. The debug
+    // battle skips the server (start_stage, end_stage), starts at the area the data names, and at its end starts again.
     [Collection("EngineLoop")]
     public class BattleTestSceneTests : System.IDisposable
     {
@@ -21,14 +23,21 @@ namespace Game.Tests.Tools
 
         public void Dispose() { run_.Dispose(); }
 
-        [Fact]
-        public void ADebugBattleStartsAtTheDebugStartsAreaWithoutTheServer()
+        static readonly System.Type game = typeof(Foreground).Assembly.GetType("Game");
+
+        // The game scene's objects (as BattleRunTests builds them) under the given name, loaded.
+        internal static void loadGameScene(string name)
         {
-            var game = typeof(Foreground).Assembly.GetType("Game");
-            global::Pages.PageBase.faderGetter_g = null;
             var roots = new[] { FramePageTests.prefab(typeof(GameInitializer)), FramePageTests.prefab(typeof(Foreground)), Battle.BattleRunTests.uiPrefab(game), FramePageTests.prefab(typeof(global::Common.AegisHeader.Root)), FramePageTests.prefab(typeof(Synchronizer2)) };
-            SceneManager.RegisterScene("battleTest", () => { foreach (var p in roots) Object.Instantiate(p).name = p.name; });
-            SceneManager.LoadScene("battleTest");
+            SceneManager.RegisterScene(name, () => { foreach (var p in roots) Object.Instantiate(p).name = p.name; });
+            SceneManager.LoadScene(name);
+        }
+
+        [Fact]
+        public void ADebugBattleStartsAtTheDebugStartsAreaWithoutTheServerAndStartsAgainAtItsEnd()
+        {
+            global::Pages.PageBase.faderGetter_g = null;
+            loadGameScene("battleTest");
             Assert.True(CallerTests.pump(() => Object.FindObjectOfType<global::Pages.PageRoot>() != null));
             Assert.NotNull(global::Pages.PageBase.faderGetter_g);      // set by GameInitializer for the scenes it loads resources for
 
@@ -60,6 +69,11 @@ namespace Game.Tests.Tools
             var setting = new DebugBattleStartSetting(false, true, questType.Index, "sec_test", 1, (int)d.PartyIndex, null, null, (string)d.stageCode, (int)d.areaNo,
                 new global::UserData.Unit[4], (int)d.zakoLevel, (int)d.bossLevel, (int)d.zakoRound, (int)d.bossRound, null, null, "chapter", "section", questType.StgTbl);
             setting.isDebugMode = true;
+            // Its party: the account's unit, made as the party the server hands over is made.
+            var party = run_.partyUnit();
+            List<T> list<T>(string key, System.Func<object, T> make) => ((List<object>)party[key]).Select(make).ToList();
+            setting.updateBattleStartSettingParty(new[] { new KeyValuePair<int, BattleStartSetting.UnitMakeData>(0, new BattleStartSetting.UnitMakeData(new global::WebApi.Decoder.CommonUnitV2Type(party["unit"]),
+                list("weapons", w => new global::WebApi.Decoder.CommonWeaponV2Type(w)), list("equipments", e => new global::WebApi.Decoder.CommonEquipmentV2Type(e)))) }, null);
             UserStatus.Instance.battleSetting = setting;
             game.GetMethod("createBattle").Invoke(instance, null);
 
@@ -70,6 +84,13 @@ namespace Game.Tests.Tools
             Assert.Equal(2, battle.ProgressMan.AreaInfo.areaNum);
             Assert.Equal("bt_test2", battle.ProgressMan.AreaInfo.scriptFileName);
             Assert.InRange(battle.AreaMan.FinishCondition.getAreaRemainingTime(), 1.5f, 2f);
+
+            // Its 2 s time limit clears the area, the last: the debug battle ends without the server's end_stage or a result
+            // page, and Game starts it again (ProgressManager marks the debug start data's gotoBattle).
+            Assert.True(CallerTests.pump(() => global::Battle.Instance != null && global::Battle.Instance != battle));
+            Assert.True((bool)d.gotoBattle);
+            Assert.DoesNotContain("api/v2/singlequest/end_stage", run_.server_.Calls);
+            Assert.Null(Object.FindObjectOfType<global::Pages.Frame.StageResultPage>());
         }
     }
 }

@@ -5,6 +5,7 @@
 // font, and the battle scene's prefabs. The tests of the story chain provide it the same way.
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using QuestTop = Pages.Frame.QuestTop.SubPages;
@@ -31,8 +32,9 @@ namespace Host
             bool playing = false, battle = false;
             EngineLoop.Updated += () =>
             {
-                var player = ServiceLocator<Scenario.ScenarioPlayerQuest>.InstanceOrNull;
-                if (player != null && player.IsPlaying != playing) Console.WriteLine("=== scenario " + ((playing = player.IsPlaying) ? "playing" : "ended") + " (frame " + Time.frameCount + ")");
+                var players = new Scenario.ScenarioPlayerBase[] { ServiceLocator<Scenario.ScenarioPlayerQuest>.InstanceOrNull, ServiceLocator<Scenario.ScenarioPlayer>.InstanceOrNull };
+                var now = players.Any(p => p != null && p.IsPlaying);
+                if (now != playing) Console.WriteLine("=== scenario " + ((playing = now) ? "playing" : "ended") + " (frame " + Time.frameCount + ")");
                 if ((global::Battle.Instance != null) != battle) Console.WriteLine("=== battle " + ((battle = !battle) ? "begun" : "ended") + " (frame " + Time.frameCount + ")");
             };
             Prefabs();
@@ -41,9 +43,10 @@ namespace Host
         /// <summary>The story's scripts as plain files in dir/scripts/src, where a local build whose data folder lies two levels below dir reads them.</summary>
         public static void Scripts(string dir)
         {
-            // The story's scenario, a 0.2 s wait (its lines would come from the ciphered message tables); the battle's
+            // The story's scenario and the scene before its battle, a 0.2 s wait each (their lines would come from the ciphered message tables); the battle's
             // area, a 60 s time limit that clears it, and its wave battle.
-            script(dir, GameServer.Tables.StoryScript, call(GameServer.Tables.StoryScript, "waitSecOrTap", "<number>0.2</number>"));
+            foreach (var name in new[] { GameServer.Tables.StoryScript, GameServer.Tables.BeforeBattleScript })
+                script(dir, name, call(name, "waitSecOrTap", "<number>0.2</number>"));
             var area = GameServer.Tables.AreaScript;
             script(dir, area, call(area, "setAreaTimeLimit", "<boolean>true</boolean><number>60</number>") + call(area, "startWaveBattle")
                 + call(area, "waitEndWaveBattle") + call(area, "setClearArea") + call(area, "setEndArea"));
@@ -75,7 +78,8 @@ namespace Host
 
         /// <summary>
         /// The battle scene's prefab as the editor built it: the battle and its managers on one object, the camera under it;
-        /// the battle UI's prefab with its skill buttons (special, first, second); the battle's other screens as UI prefabs.
+        /// the battle UI's prefab with its skill buttons (special, first, second); the battle's other screens as UI prefabs;
+        /// a party unit's body and the account's arm and leg models.
         /// </summary>
         public static void Battle()
         {
@@ -83,10 +87,10 @@ namespace Host
             foreach (var t in new[] { typeof(global::Battle), typeof(UnitManager), typeof(ProgressManager), typeof(AreaManager), typeof(WaveManager), typeof(CutDemoManager),
                 typeof(CollisionManager), typeof(BulletManager), typeof(EffectManager), typeof(BulletRadarManager), typeof(BattleCameraSwitcher) })
                 battle.GetComponent(t);
-            var camera = new GameObject("camera");
+            var camera = (GameObject)Resources.Load("scenes/" + typeof(BattleCameraCtrl).FullName, typeof(GameObject));
             camera.transform.SetParent(battle.transform);
             camera.AddComponent<Camera>();
-            HomePrefab.set(battle.GetComponent<BattleCameraSwitcher>(), "battleCamera_", camera.AddComponent<BattleCameraCtrl>());
+            HomePrefab.set(battle.GetComponent<BattleCameraSwitcher>(), "battleCamera_", camera.GetComponent<BattleCameraCtrl>());
             foreach (var f in new[] { "progressManager_", "unitManager_", "bulletManager_", "collisionManager_" })
                 HomePrefab.set(battle.GetComponent<global::Battle>(), f, battle.GetComponent(typeof(global::Battle).GetField(f, BindingFlags.NonPublic | BindingFlags.Instance).FieldType));
             HomePrefab.set(battle.GetComponent<ProgressManager>(), "areaManager_", battle.GetComponent<AreaManager>());
@@ -102,6 +106,20 @@ namespace Host
             AssetBundle.Provide("BattleUICtrl", ui);
             foreach (var name in new[] { "BattleAreaResult", "BattlePause", "BattleTitleProduction" })
                 AssetBundle.Provide(name, ((RectTransform)Resources.Load("scenes/" + name, typeof(RectTransform))).gameObject);
+            // A party unit's body: the unit and its controls on one object, where UnitBase finds them; the arm and leg models
+            // of the account's character: a skin mesh each, with no avatar of their own (the body's is the avatar).
+            AssetBundle.Provide("PlayerBase", built("PlayerBase", typeof(UnitBase), typeof(UnitMainCtrl), typeof(UnitLockCtrl), typeof(UnitLookAtCtrl), typeof(PlayerActionCtrl),
+                typeof(UnitChargeCtrl), typeof(UnitMoveCtrl), typeof(UnitSkillCtrl), typeof(UnitAvatarCtrl), typeof(UnitBadStatusCtrl)));
+            foreach (var model in GameServer.Tables.LimbModels) AssetBundle.Provide(model, built(model, typeof(Core.Mesh.RelocatedSkinMeshPrefab)));
+        }
+
+        // A prefab built as it is (no placeholder), kept under an asset so that it wakes only as a copy.
+        static GameObject built(string name, params Type[] components)
+        {
+            var go = new GameObject(name);
+            go.transform.SetParent(((GameObject)Resources.Load("prefabs", typeof(GameObject))).transform, false);
+            foreach (var t in components) go.AddComponent(t);
+            return go;
         }
 
         // Parts one inside the other, each set in the field of the one before (named under it: the same name loads the same part).

@@ -24,9 +24,10 @@ namespace GameServer
             // Their grade-up lines: the weapons' and equipment's (grade-up type and rarity 0).
             rows<MsgPackTable.Weapon_GradeupTableAccessorBase>("weapon_gradeup", ("grade0", new object[] { "gradeupLongAttr", attrs, "gradeupShortAttr", attrs }));
             rows<MsgPackTable.Equipment_GradeupTableAccessorBase>("equipment_gradeup", ("grade0", new object[0]));
-            rows<MsgPackTable.Costume_BaseTableAccessorBase>("costume_base", ("costume_001", new object[0]));
+            // The costume's id in the form the battle's clip rules read (AnimationRuleEditorManager.getBattleMode): chara number, bone id.
+            rows<MsgPackTable.Costume_BaseTableAccessorBase>("costume_base", ("costume_001_b_001", new object[0]));
             // The models of its avatar's parts (its costume and equipment).
-            rows<MsgPackTable.AvatarpartsTableAccessorBase>("avatarparts", ("costume_001", new object[] { "modelName", "costume_001" }),
+            rows<MsgPackTable.AvatarpartsTableAccessorBase>("avatarparts", ("costume_001_b_001", new object[] { "modelName", "costume_001_b_001" }),
                 ("eqarm_001", new object[] { "modelName", "eqarm_001" }), ("eqleg_001", new object[] { "modelName", "eqleg_001" }));
             // The hanger's motions: one for every character, short and long weapon (mode 0 and 1), without a condition.
             rows<MsgPackTable.Hanger_MotionTableAccessorBase>("hanger_motion", ("hanger_short", new object[] { "mode", 0L, "name", "hanger_short" }),
@@ -39,24 +40,10 @@ namespace GameServer
             foreach (var t in new[] { "armament_series", "armament_exchange_limit", "avatarattachment", "skillActive" }) tables_g[t] = new Dictionary<string, Dictionary<string, object>>();
         }
 
-        // Rows as the table build writes them: every column the accessor reads by a row's hash (empty), then the given values.
+        // Rows added to a table (add).
         static void rows<TAccessor>(string table, params (string id, object[] kv)[] rows)
         {
-            Dictionary<string, Dictionary<string, object>> t;
-            if (!tables_g.TryGetValue(table, out t)) tables_g[table] = t = new Dictionary<string, Dictionary<string, object>>();
-            foreach (var (id, kv) in rows)
-            {
-                var row = new Dictionary<string, object>();
-                foreach (var m in typeof(TAccessor).GetMethods().Where(m => m.Name.StartsWith("get") && m.GetParameters().Select(p => p.ParameterType).SequenceEqual(new[] { typeof(uint) })))
-                {
-                    var type = m.ReturnType;
-                    row[char.ToLowerInvariant(m.Name[3]) + m.Name.Substring(4)] = type == typeof(string) ? "" : type == typeof(bool) ? false
-                        : type.IsGenericType || type.IsArray ? new List<object>() : (object)0L;
-                }
-                row["id"] = id;
-                for (int i = 0; i < kv.Length; i += 2) row[(string)kv[i]] = kv[i + 1];
-                t[id] = row;
-            }
+            foreach (var (id, kv) in rows) add<TAccessor>(table, id, kv);
         }
     }
 }

@@ -8,8 +8,8 @@ namespace GameServer
 {
     public static partial class Tables
     {
-        /// <summary>The script of the story's scenario section and of its battle's area (the host puts them as plain scripts).</summary>
-        public const string StoryScript = "host_story", AreaScript = "bt_host";
+        /// <summary>The scripts of the story's scenario section, of its battle section before the battle and of the battle's area (the host puts them as plain scripts).</summary>
+        public const string StoryScript = "host_story", BeforeBattleScript = "host_before", AreaScript = "bt_host";
 
         static void addStory()
         {
@@ -20,7 +20,7 @@ namespace GameServer
             add<MsgPackTable.Quest_SectionTableAccessorBase>("story_quest_section", Story.ScenarioSection, "partId", (long)part, "chapterId", (long)chapter,
                 "sortPriority", 1L, "titleIndex", 1L, "scenario", "lv_host_01");
             add<MsgPackTable.Quest_SectionTableAccessorBase>("story_quest_section", Story.BattleSection, "partId", (long)part, "chapterId", (long)chapter,
-                "sortPriority", 2L, "titleIndex", 2L, "normal", "lv_host_02", "hard", "lv_host_02");
+                "sortPriority", 2L, "titleIndex", 2L, "normal", "lv_host_02", "hard", "lv_host_02", "beforeScriptId", BeforeBattleScript);
             add<MsgPackTable.Quest_LevelTableAccessorBase>("story_quest_level", "lv_host_01", "questId", StoryScript);
             add<MsgPackTable.Quest_LevelTableAccessorBase>("story_quest_level", "lv_host_02", "questId", "st_host", "recomLv", 1L);
             // The stage: one area on its map, with its script and wave; the battle's score rules and its first radars.
@@ -36,19 +36,11 @@ namespace GameServer
             add<MsgPackTable.BattledefinesTableAccessorBase>("battleDefines", "radarFirstPoolSize", "value", 1.0);
         }
 
-        // A row as the table build writes it: every column the generated accessor reads (empty), then the given values.
-        static void add<TAccessor>(string table, string id, params object[] kv)
+        // A row added to a table (made if missing).
+        internal static void add<TAccessor>(string table, string id, params object[] kv)
         {
-            var row = new Dictionary<string, object>();
-            foreach (var m in typeof(TAccessor).GetMethods().Where(m => m.Name.StartsWith("get") && m.GetParameters().Select(p => p.ParameterType).SequenceEqual(new[] { typeof(uint) })))
-            {
-                var t = m.ReturnType;
-                row[char.ToLowerInvariant(m.Name[3]) + m.Name.Substring(4)] = t == typeof(string) ? "" : t == typeof(bool) ? false : t.IsGenericType || t.IsArray ? new List<object>() : (object)0L;
-            }
-            row["id"] = id;
-            for (int i = 0; i < kv.Length; i += 2) row[(string)kv[i]] = kv[i + 1];
             if (!tables_g.ContainsKey(table)) tables_g[table] = new Dictionary<string, Dictionary<string, object>>();
-            tables_g[table][id] = row;
+            tables_g[table][id] = row<TAccessor>(id, kv);
         }
     }
 }

@@ -1,0 +1,121 @@
+using System.Linq;
+using UniRx;
+using UnityEngine;
+using Xunit;
+using FramePageController = global::Pages.FramePageController;
+using Menu = global::Pages.Frame.HomeTop.Menu;
+using UpdateTop = global::Pages.Frame.QuestTop.SubPages.UpdateTop;
+
+namespace Game.Tests.Room
+{
+    // The battle room as multi opens it: the home menu's multi button opens the quest top on its update top, whose
+    // recommended join asks the server for a lobby to enter; the room page then logs in to the relay and joins the
+    // lobby's room there (the host example's other player holds the lobby and has opened its room).
+    [Collection("Engine")]
+    public class BattleRoomTests
+    {
+        static bool pump(System.Func<bool> done) { return Startup.LoginHostTests.pump(done); }
+
+        // A test at the home page with the relay stand-in and the other player's lobby and room; the scene holds the relay
+        // client and the synchronizer as the game scene does. This flow makes no account: the server knows the client as its
+        // guest user (1). The user, the relay connection and the stage tables the room loaded are not kept for the next test.
+        static void withRoom(System.Action<GameServer.Server, global::Pages.Frame.HomeTop.MainPage> test)
+        {
+            Startup.LoginHostTests.withServer(server =>
+            {
+                try
+                {
+                    using (Host.OtherPlayer.Start(server))
+                    {
+                        var home = Pages.FramePageTests.openHome(server);
+                        new GameObject("WebSocketServer").AddComponent<WebSocketServer>();
+                        new GameObject("Synchronizer2").AddComponent<Synchronizer2>();
+                        Host.RoomPrefab.Provide();
+                        Configs.setUserId(1, true);
+                        test(server, home);
+                    }
+                }
+                finally
+                {
+                    Configs.setUserId(0, true);
+                    Singleton<Brarovik.KtbWebSocket.KtbWebSocket3>.InstanceOrNull?.Dispose();
+                    Singleton<Brarovik.KtbWebSocket.KtbWebSocket3>.clear();
+                    typeof(global::Pages.Frame.QuestTop.QuestType).GetField("stgTbl_g", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+                }
+            });
+        }
+
+        // The home menu's multi button, then the update top's recommended join.
+        static void tapRecommendedJoin(GameServer.Server server)
+        {
+            var multi = Object.FindObjectsOfType<Menu.Button>().Single(b => b.name == "btn_multi");
+            Common.Wiring.get<global::UI.UIButtonEx>(multi, "button_").onClick.Invoke();
+            UpdateTop.Main top = null;
+            Assert.True(pump(() => (top = Object.FindObjectOfType<UpdateTop.Main>()) != null && !FramePageController.IsTrans));
+            Common.Wiring.get<global::UI.UIButtonEx>(top, "recommendBtn_").onClick.Invoke();
+            Assert.True(pump(() => server.Calls.Contains("api/v2/matching/recommended_join_lobby")));
+        }
+
+        [Fact]
+        public void TheRecommendedJoinOpensTheBattleRoomInTheOtherPlayersRoom()
+        {
+            withRoom((server, home) =>
+            {
+                tapRecommendedJoin(server);
+                global::Pages.Frame.BattleRoom.MainPage room = null;
+                Assert.True(pump(() => (room = Object.FindObjectOfType<global::Pages.Frame.BattleRoom.MainPage>()) != null));
+                var ctrl = global::Pages.Frame.BattleRoom.BattleRoomController.Instance;
+                Assert.False(ctrl.IsRoomHost);
+                Assert.Equal(GameServer.Multi.Section, ctrl.QuestType.SecTbl.getKeyFromHash(ctrl.SectionId));
+                // Joined on the relay: the room's two members, and the page takes taps; no battle has started.
+                Assert.True(pump(() => WebSocketServer.Instance.IsInRoom && WebSocketServer.Instance.MemberList?.Count == 2
+                    && Common.Wiring.get<global::UI.UIButtonEx>(room, "roomOutButton_").interactable));
+                Assert.Equal(ctrl.Room, WebSocketServer.Instance.RoomId);
+                Assert.Contains("api/v2/relay/login", server.Calls);
+                Assert.False(Synchronizer2.Instance.IsInBattle());
+            });
+        }
+
+        // The lobby the user opened (create_lobby, as the room list's create does) makes the user the room's host: the
+        // room page opens the relay room and lets others match into the lobby.
+        [Fact]
+        public void TheUsersOwnLobbyOpensTheRoomOnTheRelayAsItsHost()
+        {
+            withRoom((server, home) =>
+            {
+                global::WebApi.Decoder.Api.Matching.CreateLobby created = null;
+                global::WebApi.Caller.api_matching_create_lobby(new System.Collections.Generic.Dictionary<string, object> {
+                    { "quest_type", global::Pages.Frame.QuestTop.QuestType.MultiQuest.Index }, { "section_id", GameServer.Multi.Section }, { "comment", "" } })
+                    .Subscribe(r => created = r);
+                Assert.True(pump(() => created != null));
+                var lobby = created.Result.Lobby;
+                home.ParentPage.transWithFading<global::Pages.Frame.BattleRoomPage>(new global::Pages.Frame.BattleRoom.MainPage.MainPageOpenParam(
+                    global::Pages.Frame.QuestTop.QuestType.getFromIndex(lobby.QuestType), StrId.cnv(lobby.SectionId), lobby, null, false));
+                Assert.True(pump(() => WebSocketServer.Instance.IsInRoom && server.Calls.Contains("api/v2/matching/accept_lobby")));
+                Assert.True(global::Pages.Frame.BattleRoom.BattleRoomController.Instance.IsRoomHost);
+                Assert.Equal(lobby.LobbyId, WebSocketServer.Instance.RoomId);
+                Assert.Single(WebSocketServer.Instance.MemberList);
+            });
+        }
+
+        [Fact]
+        public void WithNoLobbyToJoinTheErrorWindowOpensAndTheRoomDoesNot()
+        {
+            Startup.LoginHostTests.withServer(server =>
+            {
+                // The error window's frame and curtain, blank bundles among the app's files (as the host puts them).
+                foreach (var bundle in new[] { "SimpleWindow", "BackBlackCurtain" })
+                    System.IO.File.WriteAllBytes(System.IO.Path.Combine(Application.streamingAssetsPath, bundle + ".unity3d"), new byte[0]);
+                foreach (var t in new[] { typeof(global::Sub.UI.SimpleWindow.SimpleWindow).GetNestedType("WindowPrefabCache", System.Reflection.BindingFlags.NonPublic),
+                    typeof(global::Sub.UI.SimpleWindow.BackBlackCurtain).GetNestedType("PrefabCache", System.Reflection.BindingFlags.NonPublic) })
+                    typeof(Singleton<>).MakeGenericType(t).GetMethod("clear").Invoke(null, null);
+                Pages.FramePageTests.openHome(server);
+                tapRecommendedJoin(server);
+                Assert.True(pump(() => Object.FindObjectOfType<global::Sub.UI.SimpleWindow.SimpleDialog>() != null));
+                Assert.Null(Object.FindObjectOfType<global::Pages.Frame.BattleRoomPage>());
+                Assert.False(FramePageController.IsTrans);
+                Assert.NotNull(Object.FindObjectOfType<UpdateTop.Main>());
+            });
+        }
+    }
+}

@@ -44,11 +44,11 @@ namespace Host
         public static void Scripts(string dir)
         {
             // The story's scenario and the scene before its battle, a 0.2 s wait each (their lines would come from the ciphered message tables); the battle's
-            // area, a 60 s time limit that clears it, and its wave battle.
+            // area, a 10 s time limit that clears it, and its wave battle.
             foreach (var name in new[] { GameServer.Tables.StoryScript, GameServer.Tables.BeforeBattleScript })
                 script(dir, name, call(name, "waitSecOrTap", "<number>0.2</number>"));
             var area = GameServer.Tables.AreaScript;
-            script(dir, area, call(area, "setAreaTimeLimit", "<boolean>true</boolean><number>60</number>") + call(area, "startWaveBattle")
+            script(dir, area, call(area, "setAreaTimeLimit", "<boolean>true</boolean><number>10</number>") + call(area, "startWaveBattle")
                 + call(area, "waitEndWaveBattle") + call(area, "setClearArea") + call(area, "setEndArea"));
         }
 

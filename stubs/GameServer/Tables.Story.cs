@@ -1,6 +1,6 @@
 // The rows of the story the server holds (Story.cs): its part, chapter, two sections and their levels, the scenario's
 // script name and the battle's stage (one area, its script and wave, on one map), with the battle rules its start reads;
-// empty: the other stage tables, the review table the end of a scenario reads, the briefing's stage missions and advantages.
+// empty: the stage's wave table, the other stage tables, the review table the end of a scenario reads, the briefing's stage missions and advantages.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -30,7 +30,7 @@ namespace GameServer
             add<MsgPackTable.Stage_Data_TableAccessorBase>("stage_data_story", "st_host", "areaNum", 1L, "mode", one, "scriptFiles", new List<object> { AreaScript },
                 "conditionArgNum1", one, "conditionArgNum2", one, "conditionArgStr1", new List<object> { "" }, "zakoLevel", one, "bossLevel", one, "zakoRound", one,
                 "bossRound", one, "map", new List<object> { (long)PMath.CRC32.compute("map_host") }, "wave", new List<object> { "wave_host" }, "weakAttr", one);
-            foreach (var t in new[] { "review", "stage_mission", "advantage_chara", "stage_data_update", "stage_data_update_ev_sgl", "stage_data_update_ev_mlt", "stage_data_frontier" })
+            foreach (var t in new[] { "review", "stage_mission", "advantage_chara", "wave_host", "stage_data_update", "stage_data_update_ev_sgl", "stage_data_update_ev_mlt", "stage_data_frontier" })
                 tables_g[t] = new Dictionary<string, Dictionary<string, object>>();
             add<MsgPackTable.DefinesTableAccessorBase>("defines", "battleScoreReasonFastBreak", "value", new List<object> { 0.5, 0.0, 2.0, 0.1 });
             add<MsgPackTable.BattledefinesTableAccessorBase>("battleDefines", "radarFirstPoolSize", "value", 1.0);

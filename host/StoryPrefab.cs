@@ -28,7 +28,7 @@ namespace Host
                 Configs.setLoadTargets(Configs.AssetLoadTarget, Configs.TableLoadTarget, Configs.LoadTarget.Local);
                 EngineLoop.Updated -= local;
             };
-            // A line when Game's story scenario player starts or ends a scenario, and when a battle has begun.
+            // A line when Game's scenario players start or end a scenario, and when a battle begins or ends.
             bool playing = false, battle = false;
             EngineLoop.Updated += () =>
             {

@@ -103,6 +103,9 @@ namespace Host
             var buttons = new System.Collections.Generic.List<BattleUI.UISkillButton>();
             for (int i = 0; i < 3; i++) buttons.Add(HomePrefab.part<BattleUI.UISkillButton>(ui, "skill" + i));
             HomePrefab.set(ui.GetComponent<BattleUI.BattleUICtrl>(), "skillButtonList", buttons);
+            // The status icons' row: four places.
+            var row = chain(ui.GetComponent<BattleUI.BattleUICtrl>(), ("statusIconCtrl_", typeof(BattleUI.UIStatusIconCtrl)), ("root_", typeof(BattleUI.Sprites.Root)));
+            HomePrefab.set(row, "images_", Enumerable.Range(0, 4).Select(i => HomePrefab.part<UI.UIImageEx>(row.gameObject, "BattleUICtrl/status" + i)).ToArray());
             AssetBundle.Provide("BattleUICtrl", ui);
             foreach (var name in new[] { "BattleAreaResult", "BattlePause", "BattleTitleProduction" })
                 AssetBundle.Provide(name, ((RectTransform)Resources.Load("scenes/" + name, typeof(RectTransform))).gameObject);
@@ -123,7 +126,7 @@ namespace Host
         }
 
         // Parts one inside the other, each set in the field of the one before (named under it: the same name loads the same part).
-        static void chain(Component owner, params (string field, Type type)[] links)
+        static Component chain(Component owner, params (string field, Type type)[] links)
         {
             var path = "pages/" + owner.name;
             foreach (var (field, type) in links)
@@ -135,6 +138,7 @@ namespace Host
                 HomePrefab.set(owner, field, part);
                 owner = part;
             }
+            return owner;
         }
 
         // A script as Kite's token tree, in the folders its name gives (bt_host: bt/bt_host.xml).

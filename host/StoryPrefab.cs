@@ -28,7 +28,7 @@ namespace Host
                 Configs.setLoadTargets(Configs.AssetLoadTarget, Configs.TableLoadTarget, Configs.LoadTarget.Local);
                 EngineLoop.Updated -= local;
             };
-            // A line when Game's story scenario player starts or ends a scenario, and when a battle has begun.
+            // A line when Game's scenario players start or end a scenario, and when a battle begins or ends.
             bool playing = false, battle = false;
             EngineLoop.Updated += () =>
             {
@@ -44,11 +44,11 @@ namespace Host
         public static void Scripts(string dir)
         {
             // The story's scenario and the scene before its battle, a 0.2 s wait each (their lines would come from the ciphered message tables); the battle's
-            // area, a 60 s time limit that clears it, and its wave battle.
+            // area, a 10 s time limit that clears it, and its wave battle.
             foreach (var name in new[] { GameServer.Tables.StoryScript, GameServer.Tables.BeforeBattleScript })
                 script(dir, name, call(name, "waitSecOrTap", "<number>0.2</number>"));
             var area = GameServer.Tables.AreaScript;
-            script(dir, area, call(area, "setAreaTimeLimit", "<boolean>true</boolean><number>60</number>") + call(area, "startWaveBattle")
+            script(dir, area, call(area, "setAreaTimeLimit", "<boolean>true</boolean><number>10</number>") + call(area, "startWaveBattle")
                 + call(area, "waitEndWaveBattle") + call(area, "setClearArea") + call(area, "setEndArea"));
         }
 
@@ -103,12 +103,9 @@ namespace Host
             var buttons = new System.Collections.Generic.List<BattleUI.UISkillButton>();
             for (int i = 0; i < 3; i++) buttons.Add(HomePrefab.part<BattleUI.UISkillButton>(ui, "skill" + i));
             HomePrefab.set(ui.GetComponent<BattleUI.BattleUICtrl>(), "skillButtonList", buttons);
-            // The player's status icons: a row of four images (a guess: the tree gives no count; a blank row of none pages by zero).
-            var status = HomePrefab.part<BattleUI.UIStatusIconCtrl>(ui, "statusIconCtrl_");
-            var icons = HomePrefab.part<BattleUI.Sprites.Root>(status.gameObject, "statusIconCtrl_/root_");
-            HomePrefab.set(icons, "images_", Enumerable.Range(0, 4).Select(i => HomePrefab.part<UI.UIImageEx>(icons.gameObject, "statusIconCtrl_/image" + i)).ToArray());
-            HomePrefab.set(status, "root_", icons);
-            HomePrefab.set(ui.GetComponent<BattleUI.BattleUICtrl>(), "statusIconCtrl_", status);
+            // The status icons' row: four places.
+            var row = chain(ui.GetComponent<BattleUI.BattleUICtrl>(), ("statusIconCtrl_", typeof(BattleUI.UIStatusIconCtrl)), ("root_", typeof(BattleUI.Sprites.Root)));
+            HomePrefab.set(row, "images_", Enumerable.Range(0, 4).Select(i => HomePrefab.part<UI.UIImageEx>(row.gameObject, "BattleUICtrl/status" + i)).ToArray());
             AssetBundle.Provide("BattleUICtrl", ui);
             foreach (var name in new[] { "BattleAreaResult", "BattlePause", "BattleTitleProduction" })
                 AssetBundle.Provide(name, ((RectTransform)Resources.Load("scenes/" + name, typeof(RectTransform))).gameObject);
@@ -129,7 +126,7 @@ namespace Host
         }
 
         // Parts one inside the other, each set in the field of the one before (named under it: the same name loads the same part).
-        static void chain(Component owner, params (string field, Type type)[] links)
+        static Component chain(Component owner, params (string field, Type type)[] links)
         {
             var path = "pages/" + owner.name;
             foreach (var (field, type) in links)
@@ -141,6 +138,7 @@ namespace Host
                 HomePrefab.set(owner, field, part);
                 owner = part;
             }
+            return owner;
         }
 
         // A script as Kite's token tree, in the folders its name gives (bt_host: bt/bt_host.xml).

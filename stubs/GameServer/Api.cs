@@ -174,12 +174,13 @@ namespace GameServer
                 "capacities", map("accessory", 100L, "armament", 100L, "armament_extension", 0L, "costume", 100L, "cube", 100L, "memoca", 100L, "memoca_extension", 0L),
                 "setting", map("parental_pass", 0L, "push_notify", 0L, "stopper", 0L),
                 "tutorial_progress", tutorialProgress());
-            foreach (var list in new[] { "actresses", "accessories", "costumes", "items", "memocas",
+            foreach (var list in new[] { "accessories", "costumes", "items", "memocas",
                 "item_effects", "olders", "expiration_items", "analyze_orders", "exchange_resources", "festa_resources", "arbeit_projects" })
             {
                 d[list] = new List<object>();
             }
             d["titles"] = new List<object> { Server.StarterTitleId };
+            d["actresses"] = Lab.Actresses();
             // The account's characters are its party's units, with their weapons and equipment.
             List<Dictionary<string, object>> party;
             Dictionary<string, string> firsts;

@@ -9,29 +9,21 @@ namespace GameServer
     static class Lab
     {
         // The laboratory's unlocks and their first-visit guides, all done at the tutorial's end (Api.MainStep): key → flag id.
-        static readonly string[] flags_g = { "labo_top_unlock", "labo_top_welcome", "labo_inheri_unlock", "labo_inheri_guide", "labo_mmc_unlock", "labo_mmc_guide" };
+        internal static readonly string[] flags_g = { "labo_top_unlock", "labo_top_welcome", "labo_inheri_unlock", "labo_inheri_guide", "labo_mmc_unlock", "labo_mmc_guide" };
+
+        // The starter character's actress (the scenario list shows the actress's points and scenarios).
+        public const string StarterActressId = "actress_001";
+
+        /// <summary>The account's actresses: the starter's, with no points.</summary>
+        public static List<object> Actresses()
+        {
+            return new List<object> { Api.map("actress_id", StarterActressId, "actress_point", 0L, "favorite_time", 0L, "love_point", 0L) };
+        }
 
         /// <summary>The flag ids the user's tutorial progress reports as set.</summary>
         public static List<object> Flags()
         {
             return flags_g.Select((f, i) => (object)(long)(i + 1)).ToList();
-        }
-
-        /// <summary>
-        /// The flags' rows in the tutorial flag table (kept on the server); the strengthen and remodel recipes, none; the actresses' scenarios, none; the sort
-        /// settings of the laboratory's armament lists (each sub-page, each tab) and of the scenario list: the default order, no filter.
-        /// </summary>
-        public static void AddRows(Dictionary<string, Dictionary<string, Dictionary<string, object>>> tables)
-        {
-            foreach (var t in new[] { "weapon_recipe", "equipment_recipe", "actress_scenario" }) tables[t] = new Dictionary<string, Dictionary<string, object>>();
-            var none = new List<object>();
-            var sorts = from page in new[] { "STRENGTEHN", "REMODEL", "INHERITANCE", "MEMOCA", "SALE" }
-                        from tab in new[] { "LWEAPON", "SWEAPON", "EQUIPA", "EQUIPL" }
-                        select "SORT_LAB_" + page + "_" + tab;
-            foreach (var k in sorts.Concat(new[] { "SORT_SCENARIO_CHARA" }))
-                tables["sort_scene"][k] = Api.map("id", k, "sortKind", new List<object> { (long)StrId.cnv("DEFAULT") },
-                    "filterKind1", none, "filterKind2", none, "filterKind3", none, "filterKind4", none);
-            tables["tutorial_flag"] = flags_g.Select((f, i) => new { f, i }).ToDictionary(x => x.f, x => Api.map("id", x.f, "flagId", (long)(x.i + 1), "onServer", true));
         }
 
         /// <summary>
@@ -44,6 +36,29 @@ namespace GameServer
                 default:
                     return null;
             }
+        }
+    }
+
+    public static partial class Tables
+    {
+        /// <summary>
+        /// The flags' rows in the tutorial flag table (kept on the server); the strengthen and remodel recipes, none; the actresses' scenarios, none; the sort
+        /// settings of the laboratory's armament lists (each sub-page, each tab) and of the scenario list: the default order, no filter;
+        /// the starter's actress, in its character's row and its own (the image colour the scenario list tints with: white).
+        /// </summary>
+        static void addLab()
+        {
+            foreach (var t in new[] { "weapon_recipe", "equipment_recipe", "actress_scenario" }) tables_g[t] = new Dictionary<string, Dictionary<string, object>>();
+            tables_g["chara_base"][Server.StarterId]["actressId"] = (long)StrId.cnv(Lab.StarterActressId);
+            rows<MsgPackTable.ActressTableAccessorBase>("actress", (Lab.StarterActressId, new object[] { "imageColor", new List<object> { 255L, 255L, 255L } }));
+            var none = new List<object>();
+            var sorts = from page in new[] { "STRENGTEHN", "REMODEL", "INHERITANCE", "MEMOCA", "SALE" }
+                        from tab in new[] { "LWEAPON", "SWEAPON", "EQUIPA", "EQUIPL" }
+                        select "SORT_LAB_" + page + "_" + tab;
+            foreach (var k in sorts.Concat(new[] { "SORT_SCENARIO_CHARA" }))
+                tables_g["sort_scene"][k] = Api.map("id", k, "sortKind", new List<object> { (long)StrId.cnv("DEFAULT") },
+                    "filterKind1", none, "filterKind2", none, "filterKind3", none, "filterKind4", none);
+            tables_g["tutorial_flag"] = Lab.flags_g.Select((f, i) => new { f, i }).ToDictionary(x => x.f, x => Api.map("id", x.f, "flagId", (long)(x.i + 1), "onServer", true));
         }
     }
 }

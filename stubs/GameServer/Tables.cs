@@ -47,7 +47,7 @@ namespace GameServer
             foreach (var t in empty_g) tables_g[t] = new Dictionary<string, Dictionary<string, object>>();
             addAccount();
             addStory();
-            Lab.AddRows(tables_g);
+            addLab();
         }
 
         // The tables the app's build holds (Resources) that start-up opens, with no rows: the asset bundles' file data base

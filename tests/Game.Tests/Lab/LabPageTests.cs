@@ -7,6 +7,7 @@ using Menu = global::Pages.Frame.HomeTop.Menu;
 using PartyTop = global::Pages.Frame.PartyTop.SubPages.Top.Main;
 using LabTop = global::Pages.Frame.Laboratory.SubPages.Top.Main;
 using CharaList = global::Pages.Frame.ArmamentTop.SubPages.CharaList.Main;
+using ScenarioList = global::Pages.Frame.ArmamentTop.SubPages.ScenarioList.Main;
 
 namespace Game.Tests.Lab
 {
@@ -58,6 +59,22 @@ namespace Game.Tests.Lab
                 Object.FindObjectOfType<global::Pages.Frame.ArmamentTop.SubPageRoot>().backOneSubPage(1);
                 Assert.True(Startup.LoginHostTests.pump(shown<PartyTop>));
                 Assert.Null(Object.FindObjectOfType<global::Pages.Frame.ArmamentTopPage>());
+            });
+        }
+
+        [Fact]
+        public void TheCharacterListsScenarioButtonOpensTheCharactersScenarioList()
+        {
+            Startup.LoginHostTests.withServer(server =>
+            {
+                server.Party.Add(GameServer.Server.Starter());
+                Wiring.get<global::UI.UIButtonEx>(openParty(server), "toCharaLstBtn_").onClick.Invoke();
+                Assert.True(Startup.LoginHostTests.pump(shown<CharaList>));
+                Wiring.get<global::UI.UIButtonEx>(Object.FindObjectOfType<CharaList>(), "scenarioBtn_").onClick.Invoke();
+                // The list is loaded from the server before it is shown, for the character shown in the character list.
+                Assert.True(Startup.LoginHostTests.pump(shown<ScenarioList>));
+                Assert.Contains("api/v2/scenario/get_list", server.Calls);
+                Assert.Equal(StrId.cnv(GameServer.Server.StarterId), Wiring.get<uint>(Object.FindObjectOfType<ScenarioList>(), "charaId_"));
             });
         }
     }

@@ -8,6 +8,8 @@ using PartyTop = global::Pages.Frame.PartyTop.SubPages.Top.Main;
 using LabTop = global::Pages.Frame.Laboratory.SubPages.Top.Main;
 using CharaList = global::Pages.Frame.ArmamentTop.SubPages.CharaList.Main;
 using ScenarioList = global::Pages.Frame.ArmamentTop.SubPages.ScenarioList.Main;
+using Sale = global::Pages.Frame.Laboratory.SubPages.Sale.Main;
+using ArmaBlock = global::Pages.Frame.ArmamentTop.SubPages.ArmamentList.ArmaBlock;
 
 namespace Game.Tests.Lab
 {
@@ -75,6 +77,26 @@ namespace Game.Tests.Lab
                 Assert.True(Startup.LoginHostTests.pump(shown<ScenarioList>));
                 Assert.Contains("api/v2/scenario/get_list", server.Calls);
                 Assert.Equal(StrId.cnv(GameServer.Server.StarterId), Wiring.get<uint>(Object.FindObjectOfType<ScenarioList>(), "charaId_"));
+            });
+        }
+
+        [Fact]
+        public void TheSaleListRefusesGearThatACharacterHolds()
+        {
+            Startup.LoginHostTests.withServer(server =>
+            {
+                server.Party.Add(GameServer.Server.Starter());
+                Wiring.get<global::UI.UIButtonEx>(openParty(server), "toLabBtn_").onClick.Invoke();
+                Assert.True(Startup.LoginHostTests.pump(shown<LabTop>));
+                Wiring.get<global::UI.UIButtonEx>(Object.FindObjectOfType<LabTop>(), "saleBtn_").onClick.Invoke();
+                Assert.True(Startup.LoginHostTests.pump(shown<Sale>));
+                // The first tab lists the long weapons: the starter's, which it holds.
+                var list = Object.FindObjectsOfType<ArmaBlock>().Select(b => Wiring.get<global::Pages.Frame.ArmamentTop.SubPages.ArmamentList.Holder.ScrollHolder>(b, "catHolder_"))
+                    .Single(h => h.ElemNum > 0);
+                list.forceTap(list.Elements.Single());
+                var sale = Object.FindObjectOfType<Sale>();
+                Assert.Empty(sale.SelectedArmamentElemInfo);
+                Assert.False(Wiring.get<global::UI.UIButtonEx>(sale, "submitBtn_").interactable);
             });
         }
     }

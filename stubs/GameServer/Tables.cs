@@ -42,12 +42,29 @@ namespace GameServer
 
         static List<object> ids(params string[] names) => names.Select(n => (object)(long)StrId.cnv(n)).ToList();
 
+        /// <summary>A row as the table build writes it: every column the generated accessor reads by a row's hash (empty), then the given values.</summary>
+        public static Dictionary<string, object> row<TAccessor>(string id, params object[] kv)
+        {
+            var row = new Dictionary<string, object>();
+            foreach (var m in typeof(TAccessor).GetMethods().Where(m => m.Name.StartsWith("get") && m.GetParameters().Select(p => p.ParameterType).SequenceEqual(new[] { typeof(uint) })))
+            {
+                var t = m.ReturnType;
+                row[char.ToLowerInvariant(m.Name[3]) + m.Name.Substring(4)] = t == typeof(string) ? "" : t == typeof(bool) ? false : t.IsGenericType || t.IsArray ? new List<object>() : (object)0L;
+            }
+            row["id"] = id;
+            for (int i = 0; i < kv.Length; i += 2) row[(string)kv[i]] = kv[i + 1];
+            return row;
+        }
+
         static Tables()
         {
             foreach (var t in empty_g) tables_g[t] = new Dictionary<string, Dictionary<string, object>>();
             addAccount();
+            addBattle();
             addStory();
             addLab();
+            Multi.addTables();
+            Festa.addTables();
         }
 
         // The tables the app's build holds (Resources) that start-up opens, with no rows: the asset bundles' file data base

@@ -44,7 +44,7 @@ namespace GameServer
         /// <summary>
         /// The flags' rows in the tutorial flag table (kept on the server); the strengthen and remodel recipes, none; the actresses' scenarios, none; the sort
         /// settings of the laboratory's armament lists (each sub-page, each tab) and of the scenario list: the default order, no filter;
-        /// the starter's actress, in its character's row and its own (the image colour the scenario list tints with: white).
+        /// the starter's actress, in its character's row and its own (the image colour the scenario list tints with: white); the remodel list's tips.
         /// </summary>
         static void addLab()
         {
@@ -59,6 +59,10 @@ namespace GameServer
                 tables_g["sort_scene"][k] = Api.map("id", k, "sortKind", new List<object> { (long)StrId.cnv("DEFAULT") },
                     "filterKind1", none, "filterKind2", none, "filterKind3", none, "filterKind4", none);
             tables_g["tutorial_flag"] = Lab.flags_g.Select((f, i) => new { f, i }).ToDictionary(x => x.f, x => Api.map("id", x.f, "flagId", (long)(x.i + 1), "onServer", true));
+            // The remodel list's tips, one page, shown until seen (their flag is not among the user's).
+            tables_g["tutorial_flag"]["tips_GUIDE_REMODEL"] = Api.map("id", "tips_GUIDE_REMODEL", "flagId", (long)(Lab.flags_g.Length + 1), "onServer", true);
+            rows<MsgPackTable.Tutorial_TipsTableAccessorBase>("tutorial_tips", ("tutorial_tips_GUIDE_REMODEL", new object[] { "texName", new List<object> { "tips_guide_remodel" },
+                "tutorialFlagId", (long)PMath.CRC32.compute("tips_GUIDE_REMODEL") }));
         }
     }
 }

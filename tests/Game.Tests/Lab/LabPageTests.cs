@@ -22,17 +22,23 @@ namespace Game.Tests.Lab
             return Object.FindObjectOfType<T>()?.CurrentFadingState == FadingState.Shown;
         }
 
-        // Home, then the menu's party button, up to the party top sub-page shown.
+        // Taps a page's button and waits for the sub-page it opens to be shown.
+        static T tap<T>(Component page, string button) where T : global::Common.PageLayout.SubPageBase
+        {
+            Wiring.get<global::UI.UIButtonEx>(page, button).onClick.Invoke();
+            Assert.True(Startup.LoginHostTests.pump(shown<T>));
+            return Object.FindObjectOfType<T>();
+        }
+
+        // Home of an account holding the starter, then the menu's party button, up to the party top sub-page shown.
         static PartyTop openParty(GameServer.Server server)
         {
+            server.Party.Add(GameServer.Server.Starter());
             // The party element's parts as the host gives them (ConfigPrefab), with the laboratory's.
             Host.ConfigPrefab.Provide();
             global::Game.Tests.Pages.FramePageTests.openHome(server);
             Host.LabPrefab.Provide();
-            var party = Object.FindObjectsOfType<Menu.Button>().Single(b => b.name == "btn_party");
-            Wiring.get<global::UI.UIButtonEx>(party, "button_").onClick.Invoke();
-            Assert.True(Startup.LoginHostTests.pump(shown<PartyTop>));
-            return Object.FindObjectOfType<PartyTop>();
+            return tap<PartyTop>(Object.FindObjectsOfType<Menu.Button>().Single(b => b.name == "btn_party"), "button_");
         }
 
         [Fact]
@@ -40,13 +46,12 @@ namespace Game.Tests.Lab
         {
             Startup.LoginHostTests.withServer(server =>
             {
-                var toLab = Wiring.get<global::UI.UIButtonEx>(openParty(server), "toLabBtn_");
+                var party = openParty(server);
                 // The server reports the laboratory unlocked (a user past the tutorial), so the button takes the tap.
-                Assert.True(toLab.interactable);
-                toLab.onClick.Invoke();
-                Assert.True(Startup.LoginHostTests.pump(shown<LabTop>));
+                Assert.True(Wiring.get<global::UI.UIButtonEx>(party, "toLabBtn_").interactable);
+                var lab = tap<LabTop>(party, "toLabBtn_");
                 Assert.NotNull(Object.FindObjectOfType<global::Pages.Frame.LaboratoryPage>());
-                Assert.True(Wiring.get<global::UI.UIButtonEx>(Object.FindObjectOfType<LabTop>(), "memocaBtn_").interactable);
+                Assert.True(Wiring.get<global::UI.UIButtonEx>(lab, "memocaBtn_").interactable);
             });
         }
 
@@ -55,8 +60,7 @@ namespace Game.Tests.Lab
         {
             Startup.LoginHostTests.withServer(server =>
             {
-                Wiring.get<global::UI.UIButtonEx>(openParty(server), "toCharaLstBtn_").onClick.Invoke();
-                Assert.True(Startup.LoginHostTests.pump(shown<CharaList>));
+                tap<CharaList>(openParty(server), "toCharaLstBtn_");
                 // Back from the first sub-page leaves the armament top for the page it was opened from.
                 Object.FindObjectOfType<global::Pages.Frame.ArmamentTop.SubPageRoot>().backOneSubPage(1);
                 Assert.True(Startup.LoginHostTests.pump(shown<PartyTop>));
@@ -69,14 +73,10 @@ namespace Game.Tests.Lab
         {
             Startup.LoginHostTests.withServer(server =>
             {
-                server.Party.Add(GameServer.Server.Starter());
-                Wiring.get<global::UI.UIButtonEx>(openParty(server), "toCharaLstBtn_").onClick.Invoke();
-                Assert.True(Startup.LoginHostTests.pump(shown<CharaList>));
-                Wiring.get<global::UI.UIButtonEx>(Object.FindObjectOfType<CharaList>(), "scenarioBtn_").onClick.Invoke();
                 // The list is loaded from the server before it is shown, for the character shown in the character list.
-                Assert.True(Startup.LoginHostTests.pump(shown<ScenarioList>));
+                var list = tap<ScenarioList>(tap<CharaList>(openParty(server), "toCharaLstBtn_"), "scenarioBtn_");
                 Assert.Contains("api/v2/scenario/get_list", server.Calls);
-                Assert.Equal(StrId.cnv(GameServer.Server.StarterId), Wiring.get<uint>(Object.FindObjectOfType<ScenarioList>(), "charaId_"));
+                Assert.Equal(StrId.cnv(GameServer.Server.StarterId), Wiring.get<uint>(list, "charaId_"));
             });
         }
 
@@ -85,16 +85,11 @@ namespace Game.Tests.Lab
         {
             Startup.LoginHostTests.withServer(server =>
             {
-                server.Party.Add(GameServer.Server.Starter());
-                Wiring.get<global::UI.UIButtonEx>(openParty(server), "toLabBtn_").onClick.Invoke();
-                Assert.True(Startup.LoginHostTests.pump(shown<LabTop>));
-                Wiring.get<global::UI.UIButtonEx>(Object.FindObjectOfType<LabTop>(), "saleBtn_").onClick.Invoke();
-                Assert.True(Startup.LoginHostTests.pump(shown<Sale>));
+                var sale = tap<Sale>(tap<LabTop>(openParty(server), "toLabBtn_"), "saleBtn_");
                 // The first tab lists the long weapons: the starter's, which it holds.
                 var list = Object.FindObjectsOfType<ArmaBlock>().Select(b => Wiring.get<global::Pages.Frame.ArmamentTop.SubPages.ArmamentList.Holder.ScrollHolder>(b, "catHolder_"))
                     .Single(h => h.ElemNum > 0);
                 list.forceTap(list.Elements.Single());
-                var sale = Object.FindObjectOfType<Sale>();
                 Assert.Empty(sale.SelectedArmamentElemInfo);
                 Assert.False(Wiring.get<global::UI.UIButtonEx>(sale, "submitBtn_").interactable);
             });

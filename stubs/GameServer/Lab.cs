@@ -1,6 +1,8 @@
 // Stand-in for the game server's part in the laboratory and the armament top: the tutorial flags that open the laboratory
 // and its sub-pages to a user past the tutorial (their rows in the tutorial flag table, and the flags each user's progress
-// reports as set), and the endpoints those pages read.
+// reports as set), the starter's actress, and the table rows those pages read. The pages read the account through
+// user/get_property and the scenarios through scenario/get_list (Pages.cs); their own endpoints (sell, inheritance, remodel,
+// memoca slots) act on gear that no character holds, and the account owns none: they are not answered.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -24,18 +26,6 @@ namespace GameServer
         public static List<object> Flags()
         {
             return flags_g.Select((f, i) => (object)(long)(i + 1)).ToList();
-        }
-
-        /// <summary>
-        /// The result for a laboratory or armament path, or null when the path is not one of theirs.
-        /// </summary>
-        public static Dictionary<string, object> Answer(string path, Dictionary<string, object> param)
-        {
-            switch (path)
-            {
-                default:
-                    return null;
-            }
         }
     }
 

@@ -146,7 +146,6 @@ namespace GameServer
                     if ((result = Pages.Answer(path, param, server_)) != null) break;
                     if ((result = Story.Answer(path, param, Sections)) != null) break;
                     if ((result = Battle.Answer(path, param, server_.Party, () => property(user))) != null) break;
-                    if ((result = Lab.Answer(path, param)) != null) break;
                     if ((result = server_.Multi.Answer(path, param, user.UserId)) != null) break;
                     if ((result = Festa.Answer(path, user.UserId)) != null) break;
                     if (path.StartsWith("api/v2/payment/") || path == "api/v2/beta/can_purchase" || path == "api/v2/beta/inappbilling_request")
@@ -176,12 +175,13 @@ namespace GameServer
                 "capacities", map("accessory", 100L, "armament", 100L, "armament_extension", 0L, "costume", 100L, "cube", 100L, "memoca", 100L, "memoca_extension", 0L),
                 "setting", map("parental_pass", 0L, "push_notify", 0L, "stopper", 0L),
                 "tutorial_progress", tutorialProgress());
-            foreach (var list in new[] { "actresses", "accessories", "costumes", "items", "memocas",
+            foreach (var list in new[] { "accessories", "costumes", "items", "memocas",
                 "item_effects", "olders", "expiration_items", "analyze_orders", "exchange_resources", "festa_resources", "arbeit_projects" })
             {
                 d[list] = new List<object>();
             }
             d["titles"] = new List<object> { Server.StarterTitleId };
+            d["actresses"] = Lab.Actresses();
             // The account's characters are its party's units, with their weapons and equipment.
             List<Dictionary<string, object>> party;
             Dictionary<string, string> firsts;

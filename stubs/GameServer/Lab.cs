@@ -1,6 +1,8 @@
 // Stand-in for the game server's part in the laboratory and the armament top: the tutorial flags that open the laboratory
 // and its sub-pages to a user past the tutorial (their rows in the tutorial flag table, and the flags each user's progress
-// reports as set), and the endpoints those pages read.
+// reports as set), the starter's actress, and the table rows those pages read. The pages read the account through
+// user/get_property and the scenarios through scenario/get_list (Pages.cs); their own endpoints (sell, inheritance, remodel,
+// memoca slots) act on gear that no character holds, and the account owns none: they are not answered.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -9,41 +11,48 @@ namespace GameServer
     static class Lab
     {
         // The laboratory's unlocks and their first-visit guides, all done at the tutorial's end (Api.MainStep): key → flag id.
-        static readonly string[] flags_g = { "labo_top_unlock", "labo_top_welcome", "labo_inheri_unlock", "labo_inheri_guide", "labo_mmc_unlock", "labo_mmc_guide" };
+        internal static readonly string[] flags_g = { "labo_top_unlock", "labo_top_welcome", "labo_inheri_unlock", "labo_inheri_guide", "labo_mmc_unlock", "labo_mmc_guide" };
+
+        // The starter character's actress (the scenario list shows the actress's points and scenarios).
+        public const string StarterActressId = "actress_001";
+
+        /// <summary>The account's actresses: the starter's, with no points.</summary>
+        public static List<object> Actresses()
+        {
+            return new List<object> { Api.map("actress_id", StarterActressId, "actress_point", 0L, "favorite_time", 0L, "love_point", 0L) };
+        }
 
         /// <summary>The flag ids the user's tutorial progress reports as set.</summary>
         public static List<object> Flags()
         {
             return flags_g.Select((f, i) => (object)(long)(i + 1)).ToList();
         }
+    }
 
+    public static partial class Tables
+    {
         /// <summary>
         /// The flags' rows in the tutorial flag table (kept on the server); the strengthen and remodel recipes, none; the actresses' scenarios, none; the sort
-        /// settings of the laboratory's armament lists (each sub-page, each tab) and of the scenario list: the default order, no filter.
+        /// settings of the laboratory's armament lists (each sub-page, each tab) and of the scenario list: the default order, no filter;
+        /// the starter's actress, in its character's row and its own (the image colour the scenario list tints with: white); the remodel list's tips.
         /// </summary>
-        public static void AddRows(Dictionary<string, Dictionary<string, Dictionary<string, object>>> tables)
+        static void addLab()
         {
-            foreach (var t in new[] { "weapon_recipe", "equipment_recipe", "actress_scenario" }) tables[t] = new Dictionary<string, Dictionary<string, object>>();
+            foreach (var t in new[] { "weapon_recipe", "equipment_recipe", "actress_scenario" }) tables_g[t] = new Dictionary<string, Dictionary<string, object>>();
+            tables_g["chara_base"][Server.StarterId]["actressId"] = (long)StrId.cnv(Lab.StarterActressId);
+            rows<MsgPackTable.ActressTableAccessorBase>("actress", (Lab.StarterActressId, new object[] { "imageColor", new List<object> { 255L, 255L, 255L } }));
             var none = new List<object>();
             var sorts = from page in new[] { "STRENGTEHN", "REMODEL", "INHERITANCE", "MEMOCA", "SALE" }
                         from tab in new[] { "LWEAPON", "SWEAPON", "EQUIPA", "EQUIPL" }
                         select "SORT_LAB_" + page + "_" + tab;
             foreach (var k in sorts.Concat(new[] { "SORT_SCENARIO_CHARA" }))
-                tables["sort_scene"][k] = Api.map("id", k, "sortKind", new List<object> { (long)StrId.cnv("DEFAULT") },
+                tables_g["sort_scene"][k] = Api.map("id", k, "sortKind", new List<object> { (long)StrId.cnv("DEFAULT") },
                     "filterKind1", none, "filterKind2", none, "filterKind3", none, "filterKind4", none);
-            tables["tutorial_flag"] = flags_g.Select((f, i) => new { f, i }).ToDictionary(x => x.f, x => Api.map("id", x.f, "flagId", (long)(x.i + 1), "onServer", true));
-        }
-
-        /// <summary>
-        /// The result for a laboratory or armament path, or null when the path is not one of theirs.
-        /// </summary>
-        public static Dictionary<string, object> Answer(string path, Dictionary<string, object> param)
-        {
-            switch (path)
-            {
-                default:
-                    return null;
-            }
+            tables_g["tutorial_flag"] = Lab.flags_g.Select((f, i) => new { f, i }).ToDictionary(x => x.f, x => Api.map("id", x.f, "flagId", (long)(x.i + 1), "onServer", true));
+            // The remodel list's tips, one page, shown until seen (their flag is not among the user's).
+            tables_g["tutorial_flag"]["tips_GUIDE_REMODEL"] = Api.map("id", "tips_GUIDE_REMODEL", "flagId", (long)(Lab.flags_g.Length + 1), "onServer", true);
+            rows<MsgPackTable.Tutorial_TipsTableAccessorBase>("tutorial_tips", ("tutorial_tips_GUIDE_REMODEL", new object[] { "texName", new List<object> { "tips_guide_remodel" },
+                "tutorialFlagId", (long)PMath.CRC32.compute("tips_GUIDE_REMODEL") }));
         }
     }
 }

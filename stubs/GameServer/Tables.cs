@@ -62,7 +62,7 @@ namespace GameServer
             addAccount();
             addBattle();
             addStory();
-            Lab.AddRows(tables_g);
+            addLab();
             Multi.addTables();
             Festa.addTables();
         }

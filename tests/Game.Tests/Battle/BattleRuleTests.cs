@@ -3,6 +3,7 @@ using UniRx;
 using UnityEngine;
 using Xunit;
 using static Game.Tests.Battle.SceneWiring;
+using static Game.Tests.Common.Wiring;
 
 namespace Game.Tests.Battle
 {
@@ -116,7 +117,7 @@ namespace Game.Tests.Battle
             Sound.Player.setup(null);
             var header = new GameObject("header");
             header.SetActive(false);
-            Set(header.AddComponent<global::Common.AegisHeader.Root>(), "clock_", header.AddComponent<global::Common.AegisHeader.Clock>());
+            set(header.AddComponent<global::Common.AegisHeader.Root>(), "clock_", header.AddComponent<global::Common.AegisHeader.Clock>());
             header.SetActive(true);
             new GameObject("sync").AddComponent<Synchronizer2>();
 
@@ -124,34 +125,34 @@ namespace Game.Tests.Battle
             var root = new GameObject("battle");
             root.SetActive(false);
             s.battle = root.AddComponent<global::Battle>();
-            Set(s.battle, "unitManager_", root.AddComponent<UnitManager>());
+            set(s.battle, "unitManager_", root.AddComponent<UnitManager>());
             var progress = root.AddComponent<ProgressManager>();
             var area = root.AddComponent<AreaManager>();
             var wave = root.AddComponent<WaveManager>();
-            Set(s.battle, "progressManager_", progress);
-            Set(progress, "areaManager_", area);
-            Set(progress, "waveManager_", wave);
-            Set(wave, "spSkillSpawnMan_", root.AddComponent<SPSkillSpawnManager>());
-            Set(area, "waveManager_", wave);
-            Set(area, "cutDemoManager_", root.AddComponent<CutDemoManager>());
-            Set(s.battle, "collisionManager_", root.AddComponent<CollisionManager>());
-            Set(s.battle, "bulletManager_", root.AddComponent<BulletManager>());
+            set(s.battle, "progressManager_", progress);
+            set(progress, "areaManager_", area);
+            set(progress, "waveManager_", wave);
+            set(wave, "spSkillSpawnMan_", root.AddComponent<SPSkillSpawnManager>());
+            set(area, "waveManager_", wave);
+            set(area, "cutDemoManager_", root.AddComponent<CutDemoManager>());
+            set(s.battle, "collisionManager_", root.AddComponent<CollisionManager>());
+            set(s.battle, "bulletManager_", root.AddComponent<BulletManager>());
             root.AddComponent<EffectManager>();
             root.AddComponent<BulletRadarManager>();
             var camera = new GameObject("camera");
             camera.transform.SetParent(root.transform);
             camera.AddComponent<Camera>();
-            Set(root.AddComponent<BattleCameraSwitcher>(), "battleCamera_", camera.AddComponent<BattleCameraCtrl>());
+            set(root.AddComponent<BattleCameraSwitcher>(), "battleCamera_", camera.AddComponent<BattleCameraCtrl>());
             root.SetActive(true);
             // What the battle's set-up makes before the first frame: the scores and the log.
             BattleScore.initialize(1, 1, 0);
             BattleScoreV2.initialize(1, 1);
             UnitVoiceManager.initialize();
             var follow = BattleCameraCtrl.Instance.gameObject.AddComponent<FollowupCameraCtrl>();
-            Set(s.battle, "followCamera_", follow);
+            set(s.battle, "followCamera_", follow);
             var log = new BattleLogManager();
             log.setup();
-            Set(s.battle, "battleLogManager_", log);
+            set(s.battle, "battleLogManager_", log);
 
             // As a prefab: every component is on the object before it wakes.
             var player = new GameObject("player");
@@ -268,7 +269,7 @@ namespace Game.Tests.Battle
                 ("conditionArgStr1", new List<object> { "" }), ("zakoLevel", one), ("bossLevel", one), ("zakoRound", one), ("bossRound", one),
                 ("map", one), ("wave", new List<object> { "wave_test" }), ("weakAttr", one)));
             Table("wave_test", waveRows);
-            Set(s.battle, "setting_", new BattleStartSetting(false, false, 0, null, 0, null, null, "st_test", 1, new global::UserData.Unit[4], null, null,
+            set(s.battle, "setting_", new BattleStartSetting(false, false, 0, null, 0, null, null, "st_test", 1, new global::UserData.Unit[4], null, null,
                 stageTable: new Stage_Data_TableAccessor("stage_data_story")));
             var wave = s.battle.WaveMan;
             wave.setup(new BattleAreaInfo { stageName = "st_test", areaNum = 1, lastAreaNum = 1 });

@@ -1,6 +1,7 @@
 using UnityEngine;
 using Xunit;
 using static Game.Tests.Battle.SceneWiring;
+using static Game.Tests.Common.Wiring;
 
 namespace Game.Tests.Battle
 {
@@ -67,63 +68,63 @@ namespace Game.Tests.Battle
             var go = s.game.gameObject;
 
             s.score = Child<global::Defense.ScoreManager>(go, "score");
-            Set(s.score, "uiScore_", Number(go, "scoreText"));
-            Set(s.score, "uiHighScore_", Number(go, "highScoreText"));
+            set(s.score, "uiScore_", Number(go, "scoreText"));
+            set(s.score, "uiHighScore_", Number(go, "highScoreText"));
 
             var gunner = Child<global::Defense.Gunner>(go, "gunner");
-            Set(gunner, "renderer_", gunner.gameObject.AddComponent<SpriteRenderer>());
-            Set(gunner, "collider_", gunner.gameObject.AddComponent<BoxCollider>());
-            Set(gunner, "allow_", new GameObject("allow"));
+            set(gunner, "renderer_", gunner.gameObject.AddComponent<SpriteRenderer>());
+            set(gunner, "collider_", gunner.gameObject.AddComponent<BoxCollider>());
+            set(gunner, "allow_", new GameObject("allow"));
             s.city = Child<global::Defense.City>(go, "city");
             var bullets = Child<global::Defense.BulletManager>(go, "bullets");
-            Set(bullets, "gunners_", new[] { gunner });
-            Set(bullets, "cities_", new[] { s.city });
+            set(bullets, "gunners_", new[] { gunner });
+            set(bullets, "cities_", new[] { s.city });
 
             s.spawner = Child<global::Defense.EnemySpawner>(go, "spawner");
             s.blasts = Child<global::Defense.BlastWindManager>(go, "blasts");
             var input = Child<global::Defense.InputManager>(go, "input");
-            Set(input, "camera_", Child<Camera>(go, "camera"));
+            set(input, "camera_", Child<Camera>(go, "camera"));
 
             var ui = Child<global::Defense.GameUI>(go, "ui");
-            Set(ui, "comboRoot_", new GameObject("combo"));
-            Set(ui, "gameover_", Child<UnityEngine.UI.Text>(ui.gameObject, "gameover"));
-            Set(ui, "waveStart_", Child<UnityEngine.UI.Text>(ui.gameObject, "waveStart"));
+            set(ui, "comboRoot_", new GameObject("combo"));
+            set(ui, "gameover_", Child<UnityEngine.UI.Text>(ui.gameObject, "gameover"));
+            set(ui, "waveStart_", Child<UnityEngine.UI.Text>(ui.gameObject, "waveStart"));
             var clear = Child<global::Defense.WaveClear>(ui.gameObject, "waveClear");
-            Set(clear, "title_", Child<UnityEngine.UI.Text>(clear.gameObject, "title"));
-            Set(clear, "rate_", Child<UnityEngine.UI.Text>(clear.gameObject, "rate"));
-            Set(clear, "point", Number(clear.gameObject, "point"));
-            Set(clear, "message_", Child<UnityEngine.UI.Text>(clear.gameObject, "message"));
-            Set(clear, "waitTime_", 1.0f);
+            set(clear, "title_", Child<UnityEngine.UI.Text>(clear.gameObject, "title"));
+            set(clear, "rate_", Child<UnityEngine.UI.Text>(clear.gameObject, "rate"));
+            set(clear, "point", Number(clear.gameObject, "point"));
+            set(clear, "message_", Child<UnityEngine.UI.Text>(clear.gameObject, "message"));
+            set(clear, "waitTime_", 1.0f);
             var result = Child<global::Defense.Result>(ui.gameObject, "result");
-            Set(result, "uiScore_", Number(result.gameObject, "score"));
-            Set(result, "uiHighScore_", Number(result.gameObject, "highScore"));
-            Set(result, "message_", Child<UnityEngine.UI.Text>(result.gameObject, "message"));
-            Set(ui, "waveClear_", clear);
+            set(result, "uiScore_", Number(result.gameObject, "score"));
+            set(result, "uiHighScore_", Number(result.gameObject, "highScore"));
+            set(result, "message_", Child<UnityEngine.UI.Text>(result.gameObject, "message"));
+            set(ui, "waveClear_", clear);
             s.waveClear = clear.gameObject;
-            Set(ui, "result_", result);
-            Set(ui, "quitBtn_", Child<global::Defense.ExitBtn>(ui.gameObject, "quit"));
+            set(ui, "result_", result);
+            set(ui, "quitBtn_", Child<global::Defense.ExitBtn>(ui.gameObject, "quit"));
 
-            Set(s.game, "effectMan_", Child<global::Defense.EffectManager>(go, "effects"));
-            Set(s.game, "bulletMan_", bullets);
-            Set(s.game, "blastMan_", s.blasts);
-            Set(s.game, "missileMan_", Child<global::Defense.MissileLine>(go, "missiles"));
-            Set(s.game, "enemySpawner_", s.spawner);
-            Set(s.game, "gameUI_", ui);
-            Set(s.game, "scoreMan_", s.score);
-            Set(s.game, "inputMan_", input);
+            set(s.game, "effectMan_", Child<global::Defense.EffectManager>(go, "effects"));
+            set(s.game, "bulletMan_", bullets);
+            set(s.game, "blastMan_", s.blasts);
+            set(s.game, "missileMan_", Child<global::Defense.MissileLine>(go, "missiles"));
+            set(s.game, "enemySpawner_", s.spawner);
+            set(s.game, "gameUI_", ui);
+            set(s.game, "scoreMan_", s.score);
+            set(s.game, "inputMan_", input);
 
             var title = Child<global::Defense.Title>(root, "title");
             var titleUI = Child<global::Defense.TitleUI>(title.gameObject, "titleUI");
-            Set(titleUI, "message_", Child<UnityEngine.UI.Text>(titleUI.gameObject, "message"));
-            Set(title, "ui_", titleUI);
+            set(titleUI, "message_", Child<UnityEngine.UI.Text>(titleUI.gameObject, "message"));
+            set(title, "ui_", titleUI);
             s.title = title.gameObject;
 
-            Set(s.defense, "assetData_", assets);
-            Set(s.defense, "gameManager_", s.game);
-            Set(s.defense, "scoreMan_", s.score);
-            Set(s.defense, "title_", title);
-            Set(s.defense, "exitBtn_", Child<global::Defense.ExitBtn>(root, "exit"));
-            Set(s.defense, "stageList_", new[] { stage });
+            set(s.defense, "assetData_", assets);
+            set(s.defense, "gameManager_", s.game);
+            set(s.defense, "scoreMan_", s.score);
+            set(s.defense, "title_", title);
+            set(s.defense, "exitBtn_", Child<global::Defense.ExitBtn>(root, "exit"));
+            set(s.defense, "stageList_", new[] { stage });
             root.SetActive(true);
             return s;
         }

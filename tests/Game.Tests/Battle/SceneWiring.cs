@@ -1,19 +1,11 @@
-using System.Reflection;
 using UniRx;
 using UnityEngine;
 
 namespace Game.Tests.Battle
 {
-    // What the editor would have serialized into a prefab, set by the tests that build one; and a tap.
+    // What the tests that build a prefab share beside the Common tests' set: parts, bundles, a tap.
     internal static class SceneWiring
     {
-        internal static void Set(object o, string field, object value)
-        {
-            FieldInfo f = null;
-            for (var t = o.GetType(); f == null && t != null; t = t.BaseType) f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            f.SetValue(o, value);
-        }
-
         internal static T Child<T>(GameObject parent, string name) where T : Component
         {
             var go = typeof(global::Defense.ExitBtn).IsAssignableFrom(typeof(T)) ? new GameObject(name, typeof(RectTransform)) : new GameObject(name);
@@ -24,7 +16,7 @@ namespace Game.Tests.Battle
         internal static global::UI.NumericText.Root Number(GameObject parent, string name)
         {
             var root = Child<global::UI.NumericText.Root>(parent, name);
-            Set(root, "text_", root.gameObject.AddComponent<UnityEngine.UI.Text>());
+            Common.Wiring.set(root, "text_", root.gameObject.AddComponent<UnityEngine.UI.Text>());
             return root;
         }
 

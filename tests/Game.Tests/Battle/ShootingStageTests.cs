@@ -2,6 +2,7 @@ using Shooting.Unit.Character;
 using UnityEngine;
 using Xunit;
 using static Game.Tests.Battle.SceneWiring;
+using static Game.Tests.Common.Wiring;
 
 namespace Game.Tests.Battle
 {
@@ -15,8 +16,8 @@ namespace Game.Tests.Battle
         static T Pool<T>(GameObject parent, string name) where T : Component
         {
             var pool = Child<T>(parent, name);
-            Set(pool, "mat_", new Material((Shader)null));
-            Set(pool, "maxNum_", 16);
+            set(pool, "mat_", new Material((Shader)null));
+            set(pool, "maxNum_", 16);
             return pool;
         }
 
@@ -24,7 +25,7 @@ namespace Game.Tests.Battle
         {
             var m = ScriptableObject.CreateInstance<T>();
             m.name = name;
-            Set(m, "sprite_", Sprite.Create(new Texture2D(16, 16), new Rect(0, 0, 16, 16), new Vector2(0.5f, 0.5f)));
+            set(m, "sprite_", Sprite.Create(new Texture2D(16, 16), new Rect(0, 0, 16, 16), new Vector2(0.5f, 0.5f)));
             return m;
         }
 
@@ -45,7 +46,7 @@ namespace Game.Tests.Battle
             enemy.score = 300;
             enemy.speed = 1.0f;
             var pattern = new GameObject("line").AddComponent<global::Shooting.PatternBase>();
-            Set(pattern, "enemies_", new[] { enemy });
+            set(pattern, "enemies_", new[] { enemy });
             var wave = ScriptableObject.CreateInstance<global::Shooting.WaveFlowData>();
             wave.commandData = new[] { new global::Shooting.WaveCommandData { timer = 0.5f, waveName = "line", pos = new Vector3(0, 8, 0) } };
 
@@ -56,49 +57,49 @@ namespace Game.Tests.Battle
             var display = Child<global::Shooting.Display.Manager>(root, "display");
             var cam = Child<Camera>(display.gameObject, "camera");
             cam.orthographicSize = 10.0f;
-            Set(display, "mainCamera_", cam);
+            set(display, "mainCamera_", cam);
 
             s.game = Child<global::Shooting.GameManager>(root, "game");
             var go = s.game.gameObject;
             s.score = Child<global::Shooting.ScoreManager>(go, "score");
-            Set(s.score, "scoreLabel_", Number(go, "scoreText").gameObject.AddComponent<global::UI.NumericText.CountUpFx>());
+            set(s.score, "scoreLabel_", Number(go, "scoreText").gameObject.AddComponent<global::UI.NumericText.CountUpFx>());
             s.time = Child<global::Shooting.TimeManager>(go, "time");
-            Set(s.time, "minLabel_", Number(go, "min"));
-            Set(s.time, "secLabel_", Number(go, "sec"));
+            set(s.time, "minLabel_", Number(go, "min"));
+            set(s.time, "secLabel_", Number(go, "sec"));
             var bg = Child<global::Shooting.Background.Root>(go, "bg");
-            Set(bg, "layers_", new global::Shooting.Background.Layer[0]);
-            Set(s.game, "bg_", bg);
-            Set(s.game, "enemies_", Pool<Manager>(go, "enemies"));
-            Set(s.game, "shots_", Pool<Manager>(go, "shots"));
-            Set(s.game, "enemyShots_", Pool<Manager>(go, "enemyShots"));
-            Set(s.game, "items_", Pool<global::Shooting.Item.Manager>(go, "items"));
-            Set(s.game, "fx_", Pool<global::Shooting.FxParticle>(go, "fx"));
-            Set(s.game, "score_", s.score);
-            Set(s.game, "time_", s.time);
-            Set(s.game, "wave_", wave);
-            Set(s.game, "patterns_", new[] { pattern });
-            Set(s.game, "playerModel_", Model<ModelInfo>("player"));
-            Set(s.game, "shotModel_", Model<ModelInfo>("shot"));
-            Set(s.game, "gameTime_", gameTime);
+            set(bg, "layers_", new global::Shooting.Background.Layer[0]);
+            set(s.game, "bg_", bg);
+            set(s.game, "enemies_", Pool<Manager>(go, "enemies"));
+            set(s.game, "shots_", Pool<Manager>(go, "shots"));
+            set(s.game, "enemyShots_", Pool<Manager>(go, "enemyShots"));
+            set(s.game, "items_", Pool<global::Shooting.Item.Manager>(go, "items"));
+            set(s.game, "fx_", Pool<global::Shooting.FxParticle>(go, "fx"));
+            set(s.game, "score_", s.score);
+            set(s.game, "time_", s.time);
+            set(s.game, "wave_", wave);
+            set(s.game, "patterns_", new[] { pattern });
+            set(s.game, "playerModel_", Model<ModelInfo>("player"));
+            set(s.game, "shotModel_", Model<ModelInfo>("shot"));
+            set(s.game, "gameTime_", gameTime);
 
             var title = Child<global::Shooting.Title>(root, "title");
             s.title = title.gameObject;
             var result = Child<global::Shooting.Result>(root, "result");
-            Set(result, "animator_", result.gameObject.AddComponent<Animator>());
-            Set(result, "scoreLabel_", Number(result.gameObject, "score").gameObject.AddComponent<global::UI.NumericText.CountUpFx>());
-            Set(result, "highScoreLabel_", Number(result.gameObject, "highScore").gameObject.AddComponent<global::UI.NumericText.CountUpFx>());
+            set(result, "animator_", result.gameObject.AddComponent<Animator>());
+            set(result, "scoreLabel_", Number(result.gameObject, "score").gameObject.AddComponent<global::UI.NumericText.CountUpFx>());
+            set(result, "highScoreLabel_", Number(result.gameObject, "highScore").gameObject.AddComponent<global::UI.NumericText.CountUpFx>());
             s.result = result.gameObject;
 
-            Set(s.shooting, "displayManager_", display);
-            Set(s.shooting, "gameManager_", s.game);
-            Set(s.shooting, "title_", title);
-            Set(s.shooting, "result_", result);
+            set(s.shooting, "displayManager_", display);
+            set(s.shooting, "gameManager_", s.game);
+            set(s.shooting, "title_", title);
+            set(s.shooting, "result_", result);
             // The exit button at the lower left, clear of the taps on the title and the result.
             var exit = Child<global::Shooting.ExitBtn>(root, "exit");
             var rect = (RectTransform)exit.transform;
             rect.sizeDelta = new Vector2(80, 80);
             rect.position = new Vector3(50, 50, 0);
-            Set(s.shooting, "exitBtn_", exit);
+            set(s.shooting, "exitBtn_", exit);
             return AsPrefab(root);
         }
 

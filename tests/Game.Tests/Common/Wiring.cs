@@ -11,7 +11,7 @@ namespace Game.Tests.Common
         internal static void set(object o, string field, object value)
         {
             FieldInfo f = null;
-            for (var t = o.GetType(); f == null && t != null; t = t.BaseType) f = t.GetField(field, BindingFlags.NonPublic | BindingFlags.Instance);
+            for (var t = o.GetType(); f == null && t != null; t = t.BaseType) f = t.GetField(field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
             f.SetValue(o, value);
         }
 

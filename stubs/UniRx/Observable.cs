@@ -80,7 +80,12 @@ namespace UniRx
                 this.subscription = subscription;
             }
 
-            public void OnNext(T value) { if (!stopped) observer.OnNext(value); }
+            // An observer that throws on a value is detached before the exception goes on.
+            public void OnNext(T value)
+            {
+                if (stopped) return;
+                try { observer.OnNext(value); } catch { subscription.Dispose(); throw; }
+            }
 
             public void OnError(Exception error)
             {

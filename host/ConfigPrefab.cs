@@ -21,7 +21,7 @@ namespace Host
             AssetBundle.Provide(Hanger.MainPage.PrefabName, prefab);
             // The window the config menu's header opens to change the character: a bundle the app holds (blank), its body laid
             // out on the canvas.
-            System.IO.File.WriteAllBytes(System.IO.Path.Combine(Application.streamingAssetsPath, "SelectFullWindow.unity3d"), new byte[0]);
+            HomePrefab.AppBundles("SelectFullWindow");
             AssetBundle.Provide("SelectFullWindow", ((RectTransform)Resources.Load("pages/SelectFullWindow", typeof(RectTransform))).gameObject);
 
             // The party top's editor (HomePrefab gives its module), down to the party element.

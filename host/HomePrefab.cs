@@ -69,6 +69,13 @@ namespace Host
             return go.GetComponent<T>();
         }
 
+        /// <summary>Window bundles the app holds among its streaming assets and loads by name: blank.</summary>
+        public static void AppBundles(params string[] names)
+        {
+            foreach (var name in names)
+                System.IO.File.WriteAllBytes(System.IO.Path.Combine(Application.streamingAssetsPath, name + ".unity3d"), new byte[0]);
+        }
+
         public static void set(object o, string field, object value)
         {
             FieldInfo f = null;

@@ -23,7 +23,7 @@ namespace Host
             HomePrefab.set(prefab.GetComponent<Laboratory.MainPage>(), "subPageRoot_", root);
             AssetBundle.Provide(Laboratory.MainPage.PrefabName, prefab);
             // The window of tips that the remodel list shows on its first visit is a bundle the app holds (blank).
-            System.IO.File.WriteAllBytes(System.IO.Path.Combine(Application.streamingAssetsPath, "TutorialTipsWindow.unity3d"), new byte[0]);
+            HomePrefab.AppBundles("TutorialTipsWindow");
             armaList<Laboratory.SubPages.StrengthenRemodel.Main>("LaboratorySubPageStrengthenRemodel");
             armaList<Laboratory.SubPages.Inheritance.Main>("LaboratorySubPageInheritance");
             armaList<Laboratory.SubPages.Memoca.Main>("LaboratorySubPageMemoca");

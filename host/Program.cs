@@ -57,8 +57,7 @@ namespace Host
                 SetUpDevice();
                 GameServer.Tables.WriteBuiltIn();
                 // Beside the page bundle, the app holds the window bundles it loads at once by name (SceneResources.load): blank.
-                foreach (var bundle in new[] { "SimpleWindow", "BackBlackCurtain", "FullscreenWindowFrame", "CfgMenuWindow" })
-                    System.IO.File.WriteAllBytes(System.IO.Path.Combine(Application.streamingAssetsPath, bundle + ".unity3d"), new byte[0]);
+                HomePrefab.AppBundles("SimpleWindow", "BackBlackCurtain", "FullscreenWindowFrame", "CfgMenuWindow");
                 HomePrefab.Provide();
                 LabPrefab.Provide();
                 RoomPrefab.Provide();

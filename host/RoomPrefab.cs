@@ -12,11 +12,10 @@ namespace Host
         {
             var prefab = (GameObject)Resources.Load("pages/" + BattleRoom.MainPage.PrefabName, typeof(GameObject));
             var chat = HomePrefab.part<BattleRoom.Chat.FreeInputChat.Root>(prefab, "chat_");
-            typeof(BattleRoom.MainPage).GetField("chat_", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(prefab.GetComponent<BattleRoom.MainPage>(), chat);
+            HomePrefab.set(prefab.GetComponent<BattleRoom.MainPage>(), "chat_", chat);
             AssetBundle.Provide(BattleRoom.MainPage.PrefabName, prefab);
             // The multi page's windows (the room list, the room id search) load their bundles from the app's files: blank.
-            foreach (var bundle in new[] { "RoomListWindow", "QuestIDSearchWin" })
-                System.IO.File.WriteAllBytes(System.IO.Path.Combine(Application.streamingAssetsPath, bundle + ".unity3d"), new byte[0]);
+            HomePrefab.AppBundles("RoomListWindow", "QuestIDSearchWin");
         }
     }
 }

@@ -16,8 +16,7 @@ namespace Game.Tests.PConfig
         // The window bundles the app holds among its streaming assets (the host writes the same, blank).
         internal static void windowBundles()
         {
-            foreach (var bundle in new[] { "FullscreenWindowFrame", "CfgMenuWindow" })
-                System.IO.File.WriteAllBytes(System.IO.Path.Combine(Application.streamingAssetsPath, bundle + ".unity3d"), new byte[0]);
+            Host.HomePrefab.AppBundles("FullscreenWindowFrame", "CfgMenuWindow");
         }
 
         [Fact]

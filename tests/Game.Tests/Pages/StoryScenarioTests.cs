@@ -46,7 +46,7 @@ namespace Game.Tests.Pages
             Configs.setLoadTargets(Configs.AssetLoadTarget, Configs.TableLoadTarget, Configs.LoadTarget.Local);
             Host.StoryPrefab.Scripts(root_);
             Host.StoryPrefab.Prefabs();
-            foreach (var bundle in new[] { "SimpleWindow", "BackBlackCurtain" }) File.WriteAllBytes(Path.Combine(Application.streamingAssetsPath, bundle + ".unity3d"), new byte[0]);
+            Host.HomePrefab.AppBundles("SimpleWindow", "BackBlackCurtain");
             // The prefabs the window and its curtain cached in an earlier test were destroyed with that test's objects.
             foreach (var t in new[] { typeof(Sub.UI.SimpleWindow.SimpleWindow).GetNestedType("WindowPrefabCache", System.Reflection.BindingFlags.NonPublic), typeof(Sub.UI.SimpleWindow.BackBlackCurtain).GetNestedType("PrefabCache", System.Reflection.BindingFlags.NonPublic) })
                 typeof(Singleton<>).MakeGenericType(t).GetMethod("clear").Invoke(null, null);

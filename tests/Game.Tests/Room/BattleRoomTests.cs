@@ -104,8 +104,7 @@ namespace Game.Tests.Room
             Startup.LoginHostTests.withServer(server =>
             {
                 // The error window's frame and curtain, blank bundles among the app's files (as the host puts them).
-                foreach (var bundle in new[] { "SimpleWindow", "BackBlackCurtain" })
-                    System.IO.File.WriteAllBytes(System.IO.Path.Combine(Application.streamingAssetsPath, bundle + ".unity3d"), new byte[0]);
+                Host.HomePrefab.AppBundles("SimpleWindow", "BackBlackCurtain");
                 foreach (var t in new[] { typeof(global::Sub.UI.SimpleWindow.SimpleWindow).GetNestedType("WindowPrefabCache", System.Reflection.BindingFlags.NonPublic),
                     typeof(global::Sub.UI.SimpleWindow.BackBlackCurtain).GetNestedType("PrefabCache", System.Reflection.BindingFlags.NonPublic) })
                     typeof(Singleton<>).MakeGenericType(t).GetMethod("clear").Invoke(null, null);

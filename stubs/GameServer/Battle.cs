@@ -23,7 +23,7 @@ namespace GameServer
                     // No drops were planned and no rewards are held: the rewards are nothing and the inventory gains nothing.
                     var p = property();
                     var account = Api.map("profile", p["profile"], "resource", p["resource"], "max_resource", p["max_resource"], "capacities", p["capacities"],
-                        "actresses", p["actresses"], "units", party.ConvertAll(u => u["unit"]));
+                        "actresses", p["actresses"], "units", p["units"]);
                     var inventory = Api.map();
                     foreach (var list in new[] { "achievements", "actresses", "equipments", "expiration_items", "items", "memocas", "offerboards", "units",
                         "user_festas", "weapons", "accessories", "costumes" })

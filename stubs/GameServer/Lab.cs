@@ -41,13 +41,10 @@ namespace GameServer
             foreach (var t in new[] { "weapon_recipe", "equipment_recipe", "actress_scenario" }) tables_g[t] = new Dictionary<string, Dictionary<string, object>>();
             tables_g["chara_base"][Server.StarterId]["actressId"] = (long)StrId.cnv(Lab.StarterActressId);
             rows<MsgPackTable.ActressTableAccessorBase>("actress", (Lab.StarterActressId, new object[] { "imageColor", new List<object> { 255L, 255L, 255L } }));
-            var none = new List<object>();
             var sorts = from page in new[] { "STRENGTEHN", "REMODEL", "INHERITANCE", "MEMOCA", "SALE" }
                         from tab in new[] { "LWEAPON", "SWEAPON", "EQUIPA", "EQUIPL" }
                         select "SORT_LAB_" + page + "_" + tab;
-            foreach (var k in sorts.Concat(new[] { "SORT_SCENARIO_CHARA" }))
-                tables_g["sort_scene"][k] = Api.map("id", k, "sortKind", new List<object> { (long)StrId.cnv("DEFAULT") },
-                    "filterKind1", none, "filterKind2", none, "filterKind3", none, "filterKind4", none);
+            foreach (var k in sorts.Concat(new[] { "SORT_SCENARIO_CHARA" })) tables_g["sort_scene"][k] = sort(k, ids());
             tables_g["tutorial_flag"] = Lab.flags_g.Select((f, i) => new { f, i }).ToDictionary(x => x.f, x => Api.map("id", x.f, "flagId", (long)(x.i + 1), "onServer", true));
             // The remodel list's tips, one page, shown until seen (their flag is not among the user's).
             tables_g["tutorial_flag"]["tips_GUIDE_REMODEL"] = Api.map("id", "tips_GUIDE_REMODEL", "flagId", (long)(Lab.flags_g.Length + 1), "onServer", true);

@@ -29,9 +29,7 @@ namespace GameServer
             Tables.add<MsgPackTable.Quest_ChapterTableAccessorBase>("update_quest_chapter", Chapter, "partId", (long)StrId.cnv(Part));
             Tables.add<MsgPackTable.Quest_SectionTableAccessorBase>("update_quest_section", Section, "normal", Level, "partId", (long)StrId.cnv(Part), "chapterId", (long)StrId.cnv(Chapter));
             Tables.add<MsgPackTable.Quest_LevelTableAccessorBase>("update_quest_level", Level, "questId", Stage);
-            Tables.add<MsgPackTable.Stage_Data_TableAccessorBase>("stage_data_update", Stage, "areaNum", 1L, "mode", one(0L), "scriptFiles", one(""), "conditionArgNum1", one(0L),
-                "conditionArgNum2", one(0L), "conditionArgStr1", one(""), "zakoLevel", one(0L), "bossLevel", one(0L), "zakoRound", one(0L), "bossRound", one(0L),
-                "map", one((long)StrId.cnv(Map)), "wave", one(""), "weakAttr", one(0L));
+            Tables.stage("stage_data_update", Stage, "", Map, "");
             // The area's map, whose icon the room's area list shows.
             Tables.add<MsgPackTable.MapTableAccessorBase>("map", Map, "icon", Map);
         }
@@ -111,8 +109,6 @@ namespace GameServer
         {
             return lobbies_.FirstOrDefault(l => (string)l.Info["lobby_id"] == System.Convert.ToString(id));
         }
-
-        static List<object> one(object value) { return new List<object> { value }; }
 
         static Dictionary<string, object> join(Lobby lobby, long userId)
         {

@@ -24,16 +24,22 @@ namespace GameServer
             add<MsgPackTable.Quest_LevelTableAccessorBase>("story_quest_level", "lv_host_01", "questId", StoryScript);
             add<MsgPackTable.Quest_LevelTableAccessorBase>("story_quest_level", "lv_host_02", "questId", "st_host", "recomLv", 1L);
             // The stage: one area on its map, with its script and wave; the battle's score rules and its first radars.
-            var one = new List<object> { 0L };
             var origin = new List<object> { 0.0, 0.0, 0.0 };
             add<MsgPackTable.MapTableAccessorBase>("map", "map_host", "prefab", "map_host", "icon", "icon_map_host", "stageStartDemoPos", origin, "stageClearDemoPos", origin, "areaClearDemoPos", origin);
-            add<MsgPackTable.Stage_Data_TableAccessorBase>("stage_data_story", "st_host", "areaNum", 1L, "mode", one, "scriptFiles", new List<object> { AreaScript },
-                "conditionArgNum1", one, "conditionArgNum2", one, "conditionArgStr1", new List<object> { "" }, "zakoLevel", one, "bossLevel", one, "zakoRound", one,
-                "bossRound", one, "map", new List<object> { (long)PMath.CRC32.compute("map_host") }, "wave", new List<object> { "wave_host" }, "weakAttr", one);
+            stage("stage_data_story", "st_host", AreaScript, "map_host", "wave_host");
             foreach (var t in new[] { "review", "stage_mission", "advantage_chara", "wave_host", "stage_data_update", "stage_data_update_ev_sgl", "stage_data_update_ev_mlt", "stage_data_frontier" })
                 tables_g[t] = new Dictionary<string, Dictionary<string, object>>();
             add<MsgPackTable.DefinesTableAccessorBase>("defines", "battleScoreReasonFastBreak", "value", new List<object> { 0.5, 0.0, 2.0, 0.1 });
             add<MsgPackTable.BattledefinesTableAccessorBase>("battleDefines", "radarFirstPoolSize", "value", 1.0);
+        }
+
+        // A stage of one area (mode 0, no conditions, levels and rounds 0) with its script, map and wave.
+        internal static void stage(string table, string id, string script, string map, string wave)
+        {
+            var one = new List<object> { 0L };
+            add<MsgPackTable.Stage_Data_TableAccessorBase>(table, id, "areaNum", 1L, "mode", one, "scriptFiles", new List<object> { script },
+                "conditionArgNum1", one, "conditionArgNum2", one, "conditionArgStr1", new List<object> { "" }, "zakoLevel", one, "bossLevel", one, "zakoRound", one,
+                "bossRound", one, "map", new List<object> { (long)StrId.cnv(map) }, "wave", new List<object> { wave }, "weakAttr", one);
         }
 
         // A row added to a table (made if missing).

@@ -29,8 +29,7 @@ namespace GameServer
             // the default order; the holder's categories one filter (favourites), as it resets their selection.
             { "sort_scene", new[] { "CHARA", "CHARA_FOLDER", "LWEAPON", "SWEAPON", "EQUIPA", "EQUIPL", "COSTUME", "ACCESSORY", "PRESENT", "SPSKILL" }
                 .Select(k => "SORT_SELECT_" + k).Concat(new[] { "SORT_CUBELIST", "SORT_TITLELIST" }).ToDictionary(k => k,
-                k => Api.map("id", k, "sortKind", ids("DEFAULT"), "filterKind1", k.StartsWith("SORT_SELECT_") ? ids("FAV") : ids(),
-                    "filterKind2", ids(), "filterKind3", ids(), "filterKind4", ids())) },
+                k => sort(k, k.StartsWith("SORT_SELECT_") ? ids("FAV") : ids())) },
             // Level 1 of the player and multi levels (a fresh account's), the last: no exp to the next.
             { "user_level", new Dictionary<string, Dictionary<string, object>> { { "1", Api.map("id", 1L, "exp", 0L, "follow", 0L, "follower", 0L) } } },
             { "user_multi_level", new Dictionary<string, Dictionary<string, object>> { { "1", Api.map("id", 1L, "exp", 0L) } } },
@@ -41,6 +40,10 @@ namespace GameServer
             "weapon_base", "equipment_base", "armament_default", "accessory_base", "costume_base", "tutorial_flag", "performance_assessment", "music" };
 
         static List<object> ids(params string[] names) => names.Select(n => (object)(long)StrId.cnv(n)).ToList();
+
+        // A list's sort setting: the default order, the first filter given, no others.
+        static Dictionary<string, object> sort(string id, List<object> filter) => Api.map("id", id, "sortKind", ids("DEFAULT"), "filterKind1", filter,
+            "filterKind2", ids(), "filterKind3", ids(), "filterKind4", ids());
 
         /// <summary>A row as the table build writes it: every column the generated accessor reads by a row's hash (empty), then the given values.</summary>
         public static Dictionary<string, object> row<TAccessor>(string id, params object[] kv)

@@ -3,7 +3,6 @@ using UnityEngine;
 using Xunit;
 using static Game.Tests.Common.Wiring;
 using FramePageTests = Game.Tests.Pages.FramePageTests;
-using Menu = global::Pages.Frame.HomeTop.Menu;
 
 namespace Game.Tests.PConfig
 {
@@ -27,8 +26,7 @@ namespace Game.Tests.PConfig
                 server.Party.Add(GameServer.Server.Starter());
                 windowBundles();
                 FramePageTests.openHome(server);
-                var config = Object.FindObjectsOfType<Menu.Button>().Single(b => b.name == "btn_config");
-                get<global::UI.UIButtonEx>(config, "button_").onClick.Invoke();
+                FramePageTests.tapMenu("btn_config");
 
                 global::Pages.Frame.HomeTop.CfgMenu.Body menu = null;
                 Assert.True(Startup.LoginHostTests.pump(() => (menu = Object.FindObjectOfType<global::Pages.Frame.HomeTop.CfgMenu.Body>()) != null));

@@ -4,7 +4,6 @@ using UnityEngine;
 using Xunit;
 using static Game.Tests.Common.Wiring;
 using FramePageTests = Game.Tests.Pages.FramePageTests;
-using Menu = global::Pages.Frame.HomeTop.Menu;
 using PartyHolder = global::Pages.Frame.PartyTop.PartyHolder;
 
 namespace Game.Tests.PConfig
@@ -20,8 +19,7 @@ namespace Game.Tests.PConfig
             Startup.LoginHostTests.withServer(server =>
             {
                 home(server);
-                var party = Object.FindObjectsOfType<Menu.Button>().Single(b => b.name == "btn_party");
-                get<global::UI.UIButtonEx>(party, "button_").onClick.Invoke();
+                FramePageTests.tapMenu("btn_party");
 
                 var starter = StrId.cnv(GameServer.Server.StarterId);
                 PartyHolder.ElemMember member = null;
@@ -35,8 +33,8 @@ namespace Game.Tests.PConfig
             });
         }
 
-        // The home page of an account holding the starter, with the host's prefab data for the hanger.
-        static void home(GameServer.Server server)
+        // The home page of an account holding the starter, with the host's prefab data for the hanger and the party element.
+        internal static void home(GameServer.Server server)
         {
             server.Party.Add(GameServer.Server.Starter());
             Host.ConfigPrefab.Provide();

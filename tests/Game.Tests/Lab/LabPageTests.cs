@@ -3,7 +3,6 @@ using UnityEngine;
 using Xunit;
 using Wiring = Game.Tests.Common.Wiring;
 using FadingState = global::Common.PageLayout.FadeIORootBase.FadingState;
-using Menu = global::Pages.Frame.HomeTop.Menu;
 using PartyTop = global::Pages.Frame.PartyTop.SubPages.Top.Main;
 using LabTop = global::Pages.Frame.Laboratory.SubPages.Top.Main;
 using CharaList = global::Pages.Frame.ArmamentTop.SubPages.CharaList.Main;
@@ -33,12 +32,9 @@ namespace Game.Tests.Lab
         // Home of an account holding the starter, then the menu's party button, up to the party top sub-page shown.
         static PartyTop openParty(GameServer.Server server)
         {
-            server.Party.Add(GameServer.Server.Starter());
-            // The party element's parts as the host gives them (ConfigPrefab), with the laboratory's.
-            Host.ConfigPrefab.Provide();
-            global::Game.Tests.Pages.FramePageTests.openHome(server);
+            PConfig.HangerPageTests.home(server);
             Host.LabPrefab.Provide();
-            return tap<PartyTop>(Object.FindObjectsOfType<Menu.Button>().Single(b => b.name == "btn_party"), "button_");
+            return tap<PartyTop>(global::Game.Tests.Pages.FramePageTests.menuButton("btn_party"), "button_");
         }
 
         [Fact]

@@ -48,6 +48,18 @@ namespace Game.Tests.Pages
             return waitHome();
         }
 
+        // The home menu's button of that name.
+        internal static Menu.Button menuButton(string name)
+        {
+            return Object.FindObjectsOfType<Menu.Button>().Single(b => b.name == name);
+        }
+
+        // A tap on the home menu's button of that name.
+        internal static void tapMenu(string name)
+        {
+            Common.Wiring.get<global::UI.UIButtonEx>(menuButton(name), "button_").onClick.Invoke();
+        }
+
         static HomeMain waitHome()
         {
             HomeMain home = null;
@@ -77,8 +89,7 @@ namespace Game.Tests.Pages
             Startup.LoginHostTests.withServer(server =>
             {
                 var home = openHome(server);
-                var story = Object.FindObjectsOfType<Menu.Button>().Single(b => b.name == "btn_story");
-                Common.Wiring.get<global::UI.UIButtonEx>(story, "button_").onClick.Invoke();
+                tapMenu("btn_story");
                 Assert.True(FramePageController.IsTrans);
                 // The story top, its first sub-page, is shown once the server has given its parts.
                 Assert.True(Startup.LoginHostTests.pump(() => Object.FindObjectOfType<global::Pages.Frame.QuestTop.SubPages.StoryTop.Main>()?.CurrentFadingState == global::Common.PageLayout.FadeIORootBase.FadingState.Shown));
@@ -100,8 +111,7 @@ namespace Game.Tests.Pages
                     { "statuses", new List<object> { new Dictionary<string, object> {
                         { "target", (long)global::Common.Suppression.Mode.Party }, { "start_at", 0L }, { "end_plan_at", long.MaxValue }, { "message", "party under maintenance" } } } } }));
 
-                var party = Object.FindObjectsOfType<Menu.Button>().Single(b => b.name == "btn_party");
-                Common.Wiring.get<global::UI.UIButtonEx>(party, "button_").onClick.Invoke();
+                tapMenu("btn_party");
                 Assert.False(FramePageController.IsTrans);
                 EngineLoop.Frame();
                 // The server's message is shown as a warning toast.

@@ -93,8 +93,7 @@ namespace Game.Tests.Pages
             Startup.LoginHostTests.withServer(server =>
             {
                 openHome(server);
-                var story = Object.FindObjectsOfType<global::Pages.Frame.HomeTop.Menu.Button>().Single(b => b.name == "btn_story");
-                Common.Wiring.get<global::UI.UIButtonEx>(story, "button_").onClick.Invoke();
+                FramePageTests.tapMenu("btn_story");
                 tap(shown<QuestTop.StoryTop.Main, QuestTop.StoryTop.Holder.Elem>(e => e.Info != null));
                 // The part's banner is fetched as its bundle (a bare name would ask the asset host for a file it does not have).
                 var banner = "/" + PMath.MD5.compute(Singleton<Story_Quest_PartTableAccessor>.Instance.getBanner(StrId.cnv(GameServer.Story.Part))) + ".unity3d";

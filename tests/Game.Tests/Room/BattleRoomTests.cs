@@ -3,7 +3,6 @@ using UniRx;
 using UnityEngine;
 using Xunit;
 using FramePageController = global::Pages.FramePageController;
-using Menu = global::Pages.Frame.HomeTop.Menu;
 using UpdateTop = global::Pages.Frame.QuestTop.SubPages.UpdateTop;
 
 namespace Game.Tests.Room
@@ -48,8 +47,7 @@ namespace Game.Tests.Room
         // The home menu's multi button, then the update top's recommended join.
         static void tapRecommendedJoin(GameServer.Server server)
         {
-            var multi = Object.FindObjectsOfType<Menu.Button>().Single(b => b.name == "btn_multi");
-            Common.Wiring.get<global::UI.UIButtonEx>(multi, "button_").onClick.Invoke();
+            Pages.FramePageTests.tapMenu("btn_multi");
             UpdateTop.Main top = null;
             Assert.True(pump(() => (top = Object.FindObjectOfType<UpdateTop.Main>()) != null && !FramePageController.IsTrans));
             Common.Wiring.get<global::UI.UIButtonEx>(top, "recommendBtn_").onClick.Invoke();

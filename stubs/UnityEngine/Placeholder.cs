@@ -54,14 +54,11 @@ namespace UnityEngine
         internal static void Fill(GameObject root, int depth)
         {
             if (depth > 2) return;
-            foreach (var c in root.GetComponentsInChildren<MonoBehaviour>(true)) if (c.gameObject.m_IsPlaceholder) FillOwn(c, depth);
-        }
-
-        static void FillOwn(Component c, int depth)
-        {
-            for (var t = c.GetType(); t != null && t.Assembly != typeof(Object).Assembly; t = t.BaseType)
-                foreach (var f in t.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
-                    FillField(c, c, f, depth);
+            foreach (var c in root.GetComponentsInChildren<MonoBehaviour>(true))
+                if (c.gameObject.m_IsPlaceholder)
+                    for (var t = c.GetType(); t != null && t.Assembly != typeof(Object).Assembly; t = t.BaseType)
+                        foreach (var f in t.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
+                            FillField(c, c, f, depth);
         }
     }
 }

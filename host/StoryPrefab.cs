@@ -44,11 +44,11 @@ namespace Host
         public static void Scripts(string dir)
         {
             // The story's scenario and the scene before its battle, a 0.2 s wait each (their lines would come from the ciphered message tables); the battle's
-            // area, a 10 s time limit that clears it, and its wave battle.
+            // area: the units' sync on (a retry turns it off), a 10 s time limit that clears it, and its wave battle.
             foreach (var name in new[] { GameServer.Tables.StoryScript, GameServer.Tables.BeforeBattleScript })
                 script(dir, name, call(name, "waitSecOrTap", "<number>0.2</number>"));
             var area = GameServer.Tables.AreaScript;
-            script(dir, area, call(area, "setAreaTimeLimit", "<boolean>true</boolean><number>10</number>") + call(area, "startWaveBattle")
+            script(dir, area, call(area, "setDisableSyncUnit", "<boolean>false</boolean>") + call(area, "setAreaTimeLimit", "<boolean>true</boolean><number>10</number>") + call(area, "startWaveBattle")
                 + call(area, "waitEndWaveBattle") + call(area, "setClearArea") + call(area, "setEndArea"));
         }
 
@@ -107,17 +107,17 @@ namespace Host
             var row = chain(ui.GetComponent<BattleUI.BattleUICtrl>(), ("statusIconCtrl_", typeof(BattleUI.UIStatusIconCtrl)), ("root_", typeof(BattleUI.Sprites.Root)));
             HomePrefab.set(row, "images_", Enumerable.Range(0, 4).Select(i => HomePrefab.part<UI.UIImageEx>(row.gameObject, "BattleUICtrl/status" + i)).ToArray());
             AssetBundle.Provide("BattleUICtrl", ui);
-            foreach (var name in new[] { "BattleAreaResult", "BattlePause", "BattleTitleProduction" })
-                AssetBundle.Provide(name, ((RectTransform)Resources.Load("scenes/" + name, typeof(RectTransform))).gameObject);
+            BattlePrefab.Screens();
             // A party unit's body: the unit and its controls on one object, where UnitBase finds them; the arm and leg models
             // of the account's character: a skin mesh each, with no avatar of their own (the body's is the avatar).
             AssetBundle.Provide("PlayerBase", built("PlayerBase", typeof(UnitBase), typeof(UnitMainCtrl), typeof(UnitLockCtrl), typeof(UnitLookAtCtrl), typeof(PlayerActionCtrl),
                 typeof(UnitChargeCtrl), typeof(UnitMoveCtrl), typeof(UnitSkillCtrl), typeof(UnitAvatarCtrl), typeof(UnitBadStatusCtrl)));
             foreach (var model in GameServer.Tables.LimbModels) AssetBundle.Provide(model, built(model, typeof(Core.Mesh.RelocatedSkinMeshPrefab)));
+            BattlePrefab.Enemy();
         }
 
         // A prefab built as it is (no placeholder), kept under an asset so that it wakes only as a copy.
-        static GameObject built(string name, params Type[] components)
+        internal static GameObject built(string name, params Type[] components)
         {
             var go = new GameObject(name);
             go.transform.SetParent(((GameObject)Resources.Load("prefabs", typeof(GameObject))).transform, false);

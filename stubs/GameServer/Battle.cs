@@ -1,5 +1,5 @@
 // Stand-in for the game server's quest battle endpoints: a solo stage starts with a new game id and the user's party
-// (the units the server holds for the account) and no drops planned; it ends with nothing gained, so the account after
+// (the units the server holds for the account) and no drops planned, and is retried with none; it ends with nothing gained, so the account after
 // it is the account before it.
 using System;
 using System.Collections.Generic;
@@ -19,6 +19,9 @@ namespace GameServer
                     return Api.map("status", 0L, "detail", Api.map("game_id", System.Guid.NewGuid().ToString("N"), "quest_type", param["quest_type"],
                         "section_id", param["section_id"], "level", param["level"], "party_number", param["party_number"], "support_type", 2L,
                         "party", party.ConvertAll(u => (object)u), "drop_plan", new List<object>(), "modified_sections", new List<object>()));
+                case "api/v2/singlequest/retry_stage":
+                    // The stage again from its start, with no drops planned, as at its start.
+                    return Api.map("status", 0L, "detail", Api.map("drop_plan", new List<object>()));
                 case "api/v2/singlequest/end_stage":
                     // No drops were planned and no rewards are held: the rewards are nothing and the inventory gains nothing.
                     var p = property();

@@ -65,6 +65,7 @@ namespace GameServer
             addAccount();
             addBattle();
             addStory();
+            addEnemy();
             addLab();
             Multi.addTables();
             Festa.addTables();

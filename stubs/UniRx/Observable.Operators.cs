@@ -68,8 +68,13 @@ namespace UniRx
 
         public static IObservable<T> First<T>(this IObservable<T> source)
         {
-            return Create<T>(o => source.Subscribe(x => { o.OnNext(x); o.OnCompleted(); }, o.OnError,
-                () => o.OnError(new InvalidOperationException("sequence is empty"))));
+            // Published before the value goes on: a source completed by the observer's own reaction to it is not empty.
+            return Create<T>(o =>
+            {
+                var published = false;
+                return source.Subscribe(x => { if (published) return; published = true; o.OnNext(x); o.OnCompleted(); }, o.OnError,
+                    () => { if (!published) o.OnError(new InvalidOperationException("sequence is empty")); });
+            });
         }
 
         public static IObservable<T> First<T>(this IObservable<T> source, Func<T, bool> predicate)

@@ -94,6 +94,32 @@ namespace Game.Tests.Battle
         [Fact]
         public void ABattleFromTheBriefingRunsWithThePartysUnitToTheStageResultPage()
         {
+            // Nothing on the way throws (the bootup page's wait for the frame, ended by its own page change, is no empty sequence).
+            var exceptions = new List<string>();
+            Application.LogCallback log = (text, trace, type) => { if (type == LogType.Exception) exceptions.Add(text); };
+            Application.logMessageReceived += log;
+            var battle = begin();
+            // The area's wave brings its enemy, made from its rows (its parameters and its logic).
+            EnemyBase enemy = null;
+            Assert.True(CallerTests.pump(() => (enemy = Object.FindObjectOfType<EnemyBase>()) != null && enemy.isActive));
+            Assert.Equal(GameServer.Tables.Enemy, enemy.enemyParams.enemyId);
+            Assert.Equal(300f, enemy.GetComponent<UnitBase>().getHitPoint());
+            Assert.Same(enemy.LogicCtrl.Person, battle.UnitMan.getLogicPerson(GameServer.Tables.EnemyLogic));
+            // The area's 1 s time limit clears it: the battle ends won, tells the server (end_stage, whose answer the result keeps),
+            // and Game opens the stage result page with its single-battle result.
+            Assert.True(CallerTests.pump(() => Object.FindObjectOfType<global::Pages.Frame.StageResult.SubPages.Single.Main>() != null));
+            Assert.Contains("api/v2/singlequest/end_stage", server_.Calls);
+            Assert.True(UserStatus.Instance.btlResult.isCleared);
+            Assert.NotNull(UserStatus.Instance.btlResult.endBattle);
+            Assert.NotNull(Object.FindObjectOfType<global::Pages.Frame.StageResultPage>());
+            Application.logMessageReceived -= log;
+            Assert.Empty(exceptions);
+        }
+
+        // A battle begun as the briefing begins it, on a stage of one area whose script gives it the time limit given; returned
+        // once its wave battle runs.
+        global::Battle begin(int timeLimit = 1)
+        {
             // The game scene at its home page.
             var game = typeof(Foreground).Assembly.GetType("Game");
             var roots = new[] { FramePageTests.prefab(typeof(GameInitializer)), FramePageTests.prefab(typeof(Foreground)), uiPrefab(game), FramePageTests.prefab(typeof(global::Common.AegisHeader.Root)), FramePageTests.prefab(typeof(Synchronizer2)) };
@@ -107,14 +133,14 @@ namespace Game.Tests.Battle
             table<MsgPackTable.MapTableAccessorBase>("map", "map_test", "prefab", "map_test", "stageStartDemoPos", origin, "stageClearDemoPos", origin, "areaClearDemoPos", origin);
             table<MsgPackTable.Stage_Data_TableAccessorBase>("stage_data_story", "st_test", "areaNum", 1L, "mode", one, "scriptFiles", new List<object> { "bt_test" },
                 "conditionArgNum1", one, "conditionArgNum2", one, "conditionArgStr1", new List<object> { "" }, "zakoLevel", one, "bossLevel", one, "zakoRound", one,
-                "bossRound", one, "map", new List<object> { (long)StrId.cnv("map_test") }, "wave", new List<object> { "wave_test" }, "weakAttr", one);
+                "bossRound", one, "map", new List<object> { (long)StrId.cnv("map_test") }, "wave", new List<object> { "wave_host" }, "weakAttr", one);
             table<MsgPackTable.DefinesTableAccessorBase>("defines", "battleScoreReasonFastBreak", "value", new List<object> { 0.5, 0.0, 2.0, 0.1 });
             table<MsgPackTable.BattledefinesTableAccessorBase>("battleDefines", "radarFirstPoolSize", "value", 1.0);
             Singleton<DefinesTableAccessor>.clear();
-            // The area's script (Kite's token tree): a 1 s time limit that clears the area, the wave battle, the area's end.
+            // The area's script (Kite's token tree): a time limit that clears the area, the wave battle, the area's end.
             string call(string id, string args = "") => "<call id=\"" + id + "\" prefix=\"bt_test\">" + (args.Length > 0 ? "<value_list>" + args + "</value_list>" : "") + "</call>";
             Directory.CreateDirectory(Path.Combine(root_, "scripts", "src", "bt"));
-            File.WriteAllText(Path.Combine(root_, "scripts", "src", "bt", "bt_test.xml"), "<root scriptSpecVersion=\"100\"><bt_test>" + call("setAreaTimeLimit", "<boolean>true</boolean><number>1</number>")
+            File.WriteAllText(Path.Combine(root_, "scripts", "src", "bt", "bt_test.xml"), "<root scriptSpecVersion=\"100\"><bt_test>" + call("setAreaTimeLimit", "<boolean>true</boolean><number>" + timeLimit + "</number>")
                 + call("startWaveBattle") + call("waitEndWaveBattle") + call("setClearArea") + call("setEndArea") + "</bt_test></root>");
             battlePrefabs();
 
@@ -144,13 +170,59 @@ namespace Game.Tests.Battle
             // With its unit set up, the battle brings up its UI and starts the area's wave battle.
             Assert.True(CallerTests.pump(() => battle.WaveMan.IsRunningWave));
             Assert.Same(unit, UnitManager.Instance.getCurrentPlayer());
-            // The area's 1 s time limit clears it: the battle ends won, tells the server (end_stage, whose answer the result keeps),
-            // and Game opens the stage result page with its single-battle result.
+            return battle;
+        }
+
+        // A button of the battle's screens by name, once it is shown.
+        static global::UI.UIButtonEx shown(string name)
+        {
+            global::UI.UIButtonEx button = null;
+            Assert.True(CallerTests.pump(() => (button = Object.FindObjectsOfType<global::UI.UIButtonEx>().FirstOrDefault(b => b.name == name && b.gameObject.activeInHierarchy)) != null));
+            return button;
+        }
+
+        [Fact]
+        public void ThePauseWindowHoldsTheBattleItsOptionsAreSavedAndItsRetireEndsTheBattleLost()
+        {
+            // The window frame the options open in and the dialogs' (the home page's part gives the frame, the story's the dialog, as the host does).
+            Host.StoryPrefab.Prefabs();
+            Host.HomePrefab.AppBundles("FullscreenWindowFrame");
+            Pages.StoryScenarioTests.windows();
+            begin(60);
+            AssetBundle.Provide("FullscreenWindowFrame", ((RectTransform)Resources.Load("pages/FullscreenWindowFrame", typeof(RectTransform))).gameObject);
+            var ui = BattleUI.BattleUICtrl.Instance;
+            var time = ServiceLocator<global::Common.AppTime>.Instance;
+            Assert.True(CallerTests.pump(() => ui.IsEnablePause && BattleUI.Fx.BattleFxCtrl.Instance != null && BattleUI.Fx.BattleFxCtrl.Instance.isFinishFx()));
+            // The pause button opens the pause window, which holds the area's time until its close.
+            shown("pauseBtn_").onClick.Invoke();
+            var close = shown("closeBtn_");
+            Assert.True(ui.IsRunningPause);
+            var held = time.AreaPlayTime;
+            for (int i = 0; i < 30; i++) EngineLoop.Frame();
+            Assert.Equal(held, time.AreaPlayTime);
+            close.onClick.Invoke();
+            Assert.True(CallerTests.pump(() => time.AreaPlayTime > held && !ui.IsRunningPause));
+
+            // Its options button opens the options window: a choice (the battle camera's first, far) is set and saved, and a
+            // new start reads it back.
+            Assert.True(CallerTests.pump(() => BattleUI.Fx.BattleFxCtrl.Instance.isFinishFx()));
+            shown("pauseBtn_").onClick.Invoke();
+            shown("optionBtn_").onClick.Invoke();
+            global::Common.OptionWin.BattleUICustom camera = null;
+            Assert.True(CallerTests.pump(() => (camera = Object.FindObjectsOfType<global::Common.OptionWin.BattleUICustom>().FirstOrDefault(c => c.transform.parent.name.EndsWith("_2"))) != null));
+            camera.GetComponentsInChildren<global::UI.UIButtonEx>()[0].onClick.Invoke();
+            Singleton<Config.OptionParameters>.clear();
+            Assert.Equal(Config.OptionParameters.BattleCameraEnum.Far, Config.OptionParameters.Instance.BattleCameraSetting.Value);
+
+            // Retire, and yes on its dialog: the battle ends unclear on the server and the result page opens.
+            Object.FindObjectOfType<global::Common.FullscreenWindow.RootFrame>().close();
+            shown("retireBtn_").onClick.Invoke();
+            shown("btnBasePositive_(Clone)").onClick.Invoke();
             Assert.True(CallerTests.pump(() => Object.FindObjectOfType<global::Pages.Frame.StageResult.SubPages.Single.Main>() != null));
             Assert.Contains("api/v2/singlequest/end_stage", server_.Calls);
-            Assert.True(UserStatus.Instance.btlResult.isCleared);
-            Assert.NotNull(UserStatus.Instance.btlResult.endBattle);
-            Assert.NotNull(Object.FindObjectOfType<global::Pages.Frame.StageResultPage>());
+            Assert.False(UserStatus.Instance.btlResult.isCleared);
+            Config.OptionParameters.deleteAll();
+            Singleton<Config.OptionParameters>.clear();
         }
 
         // A unit of the account's party as the server holds it (its starter in slot 0 with its two weapons and two pieces of

@@ -46,8 +46,14 @@ namespace Game.Tests.Pages
             Configs.setLoadTargets(Configs.AssetLoadTarget, Configs.TableLoadTarget, Configs.LoadTarget.Local);
             Host.StoryPrefab.Scripts(root_);
             Host.StoryPrefab.Prefabs();
+            windows();
+        }
+
+        // The dialog window's bundles (the app holds them); the prefabs the window and its curtain cached in an earlier test
+        // were destroyed with that test's objects.
+        internal static void windows()
+        {
             Host.HomePrefab.AppBundles("SimpleWindow", "BackBlackCurtain");
-            // The prefabs the window and its curtain cached in an earlier test were destroyed with that test's objects.
             foreach (var t in new[] { typeof(Sub.UI.SimpleWindow.SimpleWindow).GetNestedType("WindowPrefabCache", System.Reflection.BindingFlags.NonPublic), typeof(Sub.UI.SimpleWindow.BackBlackCurtain).GetNestedType("PrefabCache", System.Reflection.BindingFlags.NonPublic) })
                 typeof(Singleton<>).MakeGenericType(t).GetMethod("clear").Invoke(null, null);
         }

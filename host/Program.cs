@@ -58,6 +58,7 @@ namespace Host
                 GameServer.Tables.WriteBuiltIn();
                 // Beside the page bundle, the app holds the window bundles it loads at once by name (SceneResources.load): blank.
                 HomePrefab.AppBundles("SimpleWindow", "BackBlackCurtain", "FullscreenWindowFrame", "CfgMenuWindow");
+                WindowPrefab.Provide();
                 HomePrefab.Provide();
                 LabPrefab.Provide();
                 RoomPrefab.Provide();

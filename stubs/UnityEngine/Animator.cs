@@ -1,4 +1,6 @@
-// Stand-in for Unity's UnityEngine.Animator: keeps its controller, parameters and the state played; a state lasts no time, so it reads as finished.
+// Stand-in for Unity's UnityEngine.Animator: keeps its controller, parameters and the state played; a state of the
+// controller's state machine plays for its length and goes on along its exit transition (Animator.windows.cs), any other
+// state lasts no time, so it reads as finished.
 using System;
 
 namespace UnityEngine
@@ -44,7 +46,7 @@ namespace UnityEngine
         public void CrossFade(int stateHashName, float transitionDuration, int layer) { Play(stateHashName, layer); }
         public void CrossFadeInFixedTime(string stateName, float transitionDuration) { Play(stateName); }
         public void Update(float deltaTime) { }
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo { m_Hash = m_State, m_Time = Time.time - m_StateStart }; }
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { var length = Run(); return new AnimatorStateInfo { m_Hash = m_State, m_Time = Time.time - m_StateStart, m_Length = length }; }
         public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(); }
         public bool HasState(int layerIndex, int stateID) { return true; }
         readonly System.Collections.Generic.List<StateMachineBehaviour> m_Behaviours = new System.Collections.Generic.List<StateMachineBehaviour>();

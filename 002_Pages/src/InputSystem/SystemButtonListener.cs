@@ -47,7 +47,7 @@ namespace InputSystem
 			controllableMarginTimeLength_ = timeLength;
 		}
 
-		/// <summary>true の間は受け取らず、後ろのリスナーにも渡さない</summary>
+		/// <summary>true の間は受け取らず、後ろのリスナーに渡す</summary>
 		public void setForceDisabled(bool isForceDisabled)
 		{
 			isForceDisabled_ = isForceDisabled;
@@ -83,6 +83,7 @@ namespace InputSystem
 			SystemButtonListener ret = null;
 			foreach (var i in actives_g)
 			{
+				if (i.isForceDisabled_) continue;
 				if (ret == null || ret.priority_ <= i.priority_) ret = i;
 			}
 			return ret;

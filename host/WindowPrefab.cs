@@ -1,0 +1,104 @@
+// The host's prefab data for the game's windows beyond a blank placeholder: the window frame's fade, whose animator
+// controller plays each fade-in and fade-out state for its length and then its complete state (FadingObject waits for
+// it); the body of each window that the code opens by its bundle's name and asks for the abstract body type
+// (SimpleWindow.create(parent, name, ...)), as the bundle's prefab holds it: the class its caller casts the body to, laid
+// out on the canvas; the full-screen windows' bundles that the app holds. The window tests provide it the same way.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Sub.UI.SimpleWindow;
+
+namespace Host
+{
+    public static class WindowPrefab
+    {
+        // Each body bundle and the body class its caller expects (the callers of SimpleWindow.create by a bundle name).
+        static readonly Dictionary<string, Type> Bodies = new Dictionary<string, Type>
+        {
+            { "WebViewWindow", typeof(WebView.Manager) },
+            { "SimpleDialog", typeof(SimpleDialog) },
+            { "KeyBindAlreadyCheckWindow", typeof(BattleUI.KeyBind.Edit.AlreadyCheckWindow) },
+            { "KeyBindCodeSelectWindow", typeof(BattleUI.KeyBind.Edit.CodeSelectWindow) },
+            { "TaskDetailWindow", typeof(Common.Arbeit.Window.TaskDetailWin.Body) },
+            { "BirthdayInputWin", typeof(Common.BirthdayInputWin.Body) },
+            { "ArmamentDetailWindow", typeof(Common.DetailWin.Armament.Body) },
+            { "CharaDetailWindow", typeof(Common.DetailWin.Chara.Body) },
+            { "SkillDetailWindow", typeof(Common.DetailWin.Skill.Body) },
+            { "TitleDetailWindow", typeof(Common.DetailWin.Title.Body) },
+            { "AddFollowWindow", typeof(Common.FollowWin.AddFollowWindow) },
+            { "FollowDetailWindow", typeof(Common.FollowWin.FollowDetailWindow) },
+            { "FollowResultWindow", typeof(Common.FollowWin.FollowResultWindow) },
+            { "FollowSortWindow", typeof(Common.FollowWin.FollowSortWindow) },
+            { "NameSearchWindow", typeof(Common.FollowWin.NameSearchWindow) },
+            { "GemShopWindow", typeof(Common.GemShopWin.Body) },
+            { "GemShopWindowSeasonal", typeof(Common.GemShopWin.Body) },
+            { "BulkWindow", typeof(Common.ItemShop.CatalogList.BulkWin.Body) },
+            { "ItemDetailWindow", typeof(Common.ItemWin.ItemDetailWindow) },
+            { "MaterialDetailWindow", typeof(Common.ItemWin.MaterialDetailWindow) },
+            { "RewardDetailWindow", typeof(Common.ItemWin.RewardItemDetailWindow) },
+            { "EventLoginRewardWin", typeof(Common.LoginBonusWin.RewardWin) },
+            { "LvUpWindow", typeof(Common.LvUpUpgWindow.LvUpWin) },
+            { "RewardWindow", typeof(Common.RewardWin.Body) },
+            { "CountDownRewardWindow", typeof(Common.RewardWin.Body) },
+            { "MissionRewardWindow", typeof(Common.RewardWin.MissionBody) },
+            { "SkillSelectWindow", typeof(Common.SkillSelectWin.Body) },
+            { "SortFilterWindow", typeof(Common.SortFilterWin.Body) },
+            { "SaleRarityWarnWindow", typeof(Pages.Frame.Laboratory.SubPages.Sale.SaleRarityWarnWin.Body) },
+            { "BulkPresentWindow", typeof(Pages.Frame.Hanger.BulkPresentWin.Body) },
+            { "MemocaDetailWindow", typeof(Pages.Frame.ArmamentTop.SubPages.ArmamentList.MemocaWindow.DetailWin) },
+            { "InviteSortWindow", typeof(Pages.Frame.BattleRoom.InviteWin.SortWindow) },
+            { "RoomConfigWin", typeof(Pages.Frame.BattleRoom.RoomConfigWin.Body) },
+            { "RoomRefineWin", typeof(Pages.Frame.BattleRoom.RoomRefineWin.Body) },
+            { "ActressTitleWindow", typeof(Pages.Frame.HomeTop.ActressTitleWin.Body) },
+            { "AnalyzeWindow", typeof(Pages.Frame.HomeTop.AnalyzeWin.AnalyzeWindow) },
+            { "CautionSellWindow", typeof(Pages.Frame.HomeTop.AnalyzeWin.CautionSellWindow.Body) },
+            { "CubeInfoWindow", typeof(Pages.Frame.HomeTop.AnalyzeWin.CubeInfoWindow) },
+            { "AnalyzeResultWindow", typeof(Pages.Frame.HomeTop.AnalyzeWin.ResultWindow.MultiBody) },
+            { "AnalyzeTimeShortCutWin", typeof(Pages.Frame.HomeTop.AnalyzeWin.TimeShortCutWindow.Body) },
+            { "RewardListWinDow", typeof(Pages.Frame.HomeTop.BingoWin.RewardListWin.Body) },
+            { "CaptainBirthdayConfirmWindow", typeof(Pages.Frame.HomeTop.CfgMenu.BirthdayInputWin.CaptainBirthdayConfirmWindow.Body) },
+            { "CaptainBirthdayInputWindow", typeof(Pages.Frame.HomeTop.CfgMenu.BirthdayInputWin.CaptainBirthdayInputWindow.Body) },
+            { "Config_TopMenu_SelTtlWin", typeof(Pages.Frame.HomeTop.CfgMenu.SelectTitleWin.Body) },
+            { "TextEntryNameWindow", typeof(Pages.Frame.HomeTop.CfgMenu.TextEntry.Body) },
+            { "TextEntryCommentWindow", typeof(Pages.Frame.HomeTop.CfgMenu.TextEntry.Body) },
+            { "InheritanceFinalWindow", typeof(Pages.Frame.Laboratory.SubPages.Inheritance.InheritanceFinalWin.Body) },
+            { "AutoSelectConfigWin", typeof(Pages.Frame.Laboratory.SubPages.Sale.AutoSelectConfig.Body) },
+            { "MemocaWindow", typeof(Pages.Frame.Laboratory.SubPages.Memoca.MemocaWin.Body) },
+            { "SaleFinalWindow", typeof(Pages.Frame.Laboratory.SubPages.Sale.SaleFinalWin.Body) },
+            { "RemodelWindow", typeof(Pages.Frame.Laboratory.SubPages.StrengthenRemodel.RemodelWin.Body) },
+            { "QuestIDSearchWin", typeof(Pages.Frame.QuestTop.IDSearchWin.Body) },
+            { "StageRewardWindow", typeof(Pages.Frame.QuestTop.StageRewardWin.Body) },
+            { "BuffDetailWindow", typeof(Pages.Frame.QuestTop.SubPages.FrontierMap.Windows.BuffDetailWin.Body) },
+            { "HexSkipRequestWindow", typeof(Pages.Frame.QuestTop.SubPages.FrontierMap.Windows.HexSkipRequestWin.Body) },
+            { "HexSkipWindow", typeof(Pages.Frame.QuestTop.SubPages.FrontierMap.Windows.HexSkipWin.Body) },
+            { "FrontierMapInfoWindow", typeof(Pages.Frame.QuestTop.SubPages.FrontierMap.Windows.MapInfoWin.Body) },
+            { "FrontierPaymentWindow", typeof(Pages.Frame.QuestTop.SubPages.FrontierMap.Windows.PaymentWin.Body) },
+            { "QuestGearOverWin", typeof(Pages.Frame.QuestTop.SubPages.GearOverWin.Body) },
+            { "FollowWindow", typeof(Pages.Frame.StageResult.SubPages.Reward.FollowWindow) },
+            { "ScenarioCharaListWin", typeof(Scenario.SelectWindow.CharaListWin.Body) },
+        };
+
+        // Guessed fade lengths (the title's own fading window's defaults, ResourcesFadingObject).
+        const float FadeInLength = 0.35f, FadeOutLength = 0.1f;
+
+        public static void Provide()
+        {
+            var window = ((RectTransform)Resources.Load("pages/SimpleWindow", typeof(RectTransform))).gameObject.GetComponent<SimpleWindow>();
+            var fade = HomePrefab.part<FadingObject>(window.gameObject, "fadingObject_");
+            var ctrl = new RuntimeAnimatorController { name = "FadingObject" };
+            foreach (var n in Enum.GetNames(typeof(FadingObject.FadeInAnim))) ctrl.AddState("FadeIn_" + n, FadeInLength, "FadeIn_Complete");
+            foreach (var n in Enum.GetNames(typeof(FadingObject.FadeOutAnim))) ctrl.AddState("FadeOut_" + n, FadeOutLength, "FadeOut_Complete");
+            fade.GetComponent<Animator>().runtimeAnimatorController = ctrl;
+            HomePrefab.set(window, "fadingObject_", fade);
+            AssetBundle.Provide("SimpleWindow", window.gameObject);
+            foreach (var b in Bodies)
+            {
+                var body = ((RectTransform)Resources.Load("pages/" + b.Key, typeof(RectTransform))).gameObject;
+                body.GetComponent(b.Value);
+                AssetBundle.Provide(b.Key, body);
+            }
+            // The config menu's full-screen windows (items, inbox, follows, missions) load their bundles from the app's files.
+            HomePrefab.AppBundles("ItemWindow", "InboxWindow", "FollowFullWindow", "MissionWindow");
+        }
+    }
+}

@@ -29,6 +29,12 @@ public class InputBox : MonoBehaviourEx
 		}
 	}
 
+	void Awake()
+	{
+		// What the user typed reaches onChanged when the edit ends.
+		input_.onEndEdit.AddListener(t => { if (onChanged != null) onChanged(t); });
+	}
+
 	public void setkeyboardType(TouchScreenKeyboardType type)
 	{
 		input_.keyboardType = type;

@@ -1,7 +1,7 @@
 // Part of the Unity stand-in (no Unity type): the screen and touch of the host example. Print lists the active UI
-// (each active Text with its text, each active Button and Toggle) by transform path in hierarchy order; Click taps a Button by
-// its path: pointer down, up and click go to it as the event system sends them for a tap over it; Touch touches any other
-// object (a tap area) by its path.
+// (each active Text and InputField with its text, each active Button and Toggle) by transform path in hierarchy order; Click
+// taps a Button by its path: pointer down, up and click go to it as the event system sends them for a tap over it; Touch
+// touches any other object (a tap area) by its path; Type types a text into an InputField by its path.
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine.EventSystems;
@@ -42,6 +42,8 @@ namespace UnityEngine.UI
                     if (button.isActiveAndEnabled) output.WriteLine("[Button] " + PathOf(go.transform) + (button.IsInteractable() ? "" : " (disabled)"));
                 foreach (var toggle in go.GetComponents<Toggle>())
                     if (toggle.isActiveAndEnabled) output.WriteLine("[Toggle] " + PathOf(go.transform) + (toggle.isOn ? ": on" : ": off"));
+                foreach (var field in go.GetComponents<InputField>())
+                    if (field.isActiveAndEnabled) output.WriteLine("[Input]  " + PathOf(go.transform) + ": \"" + field.text + "\"" + (field.IsInteractable() ? "" : " (disabled)"));
             }
         }
 
@@ -92,6 +94,18 @@ namespace UnityEngine.UI
             var data = new PointerEventData(EventSystem.current) { position = rt != null ? RectTransformUtility.WorldToScreenPoint(null, rt.TransformPoint(rt.rect.center)) : Vector2.zero };
             for (var t = target.transform; t != null; t = t.parent) ExecuteEvents.Execute(t.gameObject, data, ExecuteEvents.pointerEnterHandler);
             Input.Click(data.position);
+            return true;
+        }
+
+        // Types a text into the InputField at that path and ends the edit: its onValueChanged, then its onEndEdit, as a
+        // user's typing does. False when no active object has that path or it holds no interactable InputField.
+        public static bool Type(string path, string text)
+        {
+            var target = Find(path);
+            var field = target != null ? target.Own<InputField>() : null;
+            if (field == null || !field.IsInteractable()) return false;
+            field.text = text;
+            field.onEndEdit.Invoke(field.text);
             return true;
         }
     }

@@ -1,6 +1,6 @@
 // The host example: does Unity's part and no more. It builds each scene's root objects under the scene's name, loads
 // "login", runs the frame loop, starts the game server stand-in on loopback and points GAME_SERVER_URL at it, prints the
-// log, a line when a scene loads or a page or sub-page opens, and the screen (UnityEngine.UI.ScreenView) every few frames, and taps the buttons named on the command line or
+// log, a line for each web API call the stand-in answers, a line when a scene loads or a page or sub-page opens, and the screen (UnityEngine.UI.ScreenView) every few frames, and taps the buttons named on the command line or
 // standard input (their screen paths, key:Escape for the device's back key, or text:PATH=VALUE to type VALUE into the input
 // field at PATH), each once its object has been on the screen at two prints in a row.
 //   dotnet run --project host -- [--frames N] [--every N] [button path]...
@@ -49,9 +49,11 @@ namespace Host
             string fresh = null;
             if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("UNITY_DATA_DIR")))
                 Environment.SetEnvironmentVariable("UNITY_DATA_DIR", fresh = System.IO.Directory.CreateTempSubdirectory("host-").FullName);
-            using (var server = new GameServer.Server(FreePort()))
+            using (var server = StartServer())
             using (OtherPlayer.Start(server))
             {
+                var answered = new System.Collections.Concurrent.ConcurrentQueue<string>();
+                server.Answered += (path, status) => answered.Enqueue("--- api " + path + " " + status);
                 Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.BaseUrl);
                 Console.WriteLine("game server stand-in on " + server.BaseUrl);
                 StoryPrefab.Provide();
@@ -85,6 +87,8 @@ namespace Host
                 {
                     EngineLoop.Frame();
                     Thread.Sleep(1);    // replies from the server stand-in come in on other threads
+                    string line;
+                    while (answered.TryDequeue(out line)) Console.WriteLine(line);
                     var active = SceneManager.GetActiveScene().name;
                     if (active != scene_) Console.WriteLine("=== scene " + (scene_ = active) + " (frame " + frame + ")");
                     // The pages and the sub-pages inside them (a section's first sub-page shows what it opened on).
@@ -166,6 +170,12 @@ namespace Host
                 .SetMethod("getPackageName", a => "host.example");
             var activity = AndroidDevice.NewObject("android.app.Activity").SetMethod("getApplicationContext", a => context);
             AndroidDevice.AddClass("com.unity3d.player.UnityPlayer").SetField("currentActivity", activity);
+        }
+
+        // The server stand-in on the port its listener could bind: one taken since it was found free is tried again.
+        static GameServer.Server StartServer()
+        {
+            for (;;) try { return new GameServer.Server(FreePort()); } catch (HttpListenerException) { }
         }
 
         static int FreePort()

@@ -61,6 +61,9 @@ namespace GameServer
             public string SessionId, Key, Nonce, MacKey;
         }
 
+        /// <summary>Raised on a pool thread for each web API call answered: its path and status.</summary>
+        public event Action<string, int> Answered;
+
         /// <summary>Paths in the order they were called (tests read it).</summary>
         public List<string> Calls { get { return api_.Calls; } }
         public List<object> Sections { get { return api_.Sections; } }
@@ -120,6 +123,7 @@ namespace GameServer
 
                 int status;
                 var answer = api_.Answer(path, param, token, out status);
+                Answered?.Invoke(path, status);
                 if (answer == null)
                 {
                     reply(res, status, "text/plain", Encoding.UTF8.GetBytes(path + ": " + status), null);

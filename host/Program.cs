@@ -2,7 +2,7 @@
 // "login", runs the frame loop, starts the game server stand-in on loopback and points GAME_SERVER_URL at it, prints the
 // log, a line when a scene loads or a page or sub-page opens, and the screen (UnityEngine.UI.ScreenView) every few frames, and taps the buttons named on the command line or
 // standard input (their screen paths, or key:Escape for the device's back key), each once its object has been on the screen at two prints in a row.
-//   dotnet run --project host -- [--frames N] [--every N] [button path]...
+//   dotnet run --project host -- [--frames N] [--every N] [--scene NAME] [--dev] [button path]...
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -18,7 +18,7 @@ namespace Host
     public static class Program
     {
         // The scenes and their root objects, as the code reads them (Login.cs, Title/Title.cs, Install.cs, Game.cs).
-        static readonly Dictionary<string, string[][]> Scenes = new Dictionary<string, string[][]>
+        public static readonly Dictionary<string, string[][]> Scenes = new Dictionary<string, string[][]>
         {
             { "login", new[] { new[] { "GameInitializer" }, new[] { "Login", "Login" } } },
             { "title", new[] { new[] { "Foreground" }, new[] { "Title", "Title.Title" } } },
@@ -28,6 +28,7 @@ namespace Host
 
         public static int Main(string[] args)
         {
+            args = Tools.Take(args);
             int frames = 3000, every = 30;
             var clicks = new Queue<string>();
             for (int i = 0; i < args.Length; i++)
@@ -65,16 +66,9 @@ namespace Host
                 // The Unity stand-in's Debug writes the log to the console; exceptions get their stack here.
                 Application.logMessageReceived += (text, trace, type) => { if (type == LogType.Exception) Console.Error.WriteLine(trace); };
 
-                var game = typeof(Configs).Assembly;
-                foreach (var scene in Scenes)
-                {
-                    var prefabs = Prefabs(game, scene.Value);
-                    SceneManager.RegisterScene(scene.Key, () =>
-                    {
-                        foreach (var prefab in prefabs) UnityEngine.Object.Instantiate(prefab).name = prefab.name;
-                    });
-                }
-                SceneManager.LoadScene("login");
+                Tools.Register(Scenes, Tools.Scene);
+                SceneManager.LoadScene(Tools.Scene);
+                Tools.Start(Tools.Scene, server);
 
                 var scene_ = "";
                 var seenBefore = false;
@@ -123,7 +117,7 @@ namespace Host
         // Each root object: its name, then the components on it (classes of the game by name; the name alone when they
         // agree). The scene file is not here: an object is a blank prefab carrying the components, whose copy gets its
         // serialized references wired as the editor would have.
-        static List<GameObject> Prefabs(System.Reflection.Assembly game, string[][] roots)
+        public static List<GameObject> Prefabs(System.Reflection.Assembly game, string[][] roots)
         {
             var prefabs = new List<GameObject>();
             foreach (var root in roots)
@@ -152,7 +146,7 @@ namespace Host
         // The Android device's answers that start-up asks for: the app's package and its version (AppCoreInfo.getAppVersion).
         static void SetUpDevice()
         {
-            var packageInfo = AndroidDevice.NewObject("android.content.pm.PackageInfo").SetField("versionName", "1.0.0");
+            var packageInfo = AndroidDevice.NewObject("android.content.pm.PackageInfo").SetField("versionName", Tools.Version);
             var packageManager = AndroidDevice.NewObject("android.content.pm.PackageManager").SetMethod("getPackageInfo", a => packageInfo);
             var context = AndroidDevice.NewObject("android.content.Context")
                 .SetMethod("getPackageManager", a => packageManager)

@@ -28,11 +28,11 @@ namespace Host
                 Configs.setLoadTargets(Configs.AssetLoadTarget, Configs.TableLoadTarget, Configs.LoadTarget.Local);
                 EngineLoop.Updated -= local;
             };
-            // A line when Game's scenario players start or end a scenario, and when a battle begins or ends.
+            // A line when Game's scenario players (and the script viewer's) start or end a scenario, and when a battle begins or ends.
             bool playing = false, battle = false;
             EngineLoop.Updated += () =>
             {
-                var players = new Scenario.ScenarioPlayerBase[] { ServiceLocator<Scenario.ScenarioPlayerQuest>.InstanceOrNull, ServiceLocator<Scenario.ScenarioPlayer>.InstanceOrNull };
+                var players = new Scenario.ScenarioPlayerBase[] { ServiceLocator<Scenario.ScenarioPlayerQuest>.InstanceOrNull, ServiceLocator<Scenario.ScenarioPlayer>.InstanceOrNull, ServiceLocator<Scenario.ScenarioPlayerDebug>.InstanceOrNull };
                 var now = players.Any(p => p != null && p.IsPlaying);
                 if (now != playing) Console.WriteLine("=== scenario " + ((playing = now) ? "playing" : "ended") + " (frame " + Time.frameCount + ")");
                 if ((global::Battle.Instance != null) != battle) Console.WriteLine("=== battle " + ((battle = !battle) ? "begun" : "ended") + " (frame " + Time.frameCount + ")");

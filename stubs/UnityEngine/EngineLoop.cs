@@ -108,7 +108,7 @@ namespace UnityEngine
             }
             foreach (var mb in Behaviours()) if (mb.m_Started) Messages.Call(mb, "LateUpdate");
             Raise(LateUpdated);
-            foreach (var mb in Behaviours()) if (mb.m_Started) Messages.Call(mb, "OnGUI");
+            foreach (var mb in Behaviours()) if (mb.m_Started) { GUI.s_Drawer = mb; Messages.Call(mb, "OnGUI"); }
             ProcessDestroys();
             RunCoroutines(Coroutine.Phase.EndOfFrame);
             Raise(EndOfFrame);

@@ -1,7 +1,8 @@
 // Part of the Unity stand-in (no Unity type): the screen and touch of the host example. Print lists the active UI
 // (each active Text with its text, each active Button and Toggle) by transform path in hierarchy order; Click taps a Button by
 // its path: pointer down, up and click go to it as the event system sends them for a tap over it; Touch touches any other
-// object (a tap area) by its path.
+// object (a tap area) by its path. The immediate-mode GUI's elements drawn in the last frame are listed after them
+// ([GUI.Button] path of the object drawing it: "text"), found by their text, and Click presses a button or toggle by its text.
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine.EventSystems;
@@ -43,18 +44,20 @@ namespace UnityEngine.UI
                 foreach (var toggle in go.GetComponents<Toggle>())
                     if (toggle.isActiveAndEnabled) output.WriteLine("[Toggle] " + PathOf(go.transform) + (toggle.isOn ? ": on" : ": off"));
             }
+            GUI.Print(output);
         }
 
         public static GameObject Find(string path)
         {
             foreach (var go in ActiveInOrder())
                 if (PathOf(go.transform) == path) return go;
-            return null;
+            return GUI.Find(path);
         }
 
         // False when no active object has that path, nothing on it takes a click or its control is not interactable.
         public static bool Click(string path)
         {
+            if (GUI.Press(path)) return true;
             var target = Find(path);
             if (target == null) return false;
             var rt = target.transform as RectTransform;

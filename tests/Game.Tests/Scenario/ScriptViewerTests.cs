@@ -2,17 +2,18 @@ using System;
 using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using UniRx;
+using UnityEngine.UI;
 using Xunit;
 using Viewer = global::Scenario.AliceScriptViewer;
 
 namespace Game.Tests.Scenario
 {
-    // The script viewer's scene as GameInitializer names it (aliceScriptViewer), built as the host builds scenes: the
-    // initializer, Foreground (the player fades through it) and the viewer's root (AliceScriptViewer with its debug
-    // player). The viewer lists the scripts of the script bundle (scriptAssets.unity3d) that it finds in the asset cache,
-    // which nothing in this version loads: the test puts it there, as ScenarioPlayerTests does a layout's bundle. The
-    // picked script plays with the scripts loaded locally, so the player reads the test's own plain script.
+    // The script viewer's scene as GameInitializer names it (aliceScriptViewer), as the host builds it: the initializer,
+    // Foreground (the player fades through it) and the viewer's root (AliceScriptViewer with its debug player). The viewer
+    // lists the scripts of the script bundle (scriptAssets.unity3d) that it finds in the asset cache, which nothing in this
+    // version loads: the test puts it there as the host does, naming its own scripts. Its window is the immediate-mode GUI,
+    // used as the host does: taps on a button's text. The picked script plays with the scripts loaded locally, so the
+    // player reads the test's own plain script.
     [Collection("Engine")]
     public class ScriptViewerTests : IDisposable
     {
@@ -45,26 +46,25 @@ namespace Game.Tests.Scenario
             var dir = Path.Combine(root_, "scripts", "src", "tst");
             Directory.CreateDirectory(dir);
             File.WriteAllText(Path.Combine(dir, "tst_v.xml"), "<root scriptSpecVersion=\"100\"><tst_v><call id=\"waitSecOrTap\" prefix=\"t\"><value_list><number>1</number></value_list></call></tst_v></root>");
-            var bundle = Path.Combine(root_, "scriptAssets.unity3d");
-            File.WriteAllBytes(bundle, new byte[0]);
-            AssetBundle.ProvideNames("scriptAssets.unity3d", "assets/scriptassets/tst_v.bytes", "assets/scriptassets/tst_w.bytes", "assets/scriptassets/readme.txt");
-            ServiceLocator<IO.AssetCache>.Instance.loadAsync("", bundle, AssetBundle.LoadFromFile(bundle)).Subscribe();
+            Host.Tools.ScriptBundle(Path.Combine(root_, "scriptAssets.unity3d"), "tst_v", "tst_w", "readme.txt");
 
             PlayerPrefs.SetString("AliceScriptViewer:ScriptId", "tst_v");
-            var roots = new[] { Pages.FramePageTests.prefab(typeof(GameInitializer)), Pages.FramePageTests.prefab(typeof(Foreground)), Pages.FramePageTests.prefab(typeof(Viewer)) };
-            roots[2].GetComponent(typeof(global::Scenario.ScenarioPlayerDebug));
-            SceneManager.RegisterScene("aliceScriptViewer", () => { foreach (var p in roots) UnityEngine.Object.Instantiate(p).name = p.name; });
+            Host.Tools.Register(Host.Program.Scenes, "aliceScriptViewer");
             SceneManager.LoadScene("aliceScriptViewer");
             Viewer viewer = null;
             Assert.True(EngineLoop.RunUntil(() => (viewer = Viewer.Instance) != null && get<bool>(viewer, "init_"), 200));
-            // The list: the bundle's scripts (.bytes) by their name's first part.
-            var list = get<System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<string>>>(viewer, "fileList_");
-            Assert.Equal(new[] { "tst" }, list.Keys);
-            Assert.Equal(new[] { "tst_v", "tst_w" }, list["tst"]);
+            // The list: the bundle's scripts (.bytes) by their name's first part, a folder's on a tap on it.
+            Assert.True(ScreenView.Click("tst"));
+            EngineLoop.Frame();
+            EngineLoop.Frame();
+            Assert.NotNull(ScreenView.Find("tst_v"));
+            Assert.NotNull(ScreenView.Find("tst_w"));
+            Assert.Null(ScreenView.Find("readme"));
             Assert.Equal("tst_v", get<string>(viewer, "selectScriptId_"));     // the one picked last time
 
             // Play (the viewer's button): the view goes off while the script plays and comes back at its end.
-            typeof(Viewer).GetMethod("play", Flags).Invoke(viewer, new object[] { get<string>(viewer, "selectScriptId_"), "", "" });
+            Assert.True(ScreenView.Click("Play"));
+            EngineLoop.Frame();
             var player = ServiceLocator<global::Scenario.ScenarioPlayerDebug>.Instance;
             var start = Time.frameCount;
             Assert.True(player.IsPlaying);

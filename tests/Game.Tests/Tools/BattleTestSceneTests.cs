@@ -1,20 +1,18 @@
 using System.Collections.Generic;
-using System.Linq;
 using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 using Game.Tests.WebApi;
-using FramePageTests = Game.Tests.Pages.FramePageTests;
-using QuestType = global::Pages.Frame.QuestTop.QuestType;
 
 namespace Game.Tests.Tools
 {
     // The battleTest scene, one of the scenes that GameInitializer names as loading the game's resources: the game scene's
-    // objects under that name (no scene file is in the tree; nothing in the program loads it), whose Game holds the debug
-    // start data. Nothing in this version reads that data at start or makes a DebugBattleStartSetting (the quest top's debug
-    // page that did is not in the tree): the test makes one from the scene's debug start data, marks it a debug battle, and
-    // starts it as the pages start a battle (Game.createBattle), against the battle's set-up of BattleRunTests. The debug
+    // objects under that name, as the host builds it (no scene file is in the tree; nothing in the program loads it), whose
+    // Game holds the debug start data. Nothing in this version reads that data at start or makes a DebugBattleStartSetting
+    // (the quest top's debug page that did is not in the tree): the host's start of the scene makes one from the scene's
+    // debug start data, marks it a debug battle, and starts it as the pages start a battle (Game.createBattle), here
+    // against the battle's set-up of BattleRunTests. The debug
     // battle skips the server (start_stage, end_stage), starts at the area the data names, and at its end starts again.
     [Collection("EngineLoop")]
     public class BattleTestSceneTests : System.IDisposable
@@ -25,11 +23,10 @@ namespace Game.Tests.Tools
 
         static readonly System.Type game = typeof(Foreground).Assembly.GetType("Game");
 
-        // The game scene's objects (as BattleRunTests builds them) under the given name, loaded.
+        // The scene's objects as the host builds them, loaded.
         internal static void loadGameScene(string name)
         {
-            var roots = new[] { FramePageTests.prefab(typeof(GameInitializer)), FramePageTests.prefab(typeof(Foreground)), Battle.BattleRunTests.uiPrefab(game), FramePageTests.prefab(typeof(global::Common.AegisHeader.Root)), FramePageTests.prefab(typeof(Synchronizer2)) };
-            SceneManager.RegisterScene(name, () => { foreach (var p in roots) Object.Instantiate(p).name = p.name; });
+            Host.Tools.Register(Host.Program.Scenes, name);
             SceneManager.LoadScene(name);
         }
 
@@ -61,21 +58,11 @@ namespace Game.Tests.Tools
             Battle.BattleRunTests.battlePrefabs();
 
             // The debug start data as the scene sets it: the stage, and its second area to start at.
-            var instance = game.GetProperty("Instance").GetValue(null);
-            dynamic d = game.GetProperty("DStartData").GetValue(instance);
+            dynamic d = game.GetProperty("DStartData").GetValue(game.GetProperty("Instance").GetValue(null));
             d.stageCode = "st_debug";
             d.areaNo = 2;
-            QuestType questType = QuestType.getFromIndex((long)d.questType);
-            var setting = new DebugBattleStartSetting(false, true, questType.Index, "sec_test", 1, (int)d.PartyIndex, null, null, (string)d.stageCode, (int)d.areaNo,
-                new global::UserData.Unit[4], (int)d.zakoLevel, (int)d.bossLevel, (int)d.zakoRound, (int)d.bossRound, null, null, "chapter", "section", questType.StgTbl);
-            setting.isDebugMode = true;
             // Its party: the account's unit, made as the party the server hands over is made.
-            var party = run_.partyUnit();
-            List<T> list<T>(string key, System.Func<object, T> make) => ((List<object>)party[key]).Select(make).ToList();
-            setting.updateBattleStartSettingParty(new[] { new KeyValuePair<int, BattleStartSetting.UnitMakeData>(0, new BattleStartSetting.UnitMakeData(new global::WebApi.Decoder.CommonUnitV2Type(party["unit"]),
-                list("weapons", w => new global::WebApi.Decoder.CommonWeaponV2Type(w)), list("equipments", e => new global::WebApi.Decoder.CommonEquipmentV2Type(e)))) }, null);
-            UserStatus.Instance.battleSetting = setting;
-            game.GetMethod("createBattle").Invoke(instance, null);
+            Host.Tools.DebugBattle(run_.partyUnit());
 
             global::Battle battle = null;
             Assert.True(CallerTests.pump(() => (battle = global::Battle.Instance) != null && battle.WaveMan.IsRunningWave));

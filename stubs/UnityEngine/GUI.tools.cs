@@ -1,0 +1,58 @@
+// Stand-in for Unity's UnityEngine.GUI (its part for the host example, no Unity member): what the scripts' OnGUI drew in
+// the last frame, in order (the kind, its text, a toggle's state, the object whose OnGUI drew it), which ScreenView
+// prints and finds by its text; a tap on the text of a button or toggle drawn presses the first one drawn with it at
+// the next OnGUI, as a click between two frames does.
+using System.Collections.Generic;
+using System.IO;
+
+namespace UnityEngine
+{
+    public partial class GUI
+    {
+        struct Item { public string Kind, Text, State; public MonoBehaviour Drawer; }
+        static readonly List<Item> s_Drawn = new List<Item>();
+        static int s_Frame = -1;
+        static string s_Press;
+        internal static MonoBehaviour s_Drawer;     // set by EngineLoop before each OnGUI
+
+        // Lists the element; true when it is the button or toggle a tap pressed.
+        internal static bool Drawn(string kind, string text, string state = null)
+        {
+            if (s_Frame != Time.frameCount) { s_Drawn.Clear(); s_Frame = Time.frameCount; }
+            s_Drawn.Add(new Item { Kind = kind, Text = text ?? "", State = state, Drawer = s_Drawer });
+            if (s_Press == null || s_Press != text || (kind != "Button" && kind != "Toggle")) return false;
+            s_Press = null;
+            return true;
+        }
+
+        internal static bool Toggled(bool value, string text) { return Drawn("Toggle", text, value ? "on" : "off") ? !value : value; }
+
+        internal static string Name(Texture image) { return image == null ? "" : image.name; }
+
+        static IEnumerable<Item> Shown()
+        {
+            if (s_Frame == Time.frameCount) foreach (var item in s_Drawn) if (item.Drawer != null) yield return item;
+        }
+
+        internal static void Print(TextWriter output)
+        {
+            foreach (var item in Shown())
+                output.WriteLine("[GUI." + item.Kind + "] " + UI.ScreenView.PathOf(item.Drawer.transform) + ": \"" + item.Text + "\"" + (item.State != null ? " " + item.State : ""));
+        }
+
+        // The object whose OnGUI drew an element with this text in the last frame, else null.
+        internal static GameObject Find(string text)
+        {
+            foreach (var item in Shown()) if (item.Text == text) return item.Drawer.gameObject;
+            return null;
+        }
+
+        // False when no button or toggle with this text was drawn in the last frame.
+        internal static bool Press(string text)
+        {
+            foreach (var item in Shown())
+                if (item.Text == text && (item.Kind == "Button" || item.Kind == "Toggle")) { s_Press = text; return true; }
+            return false;
+        }
+    }
+}

@@ -41,7 +41,7 @@ namespace Host
             scenes["battleTest"] = scenes["game2"] = scenes["game"];
             scenes["restart"] = scenes["login"];
             scenes["aliceScriptViewer"] = new[] { new[] { "GameInitializer" }, new[] { "Foreground" }, new[] { "AliceScriptViewer", "Scenario.AliceScriptViewer", "Scenario.ScenarioPlayerDebug" } };
-            if (!scenes.ContainsKey(start)) scenes[start] = new[] { new[] { start.Split('.').Last(), start } };
+            if (!scenes.ContainsKey(start)) scenes[start] = new[] { new[] { "GameInitializer" }, new[] { start.Split('.').Last(), start } };
             var game = typeof(Configs).Assembly;
             foreach (var scene in scenes)
             {

@@ -22,7 +22,11 @@ namespace Host
             // The window the config menu's header opens to change the character: a bundle the app holds (blank), its body laid
             // out on the canvas.
             HomePrefab.AppBundles("SelectFullWindow");
-            AssetBundle.Provide("SelectFullWindow", ((RectTransform)Resources.Load("pages/SelectFullWindow", typeof(RectTransform))).gameObject);
+            // The body's warning label lies on a part of its own, which the body shows or hides (Body.printWarning).
+            var select = ((RectTransform)Resources.Load("pages/SelectFullWindow", typeof(RectTransform))).gameObject;
+            var warning = HomePrefab.part<RectTransform>(select, "invReasonBase");
+            HomePrefab.set(select.GetComponent<Common.SelectCatWin.Body>(), "invReasonLbl_", HomePrefab.part<UI.UITextEx>(warning.gameObject, "invReasonLbl_"));
+            AssetBundle.Provide("SelectFullWindow", select);
 
             // The party top's editor (HomePrefab gives its module), down to the party element.
             var top = (GameObject)Resources.Load("pages/PartySubPageTop", typeof(GameObject));

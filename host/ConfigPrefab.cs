@@ -1,6 +1,7 @@
 // The host's prefab data for the hanger and the config menu beyond a blank placeholder: the hanger stage's avatar with the
 // two motions it falls back to (Avatar.createModelCore reads one a weapon kind); the party top's page element (a party)
-// with its three members' suggest buttons (Elem.firstInitialize wires one a member) and a member's attribute colours,
+// with its three members' suggest buttons (Elem.firstInitialize wires one a member), a member's attribute colours and its
+// character and gear buttons, each its own part,
 // through which a member opens the hanger; the config menu's character window. The hanger tests provide it the same way.
 using UnityEngine;
 using Hanger = Pages.Frame.Hanger;
@@ -45,6 +46,14 @@ namespace Host
             HomePrefab.set(param, "params_", System.Array.CreateInstance(paramType, 12));
             HomePrefab.set(colors, "param_", param);
             HomePrefab.set(member, "attrTextColor_", colors);
+            // Its character and four gear buttons, each on a part named after its field (a blank one names each "button").
+            foreach (var f in new[] { "characterBtn_", "meleeWpnBtn_", "rangeWpnBtn_", "upperArmBtn_", "lowerArmBtn_" })
+            {
+                var field = typeof(PartyTop.PartyHolder.ElemMember).GetField(f, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+                var btn = System.Activator.CreateInstance(field.FieldType);
+                field.FieldType.GetField("button").SetValue(btn, HomePrefab.part<UI.UIButtonEx>(member.gameObject, f));
+                field.SetValue(member, btn);
+            }
             HomePrefab.set(elem, "elemPrefab_", member);
             HomePrefab.set(holder, "elementPrefab_", elem);
             HomePrefab.set(edit, "partyHolder_", holder);

@@ -95,6 +95,7 @@ namespace GameServer
                         users_[user.Token] = user;
                     }
                     lock (server_.Party) server_.Party.Add(Server.Starter());
+                    server_.GiveNewHoldings();
                     result = map("token", user.Token, "uh", user.Uh, "user_id", user.UserId, "login_id", user.LoginId,
                         "session_id", user.SessionId, "asset_version", assetVersion(), "tutorial_progress", tutorialProgress());
                     break;
@@ -144,6 +145,7 @@ namespace GameServer
                     return null;
                 default:
                     if ((result = Pages.Answer(path, param, server_)) != null) break;
+                    if ((result = server_.AnswerHoldings(path, param)) != null) break;
                     if ((result = Story.Answer(path, param, Sections)) != null) break;
                     if ((result = Battle.Answer(path, param, server_.Party, () => property(user))) != null) break;
                     if ((result = server_.Multi.Answer(path, param, user.UserId)) != null) break;
@@ -170,29 +172,30 @@ namespace GameServer
             var d = map(
                 "profile", map("user_id", user.UserId, "name", "Player" + user.UserId, "comment", string.Empty, "title_id", Server.StarterTitleId,
                     "level", 1L, "exp", 0L, "multi_level", 1L, "multi_exp", 0L, "last_login_at", now()),
-                "resource", map("energy", 100L, "gacha_point", 0L, "gem", 0L, "gold", 0L),
+                "resource", map("energy", 100L, "gacha_point", 0L, "gem", server_.Resource["gem"], "gold", server_.Resource["gold"]),
                 "max_resource", map("energy", 100L, "gold", 99999999L),
                 "capacities", map("accessory", 100L, "armament", 100L, "armament_extension", 0L, "costume", 100L, "cube", 100L, "memoca", 100L, "memoca_extension", 0L),
                 "setting", map("parental_pass", 0L, "push_notify", 0L, "stopper", 0L),
                 "tutorial_progress", tutorialProgress());
-            foreach (var list in new[] { "accessories", "costumes", "items", "memocas",
+            foreach (var list in new[] { "accessories", "costumes", "memocas",
                 "item_effects", "olders", "expiration_items", "analyze_orders", "exchange_resources", "festa_resources", "arbeit_projects" })
             {
                 d[list] = new List<object>();
             }
             d["titles"] = new List<object> { Server.StarterTitleId };
-            d["actresses"] = Lab.Actresses();
-            // The account's characters are its party's units, with their weapons and equipment.
+            lock (server_.Items) d["items"] = server_.Items.Select(kv => (object)map("item_id", kv.Key, "amount", kv.Value)).ToList();
+            // The account's characters are its party's units (those in no slot last), with their weapons and equipment, and the spare gear.
             List<Dictionary<string, object>> party;
             Dictionary<string, string> firsts;
             lock (server_.Party)
             {
-                party = server_.Party.OrderBy(m => (long)m["slot"]).ToList();
+                party = server_.Party.OrderBy(m => (long)m["slot"] < 0).ThenBy(m => (long)m["slot"]).ToList();
+                d["weapons"] = party.SelectMany(m => (List<object>)m["weapons"]).Concat(server_.SpareWeapons).ToList();
+                d["equipments"] = party.SelectMany(m => (List<object>)m["equipments"]).Concat(server_.SpareEquipments).ToList();
                 firsts = new Dictionary<string, string>(server_.PartyFirst);
             }
             d["units"] = party.Select(m => m["unit"]).ToList();
-            d["weapons"] = party.SelectMany(m => (List<object>)m["weapons"]).ToList();
-            d["equipments"] = party.SelectMany(m => (List<object>)m["equipments"]).ToList();
+            d["actresses"] = Lab.Actresses(party.Select(m => (string)((Dictionary<string, object>)m["unit"])["unit_id"]));
             d["parties"] = Pages.Parties(party, firsts);
             return d;
         }

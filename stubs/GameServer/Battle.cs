@@ -3,6 +3,7 @@
 // it is the account before it.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace GameServer
 {
@@ -18,7 +19,7 @@ namespace GameServer
                 case "api/v2/singlequest/start_stage":
                     return Api.map("status", 0L, "detail", Api.map("game_id", System.Guid.NewGuid().ToString("N"), "quest_type", param["quest_type"],
                         "section_id", param["section_id"], "level", param["level"], "party_number", param["party_number"], "support_type", 2L,
-                        "party", party.ConvertAll(u => (object)u), "drop_plan", new List<object>(), "modified_sections", new List<object>()));
+                        "party", party.Where(u => (long)u["slot"] >= 0).ToList<object>(), "drop_plan", new List<object>(), "modified_sections", new List<object>()));
                 case "api/v2/singlequest/end_stage":
                     // No drops were planned and no rewards are held: the rewards are nothing and the inventory gains nothing.
                     var p = property();

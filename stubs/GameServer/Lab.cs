@@ -16,10 +16,11 @@ namespace GameServer
         // The starter character's actress (the scenario list shows the actress's points and scenarios).
         public const string StarterActressId = "actress_001";
 
-        /// <summary>The account's actresses: the starter's, with no points.</summary>
-        public static List<object> Actresses()
+        /// <summary>The actresses of the account's characters (the starter's, the second character's), with no points.</summary>
+        public static List<object> Actresses(IEnumerable<string> units)
         {
-            return new List<object> { Api.map("actress_id", StarterActressId, "actress_point", 0L, "favorite_time", 0L, "love_point", 0L) };
+            return units.Select(u => (object)Api.map("actress_id", u == Server.SecondId ? Server.SecondActressId : StarterActressId, "actress_point", 0L,
+                "favorite_time", 0L, "love_point", 0L)).ToList();
         }
 
         /// <summary>The flag ids the user's tutorial progress reports as set.</summary>

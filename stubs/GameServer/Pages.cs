@@ -61,7 +61,10 @@ namespace GameServer
                     return;
                 }
                 foreach (var m in server.Party)
-                    foreach (var id in ids.Where(id => id.Value == (string)((Dictionary<string, object>)m["unit"])["unit_id"])) m["slot"] = (long)id.Key;
+                {
+                    var slot = ids.Where(id => id.Value == (string)((Dictionary<string, object>)m["unit"])["unit_id"]).Select(id => (long?)id.Key).FirstOrDefault();
+                    m["slot"] = slot ?? -1L;
+                }
             }
         }
 
@@ -72,7 +75,7 @@ namespace GameServer
         public static Dictionary<string, object> Parties(List<Dictionary<string, object>> party, Dictionary<string, string> firsts)
         {
             var slots = new List<object>();
-            foreach (var m in party)
+            foreach (var m in party.Where(m => (long)m["slot"] >= 0))
             {
                 while (slots.Count <= (long)m["slot"]) slots.Add(Api.map("unit_id", "none"));
                 slots[(int)(long)m["slot"]] = Api.map("unit_id", ((Dictionary<string, object>)m["unit"])["unit_id"]);

@@ -11,7 +11,7 @@ using System.Threading;
 
 namespace GameServer
 {
-    public sealed class Server : IDisposable
+    public sealed partial class Server : IDisposable
     {
         // The client's default key and IV (WebApi/Client.cs), used before a user has its own key.
         public const string DefaultKey = "NETWORK_HASH_PLACEHOLDER_0000000";
@@ -30,7 +30,7 @@ namespace GameServer
         /// <summary>What api/v2/relay/login hands over: the relay stand-in's port on this machine and its cipher; unset, that path answers 404.</summary>
         public RelayAgent Relay { get; set; }
 
-        /// <summary>The account's party as the quest starts hand it over (slot, unit, weapons, equipments): its units are the account's
+        /// <summary>The account's party as the quest starts hand it over (slot, -1 for a character in no slot; unit, weapons, equipments): its units are the account's
         /// characters; account create gives the starter (the tutorial's first battle takes party 0 before any gacha), tests give units.</summary>
         public List<Dictionary<string, object>> Party { get; } = new List<Dictionary<string, object>>();
 

@@ -66,6 +66,7 @@ namespace GameServer
             addBattle();
             addStory();
             addLab();
+            addHoldings();
             Multi.addTables();
             Festa.addTables();
         }

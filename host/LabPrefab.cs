@@ -2,6 +2,7 @@
 // script on has the "bg" node that the background hangs under (SubPageRoot.playScript), and each sub-page's armament list
 // is a part of its own, so that the list's scroll holder lies within the depth a blank prefab is filled to. The tests of
 // the laboratory provide it the same way.
+using System.Linq;
 using UnityEngine;
 using Laboratory = Pages.Frame.Laboratory;
 
@@ -27,16 +28,23 @@ namespace Host
             armaList<Laboratory.SubPages.StrengthenRemodel.Main>("LaboratorySubPageStrengthenRemodel");
             armaList<Laboratory.SubPages.Inheritance.Main>("LaboratorySubPageInheritance");
             armaList<Laboratory.SubPages.Memoca.Main>("LaboratorySubPageMemoca");
-            armaList<Laboratory.SubPages.Sale.Main>("LaboratorySubPageSale");
+            var sale = armaList<Laboratory.SubPages.Sale.Main>("LaboratorySubPageSale");
+            // The sale page's row of chosen pieces, one a piece it takes at once (SELECT_MAX), and its last dialog's body.
+            HomePrefab.set(sale, "items_", Enumerable.Range(0, 10).Select(i => HomePrefab.part<Laboratory.SubPages.SelectedItem>(sale.gameObject, "item" + i)).ToArray());
+            var final = (GameObject)Resources.Load("pages/SaleFinalWindow", typeof(GameObject));
+            final.AddComponent<Laboratory.SubPages.Sale.SaleFinalWin.Body>();
+            AssetBundle.Provide("SaleFinalWindow", final);
         }
 
         // The page's component is added before its list is given, so the rest of it is filled when it is instantiated.
-        static void armaList<TPage>(string prefabName) where TPage : Component
+        static TPage armaList<TPage>(string prefabName) where TPage : Component
         {
             var prefab = (GameObject)Resources.Load("pages/" + prefabName, typeof(GameObject));
             var list = HomePrefab.part<Pages.Frame.ArmamentTop.SubPages.ArmamentList.ArmaBlockHandler>(prefab, prefabName + "/armaHandler_");
-            HomePrefab.set(prefab.AddComponent<TPage>(), "armaHandler_", list);
+            var page = prefab.AddComponent<TPage>();
+            HomePrefab.set(page, "armaHandler_", list);
             AssetBundle.Provide(prefabName, prefab);
+            return page;
         }
     }
 }

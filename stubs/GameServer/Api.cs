@@ -146,6 +146,7 @@ namespace GameServer
                 default:
                     if ((result = Pages.Answer(path, param, server_)) != null) break;
                     if ((result = server_.AnswerHoldings(path, param)) != null) break;
+                    if ((result = Lab.Answer(path, param, server_, () => property(user))) != null) break;
                     if ((result = Story.Answer(path, param, Sections)) != null) break;
                     if ((result = Battle.Answer(path, param, server_.Party, () => property(user))) != null) break;
                     if ((result = server_.Multi.Answer(path, param, user.UserId)) != null) break;

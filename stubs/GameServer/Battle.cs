@@ -25,11 +25,7 @@ namespace GameServer
                     var p = property();
                     var account = Api.map("profile", p["profile"], "resource", p["resource"], "max_resource", p["max_resource"], "capacities", p["capacities"],
                         "actresses", p["actresses"], "units", p["units"]);
-                    var inventory = Api.map();
-                    foreach (var list in new[] { "achievements", "actresses", "equipments", "expiration_items", "items", "memocas", "offerboards", "units",
-                        "user_festas", "weapons", "accessories", "costumes" })
-                        inventory[list] = new List<object>();
-                    return Api.map("detail", Api.map("before", account, "after", account, "inventory", inventory,
+                    return Api.map("detail", Api.map("before", account, "after", account, "inventory", Inventory(),
                         "basic_rewards", Api.map("user_exp", 0L, "user_multi_exp", 0L, "unit_exp", 0L, "gold", 0L, "energy", 0L, "converted_energy", 0L, "actress_point", 0L),
                         "treasures", new List<object>(), "clear_rewards", new List<object>(), "complete_rewards", new List<object>(),
                         "actress_point_reward_ids", new List<object>(), "actress_point_rewards", new List<object>(), "stage_missions", new List<object>(), "modified_sections", new List<object>(),
@@ -37,6 +33,16 @@ namespace GameServer
                 default:
                     return null;
             }
+        }
+
+        /// <summary>What an action adds to the inventory when it adds nothing: each list empty.</summary>
+        public static Dictionary<string, object> Inventory()
+        {
+            var inventory = Api.map();
+            foreach (var list in new[] { "achievements", "actresses", "equipments", "expiration_items", "items", "memocas", "offerboards", "units",
+                "user_festas", "weapons", "accessories", "costumes" })
+                inventory[list] = new List<object>();
+            return inventory;
         }
     }
 }

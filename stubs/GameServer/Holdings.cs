@@ -99,6 +99,12 @@ namespace GameServer
         {
             foreach (var t in new[] { "catalog", "chara_base" }) tables_g[t][Server.SecondId] = new Dictionary<string, object>(tables_g[t][Server.StarterId]) { ["id"] = Server.SecondId };
             tables_g["chara_base"][Server.SecondId]["actressId"] = (long)StrId.cnv(Server.SecondActressId);
+            // The spare pieces' sale prices in gold (a guess: no price is in the tree).
+            foreach (var (id, gold) in new[] { ("weplong_001", 500L), ("eqarm_001", 300L) })
+            {
+                tables_g["catalog"][id]["sellPriceIds"] = ids("gold");
+                tables_g["catalog"][id]["sellPriceAmounts"] = new List<object> { gold };
+            }
             tables_g["actress"][Server.SecondActressId] = new Dictionary<string, object>(tables_g["actress"][Lab.StarterActressId]) { ["id"] = Server.SecondActressId };
         }
     }

@@ -1,8 +1,9 @@
 // Stand-in for the game server's part in the laboratory and the armament top: the tutorial flags that open the laboratory
 // and its sub-pages to a user past the tutorial (their rows in the tutorial flag table, and the flags each user's progress
 // reports as set), the starter's actress, and the table rows those pages read. The pages read the account through
-// user/get_property and the scenarios through scenario/get_list (Pages.cs); their own endpoints (sell, inheritance, remodel,
-// memoca slots) act on gear that no character holds, and the account owns none: they are not answered.
+// user/get_property and the scenarios through scenario/get_list (Pages.cs); of their own endpoints, sale and favourite are
+// answered (on the account's spare gear, Holdings.cs); strengthen, inheritance, remodel and memoca slots are not.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -23,6 +24,39 @@ namespace GameServer
                 "favorite_time", 0L, "love_point", 0L)).ToList();
         }
 
+        /// <summary>
+        /// The result for a laboratory path, or null when the path is not one: a sale takes the spare gear named (worn gear
+        /// stays: the page refuses it) for the catalog's sale price in gold; a favourite mark is kept on the piece.
+        /// </summary>
+        public static Dictionary<string, object> Answer(string path, Dictionary<string, object> param, Server server, Func<Dictionary<string, object>> property)
+        {
+            switch (path)
+            {
+                case "api/v2/armament/sell":
+                    var lost = new Dictionary<string, List<object>>();
+                    lock (server.Party)
+                        foreach (var (kind, spare) in new[] { ("weapon", server.SpareWeapons), ("equipment", server.SpareEquipments) })
+                        {
+                            var numbers = ((List<object>)param[kind + "_numbers"]).Select(Convert.ToInt64).ToList();
+                            var sold = spare.Cast<Dictionary<string, object>>().Where(g => numbers.Contains((long)g[kind + "_number"])).ToList();
+                            spare.RemoveAll(g => sold.Contains(g));
+                            server.Resource["gold"] += sold.Sum(g => (long)((List<object>)Tables.Row("catalog", (string)g[kind + "_id"])["sellPriceAmounts"])[0]);
+                            lost[kind] = sold.Select(g => g[kind + "_number"]).ToList();
+                        }
+                    return Api.map("inventory", Battle.Inventory(), "resource", property()["resource"], "lost_weapon_numbers", lost["weapon"],
+                        "lost_equipment_numbers", lost["equipment"]);
+                case "api/v2/armament/set_favorite":
+                    var kindOf = param.ContainsKey("weapon_number") ? "weapon" : "equipment";
+                    var number = Convert.ToInt64(param[kindOf + "_number"]);
+                    lock (server.Party)
+                        foreach (var g in ((List<object>)property()[kindOf + "s"]).Cast<Dictionary<string, object>>().Where(g => (long)g[kindOf + "_number"] == number))
+                            g["is_favorite"] = param["is_favorite"];
+                    return Api.map();
+                default:
+                    return null;
+            }
+        }
+
         /// <summary>The flag ids the user's tutorial progress reports as set.</summary>
         public static List<object> Flags()
         {
@@ -32,6 +66,9 @@ namespace GameServer
 
     public static partial class Tables
     {
+        /// <summary>A table's row as the asset host serves it.</summary>
+        internal static Dictionary<string, object> Row(string table, string id) => tables_g[table][id];
+
         /// <summary>
         /// The flags' rows in the tutorial flag table (kept on the server); the strengthen and remodel recipes, none; the actresses' scenarios, none; the sort
         /// settings of the laboratory's armament lists (each sub-page, each tab) and of the scenario list: the default order, no filter;

@@ -90,5 +90,27 @@ namespace Game.Tests.Lab
                 Assert.False(Wiring.get<global::UI.UIButtonEx>(sale, "submitBtn_").interactable);
             });
         }
+
+        // A new account's spare long weapon, which nobody wears, is chosen in the sale list and sold for its price in gold.
+        [Fact]
+        public void TheSaleSellsTheSpareWeaponForGold()
+        {
+            Startup.LoginHostTests.withServer(server =>
+            {
+                server.GiveNewHoldings();
+                Host.HomePrefab.AppBundles("SimpleWindow", "BackBlackCurtain");
+                var sale = tap<Sale>(tap<LabTop>(openParty(server), "toLabBtn_"), "saleBtn_");
+                var list = Object.FindObjectsOfType<ArmaBlock>().Select(b => Wiring.get<global::Pages.Frame.ArmamentTop.SubPages.ArmamentList.Holder.ScrollHolder>(b, "catHolder_"))
+                    .Single(h => h.ElemNum > 0);
+                list.forceTap(list.Elements.Single(e => e.wepData.UniqueId == 5));
+                Wiring.get<global::UI.UIButtonEx>(sale, "submitBtn_").onClick.Invoke();
+                global::Pages.Frame.Laboratory.SubPages.Sale.SaleFinalWin.Body final = null;
+                Assert.True(Startup.LoginHostTests.pump(() => (final = Object.FindObjectOfType<global::Pages.Frame.Laboratory.SubPages.Sale.SaleFinalWin.Body>()) != null));
+                Wiring.get<global::UI.UIButtonEx>(final, "submitButton_").onClick.Invoke();
+                Assert.True(Startup.LoginHostTests.pump(() => UserStatus.Instance.resource.Gold == 100500));
+                Assert.Empty(UserStatus.Instance.weaponList.findAll(w => w.Key == 5));
+                Assert.Contains("api/v2/armament/sell", server.Calls);
+            });
+        }
     }
 }

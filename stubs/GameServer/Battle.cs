@@ -3,6 +3,7 @@
 // it is the account before it.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace GameServer
 {
@@ -18,17 +19,13 @@ namespace GameServer
                 case "api/v2/singlequest/start_stage":
                     return Api.map("status", 0L, "detail", Api.map("game_id", System.Guid.NewGuid().ToString("N"), "quest_type", param["quest_type"],
                         "section_id", param["section_id"], "level", param["level"], "party_number", param["party_number"], "support_type", 2L,
-                        "party", party.ConvertAll(u => (object)u), "drop_plan", new List<object>(), "modified_sections", new List<object>()));
+                        "party", party.Where(u => (long)u["slot"] >= 0).ToList<object>(), "drop_plan", new List<object>(), "modified_sections", new List<object>()));
                 case "api/v2/singlequest/end_stage":
                     // No drops were planned and no rewards are held: the rewards are nothing and the inventory gains nothing.
                     var p = property();
                     var account = Api.map("profile", p["profile"], "resource", p["resource"], "max_resource", p["max_resource"], "capacities", p["capacities"],
                         "actresses", p["actresses"], "units", p["units"]);
-                    var inventory = Api.map();
-                    foreach (var list in new[] { "achievements", "actresses", "equipments", "expiration_items", "items", "memocas", "offerboards", "units",
-                        "user_festas", "weapons", "accessories", "costumes" })
-                        inventory[list] = new List<object>();
-                    return Api.map("detail", Api.map("before", account, "after", account, "inventory", inventory,
+                    return Api.map("detail", Api.map("before", account, "after", account, "inventory", Inventory(),
                         "basic_rewards", Api.map("user_exp", 0L, "user_multi_exp", 0L, "unit_exp", 0L, "gold", 0L, "energy", 0L, "converted_energy", 0L, "actress_point", 0L),
                         "treasures", new List<object>(), "clear_rewards", new List<object>(), "complete_rewards", new List<object>(),
                         "actress_point_reward_ids", new List<object>(), "actress_point_rewards", new List<object>(), "stage_missions", new List<object>(), "modified_sections", new List<object>(),
@@ -36,6 +33,16 @@ namespace GameServer
                 default:
                     return null;
             }
+        }
+
+        /// <summary>What an action adds to the inventory when it adds nothing: each list empty.</summary>
+        public static Dictionary<string, object> Inventory()
+        {
+            var inventory = Api.map();
+            foreach (var list in new[] { "achievements", "actresses", "equipments", "expiration_items", "items", "memocas", "offerboards", "units",
+                "user_festas", "weapons", "accessories", "costumes" })
+                inventory[list] = new List<object>();
+            return inventory;
         }
     }
 }

@@ -62,6 +62,7 @@ namespace Host
                 LabPrefab.Provide();
                 RoomPrefab.Provide();
                 ConfigPrefab.Provide();
+                HomeTopPrefab.Provide();
                 // The Unity stand-in's Debug writes the log to the console; exceptions get their stack here.
                 Application.logMessageReceived += (text, trace, type) => { if (type == LogType.Exception) Console.Error.WriteLine(trace); };
 

@@ -1,5 +1,5 @@
 // Stand-in for the game server's page endpoints: what the home page and each section page ask for when they open,
-// answered as for a fresh account (no banners, badges, unread scenarios, gachas on offer, analyze orders, inbox,
+// answered as for a fresh account (no banners, badges, unread scenarios, gachas on offer, inbox,
 // friends or invitations); the account's parties and their edits; the home top names the festival the server holds (Festa.cs).
 using System;
 using System.Collections.Generic;
@@ -29,8 +29,6 @@ namespace GameServer
                     // No gacha is on offer; the user's gacha rank is the first, with no gems spent.
                     return Api.map("headers", list(), "exchange_headers", list(),
                         "gacha_rank", Api.map("rank", 1L, "gem", 0L, "current_rank_gem", 0L, "next_rank_gem", 0L));
-                case "api/v2/analyze/get_orders":
-                    return Api.map("orders", list());
                 // The home menu's windows: inbox, friends and room invitations, all empty.
                 case "api/v2/inbox/get_receivables":
                     return Api.map("receivables", list());

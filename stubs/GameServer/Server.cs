@@ -37,6 +37,9 @@ namespace GameServer
         /// <summary>The multi-play lobbies the server holds (Multi.cs).</summary>
         public Multi Multi { get; } = new Multi();
 
+        /// <summary>The account's part in the home's windows (Home.cs).</summary>
+        public Home Home { get; } = new Home();
+
         /// <summary>The unit the account last put in its favourite or rental party 0 (party/modify), by party type; unset, the party's first.</summary>
         public Dictionary<string, string> PartyFirst { get; } = new Dictionary<string, string>();
 

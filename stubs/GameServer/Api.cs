@@ -147,6 +147,8 @@ namespace GameServer
                     if ((result = Pages.Answer(path, param, server_)) != null) break;
                     if ((result = server_.AnswerHoldings(path, param)) != null) break;
                     if ((result = Lab.Answer(path, param, server_, () => property(user))) != null) break;
+                    try { if ((result = server_.Home.Answer(path, param, () => property(user))) != null) break; }
+                    catch (Home.Refused) { status = 400; return null; }
                     if ((result = Story.Answer(path, param, Sections)) != null) break;
                     if ((result = Battle.Answer(path, param, server_.Party, () => property(user))) != null) break;
                     if ((result = server_.Multi.Answer(path, param, user.UserId)) != null) break;
@@ -183,6 +185,7 @@ namespace GameServer
             {
                 d[list] = new List<object>();
             }
+            server_.Home.Property(d);
             d["titles"] = new List<object> { Server.StarterTitleId };
             lock (server_.Items) d["items"] = server_.Items.Select(kv => (object)map("item_id", kv.Key, "amount", kv.Value)).ToList();
             // The account's characters are its party's units (those in no slot last), with their weapons and equipment, and the spare gear.

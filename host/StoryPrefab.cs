@@ -37,6 +37,12 @@ namespace Host
                 if (now != playing) Console.WriteLine("=== scenario " + ((playing = now) ? "playing" : "ended") + " (frame " + Time.frameCount + ")");
                 if ((global::Battle.Instance != null) != battle) Console.WriteLine("=== battle " + ((battle = !battle) ? "begun" : "ended") + " (frame " + Time.frameCount + ")");
             };
+            // The device's store review after a review stage (AppCoreInfo.showReviewDialog): a line when asked; it shows no dialog (false).
+            AndroidDevice.AddClass("net.inc.pyramid.appinfo.AppReview").SetMethod("openReviewDialogIfMeetsConditions", a =>
+            {
+                Console.WriteLine("=== review requested (frame " + Time.frameCount + ")");
+                return false;
+            });
             Prefabs();
         }
 

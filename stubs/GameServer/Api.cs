@@ -211,7 +211,7 @@ namespace GameServer
 
         static Dictionary<string, object> tutorialProgress()
         {
-            return map("main_id", MainStep, "main_step", 0L, "frontier_id", FrontierStep, "frontier_step", 0L, "flags", Lab.Flags());
+            return map("main_id", MainStep, "main_step", 0L, "frontier_id", FrontierStep, "frontier_step", 0L, "flags", Lab.Flags().Concat(Tables.ReviewFlagIds.Cast<object>()).ToList());
         }
 
         static long now()

@@ -105,6 +105,8 @@ namespace GameServer
                 tables_g["catalog"][id]["sellPriceIds"] = ids("gold");
                 tables_g["catalog"][id]["sellPriceAmounts"] = new List<object> { gold };
             }
+            // The materials' catalog row (the briefing's ready check reads every held item's category).
+            add<MsgPackTable.CatalogTableAccessorBase>("catalog", Server.MaterialId);
             tables_g["actress"][Server.SecondActressId] = new Dictionary<string, object>(tables_g["actress"][Lab.StarterActressId]) { ["id"] = Server.SecondActressId };
         }
     }

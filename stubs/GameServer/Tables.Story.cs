@@ -1,6 +1,6 @@
 // The rows of the story the server holds (Story.cs): its part, chapter, two sections and their levels, the scenario's
 // script name and the battle's stage (one area, its script and wave, on one map), with the battle rules its start reads;
-// empty: the stage's wave table, the other stage tables, the review table the end of a scenario reads, the briefing's stage missions and advantages.
+// the review row that asks for the store review after the scenario section; empty: the other stage tables, the briefing's stage missions and advantages.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -10,6 +10,10 @@ namespace GameServer
     {
         /// <summary>The scripts of the story's scenario section, of its battle section before the battle and of the battle's area (the host puts them as plain scripts).</summary>
         public const string StoryScript = "host_story", BeforeBattleScript = "host_before", AreaScript = "bt_host";
+
+        /// <summary>The tutorial flags the store review asks to be finished (SocialServiceUpdater.launchReview), and their ids.</summary>
+        static readonly string[] ReviewFlags = { "os_not_review", "os_set_review" };
+        public static readonly long[] ReviewFlagIds = { 101, 102 };
 
         static void addStory()
         {
@@ -27,10 +31,19 @@ namespace GameServer
             var origin = new List<object> { 0.0, 0.0, 0.0 };
             add<MsgPackTable.MapTableAccessorBase>("map", "map_host", "prefab", "map_host", "icon", "icon_map_host", "stageStartDemoPos", origin, "stageClearDemoPos", origin, "areaClearDemoPos", origin);
             stage("stage_data_story", "st_host", AreaScript, "map_host", "wave_host");
-            foreach (var t in new[] { "review", "stage_mission", "advantage_chara", "stage_data_update", "stage_data_update_ev_sgl", "stage_data_update_ev_mlt", "stage_data_frontier" })
+            foreach (var t in new[] { "stage_mission", "advantage_chara", "stage_data_update", "stage_data_update_ev_sgl", "stage_data_update_ev_mlt", "stage_data_frontier" })
                 tables_g[t] = new Dictionary<string, Dictionary<string, object>>();
             add<MsgPackTable.DefinesTableAccessorBase>("defines", "battleScoreReasonFastBreak", "value", new List<object> { 0.5, 0.0, 2.0, 0.1 });
             add<MsgPackTable.BattledefinesTableAccessorBase>("battleDefines", "radarFirstPoolSize", "value", 1.0);
+        }
+
+        // The story's scenario section asks for the store review at its end (the review table's row; the quest top's review after a
+        // battle is never reached: no page opens it with isViewReward); the two review flags, finished for
+        // every user (the flag table is whole once the laboratory's rows are in).
+        static void addReview()
+        {
+            add<MsgPackTable.ReviewTableAccessorBase>("review", "review_host", "targetIdAndroid", (long)PMath.CRC32.compute(Story.ScenarioSection));
+            for (int i = 0; i < ReviewFlags.Length; i++) tables_g["tutorial_flag"][ReviewFlags[i]] = Api.map("id", ReviewFlags[i], "flagId", ReviewFlagIds[i], "onServer", true);
         }
 
         // A stage of one area (mode 0, no conditions, levels and rounds 0) with its script, map and wave.

@@ -223,6 +223,7 @@ namespace Game.Tests.Battle
             Assert.False(UserStatus.Instance.btlResult.isCleared);
             Config.OptionParameters.deleteAll();
             Singleton<Config.OptionParameters>.clear();
+            Pages.StoryScenarioTests.windows();
         }
 
         // A unit of the account's party as the server holds it (its starter in slot 0 with its two weapons and two pieces of

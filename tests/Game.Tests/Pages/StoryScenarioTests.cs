@@ -133,6 +133,9 @@ namespace Game.Tests.Pages
             Startup.LoginHostTests.withServer(server =>
             {
                 var elem = openSections(server);
+                // The device's store review, which the section (a review table's row) asks for once it is read; it shows nothing.
+                int reviews = 0;
+                AndroidDevice.AddClass("net.inc.pyramid.appinfo.AppReview").SetMethod("openReviewDialogIfMeetsConditions", a => { reviews++; return false; });
 
                 // The reader taps the section: the scenario plays over frames, then its end is reported and the list shows it read.
                 tap(elem);
@@ -146,6 +149,7 @@ namespace Game.Tests.Pages
                 Assert.True(Startup.LoginHostTests.pump(() => Object.FindObjectsOfType<QuestTop.StorySecList.Holder.Elem>()
                     .Any(e => e.Info?.playStatus == QuestTop.StorySecList.Holder.ElemInfo.PlayStatus.Clear)));
                 Assert.NotNull(Object.FindObjectOfType<QuestTop.StorySecList.Main>());
+                Assert.True(Startup.LoginHostTests.pump(() => reviews == 1));
             });
         }
 

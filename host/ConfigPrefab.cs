@@ -32,15 +32,25 @@ namespace Host
             // The party top's editor (HomePrefab gives its module), down to the party element.
             var top = (GameObject)Resources.Load("pages/PartySubPageTop", typeof(GameObject));
             var module = HomePrefab.part<PartyTop.PartyEditModule>(top, "partyEditModulePrefab_");
-            var edit = HomePrefab.part<PartyTop.PartyEdit>(module.gameObject, "partyEditPrefab_");
-            var holder = HomePrefab.part<PartyTop.PartyHolder.ScrollHolder>(edit.gameObject, "partyHolder_");
-            var elem = HomePrefab.part<PartyTop.PartyHolder.Elem>(holder.gameObject, "elementPrefab_");
+            var edit = PartyEdit(module.gameObject, "");
+            HomePrefab.set(module, "partyEditPrefab_", edit);
+            HomePrefab.set(top.GetComponent<PartyTop.SubPages.Top.Main>(), "partyEditModulePrefab_", module);
+            AssetBundle.Provide("PartySubPageTop", top);
+        }
+
+        /// <summary>The party top's party editor down to the party element, under parent; its parts are named after their fields
+        /// under prefix (the same name loads the same part).</summary>
+        public static PartyTop.PartyEdit PartyEdit(GameObject parent, string prefix)
+        {
+            var edit = HomePrefab.part<PartyTop.PartyEdit>(parent, prefix + "partyEditPrefab_");
+            var holder = HomePrefab.part<PartyTop.PartyHolder.ScrollHolder>(edit.gameObject, prefix + "partyHolder_");
+            var elem = HomePrefab.part<PartyTop.PartyHolder.Elem>(holder.gameObject, prefix + "elementPrefab_");
             var suggest = new UI.UIButtonEx[3];
-            for (int i = 0; i < suggest.Length; i++) suggest[i] = HomePrefab.part<UI.UIButtonEx>(elem.gameObject, "suggestBtn" + i);
+            for (int i = 0; i < suggest.Length; i++) suggest[i] = HomePrefab.part<UI.UIButtonEx>(elem.gameObject, prefix + "suggestBtn" + i);
             HomePrefab.set(elem, "suggestBtn_", suggest);
             // A member's attribute text colours: one entry an attribute (blank colours).
-            var member = HomePrefab.part<PartyTop.PartyHolder.ElemMember>(elem.gameObject, "elemPrefab_");
-            var colors = HomePrefab.part<Common.AttrTextColor.Handler>(member.gameObject, "attrTextColor_");
+            var member = HomePrefab.part<PartyTop.PartyHolder.ElemMember>(elem.gameObject, prefix + "elemPrefab_");
+            var colors = HomePrefab.part<Common.AttrTextColor.Handler>(member.gameObject, prefix + "attrTextColor_");
             var param = ScriptableObject.CreateInstance<Common.AttrTextColor.AttrParam>();
             var paramType = typeof(Common.AttrTextColor.AttrParam).GetNestedType("Param", System.Reflection.BindingFlags.NonPublic);
             HomePrefab.set(param, "params_", System.Array.CreateInstance(paramType, 12));
@@ -51,15 +61,13 @@ namespace Host
             {
                 var field = typeof(PartyTop.PartyHolder.ElemMember).GetField(f, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
                 var btn = System.Activator.CreateInstance(field.FieldType);
-                field.FieldType.GetField("button").SetValue(btn, HomePrefab.part<UI.UIButtonEx>(member.gameObject, f));
+                field.FieldType.GetField("button").SetValue(btn, HomePrefab.part<UI.UIButtonEx>(member.gameObject, prefix + f));
                 field.SetValue(member, btn);
             }
             HomePrefab.set(elem, "elemPrefab_", member);
             HomePrefab.set(holder, "elementPrefab_", elem);
             HomePrefab.set(edit, "partyHolder_", holder);
-            HomePrefab.set(module, "partyEditPrefab_", edit);
-            HomePrefab.set(top.GetComponent<PartyTop.SubPages.Top.Main>(), "partyEditModulePrefab_", module);
-            AssetBundle.Provide("PartySubPageTop", top);
+            return edit;
         }
     }
 }

@@ -93,21 +93,45 @@ namespace Game.Tests.Pages
             return server.Sections.Cast<Dictionary<string, object>>().Single(s => (string)s["section_id"] == GameServer.Story.ScenarioSection);
         }
 
+        // From the home page through the story top, its part and chapter, to the battle section's briefing; its start button once shown.
+        global::UI.UIButtonEx openBriefing(GameServer.Server server)
+        {
+            openHome(server);
+            FramePageTests.tapMenu("btn_story");
+            tap(shown<QuestTop.StoryTop.Main, QuestTop.StoryTop.Holder.Elem>(e => e.Info != null));
+            tap(shown<QuestTop.StoryChapList.Main, QuestTop.StoryChapList.Elem>(e => e.Info != null));
+            tap(shown<QuestTop.StorySecList.Main, QuestTop.StorySecList.Holder.Elem>(e => e.Info != null && e.Info.scenarioId == 0));
+            return shown<QuestTop.StoryBriefing.Main, global::UI.UIButtonEx>(b => b.name == "submitButton_");
+        }
+
+        [Fact]
+        public void TheBriefingsPartyButtonOpensThePartyEditorOnTheAccountsParty()
+        {
+            Startup.LoginHostTests.withServer(server =>
+            {
+                server.Party.Add(GameServer.Server.Starter());
+                openBriefing(server);
+                Host.HomePrefab.AppBundles("FullscreenWindowFrame");
+                shown<QuestTop.StoryBriefing.Main, global::UI.UIButtonEx>(b => b.name == "partyEditBtn_").onClick.Invoke();
+                // The window's editor shows normal party 0, its member the account's starter.
+                global::Pages.Frame.PartyTop.PartyHolder.ElemMember member = null;
+                Assert.True(Startup.LoginHostTests.pump(() => (member = Object.FindObjectsOfType<global::Pages.Frame.PartyTop.PartyHolder.ElemMember>()
+                    .FirstOrDefault(m => m.PlayerSetting?.Character != null)) != null));
+                Assert.NotNull(member.GetComponentInParent<global::Common.FullscreenWindow.PartyEditFullWindow>());
+                Assert.Equal(StrId.cnv(GameServer.Server.StarterId), member.PlayerSetting.Character.Id);
+            });
+        }
+
         [Fact]
         public void TheStoryTopLeadsThroughPartAndChapterToABattleSectionsBriefingAndItsBattle()
         {
             Startup.LoginHostTests.withServer(server =>
             {
-                openHome(server);
-                FramePageTests.tapMenu("btn_story");
-                tap(shown<QuestTop.StoryTop.Main, QuestTop.StoryTop.Holder.Elem>(e => e.Info != null));
-                // The part's banner is fetched as its bundle (a bare name would ask the asset host for a file it does not have).
+                var submit = openBriefing(server);
+                // The part's banner was fetched as its bundle (a bare name would ask the asset host for a file it does not have).
                 var banner = "/" + PMath.MD5.compute(Singleton<Story_Quest_PartTableAccessor>.Instance.getBanner(StrId.cnv(GameServer.Story.Part))) + ".unity3d";
-                Assert.True(Startup.LoginHostTests.pump(() => server.Calls.Any(c => c.EndsWith(banner))));
-                tap(shown<QuestTop.StoryChapList.Main, QuestTop.StoryChapList.Elem>(e => e.Info != null));
+                Assert.Contains(server.Calls, c => c.EndsWith(banner));
                 Assert.Contains("api/v2/quest/get_chapters", server.Calls);
-                tap(shown<QuestTop.StorySecList.Main, QuestTop.StorySecList.Holder.Elem>(e => e.Info != null && e.Info.scenarioId == 0));
-                var submit = shown<QuestTop.StoryBriefing.Main, global::UI.UIButtonEx>(b => b.name == "submitButton_");
                 Assert.Contains("api/v2/singlequest/get_stage_info", server.Calls);
 
                 // The start: a fresh account's energy is at its cap, which the ready check asks to go on past; then the pages

@@ -1,5 +1,6 @@
 // Stand-in for the game server's festival endpoints: the server holds one festival, open for a week from the server's
-// start, of the plain kind (no town), with no scenarios, gachas or rewards yet; the festival table's row names its body.
+// start, of the plain kind (no town), with one episode (new until the user reads it) and no gachas or rewards yet; the
+// festival table's row names its body.
 using System;
 using System.Collections.Generic;
 
@@ -9,10 +10,17 @@ namespace GameServer
     {
         public const string Id = "fes_01", Body = "FestaBodyNormal";
 
+        /// <summary>The festival's one episode and its script (the host gives it as a plain script).</summary>
+        public const string Scenario = "fes_01_sc_01", ScenarioScript = "fes_host_01";
+
         internal static void addTables()
         {
             Tables.add<MsgPackTable.FestaTableAccessorBase>("festa", Id, "bodyPrefab", Body);
+            Tables.add<MsgPackTable.Festa_ScenarioTableAccessorBase>("festa_scenario", Scenario, "festaId", (long)PMath.CRC32.compute(Id), "index", 1L, "scenarioScript", ScenarioScript);
         }
+
+        // The users who have read the episode.
+        static readonly HashSet<long> read_g = new HashSet<long>();
 
         static readonly long start_g = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 
@@ -36,6 +44,13 @@ namespace GameServer
                         "user_festa", Api.map("festa_id", Id, "user_id", userId, "point", 0L, "exchanged_point", 0L),
                         "festa_scenarios", new List<object>(), "gacha_list", new List<object>(), "facilities", new List<object>(),
                         "festa_resources", new List<object>(), "is_first", false, "unread_count", 0L);
+                case "api/v2/festa/get_scenarios":
+                    // The episode, open from the start: new until the user reads it.
+                    lock (read_g)
+                        return Api.map("festa_scenarios", new List<object> { Api.map("scenario_id", Scenario, "status", read_g.Contains(userId) ? 2L : 1L, "required_point", 0L, "release_at", 0L) });
+                case "api/v2/festa/read_scenario":
+                    lock (read_g) read_g.Add(userId);
+                    return Api.map("new_unread_scenario_id", "", "status", 0L, "unread_count", 0L);
                 default:
                     return null;
             }

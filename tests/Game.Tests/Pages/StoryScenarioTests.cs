@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.Common.Wiring;
 using FramePageController = global::Pages.FramePageController;
 using QuestTop = global::Pages.Frame.QuestTop.SubPages;
 
@@ -148,6 +149,30 @@ namespace Game.Tests.Pages
                 Assert.True(Startup.LoginHostTests.pump(() => server.Calls.Contains("api/v2/singlequest/start_stage")));
                 Assert.NotNull(global::Battle.Instance);
                 Assert.Null(Object.FindObjectOfType<global::Pages.PageRoot>());
+            });
+        }
+
+        [Fact]
+        public void TheFestivalsEpisodePlaysFromItsListAndIsReportedRead()
+        {
+            Startup.LoginHostTests.withServer(server =>
+            {
+                openHome(server);
+                // The festival's button on the quest pages (FestaTests) opens its top; the body's episode button, its episode list.
+                var button = Object.Instantiate((GameObject)Resources.Load("pages/FestaBtn", typeof(GameObject))).GetComponent<global::Pages.Frame.QuestTop.FestaBtn.Handle>();
+                button.setup(null, 0);
+                get<global::UI.UIButtonEx>(button, "btn_").onClick.Invoke();
+                get<global::UI.UIButtonEx>(shown<QuestTop.FestaTop.Main, QuestTop.FestaTop.Bodies.Base>(b => true), "scenaBtn_").onClick.Invoke();
+                var elem = shown<QuestTop.FestaScenaList.Main, QuestTop.FestaScenaList.Holder.Elem>(e => e.Info?.scena.IsNew == true);
+                Assert.Contains("api/v2/festa/get_scenarios", server.Calls);
+
+                // The new episode is reported read and plays its script to its end; the list shows it read.
+                tap(elem);
+                var player = ServiceLocator<global::Scenario.ScenarioPlayer>.Instance;
+                Assert.True(Startup.LoginHostTests.pump(() => player.IsPlaying));
+                Assert.Contains("api/v2/festa/read_scenario", server.Calls);
+                Assert.True(Startup.LoginHostTests.pump(() => !player.IsPlaying));
+                Assert.False(elem.Info.scena.IsNew);
             });
         }
 

@@ -1,0 +1,30 @@
+using System.IO;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests.Tools
+{
+    // A sandbox scene as the host starts it (a root object carrying the sandbox class, beside the game's initializer):
+    // what its OnGUI draws shows in the host's screen print.
+    [Collection("EngineLoop")]
+    public class SandboxSceneTests : System.IDisposable
+    {
+        public void Dispose() { EngineLoop.Reset(); }
+
+        [Fact]
+        public void TheCrackCheckScenesLabelsShowInTheScreenPrint()
+        {
+            EngineLoop.Reset();
+            Host.Tools.Register(Host.Program.Scenes, "Sandbox.CrackCheckTest");
+            SceneManager.LoadScene("Sandbox.CrackCheckTest");
+            EngineLoop.Frame();
+            EngineLoop.Frame();
+            var screen = new StringWriter();
+            ScreenView.Print(screen);
+            Assert.Contains("[GUI.Label] CrackCheckTest: \"genuine: ×\"", screen.ToString());     // Application.genuine is false here
+            Assert.Contains("[GUI.Label] CrackCheckTest: \"UID: ", screen.ToString());
+        }
+    }
+}

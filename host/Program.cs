@@ -1,7 +1,8 @@
 // The host example: does Unity's part and no more. It builds each scene's root objects under the scene's name, loads
 // "login", runs the frame loop, starts the game server stand-in on loopback and points GAME_SERVER_URL at it, prints the
-// log, a line when a scene loads or a page or sub-page opens, and the screen (UnityEngine.UI.ScreenView) every few frames, and taps the buttons named on the command line or
-// standard input (their screen paths, or key:Escape for the device's back key), each once its object has been on the screen at two prints in a row.
+// log, a line for each web API call the stand-in answers, a line when a scene loads or a page or sub-page opens, and the screen (UnityEngine.UI.ScreenView) every few frames, and taps the buttons named on the command line or
+// standard input (their screen paths, key:Escape for the device's back key, or text:PATH=VALUE to type VALUE into the input
+// field at PATH), each once its object has been on the screen at two prints in a row.
 //   dotnet run --project host -- [--frames N] [--every N] [--scene NAME] [--dev] [button path]...
 using System;
 using System.Collections.Generic;
@@ -49,9 +50,11 @@ namespace Host
             string fresh = null;
             if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("UNITY_DATA_DIR")))
                 Environment.SetEnvironmentVariable("UNITY_DATA_DIR", fresh = System.IO.Directory.CreateTempSubdirectory("host-").FullName);
-            using (var server = new GameServer.Server(FreePort()))
+            using (var server = StartServer())
             using (OtherPlayer.Start(server))
             {
+                var answered = new System.Collections.Concurrent.ConcurrentQueue<string>();
+                server.Answered += (path, status) => answered.Enqueue("--- api " + path + " " + status);
                 Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.BaseUrl);
                 Console.WriteLine("game server stand-in on " + server.BaseUrl);
                 StoryPrefab.Provide();
@@ -59,10 +62,12 @@ namespace Host
                 GameServer.Tables.WriteBuiltIn();
                 // Beside the page bundle, the app holds the window bundles it loads at once by name (SceneResources.load): blank.
                 HomePrefab.AppBundles("SimpleWindow", "BackBlackCurtain", "FullscreenWindowFrame", "CfgMenuWindow");
+                WindowPrefab.Provide();
                 HomePrefab.Provide();
                 LabPrefab.Provide();
                 RoomPrefab.Provide();
                 ConfigPrefab.Provide();
+                HomeTopPrefab.Provide();
                 // The Unity stand-in's Debug writes the log to the console; exceptions get their stack here.
                 Application.logMessageReceived += (text, trace, type) => { if (type == LogType.Exception) Console.Error.WriteLine(trace); };
 
@@ -77,6 +82,8 @@ namespace Host
                 {
                     EngineLoop.Frame();
                     Thread.Sleep(1);    // replies from the server stand-in come in on other threads
+                    string line;
+                    while (answered.TryDequeue(out line)) Console.WriteLine(line);
                     var active = SceneManager.GetActiveScene().name;
                     if (active != scene_) Console.WriteLine("=== scene " + (scene_ = active) + " (frame " + frame + ")");
                     // The pages and the sub-pages inside them (a section's first sub-page shows what it opened on).
@@ -100,6 +107,8 @@ namespace Host
                                 Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), click.Substring(4)));
                                 Console.WriteLine("--- " + click);
                             }
+                            else if (click.StartsWith("text:"))
+                                Console.WriteLine("--- text " + click.Substring(5) + ": " + (ScreenView.Type(TextPath(click), click.Substring(click.IndexOf('=') + 1)) ? "typed" : "not taken"));
                             else Console.WriteLine("--- tap " + click + ": " + (ScreenView.Click(click) ? "ok" : ScreenView.Touch(click) ? "touched" : "not taken"));
                             lock (clicks) click = clicks.Count > 0 ? clicks.Peek() : null;
                             seen = Seen(click);
@@ -139,7 +148,10 @@ namespace Host
         }
 
         // A tap's object is on the screen (a key is always there to press).
-        static bool Seen(string click) { return click != null && (click.StartsWith("key:") || ScreenView.Find(click) != null); }
+        static bool Seen(string click) { return click != null && (click.StartsWith("key:") || ScreenView.Find(click.StartsWith("text:") ? TextPath(click) : click) != null); }
+
+        // "text:PATH=VALUE": the input field's path.
+        static string TextPath(string step) { return step.Substring(5, step.IndexOf('=') - 5); }
 
         static int Depth(Component c) { int d = 0; for (var t = c.transform; t != null; t = t.parent) d++; return d; }
 
@@ -153,6 +165,12 @@ namespace Host
                 .SetMethod("getPackageName", a => "host.example");
             var activity = AndroidDevice.NewObject("android.app.Activity").SetMethod("getApplicationContext", a => context);
             AndroidDevice.AddClass("com.unity3d.player.UnityPlayer").SetField("currentActivity", activity);
+        }
+
+        // The server stand-in on the port its listener could bind: one taken since it was found free is tried again.
+        static GameServer.Server StartServer()
+        {
+            for (;;) try { return new GameServer.Server(FreePort()); } catch (HttpListenerException) { }
         }
 
         static int FreePort()

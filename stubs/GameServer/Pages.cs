@@ -1,5 +1,5 @@
 // Stand-in for the game server's page endpoints: what the home page and each section page ask for when they open,
-// answered as for a fresh account (no banners, badges, unread scenarios, gachas on offer, analyze orders, inbox,
+// answered as for a fresh account (no banners, badges, unread scenarios, gachas on offer, inbox,
 // friends or invitations); the account's parties and their edits; the home top names the festival the server holds (Festa.cs).
 using System;
 using System.Collections.Generic;
@@ -29,8 +29,6 @@ namespace GameServer
                     // No gacha is on offer; the user's gacha rank is the first, with no gems spent.
                     return Api.map("headers", list(), "exchange_headers", list(),
                         "gacha_rank", Api.map("rank", 1L, "gem", 0L, "current_rank_gem", 0L, "next_rank_gem", 0L));
-                case "api/v2/analyze/get_orders":
-                    return Api.map("orders", list());
                 // The home menu's windows: inbox, friends and room invitations, all empty.
                 case "api/v2/inbox/get_receivables":
                     return Api.map("receivables", list());
@@ -61,7 +59,10 @@ namespace GameServer
                     return;
                 }
                 foreach (var m in server.Party)
-                    foreach (var id in ids.Where(id => id.Value == (string)((Dictionary<string, object>)m["unit"])["unit_id"])) m["slot"] = (long)id.Key;
+                {
+                    var slot = ids.Where(id => id.Value == (string)((Dictionary<string, object>)m["unit"])["unit_id"]).Select(id => (long?)id.Key).FirstOrDefault();
+                    m["slot"] = slot ?? -1L;
+                }
             }
         }
 
@@ -72,7 +73,7 @@ namespace GameServer
         public static Dictionary<string, object> Parties(List<Dictionary<string, object>> party, Dictionary<string, string> firsts)
         {
             var slots = new List<object>();
-            foreach (var m in party)
+            foreach (var m in party.Where(m => (long)m["slot"] >= 0))
             {
                 while (slots.Count <= (long)m["slot"]) slots.Add(Api.map("unit_id", "none"));
                 slots[(int)(long)m["slot"]] = Api.map("unit_id", ((Dictionary<string, object>)m["unit"])["unit_id"]);

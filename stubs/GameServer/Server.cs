@@ -11,7 +11,7 @@ using System.Threading;
 
 namespace GameServer
 {
-    public sealed class Server : IDisposable
+    public sealed partial class Server : IDisposable
     {
         // The client's default key and IV (WebApi/Client.cs), used before a user has its own key.
         public const string DefaultKey = "NETWORK_HASH_PLACEHOLDER_0000000";
@@ -30,12 +30,16 @@ namespace GameServer
         /// <summary>What api/v2/relay/login hands over: the relay stand-in's port on this machine and its cipher; unset, that path answers 404.</summary>
         public RelayAgent Relay { get; set; }
 
-        /// <summary>The account's party as the quest starts hand it over (slot, unit, weapons, equipments): its units are the account's
+        /// <summary>The account's party as the quest starts hand it over (slot, -1 for a character in no slot; unit, weapons, equipments): its units are the account's
         /// characters; account create gives the starter (the tutorial's first battle takes party 0 before any gacha), tests give units.</summary>
         public List<Dictionary<string, object>> Party { get; } = new List<Dictionary<string, object>>();
 
         /// <summary>The multi-play lobbies the server holds (Multi.cs).</summary>
         public Multi Multi { get; } = new Multi();
+
+        /// <summary>The account's part in the home's windows (Home.cs).</summary>
+        public Home Home => home_ ?? (home_ = new Home(Items, Resource));
+        Home home_;
 
         /// <summary>The unit the account last put in its favourite or rental party 0 (party/modify), by party type; unset, the party's first.</summary>
         public Dictionary<string, string> PartyFirst { get; } = new Dictionary<string, string>();
@@ -60,6 +64,9 @@ namespace GameServer
             public int Port;
             public string SessionId, Key, Nonce, MacKey;
         }
+
+        /// <summary>Raised on a pool thread for each web API call answered: its path and status.</summary>
+        public event Action<string, int> Answered;
 
         /// <summary>Paths in the order they were called (tests read it).</summary>
         public List<string> Calls { get { return api_.Calls; } }
@@ -120,6 +127,7 @@ namespace GameServer
 
                 int status;
                 var answer = api_.Answer(path, param, token, out status);
+                Answered?.Invoke(path, status);
                 if (answer == null)
                 {
                     reply(res, status, "text/plain", Encoding.UTF8.GetBytes(path + ": " + status), null);

@@ -14,7 +14,7 @@ namespace UnityEngine
         static int s_KeyFrame = -10;
         static KeyCode s_Key;
 
-        // The host presses a key (the device's back key is Escape): down in the next frame.
+        // The host presses a key (the device's back key is Escape): down in the next frame, up in the one after.
         public static void PressKey(KeyCode key) { s_KeyFrame = Time.frameCount + 1; s_Key = key; }
 
         static bool Pressed { get { return Time.frameCount == s_ClickFrame; } }
@@ -27,9 +27,9 @@ namespace UnityEngine
         public static bool GetMouseButton(int button) { return button == 0 && Pressed; }
         public static bool GetMouseButtonDown(int button) { return button == 0 && Pressed; }
         public static bool GetMouseButtonUp(int button) { return button == 0 && Released; }
-        public static bool GetKey(KeyCode key) { return false; }
+        public static bool GetKey(KeyCode key) { return key == s_Key && Time.frameCount == s_KeyFrame; }
         public static bool GetKeyDown(KeyCode key) { return key == s_Key && Time.frameCount == s_KeyFrame; }
-        public static bool GetKeyUp(KeyCode key) { return false; }
+        public static bool GetKeyUp(KeyCode key) { return key == s_Key && Time.frameCount == s_KeyFrame + 1; }
         public static float GetAxis(string axisName) { return 0f; }
         public static string[] GetJoystickNames() { return new string[0]; }
         public static void ResetInputAxes() { s_ClickFrame = -10; }

@@ -2,7 +2,7 @@
 // controller plays each fade-in and fade-out state for its length and then its complete state (FadingObject waits for
 // it); the body of each window that the code opens by its bundle's name and asks for the abstract body type
 // (SimpleWindow.create(parent, name, ...)), as the bundle's prefab holds it: the class its caller casts the body to, laid
-// out on the canvas; the full-screen windows' bundles that the app holds. The window tests provide it the same way.
+// out on the canvas; the config menu's full-screen windows, laid out on the canvas, among the app's bundles. The window tests provide it the same way.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -97,8 +97,11 @@ namespace Host
                 body.GetComponent(b.Value);
                 AssetBundle.Provide(b.Key, body);
             }
-            // The config menu's full-screen windows (items, inbox, follows, missions) load their bundles from the app's files.
-            HomePrefab.AppBundles("ItemWindow", "InboxWindow", "FollowFullWindow", "MissionWindow");
+            // The config menu and its full-screen windows (items, inbox, follows, missions) load their bundles from the app's
+            // files; their bodies are laid out on the canvas.
+            var menus = new[] { "CfgMenuWindow", "ItemWindow", "InboxWindow", "FollowFullWindow", "MissionWindow" };
+            HomePrefab.AppBundles(menus);
+            foreach (var name in menus) AssetBundle.Provide(name, ((RectTransform)Resources.Load("pages/" + name, typeof(RectTransform))).gameObject);
         }
     }
 }

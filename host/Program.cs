@@ -24,7 +24,7 @@ namespace Host
             { "login", new[] { new[] { "GameInitializer" }, new[] { "Login", "Login" } } },
             { "title", new[] { new[] { "Foreground" }, new[] { "Title", "Title.Title" } } },
             { "install", new[] { new[] { "Install", "Install" } } },
-            { "game", new[] { new[] { "GameInitializer" }, new[] { "Foreground" }, new[] { "Game" }, new[] { "AegisHeader", "Common.AegisHeader.Root" }, new[] { "TutorialMask", "Common.TutorialMask.Root" }, new[] { "WebSocketServer" }, new[] { "Synchronizer2" } } },
+            { "game", new[] { new[] { "GameInitializer" }, new[] { "Foreground" }, new[] { "Game" }, new[] { "AegisHeader", "Common.AegisHeader.Root" }, new[] { "Toast", "Common.Toast.Root" }, new[] { "TutorialMask", "Common.TutorialMask.Root" }, new[] { "WebSocketServer" }, new[] { "Synchronizer2" } } },
         };
 
         public static int Main(string[] args)
@@ -160,7 +160,8 @@ namespace Host
 
         static int Depth(Component c) { int d = 0; for (var t = c.transform; t != null; t = t.parent) d++; return d; }
 
-        // The Android device's answers that start-up asks for: the app's package and its version (AppCoreInfo.getAppVersion).
+        // The Android device's answers that start-up asks for: the app's package and its version (AppCoreInfo.getAppVersion);
+        // and the clipboard.
         static void SetUpDevice()
         {
             var packageInfo = AndroidDevice.NewObject("android.content.pm.PackageInfo").SetField("versionName", "1.0.0");
@@ -170,6 +171,8 @@ namespace Host
                 .SetMethod("getPackageName", a => "host.example");
             var activity = AndroidDevice.NewObject("android.app.Activity").SetMethod("getApplicationContext", a => context);
             AndroidDevice.AddClass("com.unity3d.player.UnityPlayer").SetField("currentActivity", activity);
+            // The app's clipboard helper (Native.CopyToClipboard): the copied text is printed.
+            AndroidDevice.AddClass("tw.telbetix.aga.AppHelper").SetMethod("copyToClipboard", a => { Console.WriteLine("--- clipboard " + a[0]); return null; });
         }
 
         // The server stand-in on the port its listener could bind: one taken since it was found free is tried again.

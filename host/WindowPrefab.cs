@@ -1,8 +1,10 @@
 // The host's prefab data for the game's windows beyond a blank placeholder: the window frame's fade, whose animator
 // controller plays each fade-in and fade-out state for its length and then its complete state (FadingObject waits for
-// it); the body of each window that the code opens by its bundle's name and asks for the abstract body type
-// (SimpleWindow.create(parent, name, ...)), as the bundle's prefab holds it: the class its caller casts the body to, laid
-// out on the canvas; the config menu's full-screen windows, laid out on the canvas, among the app's bundles. The window tests provide it the same way.
+// it); the game scene's toasts, which end hidden; the body of each window that the code opens by its bundle's name and
+// asks for the abstract body type (SimpleWindow.create(parent, name, ...)), as the bundle's prefab holds it: the class its
+// caller casts the body to, laid out on the canvas; the title's dialog and maintenance window laid out on the canvas,
+// their texts with a font; the config menu's full-screen windows, laid out on the canvas, among the app's bundles. The
+// window tests provide it the same way.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -78,8 +80,8 @@ namespace Host
             { "ScenarioCharaListWin", typeof(Scenario.SelectWindow.CharaListWin.Body) },
         };
 
-        // Guessed fade lengths (the title's own fading window's defaults, ResourcesFadingObject).
-        const float FadeInLength = 0.35f, FadeOutLength = 0.1f;
+        // Guessed lengths: the fades (the title's own fading window's defaults, ResourcesFadingObject), a toast's showing.
+        const float FadeInLength = 0.35f, FadeOutLength = 0.1f, ToastLength = 2f;
 
         public static void Provide()
         {
@@ -97,11 +99,40 @@ namespace Host
                 body.GetComponent(b.Value);
                 AssetBundle.Provide(b.Key, body);
             }
+            // The game scene's toasts: the root lays them out on its rect; each toast's animation begins and ends hidden.
+            var toasts = (GameObject)Resources.Load("scenes/Toast", typeof(GameObject));
+            toasts.AddComponent<RectTransform>();
+            foreach (var field in new[] { "nmlPrefab_", "impPrefab_", "ggsPrefab_" })
+            {
+                var toast = ((RectTransform)Resources.Load("pages/" + field, typeof(RectTransform))).gameObject.GetComponent<Common.Toast.Body>();
+                var anim = HomePrefab.part<Animator>(toast.gameObject, "mainAnim_");
+                anim.runtimeAnimatorController = new RuntimeAnimatorController { name = "Toast" };
+                anim.runtimeAnimatorController.AddState("Begin", ToastLength, "Hidden");
+                HomePrefab.set(toast, "mainAnim_", anim);
+                HomePrefab.set(toasts.GetComponent<Common.Toast.Root>(), field, toast);
+            }
+            // The title's dialog and maintenance window, which it loads from Resources.
+            resource<Title.ResourcesSimpleDialog>("Common/ResourcesSimpleDialog", "title_", "desc_");
+            resource<Title.MaintenanceWindow>("jp/title/MaintenanceWindow", "addMsgLbl_");
             // The config menu and its full-screen windows (items, inbox, follows, missions) load their bundles from the app's
             // files; their bodies are laid out on the canvas.
             var menus = new[] { "CfgMenuWindow", "ItemWindow", "InboxWindow", "FollowFullWindow", "MissionWindow" };
             HomePrefab.AppBundles(menus);
             foreach (var name in menus) AssetBundle.Provide(name, ((RectTransform)Resources.Load("pages/" + name, typeof(RectTransform))).gameObject);
+        }
+
+        // A body that the title loads from Resources, laid out on the canvas, with the texts that measure themselves in their font.
+        static void resource<T>(string path, params string[] texts) where T : Component
+        {
+            var prefab = (GameObject)Resources.Load(path, typeof(GameObject));
+            prefab.AddComponent<RectTransform>();
+            var body = prefab.GetComponent<T>();
+            foreach (var field in texts)
+            {
+                var text = HomePrefab.part<UI.UITextEx>(prefab, path + "/" + field);
+                text.font = new Font();
+                HomePrefab.set(body, field, text);
+            }
         }
     }
 }

@@ -1,5 +1,6 @@
 // Stand-in for Unity's UnityEngine.Animator (running its states): the state played runs over the frames for the length
-// its controller gives it, then the controller's exit transition plays the next state, as Unity's state machine does.
+// its controller gives it (at the animator's speed), then the controller's exit transition plays the next state, as
+// Unity's state machine does.
 namespace UnityEngine
 {
     public partial class Animator
@@ -12,8 +13,8 @@ namespace UnityEngine
             System.Collections.Generic.KeyValuePair<float, int> s;
             while (ctrl != null && ctrl.m_States.TryGetValue(m_State, out s))
             {
-                if (s.Value == 0 || Time.time - m_StateStart < s.Key) return s.Key;
-                m_StateStart += s.Key;
+                if (s.Value == 0 || speed <= 0f || (Time.time - m_StateStart) * speed < s.Key) return s.Key;
+                m_StateStart += s.Key / speed;
                 m_State = s.Value;
             }
             return 0f;

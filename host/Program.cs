@@ -48,13 +48,14 @@ namespace Host
             string fresh = null;
             if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("UNITY_DATA_DIR")))
                 Environment.SetEnvironmentVariable("UNITY_DATA_DIR", fresh = System.IO.Directory.CreateTempSubdirectory("host-").FullName);
-            using (var server = new GameServer.Server(FreePort()))
+            using (var server = StartPrefab.Server(fresh == null, FreePort()))
             using (OtherPlayer.Start(server))
             {
                 Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.BaseUrl);
                 Console.WriteLine("game server stand-in on " + server.BaseUrl);
                 StoryPrefab.Provide();
                 SetUpDevice();
+                StartPrefab.Device();
                 GameServer.Tables.WriteBuiltIn();
                 // Beside the page bundle, the app holds the window bundles it loads at once by name (SceneResources.load): blank.
                 HomePrefab.AppBundles("SimpleWindow", "BackBlackCurtain", "FullscreenWindowFrame", "CfgMenuWindow");
@@ -82,6 +83,7 @@ namespace Host
                 for (int frame = 1; frame <= frames; frame++)
                 {
                     EngineLoop.Frame();
+                    if (StartPrefab.Quit) break;
                     Thread.Sleep(1);    // replies from the server stand-in come in on other threads
                     var active = SceneManager.GetActiveScene().name;
                     if (active != scene_) Console.WriteLine("=== scene " + (scene_ = active) + " (frame " + frame + ")");

@@ -44,9 +44,10 @@ public class Install : MonoBehaviour
 		var oldList = Json.Deserialize(Configs.FileListJSON ?? string.Empty) as Dictionary<string, object>
 			?? new Dictionary<string, object>();
 		var files = new Dictionary<string, object>();
+		// A name of the old list whose file is gone (where DownLoader.getOutputPath puts it; a cache clear deletes the files, not the list) is installed again.
 		foreach (var i in newList)
 		{
-			if (!oldList.ContainsKey(i.Key))
+			if (!oldList.ContainsKey(i.Key) || !System.IO.File.Exists(Configs.PersistentDataPath + "/" + System.IO.Path.GetFileName(i.Key)))
 			{
 				files.Add(i.Key, i.Value);
 			}

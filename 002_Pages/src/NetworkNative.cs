@@ -54,13 +54,14 @@ public static class NetworkNative
 	public static bool GoGooglePlayGamesIsSignedIn() { return callStatic<bool>("isSignedIn", false); }
 
 	/// <summary>
-	/// サインインを始める。結果はコールバックに渡す（端末が無いときは失敗）
+	/// サインインする。結果（サインインしたか）はコールバックに渡す（端末が無いときは失敗）
 	/// </summary>
 	public static void GoGooglePlayGamesSignIn(Action<bool> callback)
 	{
-		if (!callStatic("signIn") && null != callback)
+		var started = callStatic("signIn");
+		if (null != callback)
 		{
-			callback(false);
+			callback(started && GoGooglePlayGamesIsSignedIn());
 		}
 	}
 

@@ -7,7 +7,7 @@ using System.Linq;
 
 namespace GameServer
 {
-    sealed class Api
+    sealed partial class Api
     {
         sealed class User
         {
@@ -16,6 +16,9 @@ namespace GameServer
             public long UserId;
             public long LoginId;
             public string SessionId;
+            // The account's transfer number and password (account/migrate), printed when the account is made.
+            public long MigrationNumber;
+            public string Password;
         }
 
         // The tutorial steps every user is at: the last of each chain (Tables.cs holds them), so start-up opens the home page.
@@ -80,10 +83,13 @@ namespace GameServer
                         "ssl_pinning", false) });
                     break;
                 case "api/v2/server/status":
-                    result = map("asset_version", assetVersion(), "limit_count", 100000L, "online_count", 0L, "statuses", new List<object>(), "versionup_status", 0L);
+                    result = map("asset_version", assetVersion(), "limit_count", server_.LimitCount, "online_count", server_.online(), "statuses", server_.statuses(), "versionup_status", server_.VersionupStatus);
                     break;
                 case "api/v2/server/maintenance_status":
-                    result = map("asset_version", assetVersion(), "statuses", new List<object>(), "versionup_status", 0L);
+                    result = map("asset_version", assetVersion(), "statuses", server_.statuses(), "versionup_status", server_.VersionupStatus);
+                    break;
+                case "api/v2/account/migrate":
+                    result = migrate(param);
                     break;
                 case "api/v2/server/ping":
                     result = map("status", "pong");
@@ -91,9 +97,11 @@ namespace GameServer
                 case "api/v2/account/create":
                     lock (users_)
                     {
-                        user = new User { Token = newHex(16), Uh = newHex(16), UserId = nextUserId_++, LoginId = 1, SessionId = newHex(16) };
+                        user = new User { Token = newHex(16), Uh = newHex(16), UserId = nextUserId_++, LoginId = 1, SessionId = newHex(16),
+                            MigrationNumber = System.Security.Cryptography.RandomNumberGenerator.GetInt32(100000000, 1000000000), Password = newHex(4) };
                         users_[user.Token] = user;
                     }
+                    Console.WriteLine("game server stand-in: account " + user.UserId + ", transfer number " + user.MigrationNumber + ", password " + user.Password);
                     lock (server_.Party) server_.Party.Add(Server.Starter());
                     result = map("token", user.Token, "uh", user.Uh, "user_id", user.UserId, "login_id", user.LoginId,
                         "session_id", user.SessionId, "asset_version", assetVersion(), "tutorial_progress", tutorialProgress());

@@ -98,7 +98,7 @@ namespace GameServer
             return new Dictionary<string, object>();
         }
 
-        static object fromJson(JsonElement e)
+        internal static object fromJson(JsonElement e)
         {
             switch (e.ValueKind)
             {

@@ -11,7 +11,7 @@ using System.Threading;
 
 namespace GameServer
 {
-    public sealed class Server : IDisposable
+    public sealed partial class Server : IDisposable
     {
         // The client's default key and IV (WebApi/Client.cs), used before a user has its own key.
         public const string DefaultKey = "NETWORK_HASH_PLACEHOLDER_0000000";
@@ -159,6 +159,7 @@ namespace GameServer
 
         public void Dispose()
         {
+            save();
             try { listener_.Stop(); listener_.Close(); } catch (Exception) { }
         }
     }

@@ -156,7 +156,7 @@ namespace Config
 
 		public override SocialService.SocialServiceUtility SocialServiceUtility
 		{
-			get { return Singleton<SocialService.SocialServiceUtilityAndroid>.Instance; }
+			get { return Singleton<Common.SocialServiceUtilityAndroidBrarovik>.Instance; }
 		}
 
 		/// <summary>

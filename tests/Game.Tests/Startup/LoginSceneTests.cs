@@ -34,7 +34,7 @@ namespace Game.Tests.Startup
 
         // Each scene's objects as the host builds them: blank prefabs carrying the game's classes, copied with their
         // references wired.
-        static void scene(string name, params System.Type[][] roots)
+        internal static void scene(string name, params System.Type[][] roots)
         {
             var prefabs = new System.Collections.Generic.List<GameObject>();
             foreach (var root in roots)
@@ -46,7 +46,7 @@ namespace Game.Tests.Startup
             SceneManager.RegisterScene(name, () => prefabs.ForEach(p => Object.Instantiate(p).name = p.name));
         }
 
-        static bool tap(string path)
+        internal static bool tap(string path)
         {
             return LoginHostTests.pump(() => UnityEngine.UI.ScreenView.Find(path) != null)
                 && (UnityEngine.UI.ScreenView.Click(path) || UnityEngine.UI.ScreenView.Touch(path));

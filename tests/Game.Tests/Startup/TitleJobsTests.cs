@@ -1,0 +1,172 @@
+using System.Linq;
+using UniRx;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests.Startup
+{
+    // Start-up's and the title's jobs against the server stand-in in each state it can be set to (the host's settings):
+    // maintenance, the online limit, the version-up, a second start, the account transfer, the platform restore, the
+    // cache clear and the back key.
+    [Collection("EngineLoop")]
+    public class TitleJobsTests
+    {
+        const string LoginWin = "Login/dialogRoot_/ResourcesSimpleWindow(Clone)/contentRoot_/";
+        const string TitleWin = "Title/ui_/dialogRoot_/ResourcesSimpleWindow(Clone)/contentRoot_/";
+        const string Dialog = TitleWin + "ResourcesSimpleDialog(Clone)/btnBasePositive_";
+
+        static bool titleBuilt_;
+
+        // The login scene, and the title's scene either as the host builds it or as a mark that it was loaded.
+        static void login(bool withTitle = false)
+        {
+            Singleton<Boot.LoginHostSelector>.clear();
+            // The window prefab an earlier test loaded went with its objects.
+            Title.ResourcesSimpleWindow.clear();
+            titleBuilt_ = false;
+            LoginSceneTests.scene("login", new[] { typeof(GameInitializer) }, new[] { typeof(Login) });
+            if (withTitle) LoginSceneTests.scene("title", new[] { typeof(Foreground) }, new[] { typeof(Title.Title) });
+            else SceneManager.RegisterScene("title", () => titleBuilt_ = true);
+            SceneManager.LoadScene("login");
+        }
+
+        // A window's button is clicked a second after it shows, once the window has opened and set it up (as the host taps).
+        static bool tap(string path)
+        {
+            Assert.True(LoginHostTests.pump(() => ScreenView.Find(path) != null));
+            EngineLoop.RunUntil(() => false, 30);
+            return ScreenView.Click(path);
+        }
+
+        [Fact]
+        public void MaintenanceOpensItsWindowAgainAfterItCloses()
+        {
+            LoginHostTests.withServer(server =>
+            {
+                server.Maintenance = true;
+                login();
+                Assert.True(tap(LoginWin + "MaintenanceWindow(Clone)/closeBtn_"));
+                Assert.True(LoginHostTests.pump(() => ScreenView.Find(LoginWin + "MaintenanceWindow(Clone)") == null));
+                Assert.True(LoginHostTests.pump(() => ScreenView.Find(LoginWin + "MaintenanceWindow(Clone)/closeBtn_") != null));
+                Assert.False(titleBuilt_);
+            });
+        }
+
+        [Fact]
+        public void TheLimitScreenShowsTheCountAndLetsTheUserInOnceItDrops()
+        {
+            LoginHostTests.withServer(server =>
+            {
+                server.LimitCount = 1;
+                server.Online = 1;
+                login();
+                Assert.True(LoginHostTests.pump(() => ScreenView.Find("Login/limitUi_/statusLabel_")?.GetComponent<Text>().text == "1.0.0  1/1"));
+                // A tap asks again once the status kept for 30 seconds is old: one has left by then.
+                for (int i = 0; i < 20 && !titleBuilt_; i++) EngineLoop.RunUntil(() => titleBuilt_, LoginSceneTests.tap("Login/limitUi_/nextArea_") ? 100 : 0);
+                Assert.True(titleBuilt_);
+            });
+        }
+
+        [Theory]
+        [InlineData(2, "nextBtn_", true)]
+        [InlineData(3, "storeBtn_", false)]
+        public void ARecommendedVersionUpGoesOnToTheTitleAForcedOneDoesNot(long status, string button, bool goesOn)
+        {
+            LoginHostTests.withServer(server =>
+            {
+                PlayerPrefs.DeleteKey("LastVersionupCheck");
+                server.VersionupStatus = status;
+                login();
+                Assert.True(tap(LoginWin + "VersionupWindow(Clone)/" + button));
+                Assert.Equal(goesOn, LoginHostTests.pump(() => titleBuilt_));
+            });
+        }
+
+        // The title tapped until the scene changes (taps count once the title has set up), and the home page.
+        static bool home(string terms = null)
+        {
+            for (int i = 0; i < 10 && SceneManager.GetActiveScene().name != "install"; i++)
+                if (LoginSceneTests.tap("Title/ui_/nextArea_") && terms != null && EngineLoop.RunUntil(() => ScreenView.Find(terms + "agreeBtn_") != null, 30))
+                    Assert.True(LoginSceneTests.tap(terms + "toggle_") && LoginSceneTests.tap(terms + "torvatraToggle_") && LoginSceneTests.tap(terms + "agreeBtn_"));
+                else EngineLoop.RunUntil(() => false, 30);
+            return LoginHostTests.pump(() => Object.FindObjectOfType<global::Pages.Frame.HomeTopPage>() != null);
+        }
+
+        [Fact]
+        public void ASecondStartLogsTheKeptAccountInAndGoesHomeWithoutTheTerms()
+        {
+            var file = System.IO.Path.Combine(AppInfo.DiskPath, "server-kept.json");
+            System.IO.File.Delete(file);
+            LoginHostTests.withServer(server =>
+            {
+                server.Keep(file);
+                LoginSceneTests.scene("install", new[] { typeof(Install) });
+                LoginSceneTests.scene("game", new[] { typeof(GameInitializer) }, new[] { typeof(Foreground) }, new[] { typeof(Foreground).Assembly.GetType("Game") }, new[] { typeof(global::Common.AegisHeader.Root) });
+                login(true);
+                Assert.True(home(TitleWin + "TermsWindow(Clone)/"));
+                var user = Configs.UserId;
+                server.Dispose();
+
+                // The next run's stand-in, on the port kept, knows the account.
+                using (var again = new GameServer.Server(GameServer.Server.KeptPort(file, 0)))
+                {
+                    again.Keep(file);
+                    login(true);
+                    // The device went past the title before: the title shows the inquiry button instead of the account menu.
+                    Assert.True(LoginHostTests.pump(() => ScreenView.Find("Title/ui_/inquiryBtn_") != null));
+                    Assert.True(home());
+                    Assert.Equal(user, Configs.UserId);
+                    Assert.Contains("api/v2/account/login", again.Calls);
+                    Assert.DoesNotContain("api/v2/account/agree_tos", again.Calls);
+                }
+            });
+            System.IO.File.Delete(file);
+        }
+
+        // The title's account menu on a device with no account yet, and the transfer window opened from it.
+        static void transferWindow()
+        {
+            Assert.True(tap("Title/ui_/accountBtn_"));
+            Assert.True(tap(TitleWin + "AccountMenuWindow(Clone)/aliceAccountBtn_"));
+        }
+
+        static void type(string box, string text)
+        {
+            Assert.True(LoginHostTests.pump(() => ScreenView.Find(TitleWin + "AliceAccountWindow(Clone)/" + box + "/input_") != null));
+            ScreenView.Find(TitleWin + "AliceAccountWindow(Clone)/" + box + "/input_").GetComponent<InputField>().text = text;
+        }
+
+        [Fact]
+        public void ATransferNumberAndPasswordMoveTheirAccountToThisDeviceAWrongPairIsRefused()
+        {
+            LoginHostTests.withServer(server =>
+            {
+                // Another device made the account; this one has none.
+                bool? made = null;
+                Singleton<Boot.LoginHostSelector>.Instance.process(r => Singleton<Boot.LoginHostSelector>.Instance.login().Subscribe(m => made = m), null, true);
+                Assert.True(LoginHostTests.pump(() => made == true));
+                var user = Configs.UserId;
+                var transfer = server.Transfer(user);
+                Configs.resetPlayerToken();
+                login(true);
+
+                transferWindow();
+                type("migrateNumber_", (transfer.Key + 1).ToString());
+                type("password_", transfer.Value);
+                Assert.True(tap(TitleWin + "AliceAccountWindow(Clone)/decideBtn_"));
+                Assert.True(tap(Dialog));
+                Assert.Equal(0, Configs.UserId);
+
+                transferWindow();
+                type("migrateNumber_", transfer.Key.ToString());
+                type("password_", transfer.Value);
+                Assert.True(tap(TitleWin + "AliceAccountWindow(Clone)/decideBtn_"));
+                Assert.True(tap(Dialog));
+                Assert.Equal(user, Configs.UserId);
+                Assert.Equal(2, server.Calls.Count(c => c == "api/v2/account/migrate"));
+            });
+        }
+    }
+}

@@ -20,16 +20,14 @@ namespace Host
         }
 
         /// <summary>The server stand-in as the settings make it; with a data folder given, on the port kept there and with the accounts kept there.</summary>
-        public static GameServer.Server Server(bool kept, int port)
+        public static GameServer.Server Server(bool kept, Func<GameServer.Server> start)
         {
             var file = Path.Combine(Environment.GetEnvironmentVariable("UNITY_DATA_DIR"), "GameServer.json");
-            var server = new GameServer.Server(kept ? GameServer.Server.KeptPort(file, port) : port)
-            {
-                Maintenance = setting("GAME_SERVER_MAINTENANCE", 0) != 0,
-                VersionupStatus = setting("GAME_SERVER_VERSIONUP", 0),
-                LimitCount = setting("GAME_SERVER_LIMIT", 100000),
-                Online = setting("GAME_SERVER_ONLINE", 0),
-            };
+            var server = kept && File.Exists(file) ? new GameServer.Server(GameServer.Server.KeptPort(file)) : start();
+            server.Maintenance = setting("GAME_SERVER_MAINTENANCE", 0) != 0;
+            server.VersionupStatus = setting("GAME_SERVER_VERSIONUP", 0);
+            server.LimitCount = setting("GAME_SERVER_LIMIT", 100000);
+            server.Online = setting("GAME_SERVER_ONLINE", 0);
             if (kept) server.Keep(file);
             return server;
         }

@@ -36,10 +36,10 @@ namespace GameServer
             return Maintenance ? new List<object> { Api.map("target", 1L, "start_at", startedAt_, "end_plan_at", 0L, "message", "") } : new List<object>();
         }
 
-        /// <summary>The port kept in the file, or the one given when the file keeps none.</summary>
-        public static int KeptPort(string file, int port)
+        /// <summary>The port kept in the file.</summary>
+        public static int KeptPort(string file)
         {
-            return File.Exists(file) ? (int)(long)read(file)["port"] : port;
+            return (int)(long)read(file)["port"];
         }
 
         /// <summary>Takes the accounts and the party kept in the file, if any, and keeps them there (with the port) at the end.</summary>

@@ -110,7 +110,7 @@ namespace Game.Tests.Startup
                 server.Dispose();
 
                 // The next run's stand-in, on the port kept, knows the account.
-                using (var again = new GameServer.Server(GameServer.Server.KeptPort(file, 0)))
+                using (var again = new GameServer.Server(GameServer.Server.KeptPort(file)))
                 {
                     again.Keep(file);
                     login(true);

@@ -167,6 +167,7 @@ namespace GameServer
 
         public void Dispose()
         {
+            save();
             try { listener_.Stop(); listener_.Close(); } catch (Exception) { }
         }
     }

@@ -98,7 +98,7 @@ namespace Game.Tests.Lab
             Startup.LoginHostTests.withServer(server =>
             {
                 server.GiveNewHoldings();
-                Host.HomePrefab.AppBundles("SimpleWindow", "BackBlackCurtain");
+                UI.FadingWindowTests.windows();
                 var sale = tap<Sale>(tap<LabTop>(openParty(server), "toLabBtn_"), "saleBtn_");
                 var list = Object.FindObjectsOfType<ArmaBlock>().Select(b => Wiring.get<global::Pages.Frame.ArmamentTop.SubPages.ArmamentList.Holder.ScrollHolder>(b, "catHolder_"))
                     .Single(h => h.ElemNum > 0);

@@ -37,6 +37,7 @@ namespace GameServer
         {
             server_ = server;
             Sections.AddRange(Story.Sections());
+            Sections.AddRange(Event.Sections());
         }
 
         User find(string token)

@@ -15,7 +15,7 @@ namespace GameServer
 
         internal static void addTables()
         {
-            Tables.add<MsgPackTable.FestaTableAccessorBase>("festa", Id, "bodyPrefab", Body);
+            Tables.add<MsgPackTable.FestaTableAccessorBase>("festa", Id, "bodyPrefab", Body, "topBanner", "bnr_" + Id);
             Tables.add<MsgPackTable.Festa_ScenarioTableAccessorBase>("festa_scenario", Scenario, "festaId", (long)PMath.CRC32.compute(Id), "index", 1L, "scenarioScript", ScenarioScript);
         }
 
@@ -48,6 +48,9 @@ namespace GameServer
                     // The episode, open from the start: new until the user reads it.
                     lock (read_g)
                         return Api.map("festa_scenarios", new List<object> { Api.map("scenario_id", Scenario, "status", read_g.Contains(userId) ? 2L : 1L, "required_point", 0L, "release_at", 0L) });
+                case "api/v2/festa/get_chapters":
+                    // The festival's battles: the single-player event's chapter, no frontier.
+                    return Api.map("chapters", Event.Chapters(), "frontieres", new List<object>());
                 case "api/v2/festa/read_scenario":
                     lock (read_g) read_g.Add(userId);
                     return Api.map("new_unread_scenario_id", "", "status", 0L, "unread_count", 0L);

@@ -31,7 +31,7 @@ namespace GameServer
             var origin = new List<object> { 0.0, 0.0, 0.0 };
             add<MsgPackTable.MapTableAccessorBase>("map", "map_host", "prefab", "map_host", "icon", "icon_map_host", "stageStartDemoPos", origin, "stageClearDemoPos", origin, "areaClearDemoPos", origin);
             stage("stage_data_story", "st_host", AreaScript, "map_host", "wave_host");
-            foreach (var t in new[] { "stage_mission", "advantage_chara", "stage_data_update", "stage_data_update_ev_sgl", "stage_data_update_ev_mlt", "stage_data_frontier" })
+            foreach (var t in new[] { "stage_mission", "advantage_chara", "stage_data_update", "stage_data_update_ev_mlt", "stage_data_frontier" })
                 tables_g[t] = new Dictionary<string, Dictionary<string, object>>();
             add<MsgPackTable.DefinesTableAccessorBase>("defines", "battleScoreReasonFastBreak", "value", new List<object> { 0.5, 0.0, 2.0, 0.1 });
             add<MsgPackTable.BattledefinesTableAccessorBase>("battleDefines", "radarFirstPoolSize", "value", 1.0);

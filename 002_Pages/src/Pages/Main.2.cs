@@ -18,7 +18,7 @@ namespace QuestTop.SubPages.FestaChapList {
 
 public sealed class Main
 	:
-	Common.PageLayout.SubPageBaseT<
+	SubPageBaseT<
 			Main,
 			Main.StaticParameters,
 			object/*PreLoadingPrm*/,

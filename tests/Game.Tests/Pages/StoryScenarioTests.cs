@@ -152,17 +152,38 @@ namespace Game.Tests.Pages
             });
         }
 
+        // The festival's top, as its button on the quest pages opens it (FestaTests); its body once shown.
+        static QuestTop.FestaTop.Bodies.Base openFesta()
+        {
+            var button = Object.Instantiate((GameObject)Resources.Load("pages/FestaBtn", typeof(GameObject))).GetComponent<global::Pages.Frame.QuestTop.FestaBtn.Handle>();
+            button.setup(null, 0);
+            get<global::UI.UIButtonEx>(button, "btn_").onClick.Invoke();
+            return shown<QuestTop.FestaTop.Main, QuestTop.FestaTop.Bodies.Base>(b => true);
+        }
+
+        [Fact]
+        public void TheFestivalsBattleButtonLeadsThroughItsEventChapterToTheSectionsBriefing()
+        {
+            Startup.LoginHostTests.withServer(server =>
+            {
+                openHome(server);
+                get<global::UI.UIButtonEx>(openFesta(), "btlBtn_").onClick.Invoke();
+                tap(shown<QuestTop.FestaChapList.Main, QuestTop.FestaChapList.Holder.Elem>(e => e.Info != null));
+                Assert.Contains("api/v2/festa/get_chapters", server.Calls);
+                tap(shown<QuestTop.EventSecList.Main, QuestTop.StorySecList.Holder.Elem>(e => e.Info?.rawData.SectionId == GameServer.Event.Section));
+                shown<QuestTop.StoryBriefing.Main, global::UI.UIButtonEx>(b => b.name == "submitButton_");
+                Assert.Contains("api/v2/singlequest/get_stage_info", server.Calls);
+            });
+        }
+
         [Fact]
         public void TheFestivalsEpisodePlaysFromItsListAndIsReportedRead()
         {
             Startup.LoginHostTests.withServer(server =>
             {
                 openHome(server);
-                // The festival's button on the quest pages (FestaTests) opens its top; the body's episode button, its episode list.
-                var button = Object.Instantiate((GameObject)Resources.Load("pages/FestaBtn", typeof(GameObject))).GetComponent<global::Pages.Frame.QuestTop.FestaBtn.Handle>();
-                button.setup(null, 0);
-                get<global::UI.UIButtonEx>(button, "btn_").onClick.Invoke();
-                get<global::UI.UIButtonEx>(shown<QuestTop.FestaTop.Main, QuestTop.FestaTop.Bodies.Base>(b => true), "scenaBtn_").onClick.Invoke();
+                // The body's episode button opens the festival's episode list.
+                get<global::UI.UIButtonEx>(openFesta(), "scenaBtn_").onClick.Invoke();
                 var elem = shown<QuestTop.FestaScenaList.Main, QuestTop.FestaScenaList.Holder.Elem>(e => e.Info?.scena.IsNew == true);
                 Assert.Contains("api/v2/festa/get_scenarios", server.Calls);
 

@@ -63,9 +63,10 @@ namespace Host
         {
             list<QuestTop.StoryChapList.Main, QuestTop.StoryChapList.ScrollHolder, QuestTop.StoryChapList.Elem>("QuestSubPageStoryChapList", "elementPrefab_");
             list<QuestTop.FestaScenaList.Main, QuestTop.FestaScenaList.Holder.ScrollHolder, QuestTop.FestaScenaList.Holder.Elem>("QuestSubPageFestaScenaList", "elementPrefab_");
-            // The festival's chapter list (its elements show no category headers) and the event's section list.
+            // The festival's chapter list (its elements show no category headers), the event's chapter and section lists.
             list<QuestTop.FestaChapList.Main, QuestTop.FestaChapList.Holder.ScrollHolder, QuestTop.FestaChapList.Holder.Elem>("QuestSubPageFestaChapList", "elementPrefab_");
             HomePrefab.set(((GameObject)Resources.Load("pages/QuestSubPageFestaChapList/elementPrefab_", typeof(GameObject))).GetComponent<QuestTop.FestaChapList.Holder.Elem>(), "headerObj_", new GameObject[0]);
+            list<QuestTop.EventChapList.Main, QuestTop.StoryChapList.ScrollHolder, QuestTop.StoryChapList.Elem>("QuestSubPageEventChapList", "elementPrefab_");
             list<QuestTop.EventSecList.Main, QuestTop.StorySecList.Holder.ScrollHolder, QuestTop.StorySecList.Holder.Elem>("QuestSubPageEventSecList", "elementPrefab_");
             var sections = list<QuestTop.StorySecList.Main, QuestTop.StorySecList.Holder.ScrollHolder, QuestTop.StorySecList.Holder.Elem>("QuestSubPageStorySecList", "elementPrefab_");
             // The section list's objects shown for one difficulty: none.

@@ -1,6 +1,7 @@
 // Stand-in for the game server's story endpoints: the quest top's lists (parts, chapters, sections) of the story the
 // server holds, and the stage information the story briefing asks for (no supporters, no preset party, no advantage units).
-// The story is one part with one chapter of two sections, a scenario and a battle (Tables.Story.cs holds their rows);
+// The story is one part with one chapter of two sections, a scenario and a battle (Tables.Story.cs holds their rows), beside
+// the single-player event's part (Event.cs);
 // a test may give more sections (Server.Sections).
 using System.Collections.Generic;
 using System.Linq;
@@ -27,12 +28,13 @@ namespace GameServer
             {
                 case "api/v2/quest/get_parts":
                     var parts = new List<object>();
-                    if (asked(param, "quest_type").Any(t => System.Convert.ToInt64(t) == 1)) parts.Add(Api.map("part_id", Part, "quest_type", 1L, "status", 0L));
+                    if (asked(param, "quest_type").Any(t => System.Convert.ToInt64(t) == 1)) parts.AddRange(new[] { Api.map("part_id", Part, "quest_type", 1L, "status", 0L), Event.PartOfStory() });
                     return Api.map("parts", parts, "frontieres", new List<object>());
                 case "api/v2/quest/get_chapters":
                     var chapters = new List<object>();
                     if (asked(param, "part_id").Contains(Part))
                         chapters.Add(Api.map("chapter_id", Chapter, "part_id", Part, "quest_type", 1L, "status", 0L, "progress", Api.map("normal", 0L, "hard", 0L)));
+                    if (asked(param, "part_id").Contains(Event.Part)) chapters.AddRange(Event.Chapters());
                     return Api.map("chapters", chapters, "frontieres", new List<object>());
                 case "api/v2/quest/get_sections":
                     // The sections of the chapters asked for.

@@ -170,10 +170,29 @@ namespace Game.Tests.Pages
                 get<global::UI.UIButtonEx>(openFesta(), "btlBtn_").onClick.Invoke();
                 tap(shown<QuestTop.FestaChapList.Main, QuestTop.FestaChapList.Holder.Elem>(e => e.Info != null));
                 Assert.Contains("api/v2/festa/get_chapters", server.Calls);
-                tap(shown<QuestTop.EventSecList.Main, QuestTop.StorySecList.Holder.Elem>(e => e.Info?.rawData.SectionId == GameServer.Event.Section));
-                shown<QuestTop.StoryBriefing.Main, global::UI.UIButtonEx>(b => b.name == "submitButton_");
-                Assert.Contains("api/v2/singlequest/get_stage_info", server.Calls);
+                eventBriefing(server);
             });
+        }
+
+        [Fact]
+        public void TheStoryTopsEventPartLeadsThroughItsChapterToTheSectionsBriefing()
+        {
+            Startup.LoginHostTests.withServer(server =>
+            {
+                openHome(server);
+                FramePageTests.tapMenu("btn_story");
+                tap(shown<QuestTop.StoryTop.Main, QuestTop.StoryTop.Holder.Elem>(e => e.Info?.kind == QuestTop.StoryTop.Holder.ElemInfo.Kind.Event));
+                tap(shown<QuestTop.EventChapList.Main, QuestTop.StoryChapList.Elem>(e => e.Info != null));
+                eventBriefing(server);
+            });
+        }
+
+        // The event's section list, once shown, to its battle section's briefing.
+        static void eventBriefing(GameServer.Server server)
+        {
+            tap(shown<QuestTop.EventSecList.Main, QuestTop.StorySecList.Holder.Elem>(e => e.Info?.rawData.SectionId == GameServer.Event.Section));
+            shown<QuestTop.StoryBriefing.Main, global::UI.UIButtonEx>(b => b.name == "submitButton_");
+            Assert.Contains("api/v2/singlequest/get_stage_info", server.Calls);
         }
 
         [Fact]

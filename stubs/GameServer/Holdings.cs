@@ -106,6 +106,8 @@ namespace GameServer
                 tables_g["catalog"][id]["sellPriceAmounts"] = new List<object> { gold };
             }
             tables_g["actress"][Server.SecondActressId] = new Dictionary<string, object>(tables_g["actress"][Lab.StarterActressId]) { ["id"] = Server.SecondActressId };
+            // The material item the account holds (the item lists read each held item's row).
+            add<MsgPackTable.CatalogTableAccessorBase>("catalog", Server.MaterialId, "type", (long)CatalogTableAccessor.Category.Material);
         }
     }
 }

@@ -28,7 +28,7 @@ namespace Host
         static void body<T>(string name) where T : Component
         {
             var go = ((RectTransform)Resources.Load("pages/" + name, typeof(RectTransform))).gameObject;
-            go.AddComponent<T>();
+            go.GetComponent<T>();
             AssetBundle.Provide(name, go);
         }
     }

@@ -36,7 +36,7 @@ namespace Game.Tests.UI
 
         static T Field<T>(object o, string name) { return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o); }
 
-        // The fade's animator reaches the state its controller ends the fade-out in (the stand-in holds no controller).
+        // The fade's animator reaches the state its controller ends the fade-out in (this blank frame holds no controller).
         static void FinishFadeOut(SimpleWindow w) { w.GetComponentInChildren<FadingObject>().GetComponent<Animator>().Play("FadeOut_Complete"); }
 
         [Fact]

@@ -50,7 +50,7 @@ namespace Host
             string fresh = null;
             if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("UNITY_DATA_DIR")))
                 Environment.SetEnvironmentVariable("UNITY_DATA_DIR", fresh = System.IO.Directory.CreateTempSubdirectory("host-").FullName);
-            using (var server = StartServer())
+            using (var server = StartPrefab.Server(fresh == null, StartServer))
             using (OtherPlayer.Start(server))
             {
                 var answered = new System.Collections.Concurrent.ConcurrentQueue<string>();
@@ -59,6 +59,7 @@ namespace Host
                 Console.WriteLine("game server stand-in on " + server.BaseUrl);
                 StoryPrefab.Provide();
                 SetUpDevice();
+                StartPrefab.Device();
                 GameServer.Tables.WriteBuiltIn();
                 // Beside the page bundle, the app holds the window bundles it loads at once by name (SceneResources.load): blank.
                 HomePrefab.AppBundles("SimpleWindow", "BackBlackCurtain", "FullscreenWindowFrame", "CfgMenuWindow");
@@ -81,6 +82,7 @@ namespace Host
                 for (int frame = 1; frame <= frames; frame++)
                 {
                     EngineLoop.Frame();
+                    if (StartPrefab.Quit) break;
                     Thread.Sleep(1);    // replies from the server stand-in come in on other threads
                     string line;
                     while (answered.TryDequeue(out line)) Console.WriteLine(line);

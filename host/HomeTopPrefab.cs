@@ -11,6 +11,8 @@ namespace Host
     {
         public static void Provide()
         {
+            Stage();
+            Selector();
             // The analyze window (HomePrefab gives it as a UI object): its four order slots (its reward chain runs through four),
             // each's reward wait, a reward icon for each.
             var win = ((RectTransform)Resources.Load("pages/AnalyzeWindow", typeof(RectTransform))).GetComponent<Analyze.AnalyzeWindow>();
@@ -22,6 +24,65 @@ namespace Host
             body<Analyze.CautionSellWindow.Body>("CautionSellWindow");
             body<Analyze.TimeShortCutWindow.Body>("AnalyzeTimeShortCutWin");
             body<Analyze.ResultWindow.MultiBody>("AnalyzeResultWindow");
+        }
+
+        /// <summary>
+        /// The home stage: the home page plays its home script (a plain one, as a local build reads it); the stage it makes holds
+        /// one node with its camera, where the script places the account's first party character and focuses on it.
+        /// </summary>
+        public static void Stage()
+        {
+            var page = ((GameObject)Resources.Load("pages/" + Pages.Frame.HomeTop.MainPage.PrefabName, typeof(GameObject))).GetComponent<Pages.Frame.HomeTop.MainPage>();
+            HomePrefab.set(page, "homeScriptName_", Script);
+            var dir = System.IO.Path.Combine(Application.dataPath, "..", "..", "..");
+            const string p = Script;
+            StoryPrefab.script(dir, Script, StoryPrefab.call(p, "homeMainInit") + StoryPrefab.call(p, "createStage", "<string>" + GameServer.Home.Stage + "</string>")
+                + StoryPrefab.call(p, "addNodeInfo", "<string>chara0</string><string>collider0</string><integer>0</integer><integer>0</integer><string>" + Node + "</string>")
+                + StoryPrefab.call(p, "addHomeAvatarAnimState", "<string>idle</string>") + StoryPrefab.call(p, "setupHomeAvatar", "<integer>0</integer><integer>0</integer><integer>0</integer>") + StoryPrefab.call(p, "waitAsync")
+                + StoryPrefab.call(p, "focusNodeInfo", "<integer>0</integer>")
+                + StoryPrefab.call(p, "setPageEventEnabled", "<boolean>true</boolean>")
+                + "<label id=\"" + p + ":wait\"/>" + StoryPrefab.call(p, "getEvent") + "<goto><string>wait</string></goto>");
+            StoryPrefab.script(dir, GameServer.Home.SubScript, StoryPrefab.call(GameServer.Home.SubScript, "waitParentReady"));
+            var stage = new GameObject(GameServer.Home.Stage);
+            stage.transform.SetParent(((GameObject)Resources.Load("prefabs", typeof(GameObject))).transform, false);
+            var theater = stage.AddComponent<PageCommon.TheaterStage>();
+            var node = new GameObject(Node);
+            node.transform.SetParent(stage.transform, false);
+            var cam = new GameObject("camera");
+            cam.transform.SetParent(stage.transform, false);
+            cam.AddComponent<Camera>();
+            HomePrefab.set(theater, "nodeList_", new[] { node });
+            var ctrl = cam.AddComponent<Pages.Frame.HomeTop.CameraCtrl.Base>();
+            var lookat = new GameObject("lookat");
+            lookat.transform.SetParent(node.transform, false);
+            HomePrefab.set(ctrl, "lookatObj_", lookat);
+            HomePrefab.set(theater, "cameraCtrlList_", new PageCommon.TheaterStageCameraCtrl[] { ctrl });
+            AssetBundle.Provide(GameServer.Home.Stage, stage);
+        }
+
+        const string Script = "home_main", Node = "node0";
+
+        // The home menu's category selector (HomePrefab gives its body) lays out its lists from a prefab of its own, whose copy
+        // is filled from the top (as a part of the body, its lists' scroll holders lay deeper than a blank prefab is filled).
+        static void Selector()
+        {
+            var body = ((GameObject)Resources.Load("pages/prefab_", typeof(GameObject))).GetComponent<Common.UI.BtmCatHolder.Root>();
+            // Its lists lay their rows out on the canvas that Game sits on.
+            ((RectTransform)Resources.Load("scenes/Game", typeof(RectTransform))).GetComponent<Canvas>();
+            var area = ((RectTransform)Resources.Load("pages/BtmCatHolder/holderPrefab_", typeof(RectTransform))).GetComponent<Common.UI.BtmCatHolder.HolderArea>();
+            // Its list of rows (simple and detailed, 400 wide and high, rows of 100) takes taps in its area.
+            var lists = HomePrefab.part<Common.CatalogHolder.ScrollHoldersRootHandler>(area.gameObject, "BtmCatHolder/holderNml_");
+            HomePrefab.set(lists, "ptrInChkr_", lists.gameObject.AddComponent<UI.UIGraphicPointerInsideChecker>());
+            foreach (var (field, type, size) in new[] { ("smpl_", typeof(Common.CatalogHolder.ScrollHolderSmpl), 400f), ("dtl_", typeof(Common.CatalogHolder.ScrollHolderDtl), 400f),
+                ("smplPrefab_", typeof(Common.CatalogHolder.ElemSmpl), 100f), ("dtlPrefab_", typeof(Common.CatalogHolder.ElemDtl), 100f) })
+            {
+                var go = (GameObject)Resources.Load("pages/BtmCatHolder/" + field, typeof(GameObject));
+                go.AddComponent<RectTransform>().sizeDelta = new Vector2(size, size);
+                go.transform.SetParent(lists.transform, false);
+                HomePrefab.set(lists, field, go.GetComponent(type));
+            }
+            HomePrefab.set(area, "holderNml_", lists);
+            HomePrefab.set(body, "holderPrefab_", area);
         }
 
         // A window body bundle carrying the body class its caller asks for.

@@ -142,14 +142,14 @@ namespace Host
         }
 
         // A script as Kite's token tree, in the folders its name gives (bt_host: bt/bt_host.xml).
-        static void script(string dir, string name, string body)
+        public static void script(string dir, string name, string body)
         {
             var folder = Path.Combine(dir, "scripts", "src", name.Substring(0, name.LastIndexOf('_')).Replace('_', '/'));
             Directory.CreateDirectory(folder);
             File.WriteAllText(Path.Combine(folder, name + ".xml"), "<root scriptSpecVersion=\"100\"><" + name + ">" + body + "</" + name + "></root>");
         }
 
-        static string call(string prefix, string id, string args = "")
+        public static string call(string prefix, string id, string args = "")
         {
             return "<call id=\"" + id + "\" prefix=\"" + prefix + "\">" + (args.Length > 0 ? "<value_list>" + args + "</value_list>" : "") + "</call>";
         }

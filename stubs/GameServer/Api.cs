@@ -144,7 +144,7 @@ namespace GameServer
                     return null;
                 default:
                     if ((result = Pages.Answer(path, param, server_)) != null) break;
-                    try { if ((result = server_.Home.Answer(path, param, () => property(user))) != null) break; }
+                    try { if ((result = server_.Home.Answer(path, param, () => property(user), server_.Party)) != null) break; }
                     catch (Home.Refused) { status = 400; return null; }
                     if ((result = Story.Answer(path, param, Sections)) != null) break;
                     if ((result = Battle.Answer(path, param, server_.Party, () => property(user))) != null) break;
@@ -182,9 +182,9 @@ namespace GameServer
             {
                 d[list] = new List<object>();
             }
-            server_.Home.Property(d);
             d["titles"] = new List<object> { Server.StarterTitleId };
             d["actresses"] = Lab.Actresses();
+            server_.Home.Property(d);
             // The account's characters are its party's units, with their weapons and equipment.
             List<Dictionary<string, object>> party;
             Dictionary<string, string> firsts;

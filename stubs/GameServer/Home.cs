@@ -11,25 +11,21 @@ namespace GameServer
     public sealed class Home
     {
         // The cube a new account holds two of, its minutes, reward and price; the ticket that hurries an order and its minutes
-        // (the tables served say the same: addTables).
+        // (the tables served say the same: Tables.addHome).
         public const string Cube = "cube_001", Ticket = "ticket_010_01";
-        const long CubeMinutes = 60, CubeGold = 100, TicketMinutes = 60;
+        internal const long CubeMinutes = 60, CubeGold = 100, TicketMinutes = 60;
+        // The home stage's table row and prefab, and the script its stage plays beside the home script (the host's).
+        public const string Stage = "home_stage", SubScript = "home_sub";
 
         public sealed class Refused : Exception { }
 
-        readonly Dictionary<string, long> items_ = new Dictionary<string, long> { { Cube, 2L } };
-        long gold_, readyAt_;
+        // The starter's second costume and the present a new account holds (three), each present worth 10 love points.
+        public const string Costume2 = "costume_001_b_002", Present = "present_001";
+        internal const long PresentPoint = 10;
 
-        internal static void addTables()
-        {
-            Tables.add<MsgPackTable.CatalogTableAccessorBase>("catalog", Cube, "type", 150L, "icon", "icon_" + Cube + ".unity3d",
-                "sellPriceIds", new List<object> { (long)StrId.cnv("gold") }, "sellPriceAmounts", new List<object> { CubeGold });
-            Tables.add<MsgPackTable.CatalogTableAccessorBase>("catalog", Ticket, "type", 170L, "icon", "icon_" + Ticket + ".unity3d");
-            Tables.add<MsgPackTable.Analyze_CubeTableAccessorBase>("analyze_cube", Cube, "analyzeMinute", (double)CubeMinutes, "catalogIds", new List<object> { Ticket });
-            Tables.add<MsgPackTable.DefinesTableAccessorBase>("defines", "analyzeMinutePerTicket", "value", TicketMinutes);
-            Tables.add<MsgPackTable.DefinesTableAccessorBase>("defines", "analyzeMinutePerPrice", "value", 30L);
-            Tables.add<MsgPackTable.DefinesTableAccessorBase>("defines", "analyzeBulkBonus", "value", new List<object> { 1.0 });
-        }
+        readonly Dictionary<string, long> items_ = new Dictionary<string, long> { { Cube, 2L }, { Present, 3L } };
+        readonly List<object> costumes_ = new List<object> { "costume_001_b_001", Costume2 };
+        long gold_, readyAt_, lovePoint_;
 
         /// <summary>The account's part in user/get_property: its items, its order slot and its gold.</summary>
         public void Property(Dictionary<string, object> d)
@@ -37,6 +33,8 @@ namespace GameServer
             lock (this)
             {
                 d["items"] = itemList();
+                d["costumes"] = new List<object>(costumes_);
+                foreach (Dictionary<string, object> a in (List<object>)d["actresses"]) a["love_point"] = lovePoint_;
                 d["analyze_orders"] = new List<object> { order() };
                 ((Dictionary<string, object>)d["resource"])["gold"] = gold_;
             }
@@ -45,7 +43,7 @@ namespace GameServer
         /// <summary>
         /// The result for an analyze path, or null when the path is not one (property: the account as get_property sends it).
         /// </summary>
-        public Dictionary<string, object> Answer(string path, Dictionary<string, object> param, Func<Dictionary<string, object>> property)
+        public Dictionary<string, object> Answer(string path, Dictionary<string, object> param, Func<Dictionary<string, object>> property, List<Dictionary<string, object>> party)
         {
             lock (this)
             {
@@ -76,10 +74,36 @@ namespace GameServer
                         gold_ += items_[Cube] * CubeGold;
                         items_[Cube] = 0;
                         return Api.map("inventory", inventory(), "resource", property()["resource"], "sell_ready_at", now);
+                    case "api/v2/unit/present":
+                        // A present held goes to the unit's actress: her love points grow, she reacts (0), nothing opens.
+                        var item = (string)param["item_id"];
+                        var amount = Convert.ToInt64(param["amount"]);
+                        if (amount <= 0 || held(item) < amount || unit(party, param) == null) throw new Refused();
+                        items_[item] -= amount;
+                        lovePoint_ += amount * PresentPoint;
+                        var p = property();
+                        return Api.map("actress", ((List<object>)p["actresses"])[0], "reaction", 0L, "open_scenario_ids", new List<object>(),
+                            "love_point_reward_ids", new List<object>(), "inventory", inventory());
+                    case "api/v2/unit/modify":
+                        // The unit wears a costume the account holds, with the accessories given.
+                        var u = unit(party, param);
+                        if (u == null || !costumes_.Contains(param["costume_id"])) throw new Refused();
+                        lock (party)
+                        {
+                            u["costume_id"] = param["costume_id"];
+                            u["accessory_ids"] = ((IEnumerable<object>)param["accessory_ids"]).Where(a => (string)a != string.Empty).ToList();
+                        }
+                        return Api.map();
                     default:
                         return null;
                 }
             }
+        }
+
+        // The account's unit the request names, or null.
+        static Dictionary<string, object> unit(List<Dictionary<string, object>> party, Dictionary<string, object> param)
+        {
+            lock (party) return party.Select(m => (Dictionary<string, object>)m["unit"]).FirstOrDefault(u => Equals(u["unit_id"], param["unit_id"]));
         }
 
         long held(string id)
@@ -106,6 +130,33 @@ namespace GameServer
             foreach (var list in new[] { "accessories", "achievements", "actresses", "costumes", "equipments", "expiration_items", "memocas", "offerboards", "units", "user_festas", "weapons" })
                 d[list] = new List<object>();
             return d;
+        }
+    }
+
+    public static partial class Tables
+    {
+        static void addHome()
+        {
+            // The home stage: one model and sub-script by day and by night; the starter's costume is its actress's first.
+            add<MsgPackTable.Home_StageTableAccessorBase>("home_stage", Home.Stage, "daytimeModel", Home.Stage, "nighttimeModel", Home.Stage, "dayStartClock", "06:00:00",
+                "nightStartClock", "18:00:00", "daytimeSubScript", Home.SubScript, "nighttimeSubScript", Home.SubScript);
+            tables_g["costume_base"]["costume_001_b_001"]["actressId"] = (long)StrId.cnv(Lab.StarterActressId);
+            tables_g["costume_base"]["costume_001_b_001"]["costumeNumber"] = 1L;
+            add<MsgPackTable.Costume_BaseTableAccessorBase>("costume_base", Home.Costume2, "actressId", (long)StrId.cnv(Lab.StarterActressId), "costumeNumber", 2L);
+            add<MsgPackTable.AvatarpartsTableAccessorBase>("avatarparts", Home.Costume2, "modelName", Home.Costume2);
+            foreach (var (id, type) in new[] { ("costume_001_b_001", 100L), (Home.Costume2, 100L), (Home.Present, 130L) })
+                add<MsgPackTable.CatalogTableAccessorBase>("catalog", id, "type", type, "icon", "icon_" + id + ".unity3d");
+            add<MsgPackTable.PresentTableAccessorBase>("present", Home.Present, "effect", Home.PresentPoint);
+            // Out of battle the starter's arms and legs are those of its equipment.
+            tables_g["chara_base"][Server.StarterId]["defaultArm"] = (long)StrId.cnv("eqarm_001");
+            tables_g["chara_base"][Server.StarterId]["defaultLeg"] = (long)StrId.cnv("eqleg_001");
+            add<MsgPackTable.CatalogTableAccessorBase>("catalog", Home.Cube, "type", 150L, "icon", "icon_" + Home.Cube + ".unity3d",
+                "sellPriceIds", new List<object> { (long)StrId.cnv("gold") }, "sellPriceAmounts", new List<object> { Home.CubeGold });
+            add<MsgPackTable.CatalogTableAccessorBase>("catalog", Home.Ticket, "type", 170L, "icon", "icon_" + Home.Ticket + ".unity3d");
+            add<MsgPackTable.Analyze_CubeTableAccessorBase>("analyze_cube", Home.Cube, "analyzeMinute", (double)Home.CubeMinutes, "catalogIds", new List<object> { Home.Ticket });
+            add<MsgPackTable.DefinesTableAccessorBase>("defines", "analyzeMinutePerTicket", "value", Home.TicketMinutes);
+            add<MsgPackTable.DefinesTableAccessorBase>("defines", "analyzeMinutePerPrice", "value", 30L);
+            add<MsgPackTable.DefinesTableAccessorBase>("defines", "analyzeBulkBonus", "value", new List<object> { 1.0 });
         }
     }
 }

@@ -37,7 +37,7 @@ namespace GameServer
 
         // Tables the game scene's start-up opens whose missing rows read as the getters' defaults: served with no rows.
         static readonly string[] empty_g = { "universal_tips", "sound_effect", "defines", "system_message", "catalog", "actress", "chara_base",
-            "weapon_base", "equipment_base", "armament_default", "accessory_base", "costume_base", "tutorial_flag", "performance_assessment", "music", "analyze_switch_time" };
+            "weapon_base", "equipment_base", "armament_default", "accessory_base", "costume_base", "tutorial_flag", "performance_assessment", "music", "analyze_switch_time", "home_stage" };
 
         static List<object> ids(params string[] names) => names.Select(n => (object)(long)StrId.cnv(n)).ToList();
 
@@ -68,7 +68,7 @@ namespace GameServer
             addLab();
             Multi.addTables();
             Festa.addTables();
-            Home.addTables();
+            addHome();
         }
 
         // The tables the app's build holds (Resources) that start-up opens, with no rows: the asset bundles' file data base

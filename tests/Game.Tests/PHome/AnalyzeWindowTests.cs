@@ -35,7 +35,7 @@ namespace Game.Tests.PHome
                 Host.HomeTopPrefab.Provide();
                 Host.StoryPrefab.Prefabs();
                 FramePageTests.openHome(server);
-                Host.HomePrefab.AppBundles("SimpleWindow", "BackBlackCurtain");
+                Pages.StoryScenarioTests.windowBundles();
                 FramePageTests.tapMenu("btn_analyze");
                 var win = shown<Analyze.AnalyzeWindow>();
                 var slot = get<Analyze.DealerInfo[]>(win, "dealer_")[0];

@@ -46,6 +46,12 @@ namespace Game.Tests.Pages
             Configs.setLoadTargets(Configs.AssetLoadTarget, Configs.TableLoadTarget, Configs.LoadTarget.Local);
             Host.StoryPrefab.Scripts(root_);
             Host.StoryPrefab.Prefabs();
+            windowBundles();
+        }
+
+        // The window bundles the dialogs open.
+        internal static void windowBundles()
+        {
             Host.HomePrefab.AppBundles("SimpleWindow", "BackBlackCurtain");
             // The prefabs the window and its curtain cached in an earlier test were destroyed with that test's objects.
             foreach (var t in new[] { typeof(Sub.UI.SimpleWindow.SimpleWindow).GetNestedType("WindowPrefabCache", System.Reflection.BindingFlags.NonPublic), typeof(Sub.UI.SimpleWindow.BackBlackCurtain).GetNestedType("PrefabCache", System.Reflection.BindingFlags.NonPublic) })

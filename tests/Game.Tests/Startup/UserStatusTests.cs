@@ -23,7 +23,7 @@ namespace Game.Tests.Startup
 
                 Assert.Equal(100, UserStatus.Instance.resource.Energy);
                 Assert.Equal(99999999, UserStatus.Instance.resource.GoldMax);
-                Assert.Empty(UserStatus.Instance.itemList);
+                Assert.Equal(2, UserStatus.Instance.itemList.getAmount(StrId.cnv(GameServer.Home.Cube)));
             });
         }
     }

@@ -120,7 +120,7 @@ namespace Scenario.Character
                     addPhysCol);
             }
             // Loading starts on each subscription; the stream sends one value per loaded model and
-            // never completes on its own.
+            // completes when the load does (the players wait for that).
             return Observable.Create<Unit>( (IObserver<Unit> obs) => {
 
                 // 配置とレイヤーを設定
@@ -147,7 +147,7 @@ namespace Scenario.Character
                     // アクティブ設定
                     IsActive = true;
                     obs.OnNext(Unit.Default);
-                } );
+                }, obs.OnError, obs.OnCompleted );
             } );
         }
 

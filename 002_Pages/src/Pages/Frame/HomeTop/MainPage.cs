@@ -91,6 +91,12 @@ namespace Pages.Frame.HomeTop
 			return b == null ? 0 : (int)b.Value;
 		}
 
+		// The menu runs each frame once it is set up (its buttons, headers and category selector).
+		private void Update()
+		{
+			if (HomeInfo != null) { menuRoot_.update(Time.deltaTime); }
+		}
+
 		private void OnDestroy()
 		{
 			Scenario.Home.HomeStageManager.InstanceOrNull?.stop();

@@ -24,6 +24,8 @@ namespace Host
             body<Analyze.CautionSellWindow.Body>("CautionSellWindow");
             body<Analyze.TimeShortCutWindow.Body>("AnalyzeTimeShortCutWin");
             body<Analyze.ResultWindow.MultiBody>("AnalyzeResultWindow");
+            body<Pages.Frame.Hanger.BulkPresentWin.Body>("BulkPresentWindow");
+            body<Pages.Frame.HomeTop.ActressTitleWin.Body>("ActressTitleWindow");
         }
 
         /// <summary>
@@ -33,6 +35,9 @@ namespace Host
         public static void Stage()
         {
             var page = ((GameObject)Resources.Load("pages/" + Pages.Frame.HomeTop.MainPage.PrefabName, typeof(GameObject))).GetComponent<Pages.Frame.HomeTop.MainPage>();
+            // The dress header's love point view (with its title button) lies deeper than a blank prefab is filled: the header is a part.
+            var menu = ((GameObject)Resources.Load("pages/menuRoot", typeof(GameObject))).GetComponent<Pages.Frame.HomeTop.Menu.Root>();
+            HomePrefab.set(menu, "dressHeader_", HomePrefab.part<Pages.Frame.HomeTop.Menu.DressHeader.Root>(menu.gameObject, "dressHeader_"));
             HomePrefab.set(page, "homeScriptName_", Script);
             var dir = System.IO.Path.Combine(Application.dataPath, "..", "..", "..");
             const string p = Script;

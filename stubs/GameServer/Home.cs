@@ -19,21 +19,24 @@ namespace GameServer
 
         public sealed class Refused : Exception { }
 
-        // The starter's second costume and the present a new account holds (three), each present worth 10 love points.
-        public const string Costume2 = "costume_001_b_002", Present = "present_001";
-        internal const long PresentPoint = 10;
+        // The starter's second costume and the present a new account holds (three), each present worth 10 love points; at
+        // 10 love points the starter's actress gives her title (its point reward).
+        public const string Costume2 = "costume_001_b_002", Present = "present_001", Title = "title_002", TitleReward = "apr_actress_001_love_10";
+        internal const long PresentPoint = 10, TitlePoint = 10;
 
         readonly Dictionary<string, long> items_ = new Dictionary<string, long> { { Cube, 2L }, { Present, 3L } };
         readonly List<object> costumes_ = new List<object> { "costume_001_b_001", Costume2 };
+        readonly List<object> titles_ = new List<object>();
         long gold_, readyAt_, lovePoint_;
 
-        /// <summary>The account's part in user/get_property: its items, its order slot and its gold.</summary>
+        /// <summary>The account's part in user/get_property: its items, costumes and titles, its order slot, its gold and its actress's love points.</summary>
         public void Property(Dictionary<string, object> d)
         {
             lock (this)
             {
                 d["items"] = itemList();
                 d["costumes"] = new List<object>(costumes_);
+                ((List<object>)d["titles"]).AddRange(titles_);
                 foreach (Dictionary<string, object> a in (List<object>)d["actresses"]) a["love_point"] = lovePoint_;
                 d["analyze_orders"] = new List<object> { order() };
                 ((Dictionary<string, object>)d["resource"])["gold"] = gold_;
@@ -75,15 +78,23 @@ namespace GameServer
                         items_[Cube] = 0;
                         return Api.map("inventory", inventory(), "resource", property()["resource"], "sell_ready_at", now);
                     case "api/v2/unit/present":
-                        // A present held goes to the unit's actress: her love points grow, she reacts (0), nothing opens.
+                        // A present held goes to the unit's actress: her love points grow (reaching her title's, the account gets it),
+                        // she reacts (0), no scenario opens.
                         var item = (string)param["item_id"];
                         var amount = Convert.ToInt64(param["amount"]);
                         if (amount <= 0 || held(item) < amount || unit(party, param) == null) throw new Refused();
                         items_[item] -= amount;
+                        var rewards = new List<object>();
+                        var lp = lovePoint_;
                         lovePoint_ += amount * PresentPoint;
+                        if (lp < TitlePoint && lovePoint_ >= TitlePoint)
+                        {
+                            titles_.Add(Title);
+                            rewards.Add(Api.map("id", TitleReward));
+                        }
                         var p = property();
                         return Api.map("actress", ((List<object>)p["actresses"])[0], "reaction", 0L, "open_scenario_ids", new List<object>(),
-                            "love_point_reward_ids", new List<object>(), "inventory", inventory());
+                            "love_point_reward_ids", rewards, "inventory", inventory());
                     case "api/v2/unit/modify":
                         // The unit wears a costume the account holds, with the accessories given.
                         var u = unit(party, param);
@@ -147,6 +158,13 @@ namespace GameServer
             foreach (var (id, type) in new[] { ("costume_001_b_001", 100L), (Home.Costume2, 100L), (Home.Present, 130L) })
                 add<MsgPackTable.CatalogTableAccessorBase>("catalog", id, "type", type, "icon", "icon_" + id + ".unity3d");
             add<MsgPackTable.PresentTableAccessorBase>("present", Home.Present, "effect", Home.PresentPoint);
+            add<MsgPackTable.Actress_Point_RewardTableAccessorBase>("actress_point_reward", Home.TitleReward, "actressId", (long)StrId.cnv(Lab.StarterActressId),
+                "pointType", 4L, "targetValue", (double)Home.TitlePoint, "catalogIds", new List<object> { (long)StrId.cnv(Home.Title) }, "amounts", new List<object> { 1L });
+            add<MsgPackTable.CatalogTableAccessorBase>("catalog", Home.Title, "type", 160L, "icon", "icon_" + Home.Title + ".unity3d");
+            add<MsgPackTable.Title_BaseTableAccessorBase>("title_base", Home.Title, "image", Home.Title + ".unity3d");
+            // The starter likes and dislikes no kind of present.
+            add<MsgPackTable.Chara_PreferenceTableAccessorBase>("chara_preference", "pref_001");
+            tables_g["chara_base"][Server.StarterId]["preferenceId"] = "pref_001";
             // Out of battle the starter's arms and legs are those of its equipment.
             tables_g["chara_base"][Server.StarterId]["defaultArm"] = (long)StrId.cnv("eqarm_001");
             tables_g["chara_base"][Server.StarterId]["defaultLeg"] = (long)StrId.cnv("eqleg_001");

@@ -1,6 +1,7 @@
-// The host's part for the home page's windows beyond a blank placeholder: the analyze window's order slots, their reward
-// icons and waits, and the bodies of the windows it opens by name (the sale's caution, the hurry, the result). The tests of the
-// home page provide it the same way.
+// The host's part for the home page beyond a blank placeholder: the home stage (its plain home script, the stage prefab),
+// the dress header and the category selector's lists within the depth a blank prefab is filled to, the analyze window's
+// order slots, their reward icons and waits (WindowPrefab gives the windows' bodies). The tests of the home page provide it
+// the same way.
 using System.Linq;
 using UnityEngine;
 using Analyze = Pages.Frame.HomeTop.AnalyzeWin;
@@ -21,11 +22,6 @@ namespace Host
             HomePrefab.set(win, "bufImage_", slots.Select(i => HomePrefab.part<Common.CatalogIcon.AutoHandler>(win.gameObject, "AnalyzeWindow/bufImage" + i)).ToArray());
             HomePrefab.set(win, "WAIT_REWARD_FADE_OUT", slots.Select(i => 1f).ToArray());
             AssetBundle.Provide("AnalyzeWindow", win.gameObject);
-            body<Analyze.CautionSellWindow.Body>("CautionSellWindow");
-            body<Analyze.TimeShortCutWindow.Body>("AnalyzeTimeShortCutWin");
-            body<Analyze.ResultWindow.MultiBody>("AnalyzeResultWindow");
-            body<Pages.Frame.Hanger.BulkPresentWin.Body>("BulkPresentWindow");
-            body<Pages.Frame.HomeTop.ActressTitleWin.Body>("ActressTitleWindow");
         }
 
         /// <summary>
@@ -88,14 +84,6 @@ namespace Host
             }
             HomePrefab.set(area, "holderNml_", lists);
             HomePrefab.set(body, "holderPrefab_", area);
-        }
-
-        // A window body bundle carrying the body class its caller asks for.
-        static void body<T>(string name) where T : Component
-        {
-            var go = ((RectTransform)Resources.Load("pages/" + name, typeof(RectTransform))).gameObject;
-            go.AddComponent<T>();
-            AssetBundle.Provide(name, go);
         }
     }
 }

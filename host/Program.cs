@@ -1,8 +1,9 @@
 // The host example: does Unity's part and no more. It builds each scene's root objects under the scene's name, loads
 // "login", runs the frame loop, starts the game server stand-in on loopback and points GAME_SERVER_URL at it, prints the
-// log, a line when a scene loads or a page or sub-page opens, and the screen (UnityEngine.UI.ScreenView) every few frames, and taps the buttons named on the command line or
-// standard input (their screen paths, or key:Escape for the device's back key), each once its object has been on the screen at two prints in a row.
-//   dotnet run --project host -- [--frames N] [--every N] [button path]...
+// log, a line for each web API call the stand-in answers, a line when a scene loads or a page or sub-page opens, and the screen (UnityEngine.UI.ScreenView) every few frames, and taps the buttons named on the command line or
+// standard input (their screen paths, key:Escape for the device's back key, or text:PATH=VALUE to type VALUE into the input
+// field at PATH), each once its object has been on the screen at two prints in a row.
+//   dotnet run --project host -- [--frames N] [--every N] [--scene NAME] [--dev] [button path]...
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -18,7 +19,7 @@ namespace Host
     public static class Program
     {
         // The scenes and their root objects, as the code reads them (Login.cs, Title/Title.cs, Install.cs, Game.cs).
-        static readonly Dictionary<string, string[][]> Scenes = new Dictionary<string, string[][]>
+        public static readonly Dictionary<string, string[][]> Scenes = new Dictionary<string, string[][]>
         {
             { "login", new[] { new[] { "GameInitializer" }, new[] { "Login", "Login" } } },
             { "title", new[] { new[] { "Foreground" }, new[] { "Title", "Title.Title" } } },
@@ -28,6 +29,7 @@ namespace Host
 
         public static int Main(string[] args)
         {
+            args = Tools.Take(args);
             int frames = 3000, every = 30;
             var clicks = new Queue<string>();
             for (int i = 0; i < args.Length; i++)
@@ -48,9 +50,11 @@ namespace Host
             string fresh = null;
             if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("UNITY_DATA_DIR")))
                 Environment.SetEnvironmentVariable("UNITY_DATA_DIR", fresh = System.IO.Directory.CreateTempSubdirectory("host-").FullName);
-            using (var server = new GameServer.Server(FreePort()))
+            using (var server = StartServer())
             using (OtherPlayer.Start(server))
             {
+                var answered = new System.Collections.Concurrent.ConcurrentQueue<string>();
+                server.Answered += (path, status) => answered.Enqueue("--- api " + path + " " + status);
                 Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.BaseUrl);
                 Console.WriteLine("game server stand-in on " + server.BaseUrl);
                 StoryPrefab.Provide();
@@ -58,6 +62,7 @@ namespace Host
                 GameServer.Tables.WriteBuiltIn();
                 // Beside the page bundle, the app holds the window bundles it loads at once by name (SceneResources.load): blank.
                 HomePrefab.AppBundles("SimpleWindow", "BackBlackCurtain", "FullscreenWindowFrame", "CfgMenuWindow");
+                WindowPrefab.Provide();
                 HomePrefab.Provide();
                 LabPrefab.Provide();
                 RoomPrefab.Provide();
@@ -66,16 +71,9 @@ namespace Host
                 // The Unity stand-in's Debug writes the log to the console; exceptions get their stack here.
                 Application.logMessageReceived += (text, trace, type) => { if (type == LogType.Exception) Console.Error.WriteLine(trace); };
 
-                var game = typeof(Configs).Assembly;
-                foreach (var scene in Scenes)
-                {
-                    var prefabs = Prefabs(game, scene.Value);
-                    SceneManager.RegisterScene(scene.Key, () =>
-                    {
-                        foreach (var prefab in prefabs) UnityEngine.Object.Instantiate(prefab).name = prefab.name;
-                    });
-                }
-                SceneManager.LoadScene("login");
+                Tools.Register(Scenes, Tools.Scene);
+                SceneManager.LoadScene(Tools.Scene);
+                Tools.Start(Tools.Scene, server);
 
                 var scene_ = "";
                 var seenBefore = false;
@@ -84,6 +82,8 @@ namespace Host
                 {
                     EngineLoop.Frame();
                     Thread.Sleep(1);    // replies from the server stand-in come in on other threads
+                    string line;
+                    while (answered.TryDequeue(out line)) Console.WriteLine(line);
                     var active = SceneManager.GetActiveScene().name;
                     if (active != scene_) Console.WriteLine("=== scene " + (scene_ = active) + " (frame " + frame + ")");
                     // The pages and the sub-pages inside them (a section's first sub-page shows what it opened on).
@@ -107,6 +107,8 @@ namespace Host
                                 Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), click.Substring(4)));
                                 Console.WriteLine("--- " + click);
                             }
+                            else if (click.StartsWith("text:"))
+                                Console.WriteLine("--- text " + click.Substring(5) + ": " + (ScreenView.Type(TextPath(click), click.Substring(click.IndexOf('=') + 1)) ? "typed" : "not taken"));
                             else Console.WriteLine("--- tap " + click + ": " + (ScreenView.Click(click) ? "ok" : ScreenView.Touch(click) ? "touched" : "not taken"));
                             lock (clicks) click = clicks.Count > 0 ? clicks.Peek() : null;
                             seen = Seen(click);
@@ -124,7 +126,7 @@ namespace Host
         // Each root object: its name, then the components on it (classes of the game by name; the name alone when they
         // agree). The scene file is not here: an object is a blank prefab carrying the components, whose copy gets its
         // serialized references wired as the editor would have.
-        static List<GameObject> Prefabs(System.Reflection.Assembly game, string[][] roots)
+        public static List<GameObject> Prefabs(System.Reflection.Assembly game, string[][] roots)
         {
             var prefabs = new List<GameObject>();
             foreach (var root in roots)
@@ -146,20 +148,29 @@ namespace Host
         }
 
         // A tap's object is on the screen (a key is always there to press).
-        static bool Seen(string click) { return click != null && (click.StartsWith("key:") || ScreenView.Find(click) != null); }
+        static bool Seen(string click) { return click != null && (click.StartsWith("key:") || ScreenView.Find(click.StartsWith("text:") ? TextPath(click) : click) != null); }
+
+        // "text:PATH=VALUE": the input field's path.
+        static string TextPath(string step) { return step.Substring(5, step.IndexOf('=') - 5); }
 
         static int Depth(Component c) { int d = 0; for (var t = c.transform; t != null; t = t.parent) d++; return d; }
 
         // The Android device's answers that start-up asks for: the app's package and its version (AppCoreInfo.getAppVersion).
         static void SetUpDevice()
         {
-            var packageInfo = AndroidDevice.NewObject("android.content.pm.PackageInfo").SetField("versionName", "1.0.0");
+            var packageInfo = AndroidDevice.NewObject("android.content.pm.PackageInfo").SetField("versionName", Tools.Version);
             var packageManager = AndroidDevice.NewObject("android.content.pm.PackageManager").SetMethod("getPackageInfo", a => packageInfo);
             var context = AndroidDevice.NewObject("android.content.Context")
                 .SetMethod("getPackageManager", a => packageManager)
                 .SetMethod("getPackageName", a => "host.example");
             var activity = AndroidDevice.NewObject("android.app.Activity").SetMethod("getApplicationContext", a => context);
             AndroidDevice.AddClass("com.unity3d.player.UnityPlayer").SetField("currentActivity", activity);
+        }
+
+        // The server stand-in on the port its listener could bind: one taken since it was found free is tried again.
+        static GameServer.Server StartServer()
+        {
+            for (;;) try { return new GameServer.Server(FreePort()); } catch (HttpListenerException) { }
         }
 
         static int FreePort()

@@ -19,27 +19,35 @@ namespace GameServer
 
         public sealed class Refused : Exception { }
 
-        // The starter's second costume and the present a new account holds (three), each present worth 10 love points; at
+        // The starter's second costume, the second character's costume, and the present a new account holds (three), each present worth 10 love points; at
         // 10 love points the starter's actress gives her title (its point reward).
-        public const string Costume2 = "costume_001_b_002", Present = "present_001", Title = "title_002", TitleReward = "apr_actress_001_love_10";
+        public const string Costume2 = "costume_001_b_002", Costume3 = "costume_002_b_001", Present = "present_001", Title = "title_002", TitleReward = "apr_actress_001_love_10";
         internal const long PresentPoint = 10, TitlePoint = 10;
 
-        readonly Dictionary<string, long> items_ = new Dictionary<string, long> { { Cube, 2L }, { Present, 3L } };
-        readonly List<object> costumes_ = new List<object> { "costume_001_b_001", Costume2 };
+        // The account's items and resource (Server.Items, Server.Resource).
+        readonly Dictionary<string, long> items_, resource_;
+        readonly List<object> costumes_ = new List<object> { "costume_001_b_001", Costume2, Costume3 };
         readonly List<object> titles_ = new List<object>();
-        long gold_, readyAt_, lovePoint_;
+        readonly Dictionary<string, long> lovePoints_ = new Dictionary<string, long>();
+        long readyAt_;
 
-        /// <summary>The account's part in user/get_property: its items, costumes and titles, its order slot, its gold and its actress's love points.</summary>
+        public Home(Dictionary<string, long> items, Dictionary<string, long> resource)
+        {
+            items_ = items;
+            resource_ = resource;
+            items_[Cube] = 2L;
+            items_[Present] = 3L;
+        }
+
+        /// <summary>The account's part in user/get_property: its costumes and titles, its order slot and its starter's actress's love points.</summary>
         public void Property(Dictionary<string, object> d)
         {
-            lock (this)
+            lock (items_)
             {
-                d["items"] = itemList();
                 d["costumes"] = new List<object>(costumes_);
                 ((List<object>)d["titles"]).AddRange(titles_);
-                foreach (Dictionary<string, object> a in (List<object>)d["actresses"]) a["love_point"] = lovePoint_;
+                foreach (Dictionary<string, object> a in (List<object>)d["actresses"]) a["love_point"] = lovePoint((string)a["actress_id"]);
                 d["analyze_orders"] = new List<object> { order() };
-                ((Dictionary<string, object>)d["resource"])["gold"] = gold_;
             }
         }
 
@@ -48,7 +56,7 @@ namespace GameServer
         /// </summary>
         public Dictionary<string, object> Answer(string path, Dictionary<string, object> param, Func<Dictionary<string, object>> property, List<Dictionary<string, object>> party)
         {
-            lock (this)
+            lock (items_)
             {
                 var now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
                 switch (path)
@@ -74,7 +82,7 @@ namespace GameServer
                         return Api.map("inventory", inventory(), "order", order(), "orders", new List<object> { order() }, "resource", property()["resource"]);
                     case "api/v2/analyze/sell_all":
                         if (held(Cube) == 0) throw new Refused();
-                        gold_ += items_[Cube] * CubeGold;
+                        resource_["gold"] += items_[Cube] * CubeGold;
                         items_[Cube] = 0;
                         return Api.map("inventory", inventory(), "resource", property()["resource"], "sell_ready_at", now);
                     case "api/v2/unit/present":
@@ -85,26 +93,17 @@ namespace GameServer
                         if (amount <= 0 || held(item) < amount || unit(party, param) == null) throw new Refused();
                         items_[item] -= amount;
                         var rewards = new List<object>();
-                        var lp = lovePoint_;
-                        lovePoint_ += amount * PresentPoint;
-                        if (lp < TitlePoint && lovePoint_ >= TitlePoint)
+                        var actress = (string)param["unit_id"] == Server.SecondId ? Server.SecondActressId : Lab.StarterActressId;
+                        var lp = lovePoint(actress);
+                        lovePoints_[actress] = lp + amount * PresentPoint;
+                        if (actress == Lab.StarterActressId && lp < TitlePoint && lovePoints_[actress] >= TitlePoint)
                         {
                             titles_.Add(Title);
                             rewards.Add(Api.map("id", TitleReward));
                         }
                         var p = property();
-                        return Api.map("actress", ((List<object>)p["actresses"])[0], "reaction", 0L, "open_scenario_ids", new List<object>(),
+                        return Api.map("actress", ((List<object>)p["actresses"]).Cast<Dictionary<string, object>>().First(a => (string)a["actress_id"] == actress), "reaction", 0L, "open_scenario_ids", new List<object>(),
                             "love_point_reward_ids", rewards, "inventory", inventory());
-                    case "api/v2/unit/modify":
-                        // The unit wears a costume the account holds, with the accessories given.
-                        var u = unit(party, param);
-                        if (u == null || !costumes_.Contains(param["costume_id"])) throw new Refused();
-                        lock (party)
-                        {
-                            u["costume_id"] = param["costume_id"];
-                            u["accessory_ids"] = ((IEnumerable<object>)param["accessory_ids"]).Where(a => (string)a != string.Empty).ToList();
-                        }
-                        return Api.map();
                     default:
                         return null;
                 }
@@ -115,6 +114,12 @@ namespace GameServer
         static Dictionary<string, object> unit(List<Dictionary<string, object>> party, Dictionary<string, object> param)
         {
             lock (party) return party.Select(m => (Dictionary<string, object>)m["unit"]).FirstOrDefault(u => Equals(u["unit_id"], param["unit_id"]));
+        }
+
+        long lovePoint(string actress)
+        {
+            long n;
+            return lovePoints_.TryGetValue(actress, out n) ? n : 0;
         }
 
         long held(string id)
@@ -153,21 +158,26 @@ namespace GameServer
                 "nightStartClock", "18:00:00", "daytimeSubScript", Home.SubScript, "nighttimeSubScript", Home.SubScript);
             tables_g["costume_base"]["costume_001_b_001"]["actressId"] = (long)StrId.cnv(Lab.StarterActressId);
             tables_g["costume_base"]["costume_001_b_001"]["costumeNumber"] = 1L;
-            add<MsgPackTable.Costume_BaseTableAccessorBase>("costume_base", Home.Costume2, "actressId", (long)StrId.cnv(Lab.StarterActressId), "costumeNumber", 2L);
-            add<MsgPackTable.AvatarpartsTableAccessorBase>("avatarparts", Home.Costume2, "modelName", Home.Costume2);
-            foreach (var (id, type) in new[] { ("costume_001_b_001", 100L), (Home.Costume2, 100L), (Home.Present, 130L) })
+            foreach (var (id, actress, number) in new[] { (Home.Costume2, Lab.StarterActressId, 2L), (Home.Costume3, Server.SecondActressId, 1L) })
+            {
+                add<MsgPackTable.Costume_BaseTableAccessorBase>("costume_base", id, "actressId", (long)StrId.cnv(actress), "costumeNumber", number);
+                add<MsgPackTable.AvatarpartsTableAccessorBase>("avatarparts", id, "modelName", id);
+            }
+            foreach (var (id, type) in new[] { ("costume_001_b_001", 100L), (Home.Costume2, 100L), (Home.Costume3, 100L), (Home.Present, 130L) })
                 add<MsgPackTable.CatalogTableAccessorBase>("catalog", id, "type", type, "icon", "icon_" + id + ".unity3d");
             add<MsgPackTable.PresentTableAccessorBase>("present", Home.Present, "effect", Home.PresentPoint);
             add<MsgPackTable.Actress_Point_RewardTableAccessorBase>("actress_point_reward", Home.TitleReward, "actressId", (long)StrId.cnv(Lab.StarterActressId),
                 "pointType", 4L, "targetValue", (double)Home.TitlePoint, "catalogIds", new List<object> { (long)StrId.cnv(Home.Title) }, "amounts", new List<object> { 1L });
             add<MsgPackTable.CatalogTableAccessorBase>("catalog", Home.Title, "type", 160L, "icon", "icon_" + Home.Title + ".unity3d");
             add<MsgPackTable.Title_BaseTableAccessorBase>("title_base", Home.Title, "image", Home.Title + ".unity3d");
-            // The starter likes and dislikes no kind of present.
             add<MsgPackTable.Chara_PreferenceTableAccessorBase>("chara_preference", "pref_001");
-            tables_g["chara_base"][Server.StarterId]["preferenceId"] = "pref_001";
-            // Out of battle the starter's arms and legs are those of its equipment.
-            tables_g["chara_base"][Server.StarterId]["defaultArm"] = (long)StrId.cnv("eqarm_001");
-            tables_g["chara_base"][Server.StarterId]["defaultLeg"] = (long)StrId.cnv("eqleg_001");
+            // Out of battle the characters' arms and legs are those of their equipment; they like and dislike no kind of present.
+            foreach (var id in new[] { Server.StarterId, Server.SecondId })
+            {
+                tables_g["chara_base"][id]["defaultArm"] = (long)StrId.cnv("eqarm_001");
+                tables_g["chara_base"][id]["defaultLeg"] = (long)StrId.cnv("eqleg_001");
+                tables_g["chara_base"][id]["preferenceId"] = "pref_001";
+            }
             add<MsgPackTable.CatalogTableAccessorBase>("catalog", Home.Cube, "type", 150L, "icon", "icon_" + Home.Cube + ".unity3d",
                 "sellPriceIds", new List<object> { (long)StrId.cnv("gold") }, "sellPriceAmounts", new List<object> { Home.CubeGold });
             add<MsgPackTable.CatalogTableAccessorBase>("catalog", Home.Ticket, "type", 170L, "icon", "icon_" + Home.Ticket + ".unity3d");

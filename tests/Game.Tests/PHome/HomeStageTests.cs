@@ -71,8 +71,7 @@ namespace Game.Tests.PHome
                 Assert.True(Startup.LoginHostTests.pump(() => get<global::UI.UIButtonEx>(body, "submitBtn_").interactable
                     && UserStatus.Instance.characterList[StrId.cnv(GameServer.Server.StarterId)].CostumeId == costume));
                 click(get<global::UI.UIButtonEx>(body, "submitBtn_"));
-                Assert.True(Startup.LoginHostTests.pump(() => server.Calls.Contains("api/v2/unit/modify")));
-                Assert.Equal(GameServer.Home.Costume2, ((System.Collections.Generic.Dictionary<string, object>)server.Party[0]["unit"])["costume_id"]);
+                Assert.True(Startup.LoginHostTests.pump(() => GameServer.Home.Costume2.Equals(((System.Collections.Generic.Dictionary<string, object>)server.Party[0]["unit"])["costume_id"])));
             });
         }
     }

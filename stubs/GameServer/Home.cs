@@ -163,7 +163,8 @@ namespace GameServer
                 add<MsgPackTable.Costume_BaseTableAccessorBase>("costume_base", id, "actressId", (long)StrId.cnv(actress), "costumeNumber", number);
                 add<MsgPackTable.AvatarpartsTableAccessorBase>("avatarparts", id, "modelName", id);
             }
-            foreach (var (id, type) in new[] { ("costume_001_b_001", 100L), (Home.Costume2, 100L), (Home.Costume3, 100L), (Home.Present, 130L) })
+            // (The home's lists read the catalog row of every item held: the material too.)
+            foreach (var (id, type) in new[] { ("costume_001_b_001", 100L), (Home.Costume2, 100L), (Home.Costume3, 100L), (Home.Present, 130L), (Server.MaterialId, 190L) })
                 add<MsgPackTable.CatalogTableAccessorBase>("catalog", id, "type", type, "icon", "icon_" + id + ".unity3d");
             add<MsgPackTable.PresentTableAccessorBase>("present", Home.Present, "effect", Home.PresentPoint);
             add<MsgPackTable.Actress_Point_RewardTableAccessorBase>("actress_point_reward", Home.TitleReward, "actressId", (long)StrId.cnv(Lab.StarterActressId),

@@ -10,7 +10,7 @@ namespace Game.Tests.PHome
 {
     // The analyze window as a player reaches it from the home menu, against the server stand-in's one order slot and the
     // account's two cubes: a cube put in the slot is ordered (its reward, a ticket, shown), the wait is hurried with that
-    // ticket, and the cube left is sold.
+    // ticket, and the cube left is sold (then nothing is left to sell).
     [Collection("Engine")]
     public class AnalyzeWindowTests
     {
@@ -60,6 +60,15 @@ namespace Game.Tests.PHome
                 Assert.True(Startup.LoginHostTests.pump(() => (ok = Object.FindObjectsOfType<Button>().FirstOrDefault(b => b.name == "btnBasePositive_(Clone)")) != null));
                 click(ok);
                 Assert.True(slot.isEmpty());
+
+                // The cube left is sold for its gold; with nothing left to sell, the sale is refused (its button off).
+                var gold = UserStatus.Instance.resource.Gold;
+                Assert.True(Startup.LoginHostTests.pump(() => get<global::UI.UIFlipButton>(win, "sellButton_").interactable));
+                click(get<global::UI.UIFlipButton>(win, "sellButton_"));
+                click(get<Button>(shown<Analyze.CautionSellWindow.Body>(), "submitBtn_"));
+                Assert.True(Startup.LoginHostTests.pump(() => UserStatus.Instance.itemList.getAmount(StrId.cnv(GameServer.Home.Cube)) == 0));
+                Assert.Equal(gold + 100, UserStatus.Instance.resource.Gold);
+                Assert.True(Startup.LoginHostTests.pump(() => !get<global::UI.UIFlipButton>(win, "sellButton_").interactable));
             });
         }
     }

@@ -11,14 +11,24 @@ namespace GameServer
     public sealed class Home
     {
         // The cube a new account holds two of, its minutes, reward and price; the ticket that hurries an order and its minutes
-        // (the tables served say the same: addTables).
+        // (the tables served say the same: Tables.addHome).
         public const string Cube = "cube_001", Ticket = "ticket_010_01";
-        const long CubeMinutes = 60, CubeGold = 100, TicketMinutes = 60;
+        internal const long CubeMinutes = 60, CubeGold = 100, TicketMinutes = 60;
+        // The home stage's table row and prefab, and the script its stage plays beside the home script (the host's).
+        public const string Stage = "home_stage", SubScript = "home_sub";
 
         public sealed class Refused : Exception { }
 
+        // The starter's second costume, the second character's costume, and the present a new account holds (three), each present worth 10 love points; at
+        // 10 love points the starter's actress gives her title (its point reward).
+        public const string Costume2 = "costume_001_b_002", Costume3 = "costume_002_b_001", Present = "present_001", Title = "title_002", TitleReward = "apr_actress_001_love_10";
+        internal const long PresentPoint = 10, TitlePoint = 10;
+
         // The account's items and resource (Server.Items, Server.Resource).
         readonly Dictionary<string, long> items_, resource_;
+        readonly List<object> costumes_ = new List<object> { "costume_001_b_001", Costume2, Costume3 };
+        readonly List<object> titles_ = new List<object>();
+        readonly Dictionary<string, long> lovePoints_ = new Dictionary<string, long>();
         long readyAt_;
 
         public Home(Dictionary<string, long> items, Dictionary<string, long> resource)
@@ -26,24 +36,17 @@ namespace GameServer
             items_ = items;
             resource_ = resource;
             items_[Cube] = 2L;
+            items_[Present] = 3L;
         }
 
-        internal static void addTables()
-        {
-            Tables.add<MsgPackTable.CatalogTableAccessorBase>("catalog", Cube, "type", 150L, "icon", "icon_" + Cube + ".unity3d",
-                "sellPriceIds", new List<object> { (long)StrId.cnv("gold") }, "sellPriceAmounts", new List<object> { CubeGold });
-            Tables.add<MsgPackTable.CatalogTableAccessorBase>("catalog", Ticket, "type", 170L, "icon", "icon_" + Ticket + ".unity3d");
-            Tables.add<MsgPackTable.Analyze_CubeTableAccessorBase>("analyze_cube", Cube, "analyzeMinute", (double)CubeMinutes, "catalogIds", new List<object> { Ticket });
-            Tables.add<MsgPackTable.DefinesTableAccessorBase>("defines", "analyzeMinutePerTicket", "value", TicketMinutes);
-            Tables.add<MsgPackTable.DefinesTableAccessorBase>("defines", "analyzeMinutePerPrice", "value", 30L);
-            Tables.add<MsgPackTable.DefinesTableAccessorBase>("defines", "analyzeBulkBonus", "value", new List<object> { 1.0 });
-        }
-
-        /// <summary>The account's part in user/get_property: its order slot.</summary>
+        /// <summary>The account's part in user/get_property: its costumes and titles, its order slot and its starter's actress's love points.</summary>
         public void Property(Dictionary<string, object> d)
         {
             lock (items_)
             {
+                d["costumes"] = new List<object>(costumes_);
+                ((List<object>)d["titles"]).AddRange(titles_);
+                foreach (Dictionary<string, object> a in (List<object>)d["actresses"]) a["love_point"] = lovePoint((string)a["actress_id"]);
                 d["analyze_orders"] = new List<object> { order() };
             }
         }
@@ -51,7 +54,7 @@ namespace GameServer
         /// <summary>
         /// The result for an analyze path, or null when the path is not one (property: the account as get_property sends it).
         /// </summary>
-        public Dictionary<string, object> Answer(string path, Dictionary<string, object> param, Func<Dictionary<string, object>> property)
+        public Dictionary<string, object> Answer(string path, Dictionary<string, object> param, Func<Dictionary<string, object>> property, List<Dictionary<string, object>> party)
         {
             lock (items_)
             {
@@ -82,10 +85,41 @@ namespace GameServer
                         resource_["gold"] += items_[Cube] * CubeGold;
                         items_[Cube] = 0;
                         return Api.map("inventory", inventory(), "resource", property()["resource"], "sell_ready_at", now);
+                    case "api/v2/unit/present":
+                        // A present held goes to the unit's actress: her love points grow (reaching her title's, the account gets it),
+                        // she reacts (0), no scenario opens.
+                        var item = (string)param["item_id"];
+                        var amount = Convert.ToInt64(param["amount"]);
+                        if (amount <= 0 || held(item) < amount || unit(party, param) == null) throw new Refused();
+                        items_[item] -= amount;
+                        var rewards = new List<object>();
+                        var actress = (string)param["unit_id"] == Server.SecondId ? Server.SecondActressId : Lab.StarterActressId;
+                        var lp = lovePoint(actress);
+                        lovePoints_[actress] = lp + amount * PresentPoint;
+                        if (actress == Lab.StarterActressId && lp < TitlePoint && lovePoints_[actress] >= TitlePoint)
+                        {
+                            titles_.Add(Title);
+                            rewards.Add(Api.map("id", TitleReward));
+                        }
+                        var p = property();
+                        return Api.map("actress", ((List<object>)p["actresses"]).Cast<Dictionary<string, object>>().First(a => (string)a["actress_id"] == actress), "reaction", 0L, "open_scenario_ids", new List<object>(),
+                            "love_point_reward_ids", rewards, "inventory", inventory());
                     default:
                         return null;
                 }
             }
+        }
+
+        // The account's unit the request names, or null.
+        static Dictionary<string, object> unit(List<Dictionary<string, object>> party, Dictionary<string, object> param)
+        {
+            lock (party) return party.Select(m => (Dictionary<string, object>)m["unit"]).FirstOrDefault(u => Equals(u["unit_id"], param["unit_id"]));
+        }
+
+        long lovePoint(string actress)
+        {
+            long n;
+            return lovePoints_.TryGetValue(actress, out n) ? n : 0;
         }
 
         long held(string id)
@@ -112,6 +146,46 @@ namespace GameServer
             foreach (var list in new[] { "accessories", "achievements", "actresses", "costumes", "equipments", "expiration_items", "memocas", "offerboards", "units", "user_festas", "weapons" })
                 d[list] = new List<object>();
             return d;
+        }
+    }
+
+    public static partial class Tables
+    {
+        static void addHome()
+        {
+            // The home stage: one model and sub-script by day and by night; the starter's costume is its actress's first.
+            add<MsgPackTable.Home_StageTableAccessorBase>("home_stage", Home.Stage, "daytimeModel", Home.Stage, "nighttimeModel", Home.Stage, "dayStartClock", "06:00:00",
+                "nightStartClock", "18:00:00", "daytimeSubScript", Home.SubScript, "nighttimeSubScript", Home.SubScript);
+            tables_g["costume_base"]["costume_001_b_001"]["actressId"] = (long)StrId.cnv(Lab.StarterActressId);
+            tables_g["costume_base"]["costume_001_b_001"]["costumeNumber"] = 1L;
+            foreach (var (id, actress, number) in new[] { (Home.Costume2, Lab.StarterActressId, 2L), (Home.Costume3, Server.SecondActressId, 1L) })
+            {
+                add<MsgPackTable.Costume_BaseTableAccessorBase>("costume_base", id, "actressId", (long)StrId.cnv(actress), "costumeNumber", number);
+                add<MsgPackTable.AvatarpartsTableAccessorBase>("avatarparts", id, "modelName", id);
+            }
+            // (The home's lists read the catalog row of every item held: the material too.)
+            foreach (var (id, type) in new[] { ("costume_001_b_001", 100L), (Home.Costume2, 100L), (Home.Costume3, 100L), (Home.Present, 130L), (Server.MaterialId, 190L) })
+                add<MsgPackTable.CatalogTableAccessorBase>("catalog", id, "type", type, "icon", "icon_" + id + ".unity3d");
+            add<MsgPackTable.PresentTableAccessorBase>("present", Home.Present, "effect", Home.PresentPoint);
+            add<MsgPackTable.Actress_Point_RewardTableAccessorBase>("actress_point_reward", Home.TitleReward, "actressId", (long)StrId.cnv(Lab.StarterActressId),
+                "pointType", 4L, "targetValue", (double)Home.TitlePoint, "catalogIds", new List<object> { (long)StrId.cnv(Home.Title) }, "amounts", new List<object> { 1L });
+            add<MsgPackTable.CatalogTableAccessorBase>("catalog", Home.Title, "type", 160L, "icon", "icon_" + Home.Title + ".unity3d");
+            add<MsgPackTable.Title_BaseTableAccessorBase>("title_base", Home.Title, "image", Home.Title + ".unity3d");
+            add<MsgPackTable.Chara_PreferenceTableAccessorBase>("chara_preference", "pref_001");
+            // Out of battle the characters' arms and legs are those of their equipment; they like and dislike no kind of present.
+            foreach (var id in new[] { Server.StarterId, Server.SecondId })
+            {
+                tables_g["chara_base"][id]["defaultArm"] = (long)StrId.cnv("eqarm_001");
+                tables_g["chara_base"][id]["defaultLeg"] = (long)StrId.cnv("eqleg_001");
+                tables_g["chara_base"][id]["preferenceId"] = "pref_001";
+            }
+            add<MsgPackTable.CatalogTableAccessorBase>("catalog", Home.Cube, "type", 150L, "icon", "icon_" + Home.Cube + ".unity3d",
+                "sellPriceIds", new List<object> { (long)StrId.cnv("gold") }, "sellPriceAmounts", new List<object> { Home.CubeGold });
+            add<MsgPackTable.CatalogTableAccessorBase>("catalog", Home.Ticket, "type", 170L, "icon", "icon_" + Home.Ticket + ".unity3d");
+            add<MsgPackTable.Analyze_CubeTableAccessorBase>("analyze_cube", Home.Cube, "analyzeMinute", (double)Home.CubeMinutes, "catalogIds", new List<object> { Home.Ticket });
+            add<MsgPackTable.DefinesTableAccessorBase>("defines", "analyzeMinutePerTicket", "value", Home.TicketMinutes);
+            add<MsgPackTable.DefinesTableAccessorBase>("defines", "analyzeMinutePerPrice", "value", 30L);
+            add<MsgPackTable.DefinesTableAccessorBase>("defines", "analyzeBulkBonus", "value", new List<object> { 1.0 });
         }
     }
 }

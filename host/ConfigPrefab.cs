@@ -3,6 +3,7 @@
 // with its three members' suggest buttons (Elem.firstInitialize wires one a member), a member's attribute colours and its
 // character and gear buttons, each its own part,
 // through which a member opens the hanger; the config menu's character window. The hanger tests provide it the same way.
+using System.Linq;
 using UnityEngine;
 using Hanger = Pages.Frame.Hanger;
 using PartyTop = Pages.Frame.PartyTop;
@@ -27,6 +28,38 @@ namespace Host
             var select = ((RectTransform)Resources.Load("pages/SelectFullWindow", typeof(RectTransform))).gameObject;
             var warning = HomePrefab.part<RectTransform>(select, "invReasonBase");
             HomePrefab.set(select.GetComponent<Common.SelectCatWin.Body>(), "invReasonLbl_", HomePrefab.part<UI.UITextEx>(warning.gameObject, "invReasonLbl_"));
+            // Its lists and their folder window read a touch through pointer checkers on the lists themselves, over their elements
+            // (parts of their own: a part's name is where it is loaded from).
+            var lists = HomePrefab.part<Common.CatalogHolder.ScrollHoldersRootHandler>(select, "SelectFullWindow/holder_");
+            HomePrefab.set(lists, "ptrInChkr_", lists.GetComponent<UI.UIGraphicPointerInsideChecker>());
+            var folders = HomePrefab.part<Common.CatalogHolder.FoldersHolder>(lists.gameObject, "SelectFullWindow/folders_");
+            var folder = HomePrefab.part<Common.CatalogHolder.ScrollHolderSmpl>(folders.gameObject, "SelectFullWindow/folders_/holder_");
+            HomePrefab.set(folders, "holderPIC_", folder.GetComponent<UI.UIGraphicPointerInsideChecker>());
+            HomePrefab.set(folders, "holder_", folder);
+            HomePrefab.set(lists, "folders_", folders);
+            // The folder, simple and detail lists are as wide as the screen, so that each of their elements lies on it.
+            var fld = HomePrefab.part<Common.CatalogHolder.ScrollHolderFld>(lists.gameObject, "SelectFullWindow/fld_");
+            var smpl = HomePrefab.part<Common.CatalogHolder.ScrollHolderSmpl>(lists.gameObject, "SelectFullWindow/smpl_");
+            var dtl = HomePrefab.part<Common.CatalogHolder.ScrollHolderDtl>(lists.gameObject, "SelectFullWindow/dtl_");
+            foreach (var list in new Component[] { fld, smpl, dtl }) ((RectTransform)list.transform).sizeDelta = new Vector2(1920, 200);
+            HomePrefab.set(lists, "fld_", fld);
+            HomePrefab.set(lists, "smpl_", smpl);
+            HomePrefab.set(lists, "dtl_", dtl);
+            HomePrefab.set(select.GetComponent<Common.SelectCatWin.Body>(), "holder_", lists);
+            // Its two info views' attribute colours and, in each of their status parts, attribute icons.
+            foreach (var view in new[] { "srcIView_", "dstIView_" })
+            {
+                var info = HomePrefab.part<Common.SelectCatWin.InfoView>(select, "SelectFullWindow/" + view);
+                HomePrefab.set(info, "attrTextColor_", colors(info.gameObject, "SelectFullWindow/" + view + "/attrTextColor_"));
+                foreach (var status in new[] { "charaStatus_", "armStatus_", "equStatus_", "catStatus_" })
+                {
+                    var field = typeof(Common.SelectCatWin.InfoView).GetField(status, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+                    var held = field.GetValue(info) ?? System.Activator.CreateInstance(field.FieldType, true);
+                    AttrIcons(held, info.gameObject, "SelectFullWindow/" + view + "/" + status);
+                    field.SetValue(info, held);
+                }
+                HomePrefab.set(select.GetComponent<Common.SelectCatWin.Body>(), view, info);
+            }
             AssetBundle.Provide("SelectFullWindow", select);
 
             // The party top's editor (HomePrefab gives its module), down to the party element.
@@ -38,14 +71,9 @@ namespace Host
             var suggest = new UI.UIButtonEx[3];
             for (int i = 0; i < suggest.Length; i++) suggest[i] = HomePrefab.part<UI.UIButtonEx>(elem.gameObject, "suggestBtn" + i);
             HomePrefab.set(elem, "suggestBtn_", suggest);
-            // A member's attribute text colours: one entry an attribute (blank colours).
+            // A member's attribute text colours.
             var member = HomePrefab.part<PartyTop.PartyHolder.ElemMember>(elem.gameObject, "elemPrefab_");
-            var colors = HomePrefab.part<Common.AttrTextColor.Handler>(member.gameObject, "attrTextColor_");
-            var param = ScriptableObject.CreateInstance<Common.AttrTextColor.AttrParam>();
-            var paramType = typeof(Common.AttrTextColor.AttrParam).GetNestedType("Param", System.Reflection.BindingFlags.NonPublic);
-            HomePrefab.set(param, "params_", System.Array.CreateInstance(paramType, 12));
-            HomePrefab.set(colors, "param_", param);
-            HomePrefab.set(member, "attrTextColor_", colors);
+            HomePrefab.set(member, "attrTextColor_", colors(member.gameObject, "attrTextColor_"));
             // Its character and four gear buttons, each on a part named after its field (a blank one names each "button").
             foreach (var f in new[] { "characterBtn_", "meleeWpnBtn_", "rangeWpnBtn_", "upperArmBtn_", "lowerArmBtn_" })
             {
@@ -60,6 +88,30 @@ namespace Host
             HomePrefab.set(module, "partyEditPrefab_", edit);
             HomePrefab.set(top.GetComponent<PartyTop.SubPages.Top.Main>(), "partyEditModulePrefab_", module);
             AssetBundle.Provide("PartySubPageTop", top);
+        }
+
+        /// <summary>The attribute icons a part holds, each with a body of one icon an attribute (blank sprites; a blank body has none).</summary>
+        public static void AttrIcons(object holder, GameObject parent, string name)
+        {
+            foreach (var f in holder.GetType().GetFields(System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Where(f => f.FieldType == typeof(Common.AttrIcon.Handler)))
+            {
+                var icon = HomePrefab.part<Common.AttrIcon.Handler>(parent, name + "/" + f.Name);
+                var body = HomePrefab.part<Common.AttrIcon.Body>(icon.gameObject, name + "/" + f.Name + "/prefab_");
+                HomePrefab.set(body, "icons_", new Sprite[12]);
+                HomePrefab.set(icon, "prefab_", body);
+                f.SetValue(holder, icon);
+            }
+        }
+
+        // Attribute text colours: one entry an attribute (blank colours).
+        static Common.AttrTextColor.Handler colors(GameObject parent, string name)
+        {
+            var colors = HomePrefab.part<Common.AttrTextColor.Handler>(parent, name);
+            var param = ScriptableObject.CreateInstance<Common.AttrTextColor.AttrParam>();
+            var paramType = typeof(Common.AttrTextColor.AttrParam).GetNestedType("Param", System.Reflection.BindingFlags.NonPublic);
+            HomePrefab.set(param, "params_", System.Array.CreateInstance(paramType, 12));
+            HomePrefab.set(colors, "param_", param);
+            return colors;
         }
     }
 }

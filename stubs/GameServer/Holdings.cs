@@ -71,7 +71,8 @@ namespace GameServer
                 var id = (string)param["unit_id"];
                 var entry = Party.First(m => (string)((Dictionary<string, object>)m["unit"])["unit_id"] == id);
                 var unit = (Dictionary<string, object>)entry["unit"];
-                foreach (var k in new[] { "combat_weapon_number", "shooting_weapon_number", "arm_number", "leg_number", "costume_id" }) unit[k] = param[k];
+                foreach (var k in new[] { "combat_weapon_number", "shooting_weapon_number", "arm_number", "leg_number" }) unit[k] = System.Convert.ToInt64(param[k]);
+                unit["costume_id"] = param["costume_id"];
                 wear(entry, "weapon", SpareWeapons, (long)unit["combat_weapon_number"], (long)unit["shooting_weapon_number"]);
                 wear(entry, "equipment", SpareEquipments, (long)unit["arm_number"], (long)unit["leg_number"]);
             }
@@ -99,6 +100,27 @@ namespace GameServer
         {
             foreach (var t in new[] { "catalog", "chara_base" }) tables_g[t][Server.SecondId] = new Dictionary<string, object>(tables_g[t][Server.StarterId]) { ["id"] = Server.SecondId };
             tables_g["chara_base"][Server.SecondId]["actressId"] = (long)StrId.cnv(Server.SecondActressId);
+            // (A level cap of its own, so that the party shows which one stands in a slot: no name is in the tree.)
+            tables_g["chara_base"][Server.SecondId]["maxLv"] = 3L;
+            // The costume the characters wear and the materials, in the catalog (unit/modify names the costume by its key).
+            rows<MsgPackTable.CatalogTableAccessorBase>("catalog", ("costume_001_b_001", new object[] { "type", 100L }), (Server.MaterialId, new object[] { "type", 20L,
+                "icon", "icon_" + Server.MaterialId + ".unity3d" }));
+            // The default gear a character falls back to where it wears none of a kind (Chara.setupArmaSeriesAndDefaultArma: the party's
+            // suggest takes the members' gear off first): one pack of four pieces (a level cap above 1, as stats run from level 1 to it), both
+            // series' columns, for both characters.
+            var attrs = Enumerable.Repeat((object)0L, 8).ToList();
+            rows<MsgPackTable.Weapon_BaseTableAccessorBase>("weapon_base", ("wepshort_000", new object[] { "category", 1L, "type", 1L, "maxLv", 2L, "isDefault", true,
+                "longAttrMin", attrs, "longAttrMax", attrs, "shortAttrMin", attrs, "shortAttrMax", attrs }), ("weplong_000", new object[] { "category", 2L, "type", 1L, "maxLv", 2L,
+                "isDefault", true, "longAttrMin", attrs, "longAttrMax", attrs, "shortAttrMin", attrs, "shortAttrMax", attrs }));
+            rows<MsgPackTable.Equipment_BaseTableAccessorBase>("equipment_base", ("eqarm_000", new object[] { "category", 1L, "maxLv", 2L, "isDefault", true }),
+                ("eqleg_000", new object[] { "category", 2L, "maxLv", 2L, "isDefault", true }));
+            rows<MsgPackTable.CatalogTableAccessorBase>("catalog", new[] { ("wepshort_000", 50L), ("weplong_000", 55L), ("eqarm_000", 70L), ("eqleg_000", 75L) }
+                .Select(c => (c.Item1, new object[] { "type", c.Item2, "icon", "icon_" + c.Item1 + ".unity3d" })).ToArray());
+            rows<MsgPackTable.Armament_DefaultTableAccessorBase>("armament_default", ("default_001", new[] { "Alice", "Witch" }.SelectMany(s => new object[] {
+                "combat" + s, (long)StrId.cnv("wepshort_000"), "shooting" + s, (long)StrId.cnv("weplong_000"), "arm" + s, (long)StrId.cnv("eqarm_000"), "leg" + s, (long)StrId.cnv("eqleg_000") }).ToArray()));
+            foreach (var id in new[] { Server.StarterId, Server.SecondId }) tables_g["chara_base"][id]["armaDefaultId"] = (long)StrId.cnv("default_001");
+            // The weapons' kinds (the choice window names them: a sword and a rifle, the first of each).
+            foreach (var id in new[] { "wepshort_001", "weplong_001" }) tables_g["weapon_base"][id]["type"] = 1L;
             // The spare pieces' sale prices in gold (a guess: no price is in the tree).
             foreach (var (id, gold) in new[] { ("weplong_001", 500L), ("eqarm_001", 300L) })
             {

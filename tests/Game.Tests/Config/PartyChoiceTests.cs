@@ -5,36 +5,117 @@ using Xunit;
 using static Game.Tests.Common.Wiring;
 using FramePageTests = Game.Tests.Pages.FramePageTests;
 using PartyHolder = global::Pages.Frame.PartyTop.PartyHolder;
+using SelectWin = global::Common.SelectCatWin.Body;
 
 namespace Game.Tests.PConfig
 {
-    // The choice window as a party member's character button opens it, for an account holding a second character.
+    // The party's edits as a player makes them, for a new account's holdings (a second character, spare gear): a member's
+    // buttons open the choice window, whose lists take a touch on their elements (through the host's prefab data).
     [Collection("Engine")]
     public class PartyChoiceTests
     {
+        static PartyHolder.ElemMember openParty(GameServer.Server server)
+        {
+            server.GiveNewHoldings();
+            HangerPageTests.home(server);
+            ConfigPageTests.windowBundles();
+            FramePageTests.tapMenu("btn_party");
+            var starter = StrId.cnv(GameServer.Server.StarterId);
+            PartyHolder.ElemMember member = null;
+            Assert.True(Startup.LoginHostTests.pump(() => (member = Object.FindObjectsOfType<PartyHolder.ElemMember>().FirstOrDefault(m => m.CharaData?.Id == starter)) != null));
+            return member;
+        }
+
+        // A member's button, by its field, opens the choice window; the window once its list is set up.
+        static SelectWin choose(PartyHolder.ElemMember member, string button)
+        {
+            var btn = get<object>(member, button);
+            ((global::UI.UIButtonEx)btn.GetType().GetField("button").GetValue(btn)).onClick.Invoke();
+            SelectWin body = null;
+            Assert.True(Startup.LoginHostTests.pump(() => (body = Object.FindObjectOfType<SelectWin>()) != null && get<global::Common.CatalogHolder.ScrollHoldersRoot>(body, "holder_").Elements.Any()));
+            for (int i = 0; i < 30; i++) EngineLoop.Frame();
+            return body;
+        }
+
+        // Touches a list's element as the host does, and lets the list take the tap.
+        static void touch(Component list, string element)
+        {
+            Assert.True(UnityEngine.UI.ScreenView.Touch(UnityEngine.UI.ScreenView.PathOf(list.transform.Find(element))));
+            for (int i = 0; i < 30; i++) EngineLoop.Frame();
+        }
+
+        static void decide(SelectWin body)
+        {
+            var decide = get<global::UI.UIButtonEx>(body, "decideButton_");
+            Assert.True(decide.interactable);
+            decide.onClick.Invoke();
+        }
+
+        static Dictionary<string, object> unit(GameServer.Server server, string id)
+        {
+            lock (server.Party) return server.Party.Select(m => (Dictionary<string, object>)m["unit"]).Single(u => (string)u["unit_id"] == id);
+        }
+
         [Fact]
-        public void AMembersCharacterButtonOpensTheChoiceWindowOnBothCharacters()
+        public void AMembersCharacterButtonChangesItToTheSecondCharacterAndThePartyIsSaved()
         {
             Startup.LoginHostTests.withServer(server =>
             {
-                server.GiveNewHoldings();
-                HangerPageTests.home(server);
-                ConfigPageTests.windowBundles();
-                FramePageTests.tapMenu("btn_party");
-
-                var starter = StrId.cnv(GameServer.Server.StarterId);
-                PartyHolder.ElemMember member = null;
-                Assert.True(Startup.LoginHostTests.pump(() => (member = Object.FindObjectsOfType<PartyHolder.ElemMember>().FirstOrDefault(m => m.CharaData?.Id == starter)) != null));
-                var chara = get<object>(member, "characterBtn_");
-                ((global::UI.UIButtonEx)chara.GetType().GetField("button").GetValue(chara)).onClick.Invoke();
-
-                global::Common.SelectCatWin.Body body = null;
-                Assert.True(Startup.LoginHostTests.pump(() => (body = Object.FindObjectOfType<global::Common.SelectCatWin.Body>()) != null && get<List<global::Common.CatalogHolder.ElemInfo>>(body, "elemInfos_")?.Count > 0));
-                // The body stays shown (its warning label's part is what the set-up hides), listing both characters.
+                var member = openParty(server);
+                var body = choose(member, "characterBtn_");
+                // The body stays shown (the set-up hides its warning label's part), listing both characters.
                 Assert.True(body.gameObject.activeInHierarchy);
-                Assert.False(get<global::UI.UITextEx>(body, "invReasonLbl_").transform.parent.gameObject.activeSelf);
-                Assert.Equal(new[] { starter, StrId.cnv(GameServer.Server.SecondId) }.OrderBy(i => i),
-                    get<List<global::Common.CatalogHolder.ElemInfo>>(body, "elemInfos_").Select(e => e.charaData.Id).OrderBy(i => i));
+                var lists = get<global::Common.CatalogHolder.ScrollHoldersRoot>(body, "holder_");
+                // The second actress's folder, then her one character in the folder window.
+                touch(get<Component>(lists, "fld_"), "fldPrefab_(Clone)_2");
+                touch(get<Component>(get<Component>(lists, "folders_"), "holder_"), "smplPrefab_(Clone)_1");
+                decide(body);
+                var second = StrId.cnv(GameServer.Server.SecondId);
+                Assert.True(Startup.LoginHostTests.pump(() => UserStatus.Instance.partySetting.getParty(global::UserData.PlayerParty.Mode.Normal, 0).Units[0].Character?.Id == second));
+                // Leaving the party top (for the character list) saves it; the next get_property sends the second character in slot 0.
+                get<global::UI.UIButtonEx>(Object.FindObjectOfType<global::Pages.Frame.PartyTop.SubPages.Top.Main>(), "toCharaLstBtn_").onClick.Invoke();
+                Assert.True(Startup.LoginHostTests.pump(() => server.Calls.Contains("api/v2/party/modify")));
+                Assert.True(Startup.LoginHostTests.pump(() => { lock (server.Party) return (long)server.Party.Single(m => ((Dictionary<string, object>)m["unit"])["unit_id"].Equals(GameServer.Server.SecondId))["slot"] == 0; }));
+                Assert.Equal(second, UserStatus.Instance.partySetting.getParty(global::UserData.PlayerParty.Mode.Normal, 0).Units[0].Character.Id);
+            });
+        }
+
+        [Fact]
+        public void AMembersWeaponAndArmPieceAreChangedToTheSpareOnes()
+        {
+            Startup.LoginHostTests.withServer(server =>
+            {
+                var member = openParty(server);
+                foreach (var button in new[] { "rangeWpnBtn_", "upperArmBtn_" })
+                {
+                    var body = choose(member, button);
+                    // The detail list's third element is the spare piece (the starter's own first, the second character's next).
+                    touch(get<Component>(get<global::Common.CatalogHolder.ScrollHoldersRoot>(body, "holder_"), "dtl_"), "dtlPrefab_(Clone)_3");
+                    decide(body);
+                    Assert.True(Startup.LoginHostTests.pump(() => Object.FindObjectOfType<SelectWin>() == null));
+                }
+                Assert.True(Startup.LoginHostTests.pump(() => server.Calls.Count(c => c == "api/v2/unit/modify") == 2));
+                Assert.True(Startup.LoginHostTests.pump(() => (long)unit(server, GameServer.Server.StarterId)["arm_number"] == 5));
+                Assert.Equal(5L, unit(server, GameServer.Server.StarterId)["shooting_weapon_number"]);
+                Assert.Contains(server.SpareWeapons.Cast<Dictionary<string, object>>(), w => (long)w["weapon_number"] == 2);
+            });
+        }
+
+        [Fact]
+        public void TheAutoSuggestFillsTheMembersGearAndSavesIt()
+        {
+            Startup.LoginHostTests.withServer(server =>
+            {
+                var member = openParty(server);
+                var elem = Object.FindObjectsOfType<PartyHolder.Elem>().Single(e => e.GetComponentsInChildren<PartyHolder.ElemMember>().Contains(member));
+                get<global::UI.UIButtonEx>(elem, "allSuggestBtn_").onClick.Invoke();
+                // The confirm window the suggest opens (a copy of the element's prefab) takes the yes.
+                global::Pages.Frame.PartyTop.SuggestConfirmWin.Body confirm = null;
+                Assert.True(Startup.LoginHostTests.pump(() => (confirm = Object.FindObjectsOfType<global::Pages.Frame.PartyTop.SuggestConfirmWin.Body>().FirstOrDefault(b => b.name.EndsWith("(Clone)"))) != null));
+                get<global::UI.UIButtonEx>(confirm, "yesButton_").onClick.Invoke();
+                Assert.True(Startup.LoginHostTests.pump(() => server.Calls.Contains("api/v2/unit/modify")));
+                Assert.NotNull(member.CharaData.WepLong);
+                Assert.NotEqual(0, member.CharaData.WepLong.UniqueId);
             });
         }
     }

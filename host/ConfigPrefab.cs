@@ -74,20 +74,27 @@ namespace Host
             // A member's attribute text colours.
             var member = HomePrefab.part<PartyTop.PartyHolder.ElemMember>(elem.gameObject, "elemPrefab_");
             HomePrefab.set(member, "attrTextColor_", colors(member.gameObject, "attrTextColor_"));
-            // Its character and four gear buttons, each on a part named after its field (a blank one names each "button").
-            foreach (var f in new[] { "characterBtn_", "meleeWpnBtn_", "rangeWpnBtn_", "upperArmBtn_", "lowerArmBtn_" })
-            {
-                var field = typeof(PartyTop.PartyHolder.ElemMember).GetField(f, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-                var btn = System.Activator.CreateInstance(field.FieldType);
-                field.FieldType.GetField("button").SetValue(btn, HomePrefab.part<UI.UIButtonEx>(member.gameObject, f));
-                field.SetValue(member, btn);
-            }
+            // Its character and four gear buttons.
+            Buttons(member, member.gameObject, "", "characterBtn_", "meleeWpnBtn_", "rangeWpnBtn_", "upperArmBtn_", "lowerArmBtn_");
             HomePrefab.set(elem, "elemPrefab_", member);
             HomePrefab.set(holder, "elementPrefab_", elem);
             HomePrefab.set(edit, "partyHolder_", holder);
             HomePrefab.set(module, "partyEditPrefab_", edit);
             HomePrefab.set(top.GetComponent<PartyTop.SubPages.Top.Main>(), "partyEditModulePrefab_", module);
             AssetBundle.Provide("PartySubPageTop", top);
+        }
+
+        /// <summary>Buttons that a part holds in classes of their own, each on a part named after its field (a blank one names each
+        /// "button"), loaded under the prefix given.</summary>
+        public static void Buttons(object holder, GameObject parent, string prefix, params string[] fields)
+        {
+            foreach (var f in fields)
+            {
+                var field = holder.GetType().GetField(f, System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+                var btn = System.Activator.CreateInstance(field.FieldType, true);
+                field.FieldType.GetField("button").SetValue(btn, HomePrefab.part<UI.UIButtonEx>(parent, prefix + f));
+                field.SetValue(holder, btn);
+            }
         }
 
         /// <summary>The attribute icons a part holds, each with a body of one icon an attribute (blank sprites; a blank body has none).</summary>

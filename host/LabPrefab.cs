@@ -5,6 +5,7 @@
 using System.Linq;
 using UnityEngine;
 using Laboratory = Pages.Frame.Laboratory;
+using ArmamentTop = Pages.Frame.ArmamentTop;
 
 namespace Host
 {
@@ -28,6 +29,15 @@ namespace Host
             armaList<Laboratory.SubPages.StrengthenRemodel.Main>("LaboratorySubPageStrengthenRemodel");
             armaList<Laboratory.SubPages.Inheritance.Main>("LaboratorySubPageInheritance");
             armaList<Laboratory.SubPages.Memoca.Main>("LaboratorySubPageMemoca");
+            // The character list's four gear buttons (ArmamentPanel's gear area).
+            var charaList = (GameObject)Resources.Load("pages/ArmamentSubPageCharaList", typeof(GameObject));
+            var panel = HomePrefab.part<ArmamentTop.SubPages.CharaList.ArmamentPanel>(charaList, "ArmamentSubPageCharaList/armaPanel_");
+            var area = typeof(ArmamentTop.SubPages.CharaList.ArmamentPanel).GetField("armaArea_", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            var gear = System.Activator.CreateInstance(area.FieldType, true);
+            ConfigPrefab.Buttons(gear, panel.gameObject, "ArmamentSubPageCharaList/", "weapLBtn", "weapSBtn", "equipABtn", "equipLBtn");
+            area.SetValue(panel, gear);
+            HomePrefab.set(charaList.AddComponent<ArmamentTop.SubPages.CharaList.Main>(), "armaPanel_", panel);
+            AssetBundle.Provide("ArmamentSubPageCharaList", charaList);
             var sale = armaList<Laboratory.SubPages.Sale.Main>("LaboratorySubPageSale");
             // The sale page's row of chosen pieces, one a piece it takes at once (SELECT_MAX), and its last dialog's body.
             HomePrefab.set(sale, "items_", Enumerable.Range(0, 10).Select(i => HomePrefab.part<Laboratory.SubPages.SelectedItem>(sale.gameObject, "item" + i)).ToArray());

@@ -26,10 +26,10 @@ namespace Game.Tests.PConfig
             return member;
         }
 
-        // A member's button, by its field, opens the choice window; the window once its list is set up.
-        static SelectWin choose(PartyHolder.ElemMember member, string button)
+        // A button (a page's class holding it, by its field) opens the choice window; the window once its list is set up.
+        static SelectWin choose(object owner, string button)
         {
-            var btn = get<object>(member, button);
+            var btn = owner.GetType().GetField(button, System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(owner);
             ((global::UI.UIButtonEx)btn.GetType().GetField("button").GetValue(btn)).onClick.Invoke();
             SelectWin body = null;
             Assert.True(Startup.LoginHostTests.pump(() => (body = Object.FindObjectOfType<SelectWin>()) != null && get<global::Common.CatalogHolder.ScrollHoldersRoot>(body, "holder_").Elements.Any()));
@@ -98,6 +98,24 @@ namespace Game.Tests.PConfig
                 Assert.True(Startup.LoginHostTests.pump(() => (long)unit(server, GameServer.Server.StarterId)["arm_number"] == 5));
                 Assert.Equal(5L, unit(server, GameServer.Server.StarterId)["shooting_weapon_number"]);
                 Assert.Contains(server.SpareWeapons.Cast<Dictionary<string, object>>(), w => (long)w["weapon_number"] == 2);
+            });
+        }
+
+        [Fact]
+        public void TheCharacterListsGearButtonPutsTheSpareWeaponOn()
+        {
+            Startup.LoginHostTests.withServer(server =>
+            {
+                openParty(server);
+                Host.LabPrefab.Provide();
+                get<global::UI.UIButtonEx>(Object.FindObjectOfType<global::Pages.Frame.PartyTop.SubPages.Top.Main>(), "toCharaLstBtn_").onClick.Invoke();
+                global::Pages.Frame.ArmamentTop.SubPages.CharaList.Main list = null;
+                Assert.True(Startup.LoginHostTests.pump(() => (list = Object.FindObjectOfType<global::Pages.Frame.ArmamentTop.SubPages.CharaList.Main>()) != null
+                    && list.CurrentFadingState == global::Common.PageLayout.FadeIORootBase.FadingState.Shown));
+                var body = choose(get<object>(get<global::Pages.Frame.ArmamentTop.SubPages.CharaList.ArmamentPanel>(list, "armaPanel_"), "armaArea_"), "weapLBtn");
+                touch(get<Component>(get<global::Common.CatalogHolder.ScrollHoldersRoot>(body, "holder_"), "dtl_"), "dtlPrefab_(Clone)_3");
+                decide(body);
+                Assert.True(Startup.LoginHostTests.pump(() => (long)unit(server, GameServer.Server.StarterId)["shooting_weapon_number"] == 5));
             });
         }
 

@@ -37,6 +37,10 @@ namespace GameServer
         /// <summary>The multi-play lobbies the server holds (Multi.cs).</summary>
         public Multi Multi { get; } = new Multi();
 
+        /// <summary>The account's part in the home's windows (Home.cs).</summary>
+        public Home Home => home_ ?? (home_ = new Home(Items, Resource));
+        Home home_;
+
         /// <summary>The unit the account last put in its favourite or rental party 0 (party/modify), by party type; unset, the party's first.</summary>
         public Dictionary<string, string> PartyFirst { get; } = new Dictionary<string, string>();
 
@@ -60,6 +64,9 @@ namespace GameServer
             public int Port;
             public string SessionId, Key, Nonce, MacKey;
         }
+
+        /// <summary>Raised on a pool thread for each web API call answered: its path and status.</summary>
+        public event Action<string, int> Answered;
 
         /// <summary>Paths in the order they were called (tests read it).</summary>
         public List<string> Calls { get { return api_.Calls; } }
@@ -120,6 +127,7 @@ namespace GameServer
 
                 int status;
                 var answer = api_.Answer(path, param, token, out status);
+                Answered?.Invoke(path, status);
                 if (answer == null)
                 {
                     reply(res, status, "text/plain", Encoding.UTF8.GetBytes(path + ": " + status), null);
@@ -159,6 +167,7 @@ namespace GameServer
 
         public void Dispose()
         {
+            save();
             try { listener_.Stop(); listener_.Close(); } catch (Exception) { }
         }
     }

@@ -65,23 +65,31 @@ namespace Host
             // The party top's editor (HomePrefab gives its module), down to the party element.
             var top = (GameObject)Resources.Load("pages/PartySubPageTop", typeof(GameObject));
             var module = HomePrefab.part<PartyTop.PartyEditModule>(top, "partyEditModulePrefab_");
-            var edit = HomePrefab.part<PartyTop.PartyEdit>(module.gameObject, "partyEditPrefab_");
-            var holder = HomePrefab.part<PartyTop.PartyHolder.ScrollHolder>(edit.gameObject, "partyHolder_");
-            var elem = HomePrefab.part<PartyTop.PartyHolder.Elem>(holder.gameObject, "elementPrefab_");
-            var suggest = new UI.UIButtonEx[3];
-            for (int i = 0; i < suggest.Length; i++) suggest[i] = HomePrefab.part<UI.UIButtonEx>(elem.gameObject, "suggestBtn" + i);
-            HomePrefab.set(elem, "suggestBtn_", suggest);
-            // A member's attribute text colours.
-            var member = HomePrefab.part<PartyTop.PartyHolder.ElemMember>(elem.gameObject, "elemPrefab_");
-            HomePrefab.set(member, "attrTextColor_", colors(member.gameObject, "attrTextColor_"));
-            // Its character and four gear buttons.
-            Buttons(member, member.gameObject, "", "characterBtn_", "meleeWpnBtn_", "rangeWpnBtn_", "upperArmBtn_", "lowerArmBtn_");
-            HomePrefab.set(elem, "elemPrefab_", member);
-            HomePrefab.set(holder, "elementPrefab_", elem);
-            HomePrefab.set(edit, "partyHolder_", holder);
+            var edit = PartyEdit(module.gameObject, "");
             HomePrefab.set(module, "partyEditPrefab_", edit);
             HomePrefab.set(top.GetComponent<PartyTop.SubPages.Top.Main>(), "partyEditModulePrefab_", module);
             AssetBundle.Provide("PartySubPageTop", top);
+        }
+
+        /// <summary>The party top's party editor down to the party element, under parent; its parts are named after their fields
+        /// under prefix (the same name loads the same part).</summary>
+        public static PartyTop.PartyEdit PartyEdit(GameObject parent, string prefix)
+        {
+            var edit = HomePrefab.part<PartyTop.PartyEdit>(parent, prefix + "partyEditPrefab_");
+            var holder = HomePrefab.part<PartyTop.PartyHolder.ScrollHolder>(edit.gameObject, prefix + "partyHolder_");
+            var elem = HomePrefab.part<PartyTop.PartyHolder.Elem>(holder.gameObject, prefix + "elementPrefab_");
+            var suggest = new UI.UIButtonEx[3];
+            for (int i = 0; i < suggest.Length; i++) suggest[i] = HomePrefab.part<UI.UIButtonEx>(elem.gameObject, prefix + "suggestBtn" + i);
+            HomePrefab.set(elem, "suggestBtn_", suggest);
+            // A member's attribute text colours.
+            var member = HomePrefab.part<PartyTop.PartyHolder.ElemMember>(elem.gameObject, prefix + "elemPrefab_");
+            HomePrefab.set(member, "attrTextColor_", colors(member.gameObject, prefix + "attrTextColor_"));
+            // Its character and four gear buttons.
+            Buttons(member, member.gameObject, prefix, "characterBtn_", "meleeWpnBtn_", "rangeWpnBtn_", "upperArmBtn_", "lowerArmBtn_");
+            HomePrefab.set(elem, "elemPrefab_", member);
+            HomePrefab.set(holder, "elementPrefab_", elem);
+            HomePrefab.set(edit, "partyHolder_", holder);
+            return edit;
         }
 
         /// <summary>Buttons that a part holds in classes of their own, each on a part named after its field (a blank one names each

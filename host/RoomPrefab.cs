@@ -1,6 +1,7 @@
 // The host's prefab data for the battle room beyond a blank placeholder: the room page's chat panel, a field of the
-// abstract chat type that a blank prefab leaves unset (the free-input chat, the first of its kinds), and the multi page's
-// window bundles. The tests of the room provide it the same way.
+// abstract chat type that a blank prefab leaves unset (the free-input chat, the first of its kinds), the multi page's
+// window bundles and the battle UI's places for the other members' buttons. The tests of the room provide it the same way.
+using System.Linq;
 using UnityEngine;
 using BattleRoom = Pages.Frame.BattleRoom;
 
@@ -16,6 +17,23 @@ namespace Host
             AssetBundle.Provide(BattleRoom.MainPage.PrefabName, prefab);
             // The multi page's windows (the room list, the room id search) load their bundles from the app's files: blank.
             HomePrefab.AppBundles("RoomListWindow", "QuestIDSearchWin");
+            // A room's battle shows a reserve button for each other member in the battle UI's unit icons: three places.
+            var ui = ((RectTransform)Resources.Load("scenes/" + typeof(BattleUI.BattleUICtrl).FullName, typeof(RectTransform))).gameObject;
+            var icons = new BattleUI.UnitIcons.Manager();
+            HomePrefab.set(icons, "onRoot_", Enumerable.Range(0, 3).Select(i => HomePrefab.part<RectTransform>(HomePrefab.part<RectTransform>(ui, "onRoots").gameObject, "onRoot" + i)).ToArray());
+            HomePrefab.set(icons, "offRoot_", new RectTransform[0]);
+            // The button: its bar and the clips its animator's states are named after.
+            var button = ((GameObject)Resources.Load("pages/onPrefab_", typeof(GameObject))).GetComponent<BattleUI.UnitIcons.BtnReserveOnline>();
+            HomePrefab.set(button, "bar_", HomePrefab.part<BattleUI.BarAnim>(button.gameObject, "onPrefab_/bar_"));
+            foreach (var clip in new[] { "aliveClip_", "deadClip_" }) HomePrefab.set(button, clip, new AnimationClip { name = clip });
+            // Its status icons: a row of four places, as the battle UI's own.
+            var status = HomePrefab.part<BattleUI.UIStatusIconCtrl>(button.gameObject, "onPrefab_/iconCtrl_");
+            var row = HomePrefab.part<BattleUI.Sprites.Root>(status.gameObject, "onPrefab_/iconCtrl_/root_");
+            HomePrefab.set(row, "images_", Enumerable.Range(0, 4).Select(i => HomePrefab.part<UI.UIImageEx>(row.gameObject, "onPrefab_/status" + i)).ToArray());
+            HomePrefab.set(status, "root_", row);
+            HomePrefab.set(button, "iconCtrl_", status);
+            HomePrefab.set(icons, "onPrefab_", button);
+            HomePrefab.set(ui.GetComponent<BattleUI.BattleUICtrl>(), "unitIcons_", icons);
         }
     }
 }

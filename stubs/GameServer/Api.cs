@@ -147,6 +147,7 @@ namespace GameServer
                     if ((result = Story.Answer(path, param, Sections)) != null) break;
                     if ((result = Battle.Answer(path, param, server_.Party, () => property(user))) != null) break;
                     if ((result = server_.Multi.Answer(path, param, user.UserId)) != null) break;
+                    if ((result = server_.Multi.Quest(path, param, user.UserId, server_.Party, () => property(user))) != null) break;
                     if ((result = Festa.Answer(path, user.UserId)) != null) break;
                     if (path.StartsWith("api/v2/payment/") || path == "api/v2/beta/can_purchase" || path == "api/v2/beta/inappbilling_request")
                     {

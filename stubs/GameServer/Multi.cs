@@ -20,8 +20,8 @@ namespace GameServer
         }
 
         // The multi section the server's lobbies are in, as the tables the asset host serves hold it: one part and chapter,
-        // one section whose level names a stage of one area on one map.
-        public const string Part = "mpart_01", Chapter = "mchap_01", Section = "msec_01", Level = "mlv_01", Stage = "mst_01", Map = "mmap_01";
+        // one section whose level names a stage of one area, the story's (its map, area script and wave).
+        public const string Part = "mpart_01", Chapter = "mchap_01", Section = "msec_01", Level = "mlv_01", Stage = "mst_01";
 
         internal static void addTables()
         {
@@ -29,12 +29,17 @@ namespace GameServer
             Tables.add<MsgPackTable.Quest_ChapterTableAccessorBase>("update_quest_chapter", Chapter, "partId", (long)StrId.cnv(Part));
             Tables.add<MsgPackTable.Quest_SectionTableAccessorBase>("update_quest_section", Section, "normal", Level, "partId", (long)StrId.cnv(Part), "chapterId", (long)StrId.cnv(Chapter));
             Tables.add<MsgPackTable.Quest_LevelTableAccessorBase>("update_quest_level", Level, "questId", Stage);
-            Tables.stage("stage_data_update", Stage, "", Map, "");
-            // The area's map, whose icon the room's area list shows.
-            Tables.add<MsgPackTable.MapTableAccessorBase>("map", Map, "icon", Map);
+            Tables.stage("stage_data_update", Stage, Tables.AreaScript, "map_host", "wave_host");
+        }
+
+        sealed class Game
+        {
+            public long[] Users;
+            public bool Win;
         }
 
         readonly List<Lobby> lobbies_ = new List<Lobby>();
+        readonly Dictionary<string, Game> games_ = new Dictionary<string, Game>();
         long nextId_ = 1001;
 
         /// <summary>
@@ -53,6 +58,59 @@ namespace GameServer
                 lobbies_.Add(lobby);
             }
             return (string)lobby.Info["lobby_id"];
+        }
+
+        /// <summary>
+        /// A game of a room's members in their slots' order, as prepare_start_stage makes it for the room's host; its id.
+        /// </summary>
+        public string Prepare(IEnumerable<long> users)
+        {
+            var id = System.Guid.NewGuid().ToString("N");
+            lock (games_) games_[id] = new Game { Users = users.ToArray() };
+            return id;
+        }
+
+        /// <summary>
+        /// The host's end of a game (prepare_end_stage): won or lost.
+        /// </summary>
+        public void End(string gameId, bool win)
+        {
+            lock (games_) if (games_.ContainsKey(gameId)) games_[gameId].Win = win;
+        }
+
+        /// <summary>
+        /// The result for a multi quest path, or null when the path is not one: the start hands over the party of each
+        /// member in its slot (0 based, the account's first unit; the host example's other player holds the starter), the end
+        /// the host's outcome and, as the solo end does, nothing gained.
+        /// </summary>
+        public Dictionary<string, object> Quest(string path, Dictionary<string, object> param, long userId, List<Dictionary<string, object>> party,
+            System.Func<Dictionary<string, object>> property)
+        {
+            Game game = null;
+            if (param.ContainsKey("game_id")) lock (games_) games_.TryGetValue((string)param["game_id"], out game);
+            switch (path)
+            {
+                case "api/v2/multiquest/prepare_start_stage":
+                    var users = ((IEnumerable<object>)param["entry_users"]).Select(u => System.Convert.ToInt64(((Dictionary<string, object>)u)["user_id"]));
+                    return Api.map("status", 0L, "detail", Api.map("game_id", Prepare(users)));
+                case "api/v2/multiquest/start_stage":
+                    Dictionary<string, object> first;
+                    lock (party) first = party.OrderBy(m => (long)m["slot"]).First();
+                    return Api.map("status", 0L, "detail", Api.map("drop_plan", new List<object>(), "modified_sections", new List<object>(),
+                        "self_slot", (long)System.Array.IndexOf(game.Users, userId) + 1, "party", game.Users.Select((u, i) =>
+                            (object)Api.map("slot", (long)i, "user", u == userId ? first : Server.Starter())).ToList()));
+                case "api/v2/multiquest/prepare_end_stage":
+                    End((string)param["game_id"], true.Equals(param["is_win"]));
+                    return Api.map("status", 0L, "detail", Api.map("game_id", param["game_id"]));
+                case "api/v2/multiquest/end_stage":
+                    var end = Battle.Answer("api/v2/singlequest/end_stage", param, party, property);
+                    var detail = (Dictionary<string, object>)end["detail"];
+                    detail["is_win"] = game.Win;
+                    detail["is_contribute"] = true;
+                    return Api.map("status", 0L, "detail", detail);
+                default:
+                    return null;
+            }
         }
 
         /// <summary>

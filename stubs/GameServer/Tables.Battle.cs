@@ -17,7 +17,7 @@ namespace GameServer
             tables_g["equipment_base"]["eqleg_001"]["activeSkill"] = "skl_leg_001";
             // The short weapon's combo: one command.
             rows<MsgPackTable.CombopatternTableAccessorBase>("combopattern", ("combo_001_0", new object[] { "commandMax", 1L }));
-            rows<MsgPackTable.SkillactiveTableAccessorBase>("skillActive", ("sp_001", new object[] { "buttonIcon", "icon_sp_001", "spLogo", "logo_sp_001" }),
+            rows<MsgPackTable.SkillactiveTableAccessorBase>("skillActive", ("sp_001", new object[] { "buttonIcon", "icon_sp_001", "icon", "icon_sp_001", "spLogo", "logo_sp_001" }),
                 ("skl_arm_001", new object[] { "buttonIcon", "icon_skl_arm_001" }), ("skl_leg_001", new object[] { "buttonIcon", "icon_skl_leg_001" }));
             rows<MsgPackTable.AvatarattachmentTableAccessorBase>("avatarattachment", ("sp_001", new object[] { "categoryType", "spSkill", "modelName", "sp_001" }));
         }

@@ -26,6 +26,7 @@ namespace Game.Tests.Room
                 {
                     using (Host.OtherPlayer.Start(server))
                     {
+                        server.Party.Add(GameServer.Server.Starter());
                         var home = Pages.FramePageTests.openHome(server);
                         new GameObject("WebSocketServer").AddComponent<WebSocketServer>();
                         new GameObject("Synchronizer2").AddComponent<Synchronizer2>();
@@ -42,6 +43,15 @@ namespace Game.Tests.Room
                     typeof(global::Pages.Frame.QuestTop.QuestType).GetField("stgTbl_g", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
                 }
             });
+        }
+
+        // The dialogs' frame and curtain, blank bundles among the app's files (as the host puts them).
+        static void dialogs()
+        {
+            Host.HomePrefab.AppBundles("SimpleWindow", "BackBlackCurtain");
+            foreach (var t in new[] { typeof(global::Sub.UI.SimpleWindow.SimpleWindow).GetNestedType("WindowPrefabCache", System.Reflection.BindingFlags.NonPublic),
+                typeof(global::Sub.UI.SimpleWindow.BackBlackCurtain).GetNestedType("PrefabCache", System.Reflection.BindingFlags.NonPublic) })
+                typeof(Singleton<>).MakeGenericType(t).GetMethod("clear").Invoke(null, null);
         }
 
         // The home menu's multi button, then the update top's recommended join.
@@ -74,6 +84,34 @@ namespace Game.Tests.Room
             });
         }
 
+        // The other player sends what a second client sends: the room lists both members and stays up past the freeze
+        // limit; once the user is ready (past the ready check's window: the account's energy is full), the other player,
+        // the room's host, counts down and starts the room's battle with a game it prepared on the server.
+        [Fact]
+        public void TheOtherPlayerFillsTheRoomAndTheReadyUserStartsItsBattle()
+        {
+            withRoom((server, home) =>
+            {
+                // The account's energy is full: with the overflow window off (the option), the ready check only shows a toast.
+                Singleton<global::Config.OptionParameters>.Instance.IsGoldAnimaOverflowWin.Value = false;
+                tapRecommendedJoin(server);
+                global::Pages.Frame.BattleRoom.MainPage room = null;
+                Assert.True(pump(() => (room = Object.FindObjectOfType<global::Pages.Frame.BattleRoom.MainPage>()) != null));
+                var list = Common.Wiring.get<global::Pages.Frame.BattleRoom.PlayerList.ScrollHolder>(room, "list_");
+                Assert.True(pump(() => list.Elements.Count(e => e.type == global::Pages.Frame.BattleRoom.PlayerList.ElemInfo.Type.User) == 2));
+                Assert.Contains(list.Elements, e => e.playerName == "Player" + Host.OtherPlayer.UserId);
+                var end = Time.time + Synchronizer2.FREEZE_LIMIT + 1f;
+                Assert.True(pump(() => Time.time > end));
+                Assert.True(WebSocketServer.Instance.IsInRoom);
+
+                Common.Wiring.get<global::UI.UIButtonEx>(Common.Wiring.get<global::Pages.Frame.BattleRoom.SubmitBtn>(room, "submitBtn_"), "button_").onClick.Invoke();
+                Assert.True(pump(() => global::Pages.Frame.BattleRoom.BattleRoomController.Instance.IsEnded));
+                Assert.Equal(new[] { Host.OtherPlayer.UserId, 1L }, Synchronizer2.Instance.BattleMemberList);
+                Assert.False(string.IsNullOrEmpty(Synchronizer2.Instance.GameId));
+                Singleton<global::Config.OptionParameters>.Instance.IsGoldAnimaOverflowWin.Value = true;
+            });
+        }
+
         // The lobby the user opened (create_lobby, as the room list's create does) makes the user the room's host: the
         // room page opens the relay room and lets others match into the lobby.
         [Fact]
@@ -101,11 +139,7 @@ namespace Game.Tests.Room
         {
             Startup.LoginHostTests.withServer(server =>
             {
-                // The error window's frame and curtain, blank bundles among the app's files (as the host puts them).
-                Host.HomePrefab.AppBundles("SimpleWindow", "BackBlackCurtain");
-                foreach (var t in new[] { typeof(global::Sub.UI.SimpleWindow.SimpleWindow).GetNestedType("WindowPrefabCache", System.Reflection.BindingFlags.NonPublic),
-                    typeof(global::Sub.UI.SimpleWindow.BackBlackCurtain).GetNestedType("PrefabCache", System.Reflection.BindingFlags.NonPublic) })
-                    typeof(Singleton<>).MakeGenericType(t).GetMethod("clear").Invoke(null, null);
+                dialogs();
                 Pages.FramePageTests.openHome(server);
                 tapRecommendedJoin(server);
                 Assert.True(pump(() => Object.FindObjectOfType<global::Sub.UI.SimpleWindow.SimpleDialog>() != null));

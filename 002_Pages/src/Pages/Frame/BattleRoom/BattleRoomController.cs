@@ -74,6 +74,8 @@ namespace Pages.Frame.BattleRoom
 			}
 			server.setup();
 			Syncr.setup(server);
+			// Back from a battle the room starts none until the host starts the next.
+			Syncr.clearBattleMember();
 		}
 
 		public void setRoomSetting(RoomConfigWin.Body.Setting setting)

@@ -1,6 +1,7 @@
 // Stand-in for the game server's single-player event, which the story top lists among its parts (quest/get_parts) and the
-// festival's chapter list (festa/get_chapters) names: one part with one chapter of one battle section, new and not fought, whose stage is the story battle's area and wave on
-// its map; and the rows of its part, chapter, section, level and stage.
+// festival's chapter list (festa/get_chapters) names: one part with one chapter of one battle section, new and not
+// fought, whose stage is the story battle's area and wave on its map; and the rows of its part, chapter, section, level
+// and stage.
 using System.Collections.Generic;
 
 namespace GameServer

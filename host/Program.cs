@@ -31,11 +31,13 @@ namespace Host
         {
             args = Tools.Take(args);
             int frames = 3000, every = 30;
+            var saveGame = false;
             var clicks = new Queue<string>();
             for (int i = 0; i < args.Length; i++)
             {
                 if (args[i] == "--frames") frames = int.Parse(args[++i]);
                 else if (args[i] == "--every") every = int.Parse(args[++i]);
+                else if (args[i] == "--save-game") saveGame = true;
                 else clicks.Enqueue(args[i]);
             }
             var input = new Thread(() =>
@@ -118,6 +120,7 @@ namespace Host
                         seenBefore = seen;
                     }
                 }
+                if (saveGame) StartPrefab.SaveGame();
                 // Quitting closes the relay connection, whose network threads would keep the process alive.
                 Singleton<Brarovik.KtbWebSocket.KtbWebSocket3>.InstanceOrNull?.Dispose();
             }

@@ -32,6 +32,19 @@ namespace Host
             return server;
         }
 
+        /// <summary>
+        /// The account this device holds saved to the platform's saved game, through the game's social service (--save-game at the
+        /// run's end): nothing in this version saves, a version that saves would write the account's copy there (CloudSaveData reads it).
+        /// </summary>
+        public static void SaveGame()
+        {
+            var social = Configs.SocialServiceUtility;
+            bool? saved = null;
+            social.login(r => { if (!r || !social.save(File.ReadAllText(Path.Combine(AppInfo.DiskPath, "account.dat")), s => saved = s)) saved = false; });
+            EngineLoop.RunUntil(() => saved != null, 300);
+            Console.WriteLine("=== saved game " + (saved == true ? "saved" : "not saved"));
+        }
+
         public static void Device()
         {
             // The app's quit ends the run, as the activity's finish would.
@@ -52,7 +65,7 @@ namespace Host
             // The platform's saved game of the signed-in player, kept in a file; the result goes to the game's receiver
             // object (AppCoreInfoSaveGames) by message, as the platform's plugin sends it.
             var saved = Environment.GetEnvironmentVariable("SAVED_GAME");
-            if (string.IsNullOrEmpty(saved)) saved = Path.Combine(Environment.GetEnvironmentVariable("UNITY_DATA_DIR"), "SavedGame.txt");
+            if (string.IsNullOrEmpty(saved)) saved = Path.Combine(Application.persistentDataPath, "..", "SavedGame.txt");
             Action<string, string> answer = (method, value) => EngineLoop.Post(() => GameObject.Find("AppCoreInfoSaveGames").SendMessage(method, value));
             new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity")
                 .SetMethod("getSnapshotsClient", a => AndroidDevice.NewObject("com.google.android.gms.games.SnapshotsClient"));

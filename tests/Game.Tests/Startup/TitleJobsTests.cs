@@ -163,9 +163,81 @@ namespace Game.Tests.Startup
                 type("migrateNumber_", transfer.Key.ToString());
                 type("password_", transfer.Value);
                 Assert.True(tap(TitleWin + "AliceAccountWindow(Clone)/decideBtn_"));
-                Assert.True(tap(Dialog));
-                Assert.Equal(user, Configs.UserId);
+                Assert.True(LoginHostTests.pump(() => Configs.UserId == user));
                 Assert.Equal(2, server.Calls.Count(c => c == "api/v2/account/migrate"));
+            });
+        }
+
+        [Fact]
+        public void PlatformRestoreShowsTheGamesDialogWithNoSavedGameAndRestoresTheAccountSavedThere()
+        {
+            LoginHostTests.withServer(server =>
+            {
+                // The account another device made and saved to the platform (the account copy, as the game saves it).
+                bool? made = null;
+                Singleton<Boot.LoginHostSelector>.Instance.process(r => Singleton<Boot.LoginHostSelector>.Instance.login().Subscribe(m => made = m), null, true);
+                Assert.True(LoginHostTests.pump(() => made == true));
+                var user = Configs.UserId;
+                Singleton<Config.AccountHolder>.Instance.save();
+                var copy = System.IO.Path.Combine(AppInfo.DiskPath, "account.dat");
+                var account = System.IO.File.ReadAllText(copy);
+                System.IO.File.Delete(copy);
+                Configs.resetPlayerToken();
+                var saved = System.IO.Path.Combine(Application.persistentDataPath, "..", "SavedGame.txt");
+                System.IO.File.Delete(saved);
+                Host.StartPrefab.Device();
+                login(true);
+
+                Assert.True(tap("Title/ui_/accountBtn_"));
+                Assert.True(tap(TitleWin + "AccountMenuWindow(Clone)/platformAccountBtn_"));
+                Assert.True(tap(Dialog));
+                Assert.Equal(0, Configs.UserId);
+
+                var social = Configs.SocialServiceUtility;
+                bool? done = null;
+                Assert.True(social.IsLogin && social.save(account, r => done = r));
+                Assert.True(LoginHostTests.pump(() => done == true));
+                Assert.True(tap(TitleWin + "AccountMenuWindow(Clone)/platformAccountBtn_"));
+                Assert.True(LoginHostTests.pump(() => Configs.UserId == user));
+                System.IO.File.Delete(saved);
+            });
+        }
+
+        [Fact]
+        public void AfterACacheClearTheNextInstallDownloadsTheListedFilesAgain()
+        {
+            LoginHostTests.withServer(server =>
+            {
+                Configs.setup(server.BaseUrl, server.BaseUrl + "/asset");
+                SceneManager.RegisterScene("install", () => new GameObject("Install").AddComponent<Install>());
+                SceneManager.RegisterScene("game", () => { });
+                var table = TableAccessor.getFilePath("tutorial_progress.json");
+                SceneManager.LoadScene("install");
+                Assert.True(LoginHostTests.pump(() => SceneManager.GetActiveScene().name == "game" && System.IO.File.Exists(table)));
+                var cleared = false;
+                Install.uninstallAsync().Subscribe(_ => cleared = true);
+                Assert.True(LoginHostTests.pump(() => cleared));
+                Assert.False(System.IO.File.Exists(table));
+                SceneManager.LoadScene("install");
+                Assert.True(LoginHostTests.pump(() => SceneManager.GetActiveScene().name == "game" && System.IO.File.Exists(table)));
+                Assert.Equal(2, server.Calls.Count(c => c.EndsWith("tutorial_progress.json")));
+                // The clean-up the scene change started runs to its end (left running, it would hold back the next one).
+                Assert.True(LoginHostTests.pump(() => !RegularGarbageCollector.IsRunning));
+            });
+        }
+
+        [Fact]
+        public void TheBackKeyOnTheTitleQuitsTheApp()
+        {
+            LoginHostTests.withServer(server =>
+            {
+                Host.StartPrefab.Quit = false;
+                Host.StartPrefab.Device();
+                login(true);
+                Assert.True(LoginHostTests.pump(() => ScreenView.Find("Title/ui_/nextArea_") != null));
+                EngineLoop.RunUntil(() => false, 30);
+                UnityEngine.Input.PressKey(KeyCode.Escape);
+                Assert.True(LoginHostTests.pump(() => Host.StartPrefab.Quit));
             });
         }
     }

@@ -38,8 +38,7 @@ namespace GameServer
         public Multi Multi { get; } = new Multi();
 
         /// <summary>The account's part in the home's windows (Home.cs).</summary>
-        public Home Home => home_ ?? (home_ = new Home(Items, Resource));
-        Home home_;
+        public Home Home { get; }
 
         /// <summary>The unit the account last put in its favourite or rental party 0 (party/modify), by party type; unset, the party's first.</summary>
         public Dictionary<string, string> PartyFirst { get; } = new Dictionary<string, string>();
@@ -75,6 +74,7 @@ namespace GameServer
         public Server(int port)
         {
             Port = port;
+            Home = new Home(Items, Resource);
             api_ = new Api(this);
             listener_.Prefixes.Add(BaseUrl + "/");
             listener_.Start();

@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.Common.Wiring;
 using FramePageController = global::Pages.FramePageController;
 using QuestTop = global::Pages.Frame.QuestTop.SubPages;
 
@@ -46,8 +47,14 @@ namespace Game.Tests.Pages
             Configs.setLoadTargets(Configs.AssetLoadTarget, Configs.TableLoadTarget, Configs.LoadTarget.Local);
             Host.StoryPrefab.Scripts(root_);
             Host.StoryPrefab.Prefabs();
+            windows();
+        }
+
+        // The dialog window's bundles (the app holds them); the prefabs the window and its curtain cached in an earlier test
+        // were destroyed with that test's objects.
+        internal static void windows()
+        {
             Host.HomePrefab.AppBundles("SimpleWindow", "BackBlackCurtain");
-            // The prefabs the window and its curtain cached in an earlier test were destroyed with that test's objects.
             foreach (var t in new[] { typeof(Sub.UI.SimpleWindow.SimpleWindow).GetNestedType("WindowPrefabCache", System.Reflection.BindingFlags.NonPublic), typeof(Sub.UI.SimpleWindow.BackBlackCurtain).GetNestedType("PrefabCache", System.Reflection.BindingFlags.NonPublic) })
                 typeof(Singleton<>).MakeGenericType(t).GetMethod("clear").Invoke(null, null);
         }
@@ -87,21 +94,45 @@ namespace Game.Tests.Pages
             return server.Sections.Cast<Dictionary<string, object>>().Single(s => (string)s["section_id"] == GameServer.Story.ScenarioSection);
         }
 
+        // From the home page through the story top, its part and chapter, to the battle section's briefing; its start button once shown.
+        global::UI.UIButtonEx openBriefing(GameServer.Server server)
+        {
+            openHome(server);
+            FramePageTests.tapMenu("btn_story");
+            tap(shown<QuestTop.StoryTop.Main, QuestTop.StoryTop.Holder.Elem>(e => e.Info != null));
+            tap(shown<QuestTop.StoryChapList.Main, QuestTop.StoryChapList.Elem>(e => e.Info != null));
+            tap(shown<QuestTop.StorySecList.Main, QuestTop.StorySecList.Holder.Elem>(e => e.Info != null && e.Info.scenarioId == 0));
+            return shown<QuestTop.StoryBriefing.Main, global::UI.UIButtonEx>(b => b.name == "submitButton_");
+        }
+
+        [Fact]
+        public void TheBriefingsPartyButtonOpensThePartyEditorOnTheAccountsParty()
+        {
+            Startup.LoginHostTests.withServer(server =>
+            {
+                server.Party.Add(GameServer.Server.Starter());
+                openBriefing(server);
+                Host.HomePrefab.AppBundles("FullscreenWindowFrame");
+                shown<QuestTop.StoryBriefing.Main, global::UI.UIButtonEx>(b => b.name == "partyEditBtn_").onClick.Invoke();
+                // The window's editor shows normal party 0, its member the account's starter.
+                global::Pages.Frame.PartyTop.PartyHolder.ElemMember member = null;
+                Assert.True(Startup.LoginHostTests.pump(() => (member = Object.FindObjectsOfType<global::Pages.Frame.PartyTop.PartyHolder.ElemMember>()
+                    .FirstOrDefault(m => m.PlayerSetting?.Character != null)) != null));
+                Assert.NotNull(member.GetComponentInParent<global::Common.FullscreenWindow.PartyEditFullWindow>());
+                Assert.Equal(StrId.cnv(GameServer.Server.StarterId), member.PlayerSetting.Character.Id);
+            });
+        }
+
         [Fact]
         public void TheStoryTopLeadsThroughPartAndChapterToABattleSectionsBriefingAndItsBattle()
         {
             Startup.LoginHostTests.withServer(server =>
             {
-                openHome(server);
-                FramePageTests.tapMenu("btn_story");
-                tap(shown<QuestTop.StoryTop.Main, QuestTop.StoryTop.Holder.Elem>(e => e.Info != null));
-                // The part's banner is fetched as its bundle (a bare name would ask the asset host for a file it does not have).
+                var submit = openBriefing(server);
+                // The part's banner was fetched as its bundle (a bare name would ask the asset host for a file it does not have).
                 var banner = "/" + PMath.MD5.compute(Singleton<Story_Quest_PartTableAccessor>.Instance.getBanner(StrId.cnv(GameServer.Story.Part))) + ".unity3d";
-                Assert.True(Startup.LoginHostTests.pump(() => server.Calls.Any(c => c.EndsWith(banner))));
-                tap(shown<QuestTop.StoryChapList.Main, QuestTop.StoryChapList.Elem>(e => e.Info != null));
+                Assert.Contains(server.Calls, c => c.EndsWith(banner));
                 Assert.Contains("api/v2/quest/get_chapters", server.Calls);
-                tap(shown<QuestTop.StorySecList.Main, QuestTop.StorySecList.Holder.Elem>(e => e.Info != null && e.Info.scenarioId == 0));
-                var submit = shown<QuestTop.StoryBriefing.Main, global::UI.UIButtonEx>(b => b.name == "submitButton_");
                 Assert.Contains("api/v2/singlequest/get_stage_info", server.Calls);
 
                 // The start: a fresh account's energy is at its cap, which the ready check asks to go on past; then the pages
@@ -122,11 +153,38 @@ namespace Game.Tests.Pages
         }
 
         [Fact]
+        public void TheFestivalsEpisodePlaysFromItsListAndIsReportedRead()
+        {
+            Startup.LoginHostTests.withServer(server =>
+            {
+                openHome(server);
+                // The festival's button on the quest pages (FestaTests) opens its top; the body's episode button, its episode list.
+                var button = Object.Instantiate((GameObject)Resources.Load("pages/FestaBtn", typeof(GameObject))).GetComponent<global::Pages.Frame.QuestTop.FestaBtn.Handle>();
+                button.setup(null, 0);
+                get<global::UI.UIButtonEx>(button, "btn_").onClick.Invoke();
+                get<global::UI.UIButtonEx>(shown<QuestTop.FestaTop.Main, QuestTop.FestaTop.Bodies.Base>(b => true), "scenaBtn_").onClick.Invoke();
+                var elem = shown<QuestTop.FestaScenaList.Main, QuestTop.FestaScenaList.Holder.Elem>(e => e.Info?.scena.IsNew == true);
+                Assert.Contains("api/v2/festa/get_scenarios", server.Calls);
+
+                // The new episode is reported read and plays its script to its end; the list shows it read.
+                tap(elem);
+                var player = ServiceLocator<global::Scenario.ScenarioPlayer>.Instance;
+                Assert.True(Startup.LoginHostTests.pump(() => player.IsPlaying));
+                Assert.Contains("api/v2/festa/read_scenario", server.Calls);
+                Assert.True(Startup.LoginHostTests.pump(() => !player.IsPlaying));
+                Assert.False(elem.Info.scena.IsNew);
+            });
+        }
+
+        [Fact]
         public void ATappedStorySectionPlaysItsScenarioAndIsReportedRead()
         {
             Startup.LoginHostTests.withServer(server =>
             {
                 var elem = openSections(server);
+                // The device's store review, which the section (a review table's row) asks for once it is read; it shows nothing.
+                int reviews = 0;
+                AndroidDevice.AddClass("net.inc.pyramid.appinfo.AppReview").SetMethod("openReviewDialogIfMeetsConditions", a => { reviews++; return false; });
 
                 // The reader taps the section: the scenario plays over frames, then its end is reported and the list shows it read.
                 tap(elem);
@@ -140,6 +198,7 @@ namespace Game.Tests.Pages
                 Assert.True(Startup.LoginHostTests.pump(() => Object.FindObjectsOfType<QuestTop.StorySecList.Holder.Elem>()
                     .Any(e => e.Info?.playStatus == QuestTop.StorySecList.Holder.ElemInfo.PlayStatus.Clear)));
                 Assert.NotNull(Object.FindObjectOfType<QuestTop.StorySecList.Main>());
+                Assert.True(Startup.LoginHostTests.pump(() => reviews == 1));
             });
         }
 

@@ -15,7 +15,7 @@ namespace Game.Tests.Startup
     {
         const string LoginWin = "Login/dialogRoot_/ResourcesSimpleWindow(Clone)/contentRoot_/";
         const string TitleWin = "Title/ui_/dialogRoot_/ResourcesSimpleWindow(Clone)/contentRoot_/";
-        const string Dialog = TitleWin + "ResourcesSimpleDialog(Clone)/btnBasePositive_";
+        const string Dialog = TitleWin + "ResourcesSimpleDialog(Clone)/btnBasePositive_(Clone)";
 
         static bool titleBuilt_;
 
@@ -23,8 +23,9 @@ namespace Game.Tests.Startup
         static void login(bool withTitle = false)
         {
             Singleton<Boot.LoginHostSelector>.clear();
-            // The window prefab an earlier test loaded went with its objects.
+            // The window prefab an earlier test loaded went with its objects; the title's dialogs as the host gives them.
             Title.ResourcesSimpleWindow.clear();
+            Host.WindowPrefab.Provide();
             titleBuilt_ = false;
             LoginSceneTests.scene("login", new[] { typeof(GameInitializer) }, new[] { typeof(Login) });
             if (withTitle) LoginSceneTests.scene("title", new[] { typeof(Foreground) }, new[] { typeof(Title.Title) });

@@ -71,18 +71,30 @@ namespace Host
             // Its lists lay their rows out on the canvas that Game sits on.
             ((RectTransform)Resources.Load("scenes/Game", typeof(RectTransform))).GetComponent<Canvas>();
             var area = ((RectTransform)Resources.Load("pages/BtmCatHolder/holderPrefab_", typeof(RectTransform))).GetComponent<Common.UI.BtmCatHolder.HolderArea>();
-            // Its list of rows (simple and detailed, 400 wide and high, rows of 100) takes taps in its area.
-            var lists = HomePrefab.part<Common.CatalogHolder.ScrollHoldersRootHandler>(area.gameObject, "BtmCatHolder/holderNml_");
-            HomePrefab.set(lists, "ptrInChkr_", lists.gameObject.AddComponent<UI.UIGraphicPointerInsideChecker>());
-            foreach (var (field, type, size) in new[] { ("smpl_", typeof(Common.CatalogHolder.ScrollHolderSmpl), 400f), ("dtl_", typeof(Common.CatalogHolder.ScrollHolderDtl), 400f),
-                ("smplPrefab_", typeof(Common.CatalogHolder.ElemSmpl), 100f), ("dtlPrefab_", typeof(Common.CatalogHolder.ElemDtl), 100f) })
+            // Its lists of rows (simple and detailed; the characters' also by actress folder: 400 wide and high, rows of 100) take
+            // taps in their area.
+            foreach (var name in new[] { "holderNml_", "holderFld_" })
             {
-                var go = (GameObject)Resources.Load("pages/BtmCatHolder/" + field, typeof(GameObject));
-                go.AddComponent<RectTransform>().sizeDelta = new Vector2(size, size);
-                go.transform.SetParent(lists.transform, false);
-                HomePrefab.set(lists, field, go.GetComponent(type));
+                var lists = HomePrefab.part<Common.CatalogHolder.ScrollHoldersRootHandler>(area.gameObject, "BtmCatHolder/" + name);
+                HomePrefab.set(lists, "ptrInChkr_", lists.gameObject.AddComponent<UI.UIGraphicPointerInsideChecker>());
+                foreach (var (field, type, size) in new[] { ("smpl_", typeof(Common.CatalogHolder.ScrollHolderSmpl), 400f), ("dtl_", typeof(Common.CatalogHolder.ScrollHolderDtl), 400f),
+                    ("fld_", typeof(Common.CatalogHolder.ScrollHolderFld), 400f), ("smplPrefab_", typeof(Common.CatalogHolder.ElemSmpl), 100f),
+                    ("dtlPrefab_", typeof(Common.CatalogHolder.ElemDtl), 100f), ("fldPrefab_", typeof(Common.CatalogHolder.ElemFld), 100f) })
+                {
+                    var go = (GameObject)Resources.Load("pages/BtmCatHolder/" + name + "/" + field, typeof(GameObject));
+                    go.AddComponent<RectTransform>().sizeDelta = new Vector2(size, size);
+                    go.transform.SetParent(lists.transform, false);
+                    HomePrefab.set(lists, field, go.GetComponent(type));
+                }
+                // An actress's folder opens her rows in a list of its own.
+                var folders = HomePrefab.part<Common.CatalogHolder.FoldersHolder>(lists.gameObject, "BtmCatHolder/" + name + "/folders_");
+                HomePrefab.set(folders, "holderPIC_", folders.gameObject.AddComponent<UI.UIGraphicPointerInsideChecker>());
+                var rows = HomePrefab.part<Common.CatalogHolder.ScrollHolderSmpl>(folders.gameObject, "BtmCatHolder/" + name + "/folders_/holder_");
+                ((RectTransform)rows.transform).sizeDelta = new Vector2(400f, 400f);
+                HomePrefab.set(folders, "holder_", rows);
+                HomePrefab.set(lists, "folders_", folders);
+                HomePrefab.set(area, name, lists);
             }
-            HomePrefab.set(area, "holderNml_", lists);
             HomePrefab.set(body, "holderPrefab_", area);
         }
     }

@@ -22,7 +22,7 @@ namespace GameServer
         // The starter's second costume, the second character's costume, and the present a new account holds (three), each present worth 10 love points; at
         // 10 love points the starter's actress gives her title (its point reward).
         public const string Costume2 = "costume_001_b_002", Costume3 = "costume_002_b_001", Present = "present_001", Title = "title_002", TitleReward = "apr_actress_001_love_10";
-        internal const long PresentPoint = 10, TitlePoint = 10;
+        public const long PresentPoint = 10, TitlePoint = 10;
 
         // The account's items and resource (Server.Items, Server.Resource).
         readonly Dictionary<string, long> items_, resource_;

@@ -20,7 +20,10 @@ namespace Game.Tests.PHome
 
         public void Dispose()
         {
+            // The stage and the avatar assets an earlier test loaded go with its objects.
             global::Scenario.Home.HomeStageManager.InstanceOrNull?.destroy();
+            Singleton<global::Common.Avatar.AvatarAssetsCache>.clear();
+            ((System.Collections.IDictionary)typeof(IO.AsyncAssetLoader).GetField("assetBundleCache_g", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Clear();
             EngineLoop.Reset();
             Configs.setLoadTargets(Configs.AssetLoadTarget, Configs.TableLoadTarget, scriptTarget_);
             System.Environment.SetEnvironmentVariable("UNITY_DATA_DIR", oldDataDir_);
@@ -28,10 +31,11 @@ namespace Game.Tests.PHome
             Directory.Delete(root_, true);
         }
 
-        // The home page of an account holding the starter, its stage played with the character focused and ready.
+        // The home page of an account holding the starter (and what a new account gets besides), its stage played with the character focused and ready.
         Menu.Root home(GameServer.Server server)
         {
             server.Party.Add(GameServer.Server.Starter());
+            server.GiveNewHoldings();
             // The scripts lie where a local build reads them, with the data folder (and the built-in tables in it) two levels down.
             Scenario.ScenarioPlayerTests.moveDataFolder(root_);
             GameServer.Tables.WriteBuiltIn();
@@ -42,6 +46,7 @@ namespace Game.Tests.PHome
             // Game sits on the canvas (the host's Game is a UI object), where the category selector lays out its rows.
             FramePageTests.prefab(typeof(Foreground).Assembly.GetType("Game")).GetComponent<Canvas>();
             var page = FramePageTests.openHome(server);
+            UI.FadingWindowTests.windows();
             Assert.True(Startup.LoginHostTests.pump(() => global::Scenario.Home.HomeStageManager.InstanceOrNull?.HomePlayer.isAllowOperation() == true));
             Assert.Equal(StrId.cnv(GameServer.Server.StarterId), global::Scenario.Home.HomeStageManager.InstanceOrNull.HomePlayer.getFocusCbaseId());
             return page.MenuRoot;
@@ -72,6 +77,80 @@ namespace Game.Tests.PHome
                     && UserStatus.Instance.characterList[StrId.cnv(GameServer.Server.StarterId)].CostumeId == costume));
                 click(get<global::UI.UIButtonEx>(body, "submitBtn_"));
                 Assert.True(Startup.LoginHostTests.pump(() => GameServer.Home.Costume2.Equals(((System.Collections.Generic.Dictionary<string, object>)server.Party[0]["unit"])["costume_id"])));
+            });
+        }
+
+        // A tap on a row of the kind that the predicate picks, once the list shows it.
+        static void touch<T>(System.Func<T, bool> which) where T : Component
+        {
+            T row = null;
+            Assert.True(Startup.LoginHostTests.pump(() => (row = Object.FindObjectsOfType<T>().FirstOrDefault(which)) != null));
+            EngineLoop.Frame();
+            Assert.True(ScreenView.Touch(ScreenView.PathOf(row.transform)));
+        }
+
+        static global::UI.UIButtonEx dressMenu(Menu.Root menu, string button)
+        {
+            return get<global::UI.UIButtonEx>(get<Menu.DressMenu>(menu, "dressMenu_"), button);
+        }
+
+        [Fact]
+        public void APresentRaisesTheActresssLovePointsAndHerTitleWindowShowsTheTitleReached()
+        {
+            Startup.LoginHostTests.withServer(server =>
+            {
+                var menu = home(server);
+                click(get<global::UI.UIButtonEx>(get<Menu.TopHeader.Root>(menu, "topHeader_"), "dressBtn_"));
+                click(dressMenu(menu, "presentBtn_"));
+                touch<global::Common.CatalogHolder.ElemDtl>(e => e.Info?.id == StrId.cnv(GameServer.Home.Present));
+                var body = get<global::Common.UI.BtmCatHolder.Handler>(menu, "catSelecter_").Body;
+                Assert.True(Startup.LoginHostTests.pump(() => get<global::UI.UIButtonEx>(body, "submitBtn_").interactable));
+                click(get<global::UI.UIButtonEx>(body, "submitBtn_"));
+                global::Pages.Frame.Hanger.BulkPresentWin.Body amount = null;
+                Assert.True(Startup.LoginHostTests.pump(() => (amount = Object.FindObjectOfType<global::Pages.Frame.Hanger.BulkPresentWin.Body>()) != null));
+                click(get<global::UI.UIButtonEx>(amount, "submitBtn_"));
+
+                // One present: ten love points, her title reached and held.
+                var actress = UserStatus.Instance.actressList[UserStatus.Instance.characterList[StrId.cnv(GameServer.Server.StarterId)].ActressId];
+                Assert.True(Startup.LoginHostTests.pump(() => actress.LP == GameServer.Home.TitlePoint));
+                Assert.Equal(2, UserStatus.Instance.itemList.getAmount(StrId.cnv(GameServer.Home.Present)));
+                var user = new System.Collections.Generic.Dictionary<string, object> { { "need_titles", true } };
+                global::WebApi.Decoder.Api.User.GetProperty got = null;
+                global::WebApi.Caller.api_user_get_property(user, r => got = r);
+                Assert.True(Startup.LoginHostTests.pump(() => got != null));
+                Assert.Contains(GameServer.Home.Title, got.Result.Titles);
+
+                click(get<global::UI.UIButtonEx>(get<Menu.DressHeader.LPView>(get<Menu.DressHeader.Root>(menu, "dressHeader_"), "lpView_"), "titleBtn_"));
+                global::Pages.Frame.HomeTop.ActressTitleWin.Body titles = null;
+                Assert.True(Startup.LoginHostTests.pump(() => (titles = Object.FindObjectOfType<global::Pages.Frame.HomeTop.ActressTitleWin.Body>()) != null
+                    && get<RectTransform>(titles, "rowRoot_").childCount == 1));
+                Assert.NotEqual(get<Color>(titles, "notReachedColor_"), get<RectTransform>(titles, "rowRoot_").GetChild(0).GetComponent<global::UI.UITextEx>().color);
+            });
+        }
+
+        [Fact]
+        public void ChangeFocusesTheOtherCharacterWhoseScenarioListTheScenarioButtonOpens()
+        {
+            Startup.LoginHostTests.withServer(server =>
+            {
+                var menu = home(server);
+                click(get<global::UI.UIButtonEx>(get<Menu.TopHeader.Root>(menu, "topHeader_"), "dressBtn_"));
+                click(dressMenu(menu, "changeBtn_"));
+                // The second character's actress's folder, then her character.
+                var second = StrId.cnv(GameServer.Server.SecondId);
+                touch<global::Common.CatalogHolder.ElemFld>(e => e.Info?.id == StrId.cnv(GameServer.Server.SecondActressId));
+                touch<global::Common.CatalogHolder.ElemSmpl>(e => e.Info?.id == second);
+                var body = get<global::Common.UI.BtmCatHolder.Handler>(menu, "catSelecter_").Body;
+                Assert.True(Startup.LoginHostTests.pump(() => get<global::UI.UIButtonEx>(body, "submitBtn_").interactable));
+                click(get<global::UI.UIButtonEx>(body, "submitBtn_"));
+                var player = global::Scenario.Home.HomeStageManager.InstanceOrNull.HomePlayer;
+                Assert.True(Startup.LoginHostTests.pump(() => player.getFocusCbaseId() == second && player.isAllowOperation()));
+
+                click(dressMenu(menu, "scenarioBtn_"));
+                global::Pages.Frame.ArmamentTop.SubPages.ScenarioList.Main list = null;
+                Assert.True(Startup.LoginHostTests.pump(() => (list = Object.FindObjectOfType<global::Pages.Frame.ArmamentTop.SubPages.ScenarioList.Main>()) != null
+                    && server.Calls.Contains("api/v2/scenario/get_list")));
+                Assert.Equal(second, get<uint>(list, "charaId_"));
             });
         }
     }

@@ -71,6 +71,7 @@ namespace GameServer
             Multi.addTables();
             Festa.addTables();
             addHome();
+            addReview();
         }
 
         // The tables the app's build holds (Resources) that start-up opens, with no rows: the asset bundles' file data base

@@ -1,4 +1,5 @@
-// Stand-in for the game server's home endpoints: the analyze orders (analyze/*). The account holds one order slot, two cubes
+// Stand-in for the game server's home endpoints: the profile's name, comment and title the user sets (user/set_*), the
+// costumes, presents and love points of the dress menu (unit/present), and the analyze orders (analyze/*). The account holds one order slot, two cubes
 // at its start and the tickets that hurry an order; an order takes a held cube into the free slot for the cube's minutes and
 // gives its reward at once, a hurry ends the wait for tickets, a sale takes every cube held for its gold. What the account
 // cannot do (no cube or free slot, too few tickets, no gems, nothing to sell) is refused (400).
@@ -29,6 +30,8 @@ namespace GameServer
         readonly List<object> costumes_ = new List<object> { "costume_001_b_001", Costume2, Costume3 };
         readonly List<object> titles_ = new List<object>();
         readonly Dictionary<string, long> lovePoints_ = new Dictionary<string, long>();
+        // The profile's name, comment and title the user set (user/set_*), over the account's first ones.
+        readonly Dictionary<string, object> profile_ = new Dictionary<string, object>();
         long readyAt_;
 
         public Home(Dictionary<string, long> items, Dictionary<string, long> resource)
@@ -47,6 +50,7 @@ namespace GameServer
                 d["costumes"] = new List<object>(costumes_);
                 ((List<object>)d["titles"]).AddRange(titles_);
                 foreach (Dictionary<string, object> a in (List<object>)d["actresses"]) a["love_point"] = lovePoint((string)a["actress_id"]);
+                foreach (var kv in profile_) ((Dictionary<string, object>)d["profile"])[kv.Key] = kv.Value;
                 d["analyze_orders"] = new List<object> { order() };
             }
         }
@@ -104,6 +108,19 @@ namespace GameServer
                         var p = property();
                         return Api.map("actress", ((List<object>)p["actresses"]).Cast<Dictionary<string, object>>().First(a => (string)a["actress_id"] == actress), "reaction", 0L, "open_scenario_ids", new List<object>(),
                             "love_point_reward_ids", rewards, "inventory", inventory());
+                    case "api/v2/user/set_name":
+                    case "api/v2/user/set_comment":
+                        // A name must hold more than blanks (status 1 refuses it); the comment may be empty.
+                        var key = path.EndsWith("name") ? "name" : "comment";
+                        var text = (string)param["new_" + key];
+                        if (key == "name" && text.Trim().Length == 0) return Api.map("status", 1L);
+                        profile_[key] = text;
+                        return Api.map("status", 0L, "profile", property()["profile"]);
+                    case "api/v2/user/set_title":
+                        // A title the account holds.
+                        if (!((List<object>)property()["titles"]).Contains(param["title_id"])) throw new Refused();
+                        profile_["title_id"] = param["title_id"];
+                        return Api.map();
                     default:
                         return null;
                 }

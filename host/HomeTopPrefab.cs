@@ -58,6 +58,13 @@ namespace Host
             lookat.transform.SetParent(node.transform, false);
             HomePrefab.set(ctrl, "lookatObj_", lookat);
             HomePrefab.set(theater, "cameraCtrlList_", new PageCommon.TheaterStageCameraCtrl[] { ctrl });
+            // Its banner board: shown once the home top's banner is picked (BannerManager), with the banner's image.
+            stage.AddComponent<Scenario.Home.BannerManager>();
+            var banner = new GameObject("banner");
+            banner.transform.SetParent(stage.transform, false);
+            banner.AddComponent<MeshRenderer>();
+            banner.AddComponent<Scenario.Home.Banner>();
+            banner.SetActive(false);
             AssetBundle.Provide(GameServer.Home.Stage, stage);
         }
 

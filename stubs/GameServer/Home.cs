@@ -1,5 +1,6 @@
 // Stand-in for the game server's home endpoints: the profile's name, comment and title the user sets (user/set_*), the
-// costumes, presents and love points of the dress menu (unit/present), and the analyze orders (analyze/*). The account holds one order slot, two cubes
+// costumes, presents and love points of the dress menu (unit/present), the banner the home top names, and the analyze
+// orders (analyze/*). The account holds one order slot, two cubes
 // at its start and the tickets that hurry an order; an order takes a held cube into the free slot for the cube's minutes and
 // gives its reward at once, a hurry ends the wait for tickets, a sale takes every cube held for its gold. What the account
 // cannot do (no cube or free slot, too few tickets, no gems, nothing to sell) is refused (400).
@@ -18,7 +19,17 @@ namespace GameServer
         // The home stage's table row and prefab, and the script its stage plays beside the home script (the host's).
         public const string Stage = "home_stage", SubScript = "home_sub";
 
+        // The banner the home top names (for a week from the server's start), and its image.
+        public const string Banner = "banner_001", BannerImage = "banner_001_img";
+        static readonly long bannerEnd_g = DateTimeOffset.UtcNow.ToUnixTimeSeconds() + 7 * 24 * 3600;
+
         public sealed class Refused : Exception { }
+
+        /// <summary>The banners home/top names.</summary>
+        public static List<object> Banners()
+        {
+            return new List<object> { Api.map("banner_id", Banner, "end_at", bannerEnd_g) };
+        }
 
         // The starter's second costume, the second character's costume, and the present a new account holds (three), each present worth 10 love points; at
         // 10 love points the starter's actress gives her title (its point reward).
@@ -189,6 +200,7 @@ namespace GameServer
             add<MsgPackTable.CatalogTableAccessorBase>("catalog", Home.Title, "type", 160L, "icon", "icon_" + Home.Title + ".unity3d");
             add<MsgPackTable.Title_BaseTableAccessorBase>("title_base", Home.Title, "image", Home.Title + ".unity3d");
             add<MsgPackTable.Chara_PreferenceTableAccessorBase>("chara_preference", "pref_001");
+            add<MsgPackTable.BannerTableAccessorBase>("banner", Home.Banner, "image", Home.BannerImage);
             // Out of battle the characters' arms and legs are those of their equipment; they like and dislike no kind of present.
             foreach (var id in new[] { Server.StarterId, Server.SecondId })
             {

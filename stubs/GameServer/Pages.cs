@@ -1,5 +1,5 @@
 // Stand-in for the game server's page endpoints: what the home page and each section page ask for when they open,
-// answered as for a fresh account (no banners, badges, unread scenarios, gachas on offer, inbox,
+// answered as for a fresh account (no badges, unread scenarios, gachas on offer, inbox,
 // friends or invitations); the account's parties and their edits; the home top names the festival the server holds (Festa.cs).
 using System;
 using System.Collections.Generic;
@@ -20,7 +20,7 @@ namespace GameServer
                     modify(param, server);
                     return Api.map();
                 case "api/v2/home/top":
-                    return Api.map("badges", list(), "banners", list(), "event_rewards", list(), "has_rejoinable_lobby", false,
+                    return Api.map("badges", list(), "banners", Home.Banners(), "event_rewards", list(), "has_rejoinable_lobby", false,
                         "festa", Festa.Info(), "last_login_at", DateTimeOffset.UtcNow.ToUnixTimeSeconds(), "login_count_today", 1L, "support_reward", null,
                         "unread_scenarios", list(), "web_version", 0L);
                 case "api/v2/scenario/get_list":

@@ -153,5 +153,19 @@ namespace Game.Tests.PHome
                 Assert.Equal(second, get<uint>(list, "charaId_"));
             });
         }
+
+        [Fact]
+        public void TheHeadersBannerButtonShowsTheHomeTopsBannerOnTheStage()
+        {
+            Startup.LoginHostTests.withServer(server =>
+            {
+                var menu = home(server);
+                var banner = global::Scenario.Home.HomeStageManager.InstanceOrNull.HomePlayer.TheaterStage.GetComponentInChildren<global::Scenario.Home.Banner>(true);
+                Assert.False(banner.gameObject.activeSelf);
+                click(get<global::UI.UIButtonEx>(get<Menu.TopHeader.Root>(menu, "topHeader_"), "bannerBtn_"));
+                Assert.True(Startup.LoginHostTests.pump(() => banner.gameObject.activeSelf));
+                Assert.NotNull(banner.GetComponent<Renderer>().material.mainTexture);
+            });
+        }
     }
 }

@@ -132,6 +132,9 @@ namespace GameServer
                         return join(open(userId).FirstOrDefault(l => section(l, param)), userId);
                     case "api/v2/matching/list_lobby":
                         return Api.map("lobbies", open(userId).Where(l => section(l, param)).Select(l => (object)l.Info).ToList());
+                    case "api/v2/matching/list_invitation":
+                        // The lobby another user holds open counts as the user's invitation (one).
+                        return Api.map("lobbies", open(userId).Take(1).Select(l => (object)l.Info).ToList());
                     case "api/v2/matching/list_mutual_follow_lobby":
                         // The server holds no follows (user/get_follow answers none).
                         return Api.map("lobbies", new List<object>());

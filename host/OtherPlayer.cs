@@ -1,7 +1,7 @@
 // The relay side of the host example: the relay stand-in on loopback, which the game server's relay login names, and
 // another player's device: it holds a lobby of the multi section on the game server and has opened its room on the relay,
 // so that the recommended join of the quest top's multi page finds a room to enter; alone there, it joins the lobby the
-// user opens. In a room it sends what a second game client sends (Synchronizer2's message forms, the game's packets):
+// user opens (and goes back to its own when the user kicks it). In a room it sends what a second game client sends (Synchronizer2's message forms, the game's packets):
 // its player setting when a member joins, until confirmed; a few times a second its status (ready from the start), the
 // battle condition and its battle progress, which follows the user's; the confirms of the user's settings. As the room's
 // host it counts down once the user is ready, then starts the battle with a game of the server's, decides each progress
@@ -15,6 +15,7 @@ using Common.Network;
 using RTC.Protocol;
 using UniRx;
 using Room = Pages.Frame.BattleRoom.BattleRoomController;
+using Multi = GameServer.Multi;
 
 namespace Host
 {
@@ -63,6 +64,18 @@ namespace Host
             var client = player.client_;
             client.UseEncryption(agent.SessionId, agent.Key, agent.Nonce, agent.MacKey);
             client.OnConnect += (status, success) => player.rpc(300, new CreateRoom { Uid = UserId.ToString(), RoomId = player.room_ = player.lobby_, MaxMembers = WebSocketServer.ROOM_MEMBER_CAPACITY }.Pack());
+            // Its join of the user's room: the members there; then it leaves its own room, and joins the user's lobby on the server.
+            client.OnResponse += (status, command, success, payload) =>
+            {
+                if (command != 301 || !success) return;
+                var res = new JoinRoomRes(payload);
+                player.rpc(302, new LeaveRoom { Uid = UserId.ToString(), SlotNumber = 1, RoomId = player.lobby_ }.Pack());
+                player.room_ = res.RoomId;
+                for (int i = 0; i < res.Members.Length; i++) if (res.Members[i] != UserId.ToString()) player.members_[res.Members[i]] = res.Slots[i];
+                player.confirmed_ = false;
+                player.setting_.uniqueId++;
+                server.Multi.Answer("api/v2/matching/join_lobby", new Dictionary<string, object> { { "lobby_id", res.RoomId } }, UserId);
+            };
             var sync = new Sync(client);
             sync.OnJoinRoomSync += (pkt, seq) => { player.members_[pkt.Uid] = pkt.SlotNumber; player.confirmed_ = false; player.setting_.uniqueId++; };
             sync.OnLeaveRoomSync += (pkt, seq) => player.leave(pkt.Uid);
@@ -89,6 +102,14 @@ namespace Host
         }
 
         bool host { get { return lobby_ == room_; } }
+
+        // Kicked by the room's host (the kick record names it): out of that room and back in its own.
+        void kicked()
+        {
+            rpc(302, new LeaveRoom { Uid = UserId.ToString(), SlotNumber = (byte)members_.Count, RoomId = room_ }.Pack());
+            rpc(300, new CreateRoom { Uid = UserId.ToString(), RoomId = room_ = lobby_, MaxMembers = WebSocketServer.ROOM_MEMBER_CAPACITY }.Pack());
+            foreach (var id in members_.Keys.ToList()) leave(id);
+        }
 
         void leave(string id)
         {
@@ -133,6 +154,11 @@ namespace Host
                     case Synchronizer2.CODE_BATTLE_CONDITION:
                         if (!host) condition_.unpack(message, packer.Offset);
                         break;
+                    case Synchronizer2.CODE_KICK_COMMAND:
+                        var kick = new KickPacket();
+                        kick.unpack(message, packer.Offset);
+                        if (kick.isInMember(UserId.ToString())) kicked();
+                        break;
                     case Synchronizer2.CODE_BATTLE_PROGRESS_CLIENT:
                         progress_.unpack(message, packer.Offset);
                         break;
@@ -143,6 +169,13 @@ namespace Host
 
         void update()
         {
+            // Alone in its own room, it joins a lobby the user opened, once a second.
+            if (members_.Count == 0 && host && ++frame_ % 30 == 0)
+            {
+                var lobby = server_.Multi.Answer("api/v2/matching/list_lobby", new Dictionary<string, object> { { "quest_type", Multi.QuestType }, { "section_id", Multi.Section } }, UserId);
+                foreach (Dictionary<string, object> l in ((List<object>)lobby["lobbies"]).Take(1))
+                    rpc(301, new JoinRoom { Uid = UserId.ToString(), SlotNumber = 0, RoomId = (string)l["lobby_id"] }.Pack());
+            }
             if (members_.Count == 0 || ++frame_ % 4 != 0) return;
             if (host) lead();
             else if (null != user_) status_.mainStatus = user_.mainStatus;

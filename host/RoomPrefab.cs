@@ -1,6 +1,6 @@
 // The host's prefab data for the battle room beyond a blank placeholder: the room page's chat panel, a field of the
 // abstract chat type that a blank prefab leaves unset (the free-input chat, the first of its kinds), the multi page's
-// window bundles and the battle UI's places for the other members' buttons. The tests of the room provide it the same way.
+// window bundles, the room list's matching buttons and the battle UI's places for the other members' buttons. The tests of the room provide it the same way.
 using System.Linq;
 using UnityEngine;
 using BattleRoom = Pages.Frame.BattleRoom;
@@ -17,6 +17,13 @@ namespace Host
             AssetBundle.Provide(BattleRoom.MainPage.PrefabName, prefab);
             // The multi page's windows (the room list, the room id search) load their bundles from the app's files: blank.
             HomePrefab.AppBundles("RoomListWindow", "QuestIDSearchWin");
+            // The room list's matching buttons (random join, create) are inside the root it shows for a section's list only.
+            var list = ((RectTransform)Resources.Load("pages/RoomListWindow", typeof(RectTransform))).gameObject;
+            var matching = HomePrefab.part<RectTransform>(list, "matchingBtnRoot_").gameObject;
+            HomePrefab.set(list.GetComponent<Common.RoomListWin.Body>(), "matchingBtnRoot_", matching);
+            foreach (var name in new[] { "randomMatchButton_", "createRoomButton_" })
+                HomePrefab.set(list.GetComponent<Common.RoomListWin.Body>(), name, HomePrefab.part<UI.UIButtonEx>(matching, name));
+            AssetBundle.Provide("RoomListWindow", list);
             // A room's battle shows a reserve button for each other member in the battle UI's unit icons: three places.
             var ui = ((RectTransform)Resources.Load("scenes/" + typeof(BattleUI.BattleUICtrl).FullName, typeof(RectTransform))).gameObject;
             var icons = new BattleUI.UnitIcons.Manager();

@@ -1,7 +1,9 @@
 // Stand-in for the game server's multi-play lobbies (matching/*): the server holds the lobbies users open, each with its
 // members, up to four (the relay room's capacity), and lists and joins those of a section or any; a join answers state 0
 // with the lobby, or a state the client shows as "the room is gone" (1: no such lobby, 2: full or not taking members).
-// A lobby's id is its relay room's name.
+// A lobby's id is its relay room's name. The owner kicks members and changes the lobby's condition; the users the lobbies
+// know can be invited and looked at (user/get_other_user). The multi quest's games (multiquest/*): prepared by the room's
+// host for its members, started by each, ended by the host, then by each.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -21,6 +23,7 @@ namespace GameServer
 
         // The multi section the server's lobbies are in, as the tables the asset host serves hold it: one part and chapter,
         // one section whose level names a stage of one area, the story's (its map, area script and wave).
+        public const long QuestType = 3;
         public const string Part = "mpart_01", Chapter = "mchap_01", Section = "msec_01", Level = "mlv_01", Stage = "mst_01";
 
         internal static void addTables()
@@ -52,8 +55,7 @@ namespace GameServer
             {
                 lobby.Info = Api.map("lobby_id", (nextId_++).ToString(), "quest_type", questType, "section_id", sectionId, "comment", comment,
                     "member_count", 1L, "tags", Api.map("rank", 0L, "round", 0L),
-                    "owner", Api.map("profile", Api.map("user_id", ownerId, "name", "Player" + ownerId, "comment", string.Empty, "level", 1L,
-                        "multi_level", 1L, "title_id", string.Empty, "follow_status", 0L, "is_online", true, "last_access_at", 0L), "unit", null));
+                    "owner", Api.map("profile", profile(ownerId), "unit", null));
                 lobby.Members.Add(ownerId);
                 lobbies_.Add(lobby);
             }
@@ -141,6 +143,29 @@ namespace GameServer
                     case "api/v2/matching/describe_lobby":
                         var lobby = find(param["lobby_id"]);
                         return Api.map("lobby", lobby == null ? null : lobby.Info);
+                    case "api/v2/matching/kick_member":
+                        // The owner's: the member leaves the lobby (state 0), else state 1.
+                        var from = find(param["lobby_id"]);
+                        var target = System.Convert.ToInt64(param["target_user_id"]);
+                        if (from == null || from.Members[0] != userId || !from.Members.Remove(target)) return Api.map("state", StateMissing);
+                        from.Info["member_count"] = (long)from.Members.Count;
+                        return Api.map("state", StateJoined);
+                    case "api/v2/matching/modify_lobby_condition":
+                        // The owner's: the comment, tags, quest and section asked for are kept.
+                        var changed = find(param["lobby_id"]);
+                        if (changed == null || changed.Members[0] != userId) return Api.map("status", StateMissing);
+                        foreach (var key in new[] { "comment", "tags", "quest_type", "section_id" })
+                            if (param.ContainsKey(key)) changed.Info[key] = param[key];
+                        return Api.map("status", 0L, "lobby", changed.Info);
+                    case "api/v2/matching/list_invitee":
+                        // The users the lobbies know, but this lobby's members.
+                        var lobbyOf = find(param["lobby_id"]);
+                        return Api.map("invitees", users().Where(u => lobbyOf == null || !lobbyOf.Members.Contains(u)).Select(u => (object)other(u)).ToList());
+                    case "api/v2/matching/invite":
+                        var invitees = ((IEnumerable<object>)param["invitee_user_ids"]).Select(System.Convert.ToInt64).ToList();
+                        return Api.map("successes", invitees.Where(u => users().Contains(u)).Cast<object>().ToList(), "fails", invitees.Where(u => !users().Contains(u)).Cast<object>().ToList());
+                    case "api/v2/user/get_other_user":
+                        return Api.map("other_user", other(System.Convert.ToInt64(param["target_user_id"])));
                     case "api/v2/matching/accept_lobby":
                     case "api/v2/matching/refuse_lobby":
                         var own = find(param["lobby_id"]);
@@ -150,6 +175,25 @@ namespace GameServer
                         return null;
                 }
             }
+        }
+
+        // The users the lobbies know: their members.
+        IEnumerable<long> users()
+        {
+            return lobbies_.SelectMany(l => l.Members).Distinct();
+        }
+
+        // Another user as the room sees it: the profile its lobbies show, and the starter with its gear.
+        static Dictionary<string, object> other(long userId)
+        {
+            var starter = Server.Starter();
+            return Api.map("profile", profile(userId), "unit", starter["unit"], "weapons", starter["weapons"], "equipments", starter["equipments"]);
+        }
+
+        static Dictionary<string, object> profile(long userId)
+        {
+            return Api.map("user_id", userId, "name", "Player" + userId, "comment", string.Empty, "level", 1L, "multi_level", 1L, "title_id", Server.StarterTitleId,
+                "follow_status", 0L, "is_online", true, "last_access_at", 0L);
         }
 
         // The lobbies of other users that take members.

@@ -64,7 +64,7 @@ namespace GameServer
         /// </summary>
         public Dictionary<string, object> Answer(string path, Dictionary<string, object> param, string token, out int status)
         {
-            lock (Calls) Calls.Add(path);
+            lock (Calls) Calls.Add(path); System.Console.WriteLine("REQ " + path);
             status = 200;
             var user = find(token);
             long resultCode = 0;
@@ -155,7 +155,7 @@ namespace GameServer
                     if ((result = Pages.Answer(path, param, server_)) != null) break;
                     if ((result = server_.AnswerHoldings(path, param)) != null) break;
                     if ((result = Lab.Answer(path, param, server_, () => property(user))) != null) break;
-                    try { if ((result = server_.Home.Answer(path, param, () => property(user))) != null) break; }
+                    try { if ((result = server_.Home.Answer(path, param, () => property(user), server_.Party)) != null) break; }
                     catch (Home.Refused) { status = 400; return null; }
                     if ((result = Story.Answer(path, param, Sections)) != null) break;
                     if ((result = Battle.Answer(path, param, server_.Party, () => property(user))) != null) break;
@@ -194,7 +194,6 @@ namespace GameServer
             {
                 d[list] = new List<object>();
             }
-            server_.Home.Property(d);
             d["titles"] = new List<object> { Server.StarterTitleId };
             lock (server_.Items) d["items"] = server_.Items.Select(kv => (object)map("item_id", kv.Key, "amount", kv.Value)).ToList();
             // The account's characters are its party's units (those in no slot last), with their weapons and equipment, and the spare gear.
@@ -210,6 +209,7 @@ namespace GameServer
             d["units"] = party.Select(m => m["unit"]).ToList();
             d["actresses"] = Lab.Actresses(party.Select(m => (string)((Dictionary<string, object>)m["unit"])["unit_id"]));
             d["parties"] = Pages.Parties(party, firsts);
+            server_.Home.Property(d);
             return d;
         }
 
@@ -220,7 +220,7 @@ namespace GameServer
 
         static Dictionary<string, object> tutorialProgress()
         {
-            return map("main_id", MainStep, "main_step", 0L, "frontier_id", FrontierStep, "frontier_step", 0L, "flags", Lab.Flags());
+            return map("main_id", MainStep, "main_step", 0L, "frontier_id", FrontierStep, "frontier_step", 0L, "flags", Lab.Flags().Concat(Tables.ReviewFlagIds.Cast<object>()).ToList());
         }
 
         static long now()

@@ -1,7 +1,7 @@
 // Stand-in for the game server's story endpoints: the quest top's lists (parts, chapters, sections) of the story the
 // server holds, and the stage information the story briefing asks for (no supporters, no preset party, no advantage units).
 // The story is one part with one chapter of two sections, a scenario and a battle (Tables.Story.cs holds their rows);
-// a test may give more sections (Server.Sections). The multi quest's part, chapter and section (Multi.cs) are listed too.
+// a test may give more sections (Server.Sections).
 using System.Collections.Generic;
 using System.Linq;
 
@@ -16,9 +16,6 @@ namespace GameServer
         {
             yield return section(ScenarioSection, "scenario", level(), "normal", null, "hard", null);
             yield return section(BattleSection, "scenario", null, "normal", level(), "hard", level());
-            // The multi section (Multi.cs).
-            yield return Api.map("section_id", Multi.Section, "part_id", Multi.Part, "chapter_id", Multi.Chapter, "quest_type", Multi.QuestType, "start_at", 0L,
-                "banner_label", "", "normal", level());
         }
 
         /// <summary>
@@ -31,14 +28,11 @@ namespace GameServer
                 case "api/v2/quest/get_parts":
                     var parts = new List<object>();
                     if (asked(param, "quest_type").Any(t => System.Convert.ToInt64(t) == 1)) parts.Add(Api.map("part_id", Part, "quest_type", 1L, "status", 0L));
-                    if (asked(param, "quest_type").Any(t => System.Convert.ToInt64(t) == Multi.QuestType)) parts.Add(Api.map("part_id", Multi.Part, "quest_type", Multi.QuestType, "status", 0L));
                     return Api.map("parts", parts, "frontieres", new List<object>());
                 case "api/v2/quest/get_chapters":
                     var chapters = new List<object>();
                     if (asked(param, "part_id").Contains(Part))
                         chapters.Add(Api.map("chapter_id", Chapter, "part_id", Part, "quest_type", 1L, "status", 0L, "progress", Api.map("normal", 0L, "hard", 0L)));
-                    if (asked(param, "part_id").Contains(Multi.Part))
-                        chapters.Add(Api.map("chapter_id", Multi.Chapter, "part_id", Multi.Part, "quest_type", Multi.QuestType, "status", 0L, "progress", Api.map("normal", 0L, "hard", 0L)));
                     return Api.map("chapters", chapters, "frontieres", new List<object>());
                 case "api/v2/quest/get_sections":
                     // The sections of the chapters asked for.

@@ -112,25 +112,36 @@ namespace Game.Tests.Room
             });
         }
 
-        // The lobby the user opened (create_lobby, as the room list's create does) makes the user the room's host: the
-        // room page opens the relay room and lets others match into the lobby.
+        // The lobby the user opened (create_lobby, as the room list's create
+        // does) makes the user the room's host: the room page opens the relay room and lets others match into the lobby, and
+        // the other player, alone in its own room, joins it with its setting; the host's kick_member takes it out of the lobby.
         [Fact]
-        public void TheUsersOwnLobbyOpensTheRoomOnTheRelayAsItsHost()
+        public void TheUsersOwnLobbyOpensTheRoomAsItsHostAndTheOtherPlayerJoinsIt()
         {
             withRoom((server, home) =>
             {
+                Pages.FramePageTests.tapMenu("btn_multi");
+                UpdateTop.Main top = null;
+                Assert.True(pump(() => (top = Object.FindObjectOfType<UpdateTop.Main>()) != null && !FramePageController.IsTrans));
                 global::WebApi.Decoder.Api.Matching.CreateLobby created = null;
                 global::WebApi.Caller.api_matching_create_lobby(new System.Collections.Generic.Dictionary<string, object> {
                     { "quest_type", global::Pages.Frame.QuestTop.QuestType.MultiQuest.Index }, { "section_id", GameServer.Multi.Section }, { "comment", "" } })
                     .Subscribe(r => created = r);
                 Assert.True(pump(() => created != null));
                 var lobby = created.Result.Lobby;
-                home.ParentPage.transWithFading<global::Pages.Frame.BattleRoomPage>(new global::Pages.Frame.BattleRoom.MainPage.MainPageOpenParam(
+                Object.FindObjectOfType<global::Pages.Frame.QuestTopPage>().transWithFading<global::Pages.Frame.BattleRoomPage>(new global::Pages.Frame.BattleRoom.MainPage.MainPageOpenParam(
                     global::Pages.Frame.QuestTop.QuestType.getFromIndex(lobby.QuestType), StrId.cnv(lobby.SectionId), lobby, null, false));
                 Assert.True(pump(() => WebSocketServer.Instance.IsInRoom && server.Calls.Contains("api/v2/matching/accept_lobby")));
-                Assert.True(global::Pages.Frame.BattleRoom.BattleRoomController.Instance.IsRoomHost);
+                var ctrl = global::Pages.Frame.BattleRoom.BattleRoomController.Instance;
+                Assert.True(ctrl.IsRoomHost);
                 Assert.Equal(lobby.LobbyId, WebSocketServer.Instance.RoomId);
-                Assert.Single(WebSocketServer.Instance.MemberList);
+                Assert.True(pump(() => WebSocketServer.Instance.MemberList.Count == 2 && ctrl.Syncr.UserInfos[1]?.UserId == Host.OtherPlayer.UserId));
+
+                global::WebApi.Decoder.Api.Matching.KickMember kicked = null;
+                global::WebApi.Caller.api_matching_kick_member(new System.Collections.Generic.Dictionary<string, object> {
+                    { "lobby_id", ctrl.Lobby }, { "target_user_id", Host.OtherPlayer.UserId } }).Subscribe(r => kicked = r);
+                Assert.True(pump(() => kicked != null));
+                Assert.Equal(0L, kicked.Result.State);
             });
         }
 

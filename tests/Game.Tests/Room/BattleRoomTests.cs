@@ -145,6 +145,33 @@ namespace Game.Tests.Room
             });
         }
 
+        // The update top's id search: a room id typed in its window joins that room; an id of no room gets the game's refusal.
+        [Fact]
+        public void TheIdSearchJoinsTheRoomTypedAndRefusesAWrongId()
+        {
+            withRoom((server, home) =>
+            {
+                UI.FadingWindowTests.windows();
+                Pages.FramePageTests.tapMenu("btn_multi");
+                UpdateTop.Main top = null;
+                Assert.True(pump(() => (top = Object.FindObjectOfType<UpdateTop.Main>()) != null && !FramePageController.IsTrans));
+                foreach (var id in new[] { "9999", "1001" })
+                {
+                    Common.Wiring.get<global::UI.UIButtonEx>(top, "idSearchBtn_").onClick.Invoke();
+                    var search = UI.FadingWindowTests.shown<global::Pages.Frame.QuestTop.IDSearchWin.Body>();
+                    var field = Common.Wiring.get<UnityEngine.UI.InputField>(Common.Wiring.get<global::InputBox>(search, "input_"), "input_");
+                    Assert.True(UnityEngine.UI.ScreenView.Type(UnityEngine.UI.ScreenView.PathOf(field.transform), id));
+                    Assert.True(UnityEngine.UI.ScreenView.Click(UnityEngine.UI.ScreenView.PathOf(Common.Wiring.get<global::UI.UIButtonEx>(search, "submitBtn_").transform)));
+                    if (id == "1001") break;
+                    var refusal = UI.FadingWindowTests.shown<global::Sub.UI.SimpleWindow.SimpleDialog>();
+                    Assert.Null(Object.FindObjectOfType<global::Pages.Frame.BattleRoomPage>());
+                    UnityEngine.UI.ScreenView.Click(UnityEngine.UI.ScreenView.PathOf(refusal.transform) + "/btnBasePositive_(Clone)");
+                    Assert.True(pump(() => refusal == null));
+                }
+                Assert.True(pump(() => WebSocketServer.Instance.IsInRoom && WebSocketServer.Instance.RoomId == "1001"));
+            });
+        }
+
         [Fact]
         public void WithNoLobbyToJoinTheErrorWindowOpensAndTheRoomDoesNot()
         {

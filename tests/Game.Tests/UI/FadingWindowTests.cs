@@ -56,7 +56,7 @@ namespace Game.Tests.UI
             });
         }
 
-        static T shown<T>() where T : SimpleWindow.BodyBase
+        internal static T shown<T>() where T : SimpleWindow.BodyBase
         {
             T body = null;
             Assert.True(LoginHostTests.pump(() => (body = Object.FindObjectOfType<T>()) != null && body.Parent.IsCompletelyVisible));

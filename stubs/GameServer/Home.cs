@@ -1,6 +1,6 @@
 // Stand-in for the game server's home endpoints: the profile's name, comment and title the user sets (user/set_*), the
-// costumes, presents and love points of the dress menu (unit/present), the banner the home top names, and the analyze
-// orders (analyze/*). The account holds one order slot, two cubes
+// costumes, presents and love points of the dress menu (unit/present), the inbox's mail, the banner the home top names,
+// and the analyze orders (analyze/*). The account holds one order slot, two cubes
 // at its start and the tickets that hurry an order; an order takes a held cube into the free slot for the cube's minutes and
 // gives its reward at once, a hurry ends the wait for tickets, a sale takes every cube held for its gold. What the account
 // cannot do (no cube or free slot, too few tickets, no gems, nothing to sell) is refused (400).
@@ -41,6 +41,11 @@ namespace GameServer
         readonly List<object> costumes_ = new List<object> { "costume_001_b_001", Costume2, Costume3 };
         readonly List<object> titles_ = new List<object>();
         readonly Dictionary<string, long> lovePoints_ = new Dictionary<string, long>();
+        // The inbox: one mail, a present, until it is received.
+        readonly List<Dictionary<string, object>> mails_ = new List<Dictionary<string, object>>
+        {
+            Api.map("number", 1L, "catalog_id", Present, "amount", 1L, "category", "item", "reason", "gift", "created_at", DateTimeOffset.UtcNow.ToUnixTimeSeconds()),
+        };
         // The profile's name, comment and title the user set (user/set_*), over the account's first ones.
         readonly Dictionary<string, object> profile_ = new Dictionary<string, object>();
         long readyAt_;
@@ -119,6 +124,16 @@ namespace GameServer
                         var p = property();
                         return Api.map("actress", ((List<object>)p["actresses"]).Cast<Dictionary<string, object>>().First(a => (string)a["actress_id"] == actress), "reaction", 0L, "open_scenario_ids", new List<object>(),
                             "love_point_reward_ids", rewards, "inventory", inventory());
+                    case "api/v2/inbox/get_receivables":
+                        return Api.map("receivables", mails_.Cast<object>().ToList());
+                    case "api/v2/inbox/receive":
+                        // The mails named go to the account's items (a number it has not is passed over).
+                        var numbers = ((List<object>)param["numbers"]).Select(Convert.ToInt64).ToList();
+                        var got = mails_.Where(m => numbers.Contains((long)m["number"])).ToList();
+                        foreach (var m in got) items_[(string)m["catalog_id"]] = held((string)m["catalog_id"]) + (long)m["amount"];
+                        mails_.RemoveAll(got.Contains);
+                        return Api.map("receiveds", got.Cast<object>().ToList(), "converteds", new List<object>(),
+                            "faileds", new List<object>(), "inventory", inventory(), "resource", property()["resource"]);
                     case "api/v2/user/set_name":
                     case "api/v2/user/set_comment":
                         // A name must hold more than blanks (status 1 refuses it); the comment may be empty.

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -7,8 +8,8 @@ using CfgMenu = global::Pages.Frame.HomeTop.CfgMenu;
 
 namespace Game.Tests.PHome
 {
-    // The config menu's header as a player uses it from the home menu, against the server stand-in, which keeps the
-    // profile the player sets.
+    // The config menu as a player uses it from the home menu, against the server stand-in, which keeps the profile the
+    // player sets and the account's inbox.
     [Collection("Engine")]
     public class ConfigHeaderTests
     {
@@ -37,6 +38,37 @@ namespace Game.Tests.PHome
                 global::WebApi.Caller.api_user_get_property(new System.Collections.Generic.Dictionary<string, object> { { "need_profile", true } }, r => got = r);
                 Assert.True(Startup.LoginHostTests.pump(() => got != null));
                 Assert.Equal("Alice", got.Result.Profile.Name);
+            });
+        }
+
+        [Fact]
+        public void TheInboxsMailIsReceivedAndTheAccountHoldsItsGift()
+        {
+            Startup.LoginHostTests.withServer(server =>
+            {
+                // (The menu's header shows the rental party's character: the account holds the starter; the inbox's dialogs
+                // open on the canvas Game sits on.)
+                server.Party.Add(GameServer.Server.Starter());
+                FramePageTests.prefab(typeof(Foreground).Assembly.GetType("Game")).GetComponent<Canvas>();
+                PConfig.ConfigPageTests.windowBundles();
+                FramePageTests.openHome(server);
+                UI.FadingWindowTests.windows();
+                var presents = UserStatus.Instance.itemList.getAmount(StrId.cnv(GameServer.Home.Present));
+                FramePageTests.tapMenu("btn_config");
+                CfgMenu.Header header = null;
+                Assert.True(Startup.LoginHostTests.pump(() => (header = Object.FindObjectOfType<CfgMenu.Header>()) != null));
+                get<global::UI.UIButtonEx>(header.GetComponentInParent<CfgMenu.Body>(), "inboxBtn_").onClick.Invoke();
+
+                // The mail is listed; all are received after the confirmation.
+                global::Common.InboxWin.Body inbox = null;
+                Assert.True(Startup.LoginHostTests.pump(() => (inbox = Object.FindObjectOfType<global::Common.InboxWin.Body>()) != null
+                    && inbox.TotalAmount == 1));
+                ScreenView.Click(ScreenView.PathOf(get<global::UI.UIButtonEx>(inbox, "getAllBtn_").transform));
+                Button yes = null;
+                Assert.True(Startup.LoginHostTests.pump(() => (yes = Object.FindObjectsOfType<Button>().FirstOrDefault(b => b.name == "btnBasePositive_(Clone)")) != null));
+                ScreenView.Click(ScreenView.PathOf(yes.transform));
+                Assert.True(Startup.LoginHostTests.pump(() => UserStatus.Instance.itemList.getAmount(StrId.cnv(GameServer.Home.Present)) == presents + 1));
+                Assert.Equal(0, inbox.TotalAmount);
             });
         }
     }

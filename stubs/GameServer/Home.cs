@@ -216,6 +216,8 @@ namespace GameServer
             add<MsgPackTable.Title_BaseTableAccessorBase>("title_base", Home.Title, "image", Home.Title + ".unity3d");
             add<MsgPackTable.Chara_PreferenceTableAccessorBase>("chara_preference", "pref_001");
             add<MsgPackTable.BannerTableAccessorBase>("banner", Home.Banner, "image", Home.BannerImage);
+            // The config menu's item window: the default order of its materials.
+            tables_g["sort_scene"]["SORT_ITEMLIST"] = sort("SORT_ITEMLIST", ids());
             // Out of battle the characters' arms and legs are those of their equipment; they like and dislike no kind of present.
             foreach (var id in new[] { Server.StarterId, Server.SecondId })
             {

@@ -144,11 +144,6 @@ namespace GameServer
                     result = map("detail", map("clear_rewards", new List<object>(), "other_rewards", new List<object>(), "open_chapter_ids", new List<object>(),
                         "modified_sections", modified, "inventory", null, "resource", p["resource"], "max_resource", p["max_resource"], "profile", p["profile"]));
                     break;
-                case "api/v2/dailymission/get_missions":
-                case "api/v2/achievement/get_missions":
-                    // The mission window's lists: this server holds no missions.
-                    result = map("missions", new List<object>());
-                    break;
                 case "apidebug/v2/server/error":
                     status = 500;
                     return null;

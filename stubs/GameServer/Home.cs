@@ -1,6 +1,6 @@
 // Stand-in for the game server's home endpoints: the profile's name, comment and title the user sets (user/set_*), the
 // costumes, presents and love points of the dress menu (unit/present), the inbox's mail, the banner the home top names,
-// and the analyze orders (analyze/*). The account holds one order slot, two cubes
+// the missions (dailymission/*, achievement/*) and the analyze orders (analyze/*). The account holds one order slot, two cubes
 // at its start and the tickets that hurry an order; an order takes a held cube into the free slot for the cube's minutes and
 // gives its reward at once, a hurry ends the wait for tickets, a sale takes every cube held for its gold. What the account
 // cannot do (no cube or free slot, too few tickets, no gems, nothing to sell) is refused (400).
@@ -46,6 +46,12 @@ namespace GameServer
         {
             Api.map("number", 1L, "catalog_id", Present, "amount", 1L, "category", "item", "reason", "gift", "created_at", DateTimeOffset.UtcNow.ToUnixTimeSeconds()),
         };
+        // The daily mission (to order an analysis once; the orders made count) and the achievement (to hold a character; the
+        // account's party counts), each giving a material, and the ones whose reward is received.
+        public const string Daily = "dmission_001", Achievement = "achievement_001";
+        internal const long DailyNumber = 1, DailyCategory = 30, AchievementCategory = 1;
+        readonly HashSet<string> receivedMissions_ = new HashSet<string>();
+        long analyzed_;
         // The profile's name, comment and title the user set (user/set_*), over the account's first ones.
         readonly Dictionary<string, object> profile_ = new Dictionary<string, object>();
         long readyAt_;
@@ -88,6 +94,7 @@ namespace GameServer
                         var orders = (List<object>)param["orders"];
                         if (orders.Count != 1 || readyAt_ > now || held(Cube) == 0) throw new Refused();
                         items_[Cube]--;
+                        analyzed_++;
                         readyAt_ = now + CubeMinutes * 60;
                         items_[Ticket] = held(Ticket) + 1;
                         return Api.map("before", before, "after", Api.map("items", itemList(), "resource", property()["resource"]),
@@ -134,6 +141,25 @@ namespace GameServer
                         mails_.RemoveAll(got.Contains);
                         return Api.map("receiveds", got.Cast<object>().ToList(), "converteds", new List<object>(),
                             "faileds", new List<object>(), "inventory", inventory(), "resource", property()["resource"]);
+                    case "api/v2/dailymission/get_missions":
+                        return Api.map("missions", new List<object> { mission(Daily, analyzed_, 1, "mission_number", DailyNumber, "start_at", 0L, "end_at", now + 24 * 3600) });
+                    case "api/v2/achievement/get_missions":
+                        return Api.map("missions", new List<object> { mission(Achievement, party.Count, 1, "progression_value", (long)party.Count) });
+                    case "api/v2/dailymission/end_missions":
+                    case "api/v2/achievement/end_missions":
+                        // A mission reached whose reward is not yet received gives its material.
+                        var isDaily = path.StartsWith("api/v2/daily");
+                        var id = isDaily ? Daily : Achievement;
+                        var named = ((System.Collections.IList)param[isDaily ? "mission_numbers" : "mission_ids"]).Cast<object>().Any(n => isDaily ? Convert.ToInt64(n) == DailyNumber : (string)n == id);
+                        if (!named || receivedMissions_.Contains(id) || (isDaily ? analyzed_ : party.Count) < 1) throw new Refused();
+                        var was = Api.map("resource", property()["resource"]);
+                        receivedMissions_.Add(id);
+                        items_[Server.MaterialId] = held(Server.MaterialId) + 1;
+                        var reward = Api.map("mission_id", id, "catalog_id", Server.MaterialId, "amount", 1L);
+                        var q = property();
+                        return Api.map("before", was, "after", Api.map("resource", q["resource"], "max_resource", q["max_resource"]), "inventory", inventory(),
+                            "received_rewards", new List<object> { reward }, "failed_rewards", new List<object>(), "rewards", new List<object> { reward },
+                            "missions", new List<object> { mission(id, 1, 1) });
                     case "api/v2/user/set_name":
                     case "api/v2/user/set_comment":
                         // A name must hold more than blanks (status 1 refuses it); the comment may be empty.
@@ -157,6 +183,14 @@ namespace GameServer
         static Dictionary<string, object> unit(List<Dictionary<string, object>> party, Dictionary<string, object> param)
         {
             lock (party) return party.Select(m => (Dictionary<string, object>)m["unit"]).FirstOrDefault(u => Equals(u["unit_id"], param["unit_id"]));
+        }
+
+        // A mission's progress towards its goal and its reward status: under way, reached, received.
+        Dictionary<string, object> mission(string id, long count, long goal, params object[] kv)
+        {
+            var d = Api.map("mission_id", id, "progression_rate", Math.Min(count, goal), "reward_status", receivedMissions_.Contains(id) ? 2L : count >= goal ? 1L : 0L);
+            for (var i = 0; i < kv.Length; i += 2) d[(string)kv[i]] = kv[i + 1];
+            return d;
         }
 
         long lovePoint(string actress)
@@ -216,6 +250,12 @@ namespace GameServer
             add<MsgPackTable.Title_BaseTableAccessorBase>("title_base", Home.Title, "image", Home.Title + ".unity3d");
             add<MsgPackTable.Chara_PreferenceTableAccessorBase>("chara_preference", "pref_001");
             add<MsgPackTable.BannerTableAccessorBase>("banner", Home.Banner, "image", Home.BannerImage);
+            // The missions: the daily one's goal in its value2, the achievement's in its value1; its category's message.
+            add<MsgPackTable.Daily_MissionTableAccessorBase>("daily_mission", Home.Daily, "category", Home.DailyCategory, "value2", 1L,
+                "rewardCatalogIds", new List<object> { Server.MaterialId }, "rewardAmounts", new List<object> { 1L });
+            add<MsgPackTable.Achievement_MissionTableAccessorBase>("achievement_mission", Home.Achievement, "category", Home.AchievementCategory, "value1", 1L,
+                "rewardCatalogIds", new List<object> { Server.MaterialId }, "rewardAmounts", new List<object> { 1L });
+            add<MsgPackTable.Achievement_Category2MessageTableAccessorBase>("achievement_category2message", Home.AchievementCategory.ToString());
             // The config menu's item window: the default order of its materials.
             tables_g["sort_scene"]["SORT_ITEMLIST"] = sort("SORT_ITEMLIST", ids());
             // Out of battle the characters' arms and legs are those of their equipment; they like and dislike no kind of present.

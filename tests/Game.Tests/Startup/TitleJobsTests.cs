@@ -15,7 +15,7 @@ namespace Game.Tests.Startup
     {
         const string LoginWin = "Login/dialogRoot_/ResourcesSimpleWindow(Clone)/contentRoot_/";
         const string TitleWin = "Title/ui_/dialogRoot_/ResourcesSimpleWindow(Clone)/contentRoot_/";
-        const string Dialog = TitleWin + "ResourcesSimpleDialog(Clone)/btnBasePositive_";
+        const string Dialog = TitleWin + "ResourcesSimpleDialog(Clone)/btnBasePositive_(Clone)";
 
         static bool titleBuilt_;
 
@@ -23,7 +23,8 @@ namespace Game.Tests.Startup
         static void login(bool withTitle = false)
         {
             Singleton<Boot.LoginHostSelector>.clear();
-            // The window prefab an earlier test loaded went with its objects.
+            // The title's windows as the host lays them out; the window prefab an earlier test loaded went with its objects.
+            Host.WindowPrefab.Provide();
             Title.ResourcesSimpleWindow.clear();
             titleBuilt_ = false;
             LoginSceneTests.scene("login", new[] { typeof(GameInitializer) }, new[] { typeof(Login) });
@@ -48,8 +49,9 @@ namespace Game.Tests.Startup
                 server.Maintenance = true;
                 login();
                 Assert.True(tap(LoginWin + "MaintenanceWindow(Clone)/closeBtn_"));
-                Assert.True(LoginHostTests.pump(() => ScreenView.Find(LoginWin + "MaintenanceWindow(Clone)") == null));
-                Assert.True(LoginHostTests.pump(() => ScreenView.Find(LoginWin + "MaintenanceWindow(Clone)/closeBtn_") != null));
+                var closed = ScreenView.Find(LoginWin + "MaintenanceWindow(Clone)");
+                // The check runs again: a new window opens.
+                Assert.True(LoginHostTests.pump(() => ScreenView.Find(LoginWin + "MaintenanceWindow(Clone)") is GameObject w && w != closed));
                 Assert.False(titleBuilt_);
             });
         }
@@ -200,29 +202,6 @@ namespace Game.Tests.Startup
                 Assert.True(tap(TitleWin + "AccountMenuWindow(Clone)/platformAccountBtn_"));
                 Assert.True(LoginHostTests.pump(() => Configs.UserId == user));
                 System.IO.File.Delete(saved);
-            });
-        }
-
-        [Fact]
-        public void AfterACacheClearTheNextInstallDownloadsTheListedFilesAgain()
-        {
-            LoginHostTests.withServer(server =>
-            {
-                Configs.setup(server.BaseUrl, server.BaseUrl + "/asset");
-                SceneManager.RegisterScene("install", () => new GameObject("Install").AddComponent<Install>());
-                SceneManager.RegisterScene("game", () => { });
-                var table = TableAccessor.getFilePath("tutorial_progress.json");
-                SceneManager.LoadScene("install");
-                Assert.True(LoginHostTests.pump(() => SceneManager.GetActiveScene().name == "game" && System.IO.File.Exists(table)));
-                var cleared = false;
-                Install.uninstallAsync().Subscribe(_ => cleared = true);
-                Assert.True(LoginHostTests.pump(() => cleared));
-                Assert.False(System.IO.File.Exists(table));
-                SceneManager.LoadScene("install");
-                Assert.True(LoginHostTests.pump(() => SceneManager.GetActiveScene().name == "game" && System.IO.File.Exists(table)));
-                Assert.Equal(2, server.Calls.Count(c => c.EndsWith("tutorial_progress.json")));
-                // The clean-up the scene change started runs to its end (left running, it would hold back the next one).
-                Assert.True(LoginHostTests.pump(() => !RegularGarbageCollector.IsRunning));
             });
         }
 

@@ -140,16 +140,22 @@ namespace Game.Tests.Startup
             ScreenView.Find(TitleWin + "AliceAccountWindow(Clone)/" + box + "/input_").GetComponent<InputField>().text = text;
         }
 
+        // An account made by another device (signed in through the game's host selector): its user id.
+        static int otherDevice()
+        {
+            bool? made = null;
+            Singleton<Boot.LoginHostSelector>.Instance.process(r => Singleton<Boot.LoginHostSelector>.Instance.login().Subscribe(m => made = m), null, true);
+            Assert.True(LoginHostTests.pump(() => made == true));
+            return Configs.UserId;
+        }
+
         [Fact]
         public void ATransferNumberAndPasswordMoveTheirAccountToThisDeviceAWrongPairIsRefused()
         {
             LoginHostTests.withServer(server =>
             {
                 // Another device made the account; this one has none.
-                bool? made = null;
-                Singleton<Boot.LoginHostSelector>.Instance.process(r => Singleton<Boot.LoginHostSelector>.Instance.login().Subscribe(m => made = m), null, true);
-                Assert.True(LoginHostTests.pump(() => made == true));
-                var user = Configs.UserId;
+                var user = otherDevice();
                 var transfer = server.Transfer(user);
                 Configs.resetPlayerToken();
                 login(true);
@@ -176,10 +182,7 @@ namespace Game.Tests.Startup
             LoginHostTests.withServer(server =>
             {
                 // The account another device made and saved to the platform (the account copy, as the game saves it).
-                bool? made = null;
-                Singleton<Boot.LoginHostSelector>.Instance.process(r => Singleton<Boot.LoginHostSelector>.Instance.login().Subscribe(m => made = m), null, true);
-                Assert.True(LoginHostTests.pump(() => made == true));
-                var user = Configs.UserId;
+                var user = otherDevice();
                 Singleton<Config.AccountHolder>.Instance.save();
                 var copy = System.IO.Path.Combine(AppInfo.DiskPath, "account.dat");
                 var account = System.IO.File.ReadAllText(copy);

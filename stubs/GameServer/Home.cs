@@ -1,4 +1,6 @@
-// Stand-in for the game server's home endpoints: the analyze orders (analyze/*). The account holds one order slot, two cubes
+// Stand-in for the game server's home endpoints: the profile's name, comment and title the user sets (user/set_*), the
+// costumes, presents and love points of the dress menu (unit/present), the banner the home top names, and the analyze
+// orders (analyze/*). The account holds one order slot, two cubes
 // at its start and the tickets that hurry an order; an order takes a held cube into the free slot for the cube's minutes and
 // gives its reward at once, a hurry ends the wait for tickets, a sale takes every cube held for its gold. What the account
 // cannot do (no cube or free slot, too few tickets, no gems, nothing to sell) is refused (400).
@@ -17,18 +19,30 @@ namespace GameServer
         // The home stage's table row and prefab, and the script its stage plays beside the home script (the host's).
         public const string Stage = "home_stage", SubScript = "home_sub";
 
+        // The banner the home top names (for a week from the server's start), and its image.
+        public const string Banner = "banner_001", BannerImage = "banner_001_img";
+        static readonly long bannerEnd_g = DateTimeOffset.UtcNow.ToUnixTimeSeconds() + 7 * 24 * 3600;
+
         public sealed class Refused : Exception { }
+
+        /// <summary>The banners home/top names.</summary>
+        public static List<object> Banners()
+        {
+            return new List<object> { Api.map("banner_id", Banner, "end_at", bannerEnd_g) };
+        }
 
         // The starter's second costume, the second character's costume, and the present a new account holds (three), each present worth 10 love points; at
         // 10 love points the starter's actress gives her title (its point reward).
         public const string Costume2 = "costume_001_b_002", Costume3 = "costume_002_b_001", Present = "present_001", Title = "title_002", TitleReward = "apr_actress_001_love_10";
-        internal const long PresentPoint = 10, TitlePoint = 10;
+        public const long PresentPoint = 10, TitlePoint = 10;
 
         // The account's items and resource (Server.Items, Server.Resource).
         readonly Dictionary<string, long> items_, resource_;
         readonly List<object> costumes_ = new List<object> { "costume_001_b_001", Costume2, Costume3 };
         readonly List<object> titles_ = new List<object>();
         readonly Dictionary<string, long> lovePoints_ = new Dictionary<string, long>();
+        // The profile's name, comment and title the user set (user/set_*), over the account's first ones.
+        readonly Dictionary<string, object> profile_ = new Dictionary<string, object>();
         long readyAt_;
 
         public Home(Dictionary<string, long> items, Dictionary<string, long> resource)
@@ -47,6 +61,7 @@ namespace GameServer
                 d["costumes"] = new List<object>(costumes_);
                 ((List<object>)d["titles"]).AddRange(titles_);
                 foreach (Dictionary<string, object> a in (List<object>)d["actresses"]) a["love_point"] = lovePoint((string)a["actress_id"]);
+                foreach (var kv in profile_) ((Dictionary<string, object>)d["profile"])[kv.Key] = kv.Value;
                 d["analyze_orders"] = new List<object> { order() };
             }
         }
@@ -104,6 +119,19 @@ namespace GameServer
                         var p = property();
                         return Api.map("actress", ((List<object>)p["actresses"]).Cast<Dictionary<string, object>>().First(a => (string)a["actress_id"] == actress), "reaction", 0L, "open_scenario_ids", new List<object>(),
                             "love_point_reward_ids", rewards, "inventory", inventory());
+                    case "api/v2/user/set_name":
+                    case "api/v2/user/set_comment":
+                        // A name must hold more than blanks (status 1 refuses it); the comment may be empty.
+                        var key = path.EndsWith("name") ? "name" : "comment";
+                        var text = (string)param["new_" + key];
+                        if (key == "name" && text.Trim().Length == 0) return Api.map("status", 1L);
+                        profile_[key] = text;
+                        return Api.map("status", 0L, "profile", property()["profile"]);
+                    case "api/v2/user/set_title":
+                        // A title the account holds.
+                        if (!((List<object>)property()["titles"]).Contains(param["title_id"])) throw new Refused();
+                        profile_["title_id"] = param["title_id"];
+                        return Api.map();
                     default:
                         return null;
                 }
@@ -172,6 +200,7 @@ namespace GameServer
             add<MsgPackTable.CatalogTableAccessorBase>("catalog", Home.Title, "type", 160L, "icon", "icon_" + Home.Title + ".unity3d");
             add<MsgPackTable.Title_BaseTableAccessorBase>("title_base", Home.Title, "image", Home.Title + ".unity3d");
             add<MsgPackTable.Chara_PreferenceTableAccessorBase>("chara_preference", "pref_001");
+            add<MsgPackTable.BannerTableAccessorBase>("banner", Home.Banner, "image", Home.BannerImage);
             // Out of battle the characters' arms and legs are those of their equipment; they like and dislike no kind of present.
             foreach (var id in new[] { Server.StarterId, Server.SecondId })
             {

@@ -23,9 +23,9 @@ namespace Game.Tests.Startup
         static void login(bool withTitle = false)
         {
             Singleton<Boot.LoginHostSelector>.clear();
-            // The title's windows as the host lays them out; the window prefab an earlier test loaded went with its objects.
-            Host.WindowPrefab.Provide();
+            // The window prefab an earlier test loaded went with its objects; the title's dialogs as the host gives them.
             Title.ResourcesSimpleWindow.clear();
+            Host.WindowPrefab.Provide();
             titleBuilt_ = false;
             LoginSceneTests.scene("login", new[] { typeof(GameInitializer) }, new[] { typeof(Login) });
             if (withTitle) LoginSceneTests.scene("title", new[] { typeof(Foreground) }, new[] { typeof(Title.Title) });

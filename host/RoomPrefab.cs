@@ -14,6 +14,10 @@ namespace Host
             var prefab = (GameObject)Resources.Load("pages/" + BattleRoom.MainPage.PrefabName, typeof(GameObject));
             var chat = HomePrefab.part<BattleRoom.Chat.FreeInputChat.Root>(prefab, "chat_");
             HomePrefab.set(prefab.GetComponent<BattleRoom.MainPage>(), "chat_", chat);
+            // Its input area shows once the chat is opened.
+            var input = HomePrefab.part<BattleRoom.Chat.FreeInputChat.InputArea>(chat.gameObject, "inputArea_");
+            input.gameObject.SetActive(false);
+            HomePrefab.set(chat, "inputArea_", input);
             AssetBundle.Provide(BattleRoom.MainPage.PrefabName, prefab);
             // The multi page's windows (the room list, the room id search) load their bundles from the app's files: blank.
             HomePrefab.AppBundles("RoomListWindow", "QuestIDSearchWin");

@@ -33,6 +33,9 @@ namespace GameServer
             Tables.add<MsgPackTable.Quest_SectionTableAccessorBase>("update_quest_section", Section, "normal", Level, "partId", (long)StrId.cnv(Part), "chapterId", (long)StrId.cnv(Chapter));
             Tables.add<MsgPackTable.Quest_LevelTableAccessorBase>("update_quest_level", Level, "questId", Stage);
             Tables.stage("stage_data_update", Stage, Tables.AreaScript, "map_host", "wave_host");
+            // The age bands the room's chat asks (a guess: the tree holds no ages): a minor does not chat, an adult does.
+            Tables.add<MsgPackTable.Age_LimitTableAccessorBase>("age_limit", "minor", "fromAge", 0L, "toAge", 17L, "community", false);
+            Tables.add<MsgPackTable.Age_LimitTableAccessorBase>("age_limit", "adult", "fromAge", 18L, "toAge", 200L, "community", true, "charge", true);
         }
 
         sealed class Game
@@ -43,6 +46,7 @@ namespace GameServer
 
         readonly List<Lobby> lobbies_ = new List<Lobby>();
         readonly Dictionary<string, Game> games_ = new Dictionary<string, Game>();
+        readonly Dictionary<long, string> birthdays_ = new Dictionary<long, string>();
         long nextId_ = 1001;
 
         /// <summary>
@@ -164,6 +168,10 @@ namespace GameServer
                     case "api/v2/matching/invite":
                         var invitees = ((IEnumerable<object>)param["invitee_user_ids"]).Select(System.Convert.ToInt64).ToList();
                         return Api.map("successes", invitees.Where(u => users().Contains(u)).Cast<object>().ToList(), "fails", invitees.Where(u => !users().Contains(u)).Cast<object>().ToList());
+                    case "api/v2/user/set_birthday":
+                        // The birthday the room's chat asks for first, kept for the user (valid: the client checks the date).
+                        birthdays_[userId] = param["year"] + "-" + param["month"];
+                        return Api.map("status", 0L);
                     case "api/v2/user/get_other_user":
                         return Api.map("other_user", other(System.Convert.ToInt64(param["target_user_id"])));
                     case "api/v2/matching/accept_lobby":

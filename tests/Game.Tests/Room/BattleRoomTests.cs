@@ -172,6 +172,41 @@ namespace Game.Tests.Room
             });
         }
 
+        // A typed field's text, typed as the host does (its end-edit ends the typing).
+        static void type(global::InputBox box, string text)
+        {
+            Assert.True(UnityEngine.UI.ScreenView.Type(UnityEngine.UI.ScreenView.PathOf(Common.Wiring.get<UnityEngine.UI.InputField>(box, "input_").transform), text));
+        }
+
+        // The room's chat asks for the birthday first; with an adult's given, a typed line goes over the relay and shows, and
+        // so does the other player's answer; an empty line is not sent.
+        [Fact]
+        public void TheChatAfterTheBirthdaySendsALineAndShowsTheOtherPlayers()
+        {
+            withRoom((server, home) =>
+            {
+                UI.FadingWindowTests.windows();
+                tapRecommendedJoin(server);
+                global::Pages.Frame.BattleRoom.MainPage room = null;
+                Assert.True(pump(() => (room = Object.FindObjectOfType<global::Pages.Frame.BattleRoom.MainPage>()) != null && WebSocketServer.Instance.MemberList?.Count == 2));
+                var chat = Common.Wiring.get<global::Pages.Frame.BattleRoom.Chat.FreeInputChat.Root>(room, "chat_");
+                Common.Wiring.get<global::UI.UIButtonEx>(chat, "openBtn_").onClick.Invoke();
+                var birthday = UI.FadingWindowTests.shown<global::Common.BirthdayInputWin.Body>();
+                type(Common.Wiring.get<global::InputBox>(birthday, "yearInput_"), "1990");
+                type(Common.Wiring.get<global::InputBox>(birthday, "monthInput_"), "1");
+                Common.Wiring.get<global::UI.UIButtonEx>(birthday, "decideBtn_").onClick.Invoke();
+                var input = Common.Wiring.get<global::Pages.Frame.BattleRoom.Chat.FreeInputChat.InputArea>(chat, "inputArea_");
+                Assert.True(pump(() => input.visible));
+                var send = Common.Wiring.get<global::UI.UIButtonEx>(input, "sendBtn_");
+                send.onClick.Invoke();
+                type(Common.Wiring.get<global::InputBox>(input, "input_"), "hello");
+                send.onClick.Invoke();
+                var log = Common.Wiring.get<global::Pages.Frame.BattleRoom.Chat.FreeInputChat.LogHolder.ScrollHolder>(chat, "logHolder_");
+                Assert.True(pump(() => log.Elements.Count() == 2));
+                Assert.Equal(new[] { "hello", "> hello" }, log.Elements.Select(e => e.message).ToArray());
+            });
+        }
+
         [Fact]
         public void WithNoLobbyToJoinTheErrorWindowOpensAndTheRoomDoesNot()
         {

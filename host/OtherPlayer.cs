@@ -219,8 +219,7 @@ namespace Host
                 headerTcp_.sendCount.update();
                 headerTcp_.pack(ref packer);
                 setting_.pack(ref record(ref packer, Synchronizer2.CODE_PLAYER_SETTING, setting_.Size));
-                // As long as its Size says (the game's buffer is that long): the character packs fewer bytes than it counts.
-                relay(buffer.Take(headerTcp_.Size + 3 + setting_.Size).ToArray(), true);
+                relay(buffer.Take(packer.Offset).ToArray(), true);
             }
         }
 

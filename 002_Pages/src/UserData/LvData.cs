@@ -89,8 +89,8 @@ namespace UserData
 		{
 			get
 			{
-				// 11 shorts, exp, and each array as its count followed by its items
-				return sizeof(short) * 11 + sizeof(long)
+				// 10 shorts, exp, and each array as its count followed by its items
+				return sizeof(short) * 10 + sizeof(long)
 					+ sizeof(int) + sizeof(short) * lAttr_.Length
 					+ sizeof(int) + sizeof(short) * sAttr_.Length
 					+ sizeof(int) + sizeof(uint) * psvSkills_.Length;

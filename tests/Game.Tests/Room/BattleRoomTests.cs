@@ -114,9 +114,10 @@ namespace Game.Tests.Room
 
         // The lobby the user opened (create_lobby, as the room list's create
         // does) makes the user the room's host: the room page opens the relay room and lets others match into the lobby, and
-        // the other player, alone in its own room, joins it with its setting; the host's kick_member takes it out of the lobby.
+        // the other player, alone in its own room, joins it with its setting; the host's kick (the relay's kick record and
+        // kick_member, as the page's kick does) takes it out of the room and the lobby.
         [Fact]
-        public void TheUsersOwnLobbyOpensTheRoomAsItsHostAndTheOtherPlayerJoinsIt()
+        public void TheUsersOwnLobbyOpensTheRoomAsItsHostTheOtherPlayerJoinsAndIsKicked()
         {
             withRoom((server, home) =>
             {
@@ -137,10 +138,11 @@ namespace Game.Tests.Room
                 Assert.Equal(lobby.LobbyId, WebSocketServer.Instance.RoomId);
                 Assert.True(pump(() => WebSocketServer.Instance.MemberList.Count == 2 && ctrl.Syncr.UserInfos[1]?.UserId == Host.OtherPlayer.UserId));
 
+                Assert.True(ctrl.Syncr.kickUser(Host.OtherPlayer.UserId.ToString()));
                 global::WebApi.Decoder.Api.Matching.KickMember kicked = null;
                 global::WebApi.Caller.api_matching_kick_member(new System.Collections.Generic.Dictionary<string, object> {
                     { "lobby_id", ctrl.Lobby }, { "target_user_id", Host.OtherPlayer.UserId } }).Subscribe(r => kicked = r);
-                Assert.True(pump(() => kicked != null));
+                Assert.True(pump(() => kicked != null && WebSocketServer.Instance.MemberList.Count == 1));
                 Assert.Equal(0L, kicked.Result.State);
             });
         }

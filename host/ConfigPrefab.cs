@@ -50,7 +50,7 @@ namespace Host
             foreach (var view in new[] { "srcIView_", "dstIView_" })
             {
                 var info = HomePrefab.part<Common.SelectCatWin.InfoView>(select, "SelectFullWindow/" + view);
-                HomePrefab.set(info, "attrTextColor_", colors(info.gameObject, "SelectFullWindow/" + view + "/attrTextColor_"));
+                HomePrefab.set(info, "attrTextColor_", Colors(info.gameObject, "SelectFullWindow/" + view + "/attrTextColor_"));
                 foreach (var status in new[] { "charaStatus_", "armStatus_", "equStatus_", "catStatus_" })
                 {
                     var field = typeof(Common.SelectCatWin.InfoView).GetField(status, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
@@ -73,7 +73,7 @@ namespace Host
             HomePrefab.set(elem, "suggestBtn_", suggest);
             // A member's attribute text colours.
             var member = HomePrefab.part<PartyTop.PartyHolder.ElemMember>(elem.gameObject, "elemPrefab_");
-            HomePrefab.set(member, "attrTextColor_", colors(member.gameObject, "attrTextColor_"));
+            HomePrefab.set(member, "attrTextColor_", Colors(member.gameObject, "attrTextColor_"));
             // Its character and four gear buttons.
             Buttons(member, member.gameObject, "", "characterBtn_", "meleeWpnBtn_", "rangeWpnBtn_", "upperArmBtn_", "lowerArmBtn_");
             HomePrefab.set(elem, "elemPrefab_", member);
@@ -111,7 +111,7 @@ namespace Host
         }
 
         // Attribute text colours: one entry an attribute (blank colours).
-        static Common.AttrTextColor.Handler colors(GameObject parent, string name)
+        public static Common.AttrTextColor.Handler Colors(GameObject parent, string name)
         {
             var colors = HomePrefab.part<Common.AttrTextColor.Handler>(parent, name);
             var param = ScriptableObject.CreateInstance<Common.AttrTextColor.AttrParam>();

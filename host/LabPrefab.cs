@@ -26,7 +26,19 @@ namespace Host
             AssetBundle.Provide(Laboratory.MainPage.PrefabName, prefab);
             // The window of tips that the remodel list shows on its first visit is a bundle the app holds (blank).
             HomePrefab.AppBundles("TutorialTipsWindow");
-            armaList<Laboratory.SubPages.StrengthenRemodel.Main>("LaboratorySubPageStrengthenRemodel");
+            var strengthen = armaList<Laboratory.SubPages.StrengthenRemodel.Main>("LaboratorySubPageStrengthenRemodel");
+            // Its weapon status: the attack kinds' sprites (long, short), the attribute icon and colours.
+            var statusField = typeof(Laboratory.SubPages.StrengthenRemodel.Main).GetField("armStatusAccessor_", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            var status = System.Activator.CreateInstance(statusField.FieldType, true);
+            HomePrefab.set(status, "atkKind_", new Sprite[2]);
+            HomePrefab.set(status, "attrTextColor_", ConfigPrefab.Colors(strengthen.gameObject, "LaboratorySubPageStrengthenRemodel/attrTextColor_"));
+            ConfigPrefab.AttrIcons(status, strengthen.gameObject, "LaboratorySubPageStrengthenRemodel/armStatus");
+            statusField.SetValue(strengthen, status);
+            // Its level-up window's body, laid out on the canvas, with its two submit icons (the character's, the armament's: SubmitIconIdx).
+            var lvUp = ((RectTransform)Resources.Load("pages/LvUpWindow", typeof(RectTransform))).gameObject;
+            HomePrefab.set(lvUp.AddComponent<Common.LvUpUpgWindow.LvUpWin>(), "submitIcon_",
+                new[] { "submitIcon0", "submitIcon1" }.Select(n => HomePrefab.part<RectTransform>(lvUp, "LvUpWindow/" + n).gameObject).ToArray());
+            AssetBundle.Provide("LvUpWindow", lvUp);
             armaList<Laboratory.SubPages.Inheritance.Main>("LaboratorySubPageInheritance");
             armaList<Laboratory.SubPages.Memoca.Main>("LaboratorySubPageMemoca");
             // The character list's four gear buttons (ArmamentPanel's gear area).

@@ -121,6 +121,14 @@ namespace GameServer
             foreach (var id in new[] { Server.StarterId, Server.SecondId }) tables_g["chara_base"][id]["armaDefaultId"] = (long)StrId.cnv("default_001");
             // The weapons' kinds (the choice window names them: a sword and a rifle, the first of each).
             foreach (var id in new[] { "wepshort_001", "weplong_001" }) tables_g["weapon_base"][id]["type"] = 1L;
+            // The long weapon's rarity (and its grade-up line), strengthen cost scale and the price of its one level-up in gold (a guess: no price is in the tree).
+            tables_g["catalog"]["weplong_001"]["rare"] = 1L;
+            tables_g["weapon_base"]["weplong_001"]["enhanceCostScale"] = 1.0;
+            rows<MsgPackTable.Weapon_Cost_Rarity_1TableAccessorBase>("weapon_cost_rarity_1", ("1", new object[] { "cost", 100L }));
+            foreach (var r in new[] { 2, 3, 4 }) tables_g["weapon_cost_rarity_" + r] = new Dictionary<string, Dictionary<string, object>>();
+            // The highest level a character or a piece reaches (the cost tables are read up to it; a guess: the second character's cap).
+            rows<MsgPackTable.DefinesTableAccessorBase>("defines", ("charaArmaMaxLevel", new object[] { "value", 3L }));
+            rows<MsgPackTable.Weapon_GradeupTableAccessorBase>("weapon_gradeup", ("grade0_1", new object[] { "targetRarity", 1L, "gradeupLongAttr", attrs, "gradeupShortAttr", attrs }));
             // The spare pieces' sale prices in gold (a guess: no price is in the tree).
             foreach (var (id, gold) in new[] { ("weplong_001", 500L), ("eqarm_001", 300L) })
             {

@@ -2,7 +2,7 @@
 // and its sub-pages to a user past the tutorial (their rows in the tutorial flag table, and the flags each user's progress
 // reports as set), the starter's actress, and the table rows those pages read. The pages read the account through
 // user/get_property and the scenarios through scenario/get_list (Pages.cs); of their own endpoints, sale and favourite are
-// answered (on the account's spare gear, Holdings.cs); strengthen, inheritance, remodel and memoca slots are not.
+// answered (on the account's spare gear, Holdings.cs), and strengthen; inheritance, remodel and memoca slots are not.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -45,16 +45,42 @@ namespace GameServer
                         }
                     return Api.map("inventory", Battle.Inventory(), "resource", property()["resource"], "lost_weapon_numbers", lost["weapon"],
                         "lost_equipment_numbers", lost["equipment"]);
+                case "api/v2/armament/enhance":
+                    // The gold given buys levels one by one at the cost table's price for the piece's rarity, up to its level cap.
+                    var which = param.ContainsKey("weapon_number") ? "weapon" : "equipment";
+                    var gold = Convert.ToInt64(param["gold"]);
+                    Dictionary<string, object> piece, before;
+                    var resourceBefore = property()["resource"];
+                    lock (server.Party)
+                    {
+                        piece = gear(property(), which, Convert.ToInt64(param[which + "_number"]));
+                        before = new Dictionary<string, object>(piece);
+                        var id = (string)piece[which + "_id"];
+                        var rarity = (long)Tables.Row("catalog", id)["rare"];
+                        var maxLv = (long)Tables.Row(which + "_base", id)["maxLv"];
+                        var costs = Tables.Rows(which + "_cost_rarity_" + rarity);
+                        for (long lv = (long)piece["level"], cost; lv < maxLv && costs.ContainsKey(lv.ToString()) && (cost = (long)costs[lv.ToString()]["cost"]) <= gold; lv++)
+                        {
+                            gold -= cost;
+                            server.Resource["gold"] -= cost;
+                            piece["level"] = lv + 1;
+                        }
+                    }
+                    return Api.map("before", Api.map(which, before, "resource", resourceBefore), "after", Api.map(which, piece, "resource", property()["resource"]),
+                        "inventory", Battle.Inventory(), "inventory2", Battle.Inventory());
                 case "api/v2/armament/set_favorite":
                     var kindOf = param.ContainsKey("weapon_number") ? "weapon" : "equipment";
-                    var number = Convert.ToInt64(param[kindOf + "_number"]);
-                    lock (server.Party)
-                        foreach (var g in ((List<object>)property()[kindOf + "s"]).Cast<Dictionary<string, object>>().Where(g => (long)g[kindOf + "_number"] == number))
-                            g["is_favorite"] = param["is_favorite"];
+                    lock (server.Party) gear(property(), kindOf, Convert.ToInt64(param[kindOf + "_number"]))["is_favorite"] = param["is_favorite"];
                     return Api.map();
                 default:
                     return null;
             }
+        }
+
+        // The account's piece of that kind and number (user/get_property's list holds the pieces themselves).
+        static Dictionary<string, object> gear(Dictionary<string, object> property, string kind, long number)
+        {
+            return ((List<object>)property[kind + "s"]).Cast<Dictionary<string, object>>().Single(g => (long)g[kind + "_number"] == number);
         }
 
         /// <summary>The flag ids the user's tutorial progress reports as set.</summary>
@@ -68,6 +94,7 @@ namespace GameServer
     {
         /// <summary>A table's row as the asset host serves it.</summary>
         internal static Dictionary<string, object> Row(string table, string id) => tables_g[table][id];
+        internal static Dictionary<string, Dictionary<string, object>> Rows(string table) => tables_g.ContainsKey(table) ? tables_g[table] : new Dictionary<string, Dictionary<string, object>>();
 
         /// <summary>
         /// The flags' rows in the tutorial flag table (kept on the server); the strengthen and remodel recipes, none; the actresses' scenarios, none; the sort

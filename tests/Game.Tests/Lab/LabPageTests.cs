@@ -91,6 +91,33 @@ namespace Game.Tests.Lab
             });
         }
 
+        // The list of the page's first tab (the long weapons), the one holder of the page's blocks with elements.
+        static global::Pages.Frame.ArmamentTop.SubPages.ArmamentList.Holder.ScrollHolder list()
+        {
+            return Object.FindObjectsOfType<ArmaBlock>().Select(b => Wiring.get<global::Pages.Frame.ArmamentTop.SubPages.ArmamentList.Holder.ScrollHolder>(b, "catHolder_"))
+                .Single(h => h.ElemNum > 0);
+        }
+
+        // Strengthen raises a new account's spare long weapon a level, for the cost table's gold, through its level-up window.
+        [Fact]
+        public void StrengthenRaisesTheSpareWeaponsLevelForGold()
+        {
+            Startup.LoginHostTests.withServer(server =>
+            {
+                server.GiveNewHoldings();
+                global::Game.Tests.Pages.StoryScenarioTests.windows();
+                var page = tap<global::Pages.Frame.Laboratory.SubPages.StrengthenRemodel.Main>(tap<LabTop>(openParty(server), "toLabBtn_"), "strengthenBtn_");
+                list().forceTap(list().Elements.Single(e => e.wepData.UniqueId == 5));
+                Wiring.get<global::UI.UIButtonEx>(page, "submitBtn_").onClick.Invoke();
+                global::Common.LvUpUpgWindow.LvUpWin win = null;
+                Assert.True(Startup.LoginHostTests.pump(() => (win = Object.FindObjectsOfType<global::Common.LvUpUpgWindow.LvUpWin>().FirstOrDefault(w => Wiring.get<object>(w, "tgt_") != null)) != null));
+                Wiring.get<global::UI.UIButtonEx>(win, "submitBtn_").onClick.Invoke();
+                Assert.True(Startup.LoginHostTests.pump(() => UserStatus.Instance.weaponList.findAll(w => w.Key == 5)[0].LvData.Lv == 2));
+                Assert.Equal(99900, UserStatus.Instance.resource.Gold);
+                Assert.Contains("api/v2/armament/enhance", server.Calls);
+            });
+        }
+
         // A new account's spare long weapon, which nobody wears, is chosen in the sale list and sold for its price in gold.
         [Fact]
         public void TheSaleSellsTheSpareWeaponForGold()
@@ -98,11 +125,9 @@ namespace Game.Tests.Lab
             Startup.LoginHostTests.withServer(server =>
             {
                 server.GiveNewHoldings();
-                Host.HomePrefab.AppBundles("SimpleWindow", "BackBlackCurtain");
+                global::Game.Tests.Pages.StoryScenarioTests.windows();
                 var sale = tap<Sale>(tap<LabTop>(openParty(server), "toLabBtn_"), "saleBtn_");
-                var list = Object.FindObjectsOfType<ArmaBlock>().Select(b => Wiring.get<global::Pages.Frame.ArmamentTop.SubPages.ArmamentList.Holder.ScrollHolder>(b, "catHolder_"))
-                    .Single(h => h.ElemNum > 0);
-                list.forceTap(list.Elements.Single(e => e.wepData.UniqueId == 5));
+                list().forceTap(list().Elements.Single(e => e.wepData.UniqueId == 5));
                 Wiring.get<global::UI.UIButtonEx>(sale, "submitBtn_").onClick.Invoke();
                 global::Pages.Frame.Laboratory.SubPages.Sale.SaleFinalWin.Body final = null;
                 Assert.True(Startup.LoginHostTests.pump(() => (final = Object.FindObjectOfType<global::Pages.Frame.Laboratory.SubPages.Sale.SaleFinalWin.Body>()) != null));

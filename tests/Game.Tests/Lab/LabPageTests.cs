@@ -118,6 +118,22 @@ namespace Game.Tests.Lab
             });
         }
 
+        // The strengthen page's favourite button marks the piece chosen, on the server too.
+        [Fact]
+        public void TheFavouriteButtonMarksTheChosenWeapon()
+        {
+            Startup.LoginHostTests.withServer(server =>
+            {
+                server.GiveNewHoldings();
+                tap<global::Pages.Frame.Laboratory.SubPages.StrengthenRemodel.Main>(tap<LabTop>(openParty(server), "toLabBtn_"), "strengthenBtn_");
+                list().forceTap(list().Elements.Single(e => e.wepData.UniqueId == 5));
+                var fav = Object.FindObjectsOfType<global::Common.UI.FavBtn>().Single(b => Wiring.get<global::UI.UIButtonEx>(b, "btn_").interactable);
+                Wiring.get<global::UI.UIButtonEx>(fav, "btn_").onClick.Invoke();
+                Assert.True(Startup.LoginHostTests.pump(() => UserStatus.Instance.weaponList.findAll(w => w.Key == 5)[0].IsFav));
+                Assert.Equal(true, server.SpareWeapons.Cast<System.Collections.Generic.Dictionary<string, object>>().Single()["is_favorite"]);
+            });
+        }
+
         // A new account's spare long weapon, which nobody wears, is chosen in the sale list and sold for its price in gold.
         [Fact]
         public void TheSaleSellsTheSpareWeaponForGold()

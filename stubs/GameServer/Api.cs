@@ -153,7 +153,7 @@ namespace GameServer
                     return null;
                 default:
                     if ((result = Pages.Answer(path, param, server_)) != null) break;
-                    if ((result = server_.AnswerHoldings(path, param)) != null) break;
+                    if ((result = server_.AnswerHoldings(path, param, () => property(user))) != null) break;
                     if ((result = Lab.Answer(path, param, server_, () => property(user))) != null) break;
                     try { if ((result = server_.Home.Answer(path, param, () => property(user))) != null) break; }
                     catch (Home.Refused) { status = 400; return null; }

@@ -51,16 +51,34 @@ namespace GameServer
         }
 
         /// <summary>The result for a holdings' path, or null when the path is not one.</summary>
-        internal Dictionary<string, object> AnswerHoldings(string path, Dictionary<string, object> param)
+        internal Dictionary<string, object> AnswerHoldings(string path, Dictionary<string, object> param, System.Func<Dictionary<string, object>> property)
         {
             switch (path)
             {
                 case "api/v2/unit/modify":
                     modifyUnit(param);
                     return Api.map();
+                case "api/v2/scenario/get_list":
+                    return Api.map("scenarios", Api.map("actress", new List<object> { unitScenario() }, "unit", new List<object>()));
+                case "api/v2/scenario/start_scenario":
+                    return Api.map("rewards", new List<object>(), "modified_scenarios", Api.map("actress", new List<object>(), "unit", new List<object>()));
+                case "api/v2/scenario/end_scenario":
+                    lock (ReadScenarios) ReadScenarios.Add((string)param["scenario_id"]);
+                    var p = property();
+                    return Api.map("rewards", new List<object>(), "inventory", Battle.Inventory(), "resource", p["resource"], "max_resource", p["max_resource"],
+                        "profile", p["profile"], "modified_scenarios", Api.map("actress", new List<object> { unitScenario() }, "unit", new List<object>()));
                 default:
                     return null;
             }
+        }
+
+        /// <summary>The character scenarios the account has read (scenario/end_scenario marks them).</summary>
+        public HashSet<string> ReadScenarios { get; } = new HashSet<string>();
+
+        // The one character scenario (the starter's, unlocked): new until read.
+        Dictionary<string, object> unitScenario()
+        {
+            lock (ReadScenarios) return Api.map("scenario_id", Tables.UnitScenarioId, "status", ReadScenarios.Contains(Tables.UnitScenarioId) ? 2L : 1L, "type", 1L);
         }
 
         // unit/modify: the character wears the gear and costume named; the gear it wore and no longer names becomes spare.
@@ -95,6 +113,8 @@ namespace GameServer
 
     public static partial class Tables
     {
+        public const string UnitScenarioId = "scenario_unit_001", UnitScenarioScript = "host_unit";
+
         // The second character: the starter's rows under its own id, with an actress of its own (the party takes one character an actress).
         static void addHoldings()
         {
@@ -119,6 +139,9 @@ namespace GameServer
             rows<MsgPackTable.Armament_DefaultTableAccessorBase>("armament_default", ("default_001", new[] { "Alice", "Witch" }.SelectMany(s => new object[] {
                 "combat" + s, (long)StrId.cnv("wepshort_000"), "shooting" + s, (long)StrId.cnv("weplong_000"), "arm" + s, (long)StrId.cnv("eqarm_000"), "leg" + s, (long)StrId.cnv("eqleg_000") }).ToArray()));
             foreach (var id in new[] { Server.StarterId, Server.SecondId }) tables_g["chara_base"][id]["armaDefaultId"] = (long)StrId.cnv("default_001");
+            // The starter's character scenario (group 2: its actress's, in the list's first tab), open to it, played from the host's plain script.
+            rows<MsgPackTable.Actress_ScenarioTableAccessorBase>("actress_scenario", (UnitScenarioId, new object[] { "target", (long)StrId.cnv(Lab.StarterActressId),
+                "scenarioGroup", 2L, "index", 1L, "scenarioNumber", 1L, "actressScenarioScript", UnitScenarioScript }));
             // The weapons' kinds (the choice window names them: a sword and a rifle, the first of each).
             foreach (var id in new[] { "wepshort_001", "weplong_001" }) tables_g["weapon_base"][id]["type"] = 1L;
             // The long weapon's rarity (and its grade-up line), strengthen cost scale and the price of its one level-up in gold (a guess: no price is in the tree).

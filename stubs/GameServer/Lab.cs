@@ -1,7 +1,7 @@
 // Stand-in for the game server's part in the laboratory and the armament top: the tutorial flags that open the laboratory
 // and its sub-pages to a user past the tutorial (their rows in the tutorial flag table, and the flags each user's progress
 // reports as set), the starter's actress, and the table rows those pages read. The pages read the account through
-// user/get_property and the scenarios through scenario/get_list (Pages.cs); of their own endpoints, sale and favourite are
+// user/get_property and the scenarios through scenario/get_list (Holdings.cs); of their own endpoints, sale and favourite are
 // answered (on the account's spare gear, Holdings.cs), and strengthen; inheritance, remodel and memoca slots are not.
 using System;
 using System.Collections.Generic;
@@ -97,13 +97,13 @@ namespace GameServer
         internal static Dictionary<string, Dictionary<string, object>> Rows(string table) => tables_g.ContainsKey(table) ? tables_g[table] : new Dictionary<string, Dictionary<string, object>>();
 
         /// <summary>
-        /// The flags' rows in the tutorial flag table (kept on the server); the strengthen and remodel recipes, none; the actresses' scenarios, none; the sort
+        /// The flags' rows in the tutorial flag table (kept on the server); the strengthen and remodel recipes, none; the sort
         /// settings of the laboratory's armament lists (each sub-page, each tab) and of the scenario list: the default order, no filter;
         /// the starter's actress, in its character's row and its own (the image colour the scenario list tints with: white); the remodel list's tips.
         /// </summary>
         static void addLab()
         {
-            foreach (var t in new[] { "weapon_recipe", "equipment_recipe", "actress_scenario" }) tables_g[t] = new Dictionary<string, Dictionary<string, object>>();
+            foreach (var t in new[] { "weapon_recipe", "equipment_recipe" }) tables_g[t] = new Dictionary<string, Dictionary<string, object>>();
             tables_g["chara_base"][Server.StarterId]["actressId"] = (long)StrId.cnv(Lab.StarterActressId);
             rows<MsgPackTable.ActressTableAccessorBase>("actress", (Lab.StarterActressId, new object[] { "imageColor", new List<object> { 255L, 255L, 255L } }));
             var sorts = from page in new[] { "STRENGTEHN", "REMODEL", "INHERITANCE", "MEMOCA", "SALE" }

@@ -23,8 +23,6 @@ namespace GameServer
                     return Api.map("badges", list(), "banners", list(), "event_rewards", list(), "has_rejoinable_lobby", false,
                         "festa", Festa.Info(), "last_login_at", DateTimeOffset.UtcNow.ToUnixTimeSeconds(), "login_count_today", 1L, "support_reward", null,
                         "unread_scenarios", list(), "web_version", 0L);
-                case "api/v2/scenario/get_list":
-                    return Api.map("scenarios", Api.map("actress", list(), "unit", list()));
                 case "api/v2/gacha3/get_list":
                     // No gacha is on offer; the user's gacha rank is the first, with no gems spent.
                     return Api.map("headers", list(), "exchange_headers", list(),

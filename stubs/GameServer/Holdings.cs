@@ -141,7 +141,7 @@ namespace GameServer
             foreach (var id in new[] { Server.StarterId, Server.SecondId }) tables_g["chara_base"][id]["armaDefaultId"] = (long)StrId.cnv("default_001");
             // The starter's character scenario (group 2: its actress's, in the list's first tab), open to it, played from the host's plain script.
             rows<MsgPackTable.Actress_ScenarioTableAccessorBase>("actress_scenario", (UnitScenarioId, new object[] { "target", (long)StrId.cnv(Lab.StarterActressId),
-                "scenarioGroup", 2L, "index", 1L, "scenarioNumber", 1L, "actressScenarioScript", UnitScenarioScript }));
+                "scenarioGroup", 2L, "index", 1L, "scenarioNumber", 1L, "actressScenarioScript", UnitScenarioScript, "button", "btn_" + UnitScenarioId + ".unity3d" }));
             // The weapons' kinds (the choice window names them: a sword and a rifle, the first of each).
             foreach (var id in new[] { "wepshort_001", "weplong_001" }) tables_g["weapon_base"][id]["type"] = 1L;
             // The long weapon's rarity (and its grade-up line), strengthen cost scale and the price of its one level-up in gold (a guess: no price is in the tree).

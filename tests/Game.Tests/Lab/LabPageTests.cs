@@ -22,7 +22,7 @@ namespace Game.Tests.Lab
         }
 
         // Taps a page's button and waits for the sub-page it opens to be shown.
-        static T tap<T>(Component page, string button) where T : global::Common.PageLayout.SubPageBase
+        internal static T tap<T>(Component page, string button) where T : global::Common.PageLayout.SubPageBase
         {
             Wiring.get<global::UI.UIButtonEx>(page, button).onClick.Invoke();
             Assert.True(Startup.LoginHostTests.pump(shown<T>));
@@ -30,7 +30,7 @@ namespace Game.Tests.Lab
         }
 
         // Home of an account holding the starter, then the menu's party button, up to the party top sub-page shown.
-        static PartyTop openParty(GameServer.Server server)
+        internal static PartyTop openParty(GameServer.Server server)
         {
             PConfig.HangerPageTests.home(server);
             Host.LabPrefab.Provide();

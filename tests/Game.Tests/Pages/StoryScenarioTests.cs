@@ -93,6 +93,28 @@ namespace Game.Tests.Pages
             return server.Sections.Cast<Dictionary<string, object>>().Single(s => (string)s["section_id"] == GameServer.Story.ScenarioSection);
         }
 
+        // The character list's scenario list shows the starter's character scenario; a touch on it plays it (the host's plain
+        // script, loaded locally) to its end, and the server marks it read.
+        [Fact]
+        public void TheCharactersScenarioPlaysFromItsListToItsEndAndIsMarkedRead()
+        {
+            Startup.LoginHostTests.withServer(server =>
+            {
+                var party = Lab.LabPageTests.openParty(server);
+                Scenario.ScenarioPlayerTests.moveDataFolder(root_);
+                scriptTarget_ = Configs.ScriptLoadTarget;
+                Configs.setLoadTargets(Configs.AssetLoadTarget, Configs.TableLoadTarget, Configs.LoadTarget.Local);
+                Host.StoryPrefab.Scripts(root_);
+                var chara = Lab.LabPageTests.tap<global::Pages.Frame.ArmamentTop.SubPages.CharaList.Main>(party, "toCharaLstBtn_");
+                var list = Lab.LabPageTests.tap<global::Pages.Frame.ArmamentTop.SubPages.ScenarioList.Main>(chara, "scenarioBtn_");
+                var holder = Common.Wiring.get<Component>(list, "mainScenarioHolder_");
+                Assert.True(UnityEngine.UI.ScreenView.Touch(UnityEngine.UI.ScreenView.PathOf(holder.transform.Find("elementPrefab_(Clone)_1"))));
+                Assert.True(Startup.LoginHostTests.pump(() => server.Calls.Contains("api/v2/scenario/end_scenario")));
+                Assert.Contains("api/v2/scenario/start_scenario", server.Calls);
+                Assert.Contains(GameServer.Tables.UnitScenarioId, server.ReadScenarios);
+            });
+        }
+
         [Fact]
         public void TheStoryTopLeadsThroughPartAndChapterToABattleSectionsBriefingAndItsBattle()
         {

@@ -629,6 +629,7 @@ namespace Pages.Frame.ArmamentTop.SubPages.ScenarioList
 						rewards = r.Result.Rewards.ToArray ();
 						modifiyList (r.Result.ModifiedScenarios.Actress);
 						obs.OnNext (Unit.Default);
+						obs.OnCompleted ();
 					}).Subscribe ();
 				return Disposable.Empty;
 			});
@@ -673,6 +674,7 @@ namespace Pages.Frame.ArmamentTop.SubPages.ScenarioList
 						modifiyList (ret.Result.ModifiedScenarios.Actress);
 
 						obs.OnNext (Unit.Default);
+						obs.OnCompleted ();
 					}).Subscribe ();
 				return Disposable.Empty;
 			});

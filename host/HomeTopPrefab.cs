@@ -1,6 +1,7 @@
-// The host's part for the home page's windows beyond a blank placeholder: the analyze window's order slots, their reward
-// icons and waits, and the bodies of the windows it opens by name (the sale's caution, the hurry, the result). The tests of the
-// home page provide it the same way.
+// The host's part for the home page beyond a blank placeholder: the home stage (its plain home script, the stage prefab),
+// the dress header and the category selector's lists within the depth a blank prefab is filled to, the analyze window's
+// order slots, their reward icons and waits (WindowPrefab gives the windows' bodies). The tests of the home page provide it
+// the same way.
 using System.Linq;
 using UnityEngine;
 using Analyze = Pages.Frame.HomeTop.AnalyzeWin;
@@ -11,6 +12,8 @@ namespace Host
     {
         public static void Provide()
         {
+            Stage();
+            Selector();
             // The analyze window (HomePrefab gives it as a UI object): its four order slots (its reward chain runs through four),
             // each's reward wait, a reward icon for each.
             var win = ((RectTransform)Resources.Load("pages/AnalyzeWindow", typeof(RectTransform))).GetComponent<Analyze.AnalyzeWindow>();
@@ -19,17 +22,87 @@ namespace Host
             HomePrefab.set(win, "bufImage_", slots.Select(i => HomePrefab.part<Common.CatalogIcon.AutoHandler>(win.gameObject, "AnalyzeWindow/bufImage" + i)).ToArray());
             HomePrefab.set(win, "WAIT_REWARD_FADE_OUT", slots.Select(i => 1f).ToArray());
             AssetBundle.Provide("AnalyzeWindow", win.gameObject);
-            body<Analyze.CautionSellWindow.Body>("CautionSellWindow");
-            body<Analyze.TimeShortCutWindow.Body>("AnalyzeTimeShortCutWin");
-            body<Analyze.ResultWindow.MultiBody>("AnalyzeResultWindow");
         }
 
-        // A window body bundle carrying the body class its caller asks for.
-        static void body<T>(string name) where T : Component
+        /// <summary>
+        /// The home stage: the home page plays its home script (a plain one, as a local build reads it); the stage it makes holds
+        /// one node with its camera, where the script places the account's first party character and focuses on it.
+        /// </summary>
+        public static void Stage()
         {
-            var go = ((RectTransform)Resources.Load("pages/" + name, typeof(RectTransform))).gameObject;
-            go.AddComponent<T>();
-            AssetBundle.Provide(name, go);
+            var page = ((GameObject)Resources.Load("pages/" + Pages.Frame.HomeTop.MainPage.PrefabName, typeof(GameObject))).GetComponent<Pages.Frame.HomeTop.MainPage>();
+            // The dress header's love point view (with its title button) lies deeper than a blank prefab is filled: the header is a part.
+            var menu = ((GameObject)Resources.Load("pages/menuRoot", typeof(GameObject))).GetComponent<Pages.Frame.HomeTop.Menu.Root>();
+            HomePrefab.set(menu, "dressHeader_", HomePrefab.part<Pages.Frame.HomeTop.Menu.DressHeader.Root>(menu.gameObject, "dressHeader_"));
+            HomePrefab.set(page, "homeScriptName_", Script);
+            var dir = System.IO.Path.Combine(Application.dataPath, "..", "..", "..");
+            const string p = Script;
+            StoryPrefab.script(dir, Script, StoryPrefab.call(p, "homeMainInit") + StoryPrefab.call(p, "createStage", "<string>" + GameServer.Home.Stage + "</string>")
+                + StoryPrefab.call(p, "addNodeInfo", "<string>chara0</string><string>collider0</string><integer>0</integer><integer>0</integer><string>" + Node + "</string>")
+                + StoryPrefab.call(p, "addHomeAvatarAnimState", "<string>idle</string>") + StoryPrefab.call(p, "setupHomeAvatar", "<integer>0</integer><integer>0</integer><integer>0</integer>") + StoryPrefab.call(p, "waitAsync")
+                + StoryPrefab.call(p, "focusNodeInfo", "<integer>0</integer>")
+                + StoryPrefab.call(p, "setPageEventEnabled", "<boolean>true</boolean>")
+                + "<label id=\"" + p + ":wait\"/>" + StoryPrefab.call(p, "getEvent") + "<goto><string>wait</string></goto>");
+            StoryPrefab.script(dir, GameServer.Home.SubScript, StoryPrefab.call(GameServer.Home.SubScript, "waitParentReady"));
+            var stage = new GameObject(GameServer.Home.Stage);
+            stage.transform.SetParent(((GameObject)Resources.Load("prefabs", typeof(GameObject))).transform, false);
+            var theater = stage.AddComponent<PageCommon.TheaterStage>();
+            var node = new GameObject(Node);
+            node.transform.SetParent(stage.transform, false);
+            var cam = new GameObject("camera");
+            cam.transform.SetParent(stage.transform, false);
+            cam.AddComponent<Camera>();
+            HomePrefab.set(theater, "nodeList_", new[] { node });
+            var ctrl = cam.AddComponent<Pages.Frame.HomeTop.CameraCtrl.Base>();
+            var lookat = new GameObject("lookat");
+            lookat.transform.SetParent(node.transform, false);
+            HomePrefab.set(ctrl, "lookatObj_", lookat);
+            HomePrefab.set(theater, "cameraCtrlList_", new PageCommon.TheaterStageCameraCtrl[] { ctrl });
+            // Its banner board: shown once the home top's banner is picked (BannerManager), with the banner's image.
+            stage.AddComponent<Scenario.Home.BannerManager>();
+            var banner = new GameObject("banner");
+            banner.transform.SetParent(stage.transform, false);
+            banner.AddComponent<MeshRenderer>();
+            banner.AddComponent<Scenario.Home.Banner>();
+            banner.SetActive(false);
+            AssetBundle.Provide(GameServer.Home.Stage, stage);
+        }
+
+        const string Script = "home_main", Node = "node0";
+
+        // The home menu's category selector (HomePrefab gives its body) lays out its lists from a prefab of its own, whose copy
+        // is filled from the top (as a part of the body, its lists' scroll holders lay deeper than a blank prefab is filled).
+        static void Selector()
+        {
+            var body = ((GameObject)Resources.Load("pages/prefab_", typeof(GameObject))).GetComponent<Common.UI.BtmCatHolder.Root>();
+            // Its lists lay their rows out on the canvas that Game sits on.
+            ((RectTransform)Resources.Load("scenes/Game", typeof(RectTransform))).GetComponent<Canvas>();
+            var area = ((RectTransform)Resources.Load("pages/BtmCatHolder/holderPrefab_", typeof(RectTransform))).GetComponent<Common.UI.BtmCatHolder.HolderArea>();
+            // Its lists of rows (simple and detailed; the characters' also by actress folder: 400 wide and high, rows of 100) take
+            // taps in their area.
+            foreach (var name in new[] { "holderNml_", "holderFld_" })
+            {
+                var lists = HomePrefab.part<Common.CatalogHolder.ScrollHoldersRootHandler>(area.gameObject, "BtmCatHolder/" + name);
+                HomePrefab.set(lists, "ptrInChkr_", lists.gameObject.AddComponent<UI.UIGraphicPointerInsideChecker>());
+                foreach (var (field, type, size) in new[] { ("smpl_", typeof(Common.CatalogHolder.ScrollHolderSmpl), 400f), ("dtl_", typeof(Common.CatalogHolder.ScrollHolderDtl), 400f),
+                    ("fld_", typeof(Common.CatalogHolder.ScrollHolderFld), 400f), ("smplPrefab_", typeof(Common.CatalogHolder.ElemSmpl), 100f),
+                    ("dtlPrefab_", typeof(Common.CatalogHolder.ElemDtl), 100f), ("fldPrefab_", typeof(Common.CatalogHolder.ElemFld), 100f) })
+                {
+                    var go = (GameObject)Resources.Load("pages/BtmCatHolder/" + name + "/" + field, typeof(GameObject));
+                    go.AddComponent<RectTransform>().sizeDelta = new Vector2(size, size);
+                    go.transform.SetParent(lists.transform, false);
+                    HomePrefab.set(lists, field, go.GetComponent(type));
+                }
+                // An actress's folder opens her rows in a list of its own.
+                var folders = HomePrefab.part<Common.CatalogHolder.FoldersHolder>(lists.gameObject, "BtmCatHolder/" + name + "/folders_");
+                HomePrefab.set(folders, "holderPIC_", folders.gameObject.AddComponent<UI.UIGraphicPointerInsideChecker>());
+                var rows = HomePrefab.part<Common.CatalogHolder.ScrollHolderSmpl>(folders.gameObject, "BtmCatHolder/" + name + "/folders_/holder_");
+                ((RectTransform)rows.transform).sizeDelta = new Vector2(400f, 400f);
+                HomePrefab.set(folders, "holder_", rows);
+                HomePrefab.set(lists, "folders_", folders);
+                HomePrefab.set(area, name, lists);
+            }
+            HomePrefab.set(body, "holderPrefab_", area);
         }
     }
 }

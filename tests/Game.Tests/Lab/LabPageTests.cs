@@ -141,7 +141,7 @@ namespace Game.Tests.Lab
             Startup.LoginHostTests.withServer(server =>
             {
                 server.GiveNewHoldings();
-                global::Game.Tests.Pages.StoryScenarioTests.windows();
+                UI.FadingWindowTests.windows();
                 var sale = tap<Sale>(tap<LabTop>(openParty(server), "toLabBtn_"), "saleBtn_");
                 list().forceTap(list().Elements.Single(e => e.wepData.UniqueId == 5));
                 Wiring.get<global::UI.UIButtonEx>(sale, "submitBtn_").onClick.Invoke();

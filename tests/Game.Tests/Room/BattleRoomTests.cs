@@ -26,6 +26,7 @@ namespace Game.Tests.Room
                 {
                     using (Host.OtherPlayer.Start(server))
                     {
+                        server.Party.Add(GameServer.Server.Starter());
                         var home = Pages.FramePageTests.openHome(server);
                         new GameObject("WebSocketServer").AddComponent<WebSocketServer>();
                         new GameObject("Synchronizer2").AddComponent<Synchronizer2>();
@@ -42,6 +43,15 @@ namespace Game.Tests.Room
                     typeof(global::Pages.Frame.QuestTop.QuestType).GetField("stgTbl_g", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
                 }
             });
+        }
+
+        // The dialogs' frame and curtain, blank bundles among the app's files (as the host puts them).
+        static void dialogs()
+        {
+            Host.HomePrefab.AppBundles("SimpleWindow", "BackBlackCurtain");
+            foreach (var t in new[] { typeof(global::Sub.UI.SimpleWindow.SimpleWindow).GetNestedType("WindowPrefabCache", System.Reflection.BindingFlags.NonPublic),
+                typeof(global::Sub.UI.SimpleWindow.BackBlackCurtain).GetNestedType("PrefabCache", System.Reflection.BindingFlags.NonPublic) })
+                typeof(Singleton<>).MakeGenericType(t).GetMethod("clear").Invoke(null, null);
         }
 
         // The home menu's multi button, then the update top's recommended join.
@@ -74,25 +84,91 @@ namespace Game.Tests.Room
             });
         }
 
-        // The lobby the user opened (create_lobby, as the room list's create does) makes the user the room's host: the
-        // room page opens the relay room and lets others match into the lobby.
+        // The other player sends what a second client sends: the room lists both members and stays up past the freeze
+        // limit; once the user is ready (past the ready check's window: the account's energy is full), the other player,
+        // the room's host, counts down and starts the room's battle with a game it prepared on the server.
         [Fact]
-        public void TheUsersOwnLobbyOpensTheRoomOnTheRelayAsItsHost()
+        public void TheOtherPlayerFillsTheRoomAndTheReadyUserStartsItsBattle()
         {
             withRoom((server, home) =>
             {
+                // The account's energy is full: with the overflow window off (the option), the ready check only shows a toast.
+                Singleton<global::Config.OptionParameters>.Instance.IsGoldAnimaOverflowWin.Value = false;
+                tapRecommendedJoin(server);
+                global::Pages.Frame.BattleRoom.MainPage room = null;
+                Assert.True(pump(() => (room = Object.FindObjectOfType<global::Pages.Frame.BattleRoom.MainPage>()) != null));
+                var list = Common.Wiring.get<global::Pages.Frame.BattleRoom.PlayerList.ScrollHolder>(room, "list_");
+                Assert.True(pump(() => list.Elements.Count(e => e.type == global::Pages.Frame.BattleRoom.PlayerList.ElemInfo.Type.User) == 2));
+                Assert.Contains(list.Elements, e => e.playerName == "Player" + Host.OtherPlayer.UserId);
+                var end = Time.time + Synchronizer2.FREEZE_LIMIT + 1f;
+                Assert.True(pump(() => Time.time > end));
+                Assert.True(WebSocketServer.Instance.IsInRoom);
+
+                Common.Wiring.get<global::UI.UIButtonEx>(Common.Wiring.get<global::Pages.Frame.BattleRoom.SubmitBtn>(room, "submitBtn_"), "button_").onClick.Invoke();
+                Assert.True(pump(() => global::Pages.Frame.BattleRoom.BattleRoomController.Instance.IsEnded));
+                Assert.Equal(new[] { Host.OtherPlayer.UserId, 1L }, Synchronizer2.Instance.BattleMemberList);
+                Assert.False(string.IsNullOrEmpty(Synchronizer2.Instance.GameId));
+                Singleton<global::Config.OptionParameters>.Instance.IsGoldAnimaOverflowWin.Value = true;
+            });
+        }
+
+        // The lobby the user opened (create_lobby, as the room list's create
+        // does) makes the user the room's host: the room page opens the relay room and lets others match into the lobby, and
+        // the other player, alone in its own room, joins it with its setting; the host's kick_member takes it out of the lobby.
+        [Fact]
+        public void TheUsersOwnLobbyOpensTheRoomAsItsHostAndTheOtherPlayerJoinsIt()
+        {
+            withRoom((server, home) =>
+            {
+                Pages.FramePageTests.tapMenu("btn_multi");
+                UpdateTop.Main top = null;
+                Assert.True(pump(() => (top = Object.FindObjectOfType<UpdateTop.Main>()) != null && !FramePageController.IsTrans));
                 global::WebApi.Decoder.Api.Matching.CreateLobby created = null;
                 global::WebApi.Caller.api_matching_create_lobby(new System.Collections.Generic.Dictionary<string, object> {
                     { "quest_type", global::Pages.Frame.QuestTop.QuestType.MultiQuest.Index }, { "section_id", GameServer.Multi.Section }, { "comment", "" } })
                     .Subscribe(r => created = r);
                 Assert.True(pump(() => created != null));
                 var lobby = created.Result.Lobby;
-                home.ParentPage.transWithFading<global::Pages.Frame.BattleRoomPage>(new global::Pages.Frame.BattleRoom.MainPage.MainPageOpenParam(
+                Object.FindObjectOfType<global::Pages.Frame.QuestTopPage>().transWithFading<global::Pages.Frame.BattleRoomPage>(new global::Pages.Frame.BattleRoom.MainPage.MainPageOpenParam(
                     global::Pages.Frame.QuestTop.QuestType.getFromIndex(lobby.QuestType), StrId.cnv(lobby.SectionId), lobby, null, false));
                 Assert.True(pump(() => WebSocketServer.Instance.IsInRoom && server.Calls.Contains("api/v2/matching/accept_lobby")));
-                Assert.True(global::Pages.Frame.BattleRoom.BattleRoomController.Instance.IsRoomHost);
+                var ctrl = global::Pages.Frame.BattleRoom.BattleRoomController.Instance;
+                Assert.True(ctrl.IsRoomHost);
                 Assert.Equal(lobby.LobbyId, WebSocketServer.Instance.RoomId);
-                Assert.Single(WebSocketServer.Instance.MemberList);
+                Assert.True(pump(() => WebSocketServer.Instance.MemberList.Count == 2 && ctrl.Syncr.UserInfos[1]?.UserId == Host.OtherPlayer.UserId));
+
+                global::WebApi.Decoder.Api.Matching.KickMember kicked = null;
+                global::WebApi.Caller.api_matching_kick_member(new System.Collections.Generic.Dictionary<string, object> {
+                    { "lobby_id", ctrl.Lobby }, { "target_user_id", Host.OtherPlayer.UserId } }).Subscribe(r => kicked = r);
+                Assert.True(pump(() => kicked != null));
+                Assert.Equal(0L, kicked.Result.State);
+            });
+        }
+
+        // The update top's id search: a room id typed in its window joins that room; an id of no room gets the game's refusal.
+        [Fact]
+        public void TheIdSearchJoinsTheRoomTypedAndRefusesAWrongId()
+        {
+            withRoom((server, home) =>
+            {
+                UI.FadingWindowTests.windows();
+                Pages.FramePageTests.tapMenu("btn_multi");
+                UpdateTop.Main top = null;
+                Assert.True(pump(() => (top = Object.FindObjectOfType<UpdateTop.Main>()) != null && !FramePageController.IsTrans));
+                foreach (var id in new[] { "9999", "1001" })
+                {
+                    Common.Wiring.get<global::UI.UIButtonEx>(top, "idSearchBtn_").onClick.Invoke();
+                    var search = UI.FadingWindowTests.shown<global::Pages.Frame.QuestTop.IDSearchWin.Body>();
+                    var field = Common.Wiring.get<UnityEngine.UI.InputField>(Common.Wiring.get<global::InputBox>(search, "input_"), "input_");
+                    Assert.True(UnityEngine.UI.ScreenView.Type(UnityEngine.UI.ScreenView.PathOf(field.transform), id));
+                    Assert.True(UnityEngine.UI.ScreenView.Click(UnityEngine.UI.ScreenView.PathOf(Common.Wiring.get<global::UI.UIButtonEx>(search, "submitBtn_").transform)));
+                    if (id == "1001") break;
+                    var refusal = UI.FadingWindowTests.shown<global::Sub.UI.SimpleWindow.SimpleDialog>();
+                    Assert.Null(Object.FindObjectOfType<global::Pages.Frame.BattleRoomPage>());
+                    UnityEngine.UI.ScreenView.Click(UnityEngine.UI.ScreenView.PathOf(refusal.transform) + "/btnBasePositive_(Clone)");
+                    Assert.True(pump(() => refusal == null));
+                }
+                Assert.True(pump(() => WebSocketServer.Instance.IsInRoom && WebSocketServer.Instance.RoomId == "1001"));
             });
         }
 
@@ -101,11 +177,7 @@ namespace Game.Tests.Room
         {
             Startup.LoginHostTests.withServer(server =>
             {
-                // The error window's frame and curtain, blank bundles among the app's files (as the host puts them).
-                Host.HomePrefab.AppBundles("SimpleWindow", "BackBlackCurtain");
-                foreach (var t in new[] { typeof(global::Sub.UI.SimpleWindow.SimpleWindow).GetNestedType("WindowPrefabCache", System.Reflection.BindingFlags.NonPublic),
-                    typeof(global::Sub.UI.SimpleWindow.BackBlackCurtain).GetNestedType("PrefabCache", System.Reflection.BindingFlags.NonPublic) })
-                    typeof(Singleton<>).MakeGenericType(t).GetMethod("clear").Invoke(null, null);
+                dialogs();
                 Pages.FramePageTests.openHome(server);
                 tapRecommendedJoin(server);
                 Assert.True(pump(() => Object.FindObjectOfType<global::Sub.UI.SimpleWindow.SimpleDialog>() != null));

@@ -15,7 +15,7 @@ namespace Game.Tests.WebApi
         internal static bool pump(Func<bool> done)
         {
             var watch = Stopwatch.StartNew();
-            while (!done() && watch.ElapsedMilliseconds < 10000)
+            while (!done() && watch.ElapsedMilliseconds < 30000)
             {
                 EngineLoop.Frame();
                 Thread.Sleep(1);

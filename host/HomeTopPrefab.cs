@@ -22,6 +22,31 @@ namespace Host
             HomePrefab.set(win, "bufImage_", slots.Select(i => HomePrefab.part<Common.CatalogIcon.AutoHandler>(win.gameObject, "AnalyzeWindow/bufImage" + i)).ToArray());
             HomePrefab.set(win, "WAIT_REWARD_FADE_OUT", slots.Select(i => 1f).ToArray());
             AssetBundle.Provide("AnalyzeWindow", win.gameObject);
+            Follow();
+        }
+
+        /// <summary>The follow rows' marks, one a follow state, in the follow window's two lists and the add window's (parts: a blank
+        /// row holds none).</summary>
+        public static void Follow()
+        {
+            var add = ((RectTransform)Resources.Load("pages/AddFollowWindow", typeof(RectTransform))).GetComponent<Common.FollowWin.AddFollowWindow>();
+            HomePrefab.set(add, "holder_", rows(add.gameObject, "AddFollowWindow/holder_"));
+            var body = ((RectTransform)Resources.Load("pages/FollowFullWindow", typeof(RectTransform))).GetComponent<Common.FollowWin.Body>();
+            foreach (var field in new[] { "followMng_", "followerMng_" })
+            {
+                var mng = HomePrefab.part<Common.FollowWin.SequentialHolderManager>(body.gameObject, "FollowFullWindow/" + field);
+                HomePrefab.set(mng, "holder_", rows(mng.gameObject, "FollowFullWindow/" + field + "/holder_"));
+                HomePrefab.set(body, field, mng);
+            }
+        }
+
+        static Common.FollowWin.ScrollHolder rows(GameObject parent, string name)
+        {
+            var holder = HomePrefab.part<Common.FollowWin.ScrollHolder>(parent, name);
+            var elem = HomePrefab.part<Common.FollowWin.Elem>(holder.gameObject, name + "/elemPrefab_");
+            HomePrefab.set(elem, "followStateSprites_", new Sprite[4]);
+            HomePrefab.set(holder, "elemPrefab_", elem);
+            return holder;
         }
 
         /// <summary>

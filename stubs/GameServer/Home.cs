@@ -1,6 +1,6 @@
 // Stand-in for the game server's home endpoints: the profile's name, comment and title the user sets (user/set_*), the
 // costumes, presents and love points of the dress menu (unit/present), the inbox's mail, the banner the home top names,
-// the missions (dailymission/*, achievement/*) and the analyze orders (analyze/*). The account holds one order slot, two cubes
+// the missions (dailymission/*, achievement/*), the follows (user/*follow*, find_by_name) and the analyze orders (analyze/*). The account holds one order slot, two cubes
 // at its start and the tickets that hurry an order; an order takes a held cube into the free slot for the cube's minutes and
 // gives its reward at once, a hurry ends the wait for tickets, a sale takes every cube held for its gold. What the account
 // cannot do (no cube or free slot, too few tickets, no gems, nothing to sell) is refused (400).
@@ -52,6 +52,10 @@ namespace GameServer
         internal const long DailyNumber = 1, DailyCategory = 30, AchievementCategory = 1;
         readonly HashSet<string> receivedMissions_ = new HashSet<string>();
         long analyzed_;
+        // The one other user the server knows (the host's other player's id), found by its name or id; it follows back whoever
+        // follows it.
+        public const long OtherUser = 999;
+        bool following_;
         // The profile's name, comment and title the user set (user/set_*), over the account's first ones.
         readonly Dictionary<string, object> profile_ = new Dictionary<string, object>();
         long readyAt_;
@@ -160,6 +164,21 @@ namespace GameServer
                         return Api.map("before", was, "after", Api.map("resource", q["resource"], "max_resource", q["max_resource"]), "inventory", inventory(),
                             "received_rewards", new List<object> { reward }, "failed_rewards", new List<object>(), "rewards", new List<object> { reward },
                             "missions", new List<object> { mission(id, 1, 1) });
+                    case "api/v2/user/get_follow":
+                        return Api.map("following", follows(), "following_count", (long)follows().Count);
+                    case "api/v2/user/get_follower":
+                        return Api.map("followers", follows(), "follower_count", (long)follows().Count);
+                    case "api/v2/user/get_recommend_users":
+                        return Api.map("other_users", new List<object> { other() });
+                    case "api/v2/user/find_by_name":
+                        var word = ((string)param["name"]).Trim();
+                        var found = word == OtherUser.ToString() || word == (string)((Dictionary<string, object>)other()["profile"])["name"];
+                        return Api.map("other_users", found ? new List<object> { other() } : new List<object>());
+                    case "api/v2/user/follow":
+                    case "api/v2/user/unfollow":
+                        if (Convert.ToInt64(param["target_user_id"]) != OtherUser) throw new Refused();
+                        following_ = path.EndsWith("/follow");
+                        return Api.map("status", 1L);
                     case "api/v2/user/set_name":
                     case "api/v2/user/set_comment":
                         // A name must hold more than blanks (status 1 refuses it); the comment may be empty.
@@ -183,6 +202,19 @@ namespace GameServer
         static Dictionary<string, object> unit(List<Dictionary<string, object>> party, Dictionary<string, object> param)
         {
             lock (party) return party.Select(m => (Dictionary<string, object>)m["unit"]).FirstOrDefault(u => Equals(u["unit_id"], param["unit_id"]));
+        }
+
+        // The other user, its follow status both ways (each other once followed), and the follows: it alone, once followed.
+        Dictionary<string, object> other()
+        {
+            var d = Multi.other(OtherUser);
+            ((Dictionary<string, object>)d["profile"])["follow_status"] = following_ ? 3L : 0L;
+            return d;
+        }
+
+        List<object> follows()
+        {
+            return following_ ? new List<object> { other() } : new List<object>();
         }
 
         // A mission's progress towards its goal and its reward status: under way, reached, received.

@@ -195,7 +195,7 @@ namespace GameServer
         }
 
         // Another user as the room sees it: the profile its lobbies show, and the starter with its gear.
-        static Dictionary<string, object> other(long userId)
+        internal static Dictionary<string, object> other(long userId)
         {
             var starter = Server.Starter();
             return Api.map("profile", profile(userId), "unit", starter["unit"], "weapons", starter["weapons"], "equipments", starter["equipments"]);

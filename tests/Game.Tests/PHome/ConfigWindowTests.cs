@@ -2,6 +2,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using UniRx;
 using static Game.Tests.Common.Wiring;
 using FramePageTests = Game.Tests.Pages.FramePageTests;
 using CfgMenu = global::Pages.Frame.HomeTop.CfgMenu;
@@ -65,6 +66,40 @@ namespace Game.Tests.PHome
                 Assert.True(Startup.LoginHostTests.pump(() => UserStatus.Instance.itemList.getAmount(StrId.cnv(GameServer.Server.MaterialId)) == materials + 1));
                 Assert.Equal(global::Common.MissionWin.MissionTab.MissionRewardStatus.Recieved, achv.Elements.Single().RewardStatus);
                 Assert.Equal(0, missions.TotalAmount);
+            });
+        }
+
+        [Fact]
+        public void AUserFoundByIdIsFollowedAndListed()
+        {
+            Startup.LoginHostTests.withServer(server =>
+            {
+                Host.HomeTopPrefab.Follow();
+                get<global::UI.UIButtonEx>(menu(server), "friendBtn_").onClick.Invoke();
+                global::Common.FollowWin.Body follows = null;
+                Assert.True(Startup.LoginHostTests.pump(() => (follows = Object.FindObjectOfType<global::Common.FollowWin.Body>()) != null));
+                get<global::UI.UIButtonEx>(follows, "addFriendBtn_").onClick.Invoke();
+                var add = UI.FadingWindowTests.shown<global::Common.FollowWin.AddFollowWindow>();
+                Assert.True(Startup.LoginHostTests.pump(() => server.Calls.Contains("api/v2/user/get_recommend_users")));
+                Assert.True(Startup.LoginHostTests.pump(() => get<object>(add, "iconHandle_") == null));
+                get<global::UI.UIButtonEx>(add, "searchBtn_").onClick.Invoke();
+                var search = UI.FadingWindowTests.shown<global::Common.FollowWin.NameSearchWindow>();
+                Assert.True(ScreenView.Type(ScreenView.PathOf(get<InputField>(get<global::InputBox>(search, "input_"), "input_").transform), GameServer.Home.OtherUser.ToString()));
+                ScreenView.Click(ScreenView.PathOf(get<global::UI.UIButtonEx>(search, "searchBtn_").transform));
+                // The user found by its id is listed; its row opens its detail, whose follow button follows it.
+                var found = get<global::Common.FollowWin.ScrollHolder>(add, "holder_");
+                Assert.True(Startup.LoginHostTests.pump(() => server.Calls.Contains("api/v2/user/find_by_name") && found.ElemNum == 1));
+                var row = ScreenView.PathOf(found.transform) + "/elemPrefab_(Clone)_1";
+                Assert.True(Startup.LoginHostTests.pump(() => ScreenView.Find(row) != null));
+                for (var i = 0; i < 30; i++) EngineLoop.Frame();
+                Assert.True(ScreenView.Touch(row));
+                var detail = UI.FadingWindowTests.shown<global::Common.FollowWin.FollowDetailWindow>();
+                ScreenView.Click(ScreenView.PathOf(get<global::UI.UIButtonEx>(detail, "followBtn_").transform));
+                Assert.True(Startup.LoginHostTests.pump(() => server.Calls.Contains("api/v2/user/follow")));
+                // Back in the follow window, the follow list and the follower list (it follows back) show it.
+                ScreenView.Click(ScreenView.PathOf(get<global::UI.UIButtonEx>(add, "closeBtn_").transform));
+                var list = get<global::Common.FollowWin.ScrollHolder>(get<global::Common.FollowWin.SequentialHolderManager>(follows, "followMng_"), "holder_");
+                Assert.True(Startup.LoginHostTests.pump(() => list.ElemNum == 1));
             });
         }
     }

@@ -1,8 +1,8 @@
 // The host's prefab data for the hanger and the config menu beyond a blank placeholder: the hanger stage's avatar with the
 // two motions it falls back to (Avatar.createModelCore reads one a weapon kind); the party top's page element (a party)
 // with its three members' suggest buttons (Elem.firstInitialize wires one a member), a member's attribute colours and its
-// character and gear buttons, each its own part,
-// through which a member opens the hanger; the config menu's character window. The hanger tests provide it the same way.
+// character and gear buttons, each its own part, through which a member opens the hanger; the hanger's gear panel and the
+// costume model's hip bone; the config menu's character window. The hanger tests provide it the same way.
 using System.Linq;
 using UnityEngine;
 using Hanger = Pages.Frame.Hanger;
@@ -20,7 +20,28 @@ namespace Host
             HomePrefab.set(avatar, "defMotions_", new[] { "hanger_default_long", "hanger_default_short" });
             HomePrefab.set(stage, "avatar_", avatar);
             HomePrefab.set(prefab.GetComponent<Hanger.MainPage>(), "stagePrefab_", stage);
+            // Its gear panel (the gear button opens it): a button for each of the four gear kinds, named after the kind.
+            var ui = HomePrefab.part<Hanger.UIRoot>(prefab, "uiRoot_");
+            var panel = HomePrefab.part<RectTransform>(ui.gameObject, "uiRoot_/armaPanel_").gameObject;
+            var catType = typeof(Hanger.UIRoot).GetNestedType("CatBtn", System.Reflection.BindingFlags.NonPublic);
+            var kinds = new[] { "WeaponS", "WeaponL", "EquipA", "EquipL" };
+            var cats = System.Array.CreateInstance(catType, kinds.Length);
+            for (int i = 0; i < kinds.Length; i++)
+            {
+                var cat = System.Activator.CreateInstance(catType, true);
+                catType.GetField("category").SetValue(cat, System.Enum.Parse(typeof(CatalogTableAccessor.Category), kinds[i]));
+                catType.GetField("listType").SetValue(cat, System.Enum.Parse(typeof(Common.SelectCatWin.Body.ListType), kinds[i]));
+                catType.GetField("button").SetValue(cat, HomePrefab.part<UI.UIButtonEx>(panel, "uiRoot_/armaPanel_/" + kinds[i]));
+                cats.SetValue(cat, i);
+            }
+            HomePrefab.set(ui, "catBtns_", cats);
+            HomePrefab.set(ui, "armaPanel_", panel);
+            HomePrefab.set(prefab.GetComponent<Hanger.MainPage>(), "uiRoot_", ui);
             AssetBundle.Provide(Hanger.MainPage.PrefabName, prefab);
+            // The characters' costume model: its avatar and animator over the hip bone the hanger turns to (Avatar.load).
+            var costume = (GameObject)Resources.Load("prefabs/costume_001_b_001", typeof(GameObject));
+            new GameObject("Body_1_hip").transform.SetParent(costume.transform, false);
+            AssetBundle.Provide("costume_001_b_001", costume);
             // The window the config menu's header opens to change the character: a bundle the app holds (blank), its body laid
             // out on the canvas.
             HomePrefab.AppBundles("SelectFullWindow");

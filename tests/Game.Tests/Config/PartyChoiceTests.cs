@@ -30,7 +30,12 @@ namespace Game.Tests.PConfig
         static SelectWin choose(object owner, string button)
         {
             var btn = owner.GetType().GetField(button, System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(owner);
-            ((global::UI.UIButtonEx)btn.GetType().GetField("button").GetValue(btn)).onClick.Invoke();
+            return choose((global::UI.UIButtonEx)btn.GetType().GetField("button").GetValue(btn));
+        }
+
+        static SelectWin choose(global::UI.UIButtonEx button)
+        {
+            button.onClick.Invoke();
             SelectWin body = null;
             Assert.True(Startup.LoginHostTests.pump(() => (body = Object.FindObjectOfType<SelectWin>()) != null && get<global::Common.CatalogHolder.ScrollHoldersRoot>(body, "holder_").Elements.Any()));
             for (int i = 0; i < 30; i++) EngineLoop.Frame();
@@ -116,6 +121,34 @@ namespace Game.Tests.PConfig
                 touch(get<Component>(get<global::Common.CatalogHolder.ScrollHoldersRoot>(body, "holder_"), "dtl_"), "dtlPrefab_(Clone)_3");
                 decide(body);
                 Assert.True(Startup.LoginHostTests.pump(() => (long)unit(server, GameServer.Server.StarterId)["shooting_weapon_number"] == 5));
+            });
+        }
+
+        // The hanger's gear panel (its long-weapon kind, the second of its four) puts the spare weapon on; the next-character
+        // button loads the second character's model (its hip bone found).
+        [Fact]
+        public void TheHangerChangesAGearPieceAndGoesToTheNextCharacter()
+        {
+            Startup.LoginHostTests.withServer(server =>
+            {
+                Host.StoryPrefab.Battle();
+                get<global::UI.UIFlipButton>(openParty(server), "hangerBtn_").onClick.Invoke();
+                global::Pages.Frame.Hanger.MainPage hanger = null;
+                Assert.True(Startup.LoginHostTests.pump(() => (hanger = Object.FindObjectOfType<global::Pages.Frame.Hanger.MainPage>()) != null));
+                var avatar = get<global::Pages.Frame.Hanger.Avatar>(get<global::Pages.Frame.Hanger.Stage>(hanger, "stage_"), "avatar_");
+                Transform hip = null;
+                Assert.True(Startup.LoginHostTests.pump(() => (hip = get<Transform>(avatar, "hipTrans_")) != null));
+                var ui = get<global::Pages.Frame.Hanger.UIRoot>(hanger, "uiRoot_");
+                get<global::UI.UIFlipButton>(ui, "armaBtn_").onClick.Invoke();
+                var cat = get<System.Array>(ui, "catBtns_").GetValue(1);
+                var body = choose((global::UI.UIButtonEx)cat.GetType().GetField("button").GetValue(cat));
+                touch(get<Component>(get<global::Common.CatalogHolder.ScrollHoldersRoot>(body, "holder_"), "dtl_"), "dtlPrefab_(Clone)_3");
+                decide(body);
+                Assert.True(Startup.LoginHostTests.pump(() => (long)unit(server, GameServer.Server.StarterId)["shooting_weapon_number"] == 5));
+                Assert.True(Startup.LoginHostTests.pump(() => get<global::UI.UIButtonEx>(ui, "nextCharaBtn_").interactable));
+                get<global::UI.UIButtonEx>(ui, "nextCharaBtn_").onClick.Invoke();
+                Assert.Equal(StrId.cnv(GameServer.Server.SecondId), get<global::UserData.Chara>(hanger, "chara_").Id);
+                Assert.True(Startup.LoginHostTests.pump(() => get<Transform>(avatar, "hipTrans_") != hip));
             });
         }
 

@@ -130,8 +130,6 @@ namespace GameServer
             // The materials' catalog row (the briefing's ready check reads every held item's category).
             add<MsgPackTable.CatalogTableAccessorBase>("catalog", Server.MaterialId);
             tables_g["actress"][Server.SecondActressId] = new Dictionary<string, object>(tables_g["actress"][Lab.StarterActressId]) { ["id"] = Server.SecondActressId };
-            // The material item the account holds (the item lists read each held item's row).
-            add<MsgPackTable.CatalogTableAccessorBase>("catalog", Server.MaterialId, "type", (long)CatalogTableAccessor.Category.Material);
         }
     }
 }

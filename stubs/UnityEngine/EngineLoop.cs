@@ -89,6 +89,7 @@ namespace UnityEngine
                 if (d.Key <= Time.time) { s_DelayedDestroys.Remove(d); Object.Destroy(d.Value); }
 
             foreach (var mb in Behaviours()) if (mb.m_Started) Messages.Call(mb, "FixedUpdate");
+            Physics.Step();
             RunCoroutines(Coroutine.Phase.Fixed);
             foreach (var mb in Behaviours())
                 if (!mb.m_Started && mb.m_EnableCalled)

@@ -68,6 +68,100 @@ namespace Host
             return root;
         }
 
+        /// <summary>
+        /// The defense stage's prefab ("Defense" in its bundle sgm_0002): its assets (an enemy of one life, scoring 100, whose
+        /// body falls on the city below it; the blast, the ammunition and the gauge), one wave of that enemy, the game with its
+        /// score, gunner, city, spawner, blasts, input and screens, the title covering the screen, the exit button at the lower left.
+        /// </summary>
+        public static GameObject Defense()
+        {
+            var data = ScriptableObject.CreateInstance<global::Defense.EnemyData>();
+            data.enemyId = "ene_001_01";
+            data.hp = 1;
+            data.score = 100;
+            data.speed = 10.0f;
+            data.blastSequence = ScriptableObject.CreateInstance<global::Defense.BlastSequence>();
+            data.blastSequence.items = new[] { new global::Defense.BlastSequence.Item { infos = new[] { new global::Defense.BlastSequence.BlastDisp() } } };
+            var enemy = StoryPrefab.built("ene_001_01").AddComponent<global::Defense.Enemy>();
+            enemy.data = data;
+            var body = child<SphereCollider>(enemy.gameObject, "body");
+            body.radius = 20f;
+            body.gameObject.AddComponent<MeshRenderer>();
+            body.gameObject.AddComponent<Rigidbody>();
+            var assets = ScriptableObject.CreateInstance<global::Defense.AssetData>();
+            assets.resources = new UnityEngine.Object[] { enemy.gameObject, StoryPrefab.built("blast", typeof(global::Defense.BlastInfo)),
+                StoryPrefab.built("ammo", typeof(MeshRenderer)), StoryPrefab.built("gauge", typeof(MeshRenderer)) };
+            var wave = ScriptableObject.CreateInstance<global::Defense.WaveData>();
+            wave.lineData_ = new[] { new global::Defense.WaveData.Line(new[] { "0", "0", "0", "0", "300" }) };
+            var stage = ScriptableObject.CreateInstance<global::Defense.StageData>();
+            stage.waveList_ = new[] { wave };
+            stage.clearMessage_ = new[] { "CLEAR" };
+
+            var root = StoryPrefab.built("Defense", typeof(global::Defense.Defense));
+            var defense = root.GetComponent<global::Defense.Defense>();
+            var game = child<global::Defense.GameManager>(root, "game");
+            var go = game.gameObject;
+            var score = child<global::Defense.ScoreManager>(go, "score");
+            HomePrefab.set(score, "uiScore_", number(go, "scoreText"));
+            HomePrefab.set(score, "uiHighScore_", number(go, "highScoreText"));
+            var gunner = child<global::Defense.Gunner>(go, "gunner");
+            gunner.transform.position = new Vector3(-200, -40, 0);
+            HomePrefab.set(gunner, "renderer_", gunner.gameObject.AddComponent<SpriteRenderer>());
+            HomePrefab.set(gunner, "collider_", gunner.gameObject.AddComponent<BoxCollider>());
+            HomePrefab.set(gunner, "allow_", new GameObject("allow"));
+            // The city below the spawner, in the enemy's way.
+            var city = child<global::Defense.City>(go, "city");
+            city.transform.position = new Vector3(0, -40, 0);
+            var ground = city.gameObject.AddComponent<BoxCollider>();
+            ground.size = new Vector3(300, 40, 100);
+            HomePrefab.set(city, "collider_", ground);
+            var bullets = child<global::Defense.BulletManager>(go, "bullets");
+            HomePrefab.set(bullets, "gunners_", new[] { gunner });
+            HomePrefab.set(bullets, "cities_", new[] { city });
+            var spawner = child<global::Defense.EnemySpawner>(go, "spawner");
+            var blasts = child<global::Defense.BlastWindManager>(go, "blasts");
+            var input = child<global::Defense.InputManager>(go, "input");
+            HomePrefab.set(input, "camera_", child<Camera>(go, "camera"));
+
+            var ui = child<global::Defense.GameUI>(go, "ui");
+            HomePrefab.set(ui, "comboRoot_", new GameObject("combo"));
+            HomePrefab.set(ui, "gameover_", child<UnityEngine.UI.Text>(ui.gameObject, "gameover"));
+            HomePrefab.set(ui, "waveStart_", child<UnityEngine.UI.Text>(ui.gameObject, "waveStart"));
+            var clear = child<global::Defense.WaveClear>(ui.gameObject, "waveClear");
+            HomePrefab.set(clear, "title_", child<UnityEngine.UI.Text>(clear.gameObject, "title"));
+            HomePrefab.set(clear, "rate_", child<UnityEngine.UI.Text>(clear.gameObject, "rate"));
+            HomePrefab.set(clear, "point", number(clear.gameObject, "point"));
+            HomePrefab.set(clear, "message_", child<UnityEngine.UI.Text>(clear.gameObject, "message"));
+            HomePrefab.set(clear, "waitTime_", 1.0f);
+            var result = screen<global::Defense.Result>(ui.gameObject, "result");
+            HomePrefab.set(result, "uiScore_", number(result.gameObject, "score"));
+            HomePrefab.set(result, "uiHighScore_", number(result.gameObject, "highScore"));
+            HomePrefab.set(result, "message_", child<UnityEngine.UI.Text>(result.gameObject, "message"));
+            HomePrefab.set(ui, "waveClear_", clear);
+            HomePrefab.set(ui, "result_", result);
+            HomePrefab.set(ui, "quitBtn_", rect<global::Defense.ExitBtn>(ui.gameObject, "quit", new Vector2(50, 150), new Vector2(80, 80)));
+            HomePrefab.set(game, "effectMan_", child<global::Defense.EffectManager>(go, "effects"));
+            HomePrefab.set(game, "bulletMan_", bullets);
+            HomePrefab.set(game, "blastMan_", blasts);
+            HomePrefab.set(game, "missileMan_", child<global::Defense.MissileLine>(go, "missiles"));
+            HomePrefab.set(game, "enemySpawner_", spawner);
+            HomePrefab.set(game, "gameUI_", ui);
+            HomePrefab.set(game, "scoreMan_", score);
+            HomePrefab.set(game, "inputMan_", input);
+
+            var title = screen<global::Defense.Title>(root, "title");
+            var titleUI = child<global::Defense.TitleUI>(title.gameObject, "titleUI");
+            HomePrefab.set(titleUI, "message_", child<UnityEngine.UI.Text>(titleUI.gameObject, "message"));
+            HomePrefab.set(title, "ui_", titleUI);
+            HomePrefab.set(defense, "assetData_", assets);
+            HomePrefab.set(defense, "gameManager_", game);
+            HomePrefab.set(defense, "scoreMan_", score);
+            HomePrefab.set(defense, "title_", title);
+            HomePrefab.set(defense, "exitBtn_", rect<global::Defense.ExitBtn>(root, "exit", new Vector2(50, 50), new Vector2(80, 80)));
+            HomePrefab.set(defense, "stageList_", new[] { stage });
+            return root;
+        }
+
         static T child<T>(GameObject parent, string name) where T : Component
         {
             var go = new GameObject(name);

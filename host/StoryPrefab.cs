@@ -87,6 +87,7 @@ namespace Host
             AssetBundle.Provide("SimpleDialog", dialog.gameObject);
             // The shooting minigame's stage, a 10 s play.
             AssetBundle.Provide("Shooting", MiniGamePrefab.Shooting(10f));
+            AssetBundle.Provide("Defense", MiniGamePrefab.Defense());
             // The party editor window the briefing's party button opens (a bundle the app holds): the party top's editor.
             var partyEdit = ((RectTransform)Resources.Load("pages/PartyEditFullWindow", typeof(RectTransform))).gameObject;
             HomePrefab.set(partyEdit.GetComponent<Common.FullscreenWindow.PartyEditFullWindow>(), "partyEdit_", ConfigPrefab.PartyEdit(partyEdit, "PartyEditFullWindow/"));

@@ -1,6 +1,6 @@
 // Stand-in for the game server's story endpoints: the quest top's lists (parts, chapters, sections) of the story the
 // server holds, and the stage information the story briefing asks for (no supporters, no preset party, no advantage units).
-// The story is one part with one chapter of three sections, a scenario, a battle and a shooting minigame (Tables.Story.cs
+// The story is one part with one chapter of four sections, a scenario, a battle, a shooting and a defense minigame (Tables.Story.cs
 // holds their rows), beside
 // the single-player event's part (Event.cs);
 // a test may give more sections (Server.Sections).
@@ -11,7 +11,7 @@ namespace GameServer
 {
     public static class Story
     {
-        public const string Part = "part_host", Chapter = "chap_host", ScenarioSection = "sec_host_01", BattleSection = "sec_host_02", ShootingSection = "sec_host_03";
+        public const string Part = "part_host", Chapter = "chap_host", ScenarioSection = "sec_host_01", BattleSection = "sec_host_02", ShootingSection = "sec_host_03", DefenseSection = "sec_host_04";
 
         /// <summary>The story's sections as a fresh account sees them: new, unread and not fought.</summary>
         public static IEnumerable<object> Sections()
@@ -19,6 +19,7 @@ namespace GameServer
             yield return section(ScenarioSection, "scenario", level(), "normal", null, "hard", null);
             yield return section(BattleSection, "scenario", null, "normal", level(), "hard", level());
             yield return section(ShootingSection, "scenario", null, "normal", level(), "hard", level());
+            yield return section(DefenseSection, "scenario", null, "normal", level(), "hard", level());
         }
 
         /// <summary>

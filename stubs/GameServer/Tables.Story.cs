@@ -31,12 +31,18 @@ namespace GameServer
             add<MsgPackTable.Quest_SectionTableAccessorBase>("story_quest_section", Story.ShootingSection, "partId", (long)part, "chapterId", (long)chapter,
                 "sortPriority", 3L, "titleIndex", 3L, "normal", "lv_host_03", "hard", "lv_host_03");
             add<MsgPackTable.Quest_LevelTableAccessorBase>("story_quest_level", "lv_host_03", "questId", "st_sgm_host", "recomLv", 1L);
+            // The defense minigame's section: its stage is of type 200.
+            add<MsgPackTable.Quest_SectionTableAccessorBase>("story_quest_section", Story.DefenseSection, "partId", (long)part, "chapterId", (long)chapter,
+                "sortPriority", 4L, "titleIndex", 4L, "normal", "lv_host_04", "hard", "lv_host_04");
+            add<MsgPackTable.Quest_LevelTableAccessorBase>("story_quest_level", "lv_host_04", "questId", "st_sgm_host2", "recomLv", 1L);
             // The stage: one area on its map, with its script and wave; the battle's score rules and its first radars.
             var origin = new List<object> { 0.0, 0.0, 0.0 };
             add<MsgPackTable.MapTableAccessorBase>("map", "map_host", "prefab", "map_host", "icon", "icon_map_host", "stageStartDemoPos", origin, "stageClearDemoPos", origin, "areaClearDemoPos", origin);
             stage("stage_data_story", "st_host", AreaScript, "map_host", "wave_host");
             stage("stage_data_story", "st_sgm_host", AreaScript, "map_host", "");
             tables_g["stage_data_story"]["st_sgm_host"]["stageType"] = 100L;
+            stage("stage_data_story", "st_sgm_host2", AreaScript, "map_host", "");
+            tables_g["stage_data_story"]["st_sgm_host2"]["stageType"] = 200L;
             foreach (var t in new[] { "stage_mission", "advantage_chara", "stage_data_update", "stage_data_update_ev_mlt", "stage_data_frontier" })
                 tables_g[t] = new Dictionary<string, Dictionary<string, object>>();
             add<MsgPackTable.DefinesTableAccessorBase>("defines", "battleScoreReasonFastBreak", "value", new List<object> { 0.5, 0.0, 2.0, 0.1 });

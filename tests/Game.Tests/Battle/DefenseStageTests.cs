@@ -23,122 +23,33 @@ namespace Game.Tests.Battle
             public GameObject waveClear;
         }
 
+        static int requested_, ended_;
+
+        // The stage as Game.phaseMiniGame starts it (Defense.create), from the host's prefab in its bundle.
         static Scene Build()
         {
-            var lib = new GameObject("library");
-            lib.SetActive(false);
-
-            var data = ScriptableObject.CreateInstance<global::Defense.EnemyData>();
-            data.enemyId = "ene_001_01";
-            data.hp = 1;
-            data.score = 100;
-            data.speed = 10.0f;
-            data.blastSequence = ScriptableObject.CreateInstance<global::Defense.BlastSequence>();
-            data.blastSequence.items = new[] { new global::Defense.BlastSequence.Item { infos = new[] { new global::Defense.BlastSequence.BlastDisp() } } };
-            var enemy = new GameObject("ene_001_01");
-            enemy.transform.SetParent(lib.transform);
-            enemy.AddComponent<global::Defense.Enemy>().data = data;
-            var body = Child<SphereCollider>(enemy, "body");
-            body.gameObject.AddComponent<MeshRenderer>();
-
-            var blast = new GameObject("blast");
-            blast.transform.SetParent(lib.transform);
-            blast.AddComponent<global::Defense.BlastInfo>();
-            var ammo = new GameObject("ammo");
-            ammo.transform.SetParent(lib.transform);
-            ammo.AddComponent<MeshRenderer>();
-            var gauge = new GameObject("gauge");
-            gauge.transform.SetParent(lib.transform);
-            gauge.AddComponent<MeshRenderer>();
-
-            var assets = ScriptableObject.CreateInstance<global::Defense.AssetData>();
-            assets.resources = new Object[] { enemy, blast, ammo, gauge };
-
-            var wave = ScriptableObject.CreateInstance<global::Defense.WaveData>();
-            wave.lineData_ = new[] { new global::Defense.WaveData.Line(new[] { "0", "0", "0", "0", "10" }) };
-            var stage = ScriptableObject.CreateInstance<global::Defense.StageData>();
-            stage.waveList_ = new[] { wave };
-            stage.clearMessage_ = new[] { "CLEAR" };
-
-            var root = new GameObject("Defense");
-            root.SetActive(false);
-            var s = new Scene();
-            s.defense = root.AddComponent<global::Defense.Defense>();
-            s.game = Child<global::Defense.GameManager>(root, "game");
-            var go = s.game.gameObject;
-
-            s.score = Child<global::Defense.ScoreManager>(go, "score");
-            set(s.score, "uiScore_", Number(go, "scoreText"));
-            set(s.score, "uiHighScore_", Number(go, "highScoreText"));
-
-            var gunner = Child<global::Defense.Gunner>(go, "gunner");
-            set(gunner, "renderer_", gunner.gameObject.AddComponent<SpriteRenderer>());
-            set(gunner, "collider_", gunner.gameObject.AddComponent<BoxCollider>());
-            set(gunner, "allow_", new GameObject("allow"));
-            s.city = Child<global::Defense.City>(go, "city");
-            var bullets = Child<global::Defense.BulletManager>(go, "bullets");
-            set(bullets, "gunners_", new[] { gunner });
-            set(bullets, "cities_", new[] { s.city });
-
-            s.spawner = Child<global::Defense.EnemySpawner>(go, "spawner");
-            s.blasts = Child<global::Defense.BlastWindManager>(go, "blasts");
-            var input = Child<global::Defense.InputManager>(go, "input");
-            set(input, "camera_", Child<Camera>(go, "camera"));
-
-            var ui = Child<global::Defense.GameUI>(go, "ui");
-            set(ui, "comboRoot_", new GameObject("combo"));
-            set(ui, "gameover_", Child<UnityEngine.UI.Text>(ui.gameObject, "gameover"));
-            set(ui, "waveStart_", Child<UnityEngine.UI.Text>(ui.gameObject, "waveStart"));
-            var clear = Child<global::Defense.WaveClear>(ui.gameObject, "waveClear");
-            set(clear, "title_", Child<UnityEngine.UI.Text>(clear.gameObject, "title"));
-            set(clear, "rate_", Child<UnityEngine.UI.Text>(clear.gameObject, "rate"));
-            set(clear, "point", Number(clear.gameObject, "point"));
-            set(clear, "message_", Child<UnityEngine.UI.Text>(clear.gameObject, "message"));
-            set(clear, "waitTime_", 1.0f);
-            var result = Child<global::Defense.Result>(ui.gameObject, "result");
-            set(result, "uiScore_", Number(result.gameObject, "score"));
-            set(result, "uiHighScore_", Number(result.gameObject, "highScore"));
-            set(result, "message_", Child<UnityEngine.UI.Text>(result.gameObject, "message"));
-            set(ui, "waveClear_", clear);
-            s.waveClear = clear.gameObject;
-            set(ui, "result_", result);
-            set(ui, "quitBtn_", Child<global::Defense.ExitBtn>(ui.gameObject, "quit"));
-
-            set(s.game, "effectMan_", Child<global::Defense.EffectManager>(go, "effects"));
-            set(s.game, "bulletMan_", bullets);
-            set(s.game, "blastMan_", s.blasts);
-            set(s.game, "missileMan_", Child<global::Defense.MissileLine>(go, "missiles"));
-            set(s.game, "enemySpawner_", s.spawner);
-            set(s.game, "gameUI_", ui);
-            set(s.game, "scoreMan_", s.score);
-            set(s.game, "inputMan_", input);
-
-            var title = Child<global::Defense.Title>(root, "title");
-            var titleUI = Child<global::Defense.TitleUI>(title.gameObject, "titleUI");
-            set(titleUI, "message_", Child<UnityEngine.UI.Text>(titleUI.gameObject, "message"));
-            set(title, "ui_", titleUI);
-            s.title = title.gameObject;
-
-            set(s.defense, "assetData_", assets);
-            set(s.defense, "gameManager_", s.game);
-            set(s.defense, "scoreMan_", s.score);
-            set(s.defense, "title_", title);
-            set(s.defense, "exitBtn_", Child<global::Defense.ExitBtn>(root, "exit"));
-            set(s.defense, "stageList_", new[] { stage });
-            root.SetActive(true);
-            return s;
+            Configs.initialize(new Config.ConfigsParameters());
+            KeepBundle("sgm_0002", false, Host.MiniGamePrefab.Defense());
+            requested_ = ended_ = 0;
+            global::Defense.Defense.create(() => ended_++, () => requested_++);
+            Assert.True(EngineLoop.RunUntil(() => global::Defense.Defense.Instance != null, 30));
+            var d = global::Defense.Defense.Instance;
+            return new Scene
+            {
+                defense = d,
+                game = d.GetComponentInChildren<global::Defense.GameManager>(true),
+                spawner = d.GetComponentInChildren<global::Defense.EnemySpawner>(true),
+                score = d.GetComponentInChildren<global::Defense.ScoreManager>(true),
+                blasts = d.GetComponentInChildren<global::Defense.BlastWindManager>(true),
+                city = d.GetComponentInChildren<global::Defense.City>(true),
+                title = d.GetComponentInChildren<global::Defense.Title>(true).gameObject,
+                waveClear = d.GetComponentInChildren<global::Defense.WaveClear>(true).gameObject,
+            };
         }
 
         static Collider Enemy(Scene s)
         {
             return s.spawner.transform.GetChild(0).GetComponentInChildren<Collider>();
-        }
-
-        // What the physics engine tells both sides of a contact.
-        static void Collide(Collider a, Collider b)
-        {
-            a.gameObject.SendMessage("OnCollisionEnter", new Collision { collider = b }, SendMessageOptions.DontRequireReceiver);
-            b.gameObject.SendMessage("OnCollisionEnter", new Collision { collider = a }, SendMessageOptions.DontRequireReceiver);
         }
 
         static Scene StartWave()
@@ -160,10 +71,9 @@ namespace Game.Tests.Battle
         [Fact]
         public void AnEnemyOnTheLastCityEndsTheStageWithoutABonus()
         {
+            // The enemy falls on the city below it.
             var s = StartWave();
-            Collide(s.city.gameObject.AddComponent<BoxCollider>(), Enemy(s));
-
-            Assert.True(s.city.isBreak);
+            Assert.True(EngineLoop.RunUntil(() => s.city.isBreak, 900));
             bool cleared = false;
             Assert.True(EngineLoop.RunUntil(() => { cleared |= s.waveClear.activeSelf; return s.game.isGameOver; }, 300));
             Assert.False(cleared);
@@ -177,8 +87,10 @@ namespace Game.Tests.Battle
 
             // A player's shot hits the enemy: it dies at combo 1 and bursts into a blast.
             var shot = new GameObject("shot");
+            shot.transform.position = Enemy(s).transform.position;
             shot.AddComponent<global::Defense.BlastInfo>().groupId = s.game.createObjectId();
-            Collide(shot.AddComponent<SphereCollider>(), Enemy(s));
+            shot.AddComponent<SphereCollider>();
+            EngineLoop.Frame();
             Assert.Equal(100, s.score.Score);
             Assert.True(EngineLoop.RunUntil(() => s.blasts.BlastCount == 1, 30));
 
@@ -191,6 +103,19 @@ namespace Game.Tests.Battle
             EngineLoop.RunUntil(() => false, 30);
             Tap();
             Assert.True(EngineLoop.RunUntil(() => s.title.activeSelf, 10));
+        }
+
+        [Fact]
+        public void TheExitButtonLeavesTheStage()
+        {
+            EngineLoop.Reset();
+            var s = Build();
+            EngineLoop.Frame();
+            UnityEngine.Input.Click(new Vector2(50, 50));
+            for (int i = 0; i < 3; ++i) EngineLoop.Frame();
+            Assert.True(s.defense == null);
+            Assert.Equal(1, requested_);
+            Assert.Equal(1, ended_);
         }
     }
 }

@@ -27,12 +27,13 @@ namespace UnityEngine
         internal static void Step()
         {
             var all = Colliders();
+            var bodies = all.ConvertAll(c => c.attachedRigidbody);
             var now = new Dictionary<KeyValuePair<Collider, Collider>, bool>();
             for (int i = 0; i < all.Count; i++)
                 for (int j = i + 1; j < all.Count; j++)
                 {
                     Collider a = all[i], b = all[j];
-                    Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
+                    Rigidbody ra = bodies[i], rb = bodies[j];
                     bool trigger = a.isTrigger || b.isTrigger;
                     // A trigger pair needs a body on one side, a collision pair a body that is not kinematic.
                     if (trigger ? ra == null && rb == null : (ra == null || ra.isKinematic) && (rb == null || rb.isKinematic)) continue;

@@ -102,5 +102,21 @@ namespace Game.Tests.PHome
                 Assert.True(Startup.LoginHostTests.pump(() => list.ElemNum == 1));
             });
         }
+
+        [Fact]
+        public void ABirthdayEnteredIsSaved()
+        {
+            Startup.LoginHostTests.withServer(server =>
+            {
+                get<global::UI.UIButtonEx>(get<CfgMenu.Header>(menu(server), "header_"), "birthdayBtn_").onClick.Invoke();
+                var confirm = UI.FadingWindowTests.shown<CfgMenu.BirthdayInputWin.CaptainBirthdayConfirmWindow.Body>();
+                ScreenView.Click(ScreenView.PathOf(get<global::UI.UIButtonEx>(confirm, "yesBtn_").transform));
+                var input = UI.FadingWindowTests.shown<CfgMenu.BirthdayInputWin.CaptainBirthdayInputWindow.Body>();
+                Assert.True(ScreenView.Type(ScreenView.PathOf(get<InputField>(get<global::InputBox>(input, "monthInput_"), "input_").transform), "3"));
+                Assert.True(ScreenView.Type(ScreenView.PathOf(get<InputField>(get<global::InputBox>(input, "dayInput_"), "input_").transform), "14"));
+                ScreenView.Click(ScreenView.PathOf(get<global::UI.UIButtonEx>(input, "decideBtn_").transform));
+                Assert.True(Startup.LoginHostTests.pump(() => UserStatus.Instance.userData.getFreeBirthday().Month == 3 && UserStatus.Instance.userData.getFreeBirthday().Day == 14));
+            });
+        }
     }
 }

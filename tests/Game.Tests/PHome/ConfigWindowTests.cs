@@ -118,5 +118,15 @@ namespace Game.Tests.PHome
                 Assert.True(Startup.LoginHostTests.pump(() => UserStatus.Instance.userData.getFreeBirthday().Month == 3 && UserStatus.Instance.userData.getFreeBirthday().Day == 14));
             });
         }
+
+        [Fact]
+        public void CopyIdShowsItsToast()
+        {
+            Startup.LoginHostTests.withServer(server =>
+            {
+                get<global::UI.UIButtonEx>(get<CfgMenu.Header>(menu(server), "header_"), "idCopyBtn_").onClick.Invoke();
+                Assert.True(Startup.LoginHostTests.pump(() => Object.FindObjectsOfType<global::Common.Toast.Body>().Any(t => t.gameObject.activeInHierarchy)));
+            });
+        }
     }
 }

@@ -49,9 +49,9 @@ namespace Host
         /// <summary>The story's scripts as plain files in dir/scripts/src, where a local build whose data folder lies two levels below dir reads them.</summary>
         public static void Scripts(string dir)
         {
-            // The story's scenario, the scene before its battle, the festival's episode and the starter's character scenario, a 0.2 s wait each (their lines would come from the ciphered message tables); the battle's
+            // The story's scenario, the scene before its battle, the festival's episode, the starter's character scenario and the tutorial's, a 0.2 s wait each (their lines would come from the ciphered message tables); the battle's
             // area: the units' sync on (a retry turns it off), a 10 s time limit that clears it, and its wave battle.
-            foreach (var name in new[] { GameServer.Tables.StoryScript, GameServer.Tables.BeforeBattleScript, GameServer.Festa.ScenarioScript, GameServer.Tables.UnitScenarioScript })
+            foreach (var name in new[] { GameServer.Tables.StoryScript, GameServer.Tables.BeforeBattleScript, GameServer.Festa.ScenarioScript, GameServer.Tables.UnitScenarioScript }.Concat(GameServer.Tables.TutorialScripts))
                 script(dir, name, call(name, "waitSecOrTap", "<number>0.2</number>"));
             var area = GameServer.Tables.AreaScript;
             script(dir, area, call(area, "setDisableSyncUnit", "<boolean>false</boolean>") + call(area, "setAreaTimeLimit", "<boolean>true</boolean><number>10</number>") + call(area, "startWaveBattle")

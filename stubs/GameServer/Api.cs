@@ -21,7 +21,7 @@ namespace GameServer
             public string Password;
         }
 
-        // The tutorial steps every user is at: the last of each chain (Tables.cs holds them), so start-up opens the home page.
+        // The tutorial steps every user is at but one that plays the tutorial (Tutorial.cs): the last of each chain (Tables.cs holds them), so start-up opens the home page.
         public const string MainStep = "main_end", FrontierStep = "frontier_end";
 
         readonly Server server_;
@@ -105,12 +105,20 @@ namespace GameServer
                     Console.WriteLine("game server stand-in: account " + user.UserId + ", transfer number " + user.MigrationNumber + ", password " + user.Password);
                     lock (server_.Party) server_.Party.Add(Server.Starter());
                     server_.GiveNewHoldings();
+                    startTutorial(user);
                     result = map("token", user.Token, "uh", user.Uh, "user_id", user.UserId, "login_id", user.LoginId,
-                        "session_id", user.SessionId, "asset_version", assetVersion(), "tutorial_progress", tutorialProgress());
+                        "session_id", user.SessionId, "asset_version", assetVersion(), "tutorial_progress", tutorialProgress(user));
                     break;
                 case "api/v2/account/login":
                     user.SessionId = newHex(16);
-                    result = map("session_id", user.SessionId, "asset_version", assetVersion(), "tutorial_progress", tutorialProgress());
+                    result = map("session_id", user.SessionId, "asset_version", assetVersion(), "tutorial_progress", tutorialProgress(user));
+                    break;
+                case "api/v2/user/set_tutorial_step":
+                    result = setTutorialStep(user, param);
+                    break;
+                case "api/v2/tutorial/start_stage":
+                case "api/v2/tutorial/end_stage":
+                    result = tutorialStage(user, path, param);
                     break;
                 case "api/v2/account/agree_tos":
                     result = map();
@@ -189,7 +197,7 @@ namespace GameServer
                 "max_resource", map("energy", 100L, "gold", 99999999L),
                 "capacities", map("accessory", 100L, "armament", 100L, "armament_extension", 0L, "costume", 100L, "cube", 100L, "memoca", 100L, "memoca_extension", 0L),
                 "setting", map("parental_pass", 0L, "push_notify", 0L, "stopper", 0L),
-                "tutorial_progress", tutorialProgress());
+                "tutorial_progress", tutorialProgress(user));
             foreach (var list in new[] { "accessories", "costumes", "memocas",
                 "item_effects", "olders", "expiration_items", "analyze_orders", "exchange_resources", "festa_resources", "arbeit_projects" })
             {
@@ -219,9 +227,9 @@ namespace GameServer
             return map("script", 0L, "sheet", 0L);
         }
 
-        static Dictionary<string, object> tutorialProgress()
+        Dictionary<string, object> tutorialProgress(User user)
         {
-            return map("main_id", MainStep, "main_step", 0L, "frontier_id", FrontierStep, "frontier_step", 0L, "flags", Lab.Flags().Concat(Tables.ReviewFlagIds.Cast<object>()).ToList());
+            return map("main_id", mainStep(user), "main_step", 0L, "frontier_id", FrontierStep, "frontier_step", 0L, "flags", Lab.Flags().Concat(Tables.ReviewFlagIds.Cast<object>()).ToList());
         }
 
         static long now()

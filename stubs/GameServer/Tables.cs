@@ -73,6 +73,7 @@ namespace GameServer
             Event.addTables();
             addHome();
             addReview();
+            addTutorial();
         }
 
         // The tables the app's build holds (Resources) that start-up opens, with no rows: the asset bundles' file data base

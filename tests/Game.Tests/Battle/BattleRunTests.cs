@@ -116,15 +116,22 @@ namespace Game.Tests.Battle
             Assert.Empty(exceptions);
         }
 
+        // The game scene loaded; its Game type.
+        internal static System.Type gameScene()
+        {
+            var game = typeof(Foreground).Assembly.GetType("Game");
+            var roots = new[] { FramePageTests.prefab(typeof(GameInitializer)), FramePageTests.prefab(typeof(Foreground)), uiPrefab(game), FramePageTests.prefab(typeof(global::Common.AegisHeader.Root)), FramePageTests.prefab(typeof(Synchronizer2)) };
+            SceneManager.RegisterScene("game", () => { foreach (var p in roots) Object.Instantiate(p).name = p.name; });
+            SceneManager.LoadScene("game");
+            return game;
+        }
+
         // A battle begun as the briefing begins it, on a stage of one area whose script gives it the time limit given; returned
         // once its wave battle runs.
         global::Battle begin(int timeLimit = 1)
         {
             // The game scene at its home page.
-            var game = typeof(Foreground).Assembly.GetType("Game");
-            var roots = new[] { FramePageTests.prefab(typeof(GameInitializer)), FramePageTests.prefab(typeof(Foreground)), uiPrefab(game), FramePageTests.prefab(typeof(global::Common.AegisHeader.Root)), FramePageTests.prefab(typeof(Synchronizer2)) };
-            SceneManager.RegisterScene("game", () => { foreach (var p in roots) Object.Instantiate(p).name = p.name; });
-            SceneManager.LoadScene("game");
+            var game = gameScene();
             Assert.True(CallerTests.pump(() => Object.FindObjectOfType<global::Pages.Frame.HomeTopPage>() != null));
 
             // The stage: one area on its map, with its script and wave; the battle's score rules and its first radars.

@@ -9,13 +9,15 @@ namespace Pages.Frame.QuestTop
 	public sealed class QuestType
 	{
 		// 150 (event frontier, back to the event chapter list) and 170 (march) are read off the
-		// frontier map's callers; the other values are this client's own numbering.
+		// frontier map's callers, 130 (the tutorial's battles, its sections in the story's tables)
+		// off the tutorial page; the other values are this client's own numbering.
 		public enum IdxT
 		{
 			SingleQuest = 1,
 			SingleEvent = 2,
 			MultiQuest = 3,
 			MultiEvent = 4,
+			Tutorial = 130,
 			FrontierQuest = 140,
 			FrontierEvent = 150,
 			FrontierStory = 160,
@@ -30,12 +32,14 @@ namespace Pages.Frame.QuestTop
 			() => Singleton<Update_Quest_SectionTableAccessor>.Instance, () => Singleton<Update_Quest_ChapterTableAccessor>.Instance, () => Singleton<Update_Quest_LevelTableAccessor>.Instance);
 		public static readonly QuestType MultiEvent = new QuestType(IdxT.MultiEvent,
 			() => Singleton<Update_Ev_Mlt_Quest_SectionTableAccessor>.Instance, () => Singleton<Update_Quest_ChapterTableAccessor>.Instance, () => Singleton<Update_Ev_Mlt_Quest_LevelTableAccessor>.Instance);
+		public static readonly QuestType Tutorial = new QuestType(IdxT.Tutorial,
+			() => Singleton<Story_Quest_SectionTableAccessor>.Instance, () => Singleton<Story_Quest_ChapterTableAccessor>.Instance, () => Singleton<Story_Quest_LevelTableAccessor>.Instance);
 		public static readonly QuestType FrontierQuest = new QuestType(IdxT.FrontierQuest, null, null, null);
 		public static readonly QuestType FrontierEvent = new QuestType(IdxT.FrontierEvent, null, null, null);
 		public static readonly QuestType FrontierStory = new QuestType(IdxT.FrontierStory, null, null, null);
 		public static readonly QuestType FrontierMarch = new QuestType(IdxT.FrontierMarch, null, null, null);
 
-		private static readonly QuestType[] all_g = { SingleQuest, SingleEvent, MultiQuest, MultiEvent, FrontierQuest, FrontierEvent, FrontierStory, FrontierMarch };
+		private static readonly QuestType[] all_g = { SingleQuest, SingleEvent, MultiQuest, MultiEvent, Tutorial, FrontierQuest, FrontierEvent, FrontierStory, FrontierMarch };
 		private static Stage_Data_TableAccessor stgTbl_g;
 
 		public readonly IdxT idx;

@@ -68,7 +68,7 @@ namespace Host
                 WindowPrefab.Provide();
                 HomePrefab.Provide();
                 LabPrefab.Provide();
-                RoomPrefab.Provide();
+                RoomPrefab.Provide(Environment.GetEnvironmentVariable("ROOM_CHAT") == "stamp");
                 ConfigPrefab.Provide();
                 HomeTopPrefab.Provide();
                 // The Unity stand-in's Debug writes the log to the console; exceptions get their stack here.

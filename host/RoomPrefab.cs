@@ -1,5 +1,5 @@
 // The host's prefab data for the battle room beyond a blank placeholder: the room page's chat panel, a field of the
-// abstract chat type that a blank prefab leaves unset (the free-input chat, the first of its kinds), the multi page's
+// abstract chat type that a blank prefab leaves unset (the free-input chat, the first of its kinds, or the stamp chat), the multi page's
 // window bundles, the room list's matching buttons and the battle UI's places for the other members' buttons. The tests of the room provide it the same way.
 using System.Linq;
 using UnityEngine;
@@ -9,15 +9,11 @@ namespace Host
 {
     public static class RoomPrefab
     {
-        public static void Provide()
+        public static void Provide(bool stamps = false)
         {
             var prefab = (GameObject)Resources.Load("pages/" + BattleRoom.MainPage.PrefabName, typeof(GameObject));
-            var chat = HomePrefab.part<BattleRoom.Chat.FreeInputChat.Root>(prefab, "chat_");
-            HomePrefab.set(prefab.GetComponent<BattleRoom.MainPage>(), "chat_", chat);
-            // Its input area shows once the chat is opened.
-            var input = HomePrefab.part<BattleRoom.Chat.FreeInputChat.InputArea>(chat.gameObject, "inputArea_");
-            input.gameObject.SetActive(false);
-            HomePrefab.set(chat, "inputArea_", input);
+            if (stamps) StampChat(prefab);
+            else FreeChat(prefab);
             AssetBundle.Provide(BattleRoom.MainPage.PrefabName, prefab);
             // The multi page's windows (the room list, the room id search) load their bundles from the app's files: blank.
             HomePrefab.AppBundles("RoomListWindow", "QuestIDSearchWin");
@@ -45,6 +41,25 @@ namespace Host
             HomePrefab.set(button, "iconCtrl_", status);
             HomePrefab.set(icons, "onPrefab_", button);
             HomePrefab.set(ui.GetComponent<BattleUI.BattleUICtrl>(), "unitIcons_", icons);
+        }
+
+        static void FreeChat(GameObject prefab)
+        {
+            var chat = HomePrefab.part<BattleRoom.Chat.FreeInputChat.Root>(prefab, "chat_");
+            HomePrefab.set(prefab.GetComponent<BattleRoom.MainPage>(), "chat_", chat);
+            // Its input area shows once the chat is opened.
+            var input = HomePrefab.part<BattleRoom.Chat.FreeInputChat.InputArea>(chat.gameObject, "inputArea_");
+            input.gameObject.SetActive(false);
+            HomePrefab.set(chat, "inputArea_", input);
+        }
+
+        // The stamp chat: a balloon and its place for each of the room's four members.
+        static void StampChat(GameObject prefab)
+        {
+            var chat = HomePrefab.part<BattleRoom.Chat.StampChat.Root>(prefab, "chat_");
+            HomePrefab.set(prefab.GetComponent<BattleRoom.MainPage>(), "chat_", chat);
+            HomePrefab.set(chat, "balloon_", Enumerable.Range(0, 4).Select(i => HomePrefab.part<BattleRoom.Chat.StampChat.Balloon>(chat.gameObject, "balloon" + i)).ToArray());
+            HomePrefab.set(chat, "node_", Enumerable.Range(0, 4).Select(i => HomePrefab.part<RectTransform>(chat.gameObject, "node" + i)).ToArray());
         }
     }
 }

@@ -24,7 +24,7 @@ namespace GameServer
         // The multi section the server's lobbies are in, as the tables the asset host serves hold it: one part and chapter,
         // one section whose level names a stage of one area, the story's (its map, area script and wave).
         public const long QuestType = 3;
-        public const string Part = "mpart_01", Chapter = "mchap_01", Section = "msec_01", Level = "mlv_01", Stage = "mst_01";
+        public const string Part = "mpart_01", Chapter = "mchap_01", Section = "msec_01", Level = "mlv_01", Stage = "mst_01", Stamp = "stamp_01";
 
         internal static void addTables()
         {
@@ -36,6 +36,8 @@ namespace GameServer
             // The age bands the room's chat asks (a guess: the tree holds no ages): a minor does not chat, an adult does.
             Tables.add<MsgPackTable.Age_LimitTableAccessorBase>("age_limit", "minor", "fromAge", 0L, "toAge", 17L, "community", false);
             Tables.add<MsgPackTable.Age_LimitTableAccessorBase>("age_limit", "adult", "fromAge", 18L, "toAge", 200L, "community", true, "charge", true);
+            // The room's stamp chat: one stamp, its image a bundle of its name.
+            Tables.add<MsgPackTable.Stamp_Chat_ImageTableAccessorBase>("stamp_chat_image", Stamp, "textureName", Stamp);
         }
 
         sealed class Game

@@ -18,7 +18,7 @@ namespace Game.Tests.Room
         // A test at the home page with the relay stand-in and the other player's lobby and room; the scene holds the relay
         // client and the synchronizer as the game scene does. This flow makes no account: the server knows the client as its
         // guest user (1). The user, the relay connection and the stage tables the room loaded are not kept for the next test.
-        static void withRoom(System.Action<GameServer.Server, global::Pages.Frame.HomeTop.MainPage> test)
+        static void withRoom(System.Action<GameServer.Server, global::Pages.Frame.HomeTop.MainPage> test, bool stamps = false)
         {
             Startup.LoginHostTests.withServer(server =>
             {
@@ -30,7 +30,7 @@ namespace Game.Tests.Room
                         var home = Pages.FramePageTests.openHome(server);
                         new GameObject("WebSocketServer").AddComponent<WebSocketServer>();
                         new GameObject("Synchronizer2").AddComponent<Synchronizer2>();
-                        Host.RoomPrefab.Provide();
+                        Host.RoomPrefab.Provide(stamps);
                         Configs.setUserId(1, true);
                         test(server, home);
                     }
@@ -207,6 +207,28 @@ namespace Game.Tests.Room
                 Assert.True(pump(() => log.Elements.Count() == 2));
                 Assert.Equal(new[] { "hello", "> hello" }, log.Elements.Select(e => e.message).ToArray());
             });
+        }
+
+        // With the stamp chat in the room page: a stamp touched goes over the relay and shows in the user's balloon, and so
+        // does the other player's answer in its own.
+        [Fact]
+        public void TheStampChatSendsAStampAndShowsTheOtherPlayers()
+        {
+            withRoom((server, home) =>
+            {
+                tapRecommendedJoin(server);
+                global::Pages.Frame.BattleRoom.MainPage room = null;
+                Assert.True(pump(() => (room = Object.FindObjectOfType<global::Pages.Frame.BattleRoom.MainPage>()) != null && WebSocketServer.Instance.MemberList?.Count == 2));
+                var chat = Common.Wiring.get<global::Pages.Frame.BattleRoom.Chat.StampChat.Root>(room, "chat_");
+                Common.Wiring.get<global::UI.UIButtonEx>(chat, "openBtn_").onClick.Invoke();
+                global::Pages.Frame.BattleRoom.Chat.StampChat.StampHolder.Elem stamp = null;
+                Assert.True(pump(() => (stamp = chat.GetComponentInChildren<global::Pages.Frame.BattleRoom.Chat.StampChat.StampHolder.Elem>()) != null));
+                Assert.True(UnityEngine.UI.ScreenView.Touch(UnityEngine.UI.ScreenView.PathOf(stamp.transform)));
+                Assert.True(pump(() => Synchronizer2.Instance.ChatStpLog.Count == 2));
+                var balloons = Common.Wiring.get<global::Pages.Frame.BattleRoom.Chat.StampChat.Balloon[]>(chat, "balloon_");
+                Assert.True(pump(() => balloons.Count(b => b.FromUserId >= 0) == 2));
+                Assert.All(Synchronizer2.Instance.ChatStpLog, p => Assert.Equal(StrId.cnv(GameServer.Multi.Stamp), p.stampId));
+            }, stamps: true);
         }
 
         [Fact]

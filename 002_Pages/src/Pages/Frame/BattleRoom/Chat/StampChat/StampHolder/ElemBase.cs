@@ -136,6 +136,7 @@ namespace Pages.Frame.BattleRoom.Chat.StampChat.StampHolder {
 				break;
 			case State.Holding:
 				switch(HoldingMode) {
+				case HoldingModeType.Select:
 				case HoldingModeType.NoChange:
 					break;
 				case HoldingModeType.Parallel:
@@ -150,6 +151,7 @@ namespace Pages.Frame.BattleRoom.Chat.StampChat.StampHolder {
 					transition(State.Idle);
 				} else {
 					switch(HoldingMode) {
+					case HoldingModeType.Select:
 					case HoldingModeType.NoChange:
 						animRoot_.localScale = Vector3.one * NTweener.easeOutQuart(posStateBegan_.x, 1.0f, stateTimeCount_ / 0.3f);
 						break;
@@ -280,6 +282,7 @@ namespace Pages.Frame.BattleRoom.Chat.StampChat.StampHolder {
 				break;
 			case State.FadingEndHolding:
 				switch(HoldingMode) {
+				case HoldingModeType.Select:
 				case HoldingModeType.NoChange:
 					animRoot_.localScale = Vector3.one;
 					break;
@@ -313,6 +316,7 @@ namespace Pages.Frame.BattleRoom.Chat.StampChat.StampHolder {
 				break;
 			case State.Holding:
 				switch(HoldingMode) {
+				case HoldingModeType.Select:
 				case HoldingModeType.NoChange:
 					animRoot_.localScale = Vector3.one * HoldingScale;
 					break;
@@ -326,6 +330,7 @@ namespace Pages.Frame.BattleRoom.Chat.StampChat.StampHolder {
 				break;
 			case State.FadingEndHolding:
 				switch(HoldingMode) {
+				case HoldingModeType.Select:
 				case HoldingModeType.NoChange:
 					// Scale captured before the exit step lets the fade ease from the held scale
 					// back to 1.

@@ -15,6 +15,12 @@ namespace Host
             if (stamps) StampChat(prefab);
             else FreeChat(prefab);
             AssetBundle.Provide(BattleRoom.MainPage.PrefabName, prefab);
+            // The update top's chapter list: an element takes its body (the chapter lists' own) from a nested prefab.
+            StoryPrefab.list<Pages.Frame.QuestTop.SubPages.UpdateTop.Main, Pages.Frame.QuestTop.SubPages.UpdateTop.Holder.ScrollHolder, Pages.Frame.QuestTop.SubPages.UpdateTop.Holder.Elem>("QuestSubPageUpdateTop", "elementPrefab_");
+            var chapter = (GameObject)Resources.Load("pages/QuestSubPageUpdateTop/elementPrefab_", typeof(GameObject));
+            var nest = HomePrefab.part<Core.PrefabNest.PrefabNest>(chapter, "QuestSubPageUpdateTop/bodyPN_");
+            HomePrefab.set(nest, "prefab_", ((GameObject)Resources.Load("pages/QuestSubPageUpdateTop/body", typeof(GameObject))).GetComponent<Pages.Frame.QuestTop.SubPages.FestaChapList.Holder.ElemBody>().gameObject);
+            HomePrefab.set(chapter.GetComponent<Pages.Frame.QuestTop.SubPages.UpdateTop.Holder.Elem>(), "bodyPN_", nest);
             // The multi page's windows (the room list, the room id search) load their bundles from the app's files: blank.
             HomePrefab.AppBundles("RoomListWindow", "QuestIDSearchWin");
             // The room list's matching buttons (random join, create) are inside the root it shows for a section's list only.

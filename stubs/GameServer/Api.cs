@@ -38,6 +38,8 @@ namespace GameServer
             server_ = server;
             Sections.AddRange(Story.Sections());
             Sections.AddRange(Event.Sections());
+            Sections.Add(Api.map("section_id", Multi.Section, "part_id", Multi.Part, "chapter_id", Multi.Chapter, "quest_type", Multi.QuestType, "start_at", 0L, "banner_label", "",
+                "normal", map("status", 0L, "high_score", 0L, "missions", new List<object>()), "hard", null));
         }
 
         User find(string token)

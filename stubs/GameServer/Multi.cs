@@ -26,10 +26,16 @@ namespace GameServer
         public const long QuestType = 3;
         public const string Part = "mpart_01", Chapter = "mchap_01", Section = "msec_01", Level = "mlv_01", Stage = "mst_01", Stamp = "stamp_01";
 
+        /// <summary>The multi chapter as quest/get_chapters and get_sections list it.</summary>
+        public static Dictionary<string, object> ChapterInfo()
+        {
+            return Api.map("chapter_id", Chapter, "part_id", Part, "quest_type", QuestType, "status", 0L, "progress", Api.map("normal", 0L, "hard", 0L));
+        }
+
         internal static void addTables()
         {
             Tables.add<MsgPackTable.Update_Quest_PartTableAccessorBase>("update_quest_part", Part);
-            Tables.add<MsgPackTable.Quest_ChapterTableAccessorBase>("update_quest_chapter", Chapter, "partId", (long)StrId.cnv(Part));
+            Tables.add<MsgPackTable.Quest_ChapterTableAccessorBase>("update_quest_chapter", Chapter, "partId", (long)StrId.cnv(Part), "listBanner", "bnr_" + Chapter, "topBanner", "bnr_" + Chapter);
             Tables.add<MsgPackTable.Quest_SectionTableAccessorBase>("update_quest_section", Section, "normal", Level, "partId", (long)StrId.cnv(Part), "chapterId", (long)StrId.cnv(Chapter));
             Tables.add<MsgPackTable.Quest_LevelTableAccessorBase>("update_quest_level", Level, "questId", Stage);
             Tables.stage("stage_data_update", Stage, Tables.AreaScript, "map_host", "wave_host");

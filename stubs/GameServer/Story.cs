@@ -31,18 +31,21 @@ namespace GameServer
                 case "api/v2/quest/get_parts":
                     var parts = new List<object>();
                     if (asked(param, "quest_type").Any(t => System.Convert.ToInt64(t) == 1)) parts.AddRange(new[] { Api.map("part_id", Part, "quest_type", 1L, "status", 0L), Event.PartOfStory() });
+                    if (asked(param, "quest_type").Any(t => System.Convert.ToInt64(t) == Multi.QuestType)) parts.Add(Api.map("part_id", Multi.Part, "quest_type", Multi.QuestType, "status", 0L));
                     return Api.map("parts", parts, "frontieres", new List<object>());
                 case "api/v2/quest/get_chapters":
                     var chapters = new List<object>();
                     if (asked(param, "part_id").Contains(Part))
                         chapters.Add(Api.map("chapter_id", Chapter, "part_id", Part, "quest_type", 1L, "status", 0L, "progress", Api.map("normal", 0L, "hard", 0L)));
                     if (asked(param, "part_id").Contains(Event.Part)) chapters.AddRange(Event.Chapters());
+                    if (asked(param, "part_id").Contains(Multi.Part))
+                        chapters.Add(Multi.ChapterInfo());
                     return Api.map("chapters", chapters, "frontieres", new List<object>());
                 case "api/v2/quest/get_sections":
                     // The sections of the chapters asked for.
                     var chapterIds = asked(param, "chapter_id").ToList();
                     lock (sections)
-                        return Api.map("chapters", new List<object>(), "festa_unread_count", 0L,
+                        return Api.map("chapters", chapterIds.Contains(Multi.Chapter) ? new List<object> { Multi.ChapterInfo() } : new List<object>(), "festa_unread_count", 0L,
                             "sections", sections.Where(s => chapterIds.Contains(((Dictionary<string, object>)s)["chapter_id"])).ToList());
                 case "api/v2/singlequest/get_stage_info":
                     return Api.map("advantage_units", new List<object>(), "supporters", new List<object>());

@@ -73,7 +73,7 @@ namespace Game.Tests.Pages
         }
 
         // The first element of the kind with its information, once its sub-page is shown.
-        static T shown<TPage, T>(System.Func<T, bool> which) where TPage : global::Common.PageLayout.SubPageBase where T : Component
+        internal static T shown<TPage, T>(System.Func<T, bool> which) where TPage : global::Common.PageLayout.SubPageBase where T : Component
         {
             T found = null;
             Assert.True(Startup.LoginHostTests.pump(() => Object.FindObjectOfType<TPage>()?.CurrentFadingState == global::Common.PageLayout.FadeIORootBase.FadingState.Shown
@@ -82,7 +82,7 @@ namespace Game.Tests.Pages
         }
 
         // A tap on an element, in the frame after it was filled (the story top's pages are laid out in the frame after).
-        static void tap(Component c)
+        internal static void tap(Component c)
         {
             EngineLoop.Frame();
             Assert.True(UnityEngine.UI.ScreenView.Touch(UnityEngine.UI.ScreenView.PathOf(c.transform)));

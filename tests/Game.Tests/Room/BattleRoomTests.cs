@@ -112,30 +112,42 @@ namespace Game.Tests.Room
             });
         }
 
-        // The lobby the user opened (create_lobby, as the room list's create
-        // does) makes the user the room's host: the room page opens the relay room and lets others match into the lobby, and
-        // the other player, alone in its own room, joins it with its setting; the host's kick (the relay's kick record and
-        // kick_member, as the page's kick does) takes it out of the room and the lobby.
+        // A multi section's room list (a full-screen window), from the update top's chapter list (read anew: the page keeps the
+        // lists of an earlier test's server) and the chapter's section list.
+        static global::Common.RoomListWin.Body openRoomList(GameServer.Server server)
+        {
+            UI.FadingWindowTests.windows();
+            Host.HomePrefab.AppBundles("FullscreenWindowFrame");
+            UpdateTop.Main.markForceReload();
+            Pages.FramePageTests.tapMenu("btn_multi");
+            Pages.StoryScenarioTests.tap(Pages.StoryScenarioTests.shown<UpdateTop.Main, UpdateTop.Holder.Elem>(e => e.Info != null));
+            Pages.StoryScenarioTests.tap(Pages.StoryScenarioTests.shown<global::Pages.Frame.QuestTop.SubPages.UpdateSecList.Main, global::Pages.Frame.QuestTop.SubPages.UpdateSecList.Holder.Elem>(e => e.Info != null));
+            global::Common.RoomListWin.Body list = null;
+            Assert.True(pump(() => (list = Object.FindObjectOfType<global::Common.RoomListWin.Body>()) != null && server.Calls.Contains("api/v2/matching/list_lobby")));
+            return list;
+        }
+
+        static void click(Component c)
+        {
+            Assert.True(pump(() => UnityEngine.UI.ScreenView.Click(UnityEngine.UI.ScreenView.PathOf(c.transform))));
+        }
+
+        // The lobby the user creates from a section's room list (create_lobby) makes the user the room's host: the room page
+        // opens the relay room and lets others match into the lobby, and the other player, alone in its own room, joins it
+        // with its setting; the host's kick (the relay's kick record and kick_member, as the page's kick does) takes it out of
+        // the room and the lobby.
         [Fact]
         public void TheUsersOwnLobbyOpensTheRoomAsItsHostTheOtherPlayerJoinsAndIsKicked()
         {
             withRoom((server, home) =>
             {
-                Pages.FramePageTests.tapMenu("btn_multi");
-                UpdateTop.Main top = null;
-                Assert.True(pump(() => (top = Object.FindObjectOfType<UpdateTop.Main>()) != null && !FramePageController.IsTrans));
-                global::WebApi.Decoder.Api.Matching.CreateLobby created = null;
-                global::WebApi.Caller.api_matching_create_lobby(new System.Collections.Generic.Dictionary<string, object> {
-                    { "quest_type", global::Pages.Frame.QuestTop.QuestType.MultiQuest.Index }, { "section_id", GameServer.Multi.Section }, { "comment", "" } })
-                    .Subscribe(r => created = r);
-                Assert.True(pump(() => created != null));
-                var lobby = created.Result.Lobby;
-                Object.FindObjectOfType<global::Pages.Frame.QuestTopPage>().transWithFading<global::Pages.Frame.BattleRoomPage>(new global::Pages.Frame.BattleRoom.MainPage.MainPageOpenParam(
-                    global::Pages.Frame.QuestTop.QuestType.getFromIndex(lobby.QuestType), StrId.cnv(lobby.SectionId), lobby, null, false));
+                click(Common.Wiring.get<global::UI.UIButtonEx>(openRoomList(server), "createRoomButton_"));
+                click(Common.Wiring.get<global::UI.UIButtonEx>(UI.FadingWindowTests.shown<global::Pages.Frame.BattleRoom.RoomConfigWin.Body>(), "submitBtn_"));
                 Assert.True(pump(() => WebSocketServer.Instance.IsInRoom && server.Calls.Contains("api/v2/matching/accept_lobby")));
                 var ctrl = global::Pages.Frame.BattleRoom.BattleRoomController.Instance;
                 Assert.True(ctrl.IsRoomHost);
-                Assert.Equal(lobby.LobbyId, WebSocketServer.Instance.RoomId);
+                Assert.Contains("api/v2/matching/create_lobby", server.Calls);
+                Assert.Equal(ctrl.Lobby.ToString(), WebSocketServer.Instance.RoomId);
                 Assert.True(pump(() => WebSocketServer.Instance.MemberList.Count == 2 && ctrl.Syncr.UserInfos[1]?.UserId == Host.OtherPlayer.UserId));
 
                 Assert.True(ctrl.Syncr.kickUser(Host.OtherPlayer.UserId.ToString()));
@@ -144,6 +156,18 @@ namespace Game.Tests.Room
                     { "lobby_id", ctrl.Lobby }, { "target_user_id", Host.OtherPlayer.UserId } }).Subscribe(r => kicked = r);
                 Assert.True(pump(() => kicked != null && WebSocketServer.Instance.MemberList.Count == 1));
                 Assert.Equal(0L, kicked.Result.State);
+            });
+        }
+
+        // The section's random join puts the user in the other player's room.
+        [Fact]
+        public void TheRoomListsRandomJoinEntersTheOtherPlayersRoom()
+        {
+            withRoom((server, home) =>
+            {
+                click(Common.Wiring.get<global::UI.UIButtonEx>(openRoomList(server), "randomMatchButton_"));
+                Assert.True(pump(() => WebSocketServer.Instance.IsInRoom && WebSocketServer.Instance.RoomId == "1001" && WebSocketServer.Instance.MemberList?.Count == 2));
+                Assert.Contains("api/v2/matching/random_join_lobby", server.Calls);
             });
         }
 
@@ -238,6 +262,7 @@ namespace Game.Tests.Room
             {
                 dialogs();
                 Pages.FramePageTests.openHome(server);
+                Host.RoomPrefab.Provide();
                 tapRecommendedJoin(server);
                 Assert.True(pump(() => Object.FindObjectOfType<global::Sub.UI.SimpleWindow.SimpleDialog>() != null));
                 Assert.Null(Object.FindObjectOfType<global::Pages.Frame.BattleRoomPage>());

@@ -24,18 +24,26 @@ namespace GameServer
         // The multi section the server's lobbies are in, as the tables the asset host serves hold it: one part and chapter,
         // one section whose level names a stage of one area, the story's (its map, area script and wave).
         public const long QuestType = 3;
-        public const string Part = "mpart_01", Chapter = "mchap_01", Section = "msec_01", Level = "mlv_01", Stage = "mst_01";
+        public const string Part = "mpart_01", Chapter = "mchap_01", Section = "msec_01", Level = "mlv_01", Stage = "mst_01", Stamp = "stamp_01";
+
+        /// <summary>The multi chapter as quest/get_chapters and get_sections list it.</summary>
+        public static Dictionary<string, object> ChapterInfo()
+        {
+            return Api.map("chapter_id", Chapter, "part_id", Part, "quest_type", QuestType, "status", 0L, "progress", Api.map("normal", 0L, "hard", 0L));
+        }
 
         internal static void addTables()
         {
             Tables.add<MsgPackTable.Update_Quest_PartTableAccessorBase>("update_quest_part", Part);
-            Tables.add<MsgPackTable.Quest_ChapterTableAccessorBase>("update_quest_chapter", Chapter, "partId", (long)StrId.cnv(Part));
+            Tables.add<MsgPackTable.Quest_ChapterTableAccessorBase>("update_quest_chapter", Chapter, "partId", (long)StrId.cnv(Part), "listBanner", "bnr_" + Chapter, "topBanner", "bnr_" + Chapter);
             Tables.add<MsgPackTable.Quest_SectionTableAccessorBase>("update_quest_section", Section, "normal", Level, "partId", (long)StrId.cnv(Part), "chapterId", (long)StrId.cnv(Chapter));
             Tables.add<MsgPackTable.Quest_LevelTableAccessorBase>("update_quest_level", Level, "questId", Stage);
             Tables.stage("stage_data_update", Stage, Tables.AreaScript, "map_host", "wave_host");
             // The age bands the room's chat asks (a guess: the tree holds no ages): a minor does not chat, an adult does.
             Tables.add<MsgPackTable.Age_LimitTableAccessorBase>("age_limit", "minor", "fromAge", 0L, "toAge", 17L, "community", false);
             Tables.add<MsgPackTable.Age_LimitTableAccessorBase>("age_limit", "adult", "fromAge", 18L, "toAge", 200L, "community", true, "charge", true);
+            // The room's stamp chat: one stamp, its image a bundle of its name.
+            Tables.add<MsgPackTable.Stamp_Chat_ImageTableAccessorBase>("stamp_chat_image", Stamp, "textureName", Stamp);
         }
 
         sealed class Game

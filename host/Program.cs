@@ -68,6 +68,7 @@ namespace Host
                 WindowPrefab.Provide();
                 HomePrefab.Provide();
                 LabPrefab.Provide();
+                GachaPrefab.Provide();
                 RoomPrefab.Provide();
                 ConfigPrefab.Provide();
                 HomeTopPrefab.Provide();

@@ -151,6 +151,7 @@ namespace GameServer
                     if ((result = Pages.Answer(path, param, server_)) != null) break;
                     if ((result = server_.AnswerHoldings(path, param, () => property(user))) != null) break;
                     if ((result = Lab.Answer(path, param, server_, () => property(user))) != null) break;
+                    if ((result = Gacha.Answer(path, param, server_, () => property(user))) != null) break;
                     try { if ((result = server_.Home.Answer(path, param, () => property(user), server_.Party)) != null) break; }
                     catch (Home.Refused) { status = 400; return null; }
                     if ((result = Story.Answer(path, param, Sections)) != null) break;

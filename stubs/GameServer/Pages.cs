@@ -1,6 +1,6 @@
 // Stand-in for the game server's page endpoints: what the home page and each section page ask for when they open,
-// answered as for a fresh account (no badges, unread scenarios, gachas on offer,
-// friends); the account's parties and their edits; the home top names the festival the server holds (Festa.cs).
+// answered as for a fresh account (no badges, unread scenarios,
+// friends; the gacha: Gacha.cs); the account's parties and their edits; the home top names the festival the server holds (Festa.cs).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -23,10 +23,6 @@ namespace GameServer
                     return Api.map("badges", list(), "banners", Home.Banners(), "event_rewards", list(), "has_rejoinable_lobby", false,
                         "festa", Festa.Info(), "last_login_at", DateTimeOffset.UtcNow.ToUnixTimeSeconds(), "login_count_today", 1L, "support_reward", null,
                         "unread_scenarios", list(), "web_version", 0L);
-                case "api/v2/gacha3/get_list":
-                    // No gacha is on offer; the user's gacha rank is the first, with no gems spent.
-                    return Api.map("headers", list(), "exchange_headers", list(),
-                        "gacha_rank", Api.map("rank", 1L, "gem", 0L, "current_rank_gem", 0L, "next_rank_gem", 0L));
                 // The home menu's friends: none.
                 case "api/v2/user/get_follow":
                     return Api.map("following", list(), "following_count", 0L);

@@ -68,6 +68,7 @@ namespace GameServer
             addEnemy();
             addLab();
             addHoldings();
+            addGacha();
             Multi.addTables();
             Festa.addTables();
             Event.addTables();

@@ -59,12 +59,20 @@ namespace GameServer
 
     public static partial class Tables
     {
-        // The machine's group (a normal one, its prize table named) and its one prize, the material (prize ids are numbers).
+        // The machine's group (a normal one, its prize table named) and its one prize, the material (prize ids are numbers), picked up:
+        // the machine's view shows a pickup's character, the starter.
         static void addGacha()
         {
             rows<MsgPackTable.Gacha_GroupTableAccessorBase>("gacha_group", (Gacha.GroupId, new object[] { "prize", Gacha.PrizeTable, "stageAsset", "stage_" + Gacha.GroupId,
-                "banner", "banner_" + Gacha.GroupId + ".unity3d" }));
-            rows<MsgPackTable.Gacha3_PrizeTableAccessorBase>(Gacha.PrizeTable, ("1", new object[] { "catalogId", (long)StrId.cnv(Server.MaterialId), "rarity", 2L, "level", 1L }));
+                "banner", "banner_" + Gacha.GroupId + ".unity3d", "vcrPrefab", "gacha_vcr_normal" }));
+            rows<MsgPackTable.Gacha3_PrizeTableAccessorBase>(Gacha.PrizeTable, ("1", new object[] { "catalogId", (long)StrId.cnv(Server.MaterialId), "rarity", 2L, "level", 1L,
+                "pickup", true, "movieCharaId", (long)StrId.cnv(Server.StarterId) }));
+            // The fades into and out of the draw's result (SubPageRoot.beginUnivFade), as the page fades.
+            foreach (var id in new[] { "other_gacha_movie", "other_gacha_simple" })
+                tables_g["universal_fade"][id] = new Dictionary<string, object>(tables_g["universal_fade"]["Gacha"]) { ["id"] = id };
+            // (A character made from its row alone, as the pickup's is, takes its first special skill and its default costume: the starter's.)
+            tables_g["chara_base"][Server.StarterId]["spSkillIds"] = ids("sp_001");
+            tables_g["chara_base"][Server.StarterId]["defaultCostume"] = (long)StrId.cnv("costume_001_b_001");
         }
     }
 }

@@ -25,7 +25,7 @@ namespace Pages.Frame.GachaTop.SubPages.Movie
 
 		public GachaManager.Result Result { get; private set; }
 
-		public void setup(GachaManager gachaMngr, Action onReplay, Action onSkip)
+		public void setup(GachaManager gachaMngr, Action onSkip, Action onReplay)
 		{
 			Result = gachaMngr.GachaResult;
 			replayBtn_.onClick.AddListener(() => onReplay());

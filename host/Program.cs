@@ -68,6 +68,7 @@ namespace Host
                 WindowPrefab.Provide();
                 HomePrefab.Provide();
                 LabPrefab.Provide();
+                GachaPrefab.Provide();
                 RoomPrefab.Provide(Environment.GetEnvironmentVariable("ROOM_CHAT") == "stamp");
                 ConfigPrefab.Provide();
                 HomeTopPrefab.Provide();

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using Common.CatalogIcon;
 using TexClusterForImage;
@@ -12,7 +11,7 @@ namespace Game.Tests.UI
     // Common.CatalogIcon: an icon looks its picture up in the catalog table, borrows it from the
     // texture cluster and adds the count once the picture is there.
     [Collection("Engine")]
-    public class CatalogIconTests
+    public class CatalogIconTests : Common.TablesTest
     {
         public CatalogIconTests()
         {
@@ -21,12 +20,12 @@ namespace Game.Tests.UI
                 { "id", "item_a" }, { "type", 20 }, { "rare", 1 }, { "icon", "icon_item_a" },
                 { "sortPriority", 1.0 }, { "sellPriceIds", new List<object>() }, { "sellPriceAmounts", new List<object>() },
             };
-            var table = new Dictionary<object, object> {
+            var rows = new Dictionary<object, object> {
                 { "item_a", row.ToDictionary(c => (object)StrId.cnv(c.Key), c => c.Value) },
             };
-            File.WriteAllBytes(TableAccessor.getFilePath("catalog.json"),
-                new JsonTablePacker().Pack(new Dictionary<object, object> { { "catalog", table } }));
-            Singleton<CatalogTableAccessor>.clear();
+            // The table and its loaded accessor go with the test (Dispose): a later game scene reads the one it installs.
+            table("catalog", rows);
+            reads<CatalogTableAccessor>();
         }
 
         [Fact]

@@ -56,6 +56,7 @@ namespace Host
             var area = GameServer.Tables.AreaScript;
             script(dir, area, call(area, "setDisableSyncUnit", "<boolean>false</boolean>") + call(area, "setAreaTimeLimit", "<boolean>true</boolean><number>10</number>") + call(area, "startWaveBattle")
                 + call(area, "waitEndWaveBattle") + call(area, "setClearArea") + call(area, "setEndArea"));
+            MiniGamePrefab.Scripts(dir);
         }
 
         /// <summary>The story sub-pages' prefab data, and the battle's.</summary>
@@ -86,6 +87,7 @@ namespace Host
             HomePrefab.AppBundles("PartyEditFullWindow");
             AssetBundle.Provide("PartyEditFullWindow", partyEdit);
             Battle();
+            MiniGamePrefab.Prefabs();
         }
 
         /// <summary>

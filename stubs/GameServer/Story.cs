@@ -1,6 +1,6 @@
 // Stand-in for the game server's story endpoints: the quest top's lists (parts, chapters, sections) of the story the
 // server holds, and the stage information the story briefing asks for (no supporters, no preset party, no advantage units).
-// The story is one part with one chapter of two sections, a scenario and a battle (Tables.Story.cs holds their rows);
+// The story is one part with one chapter of three sections, a scenario, a battle and a quiz (Quiz.cs) (Tables.Story.cs holds their rows);
 // a test may give more sections (Server.Sections).
 using System.Collections.Generic;
 using System.Linq;
@@ -16,6 +16,7 @@ namespace GameServer
         {
             yield return section(ScenarioSection, "scenario", level(), "normal", null, "hard", null);
             yield return section(BattleSection, "scenario", null, "normal", level(), "hard", level());
+            yield return section(Quiz.Section, "scenario", level(), "normal", null, "hard", null, "quiz", Quiz.Data());
         }
 
         /// <summary>

@@ -70,6 +70,7 @@ namespace GameServer
             addHoldings();
             Multi.addTables();
             Festa.addTables();
+            Quiz.addTables();
             addHome();
             addReview();
         }

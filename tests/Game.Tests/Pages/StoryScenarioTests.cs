@@ -177,6 +177,25 @@ namespace Game.Tests.Pages
         }
 
         [Fact]
+        public void TheQuizSectionsSceneAsksTheQuizAndPaysTheRightAnswer()
+        {
+            Startup.LoginHostTests.withServer(server =>
+            {
+                openSections(server);
+                long gold = server.Resource["gold"];
+                // The section with quiz data plays its scene, whose quiz asks the server for its question; the reader taps the right answer.
+                tap(shown<QuestTop.StorySecList.Main, QuestTop.StorySecList.Holder.Elem>(e => e.Info?.rawData.Quiz != null));
+                global::Scenario.MiniGame.Quiz.QuizButton right = null;
+                Assert.True(Startup.LoginHostTests.pump(() => (right = Object.FindObjectsOfType<global::Scenario.MiniGame.Quiz.QuizButton>()
+                    .FirstOrDefault(b => b.GetComponentInChildren<UnityEngine.UI.Text>().text == "2")) != null));
+                Assert.Contains("api/v2/questquiz/start_quiz", server.Calls);
+                right.onClick.Invoke();
+                Assert.True(Startup.LoginHostTests.pump(() => server.Calls.Contains("api/v2/singlequest/end_scenario")));
+                Assert.Equal(gold + GameServer.Quiz.Gold, server.Resource["gold"]);
+            });
+        }
+
+        [Fact]
         public void ATappedStorySectionPlaysItsScenarioAndIsReportedRead()
         {
             Startup.LoginHostTests.withServer(server =>

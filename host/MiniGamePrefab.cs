@@ -1,6 +1,7 @@
-// The host's part for the scenario minigames: the plain script of the story's quiz section (GameServer.Quiz), as a local
-// build reads it, and the prefabs it loads: the minigames' layout (the scenario's layout, on which the script makes the node
-// a minigame sits on) and the quiz's body with its two answer buttons, its time gauge, and no life or score marks.
+// The host's part for the scenario minigames: the plain scripts of the story's minigame sections (GameServer.Quiz), as a
+// local build reads them, and the prefabs they load: the minigames' layout (the scenario's layout, on which the script makes
+// the node a minigame sits on), the quiz's body with its two answer buttons, its time gauge, and no life or score marks, and
+// the momentary game's body.
 using System;
 using System.Reflection;
 using UnityEngine;
@@ -9,16 +10,27 @@ namespace Host
 {
     public static class MiniGamePrefab
     {
-        public const string Layout = "MiniGameLayout", Node = "minigameNode", QuizBody = "MiniGame_Quiz";
+        public const string Layout = "MiniGameLayout", Node = "minigameNode", QuizBody = "MiniGame_Quiz", MomentaryBody = "MiniGame_Momentary";
 
-        /// <summary>The quiz section's scene: the layout and its node, the quiz on it, asked of the server, played (a question,
-        /// answered by a tap on an answer or by the time limit), its end sent, its result shown for 1 s and the quiz put away.</summary>
+        /// <summary>The quiz section's scene: the quiz asked of the server, played (a question, answered by a tap on an answer or by
+        /// the time limit) and its end sent. The momentary game's: the flag rises 1 s after the start, a tap before it loses, after it wins (the time from the flag
+        /// to the tap shows), no tap in 5 s loses.</summary>
         public static void Scripts(string dir)
         {
-            var s = GameServer.Quiz.Script;
+            script(dir, GameServer.Quiz.Script, QuizBody, "quiz_apiCallStart", "quiz_play", "quiz_apiCallEnd");
+            script(dir, GameServer.Quiz.MiniGameScripts[0], MomentaryBody, "momentary_play", "<integer>5000</integer><integer>1000</integer><boolean>true</boolean>");
+        }
+
+        // A minigame's scene: the layout and its node, the minigame on it, its steps (a step's arguments follow it), its result
+        // shown for 1 s, the minigame put away.
+        static void script(string dir, string s, string body, params string[] steps)
+        {
+            var calls = "";
+            for (int i = 0; i < steps.Length; i++)
+                calls += StoryPrefab.call(s, steps[i], i + 1 < steps.Length && steps[i + 1].StartsWith("<") ? steps[++i] : "");
             StoryPrefab.script(dir, s, StoryPrefab.call(s, "createLayouter", str(Layout)) + StoryPrefab.call(s, "createNodeEmpty", str(Node) + str(Layout))
-                + StoryPrefab.call(s, "setupMiniGame", str("quiz") + str(QuizBody) + str(Node)) + StoryPrefab.call(s, "quiz_apiCallStart")
-                + StoryPrefab.call(s, "quiz_play") + StoryPrefab.call(s, "quiz_apiCallEnd") + StoryPrefab.call(s, "waitSecOrTap", "<number>1</number>") + StoryPrefab.call(s, "deleteMiniGame", str("quiz")));
+                + StoryPrefab.call(s, "setupMiniGame", str("game") + str(body) + str(Node)) + calls + StoryPrefab.call(s, "waitSecOrTap", "<number>1</number>")
+                + StoryPrefab.call(s, "deleteMiniGame", str("game")));
         }
 
         public static void Prefabs()
@@ -53,6 +65,11 @@ namespace Host
                 field.SetValue(marks, Array.CreateInstance(field.FieldType.GetElementType(), 0));
             }
             AssetBundle.Provide(QuizBody, quiz);
+            // The momentary game's body: its flag, no fakes.
+            var momentary = (GameObject)Resources.Load("pages/" + MomentaryBody, typeof(GameObject));
+            momentary.AddComponent<RectTransform>();
+            HomePrefab.set(momentary.GetComponent<Scenario.MiniGame.TapAction.Momentary.Body>(), "fakeList_", new GameObject[0]);
+            AssetBundle.Provide(MomentaryBody, momentary);
             // The layout's sprite bundle, which the app holds: blank.
             HomePrefab.AppBundles("layouterAssets");
         }

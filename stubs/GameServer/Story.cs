@@ -1,6 +1,6 @@
 // Stand-in for the game server's story endpoints: the quest top's lists (parts, chapters, sections) of the story the
 // server holds, and the stage information the story briefing asks for (no supporters, no preset party, no advantage units).
-// The story is one part with one chapter of three sections, a scenario, a battle and a quiz (Tables.Story.cs, Quiz.cs hold their rows), beside
+// The story is one part with one chapter of a scenario, a battle, a quiz and a minigame section (Tables.Story.cs, Quiz.cs hold their rows), beside
 // the single-player event's part (Event.cs);
 // a test may give more sections (Server.Sections).
 using System.Collections.Generic;
@@ -18,6 +18,7 @@ namespace GameServer
             yield return section(ScenarioSection, "scenario", level(), "normal", null, "hard", null);
             yield return section(BattleSection, "scenario", null, "normal", level(), "hard", level());
             yield return section(Quiz.Section, "scenario", level(), "normal", null, "hard", null, "quiz", Quiz.Data());
+            foreach (var id in Quiz.MiniGames) yield return section(id, "scenario", level(), "normal", null, "hard", null);
         }
 
         /// <summary>

@@ -236,6 +236,25 @@ namespace Game.Tests.Pages
         }
 
         [Fact]
+        public void TheMomentarySectionsGameEndsAtTheReadersTapAndItsSceneGoesOn()
+        {
+            Startup.LoginHostTests.withServer(server =>
+            {
+                openSections(server);
+                var id = StrId.cnv(GameServer.Quiz.MiniGames[0]);
+                tap(shown<QuestTop.StorySecList.Main, QuestTop.StorySecList.Holder.Elem>(e => e.Info?.id == id));
+                global::Scenario.MiniGame.TapAction.Momentary.Body game = null;
+                Assert.True(Startup.LoginHostTests.pump(() => (game = Object.FindObjectOfType<global::Scenario.MiniGame.TapAction.Momentary.Body>()) != null));
+                // Its button takes the press once the game plays; the press ends it, and the scene goes on to its end.
+                var button = get<global::UI.UIButtonEx>(game, "btn_");
+                Assert.True(Startup.LoginHostTests.pump(() => button.gameObject.activeSelf));
+                button.OnPressedBegin.Invoke();
+                Assert.True(Startup.LoginHostTests.pump(() => !button.gameObject.activeSelf));
+                Assert.True(Startup.LoginHostTests.pump(() => server.Calls.Contains("api/v2/singlequest/end_scenario")));
+            });
+        }
+
+        [Fact]
         public void ATappedStorySectionPlaysItsScenarioAndIsReportedRead()
         {
             Startup.LoginHostTests.withServer(server =>

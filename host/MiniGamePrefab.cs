@@ -1,7 +1,7 @@
 // The host's part for the scenario minigames: the plain scripts of the story's minigame sections (GameServer.Quiz), as a
 // local build reads them, and the prefabs they load: the minigames' layout (the scenario's layout, on which the script makes
 // the node a minigame sits on), the quiz's body with its two answer buttons, its time gauge, and no life or score marks, and
-// the momentary game's body.
+// the tap actions' bodies (the momentary game's, the kinetic vision's).
 using System;
 using System.Reflection;
 using UnityEngine;
@@ -10,27 +10,36 @@ namespace Host
 {
     public static class MiniGamePrefab
     {
-        public const string Layout = "MiniGameLayout", Node = "minigameNode", QuizBody = "MiniGame_Quiz", MomentaryBody = "MiniGame_Momentary";
+        public const string Layout = "MiniGameLayout", Node = "minigameNode", QuizBody = "MiniGame_Quiz", MomentaryBody = "MiniGame_Momentary",
+            KineticBody = "MiniGame_KineticVision";
 
         /// <summary>The quiz section's scene: the quiz asked of the server, played (a question, answered by a tap on an answer or by
-        /// the time limit) and its end sent. The momentary game's: the flag rises 1 s after the start, a tap before it loses, after it wins (the time from the flag
-        /// to the tap shows), no tap in 5 s loses.</summary>
+        /// the time limit) and its end sent. The tap actions' section's: the momentary game (the flag rises 1 s after the start, a
+        /// tap before it loses, after it wins, no tap in 5 s loses), then the kinetic vision (a gauge filling over 2 s, again and
+        /// again, stopped by the tap where it stands).</summary>
         public static void Scripts(string dir)
         {
-            script(dir, GameServer.Quiz.Script, QuizBody, "quiz_apiCallStart", "quiz_play", "quiz_apiCallEnd");
-            script(dir, GameServer.Quiz.MiniGameScripts[0], MomentaryBody, "momentary_play", "<integer>5000</integer><integer>1000</integer><boolean>true</boolean>");
+            var s = GameServer.Quiz.Script;
+            script(dir, s, game(s, QuizBody, "quiz_apiCallStart", "quiz_play", "quiz_apiCallEnd"));
+            s = GameServer.Quiz.MiniGameScripts[0];
+            script(dir, s, game(s, MomentaryBody, "momentary_play", "<integer>5000</integer><integer>1000</integer><boolean>true</boolean>")
+                + game(s, KineticBody, "kineticVision_play", "<number>2</number>"));
         }
 
-        // A minigame's scene: the layout and its node, the minigame on it, its steps (a step's arguments follow it), its result
-        // shown for 1 s, the minigame put away.
-        static void script(string dir, string s, string body, params string[] steps)
+        // A scene: the layout and a node on it, then its minigames.
+        static void script(string dir, string s, string games)
+        {
+            StoryPrefab.script(dir, s, StoryPrefab.call(s, "createLayouter", str(Layout)) + StoryPrefab.call(s, "createNodeEmpty", str(Node) + str(Layout)) + games);
+        }
+
+        // A minigame on the node, its steps (a step's arguments follow it), its result shown for 1 s, the minigame put away.
+        static string game(string s, string body, params string[] steps)
         {
             var calls = "";
             for (int i = 0; i < steps.Length; i++)
                 calls += StoryPrefab.call(s, steps[i], i + 1 < steps.Length && steps[i + 1].StartsWith("<") ? steps[++i] : "");
-            StoryPrefab.script(dir, s, StoryPrefab.call(s, "createLayouter", str(Layout)) + StoryPrefab.call(s, "createNodeEmpty", str(Node) + str(Layout))
-                + StoryPrefab.call(s, "setupMiniGame", str("game") + str(body) + str(Node)) + calls + StoryPrefab.call(s, "waitSecOrTap", "<number>1</number>")
-                + StoryPrefab.call(s, "deleteMiniGame", str("game")));
+            return StoryPrefab.call(s, "setupMiniGame", str(body) + str(body) + str(Node)) + calls + StoryPrefab.call(s, "waitSecOrTap", "<number>1</number>")
+                + StoryPrefab.call(s, "deleteMiniGame", str(body));
         }
 
         public static void Prefabs()
@@ -70,6 +79,10 @@ namespace Host
             momentary.AddComponent<RectTransform>();
             HomePrefab.set(momentary.GetComponent<Scenario.MiniGame.TapAction.Momentary.Body>(), "fakeList_", new GameObject[0]);
             AssetBundle.Provide(MomentaryBody, momentary);
+            var kinetic = (GameObject)Resources.Load("pages/" + KineticBody, typeof(GameObject));
+            kinetic.AddComponent<RectTransform>();
+            kinetic.GetComponent<Scenario.MiniGame.TapAction.KineticVision.Body>();
+            AssetBundle.Provide(KineticBody, kinetic);
             // The layout's sprite bundle, which the app holds: blank.
             HomePrefab.AppBundles("layouterAssets");
         }

@@ -236,20 +236,23 @@ namespace Game.Tests.Pages
         }
 
         [Fact]
-        public void TheMomentarySectionsGameEndsAtTheReadersTapAndItsSceneGoesOn()
+        public void TheTapActionsSectionsGamesEachEndAtTheReadersTapAndItsSceneGoesOn()
         {
             Startup.LoginHostTests.withServer(server =>
             {
                 openSections(server);
                 var id = StrId.cnv(GameServer.Quiz.MiniGames[0]);
                 tap(shown<QuestTop.StorySecList.Main, QuestTop.StorySecList.Holder.Elem>(e => e.Info?.id == id));
-                global::Scenario.MiniGame.TapAction.Momentary.Body game = null;
-                Assert.True(Startup.LoginHostTests.pump(() => (game = Object.FindObjectOfType<global::Scenario.MiniGame.TapAction.Momentary.Body>()) != null));
-                // Its button takes the press once the game plays; the press ends it, and the scene goes on to its end.
-                var button = get<global::UI.UIButtonEx>(game, "btn_");
-                Assert.True(Startup.LoginHostTests.pump(() => button.gameObject.activeSelf));
-                button.OnPressedBegin.Invoke();
-                Assert.True(Startup.LoginHostTests.pump(() => !button.gameObject.activeSelf));
+                // Each game's button takes the press once the game plays (set up, then its button shown); the press ends it, and the scene goes on.
+                foreach (var kind in new[] { typeof(global::Scenario.MiniGame.TapAction.Momentary.Body), typeof(global::Scenario.MiniGame.TapAction.KineticVision.Body) })
+                {
+                    Object game = null;
+                    Assert.True(Startup.LoginHostTests.pump(() => (game = Object.FindObjectOfType(kind)) != null));
+                    var button = get<global::UI.UIButtonEx>(game, "btn_");
+                    Assert.True(Startup.LoginHostTests.pump(() => get<global::Scenario.ScenarioPlayer>(game, "player_") != null && button.gameObject.activeSelf));
+                    button.OnPressedBegin.Invoke();
+                    Assert.True(Startup.LoginHostTests.pump(() => !button.gameObject.activeSelf));
+                }
                 Assert.True(Startup.LoginHostTests.pump(() => server.Calls.Contains("api/v2/singlequest/end_scenario")));
             });
         }

@@ -232,6 +232,8 @@ namespace Game.Tests.Pages
                 right.onClick.Invoke();
                 Assert.True(Startup.LoginHostTests.pump(() => server.Calls.Contains("api/v2/singlequest/end_scenario")));
                 Assert.Equal(gold + GameServer.Quiz.Gold, server.Resource["gold"]);
+                Assert.True(Startup.LoginHostTests.pump(() => Object.FindObjectsOfType<QuestTop.StorySecList.Holder.Elem>()
+                    .Any(e => e.Info?.rawData.Quiz != null && e.Info.playStatus == QuestTop.StorySecList.Holder.ElemInfo.PlayStatus.Clear)));
             });
         }
 
@@ -253,7 +255,8 @@ namespace Game.Tests.Pages
                     button.OnPressedBegin.Invoke();
                     Assert.True(Startup.LoginHostTests.pump(() => !button.gameObject.activeSelf));
                 }
-                Assert.True(Startup.LoginHostTests.pump(() => server.Calls.Contains("api/v2/singlequest/end_scenario")));
+                Assert.True(Startup.LoginHostTests.pump(() => Object.FindObjectsOfType<QuestTop.StorySecList.Holder.Elem>()
+                    .Any(e => e.Info?.id == id && e.Info.playStatus == QuestTop.StorySecList.Holder.ElemInfo.PlayStatus.Clear)));
             });
         }
 

@@ -49,14 +49,14 @@ namespace Host
         /// <summary>The story's scripts as plain files in dir/scripts/src, where a local build whose data folder lies two levels below dir reads them.</summary>
         public static void Scripts(string dir)
         {
-            // The story's scenario, the scene before its battle and the festival's episode, a 0.2 s wait each (their lines would come from the ciphered message tables); the battle's
+            // The story's scenario, the scene before its battle, the festival's episode and the starter's character scenario, a 0.2 s wait each (their lines would come from the ciphered message tables); the battle's
             // area: the units' sync on (a retry turns it off), a 10 s time limit that clears it, and its wave battle.
-            foreach (var name in new[] { GameServer.Tables.StoryScript, GameServer.Tables.BeforeBattleScript, GameServer.Festa.ScenarioScript })
+            foreach (var name in new[] { GameServer.Tables.StoryScript, GameServer.Tables.BeforeBattleScript, GameServer.Festa.ScenarioScript, GameServer.Tables.UnitScenarioScript })
                 script(dir, name, call(name, "waitSecOrTap", "<number>0.2</number>"));
             var area = GameServer.Tables.AreaScript;
             script(dir, area, call(area, "setDisableSyncUnit", "<boolean>false</boolean>") + call(area, "setAreaTimeLimit", "<boolean>true</boolean><number>10</number>") + call(area, "startWaveBattle")
                 + call(area, "waitEndWaveBattle") + call(area, "setClearArea") + call(area, "setEndArea"));
-            MiniGamePrefab.Scripts(dir);
+            ScenarioGamePrefab.Scripts(dir);
         }
 
         /// <summary>The story sub-pages' prefab data, and the battle's.</summary>
@@ -86,13 +86,16 @@ namespace Host
                 HomePrefab.set(dialog, field, text);
             }
             AssetBundle.Provide("SimpleDialog", dialog.gameObject);
+            // The shooting minigame's stage, a 10 s play.
+            AssetBundle.Provide("Shooting", MiniGamePrefab.Shooting(10f));
+            AssetBundle.Provide("Defense", MiniGamePrefab.Defense());
             // The party editor window the briefing's party button opens (a bundle the app holds): the party top's editor.
             var partyEdit = ((RectTransform)Resources.Load("pages/PartyEditFullWindow", typeof(RectTransform))).gameObject;
             HomePrefab.set(partyEdit.GetComponent<Common.FullscreenWindow.PartyEditFullWindow>(), "partyEdit_", ConfigPrefab.PartyEdit(partyEdit, "PartyEditFullWindow/"));
             HomePrefab.AppBundles("PartyEditFullWindow");
             AssetBundle.Provide("PartyEditFullWindow", partyEdit);
             Battle();
-            MiniGamePrefab.Prefabs();
+            ScenarioGamePrefab.Prefabs();
         }
 
         /// <summary>

@@ -8,18 +8,18 @@ namespace GameServer
 {
     public static class Quiz
     {
-        public const string Section = "sec_host_03", Recipe = "quiz_host", Question = "quiz_q_host", Script = "host_quiz", Sheet = "quiz_host_msg";
+        public const string Section = "sec_host_05", Recipe = "quiz_host", Question = "quiz_q_host", Script = "host_quiz", Sheet = "quiz_host_msg";
 
         /// <summary>The minigames' scenario sections after the quiz's (the momentary game), each with its scene's script.</summary>
-        public static readonly string[] MiniGames = { "sec_host_04" }, MiniGameScripts = { "host_momentary" };
+        public static readonly string[] MiniGames = { "sec_host_06" }, MiniGameScripts = { "host_momentary" };
 
         /// <summary>The gold each right answer pays.</summary>
         public const long Gold = 100;
 
         internal static void addTables()
         {
-            section(Section, Script, 3);
-            for (int i = 0; i < MiniGames.Length; i++) section(MiniGames[i], MiniGameScripts[i], 4 + i);
+            section(Section, Script, 5);
+            for (int i = 0; i < MiniGames.Length; i++) section(MiniGames[i], MiniGameScripts[i], 6 + i);
             Tables.add<MsgPackTable.Quest_Quiz_RecipeTableAccessorBase>("quest_quiz_recipe", Recipe, "questType", 1L, "sectionId", (long)PMath.CRC32.compute(Section),
                 "questionsCount", 1L, "life", 1L, "timelimitSeconds", 10L, "AnswerNumber", 2L, "msgSheetId", Sheet);
             Tables.add<MsgPackTable.Quest_Quiz_QuestionTableAccessorBase>("quest_quiz_question", Question, "sentence", "quiz_q_host_q",

@@ -114,9 +114,10 @@ namespace Game.Tests.Room
 
         // The lobby the user opened (create_lobby, as the room list's create
         // does) makes the user the room's host: the room page opens the relay room and lets others match into the lobby, and
-        // the other player, alone in its own room, joins it with its setting; the host's kick_member takes it out of the lobby.
+        // the other player, alone in its own room, joins it with its setting; the host's kick (the relay's kick record and
+        // kick_member, as the page's kick does) takes it out of the room and the lobby.
         [Fact]
-        public void TheUsersOwnLobbyOpensTheRoomAsItsHostAndTheOtherPlayerJoinsIt()
+        public void TheUsersOwnLobbyOpensTheRoomAsItsHostTheOtherPlayerJoinsAndIsKicked()
         {
             withRoom((server, home) =>
             {
@@ -137,10 +138,11 @@ namespace Game.Tests.Room
                 Assert.Equal(lobby.LobbyId, WebSocketServer.Instance.RoomId);
                 Assert.True(pump(() => WebSocketServer.Instance.MemberList.Count == 2 && ctrl.Syncr.UserInfos[1]?.UserId == Host.OtherPlayer.UserId));
 
+                Assert.True(ctrl.Syncr.kickUser(Host.OtherPlayer.UserId.ToString()));
                 global::WebApi.Decoder.Api.Matching.KickMember kicked = null;
                 global::WebApi.Caller.api_matching_kick_member(new System.Collections.Generic.Dictionary<string, object> {
                     { "lobby_id", ctrl.Lobby }, { "target_user_id", Host.OtherPlayer.UserId } }).Subscribe(r => kicked = r);
-                Assert.True(pump(() => kicked != null));
+                Assert.True(pump(() => kicked != null && WebSocketServer.Instance.MemberList.Count == 1));
                 Assert.Equal(0L, kicked.Result.State);
             });
         }
@@ -169,6 +171,41 @@ namespace Game.Tests.Room
                     Assert.True(pump(() => refusal == null));
                 }
                 Assert.True(pump(() => WebSocketServer.Instance.IsInRoom && WebSocketServer.Instance.RoomId == "1001"));
+            });
+        }
+
+        // A typed field's text, typed as the host does (its end-edit ends the typing).
+        static void type(global::InputBox box, string text)
+        {
+            Assert.True(UnityEngine.UI.ScreenView.Type(UnityEngine.UI.ScreenView.PathOf(Common.Wiring.get<UnityEngine.UI.InputField>(box, "input_").transform), text));
+        }
+
+        // The room's chat asks for the birthday first; with an adult's given, a typed line goes over the relay and shows, and
+        // so does the other player's answer; an empty line is not sent.
+        [Fact]
+        public void TheChatAfterTheBirthdaySendsALineAndShowsTheOtherPlayers()
+        {
+            withRoom((server, home) =>
+            {
+                UI.FadingWindowTests.windows();
+                tapRecommendedJoin(server);
+                global::Pages.Frame.BattleRoom.MainPage room = null;
+                Assert.True(pump(() => (room = Object.FindObjectOfType<global::Pages.Frame.BattleRoom.MainPage>()) != null && WebSocketServer.Instance.MemberList?.Count == 2));
+                var chat = Common.Wiring.get<global::Pages.Frame.BattleRoom.Chat.FreeInputChat.Root>(room, "chat_");
+                Common.Wiring.get<global::UI.UIButtonEx>(chat, "openBtn_").onClick.Invoke();
+                var birthday = UI.FadingWindowTests.shown<global::Common.BirthdayInputWin.Body>();
+                type(Common.Wiring.get<global::InputBox>(birthday, "yearInput_"), "1990");
+                type(Common.Wiring.get<global::InputBox>(birthday, "monthInput_"), "1");
+                Common.Wiring.get<global::UI.UIButtonEx>(birthday, "decideBtn_").onClick.Invoke();
+                var input = Common.Wiring.get<global::Pages.Frame.BattleRoom.Chat.FreeInputChat.InputArea>(chat, "inputArea_");
+                Assert.True(pump(() => input.visible));
+                var send = Common.Wiring.get<global::UI.UIButtonEx>(input, "sendBtn_");
+                send.onClick.Invoke();
+                type(Common.Wiring.get<global::InputBox>(input, "input_"), "hello");
+                send.onClick.Invoke();
+                var log = Common.Wiring.get<global::Pages.Frame.BattleRoom.Chat.FreeInputChat.LogHolder.ScrollHolder>(chat, "logHolder_");
+                Assert.True(pump(() => log.Elements.Count() == 2));
+                Assert.Equal(new[] { "hello", "> hello" }, log.Elements.Select(e => e.message).ToArray());
             });
         }
 

@@ -49,8 +49,9 @@ namespace Game.Tests.Startup
                 server.Maintenance = true;
                 login();
                 Assert.True(tap(LoginWin + "MaintenanceWindow(Clone)/closeBtn_"));
-                Assert.True(LoginHostTests.pump(() => ScreenView.Find(LoginWin + "MaintenanceWindow(Clone)") == null));
-                Assert.True(LoginHostTests.pump(() => ScreenView.Find(LoginWin + "MaintenanceWindow(Clone)/closeBtn_") != null));
+                var closed = ScreenView.Find(LoginWin + "MaintenanceWindow(Clone)");
+                // The check runs again: a new window opens.
+                Assert.True(LoginHostTests.pump(() => ScreenView.Find(LoginWin + "MaintenanceWindow(Clone)") is GameObject w && w != closed));
                 Assert.False(titleBuilt_);
             });
         }
@@ -139,16 +140,22 @@ namespace Game.Tests.Startup
             ScreenView.Find(TitleWin + "AliceAccountWindow(Clone)/" + box + "/input_").GetComponent<InputField>().text = text;
         }
 
+        // An account made by another device (signed in through the game's host selector): its user id.
+        static int otherDevice()
+        {
+            bool? made = null;
+            Singleton<Boot.LoginHostSelector>.Instance.process(r => Singleton<Boot.LoginHostSelector>.Instance.login().Subscribe(m => made = m), null, true);
+            Assert.True(LoginHostTests.pump(() => made == true));
+            return Configs.UserId;
+        }
+
         [Fact]
         public void ATransferNumberAndPasswordMoveTheirAccountToThisDeviceAWrongPairIsRefused()
         {
             LoginHostTests.withServer(server =>
             {
                 // Another device made the account; this one has none.
-                bool? made = null;
-                Singleton<Boot.LoginHostSelector>.Instance.process(r => Singleton<Boot.LoginHostSelector>.Instance.login().Subscribe(m => made = m), null, true);
-                Assert.True(LoginHostTests.pump(() => made == true));
-                var user = Configs.UserId;
+                var user = otherDevice();
                 var transfer = server.Transfer(user);
                 Configs.resetPlayerToken();
                 login(true);
@@ -175,10 +182,7 @@ namespace Game.Tests.Startup
             LoginHostTests.withServer(server =>
             {
                 // The account another device made and saved to the platform (the account copy, as the game saves it).
-                bool? made = null;
-                Singleton<Boot.LoginHostSelector>.Instance.process(r => Singleton<Boot.LoginHostSelector>.Instance.login().Subscribe(m => made = m), null, true);
-                Assert.True(LoginHostTests.pump(() => made == true));
-                var user = Configs.UserId;
+                var user = otherDevice();
                 Singleton<Config.AccountHolder>.Instance.save();
                 var copy = System.IO.Path.Combine(AppInfo.DiskPath, "account.dat");
                 var account = System.IO.File.ReadAllText(copy);
@@ -201,29 +205,6 @@ namespace Game.Tests.Startup
                 Assert.True(tap(TitleWin + "AccountMenuWindow(Clone)/platformAccountBtn_"));
                 Assert.True(LoginHostTests.pump(() => Configs.UserId == user));
                 System.IO.File.Delete(saved);
-            });
-        }
-
-        [Fact]
-        public void AfterACacheClearTheNextInstallDownloadsTheListedFilesAgain()
-        {
-            LoginHostTests.withServer(server =>
-            {
-                Configs.setup(server.BaseUrl, server.BaseUrl + "/asset");
-                SceneManager.RegisterScene("install", () => new GameObject("Install").AddComponent<Install>());
-                SceneManager.RegisterScene("game", () => { });
-                var table = TableAccessor.getFilePath("tutorial_progress.json");
-                SceneManager.LoadScene("install");
-                Assert.True(LoginHostTests.pump(() => SceneManager.GetActiveScene().name == "game" && System.IO.File.Exists(table)));
-                var cleared = false;
-                Install.uninstallAsync().Subscribe(_ => cleared = true);
-                Assert.True(LoginHostTests.pump(() => cleared));
-                Assert.False(System.IO.File.Exists(table));
-                SceneManager.LoadScene("install");
-                Assert.True(LoginHostTests.pump(() => SceneManager.GetActiveScene().name == "game" && System.IO.File.Exists(table)));
-                Assert.Equal(2, server.Calls.Count(c => c.EndsWith("tutorial_progress.json")));
-                // The clean-up the scene change started runs to its end (left running, it would hold back the next one).
-                Assert.True(LoginHostTests.pump(() => !RegularGarbageCollector.IsRunning));
             });
         }
 

@@ -1,5 +1,5 @@
 // The host's part for the minigames a scene starts (MiniGamePrefab.cs has the minigame stages): the plain scripts of the
-// story's minigame sections (GameServer.Quiz), as a local build reads them, and the prefabs they load: the minigames' layout (the scenario's layout, on which the script makes
+// story's quiz section (GameServer.Quiz), as a local build reads them, and the prefabs they load: the minigames' layout (the scenario's layout, on which the script makes
 // the node a minigame sits on), the quiz's body with its two answer buttons, its time gauge, and no life or score marks, and
 // the tap actions' bodies (the momentary game's, the kinetic vision's).
 using System;
@@ -14,15 +14,14 @@ namespace Host
             KineticBody = "MiniGame_KineticVision";
 
         /// <summary>The quiz section's scene: the quiz asked of the server, played (a question, answered by a tap on an answer or by
-        /// the time limit) and its end sent. The tap actions' section's: the momentary game (the flag rises 1 s after the start, a
+        /// the time limit) and its end sent; then the tap actions: the momentary game (the flag rises 1 s after the start, a
         /// tap before it loses, after it wins, no tap in 5 s loses), then the kinetic vision (a gauge filling over 2 s, again and
         /// again, stopped by the tap where it stands).</summary>
         public static void Scripts(string dir)
         {
             var s = GameServer.Quiz.Script;
-            script(dir, s, game(s, QuizBody, "quiz_apiCallStart", "quiz_play", "quiz_apiCallEnd"));
-            s = GameServer.Quiz.MiniGameScripts[0];
-            script(dir, s, game(s, MomentaryBody, "momentary_play", "<integer>5000</integer><integer>1000</integer><boolean>true</boolean>")
+            script(dir, s, game(s, QuizBody, "quiz_apiCallStart", "quiz_play", "quiz_apiCallEnd")
+                + game(s, MomentaryBody, "momentary_play", "<integer>5000</integer><integer>1000</integer><boolean>true</boolean>")
                 + game(s, KineticBody, "kineticVision_play", "<number>2</number>"));
         }
 

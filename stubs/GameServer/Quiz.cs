@@ -1,5 +1,5 @@
-// Stand-in for the game server's quiz endpoints (questquiz/start_quiz, end_quiz) and the story's minigame sections: scenario
-// sections of the story's chapter, whose scenes (the host's plain scripts) play a minigame; the quiz's has quiz data. The recipe asks
+// Stand-in for the game server's quiz endpoints (questquiz/start_quiz, end_quiz) and the story's quiz section: a scenario
+// section of the story's chapter with quiz data, whose scene (the host's plain script) plays the quiz and two tap actions. The recipe asks
 // one question of two answers with one life and 10 s; each right answer pays the recipe's gold. The
 // recipe's answer count is the one column named with a capital (AnswerNumber: the hash its accessor reads).
 using System.Collections.Generic;
@@ -10,16 +10,12 @@ namespace GameServer
     {
         public const string Section = "sec_host_05", Recipe = "quiz_host", Question = "quiz_q_host", Script = "host_quiz", Sheet = "quiz_host_msg";
 
-        /// <summary>The minigames' scenario sections after the quiz's (the momentary game), each with its scene's script.</summary>
-        public static readonly string[] MiniGames = { "sec_host_06" }, MiniGameScripts = { "host_momentary" };
-
         /// <summary>The gold each right answer pays.</summary>
         public const long Gold = 100;
 
         internal static void addTables()
         {
             section(Section, Script, 5);
-            for (int i = 0; i < MiniGames.Length; i++) section(MiniGames[i], MiniGameScripts[i], 6 + i);
             Tables.add<MsgPackTable.Quest_Quiz_RecipeTableAccessorBase>("quest_quiz_recipe", Recipe, "questType", 1L, "sectionId", (long)PMath.CRC32.compute(Section),
                 "questionsCount", 1L, "life", 1L, "timelimitSeconds", 10L, "AnswerNumber", 2L, "msgSheetId", Sheet);
             Tables.add<MsgPackTable.Quest_Quiz_QuestionTableAccessorBase>("quest_quiz_question", Question, "sentence", "quiz_q_host_q",

@@ -239,7 +239,7 @@ namespace Game.Tests.Pages
         }
 
         [Fact]
-        public void TheQuizSectionsSceneAsksTheQuizAndPaysTheRightAnswer()
+        public void TheQuizSectionsSceneAsksTheQuizPaysTheRightAnswerAndEndsTheTapActionsAtTheReadersTaps()
         {
             Startup.LoginHostTests.withServer(server =>
             {
@@ -252,22 +252,9 @@ namespace Game.Tests.Pages
                     .FirstOrDefault(b => b.GetComponentInChildren<UnityEngine.UI.Text>().text == "2")) != null));
                 Assert.Contains("api/v2/questquiz/start_quiz", server.Calls);
                 right.onClick.Invoke();
-                Assert.True(Startup.LoginHostTests.pump(() => server.Calls.Contains("api/v2/singlequest/end_scenario")));
+                Assert.True(Startup.LoginHostTests.pump(() => server.Calls.Contains("api/v2/questquiz/end_quiz")));
                 Assert.Equal(gold + GameServer.Quiz.Gold, server.Resource["gold"]);
-                Assert.True(Startup.LoginHostTests.pump(() => Object.FindObjectsOfType<QuestTop.StorySecList.Holder.Elem>()
-                    .Any(e => e.Info?.rawData.Quiz != null && e.Info.playStatus == QuestTop.StorySecList.Holder.ElemInfo.PlayStatus.Clear)));
-            });
-        }
-
-        [Fact]
-        public void TheTapActionsSectionsGamesEachEndAtTheReadersTapAndItsSceneGoesOn()
-        {
-            Startup.LoginHostTests.withServer(server =>
-            {
-                openSections(server);
-                var id = StrId.cnv(GameServer.Quiz.MiniGames[0]);
-                tap(shown<QuestTop.StorySecList.Main, QuestTop.StorySecList.Holder.Elem>(e => e.Info?.id == id));
-                // Each game's button takes the press once the game plays (set up, then its button shown); the press ends it, and the scene goes on.
+                // Then the tap actions: each game's button takes the press once the game plays (set up, then its button shown); the press ends it.
                 foreach (var kind in new[] { typeof(global::Scenario.MiniGame.TapAction.Momentary.Body), typeof(global::Scenario.MiniGame.TapAction.KineticVision.Body) })
                 {
                     Object game = null;
@@ -278,7 +265,7 @@ namespace Game.Tests.Pages
                     Assert.True(Startup.LoginHostTests.pump(() => !button.gameObject.activeSelf));
                 }
                 Assert.True(Startup.LoginHostTests.pump(() => Object.FindObjectsOfType<QuestTop.StorySecList.Holder.Elem>()
-                    .Any(e => e.Info?.id == id && e.Info.playStatus == QuestTop.StorySecList.Holder.ElemInfo.PlayStatus.Clear)));
+                    .Any(e => e.Info?.rawData.Quiz != null && e.Info.playStatus == QuestTop.StorySecList.Holder.ElemInfo.PlayStatus.Clear)));
             });
         }
 

@@ -56,6 +56,7 @@ namespace Host
             var area = GameServer.Tables.AreaScript;
             script(dir, area, call(area, "setDisableSyncUnit", "<boolean>false</boolean>") + call(area, "setAreaTimeLimit", "<boolean>true</boolean><number>10</number>") + call(area, "startWaveBattle")
                 + call(area, "waitEndWaveBattle") + call(area, "setClearArea") + call(area, "setEndArea"));
+            ScenarioGamePrefab.Scripts(dir);
         }
 
         /// <summary>The story sub-pages' prefab data, and the battle's.</summary>
@@ -94,6 +95,7 @@ namespace Host
             HomePrefab.AppBundles("PartyEditFullWindow");
             AssetBundle.Provide("PartyEditFullWindow", partyEdit);
             Battle();
+            ScenarioGamePrefab.Prefabs();
         }
 
         /// <summary>

@@ -71,6 +71,7 @@ namespace GameServer
             addGacha();
             Multi.addTables();
             Festa.addTables();
+            Quiz.addTables();
             Event.addTables();
             addHome();
             addReview();

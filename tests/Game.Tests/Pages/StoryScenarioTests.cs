@@ -239,6 +239,37 @@ namespace Game.Tests.Pages
         }
 
         [Fact]
+        public void TheQuizSectionsSceneAsksTheQuizPaysTheRightAnswerAndEndsTheTapActionsAtTheReadersTaps()
+        {
+            Startup.LoginHostTests.withServer(server =>
+            {
+                openSections(server);
+                long gold = server.Resource["gold"];
+                // The section with quiz data plays its scene, whose quiz asks the server for its question; the reader taps the right answer.
+                tap(shown<QuestTop.StorySecList.Main, QuestTop.StorySecList.Holder.Elem>(e => e.Info?.rawData.Quiz != null));
+                global::Scenario.MiniGame.Quiz.QuizButton right = null;
+                Assert.True(Startup.LoginHostTests.pump(() => (right = Object.FindObjectsOfType<global::Scenario.MiniGame.Quiz.QuizButton>()
+                    .FirstOrDefault(b => b.GetComponentInChildren<UnityEngine.UI.Text>().text == "2")) != null));
+                Assert.Contains("api/v2/questquiz/start_quiz", server.Calls);
+                right.onClick.Invoke();
+                Assert.True(Startup.LoginHostTests.pump(() => server.Calls.Contains("api/v2/questquiz/end_quiz")));
+                Assert.Equal(gold + GameServer.Quiz.Gold, server.Resource["gold"]);
+                // Then the tap actions: each game's button takes the press once the game plays (set up, then its button shown); the press ends it.
+                foreach (var kind in new[] { typeof(global::Scenario.MiniGame.TapAction.Momentary.Body), typeof(global::Scenario.MiniGame.TapAction.KineticVision.Body) })
+                {
+                    Object game = null;
+                    Assert.True(Startup.LoginHostTests.pump(() => (game = Object.FindObjectOfType(kind)) != null));
+                    var button = get<global::UI.UIButtonEx>(game, "btn_");
+                    Assert.True(Startup.LoginHostTests.pump(() => get<global::Scenario.ScenarioPlayer>(game, "player_") != null && button.gameObject.activeSelf));
+                    button.OnPressedBegin.Invoke();
+                    Assert.True(Startup.LoginHostTests.pump(() => !button.gameObject.activeSelf));
+                }
+                Assert.True(Startup.LoginHostTests.pump(() => Object.FindObjectsOfType<QuestTop.StorySecList.Holder.Elem>()
+                    .Any(e => e.Info?.rawData.Quiz != null && e.Info.playStatus == QuestTop.StorySecList.Holder.ElemInfo.PlayStatus.Clear)));
+            });
+        }
+
+        [Fact]
         public void ATappedStorySectionPlaysItsScenarioAndIsReportedRead()
         {
             Startup.LoginHostTests.withServer(server =>

@@ -61,7 +61,8 @@ namespace Host
                 ScriptBundle(Path.Combine(Environment.GetEnvironmentVariable("UNITY_DATA_DIR"), "scriptAssets.unity3d"),
                     GameServer.Tables.StoryScript, GameServer.Tables.BeforeBattleScript, GameServer.Tables.AreaScript);
             if (scene != "battleTest") return;
-            server.Party.Add(GameServer.Server.Starter());
+            // A server stand-in that kept the account's party in the data folder holds it already.
+            if (server.Party.Count == 0) server.Party.Add(GameServer.Server.Starter());
             Action start = null;
             EngineLoop.Updated += start = () =>
             {

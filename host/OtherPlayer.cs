@@ -40,7 +40,7 @@ namespace Host
         bool confirmed_;
         float countdown_ = Countdown;
         int frame_;
-        string lobby_, room_;
+        string lobby_, room_, kickedFrom_;
 
         OtherPlayer(GameServer.Server server)
         {
@@ -106,7 +106,7 @@ namespace Host
         // Kicked by the room's host (the kick record names it): out of that room and back in its own.
         void kicked()
         {
-            rpc(302, new LeaveRoom { Uid = UserId.ToString(), SlotNumber = (byte)members_.Count, RoomId = room_ }.Pack());
+            rpc(302, new LeaveRoom { Uid = UserId.ToString(), SlotNumber = (byte)members_.Count, RoomId = kickedFrom_ = room_ }.Pack());
             rpc(300, new CreateRoom { Uid = UserId.ToString(), RoomId = room_ = lobby_, MaxMembers = WebSocketServer.ROOM_MEMBER_CAPACITY }.Pack());
             foreach (var id in members_.Keys.ToList()) leave(id);
         }
@@ -169,11 +169,11 @@ namespace Host
 
         void update()
         {
-            // Alone in its own room, it joins a lobby the user opened, once a second.
+            // Alone in its own room, it joins a lobby the user opened (but one it was kicked from), once a second.
             if (members_.Count == 0 && host && ++frame_ % 30 == 0)
             {
                 var lobby = server_.Multi.Answer("api/v2/matching/list_lobby", new Dictionary<string, object> { { "quest_type", Multi.QuestType }, { "section_id", Multi.Section } }, UserId);
-                foreach (Dictionary<string, object> l in ((List<object>)lobby["lobbies"]).Take(1))
+                foreach (Dictionary<string, object> l in ((List<object>)lobby["lobbies"]).Where(l => (string)((Dictionary<string, object>)l)["lobby_id"] != kickedFrom_).Take(1))
                     rpc(301, new JoinRoom { Uid = UserId.ToString(), SlotNumber = 0, RoomId = (string)l["lobby_id"] }.Pack());
             }
             if (members_.Count == 0 || ++frame_ % 4 != 0) return;

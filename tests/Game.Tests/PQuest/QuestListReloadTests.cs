@@ -20,7 +20,7 @@ namespace Game.Tests.PQuest
         [Fact]
         public void UpdateTopKeepsItsListsUntilMarkedForReload()
         {
-            using (var server = CallerTests.start())
+            Startup.LoginHostTests.withServer(server =>
             {
                 var prm = new UpdateTop.Main.StaticParameters();
                 UpdateTop.Main.markForceReload();
@@ -34,7 +34,7 @@ namespace Game.Tests.PQuest
                 UpdateTop.Main.markForceReload();
                 load(prm);
                 Assert.Equal(2, server.Calls.Count(c => c == "api/v2/quest/get_parts"));
-            }
+            });
         }
     }
 }

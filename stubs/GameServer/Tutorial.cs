@@ -1,7 +1,8 @@
 // Stand-in for the game server's part in the tutorial: the main chain's steps in the tutorial progress table (its first step,
-// the intro scenario, the first battle, the opening scenario, then the end: a step past every one the tutorial page plays goes
-// home), the first battle's section, level and stage (the story's area, map and wave), a new account starting at the first step
-// while the host or a test sets it, and each user's step as set_tutorial_step and the battle's end move it.
+// the intro scenario, the first battle, the opening scenario, the second battle, the ending scenario, then the end: a step past
+// every one the tutorial page plays goes home), each battle's section, level and stage (the story's area, map and wave), a new
+// account starting at the first step while the host or a test sets it, and each user's step as set_tutorial_step and a battle's
+// end move it.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -17,17 +18,20 @@ namespace GameServer
     public static partial class Tables
     {
         /// <summary>The main chain's steps, in order; the tutorial page's scripts (the host puts them as plain scripts).</summary>
-        public static readonly string[] TutorialSteps = { "main_init", "main_intro", "main_1stBtl", "main_opMovie", Api.MainStep };
-        public static readonly string[] TutorialScripts = { "tutorial_001", "tutorial_002" };
+        public static readonly string[] TutorialSteps = { "main_init", "main_intro", "main_1stBtl", "main_opMovie", "main_2ndBtl", "main_endScenario", Api.MainStep };
+        public static readonly string[] TutorialScripts = { "tutorial_001", "tutorial_002", "tutorial_003" };
 
         static void addTutorial()
         {
             for (int i = 0; i < TutorialSteps.Length; i++)
                 tables_g["tutorial_progress"][TutorialSteps[i]] = Api.map("id", TutorialSteps[i], "stepIndex", (long)i + 1,
                     "next", i + 1 < TutorialSteps.Length ? (long)StrId.cnv(TutorialSteps[i + 1]) : 0L, "sectionId", 0L);
-            add<MsgPackTable.Quest_SectionTableAccessorBase>("story_quest_section", "story_tutorial_01_01_01", "normal", "lv_tutorial_01_01_01");
-            add<MsgPackTable.Quest_LevelTableAccessorBase>("story_quest_level", "lv_tutorial_01_01_01", "questId", "stage_tutorial_01_01_01_1");
-            stage("stage_data_story", "stage_tutorial_01_01_01_1", AreaScript, "map_host", "wave_host");
+            foreach (var n in new[] { "01", "02" })
+            {
+                add<MsgPackTable.Quest_SectionTableAccessorBase>("story_quest_section", "story_tutorial_01_01_" + n, "normal", "lv_tutorial_01_01_" + n);
+                add<MsgPackTable.Quest_LevelTableAccessorBase>("story_quest_level", "lv_tutorial_01_01_" + n, "questId", "stage_tutorial_01_01_" + n + "_1");
+                stage("stage_data_story", "stage_tutorial_01_01_" + n + "_1", AreaScript, "map_host", "wave_host");
+            }
         }
     }
 
@@ -53,7 +57,7 @@ namespace GameServer
             return map("profile", property(user)["profile"]);
         }
 
-        // The tutorial's battle starts and ends as a story battle; its end moves the user to the step after it.
+        // A tutorial battle starts and ends as a story battle; its end moves the user to the step after it.
         Dictionary<string, object> tutorialStage(User user, string path, Dictionary<string, object> param)
         {
             var result = Battle.Answer(path.Replace("tutorial/", "singlequest/"), param, server_.Party, () => property(user));

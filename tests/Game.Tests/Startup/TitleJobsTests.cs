@@ -34,7 +34,7 @@ namespace Game.Tests.Startup
         }
 
         // A window's button is clicked a second after it shows, once the window has opened and set it up (as the host taps).
-        static bool tap(string path)
+        internal static bool tap(string path)
         {
             Assert.True(LoginHostTests.pump(() => ScreenView.Find(path) != null));
             EngineLoop.RunUntil(() => false, 30);
@@ -89,11 +89,16 @@ namespace Game.Tests.Startup
         // The title tapped until the scene changes (taps count once the title has set up), and the home page.
         static bool home(string terms = null)
         {
+            install(terms);
+            return LoginHostTests.pump(() => Object.FindObjectOfType<global::Pages.Frame.HomeTopPage>() != null);
+        }
+
+        static void install(string terms)
+        {
             for (int i = 0; i < 10 && SceneManager.GetActiveScene().name != "install"; i++)
                 if (LoginSceneTests.tap("Title/ui_/nextArea_") && terms != null && EngineLoop.RunUntil(() => ScreenView.Find(terms + "agreeBtn_") != null, 30))
                     Assert.True(LoginSceneTests.tap(terms + "toggle_") && LoginSceneTests.tap(terms + "torvatraToggle_") && LoginSceneTests.tap(terms + "agreeBtn_"));
                 else EngineLoop.RunUntil(() => false, 30);
-            return LoginHostTests.pump(() => Object.FindObjectOfType<global::Pages.Frame.HomeTopPage>() != null);
         }
 
         [Fact]
@@ -125,6 +130,56 @@ namespace Game.Tests.Startup
                 }
             });
             System.IO.File.Delete(file);
+        }
+
+        // The clear deletes every file in the app's folder: the test has a data folder of its own, which goes at its end
+        // with Configs' paths to it and the settings read from it.
+        [Fact]
+        public void TheCacheClearDeletesTheInstalledFilesAndTheNextInstallDownloadsThemAgain()
+        {
+            var paths = new[] { "Data", "PersistentData", "TemporaryCache", "StreamingAssets" }.Select(n => typeof(Configs).GetField("application" + n + "PathCache_g", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)).ToArray();
+            var kept = paths.Select(f => f.GetValue(null)).ToArray();
+            var root = System.Environment.GetEnvironmentVariable("UNITY_DATA_DIR");
+            var own = System.IO.Directory.CreateTempSubdirectory("cache-clear-").FullName;
+            System.Environment.SetEnvironmentVariable("UNITY_DATA_DIR", own);
+            try
+            {
+                LoginHostTests.withServer(server =>
+                {
+                    var gameBuilt = false;
+                    LoginSceneTests.scene("install", new[] { typeof(Install) });
+                    SceneManager.RegisterScene("game", () => gameBuilt = true);
+                    login(true);
+                    install(TitleWin + "TermsWindow(Clone)/");
+                    Assert.True(LoginHostTests.pump(() => gameBuilt && !SceneChanger.IsRunning));
+                    var files = ((System.Collections.Generic.Dictionary<string, object>)MiniJSON.Json.Deserialize(Configs.FileListJSON)).Keys
+                        .Select(k => System.IO.Path.Combine(Configs.PersistentDataPath, System.IO.Path.GetFileName(k))).ToArray();
+                    Assert.NotEmpty(files);
+                    Assert.All(files, f => Assert.True(System.IO.File.Exists(f)));
+
+                    // The clear's yes and its OK; the options kept.
+                    login(true);
+                    Assert.True(tap("Title/ui_/cacheClearBtn_"));
+                    Assert.True(tap(Dialog));
+                    Assert.True(LoginHostTests.pump(() => ScreenView.Find(Dialog) == null));
+                    Assert.True(tap(Dialog));
+                    Assert.True(tap(TitleWin + "ResourcesSimpleDialog(Clone)/btnBaseNegative_(Clone)"));
+                    Assert.All(files, f => Assert.False(System.IO.File.Exists(f)));
+                    gameBuilt = false;
+                    install(TitleWin + "TermsWindow(Clone)/");
+                    Assert.True(LoginHostTests.pump(() => gameBuilt));
+                    Assert.All(files, f => Assert.True(System.IO.File.Exists(f)));
+                    // The scene change runs to its end (left running, it would hold back the next one).
+                    Assert.True(LoginHostTests.pump(() => !SceneChanger.IsRunning));
+                });
+            }
+            finally
+            {
+                System.Environment.SetEnvironmentVariable("UNITY_DATA_DIR", root);
+                EngineLoop.Reset();
+                for (int i = 0; i < paths.Length; i++) paths[i].SetValue(null, kept[i]);
+                System.IO.Directory.Delete(own, true);
+            }
         }
 
         // The title's account menu on a device with no account yet, and the transfer window opened from it.

@@ -6,10 +6,13 @@ namespace Game.Tests.Startup
 {
     // The tutorial as a new account plays it when the server starts it at the first step (the host's GAME_SERVER_TUTORIAL):
     // the game scene opens the tutorial page, which sends each step, plays the intro scenario, the first battle (the
-    // tutorial's stage, started and ended on the server) and the opening scenario, and goes home at the chain's end.
+    // tutorial's stage, started and ended on the server), the opening scenario, the second battle (its result page, whose
+    // exit goes back to the tutorial page) and the ending scenario, and goes home at the chain's end.
     [Collection("EngineLoop")]
     public class TutorialTests
     {
+        const string Result = "Game/safeAreaRect_/PageRoot/Pages_FramePage(Clone)/Pages_Frame_StageResultPage(Clone)/Pages_Frame_StageResult_BootupPage(Clone)/subPageRoot_/";
+
         [Fact(Skip = "Fails after SkillValueRangeTests or BattleRuleTests in one run: Battle.OnDestroy finds no AegisHeader.Root (Battle.cs:1349); passes alone. Open in issue 23.")]
         public void ANewAccountPlaysTheTutorialToTheHomePage()
         {
@@ -21,15 +24,23 @@ namespace Game.Tests.Startup
                 global::WebApi.Client.createQueue(c => c.createAccount(Configs.UniqueDeviceId, null, r => made = true));
                 Assert.True(CallerTests.pump(() => made));
                 Host.StoryPrefab.Scripts(run.root_);
-                Battle.BattleRunTests.battlePrefabs();
+                // The battle's prefabs and the result's dialog (its texts' font, its fading frame), as the host gives them.
+                Host.StoryPrefab.Prefabs();
+                Pages.StoryScenarioTests.windows();
+                Host.WindowPrefab.Provide();
                 Battle.BattleRunTests.gameScene();
 
                 Assert.True(CallerTests.pump(() => Object.FindObjectOfType<global::Pages.Frame.Tutorial.MainPage>() != null));
                 Assert.True(CallerTests.pump(() => global::Battle.Instance != null && server.Calls.Contains("api/v2/tutorial/start_stage")));
                 Assert.True(CallerTests.pump(() => global::Battle.Instance == null && Object.FindObjectOfType<global::Pages.Frame.Tutorial.MainPage>() != null));
+                Assert.True(CallerTests.pump(() => server.Calls.FindAll(p => p == "api/v2/tutorial/end_stage").Count == 2));
+                // The second battle's result: its next, its exit and the overflow dialog's OK (the account's energy is at its maximum).
+                Assert.True(TitleJobsTests.tap(Result + "StageResultSubPageSingle(Clone)/nextButton_"));
+                Assert.True(TitleJobsTests.tap(Result + "StageResultSubPageReward(Clone)/exitButton_"));
+                Assert.True(TitleJobsTests.tap("Game/safeAreaRect_/PageRoot/FramePage(Clone)/windowRoot_/SimpleWindow(Clone)/contentRoot_/SimpleDialog(Clone)/btnBasePositive_(Clone)"));
                 Assert.True(CallerTests.pump(() => Object.FindObjectOfType<global::Pages.Frame.HomeTopPage>() != null));
-                // The first step, each scenario's end; the battle's end moved the step on the server.
-                Assert.Equal(3, server.Calls.FindAll(p => p == "api/v2/user/set_tutorial_step").Count);
+                // The first step, each scenario's end; each battle's end moved the step on the server.
+                Assert.Equal(4, server.Calls.FindAll(p => p == "api/v2/user/set_tutorial_step").Count);
                 Assert.Null(UserStatus.Instance.tutorialData.CurMainProg.Next);
             }
         }

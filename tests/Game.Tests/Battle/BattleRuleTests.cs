@@ -22,6 +22,7 @@ namespace Game.Tests.Battle
         {
             // Later readers of these tables load their own files.
             foreach (var file in written_) TableAccessor.Instance.unload(file);
+            ClearTables();
             Config.OptionParameters.Instance.BattleDamageShowMode.Value = showMode_;
             BattleScore.terminate();
             UnitVoiceManager.release();
@@ -64,6 +65,19 @@ namespace Game.Tests.Battle
             written_.Add(name + ".json");
         }
 
+        // The accessors of the tables written here, read anew when a test starts and not kept past its end.
+        static void ClearTables()
+        {
+            Singleton<BattledefinesTableAccessor>.clear();
+            Singleton<DefinesTableAccessor>.clear();
+            Singleton<EnemyparameterTableAccessor>.clear();
+            Singleton<BulletparameterTableAccessor>.clear();
+            Singleton<BadstatuswreakTableAccessor>.clear();
+            Singleton<BadstatusTableAccessor>.clear();
+            Singleton<BadstatusresistTableAccessor>.clear();
+            UnitBadStatusCtrl.clearCache();
+        }
+
         class Scene
         {
             public global::Battle battle;
@@ -100,14 +114,7 @@ namespace Game.Tests.Battle
                 ("category", 2f), ("type", 1f), ("time", 1.2f), ("damage", 7f), ("damageInterval", 0.5f), ("addThresholdRatio", 0.5f)));
             Table("defines",
                 Row<MsgPackTable.DefinesTableAccessorBase>("battleScoreReasonFastBreak", ("value", new List<object> { 0.5, 0.0, 2.0, 0.1 })));
-            Singleton<BattledefinesTableAccessor>.clear();
-            Singleton<DefinesTableAccessor>.clear();
-            Singleton<EnemyparameterTableAccessor>.clear();
-            Singleton<BulletparameterTableAccessor>.clear();
-            Singleton<BadstatuswreakTableAccessor>.clear();
-            Singleton<BadstatusTableAccessor>.clear();
-            Singleton<BadstatusresistTableAccessor>.clear();
-            UnitBadStatusCtrl.clearCache();
+            ClearTables();
 
             // What the game has running when a battle starts: the sound player and the header.
             System.IO.File.Delete(TableAccessor.getFilePath("sound_effect.json"));

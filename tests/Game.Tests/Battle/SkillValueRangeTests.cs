@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using UnitCtrl.Skill;
 using Xunit;
@@ -8,7 +7,7 @@ namespace Game.Tests.Battle
 {
     // Buff caps: the skill value ranges come from the battle defines table, percent rows as ratios.
     [Collection("EngineLoop")]
-    public class SkillValueRangeTests
+    public class SkillValueRangeTests : Common.TablesTest
     {
         [Fact]
         public void BuffsAreClampedToTheRangesOfTheBattleDefines()
@@ -19,9 +18,8 @@ namespace Game.Tests.Battle
             row("skillValueRangeMax_0301", 200f);
             row("skillValueRangeMin_0202", -100f);  // long attack add: -100 .. 300, not a percentage
             row("skillValueRangeMax_0202", 300f);
-            File.WriteAllBytes(TableAccessor.getFilePath("battleDefines.json"),
-                new JsonTablePacker().Pack(new Dictionary<object, object> { { "battleDefines", rows } }));
-            Singleton<BattledefinesTableAccessor>.clear();
+            table("battleDefines", rows);
+            reads<BattledefinesTableAccessor>();
             SkillValueRange.LongAttackPct = null;
             try
             {
@@ -37,7 +35,6 @@ namespace Game.Tests.Battle
             finally
             {
                 SkillValueRange.LongAttackPct = null;
-                Singleton<BattledefinesTableAccessor>.clear();
             }
         }
     }

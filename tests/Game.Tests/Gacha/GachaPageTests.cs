@@ -8,15 +8,8 @@ namespace Game.Tests.Gacha
 {
     // The gacha page's machine as a new account draws from it, in its free gems, from home (through the host's prefab data).
     [Collection("Engine")]
-    public class GachaPageTests : System.IDisposable
+    public class GachaPageTests
     {
-        // The pickup's avatar assets (the starter's) go with the test's objects, else a later stage's load of the starter waits on them.
-        public void Dispose()
-        {
-            Singleton<global::Common.Avatar.AvatarAssetsCache>.clear();
-            ((System.Collections.IDictionary)typeof(IO.AsyncAssetLoader).GetField("assetBundleCache_g", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Clear();
-        }
-
         const string Root = "Game/safeAreaRect_/PageRoot/Pages_FramePage(Clone)/Pages_Frame_GachaTopPage(Clone)/Pages_Frame_GachaTop_MainPage(Clone)/subPageRoot_",
             Footer = Root + "/GachaSubPageGachaView(Clone)/catRtHdl_/root_/" + Host.GachaPrefab.Vcr + "(Clone)/footer",
             Yes = "Game/safeAreaRect_/PageRoot/FramePage(Clone)/windowRoot_/SimpleWindow(Clone)/contentRoot_/SimpleDialog(Clone)/btnBasePositive_(Clone)";

@@ -20,10 +20,8 @@ namespace Game.Tests.PHome
 
         public void Dispose()
         {
-            // The stage and the avatar assets an earlier test loaded go with its objects.
+            // The stage an earlier test played goes with its objects.
             global::Scenario.Home.HomeStageManager.InstanceOrNull?.destroy();
-            Singleton<global::Common.Avatar.AvatarAssetsCache>.clear();
-            ((System.Collections.IDictionary)typeof(IO.AsyncAssetLoader).GetField("assetBundleCache_g", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Clear();
             EngineLoop.Reset();
             Configs.setLoadTargets(Configs.AssetLoadTarget, Configs.TableLoadTarget, scriptTarget_);
             System.Environment.SetEnvironmentVariable("UNITY_DATA_DIR", oldDataDir_);

@@ -136,7 +136,7 @@ namespace Game.Tests.Room
         // opens the relay room and lets others match into the lobby, and the other player, alone in its own room, joins it
         // with its setting; the host's kick (the relay's kick record and kick_member, as the page's kick does) takes it out of
         // the room and the lobby.
-        [Fact(Skip = "Order fault: after some earlier test in one run the update top's chapter list stays empty (openRoomList); passes alone. Open in issue 27.")]
+        [Fact]
         public void TheUsersOwnLobbyOpensTheRoomAsItsHostTheOtherPlayerJoinsAndIsKicked()
         {
             withRoom((server, home) =>
@@ -160,7 +160,7 @@ namespace Game.Tests.Room
         }
 
         // The section's random join puts the user in the other player's room.
-        [Fact(Skip = "Order fault: after some earlier test in one run the update top's chapter list stays empty (openRoomList); passes alone. Open in issue 27.")]
+        [Fact]
         public void TheRoomListsRandomJoinEntersTheOtherPlayersRoom()
         {
             withRoom((server, home) =>

@@ -25,6 +25,9 @@ namespace Game.Tests.Startup
             finally
             {
                 AndroidDevice.Clear();
+                // The avatar assets the test loaded go with its objects, else a later load of the same character waits on them.
+                Singleton<global::Common.Avatar.AvatarAssetsCache>.clear();
+                ((System.Collections.IDictionary)typeof(IO.AsyncAssetLoader).GetField("assetBundleCache_g", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Clear();
                 // The tables read from what the test installed are not kept for the next test.
                 typeof(TableAccessor).GetField("instance_g", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
             }

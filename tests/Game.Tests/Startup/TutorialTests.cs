@@ -10,7 +10,7 @@ namespace Game.Tests.Startup
     [Collection("EngineLoop")]
     public class TutorialTests
     {
-        [Fact(Skip = "Fails after SkillValueRangeTests or BattleRuleTests in one run: Battle.OnDestroy finds no AegisHeader.Root (Battle.cs:1349); passes alone. Open in issue 23.")]
+        [Fact]
         public void ANewAccountPlaysTheTutorialToTheHomePage()
         {
             using (var run = new Battle.BattleRunTests())

@@ -8,8 +8,11 @@ namespace Game.Tests.PQuest
 {
     // The multi-quest top reads its parts, then their chapters, through the web API once and keeps them;
     // a page marked for reload (as the section list does after a battle) asks the server again.
-    public class QuestListReloadTests
+    public class QuestListReloadTests : System.IDisposable
     {
+        // The part table the page read, absent here (nothing is installed), is read anew by a later page.
+        public void Dispose() { Tables.GameTableStartupTests.drop<Update_Quest_PartTableAccessor>(); }
+
         static void load(UpdateTop.Main.StaticParameters prm)
         {
             var done = false;

@@ -122,9 +122,7 @@ namespace GameServer
             tables_g["chara_base"][Server.SecondId]["actressId"] = (long)StrId.cnv(Server.SecondActressId);
             // (A level cap of its own, so that the party shows which one stands in a slot: no name is in the tree.)
             tables_g["chara_base"][Server.SecondId]["maxLv"] = 3L;
-            // The costume the characters wear and the materials, in the catalog (unit/modify names the costume by its key).
-            rows<MsgPackTable.CatalogTableAccessorBase>("catalog", ("costume_001_b_001", new object[] { "type", 100L }), (Server.MaterialId, new object[] { "type", 20L,
-                "icon", "icon_" + Server.MaterialId + ".unity3d" }));
+            // (The costume the characters wear and the material are in the catalog with the home's rows: unit/modify names the costume by its key.)
             // The default gear a character falls back to where it wears none of a kind (Chara.setupArmaSeriesAndDefaultArma: the party's
             // suggest takes the members' gear off first): one pack of four pieces (a level cap above 1, as stats run from level 1 to it), both
             // series' columns, for both characters.

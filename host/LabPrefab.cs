@@ -6,6 +6,7 @@ using System.Linq;
 using UnityEngine;
 using Laboratory = Pages.Frame.Laboratory;
 using ArmamentTop = Pages.Frame.ArmamentTop;
+using Remodel = Pages.Frame.Laboratory.SubPages.StrengthenRemodel.RemodelWin;
 
 namespace Host
 {
@@ -36,9 +37,22 @@ namespace Host
             statusField.SetValue(strengthen, status);
             // Its level-up window's body, laid out on the canvas, with its two submit icons (the character's, the armament's: SubmitIconIdx).
             var lvUp = ((RectTransform)Resources.Load("pages/LvUpWindow", typeof(RectTransform))).gameObject;
-            HomePrefab.set(lvUp.AddComponent<Common.LvUpUpgWindow.LvUpWin>(), "submitIcon_",
+            HomePrefab.set(lvUp.GetComponent<Common.LvUpUpgWindow.LvUpWin>(), "submitIcon_",
                 new[] { "submitIcon0", "submitIcon1" }.Select(n => HomePrefab.part<RectTransform>(lvUp, "LvUpWindow/" + n).gameObject).ToArray());
             AssetBundle.Provide("LvUpWindow", lvUp);
+            // The remodel window's material slot and its one remodel's icon, kind, phase, button and arrow (a blank window holds none of them).
+            var remodel = ((RectTransform)Resources.Load("pages/RemodelWindow", typeof(RectTransform))).gameObject;
+            HomePrefab.set(remodel.GetComponent<Remodel.Body>(), "materials_", new[] { HomePrefab.part<Remodel.Material>(remodel, "RemodelWindow/material0") });
+            var info = HomePrefab.part<Remodel.RemodelInfo>(remodel, "RemodelWindow/remodelInfo_");
+            foreach (var (field, type) in new[] { ("icon_", typeof(Common.CatalogIcon.AutoHandler)), ("type_", typeof(UI.UITextEx)), ("phase_", typeof(UI.NumericText.Root)),
+                ("button_", typeof(UI.UIFlipButton)), ("arrows_", typeof(Remodel.SelectArrows)) })
+            {
+                var one = System.Array.CreateInstance(type, 1);
+                one.SetValue(HomePrefab.part<RectTransform>(remodel, "RemodelWindow/remodelInfo_/" + field).GetComponent(type), 0);
+                HomePrefab.set(info, field, one);
+            }
+            HomePrefab.set(remodel.GetComponent<Remodel.Body>(), "remodelInfo_", info);
+            AssetBundle.Provide("RemodelWindow", remodel);
             armaList<Laboratory.SubPages.Inheritance.Main>("LaboratorySubPageInheritance");
             armaList<Laboratory.SubPages.Memoca.Main>("LaboratorySubPageMemoca");
             // The character list's four gear buttons (ArmamentPanel's gear area).

@@ -158,6 +158,8 @@ namespace GameServer
                 tables_g["catalog"][id]["sellPriceIds"] = ids("gold");
                 tables_g["catalog"][id]["sellPriceAmounts"] = new List<object> { gold };
             }
+            // The long weapon's remodel (Lab.RecipeId): its rows under its own id.
+            foreach (var t in new[] { "catalog", "weapon_base" }) tables_g[t]["weplong_002"] = new Dictionary<string, object>(tables_g[t]["weplong_001"]) { ["id"] = "weplong_002" };
             tables_g["actress"][Server.SecondActressId] = new Dictionary<string, object>(tables_g["actress"][Lab.StarterActressId]) { ["id"] = Server.SecondActressId };
         }
     }

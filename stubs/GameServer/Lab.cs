@@ -17,6 +17,8 @@ namespace GameServer
         // The starter character's actress (the scenario list shows the actress's points and scenarios).
         public const string StarterActressId = "actress_001";
 
+        public const string RecipeId = "recipe_weplong_001";
+
         /// <summary>The actresses of the account's characters (the starter's, the second character's), with no points.</summary>
         public static List<object> Actresses(IEnumerable<string> units)
         {
@@ -68,6 +70,26 @@ namespace GameServer
                     }
                     return Api.map("before", Api.map(which, before, "resource", resourceBefore), "after", Api.map(which, piece, "resource", property()["resource"]),
                         "inventory", Battle.Inventory(), "inventory2", Battle.Inventory());
+                case "api/v2/armament/remodel":
+                    // The recipe's materials are taken and the piece becomes its remodel, under its own number, at level 1 unless the recipe takes the level over.
+                    var kindR = Convert.ToInt64(param["base_weapon_number"]) != 0 ? "weapon" : "equipment";
+                    var recipe = Tables.Row(kindR + "_recipe", (string)param["recipe_id"]);
+                    var inventory = Battle.Inventory();
+                    lock (server.Party)
+                    {
+                        piece = gear(property(), kindR, Convert.ToInt64(param["base_" + kindR + "_number"]));
+                        before = new Dictionary<string, object>(piece);
+                        var amounts = (List<object>)recipe["materialAmounts"];
+                        inventory["items"] = ((List<object>)recipe["materialIds"]).Select((m, i) =>
+                        {
+                            var item = server.Items.Keys.Single(k => StrId.cnv(k) == Convert.ToUInt32(m));
+                            server.Items[item] -= Convert.ToInt64(amounts[i]);
+                            return (object)Api.map("item_id", item, "amount", server.Items[item]);
+                        }).ToList();
+                        piece[kindR + "_id"] = Tables.Rows("catalog").Keys.Single(k => StrId.cnv(k) == Convert.ToUInt32(recipe["remodelId"]));
+                        if (Convert.ToInt64(recipe["isTakeOverLevel"]) == 0) piece["level"] = 1L;
+                    }
+                    return Api.map("before", Api.map(kindR, before), "after", Api.map(kindR, piece), "inventory", inventory);
                 case "api/v2/armament/set_favorite":
                     var kindOf = param.ContainsKey("weapon_number") ? "weapon" : "equipment";
                     lock (server.Party) gear(property(), kindOf, Convert.ToInt64(param[kindOf + "_number"]))["is_favorite"] = param["is_favorite"];
@@ -103,7 +125,11 @@ namespace GameServer
         /// </summary>
         static void addLab()
         {
-            foreach (var t in new[] { "weapon_recipe", "equipment_recipe" }) tables_g[t] = new Dictionary<string, Dictionary<string, object>>();
+            // (The remodel window reads the pieces' comparisons, evolution phases and skills: none.)
+            foreach (var t in new[] { "equipment_recipe", "evo_compare", "weapon_evo_phase", "weapon_skills" }) tables_g[t] = new Dictionary<string, Dictionary<string, object>>();
+            // The spare long weapon's one remodel (a guess: no recipe is in the tree): five materials make it weplong_002, its own rows those of weplong_001.
+            rows<MsgPackTable.Weapon_RecipeTableAccessorBase>("weapon_recipe", (Lab.RecipeId, new object[] { "catalogId", (long)StrId.cnv("weplong_001"),
+                "remodelId", (long)StrId.cnv("weplong_002"), "materialIds", ids(Server.MaterialId), "materialAmounts", new List<object> { 5.0 } }));
             tables_g["chara_base"][Server.StarterId]["actressId"] = (long)StrId.cnv(Lab.StarterActressId);
             rows<MsgPackTable.ActressTableAccessorBase>("actress", (Lab.StarterActressId, new object[] { "imageColor", new List<object> { 255L, 255L, 255L } }));
             var sorts = from page in new[] { "STRENGTEHN", "REMODEL", "INHERITANCE", "MEMOCA", "SALE" }

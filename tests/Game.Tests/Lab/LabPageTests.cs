@@ -8,6 +8,8 @@ using LabTop = global::Pages.Frame.Laboratory.SubPages.Top.Main;
 using CharaList = global::Pages.Frame.ArmamentTop.SubPages.CharaList.Main;
 using ScenarioList = global::Pages.Frame.ArmamentTop.SubPages.ScenarioList.Main;
 using Sale = global::Pages.Frame.Laboratory.SubPages.Sale.Main;
+using StrengthenRemodel = global::Pages.Frame.Laboratory.SubPages.StrengthenRemodel.Main;
+using Remodel = global::Pages.Frame.Laboratory.SubPages.StrengthenRemodel.RemodelWin.Body;
 using ArmaBlock = global::Pages.Frame.ArmamentTop.SubPages.ArmamentList.ArmaBlock;
 
 namespace Game.Tests.Lab
@@ -109,12 +111,37 @@ namespace Game.Tests.Lab
                 var page = tap<global::Pages.Frame.Laboratory.SubPages.StrengthenRemodel.Main>(tap<LabTop>(openParty(server), "toLabBtn_"), "strengthenBtn_");
                 list().forceTap(list().Elements.Single(e => e.wepData.UniqueId == 5));
                 Wiring.get<global::UI.UIButtonEx>(page, "submitBtn_").onClick.Invoke();
+                // One body, set up (the host's prefab carried a second that was never set up and threw each frame).
                 global::Common.LvUpUpgWindow.LvUpWin win = null;
-                Assert.True(Startup.LoginHostTests.pump(() => (win = Object.FindObjectsOfType<global::Common.LvUpUpgWindow.LvUpWin>().FirstOrDefault(w => Wiring.get<object>(w, "tgt_") != null)) != null));
+                Assert.True(Startup.LoginHostTests.pump(() => (win = Object.FindObjectsOfType<global::Common.LvUpUpgWindow.LvUpWin>().SingleOrDefault()) != null));
+                Assert.NotNull(Wiring.get<object>(win, "tgt_"));
                 Wiring.get<global::UI.UIButtonEx>(win, "submitBtn_").onClick.Invoke();
                 Assert.True(Startup.LoginHostTests.pump(() => UserStatus.Instance.weaponList.findAll(w => w.Key == 5)[0].LvData.Lv == 2));
                 Assert.Equal(99900, UserStatus.Instance.resource.Gold);
                 Assert.Contains("api/v2/armament/enhance", server.Calls);
+            });
+        }
+
+        // The spare long weapon at its level cap is remodelled by its recipe: five of the ten materials make it the recipe's piece, at level 1.
+        [Fact]
+        public void RemodelMakesTheSpareWeaponItsRecipesPieceForItsMaterials()
+        {
+            Startup.LoginHostTests.withServer(server =>
+            {
+                server.GiveNewHoldings();
+                ((System.Collections.Generic.Dictionary<string, object>)server.SpareWeapons[0])["level"] = 2L;
+                global::Game.Tests.Pages.StoryScenarioTests.windows();
+                var page = tap<StrengthenRemodel>(tap<LabTop>(openParty(server), "toLabBtn_"), "strengthenBtn_");
+                Wiring.get<global::UI.UIButtonEx>(page, "toRemodelBtn_").onClick.Invoke();
+                Assert.True(Startup.LoginHostTests.pump(() => (page = Object.FindObjectOfType<StrengthenRemodel>()).ViewMode == StrengthenRemodel.Mode.Remodel && page.CurrentFadingState == FadingState.Shown));
+                list().forceTap(list().Elements.Single(e => e.wepData.UniqueId == 5));
+                Wiring.get<global::UI.UIButtonEx>(page, "submitBtn_").onClick.Invoke();
+                Remodel win = null;
+                Assert.True(Startup.LoginHostTests.pump(() => (win = Object.FindObjectOfType<Remodel>()) != null));
+                Wiring.get<global::UI.UIButtonEx>(win, "submitButton_").onClick.Invoke();
+                Assert.True(Startup.LoginHostTests.pump(() => UserStatus.Instance.weaponList.findAll(w => w.Key == 5)[0].Id == StrId.cnv("weplong_002")));
+                Assert.Equal(1, UserStatus.Instance.weaponList.findAll(w => w.Key == 5)[0].LvData.Lv);
+                Assert.Equal(5, UserStatus.Instance.itemList.getAmount(StrId.cnv(GameServer.Server.MaterialId)));
             });
         }
 

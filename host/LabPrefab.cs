@@ -46,15 +46,17 @@ namespace Host
             var info = HomePrefab.part<Remodel.RemodelInfo>(remodel, "RemodelWindow/remodelInfo_");
             foreach (var (field, type) in new[] { ("icon_", typeof(Common.CatalogIcon.AutoHandler)), ("type_", typeof(UI.UITextEx)), ("phase_", typeof(UI.NumericText.Root)),
                 ("button_", typeof(UI.UIFlipButton)), ("arrows_", typeof(Remodel.SelectArrows)) })
-            {
-                var one = System.Array.CreateInstance(type, 1);
-                one.SetValue(HomePrefab.part<RectTransform>(remodel, "RemodelWindow/remodelInfo_/" + field).GetComponent(type), 0);
-                HomePrefab.set(info, field, one);
-            }
+                HomePrefab.set(info, field, parts(remodel, "RemodelWindow/remodelInfo_/" + field, type, 1));
             HomePrefab.set(remodel.GetComponent<Remodel.Body>(), "remodelInfo_", info);
             AssetBundle.Provide("RemodelWindow", remodel);
             armaList<Laboratory.SubPages.Inheritance.Main>("LaboratorySubPageInheritance");
-            armaList<Laboratory.SubPages.Memoca.Main>("LaboratorySubPageMemoca");
+            var memoca = armaList<Laboratory.SubPages.Memoca.Main>("LaboratorySubPageMemoca");
+            // Its piece's status: a button, an icon and a name a memoca slot (two at most).
+            var memocaField = typeof(Laboratory.SubPages.Memoca.Main).GetField("armStatusAccessor_", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            var slots = System.Activator.CreateInstance(memocaField.FieldType, true);
+            foreach (var (field, type) in new[] { ("memocaBtn_", typeof(UI.UIButtonEx)), ("memocaIcon_", typeof(Common.CatalogIcon.AutoHandler)), ("memocaName_", typeof(UI.UITextEx)) })
+                HomePrefab.set(slots, field, parts(memoca.gameObject, "LaboratorySubPageMemoca/" + field, type, 2));
+            memocaField.SetValue(memoca, slots);
             // The character list's four gear buttons (ArmamentPanel's gear area).
             var charaList = (GameObject)Resources.Load("pages/ArmamentSubPageCharaList", typeof(GameObject));
             var panel = HomePrefab.part<ArmamentTop.SubPages.CharaList.ArmamentPanel>(charaList, "ArmamentSubPageCharaList/armaPanel_");
@@ -70,6 +72,14 @@ namespace Host
             var final = (GameObject)Resources.Load("pages/SaleFinalWindow", typeof(GameObject));
             final.AddComponent<Laboratory.SubPages.Sale.SaleFinalWin.Body>();
             AssetBundle.Provide("SaleFinalWindow", final);
+        }
+
+        // An array of parts of that type, each a part of its own.
+        static System.Array parts(GameObject parent, string name, System.Type type, int count)
+        {
+            var array = System.Array.CreateInstance(type, count);
+            for (int i = 0; i < count; i++) array.SetValue(HomePrefab.part<RectTransform>(parent, name + i).GetComponent(type), i);
+            return array;
         }
 
         // The page's component is added before its list is given, so the rest of it is filled when it is instantiated.

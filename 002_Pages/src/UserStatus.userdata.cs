@@ -94,6 +94,10 @@ public sealed partial class UserStatus
 		{
 			itemList.update(result.Items);
 		}
+		if (result.Memocas != null)
+		{
+			memocaList.update(result.Memocas);
+		}
 		if (result.ExpirationItems != null)
 		{
 			expItemList.update(result.ExpirationItems);

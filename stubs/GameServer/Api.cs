@@ -197,13 +197,14 @@ namespace GameServer
                 "capacities", map("accessory", 100L, "armament", 100L, "armament_extension", 0L, "costume", 100L, "cube", 100L, "memoca", 100L, "memoca_extension", 0L),
                 "setting", map("parental_pass", 0L, "push_notify", 0L, "stopper", 0L),
                 "tutorial_progress", tutorialProgress(user));
-            foreach (var list in new[] { "accessories", "costumes", "memocas",
+            foreach (var list in new[] { "accessories", "costumes",
                 "item_effects", "olders", "expiration_items", "analyze_orders", "exchange_resources", "festa_resources", "arbeit_projects" })
             {
                 d[list] = new List<object>();
             }
             d["titles"] = new List<object> { Server.StarterTitleId };
             lock (server_.Items) d["items"] = server_.Items.Select(kv => (object)map("item_id", kv.Key, "amount", kv.Value)).ToList();
+            lock (server_.Memocas) d["memocas"] = server_.Memocas.Select(kv => (object)map("memoca_id", kv.Key, "amount", kv.Value)).ToList();
             // The account's characters are its party's units (those in no slot last), with their weapons and equipment, and the spare gear.
             List<Dictionary<string, object>> party;
             Dictionary<string, string> firsts;

@@ -17,10 +17,13 @@ namespace GameServer
         public Dictionary<string, long> Items { get; } = new Dictionary<string, long>();
         public Dictionary<string, long> Resource { get; } = new Dictionary<string, long> { { "gem", 0L }, { "gold", 0L } };
 
-        public const string SecondId = "chara_002", SecondActressId = "actress_002", MaterialId = "material_001";
+        /// <summary>The account's memocas (memoca id → amount).</summary>
+        public Dictionary<string, long> Memocas { get; } = new Dictionary<string, long>();
+
+        public const string SecondId = "chara_002", SecondActressId = "actress_002", MaterialId = "material_001", MemocaId = "memoca_001", NoMemoca = "none";
 
         /// <summary>What account create gives beyond the starter: the second character (slot -1: in no party), its gear numbered after
-        /// the starter's (3 and 4), the spare long weapon and arm equipment (5), ten materials, gold and free gems.</summary>
+        /// the starter's (3 and 4), the spare long weapon and arm equipment (5), ten materials, a memoca, gold and free gems.</summary>
         public void GiveNewHoldings()
         {
             var second = Starter();
@@ -37,6 +40,9 @@ namespace GameServer
             lock (Party) Party.Add(second);
             var spare = (Dictionary<string, object>)Starter();
             SpareWeapons.Add(spareOf((Dictionary<string, object>)((List<object>)spare["weapons"])[1], "weapon"));
+            // (The spare weapon has one memoca slot, empty: a guess, as no piece's slots are in the tree; the account holds one memoca.)
+            ((Dictionary<string, object>)SpareWeapons[0])["memoca_slots"] = new List<object> { NoMemoca };
+            Memocas[MemocaId] = 1;
             SpareEquipments.Add(spareOf((Dictionary<string, object>)((List<object>)spare["equipments"])[0], "equipment"));
             Items[MaterialId] = 10;
             Resource["gold"] = 100000;

@@ -90,6 +90,22 @@ namespace GameServer
                         if (Convert.ToInt64(recipe["isTakeOverLevel"]) == 0) piece["level"] = 1L;
                     }
                     return Api.map("before", Api.map(kindR, before), "after", Api.map(kindR, piece), "inventory", inventory);
+                case "api/v2/armament/set_memoca_slot":
+                    // The memoca named goes into the piece's slot, one taken from those held; the one it replaces is held again.
+                    var kindM = param.ContainsKey("weapon_number") ? "weapon" : "equipment";
+                    Dictionary<string, object> held;
+                    lock (server.Party)
+                    {
+                        piece = gear(property(), kindM, Convert.ToInt64(param[kindM + "_number"]));
+                        var slots = (List<object>)piece["memoca_slots"];
+                        before = Api.map(kindM, new Dictionary<string, object>(piece) { ["memoca_slots"] = new List<object>(slots) }, "memocas", property()["memocas"]);
+                        var slot = Convert.ToInt32(param["slot_index"]);
+                        if ((string)slots[slot] != Server.NoMemoca) server.Memocas[(string)slots[slot]]++;
+                        server.Memocas[(string)param["memoca_id"]]--;
+                        slots[slot] = param["memoca_id"];
+                        held = Api.map(kindM, piece, "memocas", property()["memocas"]);
+                    }
+                    return Api.map("before", before, "after", held);
                 case "api/v2/armament/set_favorite":
                     var kindOf = param.ContainsKey("weapon_number") ? "weapon" : "equipment";
                     lock (server.Party) gear(property(), kindOf, Convert.ToInt64(param[kindOf + "_number"]))["is_favorite"] = param["is_favorite"];
@@ -120,7 +136,7 @@ namespace GameServer
 
         /// <summary>
         /// The flags' rows in the tutorial flag table (kept on the server); the strengthen and remodel recipes, none; the sort
-        /// settings of the laboratory's armament lists (each sub-page, each tab) and of the scenario list: the default order, no filter;
+        /// settings of the laboratory's armament lists (each sub-page, each tab), of the scenario list and of the choice window's memocas: the default order, no filter;
         /// the starter's actress, in its character's row and its own (the image colour the scenario list tints with: white); the remodel list's tips.
         /// </summary>
         static void addLab()
@@ -135,7 +151,10 @@ namespace GameServer
             var sorts = from page in new[] { "STRENGTEHN", "REMODEL", "INHERITANCE", "MEMOCA", "SALE" }
                         from tab in new[] { "LWEAPON", "SWEAPON", "EQUIPA", "EQUIPL" }
                         select "SORT_LAB_" + page + "_" + tab;
-            foreach (var k in sorts.Concat(new[] { "SORT_SCENARIO_CHARA" })) tables_g["sort_scene"][k] = sort(k, ids());
+            foreach (var k in sorts.Concat(new[] { "SORT_SCENARIO_CHARA", "SORT_SELECT_MEMOCA" })) tables_g["sort_scene"][k] = sort(k, ids());
+            // The memoca a new account holds (Server.Memocas): its catalog and memoca rows.
+            rows<MsgPackTable.CatalogTableAccessorBase>("catalog", (Server.MemocaId, new object[] { "type", 120L, "icon", "icon_" + Server.MemocaId + ".unity3d" }));
+            rows<MsgPackTable.MemocaTableAccessorBase>("memoca", (Server.MemocaId, new object[0]));
             tables_g["tutorial_flag"] = Lab.flags_g.Select((f, i) => new { f, i }).ToDictionary(x => x.f, x => Api.map("id", x.f, "flagId", (long)(x.i + 1), "onServer", true));
             // The remodel list's tips, one page, shown until seen (their flag is not among the user's).
             tables_g["tutorial_flag"]["tips_GUIDE_REMODEL"] = Api.map("id", "tips_GUIDE_REMODEL", "flagId", (long)(Lab.flags_g.Length + 1), "onServer", true);

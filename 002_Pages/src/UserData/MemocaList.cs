@@ -12,5 +12,14 @@ public class MemocaList : ItemsBase
 
     /// <summary>所持上限 (容量と拡張の和)</summary>
     public long MaxTotalAmount { get; set; }
+
+    public void update(System.Collections.Generic.IEnumerable<WebApi.Decoder.CommonMemocaType> memocas)
+    {
+        clear();
+        foreach (var m in memocas)
+        {
+            setAmount(StrId.cnv(m.MemocaId), m.Amount);
+        }
+    }
 }
 }

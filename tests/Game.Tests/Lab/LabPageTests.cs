@@ -145,6 +145,30 @@ namespace Game.Tests.Lab
             });
         }
 
+        // The memoca page's submit opens the choice window on the account's memoca; its detail window's submit sets it in the spare weapon's empty slot.
+        [Fact]
+        public void AMemocaTheAccountHoldsIsSetInTheSpareWeaponsSlot()
+        {
+            Startup.LoginHostTests.withServer(server =>
+            {
+                server.GiveNewHoldings();
+                UI.FadingWindowTests.windows();
+                var lab = tap<LabTop>(openParty(server), "toLabBtn_");
+                PConfig.ConfigPageTests.windowBundles();
+                var page = tap<global::Pages.Frame.Laboratory.SubPages.Memoca.Main>(lab, "memocaBtn_");
+                list().forceTap(list().Elements.Single(e => e.wepData.UniqueId == 5));
+                var body = PConfig.PartyChoiceTests.choose(Wiring.get<global::UI.UIButtonEx>(page, "submitBtn_"));
+                PConfig.PartyChoiceTests.touch(Wiring.get<Component>(Wiring.get<Component>(body, "holder_"), "dtl_"), "dtlPrefab_(Clone)_1");
+                PConfig.PartyChoiceTests.decide(body);
+                global::Pages.Frame.ArmamentTop.SubPages.ArmamentList.MemocaWindow.DetailWin win = null;
+                Assert.True(Startup.LoginHostTests.pump(() => (win = Object.FindObjectOfType<global::Pages.Frame.ArmamentTop.SubPages.ArmamentList.MemocaWindow.DetailWin>()) != null));
+                Wiring.get<global::UI.UIButtonEx>(win, "submitBtn_").onClick.Invoke();
+                Assert.True(Startup.LoginHostTests.pump(() => UserStatus.Instance.weaponList.findAll(w => w.Key == 5)[0].getMemoca(0) == StrId.cnv(GameServer.Server.MemocaId)));
+                Assert.Equal(new System.Collections.Generic.List<object> { GameServer.Server.MemocaId }, server.SpareWeapons.Cast<System.Collections.Generic.Dictionary<string, object>>().Single()["memoca_slots"]);
+                Assert.Equal(0, server.Memocas[GameServer.Server.MemocaId]);
+            });
+        }
+
         // The strengthen page's favourite button marks the piece chosen, on the server too.
         [Fact]
         public void TheFavouriteButtonMarksTheChosenWeapon()

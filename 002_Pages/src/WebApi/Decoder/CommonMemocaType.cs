@@ -6,5 +6,7 @@ namespace WebApi.Decoder
     public sealed class CommonMemocaType : JsonSchemaBakedClassGenerator.BakedBase
     {
         public CommonMemocaType(object yaml) : base(yaml) { }
+        public string MemocaId { get { return asMapString("memoca_id"); } }
+        public long Amount { get { return asMapInteger("amount"); } }
     }
 }

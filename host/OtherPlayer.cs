@@ -1,7 +1,7 @@
 // The relay side of the host example: the relay stand-in on loopback, which the game server's relay login names, and
 // another player's device: it holds a lobby of the multi section on the game server and has opened its room on the relay,
 // so that the recommended join of the quest top's multi page finds a room to enter; alone there, it joins the lobby the
-// user opens (and goes back to its own when the user kicks it). In a room it sends what a second game client sends (Synchronizer2's message forms, the game's packets):
+// user opens in the multi or the multi event section (and goes back to its own when the user kicks it). In a room it sends what a second game client sends (Synchronizer2's message forms, the game's packets):
 // its player setting when a member joins, until confirmed; a few times a second its status (ready from the start), the
 // battle condition and its battle progress, which follows the user's; the confirms of the user's settings. As the room's
 // host it counts down once the user is ready, then starts the battle with a game of the server's, decides each progress
@@ -172,8 +172,9 @@ namespace Host
             // Alone in its own room, it joins a lobby the user opened (but one it was kicked from), once a second.
             if (members_.Count == 0 && host && ++frame_ % 30 == 0)
             {
-                var lobby = server_.Multi.Answer("api/v2/matching/list_lobby", new Dictionary<string, object> { { "quest_type", Multi.QuestType }, { "section_id", Multi.Section } }, UserId);
-                foreach (Dictionary<string, object> l in ((List<object>)lobby["lobbies"]).Where(l => (string)((Dictionary<string, object>)l)["lobby_id"] != kickedFrom_).Take(1))
+                var lobbies = new[] { false, true }.SelectMany(ev => (List<object>)server_.Multi.Answer("api/v2/matching/list_lobby", new Dictionary<string, object> {
+                    { "quest_type", ev ? Multi.EvQuestType : Multi.QuestType }, { "section_id", ev ? Multi.EvSection : Multi.Section } }, UserId)["lobbies"]);
+                foreach (Dictionary<string, object> l in lobbies.Where(l => (string)((Dictionary<string, object>)l)["lobby_id"] != kickedFrom_).Take(1))
                     rpc(301, new JoinRoom { Uid = UserId.ToString(), SlotNumber = 0, RoomId = (string)l["lobby_id"] }.Pack());
             }
             if (members_.Count == 0 || ++frame_ % 4 != 0) return;
@@ -198,7 +199,7 @@ namespace Host
             header_.sendCount.update();
             header_.pack(ref packer);
             status_.pack(ref record(ref packer, Synchronizer2.CODE_SYNC_STATUS, status_.Size));
-            if (0 < condition_.Size) condition_.pack(ref record(ref packer, Synchronizer2.CODE_BATTLE_CONDITION, condition_.Size));
+            if (!string.IsNullOrEmpty(condition_.gameId)) condition_.pack(ref record(ref packer, Synchronizer2.CODE_BATTLE_CONDITION, condition_.Size));
             progress_.pack(ref record(ref packer, Synchronizer2.CODE_BATTLE_PROGRESS_CLIENT, progress_.Size));
             if (host) decided_.pack(ref record(ref packer, Synchronizer2.CODE_BATTLE_PROGRESS_HOST, decided_.Size));
             if (0 < confirms_.Count)

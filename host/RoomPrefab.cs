@@ -1,6 +1,6 @@
 // The host's prefab data for the battle room beyond a blank placeholder: the room page's chat panel, a field of the
 // abstract chat type that a blank prefab leaves unset (the free-input chat, the first of its kinds, or the stamp chat), the multi page's
-// window bundles, the room list's matching buttons and the battle UI's places for the other members' buttons. The tests of the room provide it the same way.
+// window bundles, the room list's matching buttons and its list, the battle UI's places for the other members' buttons. The tests of the room provide it the same way.
 using System.Linq;
 using UnityEngine;
 using BattleRoom = Pages.Frame.BattleRoom;
@@ -29,6 +29,7 @@ namespace Host
             HomePrefab.set(list.GetComponent<Common.RoomListWin.Body>(), "matchingBtnRoot_", matching);
             foreach (var name in new[] { "randomMatchButton_", "createRoomButton_" })
                 HomePrefab.set(list.GetComponent<Common.RoomListWin.Body>(), name, HomePrefab.part<UI.UIButtonEx>(matching, name));
+            HomePrefab.set(list.GetComponent<Common.RoomListWin.Body>(), "holder_", StoryPrefab.holder<Common.RoomListWin.Holder.ScrollHolder, Common.RoomListWin.Holder.Elem>(list, "RoomListWindow", "elementPrefab_"));
             AssetBundle.Provide("RoomListWindow", list);
             // A room's battle shows a reserve button for each other member in the battle UI's unit icons: three places.
             var ui = ((RectTransform)Resources.Load("scenes/" + typeof(BattleUI.BattleUICtrl).FullName, typeof(RectTransform))).gameObject;

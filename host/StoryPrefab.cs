@@ -182,15 +182,21 @@ namespace Host
         {
             var prefab = (GameObject)Resources.Load("pages/" + prefabName, typeof(GameObject));
             var page = prefab.GetComponent<TPage>();
+            HomePrefab.set(page, "holder_", holder<THolder, TElem>(prefab, prefabName, elemField));
+            AssetBundle.Provide(prefabName, prefab);
+            return page;
+        }
+
+        // The list (holder_) of a prefab, 400 wide and high with rows of 100.
+        public static THolder holder<THolder, TElem>(GameObject prefab, string prefabName, string elemField) where THolder : Component where TElem : Component
+        {
             var holder = HomePrefab.part<THolder>(prefab, prefabName + "/holder_");
             holder.gameObject.AddComponent<UI.UIGraphicPointerInsideChecker>();
             ((RectTransform)holder.transform).sizeDelta = new Vector2(400f, 400f);
             var elem = HomePrefab.part<TElem>(holder.gameObject, prefabName + "/" + elemField);
             ((RectTransform)elem.transform).sizeDelta = new Vector2(400f, 100f);
             HomePrefab.set(holder, elemField, elem);
-            HomePrefab.set(page, "holder_", holder);
-            AssetBundle.Provide(prefabName, prefab);
-            return page;
+            return holder;
         }
     }
 }

@@ -38,8 +38,9 @@ namespace GameServer
             server_ = server;
             Sections.AddRange(Story.Sections());
             Sections.AddRange(Event.Sections());
-            Sections.Add(Api.map("section_id", Multi.Section, "part_id", Multi.Part, "chapter_id", Multi.Chapter, "quest_type", Multi.QuestType, "start_at", 0L, "banner_label", "",
-                "normal", map("status", 0L, "high_score", 0L, "missions", new List<object>()), "hard", null));
+            foreach (var ev in new[] { false, true })
+                Sections.Add(Api.map("section_id", ev ? Multi.EvSection : Multi.Section, "part_id", ev ? Multi.EvPart : Multi.Part, "chapter_id", ev ? Multi.EvChapter : Multi.Chapter,
+                    "quest_type", ev ? Multi.EvQuestType : Multi.QuestType, "start_at", 0L, "banner_label", "", "normal", map("status", 0L, "high_score", 0L, "missions", new List<object>()), "hard", null));
         }
 
         User find(string token)

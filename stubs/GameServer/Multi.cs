@@ -25,11 +25,16 @@ namespace GameServer
         // one section whose level names a stage of one area, the story's (its map, area script and wave).
         public const long QuestType = 3;
         public const string Part = "mpart_01", Chapter = "mchap_01", Section = "msec_01", Level = "mlv_01", Stage = "mst_01", Stamp = "stamp_01";
+        // The multi event (quest type 4), which the update top lists beside the multi quest: as well one part, chapter and
+        // section, whose level names the same stage.
+        public const long EvQuestType = 4;
+        public const string EvPart = "mevpart_01", EvChapter = "mevchap_01", EvSection = "mevsec_01", EvLevel = "mevlv_01";
 
-        /// <summary>The multi chapter as quest/get_chapters and get_sections list it.</summary>
-        public static Dictionary<string, object> ChapterInfo()
+        /// <summary>The multi chapter (or the multi event's) as quest/get_chapters and get_sections list it.</summary>
+        public static Dictionary<string, object> ChapterInfo(bool ev = false)
         {
-            return Api.map("chapter_id", Chapter, "part_id", Part, "quest_type", QuestType, "status", 0L, "progress", Api.map("normal", 0L, "hard", 0L));
+            return Api.map("chapter_id", ev ? EvChapter : Chapter, "part_id", ev ? EvPart : Part, "quest_type", ev ? EvQuestType : QuestType, "status", 0L,
+                "progress", Api.map("normal", 0L, "hard", 0L));
         }
 
         internal static void addTables()
@@ -39,9 +44,15 @@ namespace GameServer
             Tables.add<MsgPackTable.Quest_SectionTableAccessorBase>("update_quest_section", Section, "normal", Level, "partId", (long)StrId.cnv(Part), "chapterId", (long)StrId.cnv(Chapter));
             Tables.add<MsgPackTable.Quest_LevelTableAccessorBase>("update_quest_level", Level, "questId", Stage);
             Tables.stage("stage_data_update", Stage, Tables.AreaScript, "map_host", "wave_host");
+            Tables.add<MsgPackTable.Update_Quest_PartTableAccessorBase>("update_quest_part", EvPart);
+            Tables.add<MsgPackTable.Quest_ChapterTableAccessorBase>("update_quest_chapter", EvChapter, "partId", (long)StrId.cnv(EvPart), "listBanner", "bnr_" + EvChapter, "topBanner", "bnr_" + EvChapter);
+            Tables.add<MsgPackTable.Quest_SectionTableAccessorBase>("update_ev_mlt_quest_section", EvSection, "normal", EvLevel, "partId", (long)StrId.cnv(EvPart), "chapterId", (long)StrId.cnv(EvChapter));
+            Tables.add<MsgPackTable.Quest_LevelTableAccessorBase>("update_ev_mlt_quest_level", EvLevel, "questId", Stage);
             // The age bands the room's chat asks (a guess: the tree holds no ages): a minor does not chat, an adult does.
             Tables.add<MsgPackTable.Age_LimitTableAccessorBase>("age_limit", "minor", "fromAge", 0L, "toAge", 17L, "community", false);
             Tables.add<MsgPackTable.Age_LimitTableAccessorBase>("age_limit", "adult", "fromAge", 18L, "toAge", 200L, "community", true, "charge", true);
+            // The seconds the multi result shows before the room is entered again (a guess: the tree holds no value).
+            Tables.add<MsgPackTable.DefinesTableAccessorBase>("defines", "multiResultTimeLimit", "value", 30.0);
             // The room's stamp chat: one stamp, its image a bundle of its name.
             Tables.add<MsgPackTable.Stamp_Chat_ImageTableAccessorBase>("stamp_chat_image", Stamp, "textureName", Stamp);
         }
@@ -67,7 +78,7 @@ namespace GameServer
             {
                 lobby.Info = Api.map("lobby_id", (nextId_++).ToString(), "quest_type", questType, "section_id", sectionId, "comment", comment,
                     "member_count", 1L, "tags", Api.map("rank", 0L, "round", 0L),
-                    "owner", Api.map("profile", profile(ownerId), "unit", null));
+                    "owner", Api.map("profile", profile(ownerId), "unit", Server.Starter()["unit"]));
                 lobby.Members.Add(ownerId);
                 lobbies_.Add(lobby);
             }

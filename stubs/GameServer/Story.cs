@@ -34,6 +34,7 @@ namespace GameServer
                     var parts = new List<object>();
                     if (asked(param, "quest_type").Any(t => System.Convert.ToInt64(t) == 1)) parts.AddRange(new[] { Api.map("part_id", Part, "quest_type", 1L, "status", 0L), Event.PartOfStory() });
                     if (asked(param, "quest_type").Any(t => System.Convert.ToInt64(t) == Multi.QuestType)) parts.Add(Api.map("part_id", Multi.Part, "quest_type", Multi.QuestType, "status", 0L));
+                    if (asked(param, "quest_type").Any(t => System.Convert.ToInt64(t) == Multi.EvQuestType)) parts.Add(Api.map("part_id", Multi.EvPart, "quest_type", Multi.EvQuestType, "status", 0L));
                     return Api.map("parts", parts, "frontieres", new List<object>());
                 case "api/v2/quest/get_chapters":
                     var chapters = new List<object>();
@@ -42,12 +43,13 @@ namespace GameServer
                     if (asked(param, "part_id").Contains(Event.Part)) chapters.AddRange(Event.Chapters());
                     if (asked(param, "part_id").Contains(Multi.Part))
                         chapters.Add(Multi.ChapterInfo());
+                    if (asked(param, "part_id").Contains(Multi.EvPart)) chapters.Add(Multi.ChapterInfo(true));
                     return Api.map("chapters", chapters, "frontieres", new List<object>());
                 case "api/v2/quest/get_sections":
                     // The sections of the chapters asked for.
                     var chapterIds = asked(param, "chapter_id").ToList();
                     lock (sections)
-                        return Api.map("chapters", chapterIds.Contains(Multi.Chapter) ? new List<object> { Multi.ChapterInfo() } : new List<object>(), "festa_unread_count", 0L,
+                        return Api.map("chapters", new[] { false, true }.Where(ev => chapterIds.Contains(ev ? Multi.EvChapter : Multi.Chapter)).Select(ev => (object)Multi.ChapterInfo(ev)).ToList(), "festa_unread_count", 0L,
                             "sections", sections.Where(s => chapterIds.Contains(((Dictionary<string, object>)s)["chapter_id"])).ToList());
                 case "api/v2/singlequest/get_stage_info":
                     return Api.map("advantage_units", new List<object>(), "supporters", new List<object>());

@@ -3,7 +3,7 @@ using RTC.Protocol;
 namespace Common.Network
 {
 	/// <summary>
-	/// ホストのバトル状況: 番号, 外にいるか, ゲームID, メンバーのユーザID. 未設定(clear 後, ゲームID が空)は 0 バイト.
+	/// ホストのバトル状況: 番号, 外にいるか, ゲームID, メンバーのユーザID. ゲームID が空なら戦闘外 (clear 後).
 	/// </summary>
 	public class BattleConditionPacket
 	{
@@ -16,10 +16,6 @@ namespace Common.Network
 		{
 			get
 			{
-				if (string.IsNullOrEmpty(gameId))
-				{
-					return 0;
-				}
 				return sizeof(int) + 1 + Packer.sizeOf(gameId) + 1 + sizeof(long) * (members == null ? 0 : members.Length);
 			}
 		}
@@ -42,10 +38,6 @@ namespace Common.Network
 
 		public void pack(ref Packer packer)
 		{
-			if (string.IsNullOrEmpty(gameId))
-			{
-				return;
-			}
 			packer.write(counter);
 			packer.write(isOutside);
 			packer.write(gameId);

@@ -49,7 +49,9 @@ namespace Host
                 HomePrefab.set(info, field, parts(remodel, "RemodelWindow/remodelInfo_/" + field, type, 1));
             HomePrefab.set(remodel.GetComponent<Remodel.Body>(), "remodelInfo_", info);
             AssetBundle.Provide("RemodelWindow", remodel);
-            armaList<Laboratory.SubPages.Inheritance.Main>("LaboratorySubPageInheritance");
+            var inheritance = armaList<Laboratory.SubPages.Inheritance.Main>("LaboratorySubPageInheritance");
+            // Its row of chosen materials, one a piece it takes at once (SELECT_MAX).
+            HomePrefab.set(inheritance, "materials_", parts(inheritance.gameObject, "LaboratorySubPageInheritance/material", typeof(Laboratory.SubPages.SelectedItem), 10));
             var memoca = armaList<Laboratory.SubPages.Memoca.Main>("LaboratorySubPageMemoca");
             // Its piece's status: a button, an icon and a name a memoca slot (two at most).
             var memocaField = typeof(Laboratory.SubPages.Memoca.Main).GetField("armStatusAccessor_", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);

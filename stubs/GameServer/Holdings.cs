@@ -153,8 +153,12 @@ namespace GameServer
             // The long weapon's rarity (and its grade-up line), strengthen cost scale and the price of its one level-up in gold (a guess: no price is in the tree).
             tables_g["catalog"]["weplong_001"]["rare"] = 1L;
             tables_g["weapon_base"]["weplong_001"]["enhanceCostScale"] = 1.0;
+            // (Its worth as inheritance's material: a guess, as no value is in the tree; one level's cost.)
+            tables_g["weapon_base"]["weplong_001"]["materialExp"] = 100L;
             rows<MsgPackTable.Weapon_Cost_Rarity_1TableAccessorBase>("weapon_cost_rarity_1", ("1", new object[] { "cost", 100L }));
             foreach (var r in new[] { 2, 3, 4 }) tables_g["weapon_cost_rarity_" + r] = new Dictionary<string, Dictionary<string, object>>();
+            // (Inheritance reads the equipment's cost tables too: no rows.)
+            foreach (var r in new[] { 1, 2, 3, 4 }) tables_g["equipment_cost_rarity_" + r] = new Dictionary<string, Dictionary<string, object>>();
             // The highest level a character or a piece reaches (the cost tables are read up to it; a guess: the second character's cap).
             rows<MsgPackTable.DefinesTableAccessorBase>("defines", ("charaArmaMaxLevel", new object[] { "value", 3L }));
             rows<MsgPackTable.Weapon_GradeupTableAccessorBase>("weapon_gradeup", ("grade0_1", new object[] { "targetRarity", 1L, "gradeupLongAttr", attrs, "gradeupShortAttr", attrs }));

@@ -58,9 +58,8 @@ namespace GameServer
                         piece = gear(property(), which, Convert.ToInt64(param[which + "_number"]));
                         before = new Dictionary<string, object>(piece);
                         var id = (string)piece[which + "_id"];
-                        var rarity = (long)Tables.Row("catalog", id)["rare"];
                         var maxLv = (long)Tables.Row(which + "_base", id)["maxLv"];
-                        var costs = Tables.Rows(which + "_cost_rarity_" + rarity);
+                        var costs = costsOf(which, id);
                         for (long lv = (long)piece["level"], cost; lv < maxLv && costs.ContainsKey(lv.ToString()) && (cost = (long)costs[lv.ToString()]["cost"]) <= gold; lv++)
                         {
                             gold -= cost;
@@ -90,6 +89,39 @@ namespace GameServer
                         if (Convert.ToInt64(recipe["isTakeOverLevel"]) == 0) piece["level"] = 1L;
                     }
                     return Api.map("before", Api.map(kindR, before), "after", Api.map(kindR, piece), "inventory", inventory);
+                case "api/v2/armament/inheritance":
+                    // The materials (spare pieces) are taken; the base gains their worth in exp (each one's material exp and what its levels
+                    // cost, times the material rate) and levels up by its cost table as far as that goes, up to its cap.
+                    var kindI = Convert.ToInt64(param["base_weapon_number"]) != 0 ? "weapon" : "equipment";
+                    var used = new Dictionary<string, List<object>>();
+                    lock (server.Party)
+                    {
+                        piece = gear(property(), kindI, Convert.ToInt64(param["base_" + kindI + "_number"]));
+                        before = new Dictionary<string, object>(piece);
+                        var rate = Tables.Rows("defines").TryGetValue("materialExpRate", out var r) ? Convert.ToDouble(r["value"]) : 0.0;
+                        var exp = (long)piece["exp"];
+                        foreach (var (kind, spare) in new[] { ("weapon", server.SpareWeapons), ("equipment", server.SpareEquipments) })
+                        {
+                            var numbers = ((List<object>)param[kind + "_numbers"]).Select(Convert.ToInt64).ToList();
+                            var materials = spare.Cast<Dictionary<string, object>>().Where(g => numbers.Contains((long)g[kind + "_number"])).ToList();
+                            spare.RemoveAll(g => materials.Contains(g));
+                            foreach (var g in materials)
+                            {
+                                var costs = costsOf(kind, (string)g[kind + "_id"]);
+                                var spent = Enumerable.Range(1, (int)(long)g["level"] - 1).Sum(l => costs.TryGetValue(l.ToString(), out var c) ? (long)c["cost"] : 0L) + (long)g["exp"];
+                                exp += Convert.ToInt64(Tables.Row(kind + "_base", (string)g[kind + "_id"])["materialExp"]) + (long)Math.Floor(spent * rate);
+                            }
+                            used[kind] = materials.Select(g => g[kind + "_number"]).ToList();
+                        }
+                        var baseCosts = costsOf(kindI, (string)piece[kindI + "_id"]);
+                        var cap = Convert.ToInt64(Tables.Row(kindI + "_base", (string)piece[kindI + "_id"])["maxLv"]);
+                        var lv = (long)piece["level"];
+                        for (; lv < cap && baseCosts.TryGetValue(lv.ToString(), out var c) && exp >= (long)c["cost"]; lv++) exp -= (long)c["cost"];
+                        piece["level"] = lv;
+                        piece["exp"] = lv < cap ? exp : 0L;
+                    }
+                    return Api.map("before", Api.map(kindI, before), "after", Api.map(kindI, piece), "lost_weapon_numbers", used["weapon"],
+                        "lost_equipment_numbers", used["equipment"]);
                 case "api/v2/armament/set_memoca_slot":
                     // The memoca named goes into the piece's slot, one taken from those held; the one it replaces is held again.
                     var kindM = param.ContainsKey("weapon_number") ? "weapon" : "equipment";
@@ -114,6 +146,9 @@ namespace GameServer
                     return null;
             }
         }
+
+        // The cost table of a piece's rarity: level → the cost of its level-up.
+        static Dictionary<string, Dictionary<string, object>> costsOf(string kind, string id) => Tables.Rows(kind + "_cost_rarity_" + Tables.Row("catalog", id)["rare"]);
 
         // The account's piece of that kind and number (user/get_property's list holds the pieces themselves).
         static Dictionary<string, object> gear(Dictionary<string, object> property, string kind, long number)
@@ -141,8 +176,8 @@ namespace GameServer
         /// </summary>
         static void addLab()
         {
-            // (The remodel window reads the pieces' comparisons, evolution phases and skills: none.)
-            foreach (var t in new[] { "equipment_recipe", "evo_compare", "weapon_evo_phase", "weapon_skills" }) tables_g[t] = new Dictionary<string, Dictionary<string, object>>();
+            // (The remodel window reads the pieces' comparisons, evolution phases and skills, inheritance's last window the pieces locked at events: none.)
+            foreach (var t in new[] { "equipment_recipe", "evo_compare", "weapon_evo_phase", "weapon_skills", "auto_lock_armaments" }) tables_g[t] = new Dictionary<string, Dictionary<string, object>>();
             // The spare long weapon's one remodel (a guess: no recipe is in the tree): five materials make it weplong_002, its own rows those of weplong_001.
             rows<MsgPackTable.Weapon_RecipeTableAccessorBase>("weapon_recipe", (Lab.RecipeId, new object[] { "catalogId", (long)StrId.cnv("weplong_001"),
                 "remodelId", (long)StrId.cnv("weplong_002"), "materialIds", ids(Server.MaterialId), "materialAmounts", new List<object> { 5.0 } }));

@@ -169,6 +169,31 @@ namespace Game.Tests.Lab
             });
         }
 
+        // Inheritance: the starter's long weapon as the base, the spare one as its material; the final window's submit passes the spare's
+        // worth on (a level) and takes it.
+        [Fact]
+        public void InheritancePassesTheSpareWeaponOnToTheStartersWeapon()
+        {
+            Startup.LoginHostTests.withServer(server =>
+            {
+                server.GiveNewHoldings();
+                UI.FadingWindowTests.windows();
+                var page = tap<global::Pages.Frame.Laboratory.SubPages.Inheritance.Main>(tap<LabTop>(openParty(server), "toLabBtn_"), "inheritanceBtn_");
+                list().forceTap(list().Elements.Single(e => e.wepData.UniqueId == 2));
+                Wiring.get<global::UI.UIButtonEx>(page, "submitBaseBtn_").onClick.Invoke();
+                for (int i = 0; i < 30; i++) EngineLoop.Frame();
+                list().forceTap(list().Elements.Single(e => e.wepData.UniqueId == 5));
+                Assert.Single(page.SelectedArmamentElemInfo);
+                Wiring.get<global::UI.UIButtonEx>(page, "submitBtn_").onClick.Invoke();
+                global::Pages.Frame.Laboratory.SubPages.Inheritance.InheritanceFinalWin.Body final = null;
+                Assert.True(Startup.LoginHostTests.pump(() => (final = Object.FindObjectOfType<global::Pages.Frame.Laboratory.SubPages.Inheritance.InheritanceFinalWin.Body>()) != null));
+                Wiring.get<global::UI.UIButtonEx>(final, "submitButton_").onClick.Invoke();
+                Assert.True(Startup.LoginHostTests.pump(() => UserStatus.Instance.weaponList.findAll(w => w.Key == 2)[0].LvData.Lv == 2));
+                Assert.Empty(UserStatus.Instance.weaponList.findAll(w => w.Key == 5));
+                Assert.Empty(server.SpareWeapons);
+            });
+        }
+
         // The strengthen page's favourite button marks the piece chosen, on the server too.
         [Fact]
         public void TheFavouriteButtonMarksTheChosenWeapon()

@@ -1,7 +1,7 @@
 // The host's prefab data for the laboratory beyond a blank placeholder: the stage its sub-page root plays the laboratory's
 // script on has the "bg" node that the background hangs under (SubPageRoot.playScript), and each sub-page's armament list
-// is a part of its own, so that the list's scroll holder lies within the depth a blank prefab is filled to. The tests of
-// the laboratory provide it the same way.
+// is a part of its own, so that the list's scroll holder lies within the depth a blank prefab is filled to; the arrays of
+// parts its pages and windows index (a blank prefab's are empty). The tests of the laboratory provide it the same way.
 using System.Linq;
 using UnityEngine;
 using Laboratory = Pages.Frame.Laboratory;

@@ -1,6 +1,6 @@
 // Stand-in for the game server's record of what an account holds beyond its party's starter (Server.Starter): a new
 // account also gets a second character in no party slot, with gear of its own, a spare weapon and a spare equipment piece
-// that nobody wears, materials, gold and free gems (given, never bought); unit/modify puts gear on a character; and the
+// that nobody wears, materials, a memoca, gold and free gems (given, never bought); unit/modify puts gear on a character; and the
 // rows of the second character and its actress.
 using System.Collections.Generic;
 using System.Linq;

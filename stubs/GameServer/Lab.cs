@@ -1,8 +1,8 @@
 // Stand-in for the game server's part in the laboratory and the armament top: the tutorial flags that open the laboratory
 // and its sub-pages to a user past the tutorial (their rows in the tutorial flag table, and the flags each user's progress
 // reports as set), the starter's actress, and the table rows those pages read. The pages read the account through
-// user/get_property and the scenarios through scenario/get_list (Holdings.cs); of their own endpoints, sale and favourite are
-// answered (on the account's spare gear, Holdings.cs), and strengthen; inheritance, remodel and memoca slots are not.
+// user/get_property and the scenarios through scenario/get_list (Holdings.cs); their own endpoints (sale, favourite, strengthen,
+// remodel, inheritance, memoca slots) act on the account's gear (Holdings.cs).
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -37,8 +37,8 @@ namespace Game.Tests.PHome
                 global::Common.ItemWin.ItemWindow items = null;
                 Assert.True(Startup.LoginHostTests.pump(() => (items = Object.FindObjectOfType<global::Common.ItemWin.ItemWindow>()) != null));
                 var holder = get<global::Common.ItemWin.ScrollHolder>(get<global::Common.ItemWin.ItemHolder>(items, "normalItemHolder_"), "scrollHolder_");
-                // The materials tab lists the account's material.
-                Assert.True(Startup.LoginHostTests.pump(() => holder.ElemNum == 1));
+                // The materials tab lists the account's material and its memoca.
+                Assert.True(Startup.LoginHostTests.pump(() => holder.ElemNum == 2));
             });
         }
 

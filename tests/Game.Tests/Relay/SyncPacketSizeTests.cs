@@ -47,5 +47,24 @@ namespace Game.Tests.Relay
             Assert.Equal(1f, movedIn.rot.w);
             Assert.Equal(packer.Offset, reader.Offset);
         }
+
+        // The host's battle condition cleared after its battle (an empty game id) is sent as the container writes every
+        // condition, its size and code before it: whole, so that it reads back as out of battle with the host's counter.
+        [Fact]
+        public void AClearedBattleConditionIsSentWholeAndReadsBackOutOfBattle()
+        {
+            var cleared = new BattleConditionPacket();
+            cleared.set(2, false, null, null);
+            var buffer = new byte[64];
+            var packer = new Packer(buffer, 0);
+            cleared.pack(ref packer);
+            Assert.Equal(cleared.Size, packer.Offset);
+
+            var read = new BattleConditionPacket();
+            read.set(1, true, "game", new[] { 1L });
+            read.unpack(buffer, 0);
+            Assert.Equal((2, false, ""), (read.counter, read.isOutside, read.gameId));
+            Assert.Empty(read.members);
+        }
     }
 }

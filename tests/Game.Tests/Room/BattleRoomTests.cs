@@ -55,7 +55,7 @@ namespace Game.Tests.Room
         }
 
         // The home menu's multi button, then the update top's recommended join.
-        static void tapRecommendedJoin(GameServer.Server server)
+        internal static void tapRecommendedJoin(GameServer.Server server)
         {
             Pages.FramePageTests.tapMenu("btn_multi");
             UpdateTop.Main top = null;
@@ -112,15 +112,65 @@ namespace Game.Tests.Room
             });
         }
 
-        // A multi section's room list (a full-screen window), from the update top's chapter list (read anew: the page keeps the
+        // The room's battle as the game scene runs it (the battle's prefabs, the stage's area script, the account's party, as in
+        // BattleRunTests), with the other player as the room's host: the battle runs to its time limit, the game opens the
+        // stage result page on its multi result (the result's time limit, the defines' row, holds it), whose next leads to
+        // the rewards and their exit back into the room (the full energy's overflow only a toast, the option off).
+        [Fact]
+        public void TheRoomsBattleEndsOnTheMultiResultWhichGoesBackToTheRoom()
+        {
+            using (var run = new Battle.BattleRunTests())
+            using (Host.OtherPlayer.Start(run.server_))
+            {
+                try
+                {
+                    Host.StoryPrefab.Scripts(run.root_);
+                    Battle.BattleRunTests.battlePrefabs();
+                    Pages.StoryScenarioTests.windows();
+                    run.server_.Party.Add(run.partyUnit());
+                    Host.HomePrefab.Provide();
+                    Battle.BattleRunTests.gameScene();
+                    Assert.True(pump(() => Object.FindObjectOfType<global::Pages.Frame.HomeTop.MainPage>()?.HomeInfo != null));
+                    new GameObject("WebSocketServer").AddComponent<WebSocketServer>();
+                    Host.RoomPrefab.Provide();
+                    Configs.setUserId(1, true);
+                    Singleton<global::Config.OptionParameters>.Instance.IsGoldAnimaOverflowWin.Value = false;
+                    tapRecommendedJoin(run.server_);
+                    global::Pages.Frame.BattleRoom.MainPage room = null;
+                    Assert.True(pump(() => (room = Object.FindObjectOfType<global::Pages.Frame.BattleRoom.MainPage>()) != null && Common.Wiring.get<global::Pages.Frame.BattleRoom.PlayerList.ScrollHolder>(room, "list_")
+                        .Elements.Count(e => e.type == global::Pages.Frame.BattleRoom.PlayerList.ElemInfo.Type.User) == 2));
+                    Common.Wiring.get<global::UI.UIButtonEx>(Common.Wiring.get<global::Pages.Frame.BattleRoom.SubmitBtn>(room, "submitBtn_"), "button_").onClick.Invoke();
+
+                    global::Pages.Frame.StageResult.SubPages.Multi.Main result = null;
+                    Assert.True(pump(() => (result = Object.FindObjectOfType<global::Pages.Frame.StageResult.SubPages.Multi.Main>()) != null));
+                    Assert.Contains("api/v2/multiquest/end_stage", run.server_.Calls);
+                    Assert.True(UserStatus.Instance.btlResult.isCleared);
+                    Common.Wiring.get<global::UI.UIButtonEx>(result, "nextButton_").onClick.Invoke();
+                    global::Pages.Frame.StageResult.SubPages.Reward.Main reward = null;
+                    Assert.True(pump(() => (reward = Object.FindObjectOfType<global::Pages.Frame.StageResult.SubPages.Reward.Main>()) != null));
+                    Common.Wiring.get<global::UI.UIFlipButton>(reward, "exitButton_").onClick.Invoke();
+                    Assert.True(pump(() => Object.FindObjectOfType<global::Pages.Frame.BattleRoom.MainPage>() != null));
+                    Assert.Equal("1001", WebSocketServer.Instance.RoomId);
+                }
+                finally
+                {
+                    Singleton<global::Config.OptionParameters>.Instance.IsGoldAnimaOverflowWin.Value = true;
+                    Configs.setUserId(0, true);
+                    Singleton<Brarovik.KtbWebSocket.KtbWebSocket3>.InstanceOrNull?.Dispose();
+                    Singleton<Brarovik.KtbWebSocket.KtbWebSocket3>.clear();
+                }
+            }
+        }
+
+        // A multi section's room list (a full-screen window), from the update top's chapter list (the quest type's chapter) (read anew: the page keeps the
         // lists of an earlier test's server) and the chapter's section list.
-        static global::Common.RoomListWin.Body openRoomList(GameServer.Server server)
+        static global::Common.RoomListWin.Body openRoomList(GameServer.Server server, long questType = GameServer.Multi.QuestType)
         {
             UI.FadingWindowTests.windows();
             Host.HomePrefab.AppBundles("FullscreenWindowFrame");
             UpdateTop.Main.markForceReload();
             Pages.FramePageTests.tapMenu("btn_multi");
-            Pages.StoryScenarioTests.tap(Pages.StoryScenarioTests.shown<UpdateTop.Main, UpdateTop.Holder.Elem>(e => e.Info != null));
+            Pages.StoryScenarioTests.tap(Pages.StoryScenarioTests.shown<UpdateTop.Main, UpdateTop.Holder.Elem>(e => e.Info != null && e.Info.questType.Index == questType));
             Pages.StoryScenarioTests.tap(Pages.StoryScenarioTests.shown<global::Pages.Frame.QuestTop.SubPages.UpdateSecList.Main, global::Pages.Frame.QuestTop.SubPages.UpdateSecList.Holder.Elem>(e => e.Info != null));
             global::Common.RoomListWin.Body list = null;
             Assert.True(pump(() => (list = Object.FindObjectOfType<global::Common.RoomListWin.Body>()) != null && server.Calls.Contains("api/v2/matching/list_lobby")));
@@ -156,6 +206,38 @@ namespace Game.Tests.Room
                     { "lobby_id", ctrl.Lobby }, { "target_user_id", Host.OtherPlayer.UserId } }).Subscribe(r => kicked = r);
                 Assert.True(pump(() => kicked != null && WebSocketServer.Instance.MemberList.Count == 1));
                 Assert.Equal(0L, kicked.Result.State);
+            });
+        }
+
+        // The section's room list shows the other player's open lobby; its row joins that room.
+        [Fact]
+        public void TheSectionsRoomListShowsTheOtherPlayersLobbyWhoseRowJoinsIt()
+        {
+            withRoom((server, home) =>
+            {
+                var list = openRoomList(server);
+                global::Common.RoomListWin.Holder.Elem row = null;
+                Assert.True(pump(() => (row = list.GetComponentsInChildren<global::Common.RoomListWin.Holder.Elem>().FirstOrDefault(e => e.Info != null)) != null));
+                Assert.Equal("Player" + Host.OtherPlayer.UserId, row.Info.lobbyInfo.Owner.Profile.Name);
+                Pages.StoryScenarioTests.tap(row);
+                Assert.True(pump(() => WebSocketServer.Instance.IsInRoom && WebSocketServer.Instance.RoomId == "1001" && WebSocketServer.Instance.MemberList?.Count == 2));
+                Assert.Contains("api/v2/matching/join_lobby", server.Calls);
+            });
+        }
+
+        // The multi event's chapter (quest type 4) beside the multi quest's on the update top: its section's room list makes
+        // the user's lobby in that section, which the other player joins.
+        [Fact]
+        public void TheMultiEventsSectionMakesALobbyThatTheOtherPlayerJoins()
+        {
+            withRoom((server, home) =>
+            {
+                click(Common.Wiring.get<global::UI.UIButtonEx>(openRoomList(server, GameServer.Multi.EvQuestType), "createRoomButton_"));
+                click(Common.Wiring.get<global::UI.UIButtonEx>(UI.FadingWindowTests.shown<global::Pages.Frame.BattleRoom.RoomConfigWin.Body>(), "submitBtn_"));
+                Assert.True(pump(() => WebSocketServer.Instance.IsInRoom && WebSocketServer.Instance.MemberList?.Count == 2));
+                var ctrl = global::Pages.Frame.BattleRoom.BattleRoomController.Instance;
+                Assert.Same(global::Pages.Frame.QuestTop.QuestType.MultiEvent, ctrl.QuestType);
+                Assert.Equal(GameServer.Multi.EvSection, ctrl.QuestType.SecTbl.getKeyFromHash(ctrl.SectionId));
             });
         }
 

@@ -17,10 +17,13 @@ namespace GameServer
         public Dictionary<string, long> Items { get; } = new Dictionary<string, long>();
         public Dictionary<string, long> Resource { get; } = new Dictionary<string, long> { { "gem", 0L }, { "gold", 0L } };
 
-        public const string SecondId = "chara_002", SecondActressId = "actress_002", MaterialId = "material_001";
+        /// <summary>The account's memocas (memoca id → amount).</summary>
+        public Dictionary<string, long> Memocas { get; } = new Dictionary<string, long>();
+
+        public const string SecondId = "chara_002", SecondActressId = "actress_002", MaterialId = "material_001", MemocaId = "memoca_001", NoMemoca = "none";
 
         /// <summary>What account create gives beyond the starter: the second character (slot -1: in no party), its gear numbered after
-        /// the starter's (3 and 4), the spare long weapon and arm equipment (5), ten materials, gold and free gems.</summary>
+        /// the starter's (3 and 4), the spare long weapon and arm equipment (5), ten materials, a memoca, gold and free gems.</summary>
         public void GiveNewHoldings()
         {
             var second = Starter();
@@ -37,6 +40,9 @@ namespace GameServer
             lock (Party) Party.Add(second);
             var spare = (Dictionary<string, object>)Starter();
             SpareWeapons.Add(spareOf((Dictionary<string, object>)((List<object>)spare["weapons"])[1], "weapon"));
+            // (The spare weapon has one memoca slot, empty: a guess, as no piece's slots are in the tree; the account holds one memoca.)
+            ((Dictionary<string, object>)SpareWeapons[0])["memoca_slots"] = new List<object> { NoMemoca };
+            Memocas[MemocaId] = 1;
             SpareEquipments.Add(spareOf((Dictionary<string, object>)((List<object>)spare["equipments"])[0], "equipment"));
             Items[MaterialId] = 10;
             Resource["gold"] = 100000;
@@ -122,9 +128,7 @@ namespace GameServer
             tables_g["chara_base"][Server.SecondId]["actressId"] = (long)StrId.cnv(Server.SecondActressId);
             // (A level cap of its own, so that the party shows which one stands in a slot: no name is in the tree.)
             tables_g["chara_base"][Server.SecondId]["maxLv"] = 3L;
-            // The costume the characters wear and the materials, in the catalog (unit/modify names the costume by its key).
-            rows<MsgPackTable.CatalogTableAccessorBase>("catalog", ("costume_001_b_001", new object[] { "type", 100L }), (Server.MaterialId, new object[] { "type", 20L,
-                "icon", "icon_" + Server.MaterialId + ".unity3d" }));
+            // (The costume the characters wear and the material are in the catalog with the home's rows: unit/modify names the costume by its key.)
             // The default gear a character falls back to where it wears none of a kind (Chara.setupArmaSeriesAndDefaultArma: the party's
             // suggest takes the members' gear off first): one pack of four pieces (a level cap above 1, as stats run from level 1 to it), both
             // series' columns, for both characters.
@@ -158,6 +162,8 @@ namespace GameServer
                 tables_g["catalog"][id]["sellPriceIds"] = ids("gold");
                 tables_g["catalog"][id]["sellPriceAmounts"] = new List<object> { gold };
             }
+            // The long weapon's remodel (Lab.RecipeId): its rows under its own id.
+            foreach (var t in new[] { "catalog", "weapon_base" }) tables_g[t]["weplong_002"] = new Dictionary<string, object>(tables_g[t]["weplong_001"]) { ["id"] = "weplong_002" };
             tables_g["actress"][Server.SecondActressId] = new Dictionary<string, object>(tables_g["actress"][Lab.StarterActressId]) { ["id"] = Server.SecondActressId };
         }
     }

@@ -23,6 +23,22 @@ namespace Host
             HomePrefab.set(win, "WAIT_REWARD_FADE_OUT", slots.Select(i => 1f).ToArray());
             AssetBundle.Provide("AnalyzeWindow", win.gameObject);
             Follow();
+            Title();
+        }
+
+        /// <summary>The config menu's title window: its list of the account's titles (400 wide and high) and its row (100 high, hidden as the
+        /// list's copies are shown; parts: a blank window holds none), the list's body the window.</summary>
+        public static void Title()
+        {
+            var win = ((RectTransform)Resources.Load("pages/Config_TopMenu_SelTtlWin", typeof(RectTransform))).GetComponent<Pages.Frame.HomeTop.CfgMenu.SelectTitleWin.Body>();
+            var holder = HomePrefab.part<Pages.Frame.HomeTop.CfgMenu.SelectTitleWin.Holder.ScrollHolder>(win.gameObject, "Config_TopMenu_SelTtlWin/holder_");
+            var row = HomePrefab.part<Pages.Frame.HomeTop.CfgMenu.SelectTitleWin.Holder.Elem>(holder.gameObject, "Config_TopMenu_SelTtlWin/holder_/elementPrefab_");
+            ((RectTransform)holder.transform).sizeDelta = new Vector2(400f, 400f);
+            ((RectTransform)row.transform).sizeDelta = new Vector2(400f, 100f);
+            row.gameObject.SetActive(false);
+            HomePrefab.set(holder, "elementPrefab_", row);
+            HomePrefab.set(holder, "body_", win);
+            HomePrefab.set(win, "holder_", holder);
         }
 
         /// <summary>The follow rows' marks, one a follow state, in the follow window's two lists and the add window's (parts: a blank

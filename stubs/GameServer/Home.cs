@@ -117,13 +117,14 @@ namespace GameServer
                         items_[Cube] = 0;
                         return Api.map("inventory", inventory(), "resource", property()["resource"], "sell_ready_at", now);
                     case "api/v2/unit/present":
-                        // A present held goes to the unit's actress: her love points grow (reaching her title's, the account gets it),
+                        // A present held goes to the unit's actress: her love points grow (reaching her title's, the account gets it, in the inventory sent),
                         // she reacts (0), no scenario opens.
                         var item = (string)param["item_id"];
                         var amount = Convert.ToInt64(param["amount"]);
                         if (amount <= 0 || held(item) < amount || unit(party, param) == null) throw new Refused();
                         items_[item] -= amount;
                         var rewards = new List<object>();
+                        var won = inventory();
                         var actress = (string)param["unit_id"] == Server.SecondId ? Server.SecondActressId : Lab.StarterActressId;
                         var lp = lovePoint(actress);
                         lovePoints_[actress] = lp + amount * PresentPoint;
@@ -131,10 +132,11 @@ namespace GameServer
                         {
                             titles_.Add(Title);
                             rewards.Add(Api.map("id", TitleReward));
+                            won["titles2"] = new List<object> { Api.map("title_id", Title, "created_at", now) };
                         }
                         var p = property();
                         return Api.map("actress", ((List<object>)p["actresses"]).Cast<Dictionary<string, object>>().First(a => (string)a["actress_id"] == actress), "reaction", 0L, "open_scenario_ids", new List<object>(),
-                            "love_point_reward_ids", rewards, "inventory", inventory());
+                            "love_point_reward_ids", rewards, "inventory", won);
                     case "api/v2/inbox/get_receivables":
                         return Api.map("receivables", mails_.Cast<object>().ToList());
                     case "api/v2/inbox/receive":
@@ -279,6 +281,8 @@ namespace GameServer
             add<MsgPackTable.Actress_Point_RewardTableAccessorBase>("actress_point_reward", Home.TitleReward, "actressId", (long)StrId.cnv(Lab.StarterActressId),
                 "pointType", 4L, "targetValue", (double)Home.TitlePoint, "catalogIds", new List<object> { (long)StrId.cnv(Home.Title) }, "amounts", new List<object> { 1L });
             add<MsgPackTable.CatalogTableAccessorBase>("catalog", Home.Title, "type", 160L, "icon", "icon_" + Home.Title + ".unity3d");
+            // The title a new account wears, as the config menu's title list shows it.
+            add<MsgPackTable.CatalogTableAccessorBase>("catalog", Server.StarterTitleId, "type", 160L, "icon", "icon_" + Server.StarterTitleId + ".unity3d");
             add<MsgPackTable.Title_BaseTableAccessorBase>("title_base", Home.Title, "image", Home.Title + ".unity3d");
             add<MsgPackTable.Chara_PreferenceTableAccessorBase>("chara_preference", "pref_001");
             add<MsgPackTable.BannerTableAccessorBase>("banner", Home.Banner, "image", Home.BannerImage);

@@ -128,5 +128,36 @@ namespace Game.Tests.PHome
                 Assert.True(Startup.LoginHostTests.pump(() => Object.FindObjectsOfType<global::Common.Toast.Body>().Any(t => t.gameObject.activeInHierarchy)));
             });
         }
+
+        [Fact]
+        public void ATitleWonIsPickedSavedAndShownInTheHeader()
+        {
+            Startup.LoginHostTests.withServer(server =>
+            {
+                // (The list lays its rows out on the canvas Game sits on.)
+                Host.HomeTopPrefab.Title();
+                FramePageTests.prefab(typeof(Foreground).Assembly.GetType("Game")).GetComponent<Canvas>();
+                var header = get<CfgMenu.Header>(menu(server), "header_");
+                // (The starter's actress wins her title by a present, as the dress menu gives it; the account takes it from the inventory sent.)
+                global::WebApi.Decoder.Api.Unit.Present given = null;
+                global::WebApi.Caller.api_unit_present(new System.Collections.Generic.Dictionary<string, object> { { "unit_id", GameServer.Server.StarterId },
+                    { "item_id", GameServer.Home.Present }, { "amount", 1 } }, r => given = r);
+                Assert.True(Startup.LoginHostTests.pump(() => given != null));
+                UserStatus.Instance.updateUserParams(given.Result.Inventory, null, null);
+
+                get<global::UI.UIButtonEx>(header, "plTitleBtn_").onClick.Invoke();
+                var win = UI.FadingWindowTests.shown<CfgMenu.SelectTitleWin.Body>();
+                var holder = get<CfgMenu.SelectTitleWin.Holder.ScrollHolder>(win, "holder_");
+                // The account's two titles are listed; the one won is picked and saved, and the header loads its image.
+                Assert.True(Startup.LoginHostTests.pump(() => holder.ElemNum == 2));
+                HomeStageTests.touch<CfgMenu.SelectTitleWin.Holder.Elem>(e => e.Info?.id == StrId.cnv(GameServer.Home.Title));
+                Assert.True(Startup.LoginHostTests.pump(() => get<uint>(win, "titleId_") == StrId.cnv(GameServer.Home.Title)));
+                ScreenView.Click(ScreenView.PathOf(get<global::UI.UIButtonEx>(win, "submitBtn_").transform));
+                Assert.True(Startup.LoginHostTests.pump(() => UserStatus.Instance.userData.Title == StrId.cnv(GameServer.Home.Title)));
+                Assert.True(server.Calls.Contains("api/v2/user/set_title"));
+                var image = GameServer.Home.Title + ".unity3d";
+                Assert.Equal(TexClusterForImage.ImageWithTexCluster.calcKey(image, image), get<TexClusterForImage.ImageWithTexCluster>(header, "plTitleImg_").TexKey);
+            });
+        }
     }
 }

@@ -81,7 +81,7 @@ namespace Game.Tests.PHome
         }
 
         // A tap on a row of the kind that the predicate picks, once the list shows it.
-        static void touch<T>(System.Func<T, bool> which) where T : Component
+        internal static void touch<T>(System.Func<T, bool> which) where T : Component
         {
             T row = null;
             Assert.True(Startup.LoginHostTests.pump(() => (row = Object.FindObjectsOfType<T>().FirstOrDefault(which)) != null));

@@ -108,6 +108,11 @@ namespace GameServer
                     else Assets.Serve(res, path);
                     return;
                 }
+                if (req.HttpMethod == "GET")
+                {
+                    Web.Serve(res, path, req.Url.Query);
+                    return;
+                }
                 byte[] body;
                 using (var ms = new MemoryStream())
                 {

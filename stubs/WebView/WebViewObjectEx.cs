@@ -1,5 +1,5 @@
-// Stand-in for the in-app web view plugin (WebViewObjectEx): a plain web view that keeps its page, place and visibility
-// and the last message the page sent (CallFromJS); nothing is shown or loaded.
+// Stand-in for the in-app web view plugin (WebViewObjectEx): a plain web view that keeps its place and visibility and the
+// last message the page sent (CallFromJS), and loads the URL it is given (its text kept and logged; nothing is shown).
 using System;
 using UnityEngine;
 
@@ -15,13 +15,26 @@ public class WebViewObjectEx : WebViewObjectExBase, IDisposable
     public bool IsVisible { get; private set; }
     public bool IsDisposed { get; private set; }
     public string Message { get; private set; }
+    public string Page { get; private set; }
 
     public static WebViewObjectEx create(Action<string> callback, RectTransform parent, Rect rect, string host, string userAgent, bool transparent)
     {
         return new WebViewObjectEx { callback_ = callback, Parent = parent, Rect = rect, Host = host, UserAgent = userAgent };
     }
 
-    public void loadURL(string url) { Url = url; }
+    public void loadURL(string url)
+    {
+        Url = url;
+        try
+        {
+            using (var client = new System.Net.WebClient()) Page = client.DownloadString(url);
+        }
+        catch (System.Net.WebException e)
+        {
+            Page = e.Message;
+        }
+        Debug.Log("web view " + url + ": " + Page);
+    }
 
     public void setVisibility(bool visible) { IsVisible = visible; }
 

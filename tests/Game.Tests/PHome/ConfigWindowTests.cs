@@ -159,5 +159,18 @@ namespace Game.Tests.PHome
                 Assert.Equal(TexClusterForImage.ImageWithTexCluster.calcKey(image, image), get<TexClusterForImage.ImageWithTexCluster>(header, "plTitleImg_").TexKey);
             });
         }
+
+        [Fact]
+        public void HelpShowsItsPageFromTheWebApisHost()
+        {
+            Startup.LoginHostTests.withServer(server =>
+            {
+                get<global::UI.UIButtonEx>(menu(server), "helpBtn_").onClick.Invoke();
+                var view = get<WebViewObjectEx>(UI.FadingWindowTests.shown<global::WebView.Manager>(), "webView_");
+                Assert.StartsWith(server.BaseUrl + "/help?", view.Url);
+                Assert.Contains("<title>help</title>", view.Page);
+                Assert.True(view.IsVisible);
+            });
+        }
     }
 }

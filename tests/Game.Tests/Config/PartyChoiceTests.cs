@@ -33,7 +33,7 @@ namespace Game.Tests.PConfig
             return choose((global::UI.UIButtonEx)btn.GetType().GetField("button").GetValue(btn));
         }
 
-        static SelectWin choose(global::UI.UIButtonEx button)
+        internal static SelectWin choose(global::UI.UIButtonEx button)
         {
             button.onClick.Invoke();
             SelectWin body = null;
@@ -43,13 +43,13 @@ namespace Game.Tests.PConfig
         }
 
         // Touches a list's element as the host does, and lets the list take the tap.
-        static void touch(Component list, string element)
+        internal static void touch(Component list, string element)
         {
             Assert.True(UnityEngine.UI.ScreenView.Touch(UnityEngine.UI.ScreenView.PathOf(list.transform.Find(element))));
             for (int i = 0; i < 30; i++) EngineLoop.Frame();
         }
 
-        static void decide(SelectWin body)
+        internal static void decide(SelectWin body)
         {
             var decide = get<global::UI.UIButtonEx>(body, "decideButton_");
             Assert.True(decide.interactable);

@@ -172,5 +172,24 @@ namespace Game.Tests.PHome
                 Assert.True(view.IsVisible);
             });
         }
+
+        [Fact]
+        public void ChangeCharacterSetsTheRentalCharacterTheAccountKeeps()
+        {
+            Startup.LoginHostTests.withServer(server =>
+            {
+                server.GiveNewHoldings();
+                Host.ConfigPrefab.Provide();
+                var header = get<CfgMenu.Header>(menu(server), "header_");
+                // The second actress's folder, then her character, decided: the rental party's first unit.
+                var body = PConfig.PartyChoiceTests.choose(get<global::UI.UIButtonEx>(header, "cngCharaBtn_"));
+                var lists = get<global::Common.CatalogHolder.ScrollHoldersRoot>(body, "holder_");
+                PConfig.PartyChoiceTests.touch(get<Component>(lists, "fld_"), "fldPrefab_(Clone)_2");
+                PConfig.PartyChoiceTests.touch(get<Component>(get<Component>(lists, "folders_"), "holder_"), "smplPrefab_(Clone)_1");
+                PConfig.PartyChoiceTests.decide(body);
+                Assert.True(Startup.LoginHostTests.pump(() => server.PartyFirst.TryGetValue("rental", out var id) && id == GameServer.Server.SecondId));
+                Assert.Equal(StrId.cnv(GameServer.Server.SecondId), UserStatus.Instance.partySetting.getParty(global::UserData.PlayerParty.Mode.Rental, 0).Units[0].Character.Id);
+            });
+        }
     }
 }

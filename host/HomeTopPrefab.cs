@@ -1,6 +1,7 @@
 // The host's part for the home page beyond a blank placeholder: the home stage (its plain home script, the stage prefab),
 // the dress header and the category selector's lists within the depth a blank prefab is filled to, the analyze window's
-// order slots, their reward icons and waits (WindowPrefab gives the windows' bodies). The tests of the home page provide it
+// order slots, their reward icons and waits, the config menu's title list and the bingo window's card (WindowPrefab gives the
+// windows' bodies). The tests of the home page provide it
 // the same way.
 using System.Linq;
 using UnityEngine;
@@ -24,6 +25,29 @@ namespace Host
             AssetBundle.Provide("AnalyzeWindow", win.gameObject);
             Follow();
             Title();
+            Bingo();
+        }
+
+        /// <summary>The bingo window among the app's bundles: its card's list (400 wide and high) and cell (100 wide and high, hidden as
+        /// the list's copies are shown), the cell's icon with one sprite (parts: a blank window holds none).</summary>
+        public static void Bingo()
+        {
+            const string name = "BingoWindow";
+            var win = ((RectTransform)Resources.Load("pages/" + name, typeof(RectTransform))).GetComponent<Pages.Frame.HomeTop.BingoWin.Body>();
+            var holder = HomePrefab.part<Pages.Frame.HomeTop.BingoWin.Holder.ScrollHolder>(win.gameObject, name + "/holder_");
+            var cell = HomePrefab.part<Pages.Frame.HomeTop.BingoWin.Holder.Elem>(holder.gameObject, name + "/holder_/elementPrefab_");
+            ((RectTransform)holder.transform).sizeDelta = new Vector2(400f, 400f);
+            ((RectTransform)cell.transform).sizeDelta = new Vector2(100f, 100f);
+            cell.gameObject.SetActive(false);
+            var icon = HomePrefab.part<Pages.Frame.HomeTop.BingoWin.BingoIcon.Handler>(cell.gameObject, name + "/holder_/elementPrefab_/icon_");
+            var body = HomePrefab.part<Pages.Frame.HomeTop.BingoWin.BingoIcon.Body>(icon.gameObject, name + "/holder_/elementPrefab_/icon_/prefab_");
+            HomePrefab.set(body, "icons_", new Sprite[1]);
+            HomePrefab.set(icon, "prefab_", body);
+            HomePrefab.set(cell, "icon_", icon);
+            HomePrefab.set(holder, "elementPrefab_", cell);
+            HomePrefab.set(win, "holder_", holder);
+            HomePrefab.AppBundles(name);
+            AssetBundle.Provide(name, win.gameObject);
         }
 
         /// <summary>The config menu's title window: its list of the account's titles (400 wide and high) and its row (100 high, hidden as the

@@ -1,6 +1,6 @@
 // Stand-in for the game server's home endpoints: the profile's name, comment and title the user sets (user/set_*), the
 // costumes, presents and love points of the dress menu (unit/present), the inbox's mail, the banner the home top names,
-// the missions (dailymission/*, achievement/*), the follows (user/*follow*, find_by_name) and the analyze orders (analyze/*). The account holds one order slot, two cubes
+// the missions (dailymission/*, achievement/*), the bingo (Home.Bingo.cs), the follows (user/*follow*, find_by_name) and the analyze orders (analyze/*). The account holds one order slot, two cubes
 // at its start and the tickets that hurry an order; an order takes a held cube into the free slot for the cube's minutes and
 // gives its reward at once, a hurry ends the wait for tickets, a sale takes every cube held for its gold. What the account
 // cannot do (no cube or free slot, too few tickets, no gems, nothing to sell) is refused (400).
@@ -10,7 +10,7 @@ using System.Linq;
 
 namespace GameServer
 {
-    public sealed class Home
+    public sealed partial class Home
     {
         // The cube a new account holds two of, its minutes, reward and price; the ticket that hurries an order and its minutes
         // (the tables served say the same: Tables.addHome).
@@ -189,6 +189,8 @@ namespace GameServer
                         if (key == "name" && text.Trim().Length == 0) return Api.map("status", 1L);
                         profile_[key] = text;
                         return Api.map("status", 0L, "profile", property()["profile"]);
+                    case "api/v2/home/bingo":
+                        return bingo(party, property);
                     case "api/v2/user/set_title":
                         // A title the account holds.
                         if (!((List<object>)property()["titles"]).Contains(param["title_id"])) throw new Refused();
@@ -308,6 +310,7 @@ namespace GameServer
             add<MsgPackTable.DefinesTableAccessorBase>("defines", "analyzeMinutePerTicket", "value", Home.TicketMinutes);
             add<MsgPackTable.DefinesTableAccessorBase>("defines", "analyzeMinutePerPrice", "value", 30L);
             add<MsgPackTable.DefinesTableAccessorBase>("defines", "analyzeBulkBonus", "value", new List<object> { 1.0 });
+            addBingo();
         }
     }
 }

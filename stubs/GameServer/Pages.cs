@@ -19,7 +19,7 @@ namespace GameServer
                     modify(param, server);
                     return Api.map();
                 case "api/v2/home/top":
-                    return Api.map("badges", list(), "banners", Home.Banners(), "event_rewards", list(), "has_rejoinable_lobby", false,
+                    return Api.map("badges", list(), "banners", Home.Banners(), "bingo_info", server.Home.BingoInfo(), "event_rewards", list(), "has_rejoinable_lobby", false,
                         "festa", Festa.Info(), "last_login_at", DateTimeOffset.UtcNow.ToUnixTimeSeconds(), "login_count_today", 1L, "support_reward", null,
                         "unread_scenarios", list(), "web_version", 0L);
                 default:

@@ -1,0 +1,46 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using static Game.Tests.Common.Wiring;
+using FramePageTests = Game.Tests.Pages.FramePageTests;
+using Menu = global::Pages.Frame.HomeTop.Menu;
+
+namespace Game.Tests.PHome
+{
+    // The home header's buttons as a player taps them, against the server stand-in.
+    [Collection("Engine")]
+    public class HomeHeaderTests
+    {
+        // The home page of an account holding the starter and what a new account gets besides; the header's button of that name, once shown.
+        static global::UI.UIButtonEx header(GameServer.Server server, string button)
+        {
+            server.Party.Add(GameServer.Server.Starter());
+            server.GiveNewHoldings();
+            UI.FadingWindowTests.windows();
+            PConfig.ConfigPageTests.windowBundles();
+            FramePageTests.prefab(typeof(Foreground).Assembly.GetType("Game")).GetComponent<Canvas>();
+            var btn = get<global::UI.UIButtonEx>(get<Menu.TopHeader.Root>(FramePageTests.openHome(server).MenuRoot, "topHeader_"), button);
+            Assert.True(Startup.LoginHostTests.pump(() => btn.gameObject.activeInHierarchy));
+            return btn;
+        }
+
+        [Fact]
+        public void TheBingoCardShowsItsCellsAndReceivesTheOnesReached()
+        {
+            Startup.LoginHostTests.withServer(server =>
+            {
+                Host.HomeTopPrefab.Bingo();
+                var btn = header(server, "bingoBtn_");
+                var materials = server.Items[GameServer.Server.MaterialId];
+                btn.onClick.Invoke();
+                // Nine cells; the account's two characters reach the first two, whose materials it now holds, and the reward window shows them.
+                global::Pages.Frame.HomeTop.BingoWin.Body bingo = null;
+                Assert.True(Startup.LoginHostTests.pump(() => (bingo = Object.FindObjectOfType<global::Pages.Frame.HomeTop.BingoWin.Body>()) != null));
+                var cells = get<global::Pages.Frame.HomeTop.BingoWin.Holder.ScrollHolder>(bingo, "holder_");
+                Assert.True(Startup.LoginHostTests.pump(() => cells.ElemNum == 9 && Object.FindObjectOfType<global::Common.RewardWin.Body>() != null));
+                Assert.Equal(new[] { 1, 2 }, cells.Elements.Where(c => c.IsAchieved).Select(c => c.position).OrderBy(p => p));
+                Assert.Equal(materials + 2, server.Items[GameServer.Server.MaterialId]);
+            });
+        }
+    }
+}

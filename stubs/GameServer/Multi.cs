@@ -1,5 +1,5 @@
 // Stand-in for the game server's multi-play lobbies (matching/*): the server holds the lobbies users open, each with its
-// members, up to four (the relay room's capacity), and lists and joins those of a section or any; a join answers state 0
+// members, up to four (the relay room's capacity), and lists and joins those of a section or any, or the user's invitation (another user's lobby); a join answers state 0
 // with the lobby, or a state the client shows as "the room is gone" (1: no such lobby, 2: full or not taking members).
 // A lobby's id is its relay room's name. The owner kicks members and changes the lobby's condition; the users the lobbies
 // know can be invited and looked at (user/get_other_user). The multi quest's games (multiquest/*): prepared by the room's
@@ -58,7 +58,8 @@ namespace GameServer
         long nextId_ = 1001;
 
         /// <summary>
-        /// Opens a lobby for a section, owned by that user (its first member), as create_lobby does; returns its id.
+        /// Opens a lobby for a section, owned by that user (its first member, its unit the starter, as other users show), as create_lobby
+        /// does; returns its id.
         /// </summary>
         public string Open(long ownerId, long questType, string sectionId, string comment = "")
         {
@@ -67,7 +68,7 @@ namespace GameServer
             {
                 lobby.Info = Api.map("lobby_id", (nextId_++).ToString(), "quest_type", questType, "section_id", sectionId, "comment", comment,
                     "member_count", 1L, "tags", Api.map("rank", 0L, "round", 0L),
-                    "owner", Api.map("profile", profile(ownerId), "unit", null));
+                    "owner", Api.map("profile", profile(ownerId), "unit", other(ownerId)["unit"]));
                 lobby.Members.Add(ownerId);
                 lobbies_.Add(lobby);
             }
@@ -149,6 +150,9 @@ namespace GameServer
                     case "api/v2/matching/list_invitation":
                         // The lobby another user holds open counts as the user's invitation (one).
                         return Api.map("lobbies", open(userId).Take(1).Select(l => (object)l.Info).ToList());
+                    case "api/v2/matching/accept_invitation":
+                        // The user's invitation, joined as join_lobby does.
+                        return join(open(userId).Take(1).FirstOrDefault(l => (string)l.Info["lobby_id"] == System.Convert.ToString(param["lobby_id"])), userId);
                     case "api/v2/matching/list_mutual_follow_lobby":
                         // The server holds no follows (user/get_follow answers none).
                         return Api.map("lobbies", new List<object>());

@@ -1,5 +1,6 @@
 using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 using static Game.Tests.Common.Wiring;
 using FramePageTests = Game.Tests.Pages.FramePageTests;
@@ -40,6 +41,26 @@ namespace Game.Tests.PHome
                 Assert.True(Startup.LoginHostTests.pump(() => cells.ElemNum == 9 && Object.FindObjectOfType<global::Common.RewardWin.Body>() != null));
                 Assert.Equal(new[] { 1, 2 }, cells.Elements.Where(c => c.IsAchieved).Select(c => c.position).OrderBy(p => p));
                 Assert.Equal(materials + 2, server.Items[GameServer.Server.MaterialId]);
+            });
+        }
+
+        [Fact]
+        public void TheInvitationListsTheOtherPlayersLobbyWhichJoinedEntersItsRoom()
+        {
+            Room.BattleRoomTests.withRoom((server, home) =>
+            {
+                UI.FadingWindowTests.windows();
+                Host.HomePrefab.AppBundles("FullscreenWindowFrame");
+                get<global::UI.UIButtonEx>(get<Menu.TopHeader.Root>(home.MenuRoot, "topHeader_"), "inviteBtn_").onClick.Invoke();
+                global::Common.RoomListWin.Body list = null;
+                Assert.True(Startup.LoginHostTests.pump(() => (list = Object.FindObjectOfType<global::Common.RoomListWin.Body>()) != null && server.Calls.Contains("api/v2/matching/list_invitation")));
+                var rows = get<global::Common.RoomListWin.Holder.ScrollHolder>(list, "holder_");
+                // The other player's lobby is the one row; joined, the battle room opens in its room on the relay.
+                Assert.True(Startup.LoginHostTests.pump(() => rows.ElemNum == 1));
+                HomeStageTests.touch<global::Common.RoomListWin.Holder.Elem>(e => e.Info != null);
+                Assert.True(Startup.LoginHostTests.pump(() => Object.FindObjectOfType<global::Pages.Frame.BattleRoom.MainPage>() != null
+                    && WebSocketServer.Instance.IsInRoom && WebSocketServer.Instance.MemberList?.Count == 2));
+                Assert.Contains("api/v2/matching/accept_invitation", server.Calls);
             });
         }
     }

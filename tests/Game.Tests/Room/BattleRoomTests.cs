@@ -18,7 +18,7 @@ namespace Game.Tests.Room
         // A test at the home page with the relay stand-in and the other player's lobby and room; the scene holds the relay
         // client and the synchronizer as the game scene does. This flow makes no account: the server knows the client as its
         // guest user (1). The user, the relay connection and the stage tables the room loaded are not kept for the next test.
-        static void withRoom(System.Action<GameServer.Server, global::Pages.Frame.HomeTop.MainPage> test, bool stamps = false)
+        internal static void withRoom(System.Action<GameServer.Server, global::Pages.Frame.HomeTop.MainPage> test, bool stamps = false)
         {
             Startup.LoginHostTests.withServer(server =>
             {

@@ -38,8 +38,9 @@ namespace GameServer
             server_ = server;
             Sections.AddRange(Story.Sections());
             Sections.AddRange(Event.Sections());
-            Sections.Add(Api.map("section_id", Multi.Section, "part_id", Multi.Part, "chapter_id", Multi.Chapter, "quest_type", Multi.QuestType, "start_at", 0L, "banner_label", "",
-                "normal", map("status", 0L, "high_score", 0L, "missions", new List<object>()), "hard", null));
+            foreach (var ev in new[] { false, true })
+                Sections.Add(Api.map("section_id", ev ? Multi.EvSection : Multi.Section, "part_id", ev ? Multi.EvPart : Multi.Part, "chapter_id", ev ? Multi.EvChapter : Multi.Chapter,
+                    "quest_type", ev ? Multi.EvQuestType : Multi.QuestType, "start_at", 0L, "banner_label", "", "normal", map("status", 0L, "high_score", 0L, "missions", new List<object>()), "hard", null));
         }
 
         User find(string token)
@@ -197,13 +198,14 @@ namespace GameServer
                 "capacities", map("accessory", 100L, "armament", 100L, "armament_extension", 0L, "costume", 100L, "cube", 100L, "memoca", 100L, "memoca_extension", 0L),
                 "setting", map("parental_pass", 0L, "push_notify", 0L, "stopper", 0L),
                 "tutorial_progress", tutorialProgress(user));
-            foreach (var list in new[] { "accessories", "costumes", "memocas",
+            foreach (var list in new[] { "accessories", "costumes",
                 "item_effects", "olders", "expiration_items", "analyze_orders", "exchange_resources", "festa_resources", "arbeit_projects" })
             {
                 d[list] = new List<object>();
             }
             d["titles"] = new List<object> { Server.StarterTitleId };
             lock (server_.Items) d["items"] = server_.Items.Select(kv => (object)map("item_id", kv.Key, "amount", kv.Value)).ToList();
+            lock (server_.Memocas) d["memocas"] = server_.Memocas.Select(kv => (object)map("memoca_id", kv.Key, "amount", kv.Value)).ToList();
             // The account's characters are its party's units (those in no slot last), with their weapons and equipment, and the spare gear.
             List<Dictionary<string, object>> party;
             Dictionary<string, string> firsts;

@@ -17,6 +17,8 @@ namespace GameServer
         // The starter character's actress (the scenario list shows the actress's points and scenarios).
         public const string StarterActressId = "actress_001";
 
+        public const string RecipeId = "recipe_weplong_001";
+
         /// <summary>The actresses of the account's characters (the starter's, the second character's), with no points.</summary>
         public static List<object> Actresses(IEnumerable<string> units)
         {
@@ -68,6 +70,42 @@ namespace GameServer
                     }
                     return Api.map("before", Api.map(which, before, "resource", resourceBefore), "after", Api.map(which, piece, "resource", property()["resource"]),
                         "inventory", Battle.Inventory(), "inventory2", Battle.Inventory());
+                case "api/v2/armament/remodel":
+                    // The recipe's materials are taken and the piece becomes its remodel, under its own number, at level 1 unless the recipe takes the level over.
+                    var kindR = Convert.ToInt64(param["base_weapon_number"]) != 0 ? "weapon" : "equipment";
+                    var recipe = Tables.Row(kindR + "_recipe", (string)param["recipe_id"]);
+                    var inventory = Battle.Inventory();
+                    lock (server.Party)
+                    {
+                        piece = gear(property(), kindR, Convert.ToInt64(param["base_" + kindR + "_number"]));
+                        before = new Dictionary<string, object>(piece);
+                        var amounts = (List<object>)recipe["materialAmounts"];
+                        inventory["items"] = ((List<object>)recipe["materialIds"]).Select((m, i) =>
+                        {
+                            var item = server.Items.Keys.Single(k => StrId.cnv(k) == Convert.ToUInt32(m));
+                            server.Items[item] -= Convert.ToInt64(amounts[i]);
+                            return (object)Api.map("item_id", item, "amount", server.Items[item]);
+                        }).ToList();
+                        piece[kindR + "_id"] = Tables.Rows("catalog").Keys.Single(k => StrId.cnv(k) == Convert.ToUInt32(recipe["remodelId"]));
+                        if (Convert.ToInt64(recipe["isTakeOverLevel"]) == 0) piece["level"] = 1L;
+                    }
+                    return Api.map("before", Api.map(kindR, before), "after", Api.map(kindR, piece), "inventory", inventory);
+                case "api/v2/armament/set_memoca_slot":
+                    // The memoca named goes into the piece's slot, one taken from those held; the one it replaces is held again.
+                    var kindM = param.ContainsKey("weapon_number") ? "weapon" : "equipment";
+                    Dictionary<string, object> held;
+                    lock (server.Party)
+                    {
+                        piece = gear(property(), kindM, Convert.ToInt64(param[kindM + "_number"]));
+                        var slots = (List<object>)piece["memoca_slots"];
+                        before = Api.map(kindM, new Dictionary<string, object>(piece) { ["memoca_slots"] = new List<object>(slots) }, "memocas", property()["memocas"]);
+                        var slot = Convert.ToInt32(param["slot_index"]);
+                        if ((string)slots[slot] != Server.NoMemoca) server.Memocas[(string)slots[slot]]++;
+                        server.Memocas[(string)param["memoca_id"]]--;
+                        slots[slot] = param["memoca_id"];
+                        held = Api.map(kindM, piece, "memocas", property()["memocas"]);
+                    }
+                    return Api.map("before", before, "after", held);
                 case "api/v2/armament/set_favorite":
                     var kindOf = param.ContainsKey("weapon_number") ? "weapon" : "equipment";
                     lock (server.Party) gear(property(), kindOf, Convert.ToInt64(param[kindOf + "_number"]))["is_favorite"] = param["is_favorite"];
@@ -98,18 +136,25 @@ namespace GameServer
 
         /// <summary>
         /// The flags' rows in the tutorial flag table (kept on the server); the strengthen and remodel recipes, none; the sort
-        /// settings of the laboratory's armament lists (each sub-page, each tab) and of the scenario list: the default order, no filter;
+        /// settings of the laboratory's armament lists (each sub-page, each tab), of the scenario list and of the choice window's memocas: the default order, no filter;
         /// the starter's actress, in its character's row and its own (the image colour the scenario list tints with: white); the remodel list's tips.
         /// </summary>
         static void addLab()
         {
-            foreach (var t in new[] { "weapon_recipe", "equipment_recipe" }) tables_g[t] = new Dictionary<string, Dictionary<string, object>>();
+            // (The remodel window reads the pieces' comparisons, evolution phases and skills: none.)
+            foreach (var t in new[] { "equipment_recipe", "evo_compare", "weapon_evo_phase", "weapon_skills" }) tables_g[t] = new Dictionary<string, Dictionary<string, object>>();
+            // The spare long weapon's one remodel (a guess: no recipe is in the tree): five materials make it weplong_002, its own rows those of weplong_001.
+            rows<MsgPackTable.Weapon_RecipeTableAccessorBase>("weapon_recipe", (Lab.RecipeId, new object[] { "catalogId", (long)StrId.cnv("weplong_001"),
+                "remodelId", (long)StrId.cnv("weplong_002"), "materialIds", ids(Server.MaterialId), "materialAmounts", new List<object> { 5.0 } }));
             tables_g["chara_base"][Server.StarterId]["actressId"] = (long)StrId.cnv(Lab.StarterActressId);
             rows<MsgPackTable.ActressTableAccessorBase>("actress", (Lab.StarterActressId, new object[] { "imageColor", new List<object> { 255L, 255L, 255L } }));
             var sorts = from page in new[] { "STRENGTEHN", "REMODEL", "INHERITANCE", "MEMOCA", "SALE" }
                         from tab in new[] { "LWEAPON", "SWEAPON", "EQUIPA", "EQUIPL" }
                         select "SORT_LAB_" + page + "_" + tab;
-            foreach (var k in sorts.Concat(new[] { "SORT_SCENARIO_CHARA" })) tables_g["sort_scene"][k] = sort(k, ids());
+            foreach (var k in sorts.Concat(new[] { "SORT_SCENARIO_CHARA", "SORT_SELECT_MEMOCA" })) tables_g["sort_scene"][k] = sort(k, ids());
+            // The memoca a new account holds (Server.Memocas): its catalog and memoca rows.
+            rows<MsgPackTable.CatalogTableAccessorBase>("catalog", (Server.MemocaId, new object[] { "type", 120L, "icon", "icon_" + Server.MemocaId + ".unity3d" }));
+            rows<MsgPackTable.MemocaTableAccessorBase>("memoca", (Server.MemocaId, new object[0]));
             tables_g["tutorial_flag"] = Lab.flags_g.Select((f, i) => new { f, i }).ToDictionary(x => x.f, x => Api.map("id", x.f, "flagId", (long)(x.i + 1), "onServer", true));
             // The remodel list's tips, one page, shown until seen (their flag is not among the user's).
             tables_g["tutorial_flag"]["tips_GUIDE_REMODEL"] = Api.map("id", "tips_GUIDE_REMODEL", "flagId", (long)(Lab.flags_g.Length + 1), "onServer", true);

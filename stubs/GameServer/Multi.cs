@@ -1,6 +1,7 @@
 // Stand-in for the game server's multi-play lobbies (matching/*): the server holds the lobbies users open, each with its
 // members, up to four (the relay room's capacity), and lists and joins those of a section or any or the user's invitation
-// (another user's lobby); a join answers state 0 with the lobby, or a state the client shows as "the room is gone" (1: no such lobby, 2: full or not taking members).
+// (another user's lobby); a join answers state 0 with the lobby, or a state the client shows as "the room is gone" (1: no
+// such lobby, 2: full or not taking members).
 // A lobby's id is its relay room's name. The owner kicks members and changes the lobby's condition; the users the lobbies
 // know can be invited and looked at (user/get_other_user). The multi quest's games (multiquest/*): prepared by the room's
 // host for its members, started by each, ended by the host, then by each.

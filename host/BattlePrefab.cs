@@ -1,6 +1,6 @@
 // The host's part for the battle's enemies: the prefab data the battle reads beyond a blank placeholder. An enemy's
 // base (the unit and its controls on one object, where UnitBase and UnitManager find them), the story enemy's model, its
-// main action and its logic (AI), and the common disappear action every battle loads.
+// logic (AI), and the common disappear action every battle loads (FightPrefab.cs gives its main action).
 using System;
 using System.Linq;
 using System.Reflection;
@@ -24,8 +24,7 @@ namespace Host
             var form = StoryPrefab.built("form_enemy_default", typeof(SplineWalker));
             new GameObject("0").transform.SetParent(form.transform, false);
             AssetBundle.Provide(form.name, form);
-            foreach (var name in new[] { "act_cmn_disappear", GameServer.Tables.EnemyAction })
-                AssetBundle.Provide(name, named(UnitActionData.create(orders: new UnitActionOrder[0]), name));
+            AssetBundle.Provide("act_cmn_disappear", named(UnitActionData.create(orders: new UnitActionOrder[0]), "act_cmn_disappear"));
             // Its logic: one section, whose one pattern runs the main action, over again.
             var pattern = new LogicActionPattern();
             HomePrefab.set(pattern, "actions_", new System.Collections.Generic.List<LogicActionPattern.ActionParam> { new LogicActionPattern.ActionParam { Action = GameServer.Tables.EnemyAction } });

@@ -143,11 +143,17 @@ namespace Host
         public static Common.AttrTextColor.Handler Colors(GameObject parent, string name)
         {
             var colors = HomePrefab.part<Common.AttrTextColor.Handler>(parent, name);
+            HomePrefab.set(colors, "param_", AttrColors());
+            return colors;
+        }
+
+        // The attribute colours' data: one entry an attribute (blank colours).
+        public static Common.AttrTextColor.AttrParam AttrColors()
+        {
             var param = ScriptableObject.CreateInstance<Common.AttrTextColor.AttrParam>();
             var paramType = typeof(Common.AttrTextColor.AttrParam).GetNestedType("Param", System.Reflection.BindingFlags.NonPublic);
             HomePrefab.set(param, "params_", System.Array.CreateInstance(paramType, 12));
-            HomePrefab.set(colors, "param_", param);
-            return colors;
+            return param;
         }
     }
 }

@@ -54,7 +54,8 @@ namespace Host
             foreach (var name in new[] { GameServer.Tables.StoryScript, GameServer.Tables.BeforeBattleScript, GameServer.Festa.ScenarioScript, GameServer.Tables.UnitScenarioScript }.Concat(GameServer.Tables.TutorialScripts))
                 script(dir, name, call(name, "waitSecOrTap", "<number>0.2</number>"));
             var area = GameServer.Tables.AreaScript;
-            script(dir, area, call(area, "setDisableSyncUnit", "<boolean>false</boolean>") + call(area, "setAreaTimeLimit", "<boolean>true</boolean><number>10</number>") + call(area, "startWaveBattle")
+            script(dir, area, call(area, "setDisableSyncUnit", "<boolean>false</boolean>") + call(area, "setAreaTimeLimit", "<boolean>true</boolean><number>10</number>")
+                + call(area, "setEnemyAllDestroyCondition", "<boolean>true</boolean>") + call(area, "setPlayerEnableCtrl", "<boolean>true</boolean>") + call(area, "setPlayerEnableInput", "<boolean>true</boolean>") + call(area, "startWaveBattle")
                 + call(area, "waitEndWaveBattle") + call(area, "setClearArea") + call(area, "setEndArea"));
             ScenarioGamePrefab.Scripts(dir);
         }
@@ -136,6 +137,7 @@ namespace Host
                 typeof(UnitChargeCtrl), typeof(UnitMoveCtrl), typeof(UnitSkillCtrl), typeof(UnitAvatarCtrl), typeof(UnitBadStatusCtrl)));
             foreach (var model in GameServer.Tables.LimbModels) AssetBundle.Provide(model, built(model, typeof(Core.Mesh.RelocatedSkinMeshPrefab)));
             BattlePrefab.Enemy();
+            FightPrefab.Bullet();
         }
 
         // A prefab built as it is (no placeholder), kept under an asset so that it wakes only as a copy.
@@ -176,7 +178,7 @@ namespace Host
             return "<call id=\"" + id + "\" prefix=\"" + prefix + "\">" + (args.Length > 0 ? "<value_list>" + args + "</value_list>" : "") + "</call>";
         }
 
-        // A sub-page whose list (holder_) is 400 wide and high with rows of 100, given as its prefab (its parts are named
+        // A sub-page whose list (holder_) is 400 wide and 600 high with rows of 100, given as its prefab (its parts are named
         // under the page: the same name loads the same part).
         public static TPage list<TPage, THolder, TElem>(string prefabName, string elemField) where TPage : Component where THolder : Component where TElem : Component
         {
@@ -184,7 +186,7 @@ namespace Host
             var page = prefab.GetComponent<TPage>();
             var holder = HomePrefab.part<THolder>(prefab, prefabName + "/holder_");
             holder.gameObject.AddComponent<UI.UIGraphicPointerInsideChecker>();
-            ((RectTransform)holder.transform).sizeDelta = new Vector2(400f, 400f);
+            ((RectTransform)holder.transform).sizeDelta = new Vector2(400f, 600f);
             var elem = HomePrefab.part<TElem>(holder.gameObject, prefabName + "/" + elemField);
             ((RectTransform)elem.transform).sizeDelta = new Vector2(400f, 100f);
             HomePrefab.set(holder, elemField, elem);

@@ -233,6 +233,7 @@ public sealed class BulletManager : MonoBehaviour
 //-------------------------------------------------------------------------
 		pool_ = new Pool();
         pool_.setup( this.transform );
+        bulletAxisExtension_ = new Btl.BulletAxisExtension();
     }
 
     /// <summary>

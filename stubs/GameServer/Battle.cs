@@ -1,6 +1,6 @@
 // Stand-in for the game server's quest battle endpoints: a solo stage starts with a new game id and the user's party
-// (the units the server holds for the account) and no drops planned, and is retried with none; it ends with nothing gained, so the account after
-// it is the account before it.
+// (the units the server holds for the account) and no drops planned, and is retried with none; it ends won with a chest of
+// the material for each enemy defeated (the account keeps them), lost with nothing gained.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -12,7 +12,8 @@ namespace GameServer
         /// <summary>
         /// The result for a battle's path, or null when the path is not a battle's.
         /// </summary>
-        public static Dictionary<string, object> Answer(string path, Dictionary<string, object> param, List<Dictionary<string, object>> party, Func<Dictionary<string, object>> property)
+        public static Dictionary<string, object> Answer(string path, Dictionary<string, object> param, List<Dictionary<string, object>> party, Func<Dictionary<string, object>> property,
+            Dictionary<string, long> items = null)
         {
             switch (path)
             {
@@ -24,18 +25,35 @@ namespace GameServer
                     // The stage again from its start, with no drops planned, as at its start.
                     return Api.map("status", 0L, "detail", Api.map("drop_plan", new List<object>()));
                 case "api/v2/singlequest/end_stage":
-                    // No drops were planned and no rewards are held: the rewards are nothing and the inventory gains nothing.
-                    var p = property();
-                    var account = Api.map("profile", p["profile"], "resource", p["resource"], "max_resource", p["max_resource"], "capacities", p["capacities"],
-                        "actresses", p["actresses"], "units", p["units"]);
-                    return Api.map("detail", Api.map("before", account, "after", account, "inventory", Inventory(),
+                    // No rewards are held: the basic rewards are nothing. A won battle's treasure is a bronze chest (type 1) of the
+                    // material for each enemy defeated, which the account keeps (the items given); a lost one gains nothing.
+                    var before = account(property());
+                    var inventory = Inventory();
+                    var treasures = new List<object>();
+                    var defeated = items != null && true.Equals(param["is_win"]) ? ((List<object>)param["defeats"]).Count : 0;
+                    if (defeated > 0)
+                        lock (items)
+                        {
+                            items.TryGetValue(Server.MaterialId, out var held);
+                            items[Server.MaterialId] = held + defeated;
+                            inventory["items"] = new List<object> { Api.map("item_id", Server.MaterialId, "amount", held + defeated) };
+                            treasures.Add(Api.map("catalog_id", Server.MaterialId, "amount", (long)defeated, "treasure_type", 1L, "advantage_unit_id", ""));
+                        }
+                    return Api.map("detail", Api.map("before", before, "after", account(property()), "inventory", inventory,
                         "basic_rewards", Api.map("user_exp", 0L, "user_multi_exp", 0L, "unit_exp", 0L, "gold", 0L, "energy", 0L, "converted_energy", 0L, "actress_point", 0L),
-                        "treasures", new List<object>(), "clear_rewards", new List<object>(), "complete_rewards", new List<object>(),
+                        "treasures", treasures, "clear_rewards", new List<object>(), "complete_rewards", new List<object>(),
                         "actress_point_reward_ids", new List<object>(), "actress_point_rewards", new List<object>(), "stage_missions", new List<object>(), "modified_sections", new List<object>(),
                         "follow_forecast", 0L));
                 default:
                     return null;
             }
+        }
+
+        // The account as a battle's result shows it, before and after.
+        static Dictionary<string, object> account(Dictionary<string, object> p)
+        {
+            return Api.map("profile", p["profile"], "resource", p["resource"], "max_resource", p["max_resource"], "capacities", p["capacities"],
+                "actresses", p["actresses"], "units", p["units"]);
         }
 
         /// <summary>What an action adds to the inventory when it adds nothing: each list empty.</summary>

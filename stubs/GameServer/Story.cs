@@ -1,7 +1,7 @@
 // Stand-in for the game server's story endpoints: the quest top's lists (parts, chapters, sections) of the story the
 // server holds, and the stage information the story briefing asks for (no supporters, no preset party, no advantage units).
 // The story is one part with one chapter of four sections, a scenario, a battle, a shooting and a defense minigame (Tables.Story.cs
-// holds their rows), a quiz section (Quiz.cs), beside
+// holds their rows), a quiz section (Quiz.cs), a battle with a stronger enemy (Tables.Fight.cs), beside
 // the single-player event's part (Event.cs);
 // a test may give more sections (Server.Sections).
 using System.Collections.Generic;
@@ -11,7 +11,8 @@ namespace GameServer
 {
     public static class Story
     {
-        public const string Part = "part_host", Chapter = "chap_host", ScenarioSection = "sec_host_01", BattleSection = "sec_host_02", ShootingSection = "sec_host_03", DefenseSection = "sec_host_04";
+        public const string Part = "part_host", Chapter = "chap_host", ScenarioSection = "sec_host_01", BattleSection = "sec_host_02", ShootingSection = "sec_host_03", DefenseSection = "sec_host_04",
+            StrongSection = "sec_host_06";
 
         /// <summary>The story's sections as a fresh account sees them: new, unread and not fought.</summary>
         public static IEnumerable<object> Sections()
@@ -21,6 +22,7 @@ namespace GameServer
             yield return section(ShootingSection, "scenario", null, "normal", level(), "hard", level());
             yield return section(DefenseSection, "scenario", null, "normal", level(), "hard", level());
             yield return section(Quiz.Section, "scenario", level(), "normal", null, "hard", null, "quiz", Quiz.Data());
+            yield return section(StrongSection, "scenario", null, "normal", level(), "hard", level());
         }
 
         /// <summary>

@@ -66,6 +66,7 @@ namespace GameServer
             addBattle();
             addStory();
             addEnemy();
+            addFight();
             addLab();
             addHoldings();
             addGacha();

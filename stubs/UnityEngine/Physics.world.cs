@@ -1,5 +1,6 @@
 // Stand-in for Unity's physics world (PhysX), part of UnityEngine.Physics: each step, the enabled colliders of active
-// objects that overlap (sphere, capsule, box; no forces, no solver) get OnTrigger*/OnCollision* messages as Unity sends them.
+// objects that overlap (sphere, capsule, box; no forces, no solver; not of two layers set to ignore each other) get
+// OnTrigger*/OnCollision* messages as Unity sends them.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -37,7 +38,7 @@ namespace UnityEngine
                     bool trigger = a.isTrigger || b.isTrigger;
                     // A trigger pair needs a body on one side, a collision pair a body that is not kinematic.
                     if (trigger ? ra == null && rb == null : (ra == null || ra.isKinematic) && (rb == null || rb.isKinematic)) continue;
-                    if (ra != null && ra == rb) continue;
+                    if (ra != null && ra == rb || GetIgnoreLayerCollision(a.gameObject.layer, b.gameObject.layer)) continue;
                     Vector3 pa, pb;
                     if (!Overlap(a, b, out pa, out pb)) continue;
                     var key = new KeyValuePair<Collider, Collider>(a, b);

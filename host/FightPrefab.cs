@@ -1,0 +1,68 @@
+// The host's part for the battle's fight: the bullets' effect, which the battle pools for the starter's and the enemy's
+// shots (the bullet and its collision attribute are added to each copy by the battle).
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+namespace Host
+{
+    public static class FightPrefab
+    {
+        /// <summary>
+        /// The enemy's main action, the bullets' effect, the lock cursors, the failure window and the reward sub-page's chests, as
+        /// bundles by name, and what the bullets touch.
+        /// </summary>
+        public static void Bullet()
+        {
+            // The enemy model's body node, its target; the enemy's and the party unit's bodies (the bullets touch their colliders
+            // through them), the unit's with its collision attribute, as the enemy's has.
+            var prefabs = ((GameObject)Resources.Load("prefabs", typeof(GameObject))).transform;
+            new GameObject(GameServer.Tables.TargetNode).transform.SetParent(prefabs.Find(GameServer.Tables.Enemy), false);
+            prefabs.Find("EnemyBase").gameObject.AddComponent<Rigidbody>();
+            prefabs.Find("PlayerBase").gameObject.AddComponent<Rigidbody>();
+            prefabs.Find("PlayerBase").gameObject.AddComponent<CollisionAttribute>();
+            // The lock cursors the battle UI puts over a target: UI objects.
+            foreach (var name in new[] { "UIMainLock", "UISubLock", "UIEnableLock", "UIWeakLock", "UIChanceGauge", "UILimitGauge", "UIVMediumLock" })
+                AssetBundle.Provide(name, ((RectTransform)Resources.Load("scenes/" + name, typeof(RectTransform))).gameObject);
+            // The party unit's bust, its body collider's node (the costume model's).
+            new GameObject("Body_3_bust").transform.SetParent(((GameObject)Resources.Load("prefabs/costume_001_b_001", typeof(GameObject))).transform, false);
+            // The project's layer matrix: a side's bullets touch neither its own units nor the push-back colliders.
+            foreach (var (bullet, layer) in new[] { ("PlayerBullet", "Player"), ("PlayerBullet", "PlayerPushBack"), ("EnemyBullet", "Enemy"), ("EnemyBullet", "PlayerPushBack") })
+                Physics.IgnoreLayerCollision(LayerMask.NameToLayer(bullet), LayerMask.NameToLayer(layer));
+            // The damage numbers' colours (normal, player, critical, recovery) and their attributes' colours.
+            var ui = ((RectTransform)Resources.Load("scenes/" + typeof(BattleUI.BattleUICtrl).FullName, typeof(RectTransform))).GetComponent<BattleUI.BattleUICtrl>();
+            var damage = typeof(BattleUI.BattleUICtrl).GetField("damageCtrl_", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ui);
+            HomePrefab.set(damage, "colors_", new[] { Color.white, Color.red, Color.yellow, Color.green });
+            HomePrefab.set(damage, "attrParam_", ConfigPrefab.AttrColors());
+            // The enemy's main action, 2 s long (its logic runs it over again): at its start, its shot (its shot list's first, command 1).
+            var attack = UnitActionOrder.create(actionTime: 2f, type: UnitActionType.Attack.ToString(), orderParams: new[] {
+                new UnitActionOrderParamPair { key = UnitActionOrderParamKey.CommandIndex, value = "0" },
+                new UnitActionOrderParamPair { key = UnitActionOrderParamKey.ShotIndex, value = "1" } });
+            var action = UnitActionData.create(finishTime: 2f, orders: new[] { attack });
+            action.name = GameServer.Tables.EnemyAction;
+            AssetBundle.Provide(action.name, action);
+            // The failure window (effect type Failed, with its continue, retry and retire buttons) among the effects' controller's.
+            var failed = ((RectTransform)Resources.Load("scenes/BattleFailed", typeof(RectTransform))).GetComponent<BattleUI.Fx.BattleFailed>();
+            HomePrefab.set(failed, "type_", BattleUI.Fx.BattleFxCtrl.FxType.Failed);
+            var fx = ((RectTransform)Resources.Load("scenes/BattleTitleProduction", typeof(RectTransform))).GetComponent<BattleUI.Fx.BattleFxCtrl>();
+            var screens = (BattleUI.Fx.BattleFxBase[])typeof(BattleUI.Fx.BattleFxCtrl).GetField("prefabs_", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(fx);
+            HomePrefab.set(fx, "prefabs_", screens.Concat(new[] { failed }).ToArray());
+            // The reward sub-page's chests: their list (400 wide and high, rows of 100) and their covers, one a kind (none, bronze,
+            // silver, gold), opened over their place.
+            var reward = (GameObject)Resources.Load("pages/StageResultSubPageReward", typeof(GameObject));
+            var chests = HomePrefab.part<Pages.Frame.StageResult.SubPages.Reward.ChestHolder.ScrollHolder>(reward, "StageResultSubPageReward/chestHolder_");
+            ((RectTransform)chests.transform).sizeDelta = new Vector2(400f, 400f);
+            var chest = HomePrefab.part<Pages.Frame.StageResult.SubPages.Reward.ChestHolder.Elem>(chests.gameObject, "StageResultSubPageReward/elementPrefab_");
+            ((RectTransform)chest.transform).sizeDelta = new Vector2(100f, 100f);
+            HomePrefab.set(chests, "elementPrefab_", chest);
+            var covers = HomePrefab.part<Pages.Frame.StageResult.SubPages.Reward.ChestCovers>(reward, "StageResultSubPageReward/chestCover_");
+            HomePrefab.set(covers, "coverTemplates_", Enumerable.Range(0, 4).Select(i => HomePrefab.part<RectTransform>(covers.gameObject, "StageResultSubPageReward/cover" + i).gameObject).ToArray());
+            HomePrefab.set(covers, "coverRoot_", covers.transform);
+            var page = reward.GetComponent<Pages.Frame.StageResult.SubPages.Reward.Main>();
+            HomePrefab.set(page, "chestHolder_", chests);
+            HomePrefab.set(page, "chestCover_", covers);
+            AssetBundle.Provide(reward.name, reward);
+            AssetBundle.Provide(GameServer.Tables.BulletEffect, StoryPrefab.built(GameServer.Tables.BulletEffect, typeof(Common.EffectBody)));
+        }
+    }
+}

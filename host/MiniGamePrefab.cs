@@ -162,7 +162,7 @@ namespace Host
             return root;
         }
 
-        static T child<T>(GameObject parent, string name) where T : Component
+        internal static T child<T>(GameObject parent, string name) where T : Component
         {
             var go = new GameObject(name);
             go.transform.SetParent(parent.transform);
@@ -170,7 +170,7 @@ namespace Host
         }
 
         // A part on a RectTransform of that size, centred there on the screen.
-        static T rect<T>(GameObject parent, string name, Vector2 centre, Vector2 size) where T : Component
+        internal static T rect<T>(GameObject parent, string name, Vector2 centre, Vector2 size) where T : Component
         {
             var rect = new GameObject(name, typeof(RectTransform)).GetComponent<RectTransform>();
             rect.SetParent(parent.transform);
@@ -179,7 +179,7 @@ namespace Host
             return rect.gameObject.AddComponent<T>();
         }
 
-        static T screen<T>(GameObject parent, string name) where T : Component
+        internal static T screen<T>(GameObject parent, string name) where T : Component
         {
             return rect<T>(parent, name, new Vector2(Screen.width / 2, Screen.height / 2), new Vector2(Screen.width, Screen.height));
         }

@@ -1,5 +1,6 @@
 // Stand-in for the game server's quiz endpoints (questquiz/start_quiz, end_quiz) and the story's quiz section: a scenario
-// section of the story's chapter with quiz data, whose scene (the host's plain script) plays the quiz and two tap actions. The recipe asks
+// section of the story's chapter with quiz data, whose scene (the host's plain script) plays the quiz and two tap actions;
+// and two scenario sections after it whose scenes play the flappy and the volleyball minigame. The recipe asks
 // one question of two answers with one life and 10 s; each right answer pays the recipe's gold. The
 // recipe's answer count is the one column named with a capital (AnswerNumber: the hash its accessor reads).
 using System.Collections.Generic;
@@ -8,7 +9,8 @@ namespace GameServer
 {
     public static class Quiz
     {
-        public const string Section = "sec_host_05", Recipe = "quiz_host", Question = "quiz_q_host", Script = "host_quiz", Sheet = "quiz_host_msg";
+        public const string Section = "sec_host_05", Recipe = "quiz_host", Question = "quiz_q_host", Script = "host_quiz", Sheet = "quiz_host_msg",
+            FlappySection = "sec_host_06", FlappyScript = "host_flappy", VolleyballSection = "sec_host_07", VolleyballScript = "host_volleyball";
 
         /// <summary>The gold each right answer pays.</summary>
         public const long Gold = 100;
@@ -16,6 +18,8 @@ namespace GameServer
         internal static void addTables()
         {
             section(Section, Script, 5);
+            section(FlappySection, FlappyScript, 6);
+            section(VolleyballSection, VolleyballScript, 7);
             Tables.add<MsgPackTable.Quest_Quiz_RecipeTableAccessorBase>("quest_quiz_recipe", Recipe, "questType", 1L, "sectionId", (long)PMath.CRC32.compute(Section),
                 "questionsCount", 1L, "life", 1L, "timelimitSeconds", 10L, "AnswerNumber", 2L, "msgSheetId", Sheet);
             Tables.add<MsgPackTable.Quest_Quiz_QuestionTableAccessorBase>("quest_quiz_question", Question, "sentence", "quiz_q_host_q",

@@ -1,7 +1,7 @@
 // Stand-in for the game server's story endpoints: the quest top's lists (parts, chapters, sections) of the story the
 // server holds, and the stage information the story briefing asks for (no supporters, no preset party, no advantage units).
 // The story is one part with one chapter of four sections, a scenario, a battle, a shooting and a defense minigame (Tables.Story.cs
-// holds their rows), a quiz section (Quiz.cs), beside
+// holds their rows), a quiz, a flappy and a volleyball section (Quiz.cs), beside
 // the single-player event's part (Event.cs);
 // a test may give more sections (Server.Sections).
 using System.Collections.Generic;
@@ -21,6 +21,7 @@ namespace GameServer
             yield return section(ShootingSection, "scenario", null, "normal", level(), "hard", level());
             yield return section(DefenseSection, "scenario", null, "normal", level(), "hard", level());
             yield return section(Quiz.Section, "scenario", level(), "normal", null, "hard", null, "quiz", Quiz.Data());
+            foreach (var id in new[] { Quiz.FlappySection, Quiz.VolleyballSection }) yield return section(id, "scenario", level(), "normal", null, "hard", null);
         }
 
         /// <summary>

@@ -269,6 +269,62 @@ namespace Game.Tests.Pages
             });
         }
 
+        // The section of that id, once the section list shows it.
+        static QuestTop.StorySecList.Holder.Elem section(string id)
+        {
+            return shown<QuestTop.StorySecList.Main, QuestTop.StorySecList.Holder.Elem>(e => e.Info?.rawData.SectionId == id);
+        }
+
+        [Fact]
+        public void TheFlappySectionsGameScoresTheObstaclesPassedUntilTheReaderStopsTappingAndItsExitEndsTheScene()
+        {
+            Startup.LoginHostTests.withServer(server =>
+            {
+                openSections(server);
+                tap(section(GameServer.Quiz.FlappySection));
+                global::Scenario.MiniGame.TapAction.Flappy.Body game = null;
+                Assert.True(Startup.LoginHostTests.pump(() => (game = Object.FindObjectOfType<global::Scenario.MiniGame.TapAction.Flappy.Body>()) != null));
+                var button = get<global::UI.UIButtonEx>(game, "btn_");
+                var ui = get<Component>(game, "ui_");
+                var score = get<global::Scenario.MiniGame.TapAction.Flappy.ScoreRank>(ui, "scoreRank_");
+                var result = get<Component>(ui, "result_");
+                // The title's tap, then a tap every 25 frames (which keeps the character level) until one obstacle is passed.
+                for (int taps = 0; score.Score == 0 && taps < 20; taps++)
+                {
+                    button.OnPressedBegin.Invoke();
+                    for (int i = 0; i < 25; i++) EngineLoop.Frame();
+                }
+                Assert.Equal(10u, score.Score);
+                // Untapped, the character falls and the result shows the score; its exit ends the game and the scene goes on.
+                Assert.True(Startup.LoginHostTests.pump(() => result.gameObject.activeSelf));
+                Assert.Equal(score.Score.ToString(), get<UnityEngine.UI.Text>(result, "scoreTxt_").text);
+                get<global::UI.UIButtonEx>(result, "endBtn_").onClick.Invoke();
+                Assert.True(Startup.LoginHostTests.pump(() => server.Calls.Contains("api/v2/singlequest/end_scenario")));
+            });
+        }
+
+        [Fact]
+        public void TheVolleyballSectionsGameIsWonByTheReadersSurePicksAndTheSceneGoesOn()
+        {
+            Startup.LoginHostTests.withServer(server =>
+            {
+                openSections(server);
+                tap(section(GameServer.Quiz.VolleyballSection));
+                // Each of the reader's actions (a serve, or a receive, a toss and an attack) offers the sure skill first.
+                global::Scenario.MiniGame.Volleyball.Overray overlay = null;
+                for (int pick = 0; pick < 4; pick++)
+                {
+                    UnityEngine.UI.Button sure = null;
+                    Assert.True(Startup.LoginHostTests.pump(() => (overlay = Object.FindObjectOfType<global::Scenario.MiniGame.Volleyball.Overray>()) != null
+                        && (sure = overlay.GetComponentsInChildren<UnityEngine.UI.Button>().FirstOrDefault()) != null));
+                    sure.onClick.Invoke();
+                    Assert.True(Startup.LoginHostTests.pump(() => sure == null));   // the pick taken, its buttons put away
+                }
+                Assert.True(Startup.LoginHostTests.pump(() => get<UnityEngine.UI.Text>(overlay, "status_").text.StartsWith("SET 1-0  POINT 2-0")));
+                Assert.True(Startup.LoginHostTests.pump(() => server.Calls.Contains("api/v2/singlequest/end_scenario")));
+            });
+        }
+
         [Fact]
         public void ATappedStorySectionPlaysItsScenarioAndIsReportedRead()
         {

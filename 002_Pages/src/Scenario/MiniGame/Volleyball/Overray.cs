@@ -41,7 +41,7 @@ namespace Scenario.MiniGame.Volleyball
         {
             int idx = btnList_.Count;
             var btn = Instantiate(btnPrefab_, selectRoot_.transform);
-            btn.GetComponentInChildren<Text>().text = label + "\n" + detail;
+            btn.GetComponentInChildren<Text>(true).text = label + "\n" + detail;
             btn.onClick.AddListener(() => SelectedIdx = idx);
             btnList_.Add(btn);
         }

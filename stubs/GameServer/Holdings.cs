@@ -1,6 +1,6 @@
 // Stand-in for the game server's record of what an account holds beyond its party's starter (Server.Starter): a new
 // account also gets a second character in no party slot, with gear of its own, a spare weapon and a spare equipment piece
-// that nobody wears, materials, gold and free gems (given, never bought); unit/modify puts gear on a character; and the
+// that nobody wears, materials, a memoca, gold and free gems (given, never bought); unit/modify puts gear on a character; and the
 // rows of the second character and its actress.
 using System.Collections.Generic;
 using System.Linq;
@@ -17,10 +17,13 @@ namespace GameServer
         public Dictionary<string, long> Items { get; } = new Dictionary<string, long>();
         public Dictionary<string, long> Resource { get; } = new Dictionary<string, long> { { "gem", 0L }, { "gold", 0L } };
 
-        public const string SecondId = "chara_002", SecondActressId = "actress_002", MaterialId = "material_001";
+        /// <summary>The account's memocas (memoca id → amount).</summary>
+        public Dictionary<string, long> Memocas { get; } = new Dictionary<string, long>();
+
+        public const string SecondId = "chara_002", SecondActressId = "actress_002", MaterialId = "material_001", MemocaId = "memoca_001", NoMemoca = "none";
 
         /// <summary>What account create gives beyond the starter: the second character (slot -1: in no party), its gear numbered after
-        /// the starter's (3 and 4), the spare long weapon and arm equipment (5), ten materials, gold and free gems.</summary>
+        /// the starter's (3 and 4), the spare long weapon and arm equipment (5), ten materials, a memoca, gold and free gems.</summary>
         public void GiveNewHoldings()
         {
             var second = Starter();
@@ -37,6 +40,9 @@ namespace GameServer
             lock (Party) Party.Add(second);
             var spare = (Dictionary<string, object>)Starter();
             SpareWeapons.Add(spareOf((Dictionary<string, object>)((List<object>)spare["weapons"])[1], "weapon"));
+            // (The spare weapon has one memoca slot, empty: a guess, as no piece's slots are in the tree; the account holds one memoca.)
+            ((Dictionary<string, object>)SpareWeapons[0])["memoca_slots"] = new List<object> { NoMemoca };
+            Memocas[MemocaId] = 1;
             SpareEquipments.Add(spareOf((Dictionary<string, object>)((List<object>)spare["equipments"])[0], "equipment"));
             Items[MaterialId] = 10;
             Resource["gold"] = 100000;
@@ -122,9 +128,7 @@ namespace GameServer
             tables_g["chara_base"][Server.SecondId]["actressId"] = (long)StrId.cnv(Server.SecondActressId);
             // (A level cap of its own, so that the party shows which one stands in a slot: no name is in the tree.)
             tables_g["chara_base"][Server.SecondId]["maxLv"] = 3L;
-            // The costume the characters wear and the materials, in the catalog (unit/modify names the costume by its key).
-            rows<MsgPackTable.CatalogTableAccessorBase>("catalog", ("costume_001_b_001", new object[] { "type", 100L }), (Server.MaterialId, new object[] { "type", 20L,
-                "icon", "icon_" + Server.MaterialId + ".unity3d" }));
+            // (The costume the characters wear and the material are in the catalog with the home's rows: unit/modify names the costume by its key.)
             // The default gear a character falls back to where it wears none of a kind (Chara.setupArmaSeriesAndDefaultArma: the party's
             // suggest takes the members' gear off first): one pack of four pieces (a level cap above 1, as stats run from level 1 to it), both
             // series' columns, for both characters.
@@ -147,8 +151,12 @@ namespace GameServer
             // The long weapon's rarity (and its grade-up line), strengthen cost scale and the price of its one level-up in gold (a guess: no price is in the tree).
             tables_g["catalog"]["weplong_001"]["rare"] = 1L;
             tables_g["weapon_base"]["weplong_001"]["enhanceCostScale"] = 1.0;
+            // (Its worth as inheritance's material: a guess, as no value is in the tree; one level's cost.)
+            tables_g["weapon_base"]["weplong_001"]["materialExp"] = 100L;
             rows<MsgPackTable.Weapon_Cost_Rarity_1TableAccessorBase>("weapon_cost_rarity_1", ("1", new object[] { "cost", 100L }));
             foreach (var r in new[] { 2, 3, 4 }) tables_g["weapon_cost_rarity_" + r] = new Dictionary<string, Dictionary<string, object>>();
+            // (Inheritance reads the equipment's cost tables too: no rows.)
+            foreach (var r in new[] { 1, 2, 3, 4 }) tables_g["equipment_cost_rarity_" + r] = new Dictionary<string, Dictionary<string, object>>();
             // The highest level a character or a piece reaches (the cost tables are read up to it; a guess: the second character's cap).
             rows<MsgPackTable.DefinesTableAccessorBase>("defines", ("charaArmaMaxLevel", new object[] { "value", 3L }));
             rows<MsgPackTable.Weapon_GradeupTableAccessorBase>("weapon_gradeup", ("grade0_1", new object[] { "targetRarity", 1L, "gradeupLongAttr", attrs, "gradeupShortAttr", attrs }));
@@ -158,6 +166,8 @@ namespace GameServer
                 tables_g["catalog"][id]["sellPriceIds"] = ids("gold");
                 tables_g["catalog"][id]["sellPriceAmounts"] = new List<object> { gold };
             }
+            // The long weapon's remodel (Lab.RecipeId): its rows under its own id.
+            foreach (var t in new[] { "catalog", "weapon_base" }) tables_g[t]["weplong_002"] = new Dictionary<string, object>(tables_g[t]["weplong_001"]) { ["id"] = "weplong_002" };
             tables_g["actress"][Server.SecondActressId] = new Dictionary<string, object>(tables_g["actress"][Lab.StarterActressId]) { ["id"] = Server.SecondActressId };
         }
     }

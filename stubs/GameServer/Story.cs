@@ -1,7 +1,7 @@
 // Stand-in for the game server's story endpoints: the quest top's lists (parts, chapters, sections) of the story the
 // server holds, and the stage information the story briefing asks for (no supporters, no preset party, no advantage units).
 // The story is one part with one chapter of four sections, a scenario, a battle, a shooting and a defense minigame (Tables.Story.cs
-// holds their rows), a quiz section (Quiz.cs), beside
+// holds their rows), a quiz, a flappy and a volleyball section (Quiz.cs), a battle with a stronger enemy (Tables.Fight.cs), beside
 // the single-player event's part (Event.cs);
 // a test may give more sections (Server.Sections).
 using System.Collections.Generic;
@@ -11,7 +11,8 @@ namespace GameServer
 {
     public static class Story
     {
-        public const string Part = "part_host", Chapter = "chap_host", ScenarioSection = "sec_host_01", BattleSection = "sec_host_02", ShootingSection = "sec_host_03", DefenseSection = "sec_host_04";
+        public const string Part = "part_host", Chapter = "chap_host", ScenarioSection = "sec_host_01", BattleSection = "sec_host_02", ShootingSection = "sec_host_03", DefenseSection = "sec_host_04",
+            StrongSection = "sec_host_06";
 
         /// <summary>The story's sections as a fresh account sees them: new, unread and not fought.</summary>
         public static IEnumerable<object> Sections()
@@ -21,6 +22,8 @@ namespace GameServer
             yield return section(ShootingSection, "scenario", null, "normal", level(), "hard", level());
             yield return section(DefenseSection, "scenario", null, "normal", level(), "hard", level());
             yield return section(Quiz.Section, "scenario", level(), "normal", null, "hard", null, "quiz", Quiz.Data());
+            yield return section(StrongSection, "scenario", null, "normal", level(), "hard", level());
+            foreach (var id in new[] { Quiz.FlappySection, Quiz.VolleyballSection }) yield return section(id, "scenario", level(), "normal", null, "hard", null);
         }
 
         /// <summary>
@@ -34,6 +37,7 @@ namespace GameServer
                     var parts = new List<object>();
                     if (asked(param, "quest_type").Any(t => System.Convert.ToInt64(t) == 1)) parts.AddRange(new[] { Api.map("part_id", Part, "quest_type", 1L, "status", 0L), Event.PartOfStory() });
                     if (asked(param, "quest_type").Any(t => System.Convert.ToInt64(t) == Multi.QuestType)) parts.Add(Api.map("part_id", Multi.Part, "quest_type", Multi.QuestType, "status", 0L));
+                    if (asked(param, "quest_type").Any(t => System.Convert.ToInt64(t) == Multi.EvQuestType)) parts.Add(Api.map("part_id", Multi.EvPart, "quest_type", Multi.EvQuestType, "status", 0L));
                     return Api.map("parts", parts, "frontieres", new List<object>());
                 case "api/v2/quest/get_chapters":
                     var chapters = new List<object>();
@@ -42,12 +46,13 @@ namespace GameServer
                     if (asked(param, "part_id").Contains(Event.Part)) chapters.AddRange(Event.Chapters());
                     if (asked(param, "part_id").Contains(Multi.Part))
                         chapters.Add(Multi.ChapterInfo());
+                    if (asked(param, "part_id").Contains(Multi.EvPart)) chapters.Add(Multi.ChapterInfo(true));
                     return Api.map("chapters", chapters, "frontieres", new List<object>());
                 case "api/v2/quest/get_sections":
                     // The sections of the chapters asked for.
                     var chapterIds = asked(param, "chapter_id").ToList();
                     lock (sections)
-                        return Api.map("chapters", chapterIds.Contains(Multi.Chapter) ? new List<object> { Multi.ChapterInfo() } : new List<object>(), "festa_unread_count", 0L,
+                        return Api.map("chapters", new[] { false, true }.Where(ev => chapterIds.Contains(ev ? Multi.EvChapter : Multi.Chapter)).Select(ev => (object)Multi.ChapterInfo(ev)).ToList(), "festa_unread_count", 0L,
                             "sections", sections.Where(s => chapterIds.Contains(((Dictionary<string, object>)s)["chapter_id"])).ToList());
                 case "api/v2/singlequest/get_stage_info":
                     return Api.map("advantage_units", new List<object>(), "supporters", new List<object>());

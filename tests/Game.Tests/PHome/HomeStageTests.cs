@@ -20,10 +20,8 @@ namespace Game.Tests.PHome
 
         public void Dispose()
         {
-            // The stage and the avatar assets an earlier test loaded go with its objects.
+            // The stage an earlier test played goes with its objects.
             global::Scenario.Home.HomeStageManager.InstanceOrNull?.destroy();
-            Singleton<global::Common.Avatar.AvatarAssetsCache>.clear();
-            ((System.Collections.IDictionary)typeof(IO.AsyncAssetLoader).GetField("assetBundleCache_g", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Clear();
             EngineLoop.Reset();
             Configs.setLoadTargets(Configs.AssetLoadTarget, Configs.TableLoadTarget, scriptTarget_);
             System.Environment.SetEnvironmentVariable("UNITY_DATA_DIR", oldDataDir_);
@@ -81,7 +79,7 @@ namespace Game.Tests.PHome
         }
 
         // A tap on a row of the kind that the predicate picks, once the list shows it.
-        static void touch<T>(System.Func<T, bool> which) where T : Component
+        internal static void touch<T>(System.Func<T, bool> which) where T : Component
         {
             T row = null;
             Assert.True(Startup.LoginHostTests.pump(() => (row = Object.FindObjectsOfType<T>().FirstOrDefault(which)) != null));

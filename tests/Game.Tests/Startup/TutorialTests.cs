@@ -13,7 +13,7 @@ namespace Game.Tests.Startup
     {
         const string Result = "Game/safeAreaRect_/PageRoot/Pages_FramePage(Clone)/Pages_Frame_StageResultPage(Clone)/Pages_Frame_StageResult_BootupPage(Clone)/subPageRoot_/";
 
-        [Fact(Skip = "Fails after SkillValueRangeTests or BattleRuleTests in one run: Battle.OnDestroy finds no AegisHeader.Root (Battle.cs:1349); passes alone. Open in issue 23.")]
+        [Fact]
         public void ANewAccountPlaysTheTutorialToTheHomePage()
         {
             using (var run = new Battle.BattleRunTests())

@@ -12,7 +12,7 @@ namespace GameServer
     public static class Story
     {
         public const string Part = "part_host", Chapter = "chap_host", ScenarioSection = "sec_host_01", BattleSection = "sec_host_02", ShootingSection = "sec_host_03", DefenseSection = "sec_host_04",
-            StrongSection = "sec_host_06";
+            StrongSection = "sec_host_08";
 
         /// <summary>The story's sections as a fresh account sees them: new, unread and not fought.</summary>
         public static IEnumerable<object> Sections()

@@ -1,6 +1,6 @@
 // The rows of the story battle's fight (Tables.Enemy.cs holds its enemy): the starter's hit points and long weapon's shot and
 // the enemy's shot, each one bullet (its shot event, bullet and ballistics rows; the host gives the bullet's effect as its
-// bundle); the battle's pools and touch settings; a sixth section whose stage has a stronger enemy.
+// bundle); the battle's pools and touch settings; an eighth section whose stage has a stronger enemy.
 using System.Collections.Generic;
 
 namespace GameServer
@@ -10,7 +10,7 @@ namespace GameServer
         /// <summary>The bullets' effect (the host gives it as a bundle).</summary>
         public const string BulletEffect = "eff_blt_host";
 
-        /// <summary>The stronger enemy of the sixth section (the story enemy's model, action and logic).</summary>
+        /// <summary>The stronger enemy of the eighth section (the story enemy's model, action and logic).</summary>
         public const string StrongEnemy = "en_host_strong";
 
         /// <summary>The enemy model's node that is its target (the host names it).</summary>
@@ -34,10 +34,10 @@ namespace GameServer
             foreach (var (name, value) in new[] { ("bulletPoolSizeMax", 8.0), ("enemyBulletPoolSize", 4.0), ("bulletColliderPoolSizeMax", 8.0),
                 ("normalDamageScale", 1.0), ("weaknessDamageScale", 2.0), ("toleranceDamageScale", 0.5), ("mouseFlickTime", 0.2), ("mouseFlickRange", 0.2) })
                 add<MsgPackTable.BattledefinesTableAccessorBase>("battleDefines", name, "value", value);
-            // The sixth section: the story battle's stage with an enemy of 250 attack, whose two shots take the starter's 500 hit points.
+            // The eighth section: the story battle's stage with an enemy of 250 attack, whose two shots take the starter's 500 hit points.
             add<MsgPackTable.Quest_SectionTableAccessorBase>("story_quest_section", Story.StrongSection, "partId", (long)PMath.CRC32.compute(Story.Part),
-                "chapterId", (long)PMath.CRC32.compute(Story.Chapter), "sortPriority", 6L, "titleIndex", 6L, "normal", "lv_host_06", "hard", "lv_host_06");
-            add<MsgPackTable.Quest_LevelTableAccessorBase>("story_quest_level", "lv_host_06", "questId", "st_host_strong", "recomLv", 1L);
+                "chapterId", (long)PMath.CRC32.compute(Story.Chapter), "sortPriority", 8L, "titleIndex", 8L, "normal", "lv_host_08", "hard", "lv_host_08");
+            add<MsgPackTable.Quest_LevelTableAccessorBase>("story_quest_level", "lv_host_08", "questId", "st_host_strong", "recomLv", 1L);
             stage("stage_data_story", "st_host_strong", AreaScript, "map_host", "wave_host_strong");
             tables_g["wave_host_strong"] = new Dictionary<string, Dictionary<string, object>> { { "1", new Dictionary<string, object>(tables_g["wave_host"]["1"]) { ["enemy"] = StrongEnemy } } };
             tables_g["enemyparameter"][StrongEnemy] = new Dictionary<string, object>(tables_g["enemyparameter"][Enemy]) { ["id"] = StrongEnemy, ["attack"] = 250.0 };

@@ -305,7 +305,8 @@ public abstract class ScenarioPlayerBase : MonoBehaviourEx {
 		return kitePlayer_.setup(request_.scriptId, isUseCache_, request_.constValue, "src", onErrorExit);
 	}
 
-	protected virtual void onErrorExit(string errorMsg) { stop(true); }
+	// The error comes within the playing coroutine: a stop lets its own close end the script and report the finish once.
+	protected virtual void onErrorExit(string errorMsg) { stop(); }
 
 	private IEnumerator loadScript() {
 		if (request_ == null) {

@@ -53,8 +53,8 @@ public abstract class ScenarioPlayerBase : MonoBehaviourEx {
 	}
 
 	/// <summary>
-	/// Copies request_ before stop(true), because forceClose leads to play clearing request_ only
-	/// at its end; calling this with nothing playing dereferences a null request_.
+	/// Copies request_ before stop(true), because forceClose clears it; calling this with nothing
+	/// playing dereferences a null request_.
 	/// </summary>
 	public void stopAndRestart() {
 		Request newRequest = new Request(request_);
@@ -299,14 +299,14 @@ public abstract class ScenarioPlayerBase : MonoBehaviourEx {
 		e = close(true);
 		while(e.MoveNext());
 		current_ = null;
+		request_ = null;
 	}
 
 	protected virtual IEnumerator setupKite() {
 		return kitePlayer_.setup(request_.scriptId, isUseCache_, request_.constValue, "src", onErrorExit);
 	}
 
-	// The error comes within the playing coroutine: a stop lets its own close end the script and report the finish once.
-	protected virtual void onErrorExit(string errorMsg) { stop(); }
+	protected virtual void onErrorExit(string errorMsg) { stop(true); }
 
 	private IEnumerator loadScript() {
 		if (request_ == null) {
@@ -319,6 +319,10 @@ public abstract class ScenarioPlayerBase : MonoBehaviourEx {
 			yield return e.Current;
 		}
 		loadEffect?.Dispose();
+		// A load error force-closed the script (its finish reported) from within this coroutine.
+		if (request_ == null) {
+			yield break;
+		}
 
 		kitePlayer_.setRenderMessageCallback(RenderMessage);
 

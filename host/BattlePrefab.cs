@@ -13,13 +13,17 @@ namespace Host
         /// <summary>The enemy's prefabs and data assets, as bundles by name.</summary>
         public static void Enemy()
         {
-            // The enemy's base: its unit wired to the controls beside it (it wakes only when the enemy is let in, after its set-up).
+            // The enemy's base: its unit wired to the controls beside it (it wakes only when the enemy is let in, after its set-up),
+            // its body (bullets touch its model's collider through it).
             var enemy = StoryPrefab.built("EnemyBase", typeof(UnitBase), typeof(EnemyBase), typeof(UnitLockCtrl), typeof(UnitSkillCtrl),
-                typeof(UnitBadStatusCtrl), typeof(CollisionAttribute));
+                typeof(UnitBadStatusCtrl), typeof(CollisionAttribute), typeof(Rigidbody));
             foreach (var f in new[] { "enemyBase_", "lockCtrl_", "skillCtrl_", "badStatusCtrl_" })
                 HomePrefab.set(enemy.GetComponent<UnitBase>(), f, enemy.GetComponent(typeof(UnitBase).GetField(f, BindingFlags.NonPublic | BindingFlags.Instance).FieldType));
             AssetBundle.Provide(enemy.name, enemy);
-            AssetBundle.Provide(GameServer.Tables.Enemy, StoryPrefab.built(GameServer.Tables.Enemy, typeof(SphereCollider)));
+            // Its model: its collider, and its body node, its target.
+            var model = StoryPrefab.built(GameServer.Tables.Enemy, typeof(SphereCollider));
+            new GameObject(GameServer.Tables.TargetNode).transform.SetParent(model.transform, false);
+            AssetBundle.Provide(model.name, model);
             // The enemies' default formation: one place, at its origin.
             var form = StoryPrefab.built("form_enemy_default", typeof(SplineWalker));
             new GameObject("0").transform.SetParent(form.transform, false);

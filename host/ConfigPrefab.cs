@@ -38,10 +38,7 @@ namespace Host
             HomePrefab.set(ui, "armaPanel_", panel);
             HomePrefab.set(prefab.GetComponent<Hanger.MainPage>(), "uiRoot_", ui);
             AssetBundle.Provide(Hanger.MainPage.PrefabName, prefab);
-            // The characters' costume model: its avatar and animator over the hip bone the hanger turns to (Avatar.load).
-            var costume = (GameObject)Resources.Load("prefabs/costume_001_b_001", typeof(GameObject));
-            new GameObject("Body_1_hip").transform.SetParent(costume.transform, false);
-            AssetBundle.Provide("costume_001_b_001", costume);
+            Costume();
             // The window the config menu's header opens to change the character: a bundle the app holds (blank), its body laid
             // out on the canvas.
             HomePrefab.AppBundles("SelectFullWindow");
@@ -145,6 +142,15 @@ namespace Host
             var colors = HomePrefab.part<Common.AttrTextColor.Handler>(parent, name);
             HomePrefab.set(colors, "param_", AttrColors());
             return colors;
+        }
+
+        /// <summary>The characters' costume model: its avatar and animator over the hip bone the hanger turns to (Avatar.load).</summary>
+        public static GameObject Costume()
+        {
+            var costume = (GameObject)Resources.Load("prefabs/costume_001_b_001", typeof(GameObject));
+            if (costume.transform.Find("Body_1_hip") == null) new GameObject("Body_1_hip").transform.SetParent(costume.transform, false);
+            AssetBundle.Provide("costume_001_b_001", costume);
+            return costume;
         }
 
         // The attribute colours' data: one entry an attribute (blank colours).

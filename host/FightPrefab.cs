@@ -14,18 +14,12 @@ namespace Host
         /// </summary>
         public static void Bullet()
         {
-            // The enemy model's body node, its target; the enemy's and the party unit's bodies (the bullets touch their colliders
-            // through them), the unit's with its collision attribute, as the enemy's has.
-            var prefabs = ((GameObject)Resources.Load("prefabs", typeof(GameObject))).transform;
-            new GameObject(GameServer.Tables.TargetNode).transform.SetParent(prefabs.Find(GameServer.Tables.Enemy), false);
-            prefabs.Find("EnemyBase").gameObject.AddComponent<Rigidbody>();
-            prefabs.Find("PlayerBase").gameObject.AddComponent<Rigidbody>();
-            prefabs.Find("PlayerBase").gameObject.AddComponent<CollisionAttribute>();
             // The lock cursors the battle UI puts over a target: UI objects.
             foreach (var name in new[] { "UIMainLock", "UISubLock", "UIEnableLock", "UIWeakLock", "UIChanceGauge", "UILimitGauge", "UIVMediumLock" })
                 AssetBundle.Provide(name, ((RectTransform)Resources.Load("scenes/" + name, typeof(RectTransform))).gameObject);
             // The party unit's bust, its body collider's node (the costume model's).
-            new GameObject("Body_3_bust").transform.SetParent(((GameObject)Resources.Load("prefabs/costume_001_b_001", typeof(GameObject))).transform, false);
+            var costume = ConfigPrefab.Costume();
+            if (costume.transform.Find("Body_3_bust") == null) new GameObject("Body_3_bust").transform.SetParent(costume.transform, false);
             // The project's layer matrix: a side's bullets touch neither its own units nor the push-back colliders.
             foreach (var (bullet, layer) in new[] { ("PlayerBullet", "Player"), ("PlayerBullet", "PlayerPushBack"), ("EnemyBullet", "Enemy"), ("EnemyBullet", "PlayerPushBack") })
                 Physics.IgnoreLayerCollision(LayerMask.NameToLayer(bullet), LayerMask.NameToLayer(layer));

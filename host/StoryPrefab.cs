@@ -131,10 +131,11 @@ namespace Host
             HomePrefab.set(row, "images_", Enumerable.Range(0, 4).Select(i => HomePrefab.part<UI.UIImageEx>(row.gameObject, "BattleUICtrl/status" + i)).ToArray());
             AssetBundle.Provide("BattleUICtrl", ui);
             BattlePrefab.Screens();
-            // A party unit's body: the unit and its controls on one object, where UnitBase finds them; the arm and leg models
+            // A party unit's body: the unit and its controls on one object, where UnitBase finds them, with its physics body and
+            // collision attribute (the enemy's bullets touch its colliders through them); the arm and leg models
             // of the account's character: a skin mesh each, with no avatar of their own (the body's is the avatar).
             AssetBundle.Provide("PlayerBase", built("PlayerBase", typeof(UnitBase), typeof(UnitMainCtrl), typeof(UnitLockCtrl), typeof(UnitLookAtCtrl), typeof(PlayerActionCtrl),
-                typeof(UnitChargeCtrl), typeof(UnitMoveCtrl), typeof(UnitSkillCtrl), typeof(UnitAvatarCtrl), typeof(UnitBadStatusCtrl)));
+                typeof(UnitChargeCtrl), typeof(UnitMoveCtrl), typeof(UnitSkillCtrl), typeof(UnitAvatarCtrl), typeof(UnitBadStatusCtrl), typeof(Rigidbody), typeof(CollisionAttribute)));
             foreach (var model in GameServer.Tables.LimbModels) AssetBundle.Provide(model, built(model, typeof(Core.Mesh.RelocatedSkinMeshPrefab)));
             BattlePrefab.Enemy();
             FightPrefab.Bullet();

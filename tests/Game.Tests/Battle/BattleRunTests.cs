@@ -126,29 +126,29 @@ namespace Game.Tests.Battle
             return game;
         }
 
-        // A battle begun as the briefing begins it, on a stage of one area whose script gives it the time limit given; returned
-        // once its wave battle runs.
-        global::Battle begin(int timeLimit = 1)
+        // A battle begun as the briefing begins it, on a stage of one area whose script gives it the time limit given and turns
+        // on the settings named, with the wave given; returned once its wave battle runs.
+        global::Battle begin(int timeLimit = 1, string wave = "wave_host", params string[] settings)
         {
             // The game scene at its home page.
             var game = gameScene();
             Assert.True(CallerTests.pump(() => Object.FindObjectOfType<global::Pages.Frame.HomeTopPage>() != null));
 
-            // The stage: one area on its map, with its script and wave; the battle's score rules and its first radars.
+            // The stage: one area on its map, with its script and wave; the battle's score rules (its battle settings are the
+            // server's, as installed).
             var one = new List<object> { 0L };
             var origin = new List<object> { 0.0, 0.0, 0.0 };
             table<MsgPackTable.MapTableAccessorBase>("map", "map_test", "prefab", "map_test", "stageStartDemoPos", origin, "stageClearDemoPos", origin, "areaClearDemoPos", origin);
             table<MsgPackTable.Stage_Data_TableAccessorBase>("stage_data_story", "st_test", "areaNum", 1L, "mode", one, "scriptFiles", new List<object> { "bt_test" },
                 "conditionArgNum1", one, "conditionArgNum2", one, "conditionArgStr1", new List<object> { "" }, "zakoLevel", one, "bossLevel", one, "zakoRound", one,
-                "bossRound", one, "map", new List<object> { (long)StrId.cnv("map_test") }, "wave", new List<object> { "wave_host" }, "weakAttr", one);
+                "bossRound", one, "map", new List<object> { (long)StrId.cnv("map_test") }, "wave", new List<object> { wave }, "weakAttr", one);
             table<MsgPackTable.DefinesTableAccessorBase>("defines", "battleScoreReasonFastBreak", "value", new List<object> { 0.5, 0.0, 2.0, 0.1 });
-            table<MsgPackTable.BattledefinesTableAccessorBase>("battleDefines", "radarFirstPoolSize", "value", 1.0);
             Singleton<DefinesTableAccessor>.clear();
             // The area's script (Kite's token tree): a time limit that clears the area, the wave battle, the area's end.
             string call(string id, string args = "") => "<call id=\"" + id + "\" prefix=\"bt_test\">" + (args.Length > 0 ? "<value_list>" + args + "</value_list>" : "") + "</call>";
             Directory.CreateDirectory(Path.Combine(root_, "scripts", "src", "bt"));
             File.WriteAllText(Path.Combine(root_, "scripts", "src", "bt", "bt_test.xml"), "<root scriptSpecVersion=\"100\"><bt_test>" + call("setAreaTimeLimit", "<boolean>true</boolean><number>" + timeLimit + "</number>")
-                + call("startWaveBattle") + call("waitEndWaveBattle") + call("setClearArea") + call("setEndArea") + "</bt_test></root>");
+                + string.Concat(settings.Select(id => call(id, "<boolean>true</boolean>"))) + call("startWaveBattle") + call("waitEndWaveBattle") + call("setClearArea") + call("setEndArea") + "</bt_test></root>");
             battlePrefabs();
 
             // The account's party on the server.
@@ -230,6 +230,59 @@ namespace Game.Tests.Battle
             Assert.False(UserStatus.Instance.btlResult.isCleared);
             Config.OptionParameters.deleteAll();
             Singleton<Config.OptionParameters>.clear();
+            Pages.StoryScenarioTests.windows();
+        }
+
+        // A battle whose area ends only when its enemy falls (or at 60 s), the party's unit under the player's control.
+        static readonly string[] fight_g = { "setEnemyAllDestroyCondition", "setPlayerEnableCtrl", "setPlayerEnableInput" };
+
+        [Fact]
+        public void TapsShootTheEnemyWhoseShotsHitTheUnitAndItsDefeatWinsTheBattleAChest()
+        {
+            var battle = begin(60, "wave_host", fight_g);
+            EnemyBase enemy = null;
+            Assert.True(CallerTests.pump(() => (enemy = Object.FindObjectOfType<EnemyBase>()) != null && enemy.isActive));
+            var foe = enemy.GetComponent<UnitBase>();
+            var unit = UnitManager.Instance.getCurrentPlayer();
+            // The enemy's shot (its logic's action, every 2 s) hits the unit: 50 attack, 51 of its 500 hit points.
+            Assert.True(CallerTests.pump(() => unit.getHitPoint() < 500f));
+            Assert.Equal(449f, unit.getHitPoint());
+            // A tap on the field, once the enemy is locked on, is the unit's shot: 101 of the enemy's 300 each, the third fells it.
+            var hits = new List<float>();
+            Assert.True(CallerTests.pump(() =>
+            {
+                if (unit.LockCtrl.getLockTarget() != null && Time.frameCount % 20 == 0) UnityEngine.Input.Click(Vector2.zero);
+                if (hits.LastOrDefault() != foe.getHitPoint() && foe.getHitPoint() < 300f) hits.Add(foe.getHitPoint());
+                return !foe.isAlive;
+            }));
+            Assert.Equal(new[] { 199f, 98f, 0f }, hits);
+            // The area is cleared at the fall, long before its time limit: the battle ends won and the result keeps its chest,
+            // the material, which the server adds to the account's.
+            long held = server_.Items.TryGetValue(GameServer.Server.MaterialId, out var h) ? h : 0;
+            Assert.True(CallerTests.pump(() => Object.FindObjectOfType<global::Pages.Frame.StageResult.SubPages.Single.Main>() != null));
+            Assert.True(ServiceLocator<global::Common.AppTime>.Instance.AreaPlayTime < 30f);
+            Assert.True(UserStatus.Instance.btlResult.isCleared);
+            var chest = Assert.Single(UserStatus.Instance.btlResult.endBattle.dropList);
+            Assert.Equal((GameServer.Server.MaterialId, 1, 1), (chest.id, chest.amount, chest.type));
+            Assert.Equal(held + 1, server_.Items[GameServer.Server.MaterialId]);
+        }
+
+        [Fact]
+        public void AStrongerEnemysShotsFellTheUnitAndTheFailureWindowsRetireEndsTheBattleLost()
+        {
+            Host.StoryPrefab.Prefabs();
+            Pages.StoryScenarioTests.windows();
+            begin(60, "wave_host_strong", fight_g);
+            var unit = UnitManager.Instance.getCurrentPlayer();
+            // Two shots of 251 fell the unit; the failure window opens, whose retire and yes end the battle on the server, lost.
+            shown("retireBtn_").onClick.Invoke();
+            Assert.False(unit.isAlive);
+            Assert.Equal(0f, unit.getHitPoint());
+            shown("btnBasePositive_(Clone)").onClick.Invoke();
+            Assert.True(CallerTests.pump(() => Object.FindObjectOfType<global::Pages.Frame.StageResult.SubPages.Single.Main>() != null));
+            Assert.Contains("api/v2/singlequest/end_stage", server_.Calls);
+            Assert.False(UserStatus.Instance.btlResult.isCleared);
+            Assert.Empty(UserStatus.Instance.btlResult.endBattle.dropList);
             Pages.StoryScenarioTests.windows();
         }
 

@@ -1,6 +1,7 @@
-// The rows of the story battle's fight (Tables.Enemy.cs holds its enemy): the starter's hit points and long weapon's shot and
-// the enemy's shot, each one bullet (its shot event, bullet and ballistics rows; the host gives the bullet's effect as its
-// bundle); the battle's pools and touch settings; a sixth section whose stage has a stronger enemy.
+// Stand-in for the asset host's master data, as far as the story battle's fight reads it (Tables.Enemy.cs holds its enemy):
+// the starter's hit points and long weapon's shot and the enemy's shot, each one bullet (its shot event, bullet and
+// ballistics rows; the host gives the bullet's effect as its bundle); the battle's pools and touch settings; a sixth section
+// whose stage has a stronger enemy.
 using System.Collections.Generic;
 
 namespace GameServer

@@ -62,6 +62,7 @@ namespace Host
         /// <summary>The story sub-pages' prefab data, and the battle's.</summary>
         public static void Prefabs()
         {
+            FrontierPrefab.Prefabs();
             list<QuestTop.StoryChapList.Main, QuestTop.StoryChapList.ScrollHolder, QuestTop.StoryChapList.Elem>("QuestSubPageStoryChapList", "elementPrefab_");
             list<QuestTop.FestaScenaList.Main, QuestTop.FestaScenaList.Holder.ScrollHolder, QuestTop.FestaScenaList.Holder.Elem>("QuestSubPageFestaScenaList", "elementPrefab_");
             // The festival's chapter list (its elements show no category headers), the event's chapter and section lists.

@@ -171,6 +171,7 @@ namespace GameServer
                     if ((result = server_.Multi.Quest(path, param, user.UserId, server_.Party, () => property(user))) != null) break;
                     if ((result = Festa.Answer(path, user.UserId)) != null) break;
                     if ((result = Quiz.Answer(path, param, server_.Resource)) != null) break;
+                    if ((result = Frontier.Answer(path, param, server_, () => property(user))) != null) break;
                     if (path.StartsWith("api/v2/payment/") || path == "api/v2/beta/can_purchase" || path == "api/v2/beta/inappbilling_request")
                     {
                         // Nothing is ever paid for: code 1 with status 0 and no rewards.

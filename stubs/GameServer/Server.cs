@@ -34,6 +34,9 @@ namespace GameServer
         /// characters; account create gives the starter (the tutorial's first battle takes party 0 before any gacha), tests give units.</summary>
         public List<Dictionary<string, object>> Party { get; } = new List<Dictionary<string, object>>();
 
+        /// <summary>The frontier hexes the account has cleared by a battle won (Frontier.cs).</summary>
+        public HashSet<long> FrontierCleared { get; } = new HashSet<long>();
+
         /// <summary>The multi-play lobbies the server holds (Multi.cs).</summary>
         public Multi Multi { get; } = new Multi();
 

@@ -32,11 +32,15 @@ namespace GameServer
             switch (path)
             {
                 case "api/v2/quest/get_parts":
-                    var parts = new List<object>();
-                    if (asked(param, "quest_type").Any(t => System.Convert.ToInt64(t) == 1)) parts.AddRange(new[] { Api.map("part_id", Part, "quest_type", 1L, "status", 0L), Event.PartOfStory() });
+                    List<object> parts = new List<object>(), frontiers = new List<object>();
+                    if (asked(param, "quest_type").Any(t => System.Convert.ToInt64(t) == 1))
+                    {
+                        parts.AddRange(new[] { Api.map("part_id", Part, "quest_type", 1L, "status", 0L), Event.PartOfStory() });
+                        frontiers.Add(Frontier.Entry());
+                    }
                     if (asked(param, "quest_type").Any(t => System.Convert.ToInt64(t) == Multi.QuestType)) parts.Add(Api.map("part_id", Multi.Part, "quest_type", Multi.QuestType, "status", 0L));
                     if (asked(param, "quest_type").Any(t => System.Convert.ToInt64(t) == Multi.EvQuestType)) parts.Add(Api.map("part_id", Multi.EvPart, "quest_type", Multi.EvQuestType, "status", 0L));
-                    return Api.map("parts", parts, "frontieres", new List<object>());
+                    return Api.map("parts", parts, "frontieres", frontiers);
                 case "api/v2/quest/get_chapters":
                     var chapters = new List<object>();
                     if (asked(param, "part_id").Contains(Part))

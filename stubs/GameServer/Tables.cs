@@ -73,6 +73,7 @@ namespace GameServer
             Festa.addTables();
             Quiz.addTables();
             Event.addTables();
+            Frontier.addTables();
             addHome();
             addReview();
             addTutorial();

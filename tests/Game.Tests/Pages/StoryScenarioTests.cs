@@ -209,6 +209,39 @@ namespace Game.Tests.Pages
             });
         }
 
+        [Fact]
+        public void TheStoryTopsFrontierOpensItsMapWhoseBattleHexRunsItsBattleToTheResult()
+        {
+            Startup.LoginHostTests.withServer(server =>
+            {
+                server.Party.Add(GameServer.Server.Starter());
+                // Game's root is a canvas (the briefing's supporter list lays its row out on it), as the host's is.
+                FramePageTests.prefab(typeof(Foreground).Assembly.GetType("Game")).GetComponent<Canvas>();
+                openHome(server);
+                FramePageTests.tapMenu("btn_story");
+                tap(shown<QuestTop.StoryTop.Main, QuestTop.StoryTop.Holder.Elem>(e => e.Info?.kind == QuestTop.StoryTop.Holder.ElemInfo.Kind.Frontier));
+                // The map, once its camera takes taps, looks at the open battle hex: a tap at the screen's centre selects it.
+                var map = shown<QuestTop.FrontierMap.Main, QuestTop.FrontierMap.Main>(m => true);
+                var detail = get<QuestTop.FrontierMap.Windows.HexDetail.Handler>(map, "hexDtlWin_");
+                Assert.True(Startup.LoginHostTests.pump(() =>
+                {
+                    if (Time.frameCount % 10 == 0) UnityEngine.Input.Click(new Vector2(Screen.width / 2, Screen.height / 2));
+                    return detail.Visible;
+                }));
+                Assert.Contains("api/v2/frontier/top", server.Calls);
+                get<global::UI.UIButtonEx>(detail, "submitBtn_").onClick.Invoke();
+                // Its briefing (the hex's stage), the start and the ready check's yes: the frontier's battle, to its end and result.
+                shown<QuestTop.StoryBriefing.Main, global::UI.UIButtonEx>(b => b.name == "submitButton_").onClick.Invoke();
+                Assert.Contains("api/v2/frontier/get_stage_info", server.Calls);
+                global::UI.UIButtonEx yes = null;
+                Assert.True(Startup.LoginHostTests.pump(() => (yes = Object.FindObjectsOfType<global::UI.UIButtonEx>().FirstOrDefault(b => b.name == "btnBasePositive_(Clone)")) != null));
+                yes.onClick.Invoke();
+                Assert.True(Startup.LoginHostTests.pump(() => server.Calls.Contains("api/v2/frontier/start_stage")));
+                Assert.True(Startup.LoginHostTests.pump(() => Object.FindObjectOfType<global::Pages.Frame.StageResult.SubPages.Single.Main>() != null));
+                Assert.Contains("api/v2/frontier/end_stage", server.Calls);
+            });
+        }
+
         // The event's section list, once shown, to its battle section's briefing.
         static void eventBriefing(GameServer.Server server)
         {

@@ -20,8 +20,8 @@ namespace Pages.Frame.QuestTop.SubPages.StoryBriefing
 
 		public static OpenParamFrontier create(QuestType questType, long? expireAt, string mapId, long hexIdIndex, BuffData buff, HexData.Status status, Data marchData)
 		{
-			var hexId = hexIdIndex.ToString();
 			var hexTbl = new Frontier_HexTableAccessor(mapId + "_hex");
+			var hexId = hexTbl.getKeyFromHash((uint)hexIdIndex);	// the hex's row key, whose hash the index is
 			try {
 				return new OpenParamFrontier {
 					questType = questType,

@@ -1,7 +1,7 @@
 // The host's prefab data for the laboratory beyond a blank placeholder: the stage its sub-page root plays the laboratory's
 // script on has the "bg" node that the background hangs under (SubPageRoot.playScript), and each sub-page's armament list
-// is a part of its own, so that the list's scroll holder lies within the depth a blank prefab is filled to. The tests of
-// the laboratory provide it the same way.
+// is a part of its own, so that the list's scroll holder lies within the depth a blank prefab is filled to; the arrays of
+// parts its pages and windows index (a blank prefab's are empty). The tests of the laboratory provide it the same way.
 using System.Linq;
 using UnityEngine;
 using Laboratory = Pages.Frame.Laboratory;
@@ -49,7 +49,9 @@ namespace Host
                 HomePrefab.set(info, field, parts(remodel, "RemodelWindow/remodelInfo_/" + field, type, 1));
             HomePrefab.set(remodel.GetComponent<Remodel.Body>(), "remodelInfo_", info);
             AssetBundle.Provide("RemodelWindow", remodel);
-            armaList<Laboratory.SubPages.Inheritance.Main>("LaboratorySubPageInheritance");
+            var inheritance = armaList<Laboratory.SubPages.Inheritance.Main>("LaboratorySubPageInheritance");
+            // Its row of chosen materials, one a piece it takes at once (SELECT_MAX).
+            HomePrefab.set(inheritance, "materials_", parts(inheritance.gameObject, "LaboratorySubPageInheritance/material", typeof(Laboratory.SubPages.SelectedItem), 10));
             var memoca = armaList<Laboratory.SubPages.Memoca.Main>("LaboratorySubPageMemoca");
             // Its piece's status: a button, an icon and a name a memoca slot (two at most).
             var memocaField = typeof(Laboratory.SubPages.Memoca.Main).GetField("armStatusAccessor_", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);

@@ -37,8 +37,8 @@ namespace Game.Tests.PHome
                 global::Common.ItemWin.ItemWindow items = null;
                 Assert.True(Startup.LoginHostTests.pump(() => (items = Object.FindObjectOfType<global::Common.ItemWin.ItemWindow>()) != null));
                 var holder = get<global::Common.ItemWin.ScrollHolder>(get<global::Common.ItemWin.ItemHolder>(items, "normalItemHolder_"), "scrollHolder_");
-                // The materials tab lists the account's material.
-                Assert.True(Startup.LoginHostTests.pump(() => holder.ElemNum == 1));
+                // The materials tab lists the account's material and its memoca.
+                Assert.True(Startup.LoginHostTests.pump(() => holder.ElemNum == 2));
             });
         }
 
@@ -126,6 +126,69 @@ namespace Game.Tests.PHome
             {
                 get<global::UI.UIButtonEx>(get<CfgMenu.Header>(menu(server), "header_"), "idCopyBtn_").onClick.Invoke();
                 Assert.True(Startup.LoginHostTests.pump(() => Object.FindObjectsOfType<global::Common.Toast.Body>().Any(t => t.gameObject.activeInHierarchy)));
+            });
+        }
+
+        [Fact]
+        public void ATitleWonIsPickedSavedAndShownInTheHeader()
+        {
+            Startup.LoginHostTests.withServer(server =>
+            {
+                // (The list lays its rows out on the canvas Game sits on.)
+                Host.HomeTopPrefab.Title();
+                FramePageTests.prefab(typeof(Foreground).Assembly.GetType("Game")).GetComponent<Canvas>();
+                var header = get<CfgMenu.Header>(menu(server), "header_");
+                // (The starter's actress wins her title by a present, as the dress menu gives it; the account takes it from the inventory sent.)
+                global::WebApi.Decoder.Api.Unit.Present given = null;
+                global::WebApi.Caller.api_unit_present(new System.Collections.Generic.Dictionary<string, object> { { "unit_id", GameServer.Server.StarterId },
+                    { "item_id", GameServer.Home.Present }, { "amount", 1 } }, r => given = r);
+                Assert.True(Startup.LoginHostTests.pump(() => given != null));
+                UserStatus.Instance.updateUserParams(given.Result.Inventory, null, null);
+
+                get<global::UI.UIButtonEx>(header, "plTitleBtn_").onClick.Invoke();
+                var win = UI.FadingWindowTests.shown<CfgMenu.SelectTitleWin.Body>();
+                var holder = get<CfgMenu.SelectTitleWin.Holder.ScrollHolder>(win, "holder_");
+                // The account's two titles are listed; the one won is picked and saved, and the header loads its image.
+                Assert.True(Startup.LoginHostTests.pump(() => holder.ElemNum == 2));
+                HomeStageTests.touch<CfgMenu.SelectTitleWin.Holder.Elem>(e => e.Info?.id == StrId.cnv(GameServer.Home.Title));
+                Assert.True(Startup.LoginHostTests.pump(() => get<uint>(win, "titleId_") == StrId.cnv(GameServer.Home.Title)));
+                ScreenView.Click(ScreenView.PathOf(get<global::UI.UIButtonEx>(win, "submitBtn_").transform));
+                Assert.True(Startup.LoginHostTests.pump(() => UserStatus.Instance.userData.Title == StrId.cnv(GameServer.Home.Title)));
+                Assert.True(server.Calls.Contains("api/v2/user/set_title"));
+                var image = GameServer.Home.Title + ".unity3d";
+                Assert.Equal(TexClusterForImage.ImageWithTexCluster.calcKey(image, image), get<TexClusterForImage.ImageWithTexCluster>(header, "plTitleImg_").TexKey);
+            });
+        }
+
+        [Fact]
+        public void HelpShowsItsPageFromTheWebApisHost()
+        {
+            Startup.LoginHostTests.withServer(server =>
+            {
+                get<global::UI.UIButtonEx>(menu(server), "helpBtn_").onClick.Invoke();
+                var view = get<WebViewObjectEx>(UI.FadingWindowTests.shown<global::WebView.Manager>(), "webView_");
+                Assert.StartsWith(server.BaseUrl + "/help?", view.Url);
+                Assert.Contains("<title>help</title>", view.Page);
+                Assert.True(view.IsVisible);
+            });
+        }
+
+        [Fact]
+        public void ChangeCharacterSetsTheRentalCharacterTheAccountKeeps()
+        {
+            Startup.LoginHostTests.withServer(server =>
+            {
+                server.GiveNewHoldings();
+                Host.ConfigPrefab.Provide();
+                var header = get<CfgMenu.Header>(menu(server), "header_");
+                // The second actress's folder, then her character, decided: the rental party's first unit.
+                var body = PConfig.PartyChoiceTests.choose(get<global::UI.UIButtonEx>(header, "cngCharaBtn_"));
+                var lists = get<global::Common.CatalogHolder.ScrollHoldersRoot>(body, "holder_");
+                PConfig.PartyChoiceTests.touch(get<Component>(lists, "fld_"), "fldPrefab_(Clone)_2");
+                PConfig.PartyChoiceTests.touch(get<Component>(get<Component>(lists, "folders_"), "holder_"), "smplPrefab_(Clone)_1");
+                PConfig.PartyChoiceTests.decide(body);
+                Assert.True(Startup.LoginHostTests.pump(() => server.PartyFirst.TryGetValue("rental", out var id) && id == GameServer.Server.SecondId));
+                Assert.Equal(StrId.cnv(GameServer.Server.SecondId), UserStatus.Instance.partySetting.getParty(global::UserData.PlayerParty.Mode.Rental, 0).Units[0].Character.Id);
             });
         }
     }

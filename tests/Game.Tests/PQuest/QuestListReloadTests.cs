@@ -34,6 +34,8 @@ namespace Game.Tests.PQuest
                 UpdateTop.Main.markForceReload();
                 load(prm);
                 Assert.Equal(2, server.Calls.Count(c => c == "api/v2/quest/get_parts"));
+                // The part table it read (none installed: empty) is not kept for the update top of a later test.
+                Tables.GameTableStartupTests.drop<Update_Quest_PartTableAccessor>();
             });
         }
     }

@@ -63,6 +63,7 @@ namespace Host
         /// <summary>The story sub-pages' prefab data, and the battle's.</summary>
         public static void Prefabs()
         {
+            FrontierPrefab.Prefabs();
             list<QuestTop.StoryChapList.Main, QuestTop.StoryChapList.ScrollHolder, QuestTop.StoryChapList.Elem>("QuestSubPageStoryChapList", "elementPrefab_");
             list<QuestTop.FestaScenaList.Main, QuestTop.FestaScenaList.Holder.ScrollHolder, QuestTop.FestaScenaList.Holder.Elem>("QuestSubPageFestaScenaList", "elementPrefab_");
             // The festival's chapter list (its elements show no category headers), the event's chapter and section lists.
@@ -71,6 +72,7 @@ namespace Host
             list<QuestTop.EventChapList.Main, QuestTop.StoryChapList.ScrollHolder, QuestTop.StoryChapList.Elem>("QuestSubPageEventChapList", "elementPrefab_");
             list<QuestTop.EventSecList.Main, QuestTop.StorySecList.Holder.ScrollHolder, QuestTop.StorySecList.Holder.Elem>("QuestSubPageEventSecList", "elementPrefab_");
             var sections = list<QuestTop.StorySecList.Main, QuestTop.StorySecList.Holder.ScrollHolder, QuestTop.StorySecList.Holder.Elem>("QuestSubPageStorySecList", "elementPrefab_");
+            ((RectTransform)((GameObject)Resources.Load("pages/QuestSubPageStorySecList/holder_", typeof(GameObject))).transform).sizeDelta = new Vector2(400f, 700f);   // its seven sections
             // The section list's objects shown for one difficulty: none.
             HomePrefab.set(sections, "onlyDfcObj_", Array.CreateInstance(typeof(QuestTop.StorySecList.Main).GetNestedType("ToggleVisObj", BindingFlags.NonPublic), 0));
             // The briefing's parts that lie deeper than a blank prefab is filled: each area's weak-attribute icon.

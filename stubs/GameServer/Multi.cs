@@ -1,6 +1,7 @@
 // Stand-in for the game server's multi-play lobbies (matching/*): the server holds the lobbies users open, each with its
-// members, up to four (the relay room's capacity), and lists and joins those of a section or any; a join answers state 0
-// with the lobby, or a state the client shows as "the room is gone" (1: no such lobby, 2: full or not taking members).
+// members, up to four (the relay room's capacity), and lists and joins those of a section or any or the user's invitation
+// (another user's lobby); a join answers state 0 with the lobby, or a state the client shows as "the room is gone" (1: no
+// such lobby, 2: full or not taking members).
 // A lobby's id is its relay room's name. The owner kicks members and changes the lobby's condition; the users the lobbies
 // know can be invited and looked at (user/get_other_user). The multi quest's games (multiquest/*): prepared by the room's
 // host for its members, started by each, ended by the host, then by each.
@@ -160,6 +161,9 @@ namespace GameServer
                     case "api/v2/matching/list_invitation":
                         // The lobby another user holds open counts as the user's invitation (one).
                         return Api.map("lobbies", open(userId).Take(1).Select(l => (object)l.Info).ToList());
+                    case "api/v2/matching/accept_invitation":
+                        // The user's invitation, joined as join_lobby does.
+                        return join(open(userId).Take(1).FirstOrDefault(l => (string)l.Info["lobby_id"] == System.Convert.ToString(param["lobby_id"])), userId);
                     case "api/v2/matching/list_mutual_follow_lobby":
                         // The server holds no follows (user/get_follow answers none).
                         return Api.map("lobbies", new List<object>());

@@ -1,7 +1,7 @@
 // Stand-in for the game server's story endpoints: the quest top's lists (parts, chapters, sections) of the story the
 // server holds, and the stage information the story briefing asks for (no supporters, no preset party, no advantage units).
 // The story is one part with one chapter of four sections, a scenario, a battle, a shooting and a defense minigame (Tables.Story.cs
-// holds their rows), a quiz section (Quiz.cs), a battle with a stronger enemy (Tables.Fight.cs), beside
+// holds their rows), a quiz, a flappy and a volleyball section (Quiz.cs), a battle with a stronger enemy (Tables.Fight.cs), beside
 // the single-player event's part (Event.cs);
 // a test may give more sections (Server.Sections).
 using System.Collections.Generic;
@@ -12,7 +12,7 @@ namespace GameServer
     public static class Story
     {
         public const string Part = "part_host", Chapter = "chap_host", ScenarioSection = "sec_host_01", BattleSection = "sec_host_02", ShootingSection = "sec_host_03", DefenseSection = "sec_host_04",
-            StrongSection = "sec_host_06";
+            StrongSection = "sec_host_08";
 
         /// <summary>The story's sections as a fresh account sees them: new, unread and not fought.</summary>
         public static IEnumerable<object> Sections()
@@ -23,6 +23,7 @@ namespace GameServer
             yield return section(DefenseSection, "scenario", null, "normal", level(), "hard", level());
             yield return section(Quiz.Section, "scenario", level(), "normal", null, "hard", null, "quiz", Quiz.Data());
             yield return section(StrongSection, "scenario", null, "normal", level(), "hard", level());
+            foreach (var id in new[] { Quiz.FlappySection, Quiz.VolleyballSection }) yield return section(id, "scenario", level(), "normal", null, "hard", null);
         }
 
         /// <summary>
@@ -33,11 +34,15 @@ namespace GameServer
             switch (path)
             {
                 case "api/v2/quest/get_parts":
-                    var parts = new List<object>();
-                    if (asked(param, "quest_type").Any(t => System.Convert.ToInt64(t) == 1)) parts.AddRange(new[] { Api.map("part_id", Part, "quest_type", 1L, "status", 0L), Event.PartOfStory() });
+                    List<object> parts = new List<object>(), frontiers = new List<object>();
+                    if (asked(param, "quest_type").Any(t => System.Convert.ToInt64(t) == 1))
+                    {
+                        parts.AddRange(new[] { Api.map("part_id", Part, "quest_type", 1L, "status", 0L), Event.PartOfStory() });
+                        frontiers.Add(Frontier.Entry());
+                    }
                     if (asked(param, "quest_type").Any(t => System.Convert.ToInt64(t) == Multi.QuestType)) parts.Add(Api.map("part_id", Multi.Part, "quest_type", Multi.QuestType, "status", 0L));
                     if (asked(param, "quest_type").Any(t => System.Convert.ToInt64(t) == Multi.EvQuestType)) parts.Add(Api.map("part_id", Multi.EvPart, "quest_type", Multi.EvQuestType, "status", 0L));
-                    return Api.map("parts", parts, "frontieres", new List<object>());
+                    return Api.map("parts", parts, "frontieres", frontiers);
                 case "api/v2/quest/get_chapters":
                     var chapters = new List<object>();
                     if (asked(param, "part_id").Contains(Part))

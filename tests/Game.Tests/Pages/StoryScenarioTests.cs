@@ -209,6 +209,39 @@ namespace Game.Tests.Pages
             });
         }
 
+        [Fact]
+        public void TheStoryTopsFrontierOpensItsMapWhoseBattleHexRunsItsBattleToTheResult()
+        {
+            Startup.LoginHostTests.withServer(server =>
+            {
+                server.Party.Add(GameServer.Server.Starter());
+                // Game's root is a canvas (the briefing's supporter list lays its row out on it), as the host's is.
+                FramePageTests.prefab(typeof(Foreground).Assembly.GetType("Game")).GetComponent<Canvas>();
+                openHome(server);
+                FramePageTests.tapMenu("btn_story");
+                tap(shown<QuestTop.StoryTop.Main, QuestTop.StoryTop.Holder.Elem>(e => e.Info?.kind == QuestTop.StoryTop.Holder.ElemInfo.Kind.Frontier));
+                // The map, once its camera takes taps, looks at the open battle hex: a tap at the screen's centre selects it.
+                var map = shown<QuestTop.FrontierMap.Main, QuestTop.FrontierMap.Main>(m => true);
+                var detail = get<QuestTop.FrontierMap.Windows.HexDetail.Handler>(map, "hexDtlWin_");
+                Assert.True(Startup.LoginHostTests.pump(() =>
+                {
+                    if (Time.frameCount % 10 == 0) UnityEngine.Input.Click(new Vector2(Screen.width / 2, Screen.height / 2));
+                    return detail.Visible;
+                }));
+                Assert.Contains("api/v2/frontier/top", server.Calls);
+                get<global::UI.UIButtonEx>(detail, "submitBtn_").onClick.Invoke();
+                // Its briefing (the hex's stage), the start and the ready check's yes: the frontier's battle, to its end and result.
+                shown<QuestTop.StoryBriefing.Main, global::UI.UIButtonEx>(b => b.name == "submitButton_").onClick.Invoke();
+                Assert.Contains("api/v2/frontier/get_stage_info", server.Calls);
+                global::UI.UIButtonEx yes = null;
+                Assert.True(Startup.LoginHostTests.pump(() => (yes = Object.FindObjectsOfType<global::UI.UIButtonEx>().FirstOrDefault(b => b.name == "btnBasePositive_(Clone)")) != null));
+                yes.onClick.Invoke();
+                Assert.True(Startup.LoginHostTests.pump(() => server.Calls.Contains("api/v2/frontier/start_stage")));
+                Assert.True(Startup.LoginHostTests.pump(() => Object.FindObjectOfType<global::Pages.Frame.StageResult.SubPages.Single.Main>() != null));
+                Assert.Contains("api/v2/frontier/end_stage", server.Calls);
+            });
+        }
+
         // The event's section list, once shown, to its battle section's briefing.
         static void eventBriefing(GameServer.Server server)
         {
@@ -266,6 +299,62 @@ namespace Game.Tests.Pages
                 }
                 Assert.True(Startup.LoginHostTests.pump(() => Object.FindObjectsOfType<QuestTop.StorySecList.Holder.Elem>()
                     .Any(e => e.Info?.rawData.Quiz != null && e.Info.playStatus == QuestTop.StorySecList.Holder.ElemInfo.PlayStatus.Clear)));
+            });
+        }
+
+        // The section of that id, once the section list shows it.
+        static QuestTop.StorySecList.Holder.Elem section(string id)
+        {
+            return shown<QuestTop.StorySecList.Main, QuestTop.StorySecList.Holder.Elem>(e => e.Info?.rawData.SectionId == id);
+        }
+
+        [Fact]
+        public void TheFlappySectionsGameScoresTheObstaclesPassedUntilTheReaderStopsTappingAndItsExitEndsTheScene()
+        {
+            Startup.LoginHostTests.withServer(server =>
+            {
+                openSections(server);
+                tap(section(GameServer.Quiz.FlappySection));
+                global::Scenario.MiniGame.TapAction.Flappy.Body game = null;
+                Assert.True(Startup.LoginHostTests.pump(() => (game = Object.FindObjectOfType<global::Scenario.MiniGame.TapAction.Flappy.Body>()) != null));
+                var button = get<global::UI.UIButtonEx>(game, "btn_");
+                var ui = get<Component>(game, "ui_");
+                var score = get<global::Scenario.MiniGame.TapAction.Flappy.ScoreRank>(ui, "scoreRank_");
+                var result = get<Component>(ui, "result_");
+                // The title's tap, then a tap every 25 frames (which keeps the character level) until one obstacle is passed.
+                for (int taps = 0; score.Score == 0 && taps < 20; taps++)
+                {
+                    button.OnPressedBegin.Invoke();
+                    for (int i = 0; i < 25; i++) EngineLoop.Frame();
+                }
+                Assert.Equal(10u, score.Score);
+                // Untapped, the character falls and the result shows the score; its exit ends the game and the scene goes on.
+                Assert.True(Startup.LoginHostTests.pump(() => result.gameObject.activeSelf));
+                Assert.Equal(score.Score.ToString(), get<UnityEngine.UI.Text>(result, "scoreTxt_").text);
+                get<global::UI.UIButtonEx>(result, "endBtn_").onClick.Invoke();
+                Assert.True(Startup.LoginHostTests.pump(() => server.Calls.Contains("api/v2/singlequest/end_scenario")));
+            });
+        }
+
+        [Fact]
+        public void TheVolleyballSectionsGameIsWonByTheReadersSurePicksAndTheSceneGoesOn()
+        {
+            Startup.LoginHostTests.withServer(server =>
+            {
+                openSections(server);
+                tap(section(GameServer.Quiz.VolleyballSection));
+                // Each of the reader's actions (a serve, or a receive, a toss and an attack) offers the sure skill first.
+                global::Scenario.MiniGame.Volleyball.Overray overlay = null;
+                for (int pick = 0; pick < 4; pick++)
+                {
+                    UnityEngine.UI.Button sure = null;
+                    Assert.True(Startup.LoginHostTests.pump(() => (overlay = Object.FindObjectOfType<global::Scenario.MiniGame.Volleyball.Overray>()) != null
+                        && (sure = overlay.GetComponentsInChildren<UnityEngine.UI.Button>().FirstOrDefault()) != null));
+                    sure.onClick.Invoke();
+                    Assert.True(Startup.LoginHostTests.pump(() => sure == null));   // the pick taken, its buttons put away
+                }
+                Assert.True(Startup.LoginHostTests.pump(() => get<UnityEngine.UI.Text>(overlay, "status_").text.StartsWith("SET 1-0  POINT 2-0")));
+                Assert.True(Startup.LoginHostTests.pump(() => server.Calls.Contains("api/v2/singlequest/end_scenario")));
             });
         }
 

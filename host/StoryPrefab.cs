@@ -181,7 +181,7 @@ namespace Host
             return "<call id=\"" + id + "\" prefix=\"" + prefix + "\">" + (args.Length > 0 ? "<value_list>" + args + "</value_list>" : "") + "</call>";
         }
 
-        // A sub-page whose list (holder_) is 400 wide and 600 high with rows of 100, given as its prefab (its parts are named
+        // A sub-page whose list (holder_) is 400 wide and high with rows of 100, given as its prefab (its parts are named
         // under the page: the same name loads the same part).
         public static TPage list<TPage, THolder, TElem>(string prefabName, string elemField) where TPage : Component where THolder : Component where TElem : Component
         {
@@ -197,7 +197,7 @@ namespace Host
         {
             var holder = HomePrefab.part<THolder>(prefab, prefabName + "/holder_");
             holder.gameObject.AddComponent<UI.UIGraphicPointerInsideChecker>();
-            ((RectTransform)holder.transform).sizeDelta = new Vector2(400f, 600f);
+            ((RectTransform)holder.transform).sizeDelta = new Vector2(400f, 400f);
             var elem = HomePrefab.part<TElem>(holder.gameObject, prefabName + "/" + elemField);
             ((RectTransform)elem.transform).sizeDelta = new Vector2(400f, 100f);
             HomePrefab.set(holder, elemField, elem);

@@ -63,6 +63,7 @@ namespace Host
         /// <summary>The story sub-pages' prefab data, and the battle's.</summary>
         public static void Prefabs()
         {
+            FrontierPrefab.Prefabs();
             list<QuestTop.StoryChapList.Main, QuestTop.StoryChapList.ScrollHolder, QuestTop.StoryChapList.Elem>("QuestSubPageStoryChapList", "elementPrefab_");
             list<QuestTop.FestaScenaList.Main, QuestTop.FestaScenaList.Holder.ScrollHolder, QuestTop.FestaScenaList.Holder.Elem>("QuestSubPageFestaScenaList", "elementPrefab_");
             // The festival's chapter list (its elements show no category headers), the event's chapter and section lists.
@@ -132,10 +133,11 @@ namespace Host
             HomePrefab.set(row, "images_", Enumerable.Range(0, 4).Select(i => HomePrefab.part<UI.UIImageEx>(row.gameObject, "BattleUICtrl/status" + i)).ToArray());
             AssetBundle.Provide("BattleUICtrl", ui);
             BattlePrefab.Screens();
-            // A party unit's body: the unit and its controls on one object, where UnitBase finds them; the arm and leg models
+            // A party unit's body: the unit and its controls on one object, where UnitBase finds them, with its physics body and
+            // collision attribute (the enemy's bullets touch its colliders through them); the arm and leg models
             // of the account's character: a skin mesh each, with no avatar of their own (the body's is the avatar).
             AssetBundle.Provide("PlayerBase", built("PlayerBase", typeof(UnitBase), typeof(UnitMainCtrl), typeof(UnitLockCtrl), typeof(UnitLookAtCtrl), typeof(PlayerActionCtrl),
-                typeof(UnitChargeCtrl), typeof(UnitMoveCtrl), typeof(UnitSkillCtrl), typeof(UnitAvatarCtrl), typeof(UnitBadStatusCtrl)));
+                typeof(UnitChargeCtrl), typeof(UnitMoveCtrl), typeof(UnitSkillCtrl), typeof(UnitAvatarCtrl), typeof(UnitBadStatusCtrl), typeof(Rigidbody), typeof(CollisionAttribute)));
             foreach (var model in GameServer.Tables.LimbModels) AssetBundle.Provide(model, built(model, typeof(Core.Mesh.RelocatedSkinMeshPrefab)));
             BattlePrefab.Enemy();
             FightPrefab.Bullet();

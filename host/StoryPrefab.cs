@@ -72,7 +72,7 @@ namespace Host
             list<QuestTop.EventChapList.Main, QuestTop.StoryChapList.ScrollHolder, QuestTop.StoryChapList.Elem>("QuestSubPageEventChapList", "elementPrefab_");
             list<QuestTop.EventSecList.Main, QuestTop.StorySecList.Holder.ScrollHolder, QuestTop.StorySecList.Holder.Elem>("QuestSubPageEventSecList", "elementPrefab_");
             var sections = list<QuestTop.StorySecList.Main, QuestTop.StorySecList.Holder.ScrollHolder, QuestTop.StorySecList.Holder.Elem>("QuestSubPageStorySecList", "elementPrefab_");
-            ((RectTransform)((GameObject)Resources.Load("pages/QuestSubPageStorySecList/holder_", typeof(GameObject))).transform).sizeDelta = new Vector2(400f, 700f);   // its seven sections
+            ((RectTransform)((GameObject)Resources.Load("pages/QuestSubPageStorySecList/holder_", typeof(GameObject))).transform).sizeDelta = new Vector2(400f, 800f);   // its eight sections
             // The section list's objects shown for one difficulty: none.
             HomePrefab.set(sections, "onlyDfcObj_", Array.CreateInstance(typeof(QuestTop.StorySecList.Main).GetNestedType("ToggleVisObj", BindingFlags.NonPublic), 0));
             // The briefing's parts that lie deeper than a blank prefab is filled: each area's weak-attribute icon.

@@ -22,8 +22,8 @@ namespace GameServer
             yield return section(ShootingSection, "scenario", null, "normal", level(), "hard", level());
             yield return section(DefenseSection, "scenario", null, "normal", level(), "hard", level());
             yield return section(Quiz.Section, "scenario", level(), "normal", null, "hard", null, "quiz", Quiz.Data());
-            yield return section(StrongSection, "scenario", null, "normal", level(), "hard", level());
             foreach (var id in new[] { Quiz.FlappySection, Quiz.VolleyballSection }) yield return section(id, "scenario", level(), "normal", null, "hard", null);
+            yield return section(StrongSection, "scenario", null, "normal", level(), "hard", level());
         }
 
         /// <summary>

@@ -63,6 +63,7 @@ namespace Host
         /// <summary>The story sub-pages' prefab data, and the battle's.</summary>
         public static void Prefabs()
         {
+            FrontierPrefab.Prefabs();
             list<QuestTop.StoryChapList.Main, QuestTop.StoryChapList.ScrollHolder, QuestTop.StoryChapList.Elem>("QuestSubPageStoryChapList", "elementPrefab_");
             list<QuestTop.FestaScenaList.Main, QuestTop.FestaScenaList.Holder.ScrollHolder, QuestTop.FestaScenaList.Holder.Elem>("QuestSubPageFestaScenaList", "elementPrefab_");
             // The festival's chapter list (its elements show no category headers), the event's chapter and section lists.
@@ -71,7 +72,7 @@ namespace Host
             list<QuestTop.EventChapList.Main, QuestTop.StoryChapList.ScrollHolder, QuestTop.StoryChapList.Elem>("QuestSubPageEventChapList", "elementPrefab_");
             list<QuestTop.EventSecList.Main, QuestTop.StorySecList.Holder.ScrollHolder, QuestTop.StorySecList.Holder.Elem>("QuestSubPageEventSecList", "elementPrefab_");
             var sections = list<QuestTop.StorySecList.Main, QuestTop.StorySecList.Holder.ScrollHolder, QuestTop.StorySecList.Holder.Elem>("QuestSubPageStorySecList", "elementPrefab_");
-            ((RectTransform)((GameObject)Resources.Load("pages/QuestSubPageStorySecList/holder_", typeof(GameObject))).transform).sizeDelta = new Vector2(400f, 700f);   // its seven sections
+            ((RectTransform)((GameObject)Resources.Load("pages/QuestSubPageStorySecList/holder_", typeof(GameObject))).transform).sizeDelta = new Vector2(400f, 800f);   // its eight sections
             // The section list's objects shown for one difficulty: none.
             HomePrefab.set(sections, "onlyDfcObj_", Array.CreateInstance(typeof(QuestTop.StorySecList.Main).GetNestedType("ToggleVisObj", BindingFlags.NonPublic), 0));
             // The briefing's parts that lie deeper than a blank prefab is filled: each area's weak-attribute icon.
@@ -132,10 +133,11 @@ namespace Host
             HomePrefab.set(row, "images_", Enumerable.Range(0, 4).Select(i => HomePrefab.part<UI.UIImageEx>(row.gameObject, "BattleUICtrl/status" + i)).ToArray());
             AssetBundle.Provide("BattleUICtrl", ui);
             BattlePrefab.Screens();
-            // A party unit's body: the unit and its controls on one object, where UnitBase finds them; the arm and leg models
+            // A party unit's body: the unit and its controls on one object, where UnitBase finds them, with its physics body and
+            // collision attribute (the enemy's bullets touch its colliders through them); the arm and leg models
             // of the account's character: a skin mesh each, with no avatar of their own (the body's is the avatar).
             AssetBundle.Provide("PlayerBase", built("PlayerBase", typeof(UnitBase), typeof(UnitMainCtrl), typeof(UnitLockCtrl), typeof(UnitLookAtCtrl), typeof(PlayerActionCtrl),
-                typeof(UnitChargeCtrl), typeof(UnitMoveCtrl), typeof(UnitSkillCtrl), typeof(UnitAvatarCtrl), typeof(UnitBadStatusCtrl)));
+                typeof(UnitChargeCtrl), typeof(UnitMoveCtrl), typeof(UnitSkillCtrl), typeof(UnitAvatarCtrl), typeof(UnitBadStatusCtrl), typeof(Rigidbody), typeof(CollisionAttribute)));
             foreach (var model in GameServer.Tables.LimbModels) AssetBundle.Provide(model, built(model, typeof(Core.Mesh.RelocatedSkinMeshPrefab)));
             BattlePrefab.Enemy();
             FightPrefab.Bullet();
@@ -179,7 +181,7 @@ namespace Host
             return "<call id=\"" + id + "\" prefix=\"" + prefix + "\">" + (args.Length > 0 ? "<value_list>" + args + "</value_list>" : "") + "</call>";
         }
 
-        // A sub-page whose list (holder_) is 400 wide and 600 high with rows of 100, given as its prefab (its parts are named
+        // A sub-page whose list (holder_) is 400 wide and high with rows of 100, given as its prefab (its parts are named
         // under the page: the same name loads the same part).
         public static TPage list<TPage, THolder, TElem>(string prefabName, string elemField) where TPage : Component where THolder : Component where TElem : Component
         {
@@ -195,7 +197,7 @@ namespace Host
         {
             var holder = HomePrefab.part<THolder>(prefab, prefabName + "/holder_");
             holder.gameObject.AddComponent<UI.UIGraphicPointerInsideChecker>();
-            ((RectTransform)holder.transform).sizeDelta = new Vector2(400f, 600f);
+            ((RectTransform)holder.transform).sizeDelta = new Vector2(400f, 400f);
             var elem = HomePrefab.part<TElem>(holder.gameObject, prefabName + "/" + elemField);
             ((RectTransform)elem.transform).sizeDelta = new Vector2(400f, 100f);
             HomePrefab.set(holder, elemField, elem);

@@ -9,7 +9,7 @@ namespace Host
     public static class FightPrefab
     {
         /// <summary>
-        /// The enemy's main action, the bullets' effect, the lock cursors, the failure window and the reward sub-page's chests, as
+        /// The enemy's main action, the bullets' effect, the skill buttons' kinds, the lock cursors, the failure window and the reward sub-page's chests, as
         /// bundles by name, and what the bullets touch.
         /// </summary>
         public static void Bullet()
@@ -28,6 +28,9 @@ namespace Host
             var damage = typeof(BattleUI.BattleUICtrl).GetField("damageCtrl_", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ui);
             HomePrefab.set(damage, "colors_", new[] { Color.white, Color.red, Color.yellow, Color.green });
             HomePrefab.set(damage, "attrParam_", ConfigPrefab.AttrColors());
+            // The skill buttons' kinds, in their list's order (special, first, second).
+            var skills = (System.Collections.Generic.List<BattleUI.UISkillButton>)typeof(BattleUI.BattleUICtrl).GetField("skillButtonList", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ui);
+            for (int i = 0; i < skills.Count; i++) HomePrefab.set(skills[i], "skillType_", (BattleUI.UISkillButton.SkillType)i);
             // The enemy's main action, 2 s long (its logic runs it over again): at its start, its shot (its shot list's first, command 1).
             var attack = UnitActionOrder.create(actionTime: 2f, type: UnitActionType.Attack.ToString(), orderParams: new[] {
                 new UnitActionOrderParamPair { key = UnitActionOrderParamKey.CommandIndex, value = "0" },

@@ -1,6 +1,6 @@
 // Stand-in for the asset host's master data, as far as the story battle's fight reads it (Tables.Enemy.cs holds its enemy):
 // the starter's hit points and long weapon's shot and the enemy's shot, each one bullet (its shot event, bullet and
-// ballistics rows; the host gives the bullet's effect as its bundle); the battle's pools and touch settings; an eighth section
+// ballistics rows; the host gives the bullet's effect as its bundle), also the arm's and leg's skills' shots; the battle's pools and touch settings; an eighth section
 // whose stage has a stronger enemy.
 using System.Collections.Generic;
 
@@ -55,6 +55,14 @@ namespace GameServer
                 add<MsgPackTable.BallisticsparameterTableAccessorBase>(side + "BallisticsParameter", p + "_bls_host", "typeId", 0L, "speed", 1.0, "speedMax", 1.0,
                     "lifeTime", 2.0, "rangeMax", 40.0);
             }
+            // The arm's and the leg's skills (commands 9 and 10): each fires the starter's bullet, runs 1 s, then cools down 5 s.
+            foreach (var (skill, command) in new[] { ("skl_arm_001", 9L), ("skl_leg_001", 10L) })
+            {
+                foreach (var (column, value) in new (string, object)[] { ("shotId", skill), ("effectTime", 1.0), ("coolTime", 5.0) }) tables_g["skillActive"][skill][column] = value;
+                tables_g["playerShotEvent"][skill + "_" + command + "_1"] = new Dictionary<string, object>(tables_g["playerShotEvent"]["p_host_1_1"]) { ["id"] = skill + "_" + command + "_1", ["commandType"] = command };
+            }
+            // The special's gauge: 100 points, which hits fill by their bullets' skill points (none served), so it stays short of full.
+            tables_g["skillActive"]["sp_001"]["needPoint"] = 100.0;
         }
     }
 }

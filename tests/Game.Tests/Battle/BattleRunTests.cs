@@ -268,6 +268,29 @@ namespace Game.Tests.Battle
         }
 
         [Fact]
+        public void TheArmAndLegSkillButtonsShootTheLockedOnEnemyAndCoolDown()
+        {
+            begin(60, "wave_host", fight_g);
+            EnemyBase enemy = null;
+            Assert.True(CallerTests.pump(() => (enemy = Object.FindObjectOfType<EnemyBase>()) != null && enemy.isActive && UnitManager.Instance.getCurrentPlayer().LockCtrl.getLockTarget() != null));
+            var foe = enemy.GetComponent<UnitBase>();
+            // Each part's skill button, once its 5 s cool-down has run, fires its skill's shot (101 of the enemy's 300); the
+            // skill runs its 1 s and cools down again.
+            var hits = new List<float>();
+            foreach (var name in new[] { "skill1", "skill2" })
+            {
+                var skill = Object.FindObjectsOfType<BattleUI.UISkillButton>().First(b => b.name == name);
+                Assert.True(CallerTests.pump(() => skill.ActiveSkill.getState() == UnitCtrl.Skill.ActiveSkill.State.Wait));
+                var hp = foe.getHitPoint();
+                skill.GetComponentInChildren<global::UI.UIButtonEx>().onClick.Invoke();
+                Assert.True(CallerTests.pump(() => foe.getHitPoint() < hp));
+                hits.Add(foe.getHitPoint());
+                Assert.True(CallerTests.pump(() => skill.ActiveSkill.getState() == UnitCtrl.Skill.ActiveSkill.State.Cool));
+            }
+            Assert.Equal(new[] { 199f, 98f }, hits);
+        }
+
+        [Fact]
         public void AStrongerEnemysShotsFellTheUnitAndTheFailureWindowsRetireEndsTheBattleLost()
         {
             Host.StoryPrefab.Prefabs();

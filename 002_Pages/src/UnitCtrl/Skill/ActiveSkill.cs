@@ -166,6 +166,9 @@ namespace UnitCtrl.Skill
 				}
 			}
 			setupNodeEffects(tbl, id);
+			// A part's skill shot: its events under the skill's command.
+			string shotId = tbl.getShotId(id);
+			if (!IsSpecialSkill && isSet(shotId) && null != unit.ActionCtrl) { unit.ActionCtrl.getShotCtrl().setupSkillEvent(unit, shotId, (int)command); }
 			initUsage();
 		}
 
@@ -311,11 +314,12 @@ namespace UnitCtrl.Skill
 			return State.Wait == state_;
 		}
 
-		/// <summary>Asks for the skill from its button; the unit runs it with executeUnitMain.</summary>
+		/// <summary>Asks for the skill from its button; the unit's main control runs it with executeUnitMain.</summary>
 		public bool execute()
 		{
 			if (!checkEnableActivate()) { return false; }
 			IsExecuteRequest = true;
+			ownerUnit_.MainCtrl.ExecSkillIndex = (sbyte)ButtonType;
 			return true;
 		}
 
@@ -352,6 +356,8 @@ namespace UnitCtrl.Skill
 			if (IsSpecialSkill) {
 				skillCtrl.setupSpSkill(ownerUnit_, SheetId, SpSkillType);
 				skillCtrl.activeSpSkill(SheetId);
+			} else if (null != ownerUnit_.ActionCtrl && ownerUnit_.ActionCtrl.getShotCtrl().hasCommand(ownerUnit_, (int)Command)) {
+				ownerUnit_.ActionCtrl.shot(Command, true);
 			}
 			skillCtrl.activeSkillTriggerCallback(this, true, false);
 

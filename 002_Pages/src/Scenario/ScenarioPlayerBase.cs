@@ -305,8 +305,7 @@ public abstract class ScenarioPlayerBase : MonoBehaviourEx {
 		return kitePlayer_.setup(request_.scriptId, isUseCache_, request_.constValue, "src", onErrorExit);
 	}
 
-	// The error comes within the playing coroutine: a stop lets its own close end the script and report the finish once.
-	protected virtual void onErrorExit(string errorMsg) { stop(); }
+	protected virtual void onErrorExit(string errorMsg) { stop(true); }
 
 	private IEnumerator loadScript() {
 		if (request_ == null) {

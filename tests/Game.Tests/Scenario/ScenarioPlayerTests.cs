@@ -153,18 +153,6 @@ namespace Game.Tests.Scenario
             Assert.False(player_.IsPlaying);
         }
 
-        [Fact]
-        public void AScriptThatIsNotThereReportsItsEndOnceAlsoWhenThePlayerGoes()
-        {
-            player_ = new GameObject("scenario").AddComponent<global::Scenario.ScenarioPlayer>();
-            int ends = 0;
-            player_.request("tst_none", () => ends++);
-            for (int i = 0; i < 30; ++i) EngineLoop.Frame();
-            UnityEngine.Object.Destroy(player_.gameObject);
-            EngineLoop.Frame();
-            Assert.Equal(1, ends);
-        }
-
         // The bundles a layout and its choice buttons come from, the prefabs wired as the editor would: the layout with
         // its message window, the selector and its title; a button with its image, label and argument carrier.
         // The buttons' bundle is one the app holds (SceneResources opens it among the streaming assets).

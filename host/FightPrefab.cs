@@ -9,7 +9,7 @@ namespace Host
     public static class FightPrefab
     {
         /// <summary>
-        /// The enemy's main action, the bullets' effect, the skill buttons' kinds, the lock cursors, the failure window and the reward sub-page's chests, as
+        /// The enemy's main action, the bullets' effect, the skill buttons' kinds, the special's model, the lock cursors, the failure window and the reward sub-page's chests, as
         /// bundles by name, and what the bullets touch.
         /// </summary>
         public static void Bullet()
@@ -59,6 +59,19 @@ namespace Host
             HomePrefab.set(page, "chestHolder_", chests);
             HomePrefab.set(page, "chestCover_", covers);
             AssetBundle.Provide(reward.name, reward);
+            // The special's model: a hidden part (shown when the special starts) whose animator plays the special's timing states,
+            // whose clips' events go to its SpAttackEvent: the start's (h01) takes the unit's control and fires the special's shot at
+            // 0.5 s, the end's (h03) gives it back at 0.5 s.
+            var sp = StoryPrefab.built("sp_001", typeof(SpAttackBody));
+            var model = new GameObject("model", typeof(Animator), typeof(SpAttackEvent));
+            model.transform.SetParent(sp.transform, false);
+            model.SetActive(false);
+            var spCtrl = new RuntimeAnimatorController { name = "sp_001" };
+            foreach (var (state, events) in new[] { ("h01", new[] { (0f, SpAttackEvent.EventType.ControlleOff), (0.5f, SpAttackEvent.EventType.ShotEvent) }),
+                ("h03", new[] { (0.5f, SpAttackEvent.EventType.ControlleOn) }) })
+                spCtrl.AddState(new AnimationClip { name = state, length = 1f, events = events.Select(e => new AnimationEvent { functionName = "Event", time = e.Item1, intParameter = (int)e.Item2 }).ToArray() });
+            model.GetComponent<Animator>().runtimeAnimatorController = spCtrl;
+            AssetBundle.Provide(sp.name, sp);
             AssetBundle.Provide(GameServer.Tables.BulletEffect, StoryPrefab.built(GameServer.Tables.BulletEffect, typeof(Common.EffectBody)));
         }
     }

@@ -61,8 +61,16 @@ namespace GameServer
                 foreach (var (column, value) in new (string, object)[] { ("shotId", skill), ("effectTime", 1.0), ("coolTime", 5.0) }) tables_g["skillActive"][skill][column] = value;
                 tables_g["playerShotEvent"][skill + "_" + command + "_1"] = new Dictionary<string, object>(tables_g["playerShotEvent"]["p_host_1_1"]) { ["id"] = skill + "_" + command + "_1", ["commandType"] = command };
             }
-            // The special's gauge: 100 points, which hits fill by their bullets' skill points (none served), so it stays short of full.
+            // The special: a gauge of 100 points, which each hit of the long weapon's shot on the enemy fills by 50 (the weapon's skill
+            // points at the shot's and the enemy's ratio 1); its shot (command 11, the first special's) is the starter's bullet, at
+            // the starter's special damage ratio 1 (101 to the enemy, as a tap's).
             tables_g["skillActive"]["sp_001"]["needPoint"] = 100.0;
+            tables_g["skillActive"]["sp_001"]["shotId"] = "sp_001";
+            tables_g["weapon_base"]["weplong_001"]["spPoint"] = 50.0;
+            tables_g["chara_base"][Server.StarterId]["spDamageRatio"] = 1.0;
+            tables_g["playerShotEvent"]["p_host_1_1"]["skillPointRatio"] = 1.0;
+            tables_g["enemyparameter"][Enemy]["skillPointRatio"] = 1.0;
+            tables_g["playerShotEvent"]["sp_001_11_1"] = new Dictionary<string, object>(tables_g["playerShotEvent"]["p_host_1_1"]) { ["id"] = "sp_001_11_1", ["commandType"] = 11L };
         }
     }
 }

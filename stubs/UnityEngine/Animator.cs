@@ -39,7 +39,7 @@ namespace UnityEngine
         public void Play(string stateName, int layer, float normalizedTime) { Play(StringToHash(stateName), layer, normalizedTime); }
         public void Play(int stateNameHash) { Play(stateNameHash, -1, 0f); }
         public void Play(int stateNameHash, int layer) { Play(stateNameHash, layer, 0f); }
-        public void Play(int stateNameHash, int layer, float normalizedTime) { m_State = stateNameHash; m_StateStart = Time.time; }
+        public void Play(int stateNameHash, int layer, float normalizedTime) { m_State = stateNameHash; m_StateStart = Time.time; Evented(); }
         public void CrossFade(string stateName, float transitionDuration) { Play(stateName); }
         public void CrossFade(int stateHashName, float transitionDuration) { Play(stateHashName); }
         public void CrossFade(string stateName, float transitionDuration, int layer) { Play(stateName, layer); }

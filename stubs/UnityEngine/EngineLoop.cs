@@ -107,6 +107,7 @@ namespace UnityEngine
                 if (inv.Repeat > 0f) inv.At += inv.Repeat; else s_Invokes.Remove(inv);
                 if (Object.IsAlive(inv.Owner)) Messages.Call(inv.Owner, inv.Method);
             }
+            Animator.SendEvents();
             foreach (var mb in Behaviours()) if (mb.m_Started) Messages.Call(mb, "LateUpdate");
             Raise(LateUpdated);
             foreach (var mb in Behaviours()) if (mb.m_Started) { GUI.s_Drawer = mb; Messages.Call(mb, "OnGUI"); }

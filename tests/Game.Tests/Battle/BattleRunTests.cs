@@ -291,6 +291,35 @@ namespace Game.Tests.Battle
         }
 
         [Fact]
+        public void TwoHitsFillTheSpecialWhoseAnimationTakesControlShootsTheEnemyAndGivesControlBack()
+        {
+            begin(60, "wave_host", fight_g);
+            EnemyBase enemy = null;
+            var unit = UnitManager.Instance.getCurrentPlayer();
+            Assert.True(CallerTests.pump(() => (enemy = Object.FindObjectOfType<EnemyBase>()) != null && enemy.isActive && unit.LockCtrl.getLockTarget() != null));
+            var foe = enemy.GetComponent<UnitBase>();
+            var special = Object.FindObjectsOfType<BattleUI.UISkillButton>().First(b => b.name == "skill0");
+            // Each tap's hit fills the special's gauge by 50 of its 100: after two it is ready.
+            foreach (var hp in new[] { 300f, 199f })
+            {
+                Assert.Equal(UnitCtrl.Skill.ActiveSkill.State.Cool, special.ActiveSkill.getState());
+                UnityEngine.Input.Click(Vector2.zero);
+                Assert.True(CallerTests.pump(() => foe.getHitPoint() < hp));
+            }
+            Assert.Equal(UnitCtrl.Skill.ActiveSkill.State.Wait, special.ActiveSkill.getState());
+            // Its tap plays the special: the model's animation's events take the unit's control, fire the special's shot,
+            // which fells the enemy (98 left), and give the control back.
+            special.GetComponentInChildren<global::UI.UIButtonEx>().onClick.Invoke();
+            Assert.True(CallerTests.pump(() => !unit.MoveCtrl.EnableMove));
+            Assert.True(unit.SkillCtrl.IsExecSpSkill);
+            Assert.False(unit.ActionCtrl.EnableFire);
+            Assert.True(CallerTests.pump(() => foe.getHitPoint() < 98f));
+            Assert.Equal(0f, foe.getHitPoint());
+            Assert.True(CallerTests.pump(() => !unit.SkillCtrl.IsExecSpSkill));
+            Assert.True(unit.MoveCtrl.EnableMove && unit.ActionCtrl.EnableFire);
+        }
+
+        [Fact]
         public void AStrongerEnemysShotsFellTheUnitAndTheFailureWindowsRetireEndsTheBattleLost()
         {
             Host.StoryPrefab.Prefabs();

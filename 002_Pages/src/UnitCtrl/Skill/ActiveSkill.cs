@@ -166,9 +166,9 @@ namespace UnitCtrl.Skill
 				}
 			}
 			setupNodeEffects(tbl, id);
-			// A part's skill shot: its events under the skill's command.
+			// The skill's shot: its events under the skill's command (a special's, the first special's, which its shot event fires).
 			string shotId = tbl.getShotId(id);
-			if (!IsSpecialSkill && isSet(shotId) && null != unit.ActionCtrl) { unit.ActionCtrl.getShotCtrl().setupSkillEvent(unit, shotId, (int)command); }
+			if (isSet(shotId) && null != unit.ActionCtrl) { unit.ActionCtrl.getShotCtrl().setupSkillEvent(unit, shotId, (int)command); }
 			initUsage();
 		}
 

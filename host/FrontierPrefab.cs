@@ -82,10 +82,18 @@ namespace Host
             // The top UI's parts lie deeper than a blank prefab is filled: it is given as a part of its own.
             var topUI = HomePrefab.part<QuestTop.FrontierMap.TopUI>(map, "QuestSubPageFrontierMap/topUI_");
             HomePrefab.set(map.GetComponent<QuestTop.FrontierMap.Main>(), "topUI_", topUI);
+            // The march difficulty label sits in a frame of its own, which the top UI hides outside a march.
+            var frame = new GameObject("marchDifficultyFrame", typeof(RectTransform));
+            frame.transform.SetParent(topUI.transform, false);
+            HomePrefab.set(topUI, "marchDifficulty_", HomePrefab.part<UI.UITextEx>(frame, "QuestSubPageFrontierMap/topUI_/marchDifficultyFrame/marchDifficulty_"));
             // The accumulated bonus gauge: a bar.
             var accum = HomePrefab.part<QuestTop.FrontierMap.AccumGauge.Handler>(topUI.gameObject, "QuestSubPageFrontierMap/topUI_/accumGauge_");
             HomePrefab.set(accum, "gauge_", HomePrefab.part<UI.GaugeBar>(accum.gameObject, "QuestSubPageFrontierMap/topUI_/accumGauge_/gauge_"));
             HomePrefab.set(topUI, "accumGauge_", accum);
+            // The cells' effects (an opening, a remote opening, a clear, a guard's and a timer's release): a blank object each.
+            var fx = HomePrefab.part<QuestTop.FrontierMap.Fx.HexFx.Root>(map, "QuestSubPageFrontierMap/fxHexFx_");
+            HomePrefab.set(fx, "fxPrefabs_", Array.ConvertAll(Enum.GetNames(typeof(QuestTop.FrontierMap.Fx.HexFx.Root.FxType)), n => new GameObject(n)));
+            HomePrefab.set(map.GetComponent<QuestTop.FrontierMap.Main>(), "fxHexFx_", fx);
             AssetBundle.Provide("QuestSubPageFrontierMap", map);
 
             HomePrefab.AppBundles(GameServer.Frontier.Background);

@@ -31,12 +31,13 @@ namespace GameServer
             Tables.stage("stage_data_frontier", Stage, Tables.AreaScript, "map_host", "wave_host");
         }
 
-        // The hexes as the account holds them: the start cleared (4), the battle open (3) until won, the end locked (2) until then.
+        // The hexes as the account holds them (each by its row key's hash, which the game sends back): the start cleared (4),
+        // the battle open (3) until won, the end locked (2) until then.
         static List<object> hexes(Server server, params long[] ids)
         {
             bool won = server.FrontierCleared.Contains(BattleHex);
             var status = new Dictionary<long, long> { { 1L, 4L }, { BattleHex, won ? 4L : 3L }, { EndHex, won ? 3L : 2L } };
-            return ids.Select(id => (object)Api.map("hex_id", id, "status", status[id], "termination_status", id == 1L ? 1L : id == EndHex ? 2L : 0L,
+            return ids.Select(id => (object)Api.map("hex_id", (long)StrId.cnv(id.ToString()), "status", status[id], "termination_status", id == 1L ? 1L : id == EndHex ? 2L : 0L,
                 "effective_buffs", new List<object>())).ToList();
         }
 

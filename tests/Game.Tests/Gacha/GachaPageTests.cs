@@ -10,7 +10,7 @@ namespace Game.Tests.Gacha
     [Collection("Engine")]
     public class GachaPageTests
     {
-        const string Root = "Game/safeAreaRect_/PageRoot/Pages_FramePage(Clone)/Pages_Frame_GachaTopPage(Clone)/Pages_Frame_GachaTop_MainPage(Clone)/subPageRoot_",
+        internal const string Root = "Game/safeAreaRect_/PageRoot/Pages_FramePage(Clone)/Pages_Frame_GachaTopPage(Clone)/Pages_Frame_GachaTop_MainPage(Clone)/subPageRoot_",
             Footer = Root + "/GachaSubPageGachaView(Clone)/catRtHdl_/root_/" + Host.GachaPrefab.Vcr + "(Clone)/footer",
             Yes = "Game/safeAreaRect_/PageRoot/FramePage(Clone)/windowRoot_/SimpleWindow(Clone)/contentRoot_/SimpleDialog(Clone)/btnBasePositive_(Clone)";
 

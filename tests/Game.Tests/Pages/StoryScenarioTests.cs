@@ -210,7 +210,7 @@ namespace Game.Tests.Pages
         }
 
         [Fact]
-        public void TheStoryTopsFrontierOpensItsMapWhoseBattleHexRunsItsBattleToTheResult()
+        public void TheStoryTopsFrontierOpensItsMapWhoseBattleHexWonShowsClearedWithTheEndHexOpen()
         {
             Startup.LoginHostTests.withServer(server =>
             {
@@ -218,6 +218,8 @@ namespace Game.Tests.Pages
                 // Game's root is a canvas (the briefing's supporter list lays its row out on it), as the host's is.
                 FramePageTests.prefab(typeof(Foreground).Assembly.GetType("Game")).GetComponent<Canvas>();
                 openHome(server);
+                // The dialogs' fading frame, as the host gives it (the overflow dialog after the result takes its yes once shown).
+                Host.WindowPrefab.Provide();
                 FramePageTests.tapMenu("btn_story");
                 tap(shown<QuestTop.StoryTop.Main, QuestTop.StoryTop.Holder.Elem>(e => e.Info?.kind == QuestTop.StoryTop.Holder.ElemInfo.Kind.Frontier));
                 // The map, once its camera takes taps, looks at the open battle hex: a tap at the screen's centre selects it.
@@ -237,8 +239,27 @@ namespace Game.Tests.Pages
                 Assert.True(Startup.LoginHostTests.pump(() => (yes = Object.FindObjectsOfType<global::UI.UIButtonEx>().FirstOrDefault(b => b.name == "btnBasePositive_(Clone)")) != null));
                 yes.onClick.Invoke();
                 Assert.True(Startup.LoginHostTests.pump(() => server.Calls.Contains("api/v2/frontier/start_stage")));
-                Assert.True(Startup.LoginHostTests.pump(() => Object.FindObjectOfType<global::Pages.Frame.StageResult.SubPages.Single.Main>() != null));
+                // Taps on the field, once the enemy is locked on, fell it: the battle is won, the server clears the hex.
+                Assert.True(Startup.LoginHostTests.pump(() =>
+                {
+                    if (UnitManager.Instance?.getCurrentPlayer()?.LockCtrl.getLockTarget() != null && Time.frameCount % 20 == 0) UnityEngine.Input.Click(Vector2.zero);
+                    return Object.FindObjectOfType<global::Pages.Frame.StageResult.SubPages.Single.Main>() != null;
+                }));
                 Assert.Contains("api/v2/frontier/end_stage", server.Calls);
+                Assert.True(UserStatus.Instance.btlResult.isCleared);
+                // The result's next, the reward's exit and the overflow dialog's yes go back to the map, which shows the battle
+                // hex cleared and the end hex open (end_stage's modified_hexes).
+                Assert.True(Startup.TitleJobsTests.tap(Startup.TutorialTests.Result + "StageResultSubPageSingle(Clone)/nextButton_"));
+                Assert.True(Startup.TitleJobsTests.tap(Startup.TutorialTests.Result + "StageResultSubPageReward(Clone)/exitButton_"));
+                Assert.True(Startup.TitleJobsTests.tap(Gacha.GachaPageTests.Yes));
+                System.Func<long, QuestTop.FrontierMap.HexData.Status?> status = id => ((QuestTop.FrontierMap.PageBackableData)typeof(QuestTop.FrontierMap.Main)
+                    .GetField("backableData_g", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null))?.getHexDataByIdIndex(StrId.cnv(id.ToString()))?.CurStatus;
+                Assert.True(Startup.LoginHostTests.pump(() => status(GameServer.Frontier.EndHex) == QuestTop.FrontierMap.HexData.Status.UnLock));
+                Assert.Equal(QuestTop.FrontierMap.HexData.Status.Clear, status(GameServer.Frontier.BattleHex));
+                // The top UI counts the cleared hexes: the start and the battle.
+                var count = get<UnityEngine.UI.Text>(get<QuestTop.FrontierMap.TopUI>(Object.FindObjectOfType<QuestTop.FrontierMap.Main>(), "topUI_"), "doneHexCnt_");
+                Assert.True(count.isActiveAndEnabled);
+                Assert.Equal("2", count.text);
             });
         }
 

@@ -11,7 +11,7 @@ namespace Game.Tests.Startup
     [Collection("EngineLoop")]
     public class TutorialTests
     {
-        const string Result = "Game/safeAreaRect_/PageRoot/Pages_FramePage(Clone)/Pages_Frame_StageResultPage(Clone)/Pages_Frame_StageResult_BootupPage(Clone)/subPageRoot_/";
+        internal const string Result = "Game/safeAreaRect_/PageRoot/Pages_FramePage(Clone)/Pages_Frame_StageResultPage(Clone)/Pages_Frame_StageResult_BootupPage(Clone)/subPageRoot_/";
 
         [Fact]
         public void ANewAccountPlaysTheTutorialToTheHomePage()

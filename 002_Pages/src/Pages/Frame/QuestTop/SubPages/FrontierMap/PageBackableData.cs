@@ -139,7 +139,7 @@ namespace Pages.Frame.QuestTop.SubPages.FrontierMap {
           new HexData(
             questType,
             hexTbl
-          , StrId.cnv( i.HexId.ToString() )
+          , (uint)i.HexId
           , StrId.cnv( froData.MapId )
           , ( HexData.Status )i.Status
           , (i.LockStatus??0) == 10

@@ -37,8 +37,6 @@ namespace Game.Tests.PQuest
                 UpdateTop.Main.markForceReload();
                 load(prm);
                 Assert.Equal(2, server.Calls.Count(c => c == "api/v2/quest/get_parts"));
-                // The part table was read with no game scene's tables installed (no rows): a later update top would keep no part.
-                Tables.GameTableStartupTests.drop<Update_Quest_PartTableAccessor>();
             });
         }
     }

@@ -15,7 +15,7 @@ namespace Host
         static Material mat() => new Material(shader_);
 
         /// <summary>The map's show animation ends with its event _AnimEv_OnBegin, its hide with _AnimEv_OnHidden: sent when
-        /// the animator's Visible turns (the Animator stand-in runs no clips).</summary>
+        /// the animator's Visible turns (the Animator stand-in runs no transitions on parameters).</summary>
         public sealed class AnimEvents : MonoBehaviour
         {
             bool visible_;

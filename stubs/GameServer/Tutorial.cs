@@ -32,6 +32,8 @@ namespace GameServer
                 add<MsgPackTable.Quest_LevelTableAccessorBase>("story_quest_level", "lv_tutorial_01_01_" + n, "questId", "stage_tutorial_01_01_" + n + "_1");
                 stage("stage_data_story", "stage_tutorial_01_01_" + n + "_1", AreaScript, "map_host", "wave_host");
             }
+            // The guide whose icon the hanger's and party top's tutorial bubbles show (its second icon).
+            add<MsgPackTable.Chara_BaseTableAccessorBase>("chara_base", "cbase_004_01", "icon2", "icon2_cbase_004_01.unity3d");
         }
     }
 

@@ -54,13 +54,15 @@ namespace Game.Tests.PConfig
             get<global::UI.UIButtonEx>(get<global::Pages.Frame.Hanger.UIRoot>(hanger, "uiRoot_"), "backBtn_").onClick.Invoke();
         }
 
-        // At the tutorial's gear step the hanger takes the character's gear off for the player to put on, and back is refused.
+        // At the tutorial's gear step the hanger takes the character's gear off for the player to put on, and back is refused;
+        // the character loads and the guide's bubble shows its icon.
         [Fact]
         public void AtTheTutorialsGearStepTheGearIsOffAndBackIsRefused()
         {
             Startup.LoginHostTests.withServer(server =>
             {
                 home(server);
+                Host.StoryPrefab.Battle();
                 Dictionary<string, object> step(string id, long index) => new Dictionary<string, object> { { "id", id }, { "stepIndex", index }, { "next", 0L }, { "sectionId", 0L } };
                 Tables.TableTests.writeTable("tutorial_progress", new Dictionary<string, Dictionary<string, object>> {
                     { "main_armaChg", step("main_armaChg", 5) }, { "frontier_end", step("frontier_end", 1) } });
@@ -78,6 +80,11 @@ namespace Game.Tests.PConfig
                     Assert.True(hanger != null);
                     Assert.Null(Object.FindObjectOfType<global::Pages.Frame.PartyTopPage>());
                     Assert.Null(Object.FindObjectOfType<global::Pages.Frame.HomeTopPage>());
+                    // The character is shown and the guide's bubble comes with its icon (no restart dialog over a failed load).
+                    var avatar = get<global::Pages.Frame.Hanger.Avatar>(get<global::Pages.Frame.Hanger.Stage>(hanger, "stage_"), "avatar_");
+                    Assert.True(Startup.LoginHostTests.pump(() => avatar.isLoaded && Object.FindObjectsOfType<global::Common.TutorialMask.Hitokoe>().Any(h =>
+                        get<global::TexClusterForImage.ImageWithTexCluster>(h, "icon_").CurrentState == global::TexClusterForImage.ManagerRoot.HandlerState.Complete)));
+                    Assert.False(GameRestarterDialog.IsValid);
                 }
                 finally
                 {

@@ -39,15 +39,23 @@ namespace Game.Tests.Pages
         // bundles the dialogs open.
         void openHome(GameServer.Server server)
         {
+            localScripts();
             FramePageTests.openHome(server);
             // The game scene's synchronizer, which the briefing and the battle read (the host has it among the scene's roots).
             Object.Instantiate(FramePageTests.prefab(typeof(Synchronizer2))).name = "Synchronizer2";
+            Host.StoryPrefab.Prefabs();
+            windows();
+        }
+
+        // The story's scripts, read locally as the host reads them, with the data folder (and the built-in tables in it) two
+        // levels down: set before the home page, whose scenario players take the load target when they start.
+        void localScripts()
+        {
             Scenario.ScenarioPlayerTests.moveDataFolder(root_);
+            GameServer.Tables.WriteBuiltIn();
             scriptTarget_ = Configs.ScriptLoadTarget;
             Configs.setLoadTargets(Configs.AssetLoadTarget, Configs.TableLoadTarget, Configs.LoadTarget.Local);
             Host.StoryPrefab.Scripts(root_);
-            Host.StoryPrefab.Prefabs();
-            windows();
         }
 
         // The dialog window's bundles (the app holds them); the prefabs the window and its curtain cached in an earlier test
@@ -101,18 +109,16 @@ namespace Game.Tests.Pages
         {
             Startup.LoginHostTests.withServer(server =>
             {
+                localScripts();
                 var party = Lab.LabPageTests.openParty(server);
-                Scenario.ScenarioPlayerTests.moveDataFolder(root_);
-                scriptTarget_ = Configs.ScriptLoadTarget;
-                Configs.setLoadTargets(Configs.AssetLoadTarget, Configs.TableLoadTarget, Configs.LoadTarget.Local);
-                Host.StoryPrefab.Scripts(root_);
                 var chara = Lab.LabPageTests.tap<global::Pages.Frame.ArmamentTop.SubPages.CharaList.Main>(party, "toCharaLstBtn_");
                 var list = Lab.LabPageTests.tap<global::Pages.Frame.ArmamentTop.SubPages.ScenarioList.Main>(chara, "scenarioBtn_");
                 var holder = Common.Wiring.get<Component>(list, "mainScenarioHolder_");
                 Assert.True(UnityEngine.UI.ScreenView.Touch(UnityEngine.UI.ScreenView.PathOf(holder.transform.Find("elementPrefab_(Clone)_1"))));
-                Assert.True(Startup.LoginHostTests.pump(() => server.Calls.Contains("api/v2/scenario/end_scenario")));
+                // The server lists its call before it answers: the read mark, once made, is what it answered.
+                Assert.True(Startup.LoginHostTests.pump(() => { lock (server.ReadScenarios) return server.ReadScenarios.Contains(GameServer.Tables.UnitScenarioId); }));
                 Assert.Contains("api/v2/scenario/start_scenario", server.Calls);
-                Assert.Contains(GameServer.Tables.UnitScenarioId, server.ReadScenarios);
+                Assert.Contains("api/v2/scenario/end_scenario", server.Calls);
             });
         }
 
@@ -307,7 +313,6 @@ namespace Game.Tests.Pages
                 Assert.Contains("api/v2/questquiz/start_quiz", server.Calls);
                 right.onClick.Invoke();
                 Assert.True(Startup.LoginHostTests.pump(() => server.Calls.Contains("api/v2/questquiz/end_quiz")));
-                Assert.Equal(gold + GameServer.Quiz.Gold, server.Resource["gold"]);
                 // Then the tap actions: each game's button takes the press once the game plays (set up, then its button shown); the press ends it.
                 foreach (var kind in new[] { typeof(global::Scenario.MiniGame.TapAction.Momentary.Body), typeof(global::Scenario.MiniGame.TapAction.KineticVision.Body) })
                 {
@@ -318,6 +323,8 @@ namespace Game.Tests.Pages
                     button.OnPressedBegin.Invoke();
                     Assert.True(Startup.LoginHostTests.pump(() => !button.gameObject.activeSelf));
                 }
+                // The server lists its call before it answers; the tap actions came after the quiz had its answer.
+                Assert.Equal(gold + GameServer.Quiz.Gold, server.Resource["gold"]);
                 Assert.True(Startup.LoginHostTests.pump(() => Object.FindObjectsOfType<QuestTop.StorySecList.Holder.Elem>()
                     .Any(e => e.Info?.rawData.Quiz != null && e.Info.playStatus == QuestTop.StorySecList.Holder.ElemInfo.PlayStatus.Clear)));
             });

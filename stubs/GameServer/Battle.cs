@@ -32,13 +32,10 @@ namespace GameServer
                     var treasures = new List<object>();
                     var defeated = items != null && true.Equals(param["is_win"]) ? ((List<object>)param["defeats"]).Count : 0;
                     if (defeated > 0)
-                        lock (items)
-                        {
-                            items.TryGetValue(Server.MaterialId, out var held);
-                            items[Server.MaterialId] = held + defeated;
-                            inventory["items"] = new List<object> { Api.map("item_id", Server.MaterialId, "amount", held + defeated) };
-                            treasures.Add(Api.map("catalog_id", Server.MaterialId, "amount", (long)defeated, "treasure_type", 1L, "advantage_unit_id", ""));
-                        }
+                    {
+                        inventory = Given(items, Server.MaterialId, defeated);
+                        treasures.Add(Api.map("catalog_id", Server.MaterialId, "amount", (long)defeated, "treasure_type", 1L, "advantage_unit_id", ""));
+                    }
                     return Api.map("detail", Api.map("before", before, "after", account(property()), "inventory", inventory,
                         "basic_rewards", Api.map("user_exp", 0L, "user_multi_exp", 0L, "unit_exp", 0L, "gold", 0L, "energy", 0L, "converted_energy", 0L, "actress_point", 0L),
                         "treasures", treasures, "clear_rewards", new List<object>(), "complete_rewards", new List<object>(),
@@ -63,6 +60,19 @@ namespace GameServer
             foreach (var list in new[] { "achievements", "actresses", "equipments", "expiration_items", "items", "memocas", "offerboards", "units",
                 "user_festas", "weapons", "accessories", "costumes" })
                 inventory[list] = new List<object>();
+            return inventory;
+        }
+
+        /// <summary>What giving the account an amount of an item adds to the inventory: the item at its new amount, which the account keeps.</summary>
+        public static Dictionary<string, object> Given(Dictionary<string, long> items, string id, long amount)
+        {
+            var inventory = Inventory();
+            lock (items)
+            {
+                items.TryGetValue(id, out var held);
+                items[id] = held + amount;
+                inventory["items"] = new List<object> { Api.map("item_id", id, "amount", held + amount) };
+            }
             return inventory;
         }
     }

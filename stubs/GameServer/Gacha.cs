@@ -33,9 +33,7 @@ namespace GameServer
                         server.Resource["gem"] -= cost;
                         server.GachaGem += cost;
                     }
-                    lock (server.Items) server.Items[Server.MaterialId] = (server.Items.TryGetValue(Server.MaterialId, out var held) ? held : 0) + count;
-                    var inventory = Battle.Inventory();
-                    lock (server.Items) inventory["items"] = new List<object> { Api.map("item_id", Server.MaterialId, "amount", server.Items[Server.MaterialId]) };
+                    var inventory = Battle.Given(server.Items, Server.MaterialId, count);
                     return Api.map("status", 0L, "detail", Api.map("rewards", Enumerable.Range(0, (int)count).Select(_ => (object)Api.map("catalog_id", Server.MaterialId,
                         "amount", 1L, "level", 1L)).ToList(), "prize_ids", Enumerable.Repeat((object)1L, (int)count).ToList(), "inventory", inventory,
                         "resource", property()["resource"], "gacha_rank", rank(server)));

@@ -255,9 +255,8 @@ namespace GameServer
         // The inventory a change hands back: the items, nothing else changed.
         Dictionary<string, object> inventory()
         {
-            var d = Api.map("items", itemList());
-            foreach (var list in new[] { "accessories", "achievements", "actresses", "costumes", "equipments", "expiration_items", "memocas", "offerboards", "units", "user_festas", "weapons" })
-                d[list] = new List<object>();
+            var d = Battle.Inventory();
+            d["items"] = itemList();
             return d;
         }
     }

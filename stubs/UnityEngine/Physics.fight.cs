@@ -10,13 +10,15 @@ namespace UnityEngine
 
         public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
         {
-            var key = Mathf.Min(layer1, layer2) * 32 + Mathf.Max(layer1, layer2);
-            if (ignore) s_Ignored.Add(key); else s_Ignored.Remove(key);
+            if (ignore) s_Ignored.Add(pair(layer1, layer2)); else s_Ignored.Remove(pair(layer1, layer2));
         }
 
         public static bool GetIgnoreLayerCollision(int layer1, int layer2)
         {
-            return s_Ignored.Contains(Mathf.Min(layer1, layer2) * 32 + Mathf.Max(layer1, layer2));
+            return s_Ignored.Contains(pair(layer1, layer2));
         }
+
+        // A pair of layers, either way round.
+        static int pair(int layer1, int layer2) { return Mathf.Min(layer1, layer2) * 32 + Mathf.Max(layer1, layer2); }
     }
 }

@@ -33,11 +33,8 @@ namespace Game.Tests.Battle
             server_ = CallerTests.start();
             // The scripts load as a local build loads them (Configs.ScriptLoadTarget), from dataPath/../../../scripts/src:
             // the data folder moves under this test's folder, the others stay (ScenarioPlayerTests does the same).
-            Scenario.ScenarioPlayerTests.moveDataFolder(root_);
-            scriptTarget_ = Configs.ScriptLoadTarget;
-            Configs.setLoadTargets(Configs.AssetLoadTarget, Configs.TableLoadTarget, Configs.LoadTarget.Local);
-            // The app as installed: its built-in files, and the master data the install fetched from the asset host.
-            GameServer.Tables.WriteBuiltIn();
+            scriptTarget_ = Scenario.ScenarioPlayerTests.localScripts(root_);
+            // The app as installed: its built-in files (localScripts writes them), and the master data the install fetched from the asset host.
             using (var gz = new System.IO.Compression.GZipStream(new MemoryStream(GameServer.Tables.File("localAssets.json")), System.IO.Compression.CompressionMode.Decompress))
             using (var list = System.Text.Json.JsonDocument.Parse(gz))
                 foreach (var file in list.RootElement.EnumerateObject())

@@ -35,10 +35,7 @@ namespace Game.Tests.PHome
             server.Party.Add(GameServer.Server.Starter());
             server.GiveNewHoldings();
             // The scripts lie where a local build reads them, with the data folder (and the built-in tables in it) two levels down.
-            Scenario.ScenarioPlayerTests.moveDataFolder(root_);
-            GameServer.Tables.WriteBuiltIn();
-            scriptTarget_ = Configs.ScriptLoadTarget;
-            Configs.setLoadTargets(Configs.AssetLoadTarget, Configs.TableLoadTarget, Configs.LoadTarget.Local);
+            scriptTarget_ = Scenario.ScenarioPlayerTests.localScripts(root_);
             Host.HomeTopPrefab.Provide();
             Host.StoryPrefab.Battle();
             // Game sits on the canvas (the host's Game is a UI object), where the category selector lays out its rows.

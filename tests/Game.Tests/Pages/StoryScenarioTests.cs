@@ -51,10 +51,7 @@ namespace Game.Tests.Pages
         // levels down: set before the home page, whose scenario players take the load target when they start.
         void localScripts()
         {
-            Scenario.ScenarioPlayerTests.moveDataFolder(root_);
-            GameServer.Tables.WriteBuiltIn();
-            scriptTarget_ = Configs.ScriptLoadTarget;
-            Configs.setLoadTargets(Configs.AssetLoadTarget, Configs.TableLoadTarget, Configs.LoadTarget.Local);
+            scriptTarget_ = Scenario.ScenarioPlayerTests.localScripts(root_);
             Host.StoryPrefab.Scripts(root_);
         }
 

@@ -36,6 +36,17 @@ namespace Game.Tests.Scenario
             Sound.Player.setup(() => { });
         }
 
+        // The scripts read locally, as a local build reads them, with the data folder (and the built-in tables in it) two levels
+        // under root; answers the script load target before.
+        internal static Configs.LoadTarget localScripts(string root)
+        {
+            moveDataFolder(root);
+            GameServer.Tables.WriteBuiltIn();
+            var was = Configs.ScriptLoadTarget;
+            Configs.setLoadTargets(Configs.AssetLoadTarget, Configs.TableLoadTarget, Configs.LoadTarget.Local);
+            return was;
+        }
+
         // Only the data folder moves, to <root>/a/b, so that the local scripts (dataPath/../../../scripts/src) are under
         // root: the other folders are the ones the other tests use.
         internal static void moveDataFolder(string root)

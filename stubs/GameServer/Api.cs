@@ -68,7 +68,6 @@ namespace GameServer
         /// </summary>
         public Dictionary<string, object> Answer(string path, Dictionary<string, object> param, string token, out int status)
         {
-            lock (Calls) Calls.Add(path);
             status = 200;
             var user = find(token);
             long resultCode = 0;

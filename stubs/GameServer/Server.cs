@@ -135,6 +135,8 @@ namespace GameServer
 
                 int status;
                 var answer = api_.Answer(path, param, token, out status);
+                // (Listed once answered: what a test reads of the account after seeing the call is the answer's.)
+                lock (Calls) Calls.Add(path);
                 Answered?.Invoke(path, status);
                 if (answer == null)
                 {

@@ -112,10 +112,10 @@ namespace Game.Tests.Pages
                 var list = Lab.LabPageTests.tap<global::Pages.Frame.ArmamentTop.SubPages.ScenarioList.Main>(chara, "scenarioBtn_");
                 var holder = Common.Wiring.get<Component>(list, "mainScenarioHolder_");
                 Assert.True(UnityEngine.UI.ScreenView.Touch(UnityEngine.UI.ScreenView.PathOf(holder.transform.Find("elementPrefab_(Clone)_1"))));
-                // The server lists its call before it answers: the read mark, once made, is what it answered.
-                Assert.True(Startup.LoginHostTests.pump(() => { lock (server.ReadScenarios) return server.ReadScenarios.Contains(GameServer.Tables.UnitScenarioId); }));
+                // The server lists a call once it has answered it: the read mark is made by then.
+                Assert.True(Startup.LoginHostTests.pump(() => server.Calls.Contains("api/v2/scenario/end_scenario")));
                 Assert.Contains("api/v2/scenario/start_scenario", server.Calls);
-                Assert.Contains("api/v2/scenario/end_scenario", server.Calls);
+                lock (server.ReadScenarios) Assert.Contains(GameServer.Tables.UnitScenarioId, server.ReadScenarios);
             });
         }
 
@@ -320,7 +320,7 @@ namespace Game.Tests.Pages
                     button.OnPressedBegin.Invoke();
                     Assert.True(Startup.LoginHostTests.pump(() => !button.gameObject.activeSelf));
                 }
-                // The server lists its call before it answers; the tap actions came after the quiz had its answer.
+                // The quiz's end was answered before the tap actions played.
                 Assert.Equal(gold + GameServer.Quiz.Gold, server.Resource["gold"]);
                 Assert.True(Startup.LoginHostTests.pump(() => Object.FindObjectsOfType<QuestTop.StorySecList.Holder.Elem>()
                     .Any(e => e.Info?.rawData.Quiz != null && e.Info.playStatus == QuestTop.StorySecList.Holder.ElemInfo.PlayStatus.Clear)));

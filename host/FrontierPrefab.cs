@@ -29,6 +29,12 @@ namespace Host
             }
         }
 
+        /// <summary>A one-shot effect's animation (its state Begin, which ends hidden) plays from its start, as its controller's default state would.</summary>
+        public sealed class PlayOnStart : MonoBehaviour
+        {
+            void Start() { GetComponent<Animator>().Play("Begin"); }
+        }
+
         public static void Prefabs()
         {
             var top = (GameObject)Resources.Load("pages/QuestSubPageStoryTop", typeof(GameObject));
@@ -90,10 +96,35 @@ namespace Host
             var accum = HomePrefab.part<QuestTop.FrontierMap.AccumGauge.Handler>(topUI.gameObject, "QuestSubPageFrontierMap/topUI_/accumGauge_");
             HomePrefab.set(accum, "gauge_", HomePrefab.part<UI.GaugeBar>(accum.gameObject, "QuestSubPageFrontierMap/topUI_/accumGauge_/gauge_"));
             HomePrefab.set(topUI, "accumGauge_", accum);
-            // The cells' effects (an opening, a remote opening, a clear, a guard's and a timer's release): a blank object each.
+            // The cells' effects (an opening, a remote opening, a clear, a guard's and a timer's release): a blank prefab each (an
+            // object of the scene was gone once a battle had changed the scene, and the map's update stopped at the clear's effect).
             var fx = HomePrefab.part<QuestTop.FrontierMap.Fx.HexFx.Root>(map, "QuestSubPageFrontierMap/fxHexFx_");
-            HomePrefab.set(fx, "fxPrefabs_", Array.ConvertAll(Enum.GetNames(typeof(QuestTop.FrontierMap.Fx.HexFx.Root.FxType)), n => new GameObject(n)));
+            HomePrefab.set(fx, "fxPrefabs_", Array.ConvertAll(Enum.GetNames(typeof(QuestTop.FrontierMap.Fx.HexFx.Root.FxType)),
+                n => (GameObject)Resources.Load("pages/QuestSubPageFrontierMap/fxHexFx_/" + n, typeof(GameObject))));
             HomePrefab.set(map.GetComponent<QuestTop.FrontierMap.Main>(), "fxHexFx_", fx);
+            // The hex detail: its root holds its texts and buttons (its hide hides them until a hex is chosen).
+            var detail = HomePrefab.part<QuestTop.FrontierMap.Windows.HexDetail.Handler>(map, "QuestSubPageFrontierMap/hexDtlWin_");
+            var root = new GameObject("root_", typeof(RectTransform));
+            root.transform.SetParent(detail.transform, false);
+            HomePrefab.set(detail, "root_", root);
+            foreach (var text in new[] { "name_", "desc_" }) HomePrefab.set(detail, text, HomePrefab.part<UI.UITextEx>(root, "QuestSubPageFrontierMap/hexDtlWin_/root_/" + text));
+            foreach (var button in new[] { "submitBtn_", "skipBtn_", "cancelBtn_" }) HomePrefab.set(detail, button, HomePrefab.part<UI.UIButtonEx>(root, "QuestSubPageFrontierMap/hexDtlWin_/root_/" + button));
+            HomePrefab.set(map.GetComponent<QuestTop.FrontierMap.Main>(), "hexDtlWin_", detail);
+            // The map's clear effect: its animation plays 1 s and ends hidden (the map's update then goes on to the clear's rewards).
+            var clearFx = HomePrefab.part<QuestTop.FrontierMap.Fx.OneShotUI.Handler>(map, "QuestSubPageFrontierMap/fxStgClr_");
+            var clearAnim = ((GameObject)Resources.Load("pages/QuestSubPageFrontierMap/fxStgClr_/bodyPrefab_", typeof(GameObject))).AddComponent<Animator>();
+            clearAnim.runtimeAnimatorController = new RuntimeAnimatorController { name = "StageClear" };
+            clearAnim.runtimeAnimatorController.AddState("Begin", 1f, "Hidden");
+            clearAnim.gameObject.AddComponent<PlayOnStart>();
+            HomePrefab.set(clearFx, "bodyPrefab_", clearAnim);
+            HomePrefab.set(map.GetComponent<QuestTop.FrontierMap.Main>(), "fxStgClr_", clearFx);
+            // The top UI's next map button (its body, made when the top UI is set up: an animator and the button).
+            var quit = HomePrefab.part<QuestTop.FrontierMap.QuitMapBtn.Handler>(topUI.gameObject, "QuestSubPageFrontierMap/topUI_/quitMapBtn_");
+            var next = ((RectTransform)Resources.Load("pages/nextMapPrefab_", typeof(RectTransform))).GetComponent<QuestTop.FrontierMap.QuitMapBtn.NextMap.Body>();
+            HomePrefab.set(next, "anim_", next.gameObject.AddComponent<Animator>());
+            HomePrefab.set(next, "btn_", HomePrefab.part<UI.UIFlipButton>(next.gameObject, "nextMapPrefab_/btn_"));
+            HomePrefab.set(quit, "nextMapPrefab_", next);
+            HomePrefab.set(topUI, "quitMapBtn_", quit);
             AssetBundle.Provide("QuestSubPageFrontierMap", map);
 
             HomePrefab.AppBundles(GameServer.Frontier.Background);

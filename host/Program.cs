@@ -1,8 +1,9 @@
 // The host example: does Unity's part and no more. It builds each scene's root objects under the scene's name, loads
 // "login", runs the frame loop, starts the game server stand-in on loopback and points GAME_SERVER_URL at it, prints the
 // log, a line for each web API call the stand-in answers, a line when a scene loads or a page or sub-page opens, and the screen (UnityEngine.UI.ScreenView) every few frames, and taps the buttons named on the command line or
-// standard input (their screen paths, key:Escape for the device's back key, or text:PATH=VALUE to type VALUE into the input
-// field at PATH), each once its object has been on the screen at two prints in a row.
+// standard input (their screen paths, key:Escape for the device's back key, text:PATH=VALUE to type VALUE into the input
+// field at PATH, or at:PATH=X,Y to touch the object at PATH X, Y pixels right of and above its centre), each once its object
+// has been on the screen at two prints in a row.
 //   dotnet run --project host -- [--frames N] [--every N] [--scene NAME] [--dev] [button path]...
 using System;
 using System.Collections.Generic;
@@ -112,6 +113,11 @@ namespace Host
                                 Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), click.Substring(4)));
                                 Console.WriteLine("--- " + click);
                             }
+                            else if (click.StartsWith("at:"))
+                            {
+                                var xy = click.Substring(click.IndexOf('=') + 1).Split(',');
+                                Console.WriteLine("--- touch " + click.Substring(3) + ": " + (ScreenView.Touch(TextPath(click), new Vector2(float.Parse(xy[0]), float.Parse(xy[1]))) ? "touched" : "not taken"));
+                            }
                             else if (click.StartsWith("text:"))
                                 Console.WriteLine("--- text " + click.Substring(5) + ": " + (ScreenView.Type(TextPath(click), click.Substring(click.IndexOf('=') + 1)) ? "typed" : "not taken"));
                             else Console.WriteLine("--- tap " + click + ": " + (ScreenView.Click(click) ? "ok" : ScreenView.Touch(click) ? "touched" : "not taken"));
@@ -154,10 +160,10 @@ namespace Host
         }
 
         // A tap's object is on the screen (a key is always there to press).
-        static bool Seen(string click) { return click != null && (click.StartsWith("key:") || ScreenView.Find(click.StartsWith("text:") ? TextPath(click) : click) != null); }
+        static bool Seen(string click) { return click != null && (click.StartsWith("key:") || ScreenView.Find(click.StartsWith("text:") || click.StartsWith("at:") ? TextPath(click) : click) != null); }
 
-        // "text:PATH=VALUE": the input field's path.
-        static string TextPath(string step) { return step.Substring(5, step.IndexOf('=') - 5); }
+        // "text:PATH=VALUE", "at:PATH=X,Y": the object's path.
+        static string TextPath(string step) { var start = step.IndexOf(':') + 1; return step.Substring(start, step.IndexOf('=') - start); }
 
         static int Depth(Component c) { int d = 0; for (var t = c.transform; t != null; t = t.parent) d++; return d; }
 

@@ -164,7 +164,7 @@ namespace GameServer
                     if ((result = Gacha.Answer(path, param, server_, () => property(user))) != null) break;
                     try { if ((result = server_.Home.Answer(path, param, () => property(user), server_.Party)) != null) break; }
                     catch (Home.Refused) { status = 400; return null; }
-                    if ((result = Story.Answer(path, param, Sections)) != null) break;
+                    if ((result = Story.Answer(path, param, Sections, Frontier.Entry(server_))) != null) break;
                     if ((result = Battle.Answer(path, param, server_.Party, () => property(user), server_.Items)) != null) break;
                     if ((result = server_.Multi.Answer(path, param, user.UserId)) != null) break;
                     if ((result = server_.Multi.Quest(path, param, user.UserId, server_.Party, () => property(user))) != null) break;

@@ -1,6 +1,6 @@
 // Stand-in for the game server's quest battle endpoints: a solo stage starts with a new game id and the user's party
 // (the units the server holds for the account) and no drops planned, and is retried with none; it ends won with a chest of
-// the material for each enemy defeated (the account keeps them), lost with nothing gained.
+// the material for each enemy destroyed (the account keeps them), lost with nothing gained.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -26,11 +26,12 @@ namespace GameServer
                     return Api.map("status", 0L, "detail", Api.map("drop_plan", new List<object>()));
                 case "api/v2/singlequest/end_stage":
                     // No rewards are held: the basic rewards are nothing. A won battle's treasure is a bronze chest (type 1) of the
-                    // material for each enemy defeated, which the account keeps (the items given); a lost one gains nothing.
+                    // material for each enemy destroyed, which the account keeps (the items given); a lost one gains nothing. The
+                    // defeats list every unit of each wave that came in: one that left alive keeps destroy mode 1 (Exit).
                     var before = account(property());
                     var inventory = Inventory();
                     var treasures = new List<object>();
-                    var defeated = items != null && true.Equals(param["is_win"]) ? ((List<object>)param["defeats"]).Count : 0;
+                    var defeated = items != null && true.Equals(param["is_win"]) ? ((List<object>)param["defeats"]).Count(destroyed) : 0;
                     if (defeated > 0)
                     {
                         inventory = Given(items, Server.MaterialId, defeated);
@@ -44,6 +45,13 @@ namespace GameServer
                 default:
                     return null;
             }
+        }
+
+        // A unit of the battle's defeats that was destroyed: shot down (destroy mode 0, Normal) or with its parent (3, Child).
+        static bool destroyed(object defeat)
+        {
+            var mode = Convert.ToInt64(((Dictionary<string, object>)defeat)["destroy_mode"]);
+            return mode == 0 || mode == 3;
         }
 
         // The account as a battle's result shows it, before and after.

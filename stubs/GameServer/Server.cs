@@ -34,8 +34,11 @@ namespace GameServer
         /// characters; account create gives the starter (the tutorial's first battle takes party 0 before any gacha), tests give units.</summary>
         public List<Dictionary<string, object>> Party { get; } = new List<Dictionary<string, object>>();
 
-        /// <summary>The frontier hexes the account has cleared by a battle won (Frontier.cs).</summary>
+        /// <summary>The frontier hexes the account has cleared on its map (Frontier.cs).</summary>
         public HashSet<long> FrontierCleared { get; } = new HashSet<long>();
+
+        /// <summary>The frontier map the account is on (its index among the frontier's maps, Frontier.cs).</summary>
+        public int FrontierMap { get; set; }
 
         /// <summary>The multi-play lobbies the server holds (Multi.cs).</summary>
         public Multi Multi { get; } = new Multi();

@@ -29,7 +29,7 @@ namespace GameServer
         /// <summary>
         /// The result for a story path, or null when the path is not one.
         /// </summary>
-        public static Dictionary<string, object> Answer(string path, Dictionary<string, object> param, List<object> sections)
+        public static Dictionary<string, object> Answer(string path, Dictionary<string, object> param, List<object> sections, Dictionary<string, object> frontier)
         {
             switch (path)
             {
@@ -38,7 +38,7 @@ namespace GameServer
                     if (asked(param, "quest_type").Any(t => System.Convert.ToInt64(t) == 1))
                     {
                         parts.AddRange(new[] { Api.map("part_id", Part, "quest_type", 1L, "status", 0L), Event.PartOfStory() });
-                        frontiers.Add(Frontier.Entry());
+                        frontiers.Add(frontier);
                     }
                     if (asked(param, "quest_type").Any(t => System.Convert.ToInt64(t) == Multi.QuestType)) parts.Add(Api.map("part_id", Multi.Part, "quest_type", Multi.QuestType, "status", 0L));
                     if (asked(param, "quest_type").Any(t => System.Convert.ToInt64(t) == Multi.EvQuestType)) parts.Add(Api.map("part_id", Multi.EvPart, "quest_type", Multi.EvQuestType, "status", 0L));

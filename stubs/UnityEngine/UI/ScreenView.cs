@@ -89,13 +89,13 @@ namespace UnityEngine.UI
         }
 
         // Touches an active object that is no button (a tap area): the pointer enters it, and the device sees a press and
-        // release at its centre over the next two frames (Input.Click). False when no active object has that path.
-        public static bool Touch(string path)
+        // release at its centre (or that far from it) over the next two frames (Input.Click). False when no active object has that path.
+        public static bool Touch(string path, Vector2 offset = default(Vector2))
         {
             var target = Find(path);
             if (target == null) return false;
             var rt = target.transform as RectTransform;
-            var data = new PointerEventData(EventSystem.current) { position = rt != null ? RectTransformUtility.WorldToScreenPoint(null, rt.TransformPoint(rt.rect.center)) : Vector2.zero };
+            var data = new PointerEventData(EventSystem.current) { position = rt != null ? RectTransformUtility.WorldToScreenPoint(null, rt.TransformPoint(rt.rect.center)) + offset : offset };
             for (var t = target.transform; t != null; t = t.parent) ExecuteEvents.Execute(t.gameObject, data, ExecuteEvents.pointerEnterHandler);
             Input.Click(data.position);
             return true;

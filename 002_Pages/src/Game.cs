@@ -845,6 +845,7 @@ public sealed partial class Game : MonoBehaviourEx {
 
 		// MiniGame に応じた開始処理呼び分け
 		bool	isEnd_		= false;
+		float	startTime_	= Time.time;
 		// Stage type 200 starts Defense, and any other type of 100 or more starts Shooting.
 		if( stageType == 200 ) {
 			Defense.Defense.create( () => isEnd_ = true, null ).AddTo(this.gameObject);
@@ -853,6 +854,9 @@ public sealed partial class Game : MonoBehaviourEx {
 			Shooting.Shooting.create( () => isEnd_ = true, null ).AddTo(this.gameObject);
 		}
 		while( !isEnd_ ) yield return null;
+		// The result page shows the score the end reports and the time in the stage.
+		result_.scoreInfo	= new BattleScoreInfo { Point = (int)Shooting.Shooting.score };
+		result_.totalTime	= Mathf.Floor( Time.time - startTime_ );
 
 		// 近過ぎる物を写らないようにする
 		float	preNear = -1000f;

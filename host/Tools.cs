@@ -61,15 +61,15 @@ namespace Host
                 ScriptBundle(Path.Combine(Environment.GetEnvironmentVariable("UNITY_DATA_DIR"), "scriptAssets.unity3d"),
                     GameServer.Tables.StoryScript, GameServer.Tables.BeforeBattleScript, GameServer.Tables.AreaScript);
             if (scene != "battleTest") return;
-            // A server stand-in that kept the account's party in the data folder holds it already.
-            if (server.Party.Count == 0) server.Party.Add(GameServer.Server.Starter());
+            // The scene signs in no account unless the data folder holds one: the guest (the account of a request with no token) holds the starter.
+            server.Guest.Party.Add(GameServer.Server.Starter());
             Action start = null;
             EngineLoop.Updated += start = () =>
             {
                 if (UnityEngine.Object.FindObjectOfType<Pages.Frame.HomeTopPage>() == null) return;
                 EngineLoop.Updated -= start;
                 global::Game.Instance.DStartData.stageCode = "st_host";
-                DebugBattle(server.Party[0]);
+                DebugBattle((server.Account(Configs.UserId) ?? server.Guest).Party[0]);
             };
         }
 

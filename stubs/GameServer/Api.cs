@@ -9,38 +9,31 @@ namespace GameServer
 {
     sealed partial class Api
     {
-        sealed class User
-        {
-            public string Token;
-            public string Uh;
-            public long UserId;
-            public long LoginId;
-            public string SessionId;
-            // The account's transfer number and password (account/migrate), printed when the account is made.
-            public long MigrationNumber;
-            public string Password;
-        }
-
         // The tutorial steps every user is at but one that plays the tutorial (Tutorial.cs): the last of each chain (Tables.cs holds them), so start-up opens the home page.
         public const string MainStep = "main_end", FrontierStep = "frontier_end";
 
         readonly Server server_;
         readonly Dictionary<string, User> users_ = new Dictionary<string, User>();
-        readonly User guest_ = new User { Token = string.Empty, Uh = string.Empty, UserId = 1, SessionId = newHex(16) };
+        // The account of a request that carries no token (the tests' pages sign in none).
+        internal readonly User Guest = new User { UserId = 1, SessionId = newHex(16) };
         long nextUserId_ = 2;
 
         public readonly List<string> Calls = new List<string>();
-        // The story sections the server holds (get_sections answers them): the story's (Story.cs) and those a test gives, as plain maps.
-        public readonly List<object> Sections = new List<object>();
 
         public Api(Server server)
         {
             server_ = server;
-            Sections.AddRange(Story.Sections());
-            Sections.AddRange(Event.Sections());
+        }
+
+        /// <summary>The story sections as a new account holds them: the story's, the event's and the multi ones.</summary>
+        internal static List<object> NewSections()
+        {
+            var sections = new List<object>(Story.Sections());
+            sections.AddRange(Event.Sections());
             foreach (var ev in new[] { false, true })
-                Sections.Add(Api.map("section_id", ev ? Multi.EvSection : Multi.Section, "part_id", ev ? Multi.EvPart : Multi.Part, "chapter_id", ev ? Multi.EvChapter : Multi.Chapter,
+                sections.Add(Api.map("section_id", ev ? Multi.EvSection : Multi.Section, "part_id", ev ? Multi.EvPart : Multi.Part, "chapter_id", ev ? Multi.EvChapter : Multi.Chapter,
                     "quest_type", ev ? Multi.EvQuestType : Multi.QuestType, "start_at", 0L, "banner_label", "", "normal", map("status", 0L, "high_score", 0L, "missions", new List<object>()), "hard", null));
+            return sections;
         }
 
         User find(string token)
@@ -48,7 +41,7 @@ namespace GameServer
             lock (users_)
             {
                 User user;
-                return users_.TryGetValue(token ?? string.Empty, out user) ? user : guest_;
+                return users_.TryGetValue(token ?? string.Empty, out user) ? user : Guest;
             }
         }
 
@@ -102,11 +95,11 @@ namespace GameServer
                     {
                         user = new User { Token = newHex(16), Uh = newHex(16), UserId = nextUserId_++, LoginId = 1, SessionId = newHex(16),
                             MigrationNumber = System.Security.Cryptography.RandomNumberGenerator.GetInt32(100000000, 1000000000), Password = newHex(4) };
+                        user.Party.Add(Server.Starter());
+                        user.GiveNewHoldings();
                         users_[user.Token] = user;
                     }
                     Console.WriteLine("game server stand-in: account " + user.UserId + ", transfer number " + user.MigrationNumber + ", password " + user.Password);
-                    lock (server_.Party) server_.Party.Add(Server.Starter());
-                    server_.GiveNewHoldings();
                     startTutorial(user);
                     result = map("token", user.Token, "uh", user.Uh, "user_id", user.UserId, "login_id", user.LoginId,
                         "session_id", user.SessionId, "asset_version", assetVersion(), "tutorial_progress", tutorialProgress(user));
@@ -148,29 +141,34 @@ namespace GameServer
                 case "api/v2/singlequest/end_scenario":
                     // The section's scenario is read (status 2: clear) and sent back as modified; no rewards.
                     List<object> modified;
-                    lock (Sections) modified = Sections.Cast<Dictionary<string, object>>().Where(sec => Equals(sec["section_id"], param["section_id"])).ToList<object>();
+                    lock (user.Sections) modified = user.Sections.Cast<Dictionary<string, object>>().Where(sec => Equals(sec["section_id"], param["section_id"])).ToList<object>();
                     foreach (Dictionary<string, object> sec in modified) ((Dictionary<string, object>)sec["scenario"])["status"] = 2L;
                     var p = property(user);
                     result = map("detail", map("clear_rewards", new List<object>(), "other_rewards", new List<object>(), "open_chapter_ids", new List<object>(),
                         "modified_sections", modified, "inventory", null, "resource", p["resource"], "max_resource", p["max_resource"], "profile", p["profile"]));
                     break;
+                case "api/v2/user/set_birthday":
+                    // The birthday the room's chat asks for first, kept for the user (valid: the client checks the date).
+                    user.Birthday = param["year"] + "-" + param["month"];
+                    result = map("status", 0L);
+                    break;
                 case "apidebug/v2/server/error":
                     status = 500;
                     return null;
                 default:
-                    if ((result = Pages.Answer(path, param, server_)) != null) break;
-                    if ((result = server_.AnswerHoldings(path, param, () => property(user))) != null) break;
-                    if ((result = Lab.Answer(path, param, server_, () => property(user))) != null) break;
-                    if ((result = Gacha.Answer(path, param, server_, () => property(user))) != null) break;
-                    try { if ((result = server_.Home.Answer(path, param, () => property(user), server_.Party)) != null) break; }
+                    if ((result = Pages.Answer(path, param, user)) != null) break;
+                    if ((result = user.AnswerHoldings(path, param, () => property(user))) != null) break;
+                    if ((result = Lab.Answer(path, param, user, () => property(user))) != null) break;
+                    if ((result = Gacha.Answer(path, param, user, () => property(user))) != null) break;
+                    try { if ((result = Home.Answer(path, param, () => property(user), user)) != null) break; }
                     catch (Home.Refused) { status = 400; return null; }
-                    if ((result = Story.Answer(path, param, Sections)) != null) break;
-                    if ((result = Battle.Answer(path, param, server_.Party, () => property(user), server_.Items)) != null) break;
+                    if ((result = Story.Answer(path, param, user.Sections)) != null) break;
+                    if ((result = Battle.Answer(path, param, user.Party, () => property(user), user.Items)) != null) break;
                     if ((result = server_.Multi.Answer(path, param, user.UserId)) != null) break;
-                    if ((result = server_.Multi.Quest(path, param, user.UserId, server_.Party, () => property(user))) != null) break;
-                    if ((result = Festa.Answer(path, user.UserId)) != null) break;
-                    if ((result = Quiz.Answer(path, param, server_.Resource)) != null) break;
-                    if ((result = Frontier.Answer(path, param, server_, () => property(user))) != null) break;
+                    if ((result = server_.Multi.Quest(path, param, user.UserId, user.Party, () => property(user))) != null) break;
+                    if ((result = Festa.Answer(path, user)) != null) break;
+                    if ((result = Quiz.Answer(path, param, user.Resource)) != null) break;
+                    if ((result = Frontier.Answer(path, param, user, () => property(user))) != null) break;
                     if (path.StartsWith("api/v2/payment/") || path == "api/v2/beta/can_purchase" || path == "api/v2/beta/inappbilling_request")
                     {
                         // Nothing is ever paid for: code 1 with status 0 and no rewards.
@@ -193,7 +191,7 @@ namespace GameServer
             var d = map(
                 "profile", map("user_id", user.UserId, "name", "Player" + user.UserId, "comment", string.Empty, "title_id", Server.StarterTitleId,
                     "level", 1L, "exp", 0L, "multi_level", 1L, "multi_exp", 0L, "last_login_at", now()),
-                "resource", map("energy", 100L, "gacha_point", 0L, "gem", server_.Resource["gem"], "gold", server_.Resource["gold"]),
+                "resource", map("energy", 100L, "gacha_point", 0L, "gem", user.Resource["gem"], "gold", user.Resource["gold"]),
                 "max_resource", map("energy", 100L, "gold", 99999999L),
                 "capacities", map("accessory", 100L, "armament", 100L, "armament_extension", 0L, "costume", 100L, "cube", 100L, "memoca", 100L, "memoca_extension", 0L),
                 "setting", map("parental_pass", 0L, "push_notify", 0L, "stopper", 0L),
@@ -204,22 +202,22 @@ namespace GameServer
                 d[list] = new List<object>();
             }
             d["titles"] = new List<object> { Server.StarterTitleId };
-            lock (server_.Items) d["items"] = server_.Items.Select(kv => (object)map("item_id", kv.Key, "amount", kv.Value)).ToList();
-            lock (server_.Memocas) d["memocas"] = server_.Memocas.Select(kv => (object)map("memoca_id", kv.Key, "amount", kv.Value)).ToList();
+            lock (user.Items) d["items"] = user.Items.Select(kv => (object)map("item_id", kv.Key, "amount", kv.Value)).ToList();
+            lock (user.Memocas) d["memocas"] = user.Memocas.Select(kv => (object)map("memoca_id", kv.Key, "amount", kv.Value)).ToList();
             // The account's characters are its party's units (those in no slot last), with their weapons and equipment, and the spare gear.
             List<Dictionary<string, object>> party;
             Dictionary<string, string> firsts;
-            lock (server_.Party)
+            lock (user.Party)
             {
-                party = server_.Party.OrderBy(m => (long)m["slot"] < 0).ThenBy(m => (long)m["slot"]).ToList();
-                d["weapons"] = party.SelectMany(m => (List<object>)m["weapons"]).Concat(server_.SpareWeapons).ToList();
-                d["equipments"] = party.SelectMany(m => (List<object>)m["equipments"]).Concat(server_.SpareEquipments).ToList();
-                firsts = new Dictionary<string, string>(server_.PartyFirst);
+                party = user.Party.OrderBy(m => (long)m["slot"] < 0).ThenBy(m => (long)m["slot"]).ToList();
+                d["weapons"] = party.SelectMany(m => (List<object>)m["weapons"]).Concat(user.SpareWeapons).ToList();
+                d["equipments"] = party.SelectMany(m => (List<object>)m["equipments"]).Concat(user.SpareEquipments).ToList();
+                firsts = new Dictionary<string, string>(user.PartyFirst);
             }
             d["units"] = party.Select(m => m["unit"]).ToList();
             d["actresses"] = Lab.Actresses(party.Select(m => (string)((Dictionary<string, object>)m["unit"])["unit_id"]));
             d["parties"] = Pages.Parties(party, firsts);
-            server_.Home.Property(d);
+            Home.Property(d, user);
             return d;
         }
 

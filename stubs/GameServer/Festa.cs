@@ -19,9 +19,6 @@ namespace GameServer
             Tables.add<MsgPackTable.Festa_ScenarioTableAccessorBase>("festa_scenario", Scenario, "festaId", (long)PMath.CRC32.compute(Id), "index", 1L, "scenarioScript", ScenarioScript);
         }
 
-        // The users who have read the episode.
-        static readonly HashSet<long> read_g = new HashSet<long>();
-
         static readonly long start_g = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 
         /// <summary>The held festival as the server reports it (home/top and festa/get_info).</summary>
@@ -34,25 +31,24 @@ namespace GameServer
         /// <summary>
         /// The result for a festival's path, or null when the path is not one.
         /// </summary>
-        public static Dictionary<string, object> Answer(string path, long userId)
+        public static Dictionary<string, object> Answer(string path, User user)
         {
             switch (path)
             {
                 case "api/v2/festa/get_info":
                     // The held festival whatever festa_id asks (the client asks by the one it shows, or none).
                     return Api.map("festa", Info(),
-                        "user_festa", Api.map("festa_id", Id, "user_id", userId, "point", 0L, "exchanged_point", 0L),
+                        "user_festa", Api.map("festa_id", Id, "user_id", user.UserId, "point", 0L, "exchanged_point", 0L),
                         "festa_scenarios", new List<object>(), "gacha_list", new List<object>(), "facilities", new List<object>(),
                         "festa_resources", new List<object>(), "is_first", false, "unread_count", 0L);
                 case "api/v2/festa/get_scenarios":
                     // The episode, open from the start: new until the user reads it.
-                    lock (read_g)
-                        return Api.map("festa_scenarios", new List<object> { Api.map("scenario_id", Scenario, "status", read_g.Contains(userId) ? 2L : 1L, "required_point", 0L, "release_at", 0L) });
+                    return Api.map("festa_scenarios", new List<object> { Api.map("scenario_id", Scenario, "status", user.FestaRead ? 2L : 1L, "required_point", 0L, "release_at", 0L) });
                 case "api/v2/festa/get_chapters":
                     // The festival's battles: the single-player event's chapter, no frontier.
                     return Api.map("chapters", Event.Chapters(), "frontieres", new List<object>());
                 case "api/v2/festa/read_scenario":
-                    lock (read_g) read_g.Add(userId);
+                    user.FestaRead = true;
                     return Api.map("new_unread_scenario_id", "", "status", 0L, "unread_count", 0L);
                 default:
                     return null;

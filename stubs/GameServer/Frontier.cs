@@ -33,34 +33,34 @@ namespace GameServer
 
         // The hexes as the account holds them (each by its row key's hash, which the game sends back): the start cleared (4),
         // the battle open (3) until won, the end locked (2) until then.
-        static List<object> hexes(Server server, params long[] ids)
+        static List<object> hexes(User user, params long[] ids)
         {
-            bool won = server.FrontierCleared.Contains(BattleHex);
+            bool won = user.FrontierCleared.Contains(BattleHex);
             var status = new Dictionary<long, long> { { 1L, 4L }, { BattleHex, won ? 4L : 3L }, { EndHex, won ? 3L : 2L } };
             return ids.Select(id => (object)Api.map("hex_id", (long)StrId.cnv(id.ToString()), "status", status[id], "termination_status", id == 1L ? 1L : id == EndHex ? 2L : 0L,
                 "effective_buffs", new List<object>())).ToList();
         }
 
         /// <summary>The result for a frontier path, or null when the path is not one.</summary>
-        public static Dictionary<string, object> Answer(string path, Dictionary<string, object> param, Server server, Func<Dictionary<string, object>> property)
+        public static Dictionary<string, object> Answer(string path, Dictionary<string, object> param, User user, Func<Dictionary<string, object>> property)
         {
             switch (path)
             {
                 case "api/v2/frontier/top":
-                    return Api.map("frontier", Entry(), "hexes", hexes(server, 1L, BattleHex, EndHex), "accum_bonus", Api.map("current_point", 0L, "need_point", 100L, "pattern_code", 0L));
+                    return Api.map("frontier", Entry(), "hexes", hexes(user, 1L, BattleHex, EndHex), "accum_bonus", Api.map("current_point", 0L, "need_point", 100L, "pattern_code", 0L));
                 case "api/v2/frontier/get_stage_info":
                     return Api.map("advantage_units", new List<object>(), "supporters", new List<object>());
                 case "api/v2/frontier/start_stage":
-                    return Api.map("status", 0L, "detail", Api.map("game_id", Guid.NewGuid().ToString("N"), "party", server.Party.Where(u => (long)u["slot"] >= 0).ToList<object>(),
+                    return Api.map("status", 0L, "detail", Api.map("game_id", Guid.NewGuid().ToString("N"), "party", user.Party.Where(u => (long)u["slot"] >= 0).ToList<object>(),
                         "drop_plan", new List<object>()));
                 case "api/v2/frontier/end_stage":
                     // A battle won clears its hex and opens the next; the rewards are the story's: nothing.
                     var won = Convert.ToBoolean(param["is_win"]);
-                    if (won) server.FrontierCleared.Add(BattleHex);
-                    var end = Battle.Answer("api/v2/singlequest/end_stage", param, server.Party, property);
+                    if (won) user.FrontierCleared.Add(BattleHex);
+                    var end = Battle.Answer("api/v2/singlequest/end_stage", param, user.Party, property);
                     var detail = (Dictionary<string, object>)end["detail"];
                     detail["frontier"] = Entry();
-                    detail["modified_hexes"] = won ? hexes(server, BattleHex, EndHex) : new List<object>();
+                    detail["modified_hexes"] = won ? hexes(user, BattleHex, EndHex) : new List<object>();
                     detail["map_clear_rewards"] = new List<object>();
                     detail["map_complete_rewards"] = new List<object>();
                     return end;

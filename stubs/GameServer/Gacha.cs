@@ -13,7 +13,7 @@ namespace GameServer
         const long SingleGem = 300, BulkGem = 3000, BulkCount = 10;
 
         /// <summary>The result for a gacha's path, or null when the path is not one.</summary>
-        public static Dictionary<string, object> Answer(string path, Dictionary<string, object> param, Server server, Func<Dictionary<string, object>> property)
+        public static Dictionary<string, object> Answer(string path, Dictionary<string, object> param, User user, Func<Dictionary<string, object>> property)
         {
             switch (path)
             {
@@ -22,37 +22,31 @@ namespace GameServer
                         "end_at", DateTimeOffset.UtcNow.AddDays(7).ToUnixTimeSeconds(), "rank", 1L, "type", "normal", "possible_count", 0L,
                         "single", Api.map("lot_count", 1L, "cost", Api.map("gem", Api.map("amount", SingleGem))),
                         "bulk", Api.map("lot_count", BulkCount, "cost", Api.map("gem", Api.map("amount", BulkGem)))) },
-                        "exchange_headers", new List<object>(), "gacha_rank", rank(server));
+                        "exchange_headers", new List<object>(), "gacha_rank", rank(user));
                 case "api/v2/gacha3/lot":
                     var bulk = (string)param["lot_case"] == "bulk";
                     var cost = bulk ? BulkGem : SingleGem;
                     var count = bulk ? BulkCount : 1;
-                    lock (server.Resource)
+                    lock (user.Resource)
                     {
-                        if (server.Resource["gem"] < cost) return Api.map("status", 1L);
-                        server.Resource["gem"] -= cost;
-                        server.GachaGem += cost;
+                        if (user.Resource["gem"] < cost) return Api.map("status", 1L);
+                        user.Resource["gem"] -= cost;
+                        user.GachaGem += cost;
                     }
-                    var inventory = Battle.Given(server.Items, Server.MaterialId, count);
+                    var inventory = Battle.Given(user.Items, Server.MaterialId, count);
                     return Api.map("status", 0L, "detail", Api.map("rewards", Enumerable.Range(0, (int)count).Select(_ => (object)Api.map("catalog_id", Server.MaterialId,
                         "amount", 1L, "level", 1L)).ToList(), "prize_ids", Enumerable.Repeat((object)1L, (int)count).ToList(), "inventory", inventory,
-                        "resource", property()["resource"], "gacha_rank", rank(server)));
+                        "resource", property()["resource"], "gacha_rank", rank(user)));
                 default:
                     return null;
             }
         }
 
         // The user's gacha rank: the first, with the gems spent (the next rank's gems a guess).
-        static Dictionary<string, object> rank(Server server)
+        static Dictionary<string, object> rank(User user)
         {
-            lock (server.Resource) return Api.map("rank", 1L, "gem", server.GachaGem, "current_rank_gem", 0L, "next_rank_gem", 10000L);
+            lock (user.Resource) return Api.map("rank", 1L, "gem", user.GachaGem, "current_rank_gem", 0L, "next_rank_gem", 10000L);
         }
-    }
-
-    public sealed partial class Server
-    {
-        /// <summary>The gems the account has spent on the gacha.</summary>
-        public long GachaGem { get; set; }
     }
 
     public static partial class Tables

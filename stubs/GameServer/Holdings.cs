@@ -9,42 +9,34 @@ namespace GameServer
 {
     public sealed partial class Server
     {
-        /// <summary>The account's weapons and equipment that no character wears (user/get_property sends them with the characters').</summary>
-        public List<object> SpareWeapons { get; } = new List<object>();
-        public List<object> SpareEquipments { get; } = new List<object>();
-
-        /// <summary>The account's items (item id → amount) and its gold and free gems.</summary>
-        public Dictionary<string, long> Items { get; } = new Dictionary<string, long>();
-        public Dictionary<string, long> Resource { get; } = new Dictionary<string, long> { { "gem", 0L }, { "gold", 0L } };
-
-        /// <summary>The account's memocas (memoca id → amount).</summary>
-        public Dictionary<string, long> Memocas { get; } = new Dictionary<string, long>();
-
         public const string SecondId = "chara_002", SecondActressId = "actress_002", MaterialId = "material_001", MemocaId = "memoca_001", NoMemoca = "none";
+    }
 
+    public sealed partial class User
+    {
         /// <summary>What account create gives beyond the starter: the second character (slot -1: in no party), its gear numbered after
         /// the starter's (3 and 4), the spare long weapon and arm equipment (5), ten materials, a memoca, gold and free gems.</summary>
         public void GiveNewHoldings()
         {
-            var second = Starter();
+            var second = Server.Starter();
             second["slot"] = -1L;
             var unit = (Dictionary<string, object>)second["unit"];
-            unit["unit_id"] = SecondId;
+            unit["unit_id"] = Server.SecondId;
             foreach (var k in new[] { "combat_weapon_number", "shooting_weapon_number", "arm_number", "leg_number" }) unit[k] = (long)unit[k] + 2;
             foreach (var kind in new[] { "weapon", "equipment" })
                 foreach (Dictionary<string, object> g in (List<object>)second[kind + "s"])
                 {
                     g[kind + "_number"] = (long)g[kind + "_number"] + 2;
-                    g["equipped_unit_id"] = SecondId;
+                    g["equipped_unit_id"] = Server.SecondId;
                 }
             lock (Party) Party.Add(second);
-            var spare = (Dictionary<string, object>)Starter();
+            var spare = (Dictionary<string, object>)Server.Starter();
             SpareWeapons.Add(spareOf((Dictionary<string, object>)((List<object>)spare["weapons"])[1], "weapon"));
             // (The spare weapon has one memoca slot, empty: a guess, as no piece's slots are in the tree; the account holds one memoca.)
-            ((Dictionary<string, object>)SpareWeapons[0])["memoca_slots"] = new List<object> { NoMemoca };
-            Memocas[MemocaId] = 1;
+            ((Dictionary<string, object>)SpareWeapons[0])["memoca_slots"] = new List<object> { Server.NoMemoca };
+            Memocas[Server.MemocaId] = 1;
             SpareEquipments.Add(spareOf((Dictionary<string, object>)((List<object>)spare["equipments"])[0], "equipment"));
-            Items[MaterialId] = 10;
+            Items[Server.MaterialId] = 10;
             Resource["gold"] = 100000;
             Resource["gem"] = 3000;
         }
@@ -77,9 +69,6 @@ namespace GameServer
                     return null;
             }
         }
-
-        /// <summary>The character scenarios the account has read (scenario/end_scenario marks them).</summary>
-        public HashSet<string> ReadScenarios { get; } = new HashSet<string>();
 
         // The one character scenario (the starter's, unlocked): new until read.
         Dictionary<string, object> unitScenario()

@@ -7,32 +7,31 @@ using System.Linq;
 
 namespace GameServer
 {
-    public sealed partial class Home
+    public static partial class Home
     {
         public const string BingoCard = "bingo_card_001", BingoMissions = "bingo_card_001_mission", BingoCategory = "bingo_chara_count";
         internal const int BingoCells = 9;
-        readonly HashSet<long> bingoReceived_ = new HashSet<long>();
 
         /// <summary>The bingo home/top names: the card's cells received so far.</summary>
-        public Dictionary<string, object> BingoInfo()
+        public static Dictionary<string, object> BingoInfo(User user)
         {
-            lock (items_) return Api.map("bingo_id", 1L, "end_at", bannerEnd_g, "achieved_mission_count", (long)bingoReceived_.Count);
+            lock (user.Items) return Api.map("bingo_id", 1L, "end_at", bannerEnd_g, "achieved_mission_count", (long)user.BingoReceived.Count);
         }
 
         // home/bingo: the cells reached and not yet received are received (their materials held), the card with each cell's status.
-        Dictionary<string, object> bingo(List<Dictionary<string, object>> party, Func<Dictionary<string, object>> property)
+        static Dictionary<string, object> bingo(User user, List<Dictionary<string, object>> party, Func<Dictionary<string, object>> property)
         {
             var count = (long)party.Count;
             var rewards = new List<object>();
-            foreach (var position in Enumerable.Range(1, BingoCells).Select(p => (long)p).Where(p => p <= count && bingoReceived_.Add(p)))
+            foreach (var position in Enumerable.Range(1, BingoCells).Select(p => (long)p).Where(p => p <= count && user.BingoReceived.Add(p)))
             {
-                items_[Server.MaterialId] = held(Server.MaterialId) + 1;
+                user.Items[Server.MaterialId] = held(user, Server.MaterialId) + 1;
                 rewards.Add(Api.map("position", position, "rewards", new List<object> { Api.map("catalog_id", Server.MaterialId, "amount", 1L) }));
             }
-            var missions = Enumerable.Range(1, BingoCells).Select(p => (object)Api.map("position", (long)p, "mission_status", bingoReceived_.Contains(p) ? 2L : 0L,
+            var missions = Enumerable.Range(1, BingoCells).Select(p => (object)Api.map("position", (long)p, "mission_status", user.BingoReceived.Contains(p) ? 2L : 0L,
                 "progression_value", Math.Min(count, p), "progression_rate", Math.Min(count, p) * 100 / p)).ToList();
             return Api.map("status", 0L, "detail", Api.map("bingo_card", Api.map("card_id", BingoCard, "card_count", 1L, "card_order", 1L, "end_at", bannerEnd_g,
-                "missions", missions), "inventory", inventory(), "resource", property()["resource"], "mission_rewards", rewards, "line_rewards", new List<object>()));
+                "missions", missions), "inventory", inventory(user), "resource", property()["resource"], "mission_rewards", rewards, "line_rewards", new List<object>()));
         }
     }
 

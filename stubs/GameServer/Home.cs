@@ -10,7 +10,7 @@ using System.Linq;
 
 namespace GameServer
 {
-    public sealed partial class Home
+    public static partial class Home
     {
         // The cube a new account holds two of, its minutes, reward and price; the ticket that hurries an order and its minutes
         // (the tables served say the same: Tables.addHome).
@@ -36,101 +36,78 @@ namespace GameServer
         public const string Costume2 = "costume_001_b_002", Costume3 = "costume_002_b_001", Present = "present_001", Title = "title_002", TitleReward = "apr_actress_001_love_10";
         public const long PresentPoint = 10, TitlePoint = 10;
 
-        // The account's items and resource (Server.Items, Server.Resource).
-        readonly Dictionary<string, long> items_, resource_;
-        readonly List<object> costumes_ = new List<object> { "costume_001_b_001", Costume2, Costume3 };
-        readonly List<object> titles_ = new List<object>();
-        readonly Dictionary<string, long> lovePoints_ = new Dictionary<string, long>();
-        // The inbox: one mail, a present, until it is received.
-        readonly List<Dictionary<string, object>> mails_ = new List<Dictionary<string, object>>
-        {
-            Api.map("number", 1L, "catalog_id", Present, "amount", 1L, "category", "item", "reason", "gift", "created_at", DateTimeOffset.UtcNow.ToUnixTimeSeconds()),
-        };
         // The daily mission (to order an analysis once; the orders made count) and the achievement (to hold a character; the
         // account's party counts), each giving a material, and the ones whose reward is received.
         public const string Daily = "dmission_001", Achievement = "achievement_001";
         internal const long DailyNumber = 1, DailyCategory = 30, AchievementCategory = 1;
-        readonly HashSet<string> receivedMissions_ = new HashSet<string>();
-        long analyzed_;
         // The one other user the server knows (the host's other player's id), found by its name or id; it follows back whoever
         // follows it.
         public const long OtherUser = 999;
-        bool following_;
-        // The profile's name, comment and title the user set (user/set_*), over the account's first ones.
-        readonly Dictionary<string, object> profile_ = new Dictionary<string, object>();
-        long readyAt_;
-
-        public Home(Dictionary<string, long> items, Dictionary<string, long> resource)
-        {
-            items_ = items;
-            resource_ = resource;
-            items_[Cube] = 2L;
-            items_[Present] = 3L;
-        }
 
         /// <summary>The account's part in user/get_property: its costumes and titles, its order slot and its starter's actress's love points.</summary>
-        public void Property(Dictionary<string, object> d)
+        public static void Property(Dictionary<string, object> d, User user)
         {
-            lock (items_)
+            lock (user.Items)
             {
-                d["costumes"] = new List<object>(costumes_);
-                ((List<object>)d["titles"]).AddRange(titles_);
-                foreach (Dictionary<string, object> a in (List<object>)d["actresses"]) a["love_point"] = lovePoint((string)a["actress_id"]);
-                foreach (var kv in profile_) ((Dictionary<string, object>)d["profile"])[kv.Key] = kv.Value;
-                d["analyze_orders"] = new List<object> { order() };
+                d["costumes"] = new List<object>(user.Costumes);
+                ((List<object>)d["titles"]).AddRange(user.Titles);
+                foreach (Dictionary<string, object> a in (List<object>)d["actresses"]) a["love_point"] = lovePoint(user, (string)a["actress_id"]);
+                foreach (var kv in user.Profile) ((Dictionary<string, object>)d["profile"])[kv.Key] = kv.Value;
+                d["analyze_orders"] = new List<object> { order(user) };
             }
         }
 
         /// <summary>
         /// The result for an analyze path, or null when the path is not one (property: the account as get_property sends it).
         /// </summary>
-        public Dictionary<string, object> Answer(string path, Dictionary<string, object> param, Func<Dictionary<string, object>> property, List<Dictionary<string, object>> party)
+        public static Dictionary<string, object> Answer(string path, Dictionary<string, object> param, Func<Dictionary<string, object>> property, User user)
         {
-            lock (items_)
+            var party = user.Party;
+            lock (user.Items)
             {
                 var now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
                 switch (path)
                 {
                     case "api/v2/analyze/get_orders":
-                        return Api.map("orders", new List<object> { order() }, "sell_ready_at", 0L);
+                        return Api.map("orders", new List<object> { order(user) }, "sell_ready_at", 0L);
                     case "api/v2/analyze/request_order":
-                        var before = Api.map("items", itemList(), "resource", property()["resource"]);
+                        var before = Api.map("items", itemList(user), "resource", property()["resource"]);
                         var orders = (List<object>)param["orders"];
-                        if (orders.Count != 1 || readyAt_ > now || held(Cube) == 0) throw new Refused();
-                        items_[Cube]--;
-                        analyzed_++;
-                        readyAt_ = now + CubeMinutes * 60;
-                        items_[Ticket] = held(Ticket) + 1;
-                        return Api.map("before", before, "after", Api.map("items", itemList(), "resource", property()["resource"]),
-                            "inventory", inventory(), "lot_status", 0L, "orders", new List<object> { order() },
+                        if (orders.Count != 1 || user.ReadyAt > now || held(user, Cube) == 0) throw new Refused();
+                        user.Items[Cube]--;
+                        user.Analyzed++;
+                        user.ReadyAt = now + CubeMinutes * 60;
+                        user.Items[Ticket] = held(user, Ticket) + 1;
+                        return Api.map("before", before, "after", Api.map("items", itemList(user), "resource", property()["resource"]),
+                            "inventory", inventory(user), "lot_status", 0L, "orders", new List<object> { order(user) },
                             "rewards", new List<object> { Api.map("catalog_id", Ticket, "amount", 1L) });
                     case "api/v2/analyze/force_ready":
-                        var cost = (readyAt_ - now + 59) / 60;
+                        var cost = (user.ReadyAt - now + 59) / 60;
                         cost = (cost + TicketMinutes - 1) / TicketMinutes;
-                        if ((string)param["cost_case"] != "ticket" || readyAt_ <= now || held(Ticket) < cost) throw new Refused();
-                        items_[Ticket] -= cost;
-                        readyAt_ = 0;
-                        return Api.map("inventory", inventory(), "order", order(), "orders", new List<object> { order() }, "resource", property()["resource"]);
+                        if ((string)param["cost_case"] != "ticket" || user.ReadyAt <= now || held(user, Ticket) < cost) throw new Refused();
+                        user.Items[Ticket] -= cost;
+                        user.ReadyAt = 0;
+                        return Api.map("inventory", inventory(user), "order", order(user), "orders", new List<object> { order(user) }, "resource", property()["resource"]);
                     case "api/v2/analyze/sell_all":
-                        if (held(Cube) == 0) throw new Refused();
-                        resource_["gold"] += items_[Cube] * CubeGold;
-                        items_[Cube] = 0;
-                        return Api.map("inventory", inventory(), "resource", property()["resource"], "sell_ready_at", now);
+                        if (held(user, Cube) == 0) throw new Refused();
+                        user.Resource["gold"] += user.Items[Cube] * CubeGold;
+                        user.Items[Cube] = 0;
+                        return Api.map("inventory", inventory(user), "resource", property()["resource"], "sell_ready_at", now);
                     case "api/v2/unit/present":
                         // A present held goes to the unit's actress: her love points grow (reaching her title's, the account gets it, in the inventory sent),
                         // she reacts (0), no scenario opens.
                         var item = (string)param["item_id"];
                         var amount = Convert.ToInt64(param["amount"]);
-                        if (amount <= 0 || held(item) < amount || unit(party, param) == null) throw new Refused();
-                        items_[item] -= amount;
+                        if (amount <= 0 || held(user, item) < amount || unit(party, param) == null) throw new Refused();
+                        user.Items[item] -= amount;
                         var rewards = new List<object>();
-                        var won = inventory();
+                        var won = inventory(user);
                         var actress = (string)param["unit_id"] == Server.SecondId ? Server.SecondActressId : Lab.StarterActressId;
-                        var lp = lovePoint(actress);
-                        lovePoints_[actress] = lp + amount * PresentPoint;
-                        if (actress == Lab.StarterActressId && lp < TitlePoint && lovePoints_[actress] >= TitlePoint)
+                        var lp = lovePoint(user, actress);
+                        user.LovePoints[actress] = lp + amount * PresentPoint;
+                        if (actress == Lab.StarterActressId && lp < TitlePoint && user.LovePoints[actress] >= TitlePoint)
                         {
-                            titles_.Add(Title);
+                            user.Titles.Add(Title);
                             rewards.Add(Api.map("id", TitleReward));
                             won["titles2"] = new List<object> { Api.map("title_id", Title, "created_at", now) };
                         }
@@ -138,48 +115,48 @@ namespace GameServer
                         return Api.map("actress", ((List<object>)p["actresses"]).Cast<Dictionary<string, object>>().First(a => (string)a["actress_id"] == actress), "reaction", 0L, "open_scenario_ids", new List<object>(),
                             "love_point_reward_ids", rewards, "inventory", won);
                     case "api/v2/inbox/get_receivables":
-                        return Api.map("receivables", mails_.Cast<object>().ToList());
+                        return Api.map("receivables", user.Mails.Cast<object>().ToList());
                     case "api/v2/inbox/receive":
                         // The mails named go to the account's items (a number it has not is passed over).
                         var numbers = ((List<object>)param["numbers"]).Select(Convert.ToInt64).ToList();
-                        var got = mails_.Where(m => numbers.Contains((long)m["number"])).ToList();
-                        foreach (var m in got) items_[(string)m["catalog_id"]] = held((string)m["catalog_id"]) + (long)m["amount"];
-                        mails_.RemoveAll(got.Contains);
+                        var got = user.Mails.Where(m => numbers.Contains((long)m["number"])).ToList();
+                        foreach (var m in got) user.Items[(string)m["catalog_id"]] = held(user, (string)m["catalog_id"]) + (long)m["amount"];
+                        user.Mails.RemoveAll(got.Contains);
                         return Api.map("receiveds", got.Cast<object>().ToList(), "converteds", new List<object>(),
-                            "faileds", new List<object>(), "inventory", inventory(), "resource", property()["resource"]);
+                            "faileds", new List<object>(), "inventory", inventory(user), "resource", property()["resource"]);
                     case "api/v2/dailymission/get_missions":
-                        return Api.map("missions", new List<object> { mission(Daily, analyzed_, 1, "mission_number", DailyNumber, "start_at", 0L, "end_at", now + 24 * 3600) });
+                        return Api.map("missions", new List<object> { mission(user, Daily, user.Analyzed, 1, "mission_number", DailyNumber, "start_at", 0L, "end_at", now + 24 * 3600) });
                     case "api/v2/achievement/get_missions":
-                        return Api.map("missions", new List<object> { mission(Achievement, party.Count, 1, "progression_value", (long)party.Count) });
+                        return Api.map("missions", new List<object> { mission(user, Achievement, party.Count, 1, "progression_value", (long)party.Count) });
                     case "api/v2/dailymission/end_missions":
                     case "api/v2/achievement/end_missions":
                         // A mission reached whose reward is not yet received gives its material.
                         var isDaily = path.StartsWith("api/v2/daily");
                         var id = isDaily ? Daily : Achievement;
                         var named = ((System.Collections.IList)param[isDaily ? "mission_numbers" : "mission_ids"]).Cast<object>().Any(n => isDaily ? Convert.ToInt64(n) == DailyNumber : (string)n == id);
-                        if (!named || receivedMissions_.Contains(id) || (isDaily ? analyzed_ : party.Count) < 1) throw new Refused();
+                        if (!named || user.ReceivedMissions.Contains(id) || (isDaily ? user.Analyzed : party.Count) < 1) throw new Refused();
                         var was = Api.map("resource", property()["resource"]);
-                        receivedMissions_.Add(id);
-                        items_[Server.MaterialId] = held(Server.MaterialId) + 1;
+                        user.ReceivedMissions.Add(id);
+                        user.Items[Server.MaterialId] = held(user, Server.MaterialId) + 1;
                         var reward = Api.map("mission_id", id, "catalog_id", Server.MaterialId, "amount", 1L);
                         var q = property();
-                        return Api.map("before", was, "after", Api.map("resource", q["resource"], "max_resource", q["max_resource"]), "inventory", inventory(),
+                        return Api.map("before", was, "after", Api.map("resource", q["resource"], "max_resource", q["max_resource"]), "inventory", inventory(user),
                             "received_rewards", new List<object> { reward }, "failed_rewards", new List<object>(), "rewards", new List<object> { reward },
-                            "missions", new List<object> { mission(id, 1, 1) });
+                            "missions", new List<object> { mission(user, id, 1, 1) });
                     case "api/v2/user/get_follow":
-                        return Api.map("following", follows(), "following_count", (long)follows().Count);
+                        return Api.map("following", follows(user), "following_count", (long)follows(user).Count);
                     case "api/v2/user/get_follower":
-                        return Api.map("followers", follows(), "follower_count", (long)follows().Count);
+                        return Api.map("followers", follows(user), "follower_count", (long)follows(user).Count);
                     case "api/v2/user/get_recommend_users":
-                        return Api.map("other_users", new List<object> { other() });
+                        return Api.map("other_users", new List<object> { other(user) });
                     case "api/v2/user/find_by_name":
                         var word = ((string)param["name"]).Trim();
-                        var found = word == OtherUser.ToString() || word == (string)((Dictionary<string, object>)other()["profile"])["name"];
-                        return Api.map("other_users", found ? new List<object> { other() } : new List<object>());
+                        var found = word == OtherUser.ToString() || word == (string)((Dictionary<string, object>)other(user)["profile"])["name"];
+                        return Api.map("other_users", found ? new List<object> { other(user) } : new List<object>());
                     case "api/v2/user/follow":
                     case "api/v2/user/unfollow":
                         if (Convert.ToInt64(param["target_user_id"]) != OtherUser) throw new Refused();
-                        following_ = path.EndsWith("/follow");
+                        user.Following = path.EndsWith("/follow");
                         return Api.map("status", 1L);
                     case "api/v2/user/set_name":
                     case "api/v2/user/set_comment":
@@ -187,14 +164,14 @@ namespace GameServer
                         var key = path.EndsWith("name") ? "name" : "comment";
                         var text = (string)param["new_" + key];
                         if (key == "name" && text.Trim().Length == 0) return Api.map("status", 1L);
-                        profile_[key] = text;
+                        user.Profile[key] = text;
                         return Api.map("status", 0L, "profile", property()["profile"]);
                     case "api/v2/home/bingo":
-                        return bingo(party, property);
+                        return bingo(user, party, property);
                     case "api/v2/user/set_title":
                         // A title the account holds.
                         if (!((List<object>)property()["titles"]).Contains(param["title_id"])) throw new Refused();
-                        profile_["title_id"] = param["title_id"];
+                        user.Profile["title_id"] = param["title_id"];
                         return Api.map();
                     default:
                         return null;
@@ -209,54 +186,54 @@ namespace GameServer
         }
 
         // The other user, its follow status both ways (each other once followed), and the follows: it alone, once followed.
-        Dictionary<string, object> other()
+        static Dictionary<string, object> other(User user)
         {
             var d = Multi.other(OtherUser);
-            ((Dictionary<string, object>)d["profile"])["follow_status"] = following_ ? 3L : 0L;
+            ((Dictionary<string, object>)d["profile"])["follow_status"] = user.Following ? 3L : 0L;
             return d;
         }
 
-        List<object> follows()
+        static List<object> follows(User user)
         {
-            return following_ ? new List<object> { other() } : new List<object>();
+            return user.Following ? new List<object> { other(user) } : new List<object>();
         }
 
         // A mission's progress towards its goal and its reward status: under way, reached, received.
-        Dictionary<string, object> mission(string id, long count, long goal, params object[] kv)
+        static Dictionary<string, object> mission(User user, string id, long count, long goal, params object[] kv)
         {
-            var d = Api.map("mission_id", id, "progression_rate", Math.Min(count, goal), "reward_status", receivedMissions_.Contains(id) ? 2L : count >= goal ? 1L : 0L);
+            var d = Api.map("mission_id", id, "progression_rate", Math.Min(count, goal), "reward_status", user.ReceivedMissions.Contains(id) ? 2L : count >= goal ? 1L : 0L);
             for (var i = 0; i < kv.Length; i += 2) d[(string)kv[i]] = kv[i + 1];
             return d;
         }
 
-        long lovePoint(string actress)
+        static long lovePoint(User user, string actress)
         {
             long n;
-            return lovePoints_.TryGetValue(actress, out n) ? n : 0;
+            return user.LovePoints.TryGetValue(actress, out n) ? n : 0;
         }
 
-        long held(string id)
+        static long held(User user, string id)
         {
             long n;
-            return items_.TryGetValue(id, out n) ? n : 0;
+            return user.Items.TryGetValue(id, out n) ? n : 0;
         }
 
         // The one slot: waiting (status 1) until its ready time, else free.
-        Dictionary<string, object> order()
+        static Dictionary<string, object> order(User user)
         {
-            return Api.map("order_index", 0L, "status", readyAt_ > 0 ? 1L : 0L, "ready_at", readyAt_, "remain_count", 0L);
+            return Api.map("order_index", 0L, "status", user.ReadyAt > 0 ? 1L : 0L, "ready_at", user.ReadyAt, "remain_count", 0L);
         }
 
-        List<object> itemList()
+        static List<object> itemList(User user)
         {
-            return items_.Select(kv => (object)Api.map("item_id", kv.Key, "amount", kv.Value)).ToList();
+            return user.Items.Select(kv => (object)Api.map("item_id", kv.Key, "amount", kv.Value)).ToList();
         }
 
         // The inventory a change hands back: the items, nothing else changed.
-        Dictionary<string, object> inventory()
+        static Dictionary<string, object> inventory(User user)
         {
             var d = Battle.Inventory();
-            d["items"] = itemList();
+            d["items"] = itemList(user);
             return d;
         }
     }

@@ -30,19 +30,19 @@ namespace GameServer
         /// The result for a laboratory path, or null when the path is not one: a sale takes the spare gear named (worn gear
         /// stays: the page refuses it) for the catalog's sale price in gold; a favourite mark is kept on the piece.
         /// </summary>
-        public static Dictionary<string, object> Answer(string path, Dictionary<string, object> param, Server server, Func<Dictionary<string, object>> property)
+        public static Dictionary<string, object> Answer(string path, Dictionary<string, object> param, User user, Func<Dictionary<string, object>> property)
         {
             switch (path)
             {
                 case "api/v2/armament/sell":
                     var lost = new Dictionary<string, List<object>>();
-                    lock (server.Party)
-                        foreach (var (kind, spare) in new[] { ("weapon", server.SpareWeapons), ("equipment", server.SpareEquipments) })
+                    lock (user.Party)
+                        foreach (var (kind, spare) in new[] { ("weapon", user.SpareWeapons), ("equipment", user.SpareEquipments) })
                         {
                             var numbers = ((List<object>)param[kind + "_numbers"]).Select(Convert.ToInt64).ToList();
                             var sold = spare.Cast<Dictionary<string, object>>().Where(g => numbers.Contains((long)g[kind + "_number"])).ToList();
                             spare.RemoveAll(g => sold.Contains(g));
-                            server.Resource["gold"] += sold.Sum(g => (long)((List<object>)Tables.Row("catalog", (string)g[kind + "_id"])["sellPriceAmounts"])[0]);
+                            user.Resource["gold"] += sold.Sum(g => (long)((List<object>)Tables.Row("catalog", (string)g[kind + "_id"])["sellPriceAmounts"])[0]);
                             lost[kind] = sold.Select(g => g[kind + "_number"]).ToList();
                         }
                     return Api.map("inventory", Battle.Inventory(), "resource", property()["resource"], "lost_weapon_numbers", lost["weapon"],
@@ -53,7 +53,7 @@ namespace GameServer
                     var gold = Convert.ToInt64(param["gold"]);
                     Dictionary<string, object> piece, before;
                     var resourceBefore = property()["resource"];
-                    lock (server.Party)
+                    lock (user.Party)
                     {
                         piece = gear(property(), which, Convert.ToInt64(param[which + "_number"]));
                         before = new Dictionary<string, object>(piece);
@@ -63,7 +63,7 @@ namespace GameServer
                         for (long lv = (long)piece["level"], cost; lv < maxLv && costs.ContainsKey(lv.ToString()) && (cost = (long)costs[lv.ToString()]["cost"]) <= gold; lv++)
                         {
                             gold -= cost;
-                            server.Resource["gold"] -= cost;
+                            user.Resource["gold"] -= cost;
                             piece["level"] = lv + 1;
                         }
                     }
@@ -74,16 +74,16 @@ namespace GameServer
                     var kindR = Convert.ToInt64(param["base_weapon_number"]) != 0 ? "weapon" : "equipment";
                     var recipe = Tables.Row(kindR + "_recipe", (string)param["recipe_id"]);
                     var inventory = Battle.Inventory();
-                    lock (server.Party)
+                    lock (user.Party)
                     {
                         piece = gear(property(), kindR, Convert.ToInt64(param["base_" + kindR + "_number"]));
                         before = new Dictionary<string, object>(piece);
                         var amounts = (List<object>)recipe["materialAmounts"];
                         inventory["items"] = ((List<object>)recipe["materialIds"]).Select((m, i) =>
                         {
-                            var item = server.Items.Keys.Single(k => StrId.cnv(k) == Convert.ToUInt32(m));
-                            server.Items[item] -= Convert.ToInt64(amounts[i]);
-                            return (object)Api.map("item_id", item, "amount", server.Items[item]);
+                            var item = user.Items.Keys.Single(k => StrId.cnv(k) == Convert.ToUInt32(m));
+                            user.Items[item] -= Convert.ToInt64(amounts[i]);
+                            return (object)Api.map("item_id", item, "amount", user.Items[item]);
                         }).ToList();
                         piece[kindR + "_id"] = Tables.Rows("catalog").Keys.Single(k => StrId.cnv(k) == Convert.ToUInt32(recipe["remodelId"]));
                         if (Convert.ToInt64(recipe["isTakeOverLevel"]) == 0) piece["level"] = 1L;
@@ -94,13 +94,13 @@ namespace GameServer
                     // cost, times the material rate) and levels up by its cost table as far as that goes, up to its cap.
                     var kindI = Convert.ToInt64(param["base_weapon_number"]) != 0 ? "weapon" : "equipment";
                     var used = new Dictionary<string, List<object>>();
-                    lock (server.Party)
+                    lock (user.Party)
                     {
                         piece = gear(property(), kindI, Convert.ToInt64(param["base_" + kindI + "_number"]));
                         before = new Dictionary<string, object>(piece);
                         var rate = Tables.Rows("defines").TryGetValue("materialExpRate", out var r) ? Convert.ToDouble(r["value"]) : 0.0;
                         var exp = (long)piece["exp"];
-                        foreach (var (kind, spare) in new[] { ("weapon", server.SpareWeapons), ("equipment", server.SpareEquipments) })
+                        foreach (var (kind, spare) in new[] { ("weapon", user.SpareWeapons), ("equipment", user.SpareEquipments) })
                         {
                             var numbers = ((List<object>)param[kind + "_numbers"]).Select(Convert.ToInt64).ToList();
                             var materials = spare.Cast<Dictionary<string, object>>().Where(g => numbers.Contains((long)g[kind + "_number"])).ToList();
@@ -126,21 +126,21 @@ namespace GameServer
                     // The memoca named goes into the piece's slot, one taken from those held; the one it replaces is held again.
                     var kindM = param.ContainsKey("weapon_number") ? "weapon" : "equipment";
                     Dictionary<string, object> held;
-                    lock (server.Party)
+                    lock (user.Party)
                     {
                         piece = gear(property(), kindM, Convert.ToInt64(param[kindM + "_number"]));
                         var slots = (List<object>)piece["memoca_slots"];
                         before = Api.map(kindM, new Dictionary<string, object>(piece) { ["memoca_slots"] = new List<object>(slots) }, "memocas", property()["memocas"]);
                         var slot = Convert.ToInt32(param["slot_index"]);
-                        if ((string)slots[slot] != Server.NoMemoca) server.Memocas[(string)slots[slot]]++;
-                        server.Memocas[(string)param["memoca_id"]]--;
+                        if ((string)slots[slot] != Server.NoMemoca) user.Memocas[(string)slots[slot]]++;
+                        user.Memocas[(string)param["memoca_id"]]--;
                         slots[slot] = param["memoca_id"];
                         held = Api.map(kindM, piece, "memocas", property()["memocas"]);
                     }
                     return Api.map("before", before, "after", held);
                 case "api/v2/armament/set_favorite":
                     var kindOf = param.ContainsKey("weapon_number") ? "weapon" : "equipment";
-                    lock (server.Party) gear(property(), kindOf, Convert.ToInt64(param[kindOf + "_number"]))["is_favorite"] = param["is_favorite"];
+                    lock (user.Party) gear(property(), kindOf, Convert.ToInt64(param[kindOf + "_number"]))["is_favorite"] = param["is_favorite"];
                     return Api.map();
                 default:
                     return null;
@@ -187,7 +187,7 @@ namespace GameServer
                         from tab in new[] { "LWEAPON", "SWEAPON", "EQUIPA", "EQUIPL" }
                         select "SORT_LAB_" + page + "_" + tab;
             foreach (var k in sorts.Concat(new[] { "SORT_SCENARIO_CHARA", "SORT_SELECT_MEMOCA" })) tables_g["sort_scene"][k] = sort(k, ids());
-            // The memoca a new account holds (Server.Memocas): its catalog and memoca rows.
+            // The memoca a new account holds (User.Memocas): its catalog and memoca rows.
             rows<MsgPackTable.CatalogTableAccessorBase>("catalog", (Server.MemocaId, new object[] { "type", 120L, "icon", "icon_" + Server.MemocaId + ".unity3d" }));
             rows<MsgPackTable.MemocaTableAccessorBase>("memoca", (Server.MemocaId, new object[0]));
             tables_g["tutorial_flag"] = Lab.flags_g.Select((f, i) => new { f, i }).ToDictionary(x => x.f, x => Api.map("id", x.f, "flagId", (long)(x.i + 1), "onServer", true));

@@ -66,7 +66,6 @@ namespace GameServer
 
         readonly List<Lobby> lobbies_ = new List<Lobby>();
         readonly Dictionary<string, Game> games_ = new Dictionary<string, Game>();
-        readonly Dictionary<long, string> birthdays_ = new Dictionary<long, string>();
         long nextId_ = 1001;
 
         /// <summary>
@@ -194,10 +193,6 @@ namespace GameServer
                     case "api/v2/matching/invite":
                         var invitees = ((IEnumerable<object>)param["invitee_user_ids"]).Select(System.Convert.ToInt64).ToList();
                         return Api.map("successes", invitees.Where(u => users().Contains(u)).Cast<object>().ToList(), "fails", invitees.Where(u => !users().Contains(u)).Cast<object>().ToList());
-                    case "api/v2/user/set_birthday":
-                        // The birthday the room's chat asks for first, kept for the user (valid: the client checks the date).
-                        birthdays_[userId] = param["year"] + "-" + param["month"];
-                        return Api.map("status", 0L);
                     case "api/v2/user/get_other_user":
                         return Api.map("other_user", other(System.Convert.ToInt64(param["target_user_id"])));
                     case "api/v2/matching/accept_lobby":

@@ -11,15 +11,15 @@ namespace GameServer
         /// <summary>
         /// The result for a page's path, or null when the path is not a page's.
         /// </summary>
-        public static Dictionary<string, object> Answer(string path, Dictionary<string, object> param, Server server)
+        public static Dictionary<string, object> Answer(string path, Dictionary<string, object> param, User user)
         {
             switch (path)
             {
                 case "api/v2/party/modify":
-                    modify(param, server);
+                    modify(param, user);
                     return Api.map();
                 case "api/v2/home/top":
-                    return Api.map("badges", list(), "banners", Home.Banners(), "bingo_info", server.Home.BingoInfo(), "event_rewards", list(), "has_rejoinable_lobby", false,
+                    return Api.map("badges", list(), "banners", Home.Banners(), "bingo_info", Home.BingoInfo(user), "event_rewards", list(), "has_rejoinable_lobby", false,
                         "festa", Festa.Info(), "last_login_at", DateTimeOffset.UtcNow.ToUnixTimeSeconds(), "login_count_today", 1L, "support_reward", null,
                         "unread_scenarios", list(), "web_version", 0L);
                 default:
@@ -29,20 +29,20 @@ namespace GameServer
 
         // A party edit (its slots a list or a map by slot of unit ids, "none" for an empty one): the held units named in the
         // normal party take their slots; the favourite or rental party 0 keeps its first unit's id.
-        static void modify(Dictionary<string, object> param, Server server)
+        static void modify(Dictionary<string, object> param, User user)
         {
             var slots = param["slots"] as Dictionary<string, object>;
             var ids = (slots != null ? slots.Select(kv => (int.Parse(kv.Key), kv.Value)) : ((List<object>)param["slots"]).Select((v, i) => (i, v)))
                 .ToDictionary(p => p.Item1, p => (string)((Dictionary<string, object>)p.Item2)["unit_id"]);
             var type = (string)param["party_type"];
-            lock (server.Party)
+            lock (user.Party)
             {
                 if (type != "normal")
                 {
-                    server.PartyFirst[type] = ids[0];
+                    user.PartyFirst[type] = ids[0];
                     return;
                 }
-                foreach (var m in server.Party)
+                foreach (var m in user.Party)
                 {
                     var slot = ids.Where(id => id.Value == (string)((Dictionary<string, object>)m["unit"])["unit_id"]).Select(id => (long?)id.Key).FirstOrDefault();
                     m["slot"] = slot ?? -1L;

@@ -30,21 +30,17 @@ namespace GameServer
         /// <summary>What api/v2/relay/login hands over: the relay stand-in's port on this machine and its cipher; unset, that path answers 404.</summary>
         public RelayAgent Relay { get; set; }
 
-        /// <summary>The account's party as the quest starts hand it over (slot, -1 for a character in no slot; unit, weapons, equipments): its units are the account's
-        /// characters; account create gives the starter (the tutorial's first battle takes party 0 before any gacha), tests give units.</summary>
-        public List<Dictionary<string, object>> Party { get; } = new List<Dictionary<string, object>>();
-
-        /// <summary>The frontier hexes the account has cleared by a battle won (Frontier.cs).</summary>
-        public HashSet<long> FrontierCleared { get; } = new HashSet<long>();
-
         /// <summary>The multi-play lobbies the server holds (Multi.cs).</summary>
         public Multi Multi { get; } = new Multi();
 
-        /// <summary>The account's part in the home's windows (Home.cs).</summary>
-        public Home Home { get; }
+        /// <summary>The account of requests that carry no token (the tests' pages, which sign in none): user 1.</summary>
+        public User Guest { get { return api_.Guest; } }
 
-        /// <summary>The unit the account last put in its favourite or rental party 0 (party/modify), by party type; unset, the party's first.</summary>
-        public Dictionary<string, string> PartyFirst { get; } = new Dictionary<string, string>();
+        /// <summary>The account of that user id (the guest's for 1), or null.</summary>
+        public User Account(long userId)
+        {
+            return api_.Account(userId);
+        }
 
         /// <summary>The character a new account starts with, in slot 0, with its two weapons and two pieces of equipment (Tables.Account.cs holds their rows).</summary>
         public static Dictionary<string, object> Starter()
@@ -72,12 +68,10 @@ namespace GameServer
 
         /// <summary>Paths in the order they were called (tests read it).</summary>
         public List<string> Calls { get { return api_.Calls; } }
-        public List<object> Sections { get { return api_.Sections; } }
 
         public Server(int port)
         {
             Port = port;
-            Home = new Home(Items, Resource);
             api_ = new Api(this);
             listener_.Prefixes.Add(BaseUrl + "/");
             listener_.Start();

@@ -1,11 +1,12 @@
 // Stand-in for the game server's start-up states and its accounts' keeping: the server status (maintenance, the online
 // limit and its count, the app's version-up) as the host or a test sets it, the account transfer (account/migrate), and,
-// given a file, the accounts, the party and the port kept there from one run to the next.
+// given a file, the accounts (each with all it holds: User.cs) and the port kept there from one run to the next.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text.Json;
+using System.Text.Json.Serialization;
 
 namespace GameServer
 {
@@ -42,15 +43,12 @@ namespace GameServer
             return (int)(long)read(file)["port"];
         }
 
-        /// <summary>Takes the accounts and the party kept in the file, if any, and keeps them there (with the port) at the end.</summary>
+        /// <summary>Takes the accounts kept in the file, if any, and keeps them there (with the port) at the end.</summary>
         public void Keep(string file)
         {
             keptIn_ = file;
             if (!File.Exists(file)) return;
-            var kept = read(file);
-            api_.Take((List<object>)kept["users"]);
-            lock (Party) Party.AddRange(((List<object>)kept["party"]).Cast<Dictionary<string, object>>());
-            foreach (var kv in (Dictionary<string, object>)kept["party_first"]) PartyFirst[kv.Key] = (string)kv.Value;
+            using (var doc = JsonDocument.Parse(File.ReadAllText(file))) api_.Take(doc.RootElement.GetProperty("users").Deserialize<List<User>>(kept_g));
         }
 
         /// <summary>An account's transfer number and password, as the server prints them when it makes the account.</summary>
@@ -62,7 +60,23 @@ namespace GameServer
         void save()
         {
             if (keptIn_ == null) return;
-            lock (Party) File.WriteAllText(keptIn_, Body.WriteJson(Api.map("port", (long)Port, "users", api_.Users(), "party", Party.ToList<object>(), "party_first", PartyFirst)));
+            File.WriteAllText(keptIn_, JsonSerializer.Serialize(new Dictionary<string, object> { { "port", (long)Port }, { "users", api_.Users() } }, kept_g));
+        }
+
+        // The accounts' fields under their names in snake case; what a field holds as plain objects (maps, lists) is read back as plain objects.
+        static readonly JsonSerializerOptions kept_g = new JsonSerializerOptions { IncludeFields = true, PropertyNamingPolicy = JsonNamingPolicy.SnakeCaseLower, Converters = { new Plain() } };
+
+        sealed class Plain : JsonConverter<object>
+        {
+            public override object Read(ref Utf8JsonReader reader, Type type, JsonSerializerOptions options)
+            {
+                using (var doc = JsonDocument.ParseValue(ref reader)) return Body.fromJson(doc.RootElement);
+            }
+
+            public override void Write(Utf8JsonWriter writer, object value, JsonSerializerOptions options)
+            {
+                JsonSerializer.Serialize(writer, value, value.GetType(), options);
+            }
         }
 
         static Dictionary<string, object> read(string file)
@@ -73,10 +87,14 @@ namespace GameServer
 
     sealed partial class Api
     {
-        internal List<object> Users()
+        internal List<User> Users()
         {
-            lock (users_) return users_.Values.Select(u => (object)map("token", u.Token, "uh", u.Uh, "user_id", u.UserId, "login_id", u.LoginId,
-                "migration_number", u.MigrationNumber, "password", u.Password)).ToList();
+            lock (users_) return users_.Values.ToList();
+        }
+
+        internal User Account(long userId)
+        {
+            lock (users_) return userId == Guest.UserId ? Guest : users_.Values.FirstOrDefault(u => u.UserId == userId);
         }
 
         internal KeyValuePair<long, string> Transfer(long userId)
@@ -84,14 +102,14 @@ namespace GameServer
             lock (users_) return users_.Values.Where(u => u.UserId == userId).Select(u => new KeyValuePair<long, string>(u.MigrationNumber, u.Password)).First();
         }
 
-        internal void Take(List<object> users)
+        internal void Take(List<User> users)
         {
             lock (users_)
-                foreach (Dictionary<string, object> u in users)
+                foreach (var u in users)
                 {
-                    users_[(string)u["token"]] = new User { Token = (string)u["token"], Uh = (string)u["uh"], UserId = (long)u["user_id"], LoginId = (long)u["login_id"],
-                        SessionId = newHex(16), MigrationNumber = (long)u["migration_number"], Password = (string)u["password"] };
-                    nextUserId_ = Math.Max(nextUserId_, (long)u["user_id"] + 1);
+                    u.SessionId = newHex(16);
+                    users_[u.Token] = u;
+                    nextUserId_ = Math.Max(nextUserId_, u.UserId + 1);
                 }
         }
 

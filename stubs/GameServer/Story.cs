@@ -3,7 +3,7 @@
 // The story is one part with one chapter of four sections, a scenario, a battle, a shooting and a defense minigame (Tables.Story.cs
 // holds their rows), a quiz, a flappy and a volleyball section (Quiz.cs), a battle with a stronger enemy (Tables.Fight.cs), beside
 // the single-player event's part (Event.cs);
-// a test may give more sections (Server.Sections).
+// a test may give an account more sections (User.Sections).
 using System.Collections.Generic;
 using System.Linq;
 

@@ -39,31 +39,28 @@ namespace GameServer
 
     sealed partial class Api
     {
-        // Each user's main step, for those not at the end.
-        readonly Dictionary<long, string> steps_ = new Dictionary<long, string>();
-
         string mainStep(User user)
         {
-            lock (steps_) return steps_.TryGetValue(user.UserId, out var step) ? step : MainStep;
+            return user.MainStep ?? MainStep;
         }
 
         void startTutorial(User user)
         {
-            if (server_.Tutorial) lock (steps_) steps_[user.UserId] = Tables.TutorialSteps[0];
+            if (server_.Tutorial) user.MainStep = Tables.TutorialSteps[0];
         }
 
         // The step of the index sent becomes the user's.
         Dictionary<string, object> setTutorialStep(User user, Dictionary<string, object> param)
         {
-            lock (steps_) steps_[user.UserId] = Tables.TutorialSteps[Convert.ToInt32(param["step"]) - 1];
+            user.MainStep = Tables.TutorialSteps[Convert.ToInt32(param["step"]) - 1];
             return map("profile", property(user)["profile"]);
         }
 
         // A tutorial battle starts and ends as a story battle; its end moves the user to the step after it.
         Dictionary<string, object> tutorialStage(User user, string path, Dictionary<string, object> param)
         {
-            var result = Battle.Answer(path.Replace("tutorial/", "singlequest/"), param, server_.Party, () => property(user));
-            if (path.EndsWith("end_stage")) lock (steps_) steps_[user.UserId] = Tables.TutorialSteps[Array.IndexOf(Tables.TutorialSteps, mainStep(user)) + 1];
+            var result = Battle.Answer(path.Replace("tutorial/", "singlequest/"), param, user.Party, () => property(user));
+            if (path.EndsWith("end_stage")) user.MainStep = Tables.TutorialSteps[Array.IndexOf(Tables.TutorialSteps, mainStep(user)) + 1];
             result["tutorial_progress"] = tutorialProgress(user);
             return result;
         }

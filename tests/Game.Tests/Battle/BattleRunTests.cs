@@ -149,7 +149,7 @@ namespace Game.Tests.Battle
             battlePrefabs();
 
             // The account's party on the server.
-            server_.Party.Add(partyUnit());
+            server_.Guest.Party.Add(partyUnit());
 
             // What the story briefing does on its start button with no script before the battle (StoryBriefing.Main.transBattle).
             var questType = global::Pages.Frame.QuestTop.QuestType.SingleQuest;
@@ -255,13 +255,13 @@ namespace Game.Tests.Battle
             Assert.Equal(new[] { 199f, 98f, 0f }, hits);
             // The area is cleared at the fall, long before its time limit: the battle ends won and the result keeps its chest,
             // the material, which the server adds to the account's.
-            long held = server_.Items.TryGetValue(GameServer.Server.MaterialId, out var h) ? h : 0;
+            long held = server_.Guest.Items.TryGetValue(GameServer.Server.MaterialId, out var h) ? h : 0;
             Assert.True(CallerTests.pump(() => Object.FindObjectOfType<global::Pages.Frame.StageResult.SubPages.Single.Main>() != null));
             Assert.True(ServiceLocator<global::Common.AppTime>.Instance.AreaPlayTime < 30f);
             Assert.True(UserStatus.Instance.btlResult.isCleared);
             var chest = Assert.Single(UserStatus.Instance.btlResult.endBattle.dropList);
             Assert.Equal((GameServer.Server.MaterialId, 1, 1), (chest.id, chest.amount, chest.type));
-            Assert.Equal(held + 1, server_.Items[GameServer.Server.MaterialId]);
+            Assert.Equal(held + 1, server_.Guest.Items[GameServer.Server.MaterialId]);
         }
 
         [Fact]

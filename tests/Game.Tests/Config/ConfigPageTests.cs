@@ -23,7 +23,7 @@ namespace Game.Tests.PConfig
         {
             Startup.LoginHostTests.withServer(server =>
             {
-                server.Party.Add(GameServer.Server.Starter());
+                server.Guest.Party.Add(GameServer.Server.Starter());
                 windowBundles();
                 FramePageTests.openHome(server);
                 FramePageTests.tapMenu("btn_config");

@@ -36,7 +36,7 @@ namespace Game.Tests.PConfig
         // The home page of an account holding the starter, with the host's prefab data for the hanger and the party element.
         internal static void home(GameServer.Server server)
         {
-            server.Party.Add(GameServer.Server.Starter());
+            server.Guest.Party.Add(GameServer.Server.Starter());
             Host.ConfigPrefab.Provide();
             FramePageTests.openHome(server);
         }

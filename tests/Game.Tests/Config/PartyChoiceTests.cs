@@ -16,7 +16,7 @@ namespace Game.Tests.PConfig
     {
         static PartyHolder.ElemMember openParty(GameServer.Server server)
         {
-            server.GiveNewHoldings();
+            server.Guest.GiveNewHoldings();
             HangerPageTests.home(server);
             ConfigPageTests.windowBundles();
             FramePageTests.tapMenu("btn_party");
@@ -58,7 +58,7 @@ namespace Game.Tests.PConfig
 
         static Dictionary<string, object> unit(GameServer.Server server, string id)
         {
-            lock (server.Party) return server.Party.Select(m => (Dictionary<string, object>)m["unit"]).Single(u => (string)u["unit_id"] == id);
+            lock (server.Guest.Party) return server.Guest.Party.Select(m => (Dictionary<string, object>)m["unit"]).Single(u => (string)u["unit_id"] == id);
         }
 
         [Fact]
@@ -80,7 +80,7 @@ namespace Game.Tests.PConfig
                 // Leaving the party top (for the character list) saves it; the next get_property sends the second character in slot 0.
                 get<global::UI.UIButtonEx>(Object.FindObjectOfType<global::Pages.Frame.PartyTop.SubPages.Top.Main>(), "toCharaLstBtn_").onClick.Invoke();
                 Assert.True(Startup.LoginHostTests.pump(() => server.Calls.Contains("api/v2/party/modify")));
-                Assert.True(Startup.LoginHostTests.pump(() => { lock (server.Party) return (long)server.Party.Single(m => ((Dictionary<string, object>)m["unit"])["unit_id"].Equals(GameServer.Server.SecondId))["slot"] == 0; }));
+                Assert.True(Startup.LoginHostTests.pump(() => { lock (server.Guest.Party) return (long)server.Guest.Party.Single(m => ((Dictionary<string, object>)m["unit"])["unit_id"].Equals(GameServer.Server.SecondId))["slot"] == 0; }));
                 Assert.Equal(second, UserStatus.Instance.partySetting.getParty(global::UserData.PlayerParty.Mode.Normal, 0).Units[0].Character.Id);
             });
         }
@@ -102,7 +102,7 @@ namespace Game.Tests.PConfig
                 Assert.True(Startup.LoginHostTests.pump(() => server.Calls.Count(c => c == "api/v2/unit/modify") == 2));
                 Assert.True(Startup.LoginHostTests.pump(() => (long)unit(server, GameServer.Server.StarterId)["arm_number"] == 5));
                 Assert.Equal(5L, unit(server, GameServer.Server.StarterId)["shooting_weapon_number"]);
-                Assert.Contains(server.SpareWeapons.Cast<Dictionary<string, object>>(), w => (long)w["weapon_number"] == 2);
+                Assert.Contains(server.Guest.SpareWeapons.Cast<Dictionary<string, object>>(), w => (long)w["weapon_number"] == 2);
             });
         }
 

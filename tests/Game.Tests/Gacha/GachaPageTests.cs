@@ -21,7 +21,7 @@ namespace Game.Tests.Gacha
         {
             Startup.LoginHostTests.withServer(server =>
             {
-                server.GiveNewHoldings();
+                server.Guest.GiveNewHoldings();
                 PConfig.HangerPageTests.home(server);
                 Host.GachaPrefab.Provide();
                 UI.FadingWindowTests.windows();
@@ -36,14 +36,14 @@ namespace Game.Tests.Gacha
                 Assert.True(Startup.LoginHostTests.pump(() => (movie = Object.FindObjectOfType<Movie>()) != null && movie.Result != null));
                 // The result: one material; the account holds eleven and 300 gems fewer.
                 Assert.Equal(new[] { StrId.cnv(GameServer.Server.MaterialId) }, movie.Result.prizes.Select(p => p.mainCat.cId));
-                Assert.Equal(11, server.Items[GameServer.Server.MaterialId]);
+                Assert.Equal(11, server.Guest.Items[GameServer.Server.MaterialId]);
                 Assert.Equal(2700, UserStatus.Instance.resource.Gem);
                 // Back on the machine, ten draws cost more than the 2700 gems left: the gem shop opens and nothing is drawn.
                 Assert.True(tap(Root + "/GachaSubPageMovie(Clone)/skipBtn_"));
                 Assert.True(tap(Footer + "/gemPlayBtnBulk_"));
                 Assert.True(Startup.LoginHostTests.pump(() => Object.FindObjectOfType<global::Common.GemShopWin.Body>() != null));
                 Assert.Single(server.Calls, c => c == "api/v2/gacha3/lot");
-                Assert.Equal(2700, server.Resource["gem"]);
+                Assert.Equal(2700, server.Guest.Resource["gem"]);
             });
         }
     }

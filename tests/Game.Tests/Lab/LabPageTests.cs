@@ -106,7 +106,7 @@ namespace Game.Tests.Lab
         {
             Startup.LoginHostTests.withServer(server =>
             {
-                server.GiveNewHoldings();
+                server.Guest.GiveNewHoldings();
                 global::Game.Tests.Pages.StoryScenarioTests.windows();
                 var page = tap<global::Pages.Frame.Laboratory.SubPages.StrengthenRemodel.Main>(tap<LabTop>(openParty(server), "toLabBtn_"), "strengthenBtn_");
                 list().forceTap(list().Elements.Single(e => e.wepData.UniqueId == 5));
@@ -128,8 +128,8 @@ namespace Game.Tests.Lab
         {
             Startup.LoginHostTests.withServer(server =>
             {
-                server.GiveNewHoldings();
-                ((System.Collections.Generic.Dictionary<string, object>)server.SpareWeapons[0])["level"] = 2L;
+                server.Guest.GiveNewHoldings();
+                ((System.Collections.Generic.Dictionary<string, object>)server.Guest.SpareWeapons[0])["level"] = 2L;
                 global::Game.Tests.Pages.StoryScenarioTests.windows();
                 var page = tap<StrengthenRemodel>(tap<LabTop>(openParty(server), "toLabBtn_"), "strengthenBtn_");
                 Wiring.get<global::UI.UIButtonEx>(page, "toRemodelBtn_").onClick.Invoke();
@@ -151,7 +151,7 @@ namespace Game.Tests.Lab
         {
             Startup.LoginHostTests.withServer(server =>
             {
-                server.GiveNewHoldings();
+                server.Guest.GiveNewHoldings();
                 UI.FadingWindowTests.windows();
                 var lab = tap<LabTop>(openParty(server), "toLabBtn_");
                 PConfig.ConfigPageTests.windowBundles();
@@ -164,8 +164,8 @@ namespace Game.Tests.Lab
                 Assert.True(Startup.LoginHostTests.pump(() => (win = Object.FindObjectOfType<global::Pages.Frame.ArmamentTop.SubPages.ArmamentList.MemocaWindow.DetailWin>()) != null));
                 Wiring.get<global::UI.UIButtonEx>(win, "submitBtn_").onClick.Invoke();
                 Assert.True(Startup.LoginHostTests.pump(() => UserStatus.Instance.weaponList.findAll(w => w.Key == 5)[0].getMemoca(0) == StrId.cnv(GameServer.Server.MemocaId)));
-                Assert.Equal(new System.Collections.Generic.List<object> { GameServer.Server.MemocaId }, server.SpareWeapons.Cast<System.Collections.Generic.Dictionary<string, object>>().Single()["memoca_slots"]);
-                Assert.Equal(0, server.Memocas[GameServer.Server.MemocaId]);
+                Assert.Equal(new System.Collections.Generic.List<object> { GameServer.Server.MemocaId }, server.Guest.SpareWeapons.Cast<System.Collections.Generic.Dictionary<string, object>>().Single()["memoca_slots"]);
+                Assert.Equal(0, server.Guest.Memocas[GameServer.Server.MemocaId]);
             });
         }
 
@@ -176,7 +176,7 @@ namespace Game.Tests.Lab
         {
             Startup.LoginHostTests.withServer(server =>
             {
-                server.GiveNewHoldings();
+                server.Guest.GiveNewHoldings();
                 UI.FadingWindowTests.windows();
                 var page = tap<global::Pages.Frame.Laboratory.SubPages.Inheritance.Main>(tap<LabTop>(openParty(server), "toLabBtn_"), "inheritanceBtn_");
                 list().forceTap(list().Elements.Single(e => e.wepData.UniqueId == 2));
@@ -190,7 +190,7 @@ namespace Game.Tests.Lab
                 Wiring.get<global::UI.UIButtonEx>(final, "submitButton_").onClick.Invoke();
                 Assert.True(Startup.LoginHostTests.pump(() => UserStatus.Instance.weaponList.findAll(w => w.Key == 2)[0].LvData.Lv == 2));
                 Assert.Empty(UserStatus.Instance.weaponList.findAll(w => w.Key == 5));
-                Assert.Empty(server.SpareWeapons);
+                Assert.Empty(server.Guest.SpareWeapons);
             });
         }
 
@@ -200,13 +200,13 @@ namespace Game.Tests.Lab
         {
             Startup.LoginHostTests.withServer(server =>
             {
-                server.GiveNewHoldings();
+                server.Guest.GiveNewHoldings();
                 tap<global::Pages.Frame.Laboratory.SubPages.StrengthenRemodel.Main>(tap<LabTop>(openParty(server), "toLabBtn_"), "strengthenBtn_");
                 list().forceTap(list().Elements.Single(e => e.wepData.UniqueId == 5));
                 var fav = Object.FindObjectsOfType<global::Common.UI.FavBtn>().Single(b => Wiring.get<global::UI.UIButtonEx>(b, "btn_").interactable);
                 Wiring.get<global::UI.UIButtonEx>(fav, "btn_").onClick.Invoke();
                 Assert.True(Startup.LoginHostTests.pump(() => UserStatus.Instance.weaponList.findAll(w => w.Key == 5)[0].IsFav));
-                Assert.Equal(true, server.SpareWeapons.Cast<System.Collections.Generic.Dictionary<string, object>>().Single()["is_favorite"]);
+                Assert.Equal(true, server.Guest.SpareWeapons.Cast<System.Collections.Generic.Dictionary<string, object>>().Single()["is_favorite"]);
             });
         }
 
@@ -216,7 +216,7 @@ namespace Game.Tests.Lab
         {
             Startup.LoginHostTests.withServer(server =>
             {
-                server.GiveNewHoldings();
+                server.Guest.GiveNewHoldings();
                 UI.FadingWindowTests.windows();
                 var sale = tap<Sale>(tap<LabTop>(openParty(server), "toLabBtn_"), "saleBtn_");
                 list().forceTap(list().Elements.Single(e => e.wepData.UniqueId == 5));

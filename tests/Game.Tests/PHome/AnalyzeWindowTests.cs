@@ -31,7 +31,7 @@ namespace Game.Tests.PHome
         {
             Startup.LoginHostTests.withServer(server =>
             {
-                server.Party.Add(GameServer.Server.Starter());
+                server.Guest.Party.Add(GameServer.Server.Starter());
                 Host.HomeTopPrefab.Provide();
                 Host.StoryPrefab.Prefabs();
                 FramePageTests.openHome(server);

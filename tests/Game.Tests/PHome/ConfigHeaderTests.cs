@@ -48,7 +48,7 @@ namespace Game.Tests.PHome
             {
                 // (The menu's header shows the rental party's character: the account holds the starter; the inbox's dialogs
                 // open on the canvas Game sits on.)
-                server.Party.Add(GameServer.Server.Starter());
+                server.Guest.Party.Add(GameServer.Server.Starter());
                 FramePageTests.prefab(typeof(Foreground).Assembly.GetType("Game")).GetComponent<Canvas>();
                 PConfig.ConfigPageTests.windowBundles();
                 FramePageTests.openHome(server);

@@ -17,7 +17,7 @@ namespace Game.Tests.PHome
         static CfgMenu.Body menu(GameServer.Server server)
         {
             // (The menu's header shows the rental party's character: the account holds the starter.)
-            server.Party.Add(GameServer.Server.Starter());
+            server.Guest.Party.Add(GameServer.Server.Starter());
             UI.FadingWindowTests.windows();
             PConfig.ConfigPageTests.windowBundles();
             FramePageTests.openHome(server);
@@ -32,7 +32,7 @@ namespace Game.Tests.PHome
         {
             Startup.LoginHostTests.withServer(server =>
             {
-                server.GiveNewHoldings();
+                server.Guest.GiveNewHoldings();
                 get<global::UI.UIButtonEx>(menu(server), "itemBtn_").onClick.Invoke();
                 global::Common.ItemWin.ItemWindow items = null;
                 Assert.True(Startup.LoginHostTests.pump(() => (items = Object.FindObjectOfType<global::Common.ItemWin.ItemWindow>()) != null));
@@ -47,7 +47,7 @@ namespace Game.Tests.PHome
         {
             Startup.LoginHostTests.withServer(server =>
             {
-                server.GiveNewHoldings();
+                server.Guest.GiveNewHoldings();
                 get<global::UI.UIButtonEx>(menu(server), "missionBtn_").onClick.Invoke();
                 global::Common.MissionWin.Body missions = null;
                 Assert.True(Startup.LoginHostTests.pump(() => (missions = Object.FindObjectOfType<global::Common.MissionWin.Body>()) != null));
@@ -178,7 +178,7 @@ namespace Game.Tests.PHome
         {
             Startup.LoginHostTests.withServer(server =>
             {
-                server.GiveNewHoldings();
+                server.Guest.GiveNewHoldings();
                 Host.ConfigPrefab.Provide();
                 var header = get<CfgMenu.Header>(menu(server), "header_");
                 // The second actress's folder, then her character, decided: the rental party's first unit.
@@ -187,7 +187,7 @@ namespace Game.Tests.PHome
                 PConfig.PartyChoiceTests.touch(get<Component>(lists, "fld_"), "fldPrefab_(Clone)_2");
                 PConfig.PartyChoiceTests.touch(get<Component>(get<Component>(lists, "folders_"), "holder_"), "smplPrefab_(Clone)_1");
                 PConfig.PartyChoiceTests.decide(body);
-                Assert.True(Startup.LoginHostTests.pump(() => server.PartyFirst.TryGetValue("rental", out var id) && id == GameServer.Server.SecondId));
+                Assert.True(Startup.LoginHostTests.pump(() => server.Guest.PartyFirst.TryGetValue("rental", out var id) && id == GameServer.Server.SecondId));
                 Assert.Equal(StrId.cnv(GameServer.Server.SecondId), UserStatus.Instance.partySetting.getParty(global::UserData.PlayerParty.Mode.Rental, 0).Units[0].Character.Id);
             });
         }

@@ -15,8 +15,8 @@ namespace Game.Tests.PHome
         // The home page of an account holding the starter and what a new account gets besides; the header's button of that name, once shown.
         static global::UI.UIButtonEx header(GameServer.Server server, string button)
         {
-            server.Party.Add(GameServer.Server.Starter());
-            server.GiveNewHoldings();
+            server.Guest.Party.Add(GameServer.Server.Starter());
+            server.Guest.GiveNewHoldings();
             UI.FadingWindowTests.windows();
             PConfig.ConfigPageTests.windowBundles();
             FramePageTests.prefab(typeof(Foreground).Assembly.GetType("Game")).GetComponent<Canvas>();
@@ -32,7 +32,7 @@ namespace Game.Tests.PHome
             {
                 Host.HomeTopPrefab.Bingo();
                 var btn = header(server, "bingoBtn_");
-                var materials = server.Items[GameServer.Server.MaterialId];
+                var materials = server.Guest.Items[GameServer.Server.MaterialId];
                 btn.onClick.Invoke();
                 // Nine cells; the account's two characters reach the first two, whose materials it now holds, and the reward window shows them.
                 global::Pages.Frame.HomeTop.BingoWin.Body bingo = null;
@@ -40,7 +40,7 @@ namespace Game.Tests.PHome
                 var cells = get<global::Pages.Frame.HomeTop.BingoWin.Holder.ScrollHolder>(bingo, "holder_");
                 Assert.True(Startup.LoginHostTests.pump(() => cells.ElemNum == 9 && Object.FindObjectOfType<global::Common.RewardWin.Body>() != null));
                 Assert.Equal(new[] { 1, 2 }, cells.Elements.Where(c => c.IsAchieved).Select(c => c.position).OrderBy(p => p));
-                Assert.Equal(materials + 2, server.Items[GameServer.Server.MaterialId]);
+                Assert.Equal(materials + 2, server.Guest.Items[GameServer.Server.MaterialId]);
             });
         }
 

@@ -32,8 +32,8 @@ namespace Game.Tests.PHome
         // The home page of an account holding the starter (and what a new account gets besides), its stage played with the character focused and ready.
         Menu.Root home(GameServer.Server server)
         {
-            server.Party.Add(GameServer.Server.Starter());
-            server.GiveNewHoldings();
+            server.Guest.Party.Add(GameServer.Server.Starter());
+            server.Guest.GiveNewHoldings();
             // The scripts lie where a local build reads them, with the data folder (and the built-in tables in it) two levels down.
             scriptTarget_ = Scenario.ScenarioPlayerTests.localScripts(root_);
             Host.HomeTopPrefab.Provide();
@@ -71,7 +71,7 @@ namespace Game.Tests.PHome
                 Assert.True(Startup.LoginHostTests.pump(() => get<global::UI.UIButtonEx>(body, "submitBtn_").interactable
                     && UserStatus.Instance.characterList[StrId.cnv(GameServer.Server.StarterId)].CostumeId == costume));
                 click(get<global::UI.UIButtonEx>(body, "submitBtn_"));
-                Assert.True(Startup.LoginHostTests.pump(() => GameServer.Home.Costume2.Equals(((System.Collections.Generic.Dictionary<string, object>)server.Party[0]["unit"])["costume_id"])));
+                Assert.True(Startup.LoginHostTests.pump(() => GameServer.Home.Costume2.Equals(((System.Collections.Generic.Dictionary<string, object>)server.Guest.Party[0]["unit"])["costume_id"])));
             });
         }
 

@@ -96,7 +96,7 @@ namespace Game.Tests.Pages
         // The server's scenario section, as the server holds it.
         static Dictionary<string, object> scenarioSection(GameServer.Server server)
         {
-            return server.Sections.Cast<Dictionary<string, object>>().Single(s => (string)s["section_id"] == GameServer.Story.ScenarioSection);
+            return server.Guest.Sections.Cast<Dictionary<string, object>>().Single(s => (string)s["section_id"] == GameServer.Story.ScenarioSection);
         }
 
         // The character list's scenario list shows the starter's character scenario; a touch on it plays it (the host's plain
@@ -115,7 +115,7 @@ namespace Game.Tests.Pages
                 // The server lists a call once it has answered it: the read mark is made by then.
                 Assert.True(Startup.LoginHostTests.pump(() => server.Calls.Contains("api/v2/scenario/end_scenario")));
                 Assert.Contains("api/v2/scenario/start_scenario", server.Calls);
-                lock (server.ReadScenarios) Assert.Contains(GameServer.Tables.UnitScenarioId, server.ReadScenarios);
+                lock (server.Guest.ReadScenarios) Assert.Contains(GameServer.Tables.UnitScenarioId, server.Guest.ReadScenarios);
             });
         }
 
@@ -135,7 +135,7 @@ namespace Game.Tests.Pages
         {
             Startup.LoginHostTests.withServer(server =>
             {
-                server.Party.Add(GameServer.Server.Starter());
+                server.Guest.Party.Add(GameServer.Server.Starter());
                 openBriefing(server);
                 Host.HomePrefab.AppBundles("FullscreenWindowFrame");
                 shown<QuestTop.StoryBriefing.Main, global::UI.UIButtonEx>(b => b.name == "partyEditBtn_").onClick.Invoke();
@@ -217,7 +217,7 @@ namespace Game.Tests.Pages
         {
             Startup.LoginHostTests.withServer(server =>
             {
-                server.Party.Add(GameServer.Server.Starter());
+                server.Guest.Party.Add(GameServer.Server.Starter());
                 // Game's root is a canvas (the briefing's supporter list lays its row out on it), as the host's is.
                 FramePageTests.prefab(typeof(Foreground).Assembly.GetType("Game")).GetComponent<Canvas>();
                 openHome(server);
@@ -301,7 +301,7 @@ namespace Game.Tests.Pages
             Startup.LoginHostTests.withServer(server =>
             {
                 openSections(server);
-                long gold = server.Resource["gold"];
+                long gold = server.Guest.Resource["gold"];
                 // The section with quiz data plays its scene, whose quiz asks the server for its question; the reader taps the right answer.
                 tap(shown<QuestTop.StorySecList.Main, QuestTop.StorySecList.Holder.Elem>(e => e.Info?.rawData.Quiz != null));
                 global::Scenario.MiniGame.Quiz.QuizButton right = null;
@@ -321,7 +321,7 @@ namespace Game.Tests.Pages
                     Assert.True(Startup.LoginHostTests.pump(() => !button.gameObject.activeSelf));
                 }
                 // The quiz's end was answered before the tap actions played.
-                Assert.Equal(gold + GameServer.Quiz.Gold, server.Resource["gold"]);
+                Assert.Equal(gold + GameServer.Quiz.Gold, server.Guest.Resource["gold"]);
                 Assert.True(Startup.LoginHostTests.pump(() => Object.FindObjectsOfType<QuestTop.StorySecList.Holder.Elem>()
                     .Any(e => e.Info?.rawData.Quiz != null && e.Info.playStatus == QuestTop.StorySecList.Holder.ElemInfo.PlayStatus.Clear)));
             });

@@ -26,7 +26,7 @@ namespace Game.Tests.Room
                 {
                     using (Host.OtherPlayer.Start(server))
                     {
-                        server.Party.Add(GameServer.Server.Starter());
+                        server.Guest.Party.Add(GameServer.Server.Starter());
                         var home = Pages.FramePageTests.openHome(server);
                         new GameObject("WebSocketServer").AddComponent<WebSocketServer>();
                         new GameObject("Synchronizer2").AddComponent<Synchronizer2>();
@@ -127,7 +127,7 @@ namespace Game.Tests.Room
                     Host.StoryPrefab.Scripts(run.root_);
                     Battle.BattleRunTests.battlePrefabs();
                     Pages.StoryScenarioTests.windows();
-                    run.server_.Party.Add(run.partyUnit());
+                    run.server_.Guest.Party.Add(run.partyUnit());
                     Host.HomePrefab.Provide();
                     Battle.BattleRunTests.gameScene();
                     Assert.True(pump(() => Object.FindObjectOfType<global::Pages.Frame.HomeTop.MainPage>()?.HomeInfo != null));

@@ -23,7 +23,7 @@ namespace Game.Tests.Startup
 
                 Assert.Equal(100, UserStatus.Instance.resource.Energy);
                 Assert.Equal(99999999, UserStatus.Instance.resource.GoldMax);
-                Assert.Equal(server.Items[GameServer.Home.Cube], UserStatus.Instance.itemList.getAmount(StrId.cnv(GameServer.Home.Cube)));
+                Assert.Equal(server.Guest.Items[GameServer.Home.Cube], UserStatus.Instance.itemList.getAmount(StrId.cnv(GameServer.Home.Cube)));
             });
         }
     }

@@ -62,7 +62,7 @@ namespace Host
                 StoryPrefab.Provide();
                 SetUpDevice();
                 StartPrefab.Device();
-                GameServer.Tables.WriteBuiltIn();
+                StartPrefab.WriteBuiltIn();
                 // Beside the page bundle, the app holds the window bundles it loads at once by name (SceneResources.load): blank.
                 HomePrefab.AppBundles("SimpleWindow", "BackBlackCurtain", "FullscreenWindowFrame", "CfgMenuWindow");
                 WindowPrefab.Provide();

@@ -1,8 +1,9 @@
 // The host's part for start-up and the title: the server stand-in's start-up states from the host's settings (environment
 // variables, README "Settings"), the stand-in's accounts and port kept in the data folder when one is given, and the
 // device's answers the title asks for: the app's quit (AppHelper), the platform's sign-in (NetworkHelper) and its saved
-// game (SaveGames, kept in a file: none on a fresh device).
+// game (SaveGames, kept in a file: none on a fresh device), and the files the app's build holds (its built-in tables, its page bundle).
 using System;
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 
@@ -44,6 +45,23 @@ namespace Host
             social.login(r => { if (!r || !social.save(File.ReadAllText(Path.Combine(AppInfo.DiskPath, "account.dat")), s => saved = s)) saved = false; });
             EngineLoop.RunUntil(() => saved != null, 300);
             Console.WriteLine("=== saved game " + (saved == true ? "saved" : "not saved"));
+        }
+
+        // The tables the app's build holds (Resources) that start-up opens, with no rows: the asset bundles' file data base
+        // (read as a whole), the title's messages, sounds and settings and the error messages (missing rows read as defaults).
+        static readonly string[] builtIn_g = { "assetbundle", "pregame_message", "pregame_sound", "error_message", "pregame_defines" };
+
+        /// <summary>
+        /// Puts the files the app's build holds where the Unity stand-in reads them: the built-in tables
+        /// in &lt;dataPath&gt;/Resources, the scene's page bundle (blank) in the streaming assets.
+        /// </summary>
+        public static void WriteBuiltIn()
+        {
+            var resourcesDir = Path.Combine(Application.dataPath, "Resources");
+            Directory.CreateDirectory(resourcesDir);
+            File.WriteAllBytes(Path.Combine(Application.streamingAssetsPath, "pageAssets.unity3d"), new byte[0]);
+            foreach (var t in builtIn_g)
+                File.WriteAllBytes(Path.Combine(resourcesDir, t + ".bytes"), new JsonTablePacker().Pack(new Dictionary<string, object> { { t, new Dictionary<string, object>() } }));
         }
 
         public static void Device()

@@ -80,23 +80,6 @@ namespace GameServer
             addTutorial();
         }
 
-        // The tables the app's build holds (Resources) that start-up opens, with no rows: the asset bundles' file data base
-        // (read as a whole), the title's messages, sounds and settings and the error messages (missing rows read as defaults).
-        static readonly string[] builtIn_g = { "assetbundle", "pregame_message", "pregame_sound", "error_message", "pregame_defines" };
-
-        /// <summary>
-        /// Puts the files the app's build holds where the Unity stand-in reads them (the host's part): the built-in tables
-        /// in &lt;dataPath&gt;/Resources, the scene's page bundle (blank) in the streaming assets.
-        /// </summary>
-        public static void WriteBuiltIn()
-        {
-            var resourcesDir = Path.Combine(UnityEngine.Application.dataPath, "Resources");
-            Directory.CreateDirectory(resourcesDir);
-            System.IO.File.WriteAllBytes(Path.Combine(UnityEngine.Application.streamingAssetsPath, "pageAssets.unity3d"), new byte[0]);
-            foreach (var t in builtIn_g)
-                System.IO.File.WriteAllBytes(Path.Combine(resourcesDir, t + ".bytes"), new JsonTablePacker().Pack(new Dictionary<string, object> { { t, new Dictionary<string, object>() } }));
-        }
-
         /// <summary>The file at that asset path (its last part names it), or null (Assets.cs serves the bundles).</summary>
         public static byte[] File(string path)
         {

@@ -41,7 +41,7 @@ namespace Game.Tests.Scenario
         internal static Configs.LoadTarget localScripts(string root)
         {
             moveDataFolder(root);
-            GameServer.Tables.WriteBuiltIn();
+            Host.StartPrefab.WriteBuiltIn();
             var was = Configs.ScriptLoadTarget;
             Configs.setLoadTargets(Configs.AssetLoadTarget, Configs.TableLoadTarget, Configs.LoadTarget.Local);
             return was;

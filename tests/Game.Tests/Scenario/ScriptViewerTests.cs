@@ -28,7 +28,7 @@ namespace Game.Tests.Scenario
             ScenarioPlayerTests.moveDataFolder(root_);
             scriptTarget_ = Configs.ScriptLoadTarget;
             Configs.setLoadTargets(Configs.AssetLoadTarget, Configs.TableLoadTarget, Configs.LoadTarget.Local);
-            GameServer.Tables.WriteBuiltIn();
+            Host.StartPrefab.WriteBuiltIn();
         }
 
         public void Dispose()

@@ -54,7 +54,7 @@ namespace Game.Tests.Startup
             System.IO.File.Delete(System.IO.Path.Combine(AppInfo.DiskPath, "account.dat"));
             Configs.FileListJSON = "{}";
             DeviceAnswerTests.giveAppVersion("1.0.0");
-            GameServer.Tables.WriteBuiltIn();
+            Host.StartPrefab.WriteBuiltIn();
             return server;
         }
 

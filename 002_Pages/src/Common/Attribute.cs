@@ -9,6 +9,8 @@ namespace Common {
 	public static class Attribute {
 		public const byte SecondDefault_g = (byte)Common.Attribute.Second.Normal;
 		public const byte NoneSetteing_g = (byte)Common.Attribute.Second.Nothing;
+		/// <summary>The normal attribute under the name the party's suggest reads it by (Second.Normal).</summary>
+		public const byte NORMAL = SecondDefault_g;
 
 		/// <summary>
 		/// Indexed directly by the byte value of First/Second, so entry order must match the enum

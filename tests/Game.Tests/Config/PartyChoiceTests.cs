@@ -14,9 +14,10 @@ namespace Game.Tests.PConfig
     [Collection("Engine")]
     public class PartyChoiceTests
     {
-        static PartyHolder.ElemMember openParty(GameServer.Server server)
+        static PartyHolder.ElemMember openParty(GameServer.Server server, System.Action holdings = null)
         {
             server.GiveNewHoldings();
+            holdings?.Invoke();
             HangerPageTests.home(server);
             ConfigPageTests.windowBundles();
             FramePageTests.tapMenu("btn_party");
@@ -157,7 +158,8 @@ namespace Game.Tests.PConfig
         {
             Startup.LoginHostTests.withServer(server =>
             {
-                var member = openParty(server);
+                // The spare arm piece a level above the starter's own: the suggest ranks it first (its points are its level and bonuses).
+                var member = openParty(server, () => ((Dictionary<string, object>)server.SpareEquipments[0])["level"] = 2L);
                 var elem = Object.FindObjectsOfType<PartyHolder.Elem>().Single(e => e.GetComponentsInChildren<PartyHolder.ElemMember>().Contains(member));
                 get<global::UI.UIButtonEx>(elem, "allSuggestBtn_").onClick.Invoke();
                 // The confirm window the suggest opens (a copy of the element's prefab) takes the yes.
@@ -165,8 +167,10 @@ namespace Game.Tests.PConfig
                 Assert.True(Startup.LoginHostTests.pump(() => (confirm = Object.FindObjectsOfType<global::Pages.Frame.PartyTop.SuggestConfirmWin.Body>().FirstOrDefault(b => b.name.EndsWith("(Clone)"))) != null));
                 get<global::UI.UIButtonEx>(confirm, "yesButton_").onClick.Invoke();
                 Assert.True(Startup.LoginHostTests.pump(() => server.Calls.Contains("api/v2/unit/modify")));
-                Assert.NotNull(member.CharaData.WepLong);
-                Assert.NotEqual(0, member.CharaData.WepLong.UniqueId);
+                // The starter wears the spare arm piece now, and its own weapons still.
+                Assert.Equal(5L, unit(server, GameServer.Server.StarterId)["arm_number"]);
+                Assert.Equal(5, member.CharaData.ArmEquip.UniqueId);
+                Assert.Equal(2, member.CharaData.WepLong.UniqueId);
             });
         }
     }

@@ -915,8 +915,27 @@ namespace Pages.Frame.PartyTop.PartyHolder
                 var et = Equipment_BaseTableAccessor.Instance;
                 var cat = et.get(e.Id).category;
                 byte charaAttr = ct.getGoodAttr(charaId);
-                // This version's equipment carries its attribute in the table (as the sort filter reads it).
-                byte eAttr = et.getAttribute2nd(e.Id);
+                // The attribute comes from the first passive skill group: its first catalog
+                // entry's first ATTR_REVISE_BY_COUNT detail. With no such detail it stays NORMAL.
+                byte eAttr = (byte)Attribute.NORMAL;
+                var skillGroups = et.getPassiveSkills(e.Id);
+                if (skillGroups.Count > 0)
+                {
+                    var eqsTable = Equipment_SkillsTableAccessor.Instance;
+                    var skillCatalogs = eqsTable.getCatalogIds(skillGroups[0]);
+                    var pskillTable = SkillpassiveTableAccessor.Instance;
+                    var sdetails = pskillTable.getDetailList(skillCatalogs[0]);
+                    var skillDetailTable = SkilldetailTableAccessor.Instance;
+                    for (int i = 0; i < sdetails.Count; ++i)
+                    {
+                        if (skillDetailTable.getType(sdetails[i]) == DefinesTable.SkilldetailType.ATTR_REVISE_BY_COUNT)
+                        {
+                            var attrTable = Attack_AttributeTableAccessor.Instance;
+                            eAttr = (byte)attrTable.getArrayIndex(skillDetailTable.getValueStr(sdetails[i]));
+                            break;
+                        }
+                    }
+                }
 
                 System.Func<int> attrGetter = () =>
                 {

@@ -259,10 +259,10 @@ namespace Game.Tests.Pages
                     .GetField("backableData_g", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null))?.getHexDataByIdIndex(StrId.cnv(id.ToString()))?.CurStatus;
                 Assert.True(Startup.LoginHostTests.pump(() => status(GameServer.Frontier.EndHex) == QuestTop.FrontierMap.HexData.Status.UnLock));
                 Assert.Equal(QuestTop.FrontierMap.HexData.Status.Clear, status(GameServer.Frontier.BattleHex));
-                // The top UI counts the cleared hexes: the start and the battle.
+                // The top UI counts the cleared hexes, once the map (reloaded from frontier/top) is shown: the start and the battle.
                 var count = get<UnityEngine.UI.Text>(get<QuestTop.FrontierMap.TopUI>(Object.FindObjectOfType<QuestTop.FrontierMap.Main>(), "topUI_"), "doneHexCnt_");
+                Assert.True(Startup.LoginHostTests.pump(() => count.text == "2"));
                 Assert.True(count.isActiveAndEnabled);
-                Assert.Equal("2", count.text);
             });
         }
 

@@ -305,8 +305,8 @@ namespace Pages.Frame.StageResult
 				{
 					ParentPage.trans<QuestTopPage>(false, new QuestTop.BootupPage.BootupPageOpenParam(
 						QuestTop.SubPageRoot.FirstPageType.FrontierMap, 
-						true,
-						fromBtl:true
+						true, 
+						fromBtl:false
 					));
 				}
 				else
@@ -315,8 +315,7 @@ namespace Pages.Frame.StageResult
 					Diagnostics.Error.warn("invalid quest type:" + quest);
 					ParentPage.trans<QuestTopPage>(false, new QuestTop.BootupPage.BootupPageOpenParam(
 						QuestTop.SubPageRoot.FirstPageType.StoryTop, 
-						true,
-						fromBtl:true
+						true
 					));
 
 				}

@@ -177,7 +177,7 @@ namespace Host
         }
 
         // The server stand-in on the port its listener could bind: one taken since it was found free is tried again.
-        static GameServer.Server StartServer()
+        public static GameServer.Server StartServer()
         {
             for (;;) try { return new GameServer.Server(FreePort()); } catch (HttpListenerException) { }
         }

@@ -124,8 +124,13 @@ namespace Game.Tests.PHome
         {
             Startup.LoginHostTests.withServer(server =>
             {
+                // The device's clipboard helper (Native.CopyToClipboard), as the host gives it: the text copied.
+                string copied = null;
+                AndroidDevice.AddClass("tw.telbetix.aga.AppHelper").SetMethod("copyToClipboard", a => copied = (string)a[0]);
                 get<global::UI.UIButtonEx>(get<CfgMenu.Header>(menu(server), "header_"), "idCopyBtn_").onClick.Invoke();
                 Assert.True(Startup.LoginHostTests.pump(() => Object.FindObjectsOfType<global::Common.Toast.Body>().Any(t => t.gameObject.activeInHierarchy)));
+                // The account's code in ten digits.
+                Assert.Equal(UserStatus.Instance.userData.UserCode.ToString("D10"), copied);
             });
         }
 

@@ -43,7 +43,7 @@ namespace Game.Tests.Startup
             ServiceLocator<global::WebApi.Client>.clear();
             ServiceLocator<Config.SessionKeeper>.clear();
             Singleton<Config.DestinationReceptor>.clear();
-            var server = new GameServer.Server(global::Game.Tests.WebApi.ServerReplyTests.FreePort());
+            var server = Host.Program.StartServer();
             Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.BaseUrl);
             // Configs takes its parameters once a process; this start is a new one.
             typeof(Configs).GetField("param_g", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);

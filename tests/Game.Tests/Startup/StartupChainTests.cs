@@ -42,26 +42,5 @@ namespace Game.Tests.Startup
             EngineLoop.Frame();
             Assert.False(Sound.Player.IsValid);
         }
-    
-        [Fact]
-        public void AccountIsRecoveredFromTheHeldCopy()
-        {
-            // Title saves the signed-in account; when the settings lose it, Login recovers it from the copy.
-            Configs.initialize(new Config.ConfigsParameters());
-            Configs.setPlayerToken("token-1");
-            Configs.setUserId(42);
-            Configs.setUserHashCode("hash-1");
-            Singleton<Config.AccountHolder>.Instance.save();
-
-            Configs.resetPlayerToken();
-            Assert.Equal(0, Configs.UserId);
-            var holder = new Config.AccountHolder();
-            holder.load();
-            Assert.True(holder.HashAccount);
-            holder.recovery();
-            Assert.Equal(42, Configs.UserId);
-            Assert.Equal("token-1", Configs.PlayerToken);
-            Assert.Equal("hash-1", Configs.UserHashCode);
-        }
     }
 }

@@ -157,13 +157,20 @@ namespace Game.Tests.Startup
                     Assert.NotEmpty(files);
                     Assert.All(files, f => Assert.True(System.IO.File.Exists(f)));
 
-                    // The clear's yes and its OK; the options kept.
+                    // The clear's yes and its OK, then the options' reset, yes and its OK: an option set before is back at its default.
+                    Config.OptionParameters.Instance.BattleCameraSetting.Value = Config.OptionParameters.BattleCameraEnum.Far;
                     login(true);
                     Assert.True(tap("Title/ui_/cacheClearBtn_"));
                     Assert.True(tap(Dialog));
                     Assert.True(LoginHostTests.pump(() => ScreenView.Find(Dialog) == null));
                     Assert.True(tap(Dialog));
-                    Assert.True(tap(TitleWin + "ResourcesSimpleDialog(Clone)/btnBaseNegative_(Clone)"));
+                    const string no = TitleWin + "ResourcesSimpleDialog(Clone)/btnBaseNegative_(Clone)";
+                    Assert.True(LoginHostTests.pump(() => ScreenView.Find(no) != null));
+                    Assert.True(tap(Dialog));
+                    Assert.True(LoginHostTests.pump(() => ScreenView.Find(no) == null));
+                    Assert.True(tap(Dialog));
+                    Assert.Equal(Config.OptionParameters.BattleCameraEnum.Near, Config.OptionParameters.Instance.BattleCameraSetting.Value);
+                    Assert.False(PlayerPrefs.HasKey(Config.OptionParameters.getKey("BattleCameraSetting")));
                     Assert.All(files, f => Assert.False(System.IO.File.Exists(f)));
                     gameBuilt = false;
                     install(TitleWin + "TermsWindow(Clone)/");

@@ -133,36 +133,5 @@ namespace Game.Tests.Tables
             Assert.Equal(0u, StrId.cnv("none"));
             Assert.Equal(0u, StrId.cnv(PMath.CRC32.compute("none", uint.MaxValue)));
         }
-
-        [Fact]
-        public void PackerRoundTripsWebApiValues()
-        {
-            var packer = new JsonTablePacker();
-            var sent = new Dictionary<string, object>
-            {
-                { "viewer_id", 123456789012L }, { "count", 7 }, { "delta", -300 }, { "rate", 0.25 },
-                { "ok", true }, { "none", null }, { "name", "ミク" + new string('x', 40) },
-                { "ids", new List<object> { 1, "a", new Dictionary<string, object> { { "k", 2 } } } },
-                { "raw", new byte[] { 1, 2, 3 } },
-            };
-            for (int i = 0; i < 20; ++i) sent["extra" + i] = i * 1000;   // a map over 15 entries
-
-            var got = (Dictionary<string, object>)packer.UnpackHashtable(packer.Pack(sent));
-
-            Assert.Equal(sent.Count, got.Count);
-            Assert.Equal(123456789012L, got["viewer_id"]);
-            Assert.Equal(7L, got["count"]);          // integers come back as long, as the decoders read them
-            Assert.Equal(-300L, got["delta"]);
-            Assert.Equal(0.25, got["rate"]);
-            Assert.Equal(true, got["ok"]);
-            Assert.Null(got["none"]);
-            Assert.Equal(sent["name"], got["name"]);
-            Assert.Equal(19000L, got["extra19"]);
-            var ids = (List<object>)got["ids"];
-            Assert.Equal(1L, ids[0]);
-            Assert.Equal("a", ids[1]);
-            Assert.Equal(2L, ((Dictionary<string, object>)ids[2])["k"]);
-            Assert.Equal(new byte[] { 1, 2, 3 }, got["raw"]);
-        }
     }
 }

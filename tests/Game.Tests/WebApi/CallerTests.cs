@@ -30,7 +30,7 @@ namespace Game.Tests.WebApi
             typeof(AppInfo).GetField("version_g", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, "1.0.0");
             ServiceLocator<RpcQueue>.clear();
             ServiceLocator<global::WebApi.Client>.clear();
-            var server = new GameServer.Server(ServerReplyTests.FreePort());
+            var server = Host.Program.StartServer();
             Configs.initialize(new Config.ConfigsParameters());
             Configs.setup(server.BaseUrl, server.BaseUrl + "/asset/");
             return server;

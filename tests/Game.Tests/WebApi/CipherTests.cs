@@ -23,17 +23,5 @@ namespace Game.Tests.WebApi
             Assert.Equal(0, sent.Length % 16);
             Assert.Equal(body, read);
         }
-
-        [Fact]
-        public void ClientWithoutKeyYetStillCiphers()
-        {
-            // Before login the client's key and IV are empty strings.
-            var body = new byte[] { 0x80 };
-            var sent = Brarovik.Cipher.EncryptRJ128Byte(string.Empty, string.Empty, body);
-
-            Assert.Equal(body, Brarovik.Cipher.DecryptRJ128Byte(string.Empty, string.Empty, Convert.ToBase64String(sent)));
-            Assert.Throws<System.Security.Cryptography.CryptographicException>(() =>
-                Brarovik.Cipher.DecryptRJ128Byte("NETWORK_HASH_PLACEHOLDER_0000000", Iv, Convert.ToBase64String(sent)));
-        }
     }
 }

@@ -22,9 +22,9 @@ namespace GameServer
         static readonly (long id, long x, long type, long term, long premise)[] hexes_g = { (1L, 0L, 0L, 1L, 0L), (BattleHex, 1L, 1L, 0L, 1L), (EndHex, 2L, 0L, 2L, BattleHex) };
 
         /// <summary>The frontier as the story top and the map's top list it, on the account's map: open, no rewards, no keys held.</summary>
-        public static Dictionary<string, object> Entry(Server server)
+        public static Dictionary<string, object> Entry(User user)
         {
-            return Api.map("frontier_id", Id, "map_id", maps_g[server.FrontierMap], "status", 0L, "banner_label", "", "map_clear_rewards", new List<object>(),
+            return Api.map("frontier_id", Id, "map_id", maps_g[user.FrontierMap], "status", 0L, "banner_label", "", "map_clear_rewards", new List<object>(),
                 "map_complete_rewards", new List<object>(), "map_items", new List<object> { 0L, 0L, 0L, 0L, 0L, 0L }, "has_trailer", false);
         }
 
@@ -44,30 +44,30 @@ namespace GameServer
         }
 
         // A hex's status as the account holds it: cleared (4; the start from the first), open (3) once its premise is cleared, else locked (2).
-        static long status(Server server, (long id, long x, long type, long term, long premise) hex)
+        static long status(User user, (long id, long x, long type, long term, long premise) hex)
         {
-            if (hex.term == 1L || server.FrontierCleared.Contains(hex.id)) return 4L;
-            return hex.premise == 0 || status(server, hexes_g.First(h => h.id == hex.premise)) == 4L ? 3L : 2L;
+            if (hex.term == 1L || user.FrontierCleared.Contains(hex.id)) return 4L;
+            return hex.premise == 0 || status(user, hexes_g.First(h => h.id == hex.premise)) == 4L ? 3L : 2L;
         }
 
         // The hexes as the account holds them (each by its row key's hash, which the game sends back): all, or those a clear of the hex changes.
-        static List<object> hexes(Server server, long? cleared = null)
+        static List<object> hexes(User user, long? cleared = null)
         {
             return hexes_g.Where(h => cleared == null || h.id == cleared || h.premise == cleared).Select(h => (object)Api.map("hex_id", (long)StrId.cnv(h.id.ToString()),
-                "status", status(server, h), "termination_status", h.term, "effective_buffs", new List<object>())).ToList();
+                "status", status(user, h), "termination_status", h.term, "effective_buffs", new List<object>())).ToList();
         }
 
         // Clears the hex (its row key) for the account; the answer's detail of what changed: the hexes, and the map's clear rewards
         // (the material, which the account keeps) when it is the end.
-        static Dictionary<string, object> clear(Server server, long id, Dictionary<string, object> detail)
+        static Dictionary<string, object> clear(User user, long id, Dictionary<string, object> detail)
         {
-            lock (server.FrontierCleared) server.FrontierCleared.Add(id);
-            detail["frontier"] = Entry(server);
-            detail["modified_hexes"] = hexes(server, id);
+            lock (user.FrontierCleared) user.FrontierCleared.Add(id);
+            detail["frontier"] = Entry(user);
+            detail["modified_hexes"] = hexes(user, id);
             var rewards = new List<object>();
             if (id == EndHex)
             {
-                detail["inventory"] = Battle.Given(server.Items, Server.MaterialId, 1L);
+                detail["inventory"] = Battle.Given(user.Items, Server.MaterialId, 1L);
                 rewards.Add(Api.map("catalog_id", Server.MaterialId, "amount", 1L));
             }
             detail["map_clear_rewards"] = rewards;
@@ -76,28 +76,28 @@ namespace GameServer
         }
 
         /// <summary>The result for a frontier path, or null when the path is not one.</summary>
-        public static Dictionary<string, object> Answer(string path, Dictionary<string, object> param, Server server, Func<Dictionary<string, object>> property)
+        public static Dictionary<string, object> Answer(string path, Dictionary<string, object> param, User user, Func<Dictionary<string, object>> property)
         {
             switch (path)
             {
                 case "api/v2/frontier/top":
-                    return Api.map("frontier", Entry(server), "hexes", hexes(server), "accum_bonus", Api.map("current_point", 0L, "need_point", 100L, "pattern_code", 0L));
+                    return Api.map("frontier", Entry(user), "hexes", hexes(user), "accum_bonus", Api.map("current_point", 0L, "need_point", 100L, "pattern_code", 0L));
                 case "api/v2/frontier/get_stage_info":
                     return Api.map("advantage_units", new List<object>(), "supporters", new List<object>());
                 case "api/v2/frontier/start_stage":
-                    return Api.map("status", 0L, "detail", Api.map("game_id", Guid.NewGuid().ToString("N"), "party", server.Party.Where(u => (long)u["slot"] >= 0).ToList<object>(),
+                    return Api.map("status", 0L, "detail", Api.map("game_id", Guid.NewGuid().ToString("N"), "party", user.Party.Where(u => (long)u["slot"] >= 0).ToList<object>(),
                         "drop_plan", new List<object>()));
                 case "api/v2/frontier/end_stage":
                     // A battle won clears the map's open battle hex and opens the next; the rewards are the story's.
-                    var end = Battle.Answer("api/v2/singlequest/end_stage", param, server.Party, property);
+                    var end = Battle.Answer("api/v2/singlequest/end_stage", param, user.Party, property);
                     var detail = (Dictionary<string, object>)end["detail"];
-                    var battle = hexes_g.Where(h => h.type == 1L && status(server, h) == 3L).Select(h => (long?)h.id).FirstOrDefault();
+                    var battle = hexes_g.Where(h => h.type == 1L && status(user, h) == 3L).Select(h => (long?)h.id).FirstOrDefault();
                     if (Convert.ToBoolean(param["is_win"]) && battle != null)
                     {
-                        clear(server, battle.Value, detail);
+                        clear(user, battle.Value, detail);
                         return end;
                     }
-                    detail["frontier"] = Entry(server);
+                    detail["frontier"] = Entry(user);
                     detail["modified_hexes"] = new List<object>();
                     detail["map_clear_rewards"] = new List<object>();
                     detail["map_complete_rewards"] = new List<object>();
@@ -108,18 +108,18 @@ namespace GameServer
                     var hex = hexes_g.FirstOrDefault(h => StrId.cnv(h.id.ToString()) == Convert.ToInt64(param["hex_id"]));
                     var p = property();
                     var taken = Api.map("clear_rewards", new List<object>(), "inventory", Battle.Inventory(), "resource", p["resource"], "accum_bonus", Api.map("current_point", 0L, "need_point", 100L, "pattern_code", 0L));
-                    if (hex.id == 0 || hex.type == 1L || status(server, hex) != 3L) return Api.map("status", 1L);
-                    return Api.map("status", 0L, "detail", clear(server, hex.id, taken));
+                    if (hex.id == 0 || hex.type == 1L || status(user, hex) != 3L) return Api.map("status", 1L);
+                    return Api.map("status", 0L, "detail", clear(user, hex.id, taken));
                 }
                 case "api/v2/frontier/achieve_map":
                     // The map cleared (its end hex) and not the final one: the account moves on to the next, none of its hexes cleared.
-                    lock (server.FrontierCleared)
+                    lock (user.FrontierCleared)
                     {
-                        if (!server.FrontierCleared.Contains(EndHex) || server.FrontierMap == maps_g.Length - 1) return Api.map("status", 1L);
-                        server.FrontierMap++;
-                        server.FrontierCleared.Clear();
+                        if (!user.FrontierCleared.Contains(EndHex) || user.FrontierMap == maps_g.Length - 1) return Api.map("status", 1L);
+                        user.FrontierMap++;
+                        user.FrontierCleared.Clear();
                     }
-                    return Api.map("status", 0L, "detail", Api.map("frontier", Entry(server), "hexes", hexes(server)));
+                    return Api.map("status", 0L, "detail", Api.map("frontier", Entry(user), "hexes", hexes(user)));
                 default:
                     return null;
             }

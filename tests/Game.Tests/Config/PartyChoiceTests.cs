@@ -14,9 +14,10 @@ namespace Game.Tests.PConfig
     [Collection("Engine")]
     public class PartyChoiceTests
     {
-        static PartyHolder.ElemMember openParty(GameServer.Server server)
+        static PartyHolder.ElemMember openParty(GameServer.Server server, System.Action holdings = null)
         {
-            server.GiveNewHoldings();
+            server.Guest.GiveNewHoldings();
+            holdings?.Invoke();
             HangerPageTests.home(server);
             ConfigPageTests.windowBundles();
             FramePageTests.tapMenu("btn_party");
@@ -58,7 +59,7 @@ namespace Game.Tests.PConfig
 
         static Dictionary<string, object> unit(GameServer.Server server, string id)
         {
-            lock (server.Party) return server.Party.Select(m => (Dictionary<string, object>)m["unit"]).Single(u => (string)u["unit_id"] == id);
+            lock (server.Guest.Party) return server.Guest.Party.Select(m => (Dictionary<string, object>)m["unit"]).Single(u => (string)u["unit_id"] == id);
         }
 
         [Fact]
@@ -80,7 +81,7 @@ namespace Game.Tests.PConfig
                 // Leaving the party top (for the character list) saves it; the next get_property sends the second character in slot 0.
                 get<global::UI.UIButtonEx>(Object.FindObjectOfType<global::Pages.Frame.PartyTop.SubPages.Top.Main>(), "toCharaLstBtn_").onClick.Invoke();
                 Assert.True(Startup.LoginHostTests.pump(() => server.Calls.Contains("api/v2/party/modify")));
-                Assert.True(Startup.LoginHostTests.pump(() => { lock (server.Party) return (long)server.Party.Single(m => ((Dictionary<string, object>)m["unit"])["unit_id"].Equals(GameServer.Server.SecondId))["slot"] == 0; }));
+                Assert.True(Startup.LoginHostTests.pump(() => { lock (server.Guest.Party) return (long)server.Guest.Party.Single(m => ((Dictionary<string, object>)m["unit"])["unit_id"].Equals(GameServer.Server.SecondId))["slot"] == 0; }));
                 Assert.Equal(second, UserStatus.Instance.partySetting.getParty(global::UserData.PlayerParty.Mode.Normal, 0).Units[0].Character.Id);
             });
         }
@@ -102,7 +103,7 @@ namespace Game.Tests.PConfig
                 Assert.True(Startup.LoginHostTests.pump(() => server.Calls.Count(c => c == "api/v2/unit/modify") == 2));
                 Assert.True(Startup.LoginHostTests.pump(() => (long)unit(server, GameServer.Server.StarterId)["arm_number"] == 5));
                 Assert.Equal(5L, unit(server, GameServer.Server.StarterId)["shooting_weapon_number"]);
-                Assert.Contains(server.SpareWeapons.Cast<Dictionary<string, object>>(), w => (long)w["weapon_number"] == 2);
+                Assert.Contains(server.Guest.SpareWeapons.Cast<Dictionary<string, object>>(), w => (long)w["weapon_number"] == 2);
             });
         }
 
@@ -157,7 +158,8 @@ namespace Game.Tests.PConfig
         {
             Startup.LoginHostTests.withServer(server =>
             {
-                var member = openParty(server);
+                // The spare arm piece a level above the starter's own: the suggest ranks it first (its points are its level and bonuses).
+                var member = openParty(server, () => ((Dictionary<string, object>)server.Guest.SpareEquipments[0])["level"] = 2L);
                 var elem = Object.FindObjectsOfType<PartyHolder.Elem>().Single(e => e.GetComponentsInChildren<PartyHolder.ElemMember>().Contains(member));
                 get<global::UI.UIButtonEx>(elem, "allSuggestBtn_").onClick.Invoke();
                 // The confirm window the suggest opens (a copy of the element's prefab) takes the yes.
@@ -165,8 +167,10 @@ namespace Game.Tests.PConfig
                 Assert.True(Startup.LoginHostTests.pump(() => (confirm = Object.FindObjectsOfType<global::Pages.Frame.PartyTop.SuggestConfirmWin.Body>().FirstOrDefault(b => b.name.EndsWith("(Clone)"))) != null));
                 get<global::UI.UIButtonEx>(confirm, "yesButton_").onClick.Invoke();
                 Assert.True(Startup.LoginHostTests.pump(() => server.Calls.Contains("api/v2/unit/modify")));
-                Assert.NotNull(member.CharaData.WepLong);
-                Assert.NotEqual(0, member.CharaData.WepLong.UniqueId);
+                // The starter wears the spare arm piece now, and its own weapons still.
+                Assert.Equal(5L, unit(server, GameServer.Server.StarterId)["arm_number"]);
+                Assert.Equal(5, member.CharaData.ArmEquip.UniqueId);
+                Assert.Equal(2, member.CharaData.WepLong.UniqueId);
             });
         }
     }

@@ -19,6 +19,8 @@ namespace Host
                 typeof(UnitBadStatusCtrl), typeof(CollisionAttribute), typeof(Rigidbody));
             foreach (var f in new[] { "enemyBase_", "lockCtrl_", "skillCtrl_", "badStatusCtrl_" })
                 HomePrefab.set(enemy.GetComponent<UnitBase>(), f, enemy.GetComponent(typeof(UnitBase).GetField(f, BindingFlags.NonPublic | BindingFlags.Instance).FieldType));
+            // Shot down, it leaves at once (no blown flight: its defeat is reported, as the battle's end reads it, before the area's end).
+            HomePrefab.set(enemy.GetComponent<EnemyBase>(), "destroySec_", 0f);
             AssetBundle.Provide(enemy.name, enemy);
             // Its model: its collider, and its body node, its target.
             var model = StoryPrefab.built(GameServer.Tables.Enemy, typeof(SphereCollider));

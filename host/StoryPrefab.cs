@@ -50,14 +50,13 @@ namespace Host
         public static void Scripts(string dir)
         {
             // The story's scenario, the scene before its battle, the festival's episode, the starter's character scenario and the tutorial's, a 0.2 s wait each (their lines would come from the ciphered message tables); the battle's
-            // area: the units' sync on (a retry turns it off), a 10 s time limit that clears it, and its wave battle, whose end waits out the last
-            // wave's slow motion (the fallen enemy's fall ends in it and the defeats report it destroyed).
+            // area: the units' sync on (a retry turns it off), a 10 s time limit that clears it, and its wave battle.
             foreach (var name in new[] { GameServer.Tables.StoryScript, GameServer.Tables.BeforeBattleScript, GameServer.Festa.ScenarioScript, GameServer.Tables.UnitScenarioScript }.Concat(GameServer.Tables.TutorialScripts))
                 script(dir, name, call(name, "waitSecOrTap", "<number>0.2</number>"));
             var area = GameServer.Tables.AreaScript;
             script(dir, area, call(area, "setDisableSyncUnit", "<boolean>false</boolean>") + call(area, "setAreaTimeLimit", "<boolean>true</boolean><number>10</number>")
                 + call(area, "setEnemyAllDestroyCondition", "<boolean>true</boolean>") + call(area, "setPlayerEnableCtrl", "<boolean>true</boolean>") + call(area, "setPlayerEnableInput", "<boolean>true</boolean>") + call(area, "startWaveBattle")
-                + call(area, "waitEndWaveBattle") + call(area, "waitSlowMotionEffect") + call(area, "setClearArea") + call(area, "setEndArea"));
+                + call(area, "waitEndWaveBattle") + call(area, "setClearArea") + call(area, "setEndArea"));
             ScenarioGamePrefab.Scripts(dir);
         }
 
@@ -73,7 +72,15 @@ namespace Host
             list<QuestTop.EventChapList.Main, QuestTop.StoryChapList.ScrollHolder, QuestTop.StoryChapList.Elem>("QuestSubPageEventChapList", "elementPrefab_");
             list<QuestTop.EventSecList.Main, QuestTop.StorySecList.Holder.ScrollHolder, QuestTop.StorySecList.Holder.Elem>("QuestSubPageEventSecList", "elementPrefab_");
             var sections = list<QuestTop.StorySecList.Main, QuestTop.StorySecList.Holder.ScrollHolder, QuestTop.StorySecList.Holder.Elem>("QuestSubPageStorySecList", "elementPrefab_");
-            ((RectTransform)((GameObject)Resources.Load("pages/QuestSubPageStorySecList/holder_", typeof(GameObject))).transform).sizeDelta = new Vector2(400f, 800f);   // its eight sections
+            ((RectTransform)((GameObject)Resources.Load("pages/QuestSubPageStorySecList/holder_", typeof(GameObject))).transform).sizeDelta = new Vector2(400f, 900f);   // its nine sections
+            // The story's and the event's sections' and the story's chapters' play status marks.
+            foreach (var list in new[] { "QuestSubPageStorySecList", "QuestSubPageEventSecList" })
+                HomePrefab.set(((GameObject)Resources.Load("pages/" + list + "/elementPrefab_", typeof(GameObject))).GetComponent<QuestTop.StorySecList.Holder.Elem>(), "playStatusRoot_",
+                    statusMarks(list + "/elementPrefab_"));
+            var chapter = (GameObject)Resources.Load("pages/QuestSubPageStoryChapList/elementPrefab_", typeof(GameObject));
+            var body = HomePrefab.part<QuestTop.FestaChapList.Holder.ElemBody>(chapter, "QuestSubPageStoryChapList/elementPrefab_/body_");
+            HomePrefab.set(body, "playStatusRoot_", statusMarks("QuestSubPageStoryChapList/elementPrefab_/body_"));
+            HomePrefab.set(chapter.GetComponent<QuestTop.StoryChapList.Elem>(), "body_", body);
             // The section list's objects shown for one difficulty: none.
             HomePrefab.set(sections, "onlyDfcObj_", Array.CreateInstance(typeof(QuestTop.StorySecList.Main).GetNestedType("ToggleVisObj", BindingFlags.NonPublic), 0));
             // The briefing's parts that lie deeper than a blank prefab is filled: each area's weak-attribute icon.
@@ -191,6 +198,14 @@ namespace Host
             HomePrefab.set(page, "holder_", holder<THolder, TElem>(prefab, prefabName, elemField));
             AssetBundle.Provide(prefabName, prefab);
             return page;
+        }
+
+        // A list element's play status marks (new, played, cleared, complete, not open yet), under the element at that path: a text each,
+        // which the screen lists while its status shows.
+        static GameObject[] statusMarks(string path)
+        {
+            var elem = (GameObject)Resources.Load("pages/" + path, typeof(GameObject));
+            return new[] { "new_", "played_", "clear_", "complete_", "notice_" }.Select(n => HomePrefab.part<UI.UITextEx>(elem, path + "/" + n).gameObject).ToArray();
         }
 
         // The list (holder_) of a prefab, 400 wide and high with rows of 100.

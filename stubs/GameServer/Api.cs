@@ -138,11 +138,17 @@ namespace GameServer
                     result = map("detail", map("game_id", newHex(8), "has_trailer", false, "modified_sections", new List<object>(),
                         "quest_type", param["quest_type"], "section_id", param["section_id"]));
                     break;
+                case "api/v2/singlequest/end_stage":
+                    // The battle's result (Battle.cs); its section's level (1 normal, 2 hard) played, cleared when won, and the
+                    // sections that changed (Story.cs); a festival battle's points (Festa.cs).
+                    result = Battle.Answer(path, param, user.Party, () => property(user), user.Items);
+                    var end = (Dictionary<string, object>)result["detail"];
+                    end["modified_sections"] = Story.Played(user.Sections, param["section_id"], Convert.ToInt64(param["level"]) == 2 ? "hard" : "normal", true.Equals(param["is_win"]));
+                    Festa.Battled(user, param, end);
+                    break;
                 case "api/v2/singlequest/end_scenario":
-                    // The section's scenario is read (status 2: clear) and sent back as modified; no rewards.
-                    List<object> modified;
-                    lock (user.Sections) modified = user.Sections.Cast<Dictionary<string, object>>().Where(sec => Equals(sec["section_id"], param["section_id"])).ToList<object>();
-                    foreach (Dictionary<string, object> sec in modified) ((Dictionary<string, object>)sec["scenario"])["status"] = 2L;
+                    // The section's scenario is read (status 2: clear) and sent back as modified with the section it opens; no rewards.
+                    var modified = Story.Played(user.Sections, param["section_id"], "scenario", true);
                     var p = property(user);
                     result = map("detail", map("clear_rewards", new List<object>(), "other_rewards", new List<object>(), "open_chapter_ids", new List<object>(),
                         "modified_sections", modified, "inventory", null, "resource", p["resource"], "max_resource", p["max_resource"], "profile", p["profile"]));

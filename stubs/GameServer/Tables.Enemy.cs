@@ -16,7 +16,8 @@ namespace GameServer
             add<MsgPackTable.Wave_DataTableAccessorBase>("wave_host", "1", "id", 1.0, "condition", "waitStartSignal", "underLevel", -1L, "upperLevel", -1L,
                 "enemy", Enemy, "position", new List<object> { 0.0, 0.0, 10.0 }, "angle", new List<object> { 0.0, 180.0, 0.0 },
                 "actions", new List<object> { 0L, 0L, 0L, 0L }, "logic", 0L);
-            add<MsgPackTable.EnemyparameterTableAccessorBase>("enemyparameter", Enemy, "model", Enemy, "hp", 300.0, "attack", 50.0, "defence", 0.0, "mass", 1.0,
+            // Its fall scores 100 (the battle's score, which end_stage reports).
+            add<MsgPackTable.EnemyparameterTableAccessorBase>("enemyparameter", Enemy, "model", Enemy, "hp", 300.0, "attack", 50.0, "defence", 0.0, "mass", 1.0, "smashScore", 100L,
                 "actionMain", new List<object> { EnemyAction }, "logic", new List<object> { EnemyLogic });
         }
     }

@@ -1,4 +1,4 @@
-// The rows of the story the server holds (Story.cs): its part, chapter, two sections and their levels, the scenario's
+// The rows of the story the server holds (Story.cs): its part, chapter, sections and their levels (the section a clear opens next), the scenario's
 // script name and the battle's stage (one area, its script and wave, on one map), with the battle rules its start reads;
 // the review row that asks for the store review after the scenario section; empty: the other stage tables, the briefing's stage missions and advantages.
 using System.Collections.Generic;
@@ -23,8 +23,11 @@ namespace GameServer
                 "listBanner", "bnr_chap_host", "topBanner", "bnr_chap_host");
             add<MsgPackTable.Quest_SectionTableAccessorBase>("story_quest_section", Story.ScenarioSection, "partId", (long)part, "chapterId", (long)chapter,
                 "sortPriority", 1L, "titleIndex", 1L, "scenario", "lv_host_01");
+            // The battle section's win opens the ninth (its sort priority), a scenario section.
             add<MsgPackTable.Quest_SectionTableAccessorBase>("story_quest_section", Story.BattleSection, "partId", (long)part, "chapterId", (long)chapter,
-                "sortPriority", 2L, "titleIndex", 2L, "normal", "lv_host_02", "hard", "lv_host_02", "beforeScriptId", BeforeBattleScript);
+                "sortPriority", 2L, "titleIndex", 2L, "normal", "lv_host_02", "hard", "lv_host_02", "beforeScriptId", BeforeBattleScript, "nextOpen", 9.0);
+            add<MsgPackTable.Quest_SectionTableAccessorBase>("story_quest_section", Story.NextSection, "partId", (long)part, "chapterId", (long)chapter,
+                "sortPriority", 9L, "titleIndex", 9L, "scenario", "lv_host_01");
             add<MsgPackTable.Quest_LevelTableAccessorBase>("story_quest_level", "lv_host_01", "questId", StoryScript);
             add<MsgPackTable.Quest_LevelTableAccessorBase>("story_quest_level", "lv_host_02", "questId", "st_host", "recomLv", 1L);
             // The shooting minigame's section: its stage is of type 100 (Game.createBattle starts the shooting stage).
@@ -46,6 +49,9 @@ namespace GameServer
             foreach (var t in new[] { "stage_mission", "advantage_chara", "stage_data_update", "stage_data_update_ev_mlt", "stage_data_frontier" })
                 tables_g[t] = new Dictionary<string, Dictionary<string, object>>();
             add<MsgPackTable.DefinesTableAccessorBase>("defines", "battleScoreReasonFastBreak", "value", new List<object> { 0.5, 0.0, 2.0, 0.1 });
+            // A defeat's score: the enemy's smash score times the rate, from 1 (up 0.1 a defeat from afar) to 9.9.
+            foreach (var (key, value) in new[] { ("battleScoreMagnificationMin", 1.0), ("battleScoreMagnificationMax", 9.9), ("battleScoreReasonDefeat", 0.1) })
+                add<MsgPackTable.DefinesTableAccessorBase>("defines", key, "value", value);
             add<MsgPackTable.BattledefinesTableAccessorBase>("battleDefines", "radarFirstPoolSize", "value", 1.0);
         }
 
@@ -56,6 +62,18 @@ namespace GameServer
         {
             add<MsgPackTable.ReviewTableAccessorBase>("review", "review_host", "targetIdAndroid", (long)PMath.CRC32.compute(Story.ScenarioSection));
             for (int i = 0; i < ReviewFlags.Length; i++) tables_g["tutorial_flag"][ReviewFlags[i]] = Api.map("id", ReviewFlags[i], "flagId", ReviewFlagIds[i], "onServer", true);
+        }
+
+        /// <summary>The section of the same chapter that a section's row opens once it is cleared (its nextOpen is that one's sort priority), or null.</summary>
+        internal static string NextOpen(string sectionId)
+        {
+            foreach (var table in tables_g.Where(t => t.Key.EndsWith("quest_section")).Select(t => t.Value))
+            {
+                if (!table.TryGetValue(sectionId, out var row) || System.Convert.ToDouble(row["nextOpen"]) == 0) continue;
+                return table.Values.Where(r => Equals(r["chapterId"], row["chapterId"]) && System.Convert.ToDouble(r["sortPriority"]) == System.Convert.ToDouble(row["nextOpen"]))
+                    .Select(r => (string)r["id"]).FirstOrDefault();
+            }
+            return null;
         }
 
         // A stage of one area (mode 0, no conditions, levels and rounds 0) with its script, map and wave.

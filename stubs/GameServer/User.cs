@@ -68,8 +68,9 @@ namespace GameServer
         public long ReadyAt;
         public HashSet<long> BingoReceived = new HashSet<long>();
 
-        /// <summary>Whether the account has read the festival's episode (Festa.cs).</summary>
+        /// <summary>Whether the account has read the festival's episode, and its festival points (Festa.cs).</summary>
         public bool FestaRead;
+        public long FestaPoint;
 
         /// <summary>The birthday the account gave the room's chat (year-month), or null.</summary>
         public string Birthday;

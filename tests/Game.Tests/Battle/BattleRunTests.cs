@@ -143,12 +143,11 @@ namespace Game.Tests.Battle
                 "bossRound", one, "map", new List<object> { (long)StrId.cnv("map_test") }, "wave", new List<object> { wave }, "weakAttr", one);
             table<MsgPackTable.DefinesTableAccessorBase>("defines", "battleScoreReasonFastBreak", "value", new List<object> { 0.5, 0.0, 2.0, 0.1 });
             Singleton<DefinesTableAccessor>.clear();
-            // The area's script (Kite's token tree): a time limit that clears the area, the wave battle (its end waits out the last wave's slow
-            // motion, in which a fallen enemy's fall ends), the area's end.
+            // The area's script (Kite's token tree): a time limit that clears the area, the wave battle, the area's end.
             string call(string id, string args = "") => "<call id=\"" + id + "\" prefix=\"bt_test\">" + (args.Length > 0 ? "<value_list>" + args + "</value_list>" : "") + "</call>";
             Directory.CreateDirectory(Path.Combine(root_, "scripts", "src", "bt"));
             File.WriteAllText(Path.Combine(root_, "scripts", "src", "bt", "bt_test.xml"), "<root scriptSpecVersion=\"100\"><bt_test>" + call("setAreaTimeLimit", "<boolean>true</boolean><number>" + timeLimit + "</number>")
-                + string.Concat(settings.Select(id => call(id, "<boolean>true</boolean>"))) + call("startWaveBattle") + call("waitEndWaveBattle") + call("waitSlowMotionEffect") + call("setClearArea") + call("setEndArea") + "</bt_test></root>");
+                + string.Concat(settings.Select(id => call(id, "<boolean>true</boolean>"))) + call("startWaveBattle") + call("waitEndWaveBattle") + call("setClearArea") + call("setEndArea") + "</bt_test></root>");
             battlePrefabs();
 
             // The account's party on the server.

@@ -266,6 +266,42 @@ namespace Game.Tests.Pages
             });
         }
 
+        [Fact]
+        public void AWonBattleSectionShowsClearedInTheSectionListAndTheSectionItOpensIsNew()
+        {
+            Startup.LoginHostTests.withServer(server =>
+            {
+                server.Guest.Party.Add(GameServer.Server.Starter());
+                FramePageTests.prefab(typeof(Foreground).Assembly.GetType("Game")).GetComponent<Canvas>();
+                openHome(server);
+                Host.WindowPrefab.Provide();
+                FramePageTests.tapMenu("btn_story");
+                tap(shown<QuestTop.StoryTop.Main, QuestTop.StoryTop.Holder.Elem>(e => e.Info != null));
+                tap(shown<QuestTop.StoryChapList.Main, QuestTop.StoryChapList.Elem>(e => e.Info != null));
+                // The section the battle section's row opens is not open yet.
+                Assert.True(section(GameServer.Story.NextSection).Info.IsNotStart);
+                tap(section(GameServer.Story.BattleSection));
+                shown<QuestTop.StoryBriefing.Main, global::UI.UIButtonEx>(b => b.name == "submitButton_").onClick.Invoke();
+                global::UI.UIButtonEx yes = null;
+                Assert.True(Startup.LoginHostTests.pump(() => (yes = Object.FindObjectsOfType<global::UI.UIButtonEx>().FirstOrDefault(b => b.name == "btnBasePositive_(Clone)")) != null));
+                yes.onClick.Invoke();
+                // Taps on the field, once the enemy is locked on, fell it: the battle is won.
+                Assert.True(Startup.LoginHostTests.pump(() =>
+                {
+                    if (UnitManager.Instance?.getCurrentPlayer()?.LockCtrl.getLockTarget() != null && Time.frameCount % 20 == 0) UnityEngine.Input.Click(Vector2.zero);
+                    return Object.FindObjectOfType<global::Pages.Frame.StageResult.SubPages.Single.Main>() != null;
+                }));
+                // Back from the result to the section list: the section shows cleared, the one it opens new.
+                Assert.True(Startup.TitleJobsTests.tap(Startup.TutorialTests.Result + "StageResultSubPageSingle(Clone)/nextButton_"));
+                Assert.True(Startup.TitleJobsTests.tap(Startup.TutorialTests.Result + "StageResultSubPageReward(Clone)/exitButton_"));
+                Assert.True(Startup.TitleJobsTests.tap(Gacha.GachaPageTests.Yes));
+                Assert.Equal(QuestTop.StorySecList.Holder.ElemInfo.PlayStatus.Clear, section(GameServer.Story.BattleSection).Info.playStatus);
+                var next = section(GameServer.Story.NextSection).Info;
+                Assert.Equal(QuestTop.StorySecList.Holder.ElemInfo.PlayStatus.New, next.playStatus);
+                Assert.False(next.IsNotStart);
+            });
+        }
+
         // The event's section list, once shown, to its battle section's briefing.
         static void eventBriefing(GameServer.Server server)
         {

@@ -212,18 +212,47 @@ namespace Game.Tests.Pages
             });
         }
 
+        // The story top, for an account with its starter, ready for a battle.
+        void storyTop(GameServer.Server server)
+        {
+            server.Guest.Party.Add(GameServer.Server.Starter());
+            // Game's root is a canvas (the briefing's supporter list lays its row out on it), as the host's is.
+            FramePageTests.prefab(typeof(Foreground).Assembly.GetType("Game")).GetComponent<Canvas>();
+            openHome(server);
+            // The dialogs' fading frame, as the host gives it (the overflow dialog after the result takes its yes once shown).
+            Host.WindowPrefab.Provide();
+            FramePageTests.tapMenu("btn_story");
+        }
+
+        // The briefing's start and the ready check's yes: the battle (its web API paths under api, singlequest's or frontier's), to
+        // its end and result; taps on the field, once the enemy is locked on, fell it: the battle is won. The result's next, the
+        // reward's exit and the overflow dialog's yes go back to the quest pages.
+        static void winBattle(GameServer.Server server, string api)
+        {
+            shown<QuestTop.StoryBriefing.Main, global::UI.UIButtonEx>(b => b.name == "submitButton_").onClick.Invoke();
+            Assert.Contains(api + "get_stage_info", server.Calls);
+            global::UI.UIButtonEx yes = null;
+            Assert.True(Startup.LoginHostTests.pump(() => (yes = Object.FindObjectsOfType<global::UI.UIButtonEx>().FirstOrDefault(b => b.name == "btnBasePositive_(Clone)")) != null));
+            yes.onClick.Invoke();
+            Assert.True(Startup.LoginHostTests.pump(() => server.Calls.Contains(api + "start_stage")));
+            Assert.True(Startup.LoginHostTests.pump(() =>
+            {
+                if (UnitManager.Instance?.getCurrentPlayer()?.LockCtrl.getLockTarget() != null && Time.frameCount % 20 == 0) UnityEngine.Input.Click(Vector2.zero);
+                return Object.FindObjectOfType<global::Pages.Frame.StageResult.SubPages.Single.Main>() != null;
+            }));
+            Assert.Contains(api + "end_stage", server.Calls);
+            Assert.True(UserStatus.Instance.btlResult.isCleared);
+            Assert.True(Startup.TitleJobsTests.tap(Startup.TutorialTests.Result + "StageResultSubPageSingle(Clone)/nextButton_"));
+            Assert.True(Startup.TitleJobsTests.tap(Startup.TutorialTests.Result + "StageResultSubPageReward(Clone)/exitButton_"));
+            Assert.True(Startup.TitleJobsTests.tap(Gacha.GachaPageTests.Yes));
+        }
+
         [Fact]
         public void TheStoryTopsFrontierOpensItsMapWhoseBattleHexWonShowsClearedWithTheEndHexOpen()
         {
             Startup.LoginHostTests.withServer(server =>
             {
-                server.Guest.Party.Add(GameServer.Server.Starter());
-                // Game's root is a canvas (the briefing's supporter list lays its row out on it), as the host's is.
-                FramePageTests.prefab(typeof(Foreground).Assembly.GetType("Game")).GetComponent<Canvas>();
-                openHome(server);
-                // The dialogs' fading frame, as the host gives it (the overflow dialog after the result takes its yes once shown).
-                Host.WindowPrefab.Provide();
-                FramePageTests.tapMenu("btn_story");
+                storyTop(server);
                 tap(shown<QuestTop.StoryTop.Main, QuestTop.StoryTop.Holder.Elem>(e => e.Info?.kind == QuestTop.StoryTop.Holder.ElemInfo.Kind.Frontier));
                 // The map, once its camera takes taps, looks at the open battle hex: a tap at the screen's centre selects it.
                 var map = shown<QuestTop.FrontierMap.Main, QuestTop.FrontierMap.Main>(m => true);
@@ -235,26 +264,9 @@ namespace Game.Tests.Pages
                 }));
                 Assert.Contains("api/v2/frontier/top", server.Calls);
                 get<global::UI.UIButtonEx>(detail, "submitBtn_").onClick.Invoke();
-                // Its briefing (the hex's stage), the start and the ready check's yes: the frontier's battle, to its end and result.
-                shown<QuestTop.StoryBriefing.Main, global::UI.UIButtonEx>(b => b.name == "submitButton_").onClick.Invoke();
-                Assert.Contains("api/v2/frontier/get_stage_info", server.Calls);
-                global::UI.UIButtonEx yes = null;
-                Assert.True(Startup.LoginHostTests.pump(() => (yes = Object.FindObjectsOfType<global::UI.UIButtonEx>().FirstOrDefault(b => b.name == "btnBasePositive_(Clone)")) != null));
-                yes.onClick.Invoke();
-                Assert.True(Startup.LoginHostTests.pump(() => server.Calls.Contains("api/v2/frontier/start_stage")));
-                // Taps on the field, once the enemy is locked on, fell it: the battle is won, the server clears the hex.
-                Assert.True(Startup.LoginHostTests.pump(() =>
-                {
-                    if (UnitManager.Instance?.getCurrentPlayer()?.LockCtrl.getLockTarget() != null && Time.frameCount % 20 == 0) UnityEngine.Input.Click(Vector2.zero);
-                    return Object.FindObjectOfType<global::Pages.Frame.StageResult.SubPages.Single.Main>() != null;
-                }));
-                Assert.Contains("api/v2/frontier/end_stage", server.Calls);
-                Assert.True(UserStatus.Instance.btlResult.isCleared);
-                // The result's next, the reward's exit and the overflow dialog's yes go back to the map, which shows the battle
+                // Its briefing (the hex's stage) and its battle, won: the server clears the hex; back on the map, it shows the battle
                 // hex cleared and the end hex open (end_stage's modified_hexes).
-                Assert.True(Startup.TitleJobsTests.tap(Startup.TutorialTests.Result + "StageResultSubPageSingle(Clone)/nextButton_"));
-                Assert.True(Startup.TitleJobsTests.tap(Startup.TutorialTests.Result + "StageResultSubPageReward(Clone)/exitButton_"));
-                Assert.True(Startup.TitleJobsTests.tap(Gacha.GachaPageTests.Yes));
+                winBattle(server, "api/v2/frontier/");
                 System.Func<long, QuestTop.FrontierMap.HexData.Status?> status = id => ((QuestTop.FrontierMap.PageBackableData)typeof(QuestTop.FrontierMap.Main)
                     .GetField("backableData_g", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null))?.getHexDataByIdIndex(StrId.cnv(id.ToString()))?.CurStatus;
                 Assert.True(Startup.LoginHostTests.pump(() => status(GameServer.Frontier.EndHex) == QuestTop.FrontierMap.HexData.Status.UnLock));
@@ -271,30 +283,14 @@ namespace Game.Tests.Pages
         {
             Startup.LoginHostTests.withServer(server =>
             {
-                server.Guest.Party.Add(GameServer.Server.Starter());
-                FramePageTests.prefab(typeof(Foreground).Assembly.GetType("Game")).GetComponent<Canvas>();
-                openHome(server);
-                Host.WindowPrefab.Provide();
-                FramePageTests.tapMenu("btn_story");
+                storyTop(server);
                 tap(shown<QuestTop.StoryTop.Main, QuestTop.StoryTop.Holder.Elem>(e => e.Info != null));
                 tap(shown<QuestTop.StoryChapList.Main, QuestTop.StoryChapList.Elem>(e => e.Info != null));
                 // The section the battle section's row opens is not open yet.
                 Assert.True(section(GameServer.Story.NextSection).Info.IsNotStart);
                 tap(section(GameServer.Story.BattleSection));
-                shown<QuestTop.StoryBriefing.Main, global::UI.UIButtonEx>(b => b.name == "submitButton_").onClick.Invoke();
-                global::UI.UIButtonEx yes = null;
-                Assert.True(Startup.LoginHostTests.pump(() => (yes = Object.FindObjectsOfType<global::UI.UIButtonEx>().FirstOrDefault(b => b.name == "btnBasePositive_(Clone)")) != null));
-                yes.onClick.Invoke();
-                // Taps on the field, once the enemy is locked on, fell it: the battle is won.
-                Assert.True(Startup.LoginHostTests.pump(() =>
-                {
-                    if (UnitManager.Instance?.getCurrentPlayer()?.LockCtrl.getLockTarget() != null && Time.frameCount % 20 == 0) UnityEngine.Input.Click(Vector2.zero);
-                    return Object.FindObjectOfType<global::Pages.Frame.StageResult.SubPages.Single.Main>() != null;
-                }));
-                // Back from the result to the section list: the section shows cleared, the one it opens new.
-                Assert.True(Startup.TitleJobsTests.tap(Startup.TutorialTests.Result + "StageResultSubPageSingle(Clone)/nextButton_"));
-                Assert.True(Startup.TitleJobsTests.tap(Startup.TutorialTests.Result + "StageResultSubPageReward(Clone)/exitButton_"));
-                Assert.True(Startup.TitleJobsTests.tap(Gacha.GachaPageTests.Yes));
+                // Its battle, won; back on the section list, the section shows cleared, the one it opens new.
+                winBattle(server, "api/v2/singlequest/");
                 Assert.Equal(QuestTop.StorySecList.Holder.ElemInfo.PlayStatus.Clear, section(GameServer.Story.BattleSection).Info.playStatus);
                 var next = section(GameServer.Story.NextSection).Info;
                 Assert.Equal(QuestTop.StorySecList.Holder.ElemInfo.PlayStatus.New, next.playStatus);

@@ -108,6 +108,10 @@ namespace Game.Tests.PHome
                 // One present: ten love points, her title reached and held.
                 var actress = UserStatus.Instance.actressList[UserStatus.Instance.characterList[StrId.cnv(GameServer.Server.StarterId)].ActressId];
                 Assert.True(Startup.LoginHostTests.pump(() => actress.LP == GameServer.Home.TitlePoint));
+                // The dress header's love point counter counts up to them.
+                var lpView = get<Menu.DressHeader.LPView>(get<Menu.DressHeader.Root>(menu, "dressHeader_"), "lpView_");
+                var counter = get<Text>(get<global::UI.NumericText.CountUpFx>(lpView, "label_").GetComponent<global::UI.NumericText.Root>(), "text_");
+                Assert.True(Startup.LoginHostTests.pump(() => counter.text == GameServer.Home.TitlePoint.ToString()));
                 Assert.Equal(2, UserStatus.Instance.itemList.getAmount(StrId.cnv(GameServer.Home.Present)));
                 var user = new System.Collections.Generic.Dictionary<string, object> { { "need_titles", true } };
                 global::WebApi.Decoder.Api.User.GetProperty got = null;
@@ -115,7 +119,7 @@ namespace Game.Tests.PHome
                 Assert.True(Startup.LoginHostTests.pump(() => got != null));
                 Assert.Contains(GameServer.Home.Title, got.Result.Titles);
 
-                click(get<global::UI.UIButtonEx>(get<Menu.DressHeader.LPView>(get<Menu.DressHeader.Root>(menu, "dressHeader_"), "lpView_"), "titleBtn_"));
+                click(get<global::UI.UIButtonEx>(lpView, "titleBtn_"));
                 global::Pages.Frame.HomeTop.ActressTitleWin.Body titles = null;
                 Assert.True(Startup.LoginHostTests.pump(() => (titles = Object.FindObjectOfType<global::Pages.Frame.HomeTop.ActressTitleWin.Body>()) != null
                     && get<RectTransform>(titles, "rowRoot_").childCount == 1));

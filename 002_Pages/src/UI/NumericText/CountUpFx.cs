@@ -46,9 +46,10 @@ namespace UI.NumericText
 			Root.color = color;
 		}
 
-		/// <summary>目標値を設定する。isImmediate なら数えずにすぐ表示する。</summary>
+		/// <summary>目標値を設定する。isImmediate なら数えずにすぐ表示する。同じ目標値なら数え上げを続ける。</summary>
 		public void setTargetValue(long? value, bool isImmediate = false)
 		{
+			if (!isImmediate && value == target_) return;
 			target_ = value;
 			if (isImmediate || !value.HasValue)
 			{

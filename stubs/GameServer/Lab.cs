@@ -182,6 +182,8 @@ namespace GameServer
             rows<MsgPackTable.Weapon_RecipeTableAccessorBase>("weapon_recipe", (Lab.RecipeId, new object[] { "catalogId", (long)StrId.cnv("weplong_001"),
                 "remodelId", (long)StrId.cnv("weplong_002"), "materialIds", ids(Server.MaterialId), "materialAmounts", new List<object> { 5.0 } }));
             tables_g["chara_base"][Server.StarterId]["actressId"] = (long)StrId.cnv(Lab.StarterActressId);
+            // A worn piece's wearer is shown with its rarity in stars: the first letter of this message, once a rarity.
+            rows<MsgPackTable.System_MessageTableAccessorBase>("system_message", ("P_LAB_MSG_STAR", new object[] { "jp", "★" }));
             rows<MsgPackTable.ActressTableAccessorBase>("actress", (Lab.StarterActressId, new object[] { "imageColor", new List<object> { 255L, 255L, 255L } }));
             var sorts = from page in new[] { "STRENGTEHN", "REMODEL", "INHERITANCE", "MEMOCA", "SALE" }
                         from tab in new[] { "LWEAPON", "SWEAPON", "EQUIPA", "EQUIPL" }

@@ -100,23 +100,23 @@ namespace Game.Tests.Lab
                 .Single(h => h.ElemNum > 0);
         }
 
-        // Strengthen raises a new account's spare long weapon a level, for the cost table's gold, through its level-up window.
+        // Strengthen raises the starter's long weapon, which it wears (its wearer's rarity in stars), a level, for the cost table's gold, through its level-up window.
         [Fact]
-        public void StrengthenRaisesTheSpareWeaponsLevelForGold()
+        public void StrengthenRaisesTheStartersWornWeaponsLevelForGold()
         {
             Startup.LoginHostTests.withServer(server =>
             {
                 server.GiveNewHoldings();
                 global::Game.Tests.Pages.StoryScenarioTests.windows();
                 var page = tap<global::Pages.Frame.Laboratory.SubPages.StrengthenRemodel.Main>(tap<LabTop>(openParty(server), "toLabBtn_"), "strengthenBtn_");
-                list().forceTap(list().Elements.Single(e => e.wepData.UniqueId == 5));
+                list().forceTap(list().Elements.Single(e => e.wepData.UniqueId == 2));
                 Wiring.get<global::UI.UIButtonEx>(page, "submitBtn_").onClick.Invoke();
                 // One body, set up (the host's prefab carried a second that was never set up and threw each frame).
                 global::Common.LvUpUpgWindow.LvUpWin win = null;
                 Assert.True(Startup.LoginHostTests.pump(() => (win = Object.FindObjectsOfType<global::Common.LvUpUpgWindow.LvUpWin>().SingleOrDefault()) != null));
                 Assert.NotNull(Wiring.get<object>(win, "tgt_"));
                 Wiring.get<global::UI.UIButtonEx>(win, "submitBtn_").onClick.Invoke();
-                Assert.True(Startup.LoginHostTests.pump(() => UserStatus.Instance.weaponList.findAll(w => w.Key == 5)[0].LvData.Lv == 2));
+                Assert.True(Startup.LoginHostTests.pump(() => UserStatus.Instance.weaponList.findAll(w => w.Key == 2)[0].LvData.Lv == 2));
                 Assert.Equal(99900, UserStatus.Instance.resource.Gold);
                 Assert.Contains("api/v2/armament/enhance", server.Calls);
             });

@@ -26,9 +26,8 @@ namespace GameServer
             rows<MsgPackTable.Equipment_GradeupTableAccessorBase>("equipment_gradeup", ("grade0", new object[0]));
             // The costume's id in the form the battle's clip rules read (AnimationRuleEditorManager.getBattleMode): chara number, bone id.
             rows<MsgPackTable.Costume_BaseTableAccessorBase>("costume_base", ("costume_001_b_001", new object[0]));
-            // The models of its avatar's parts (its costume and equipment).
-            rows<MsgPackTable.AvatarpartsTableAccessorBase>("avatarparts", ("costume_001_b_001", new object[] { "modelName", "costume_001_b_001" }),
-                ("eqarm_001", new object[] { "modelName", "eqarm_001" }), ("eqleg_001", new object[] { "modelName", "eqleg_001" }));
+            // The models of its avatar's parts (its costume and equipment, and the default pieces a character falls back to).
+            rows<MsgPackTable.AvatarpartsTableAccessorBase>("avatarparts", new[] { "costume_001_b_001" }.Concat(LimbModels).Select(m => (m, new object[] { "modelName", m })).ToArray());
             // The hanger's motions: one for every character, short and long weapon (mode 0 and 1), without a condition.
             rows<MsgPackTable.Hanger_MotionTableAccessorBase>("hanger_motion", ("hanger_short", new object[] { "mode", 0L, "name", "hanger_short" }),
                 ("hanger_long", new object[] { "mode", 1L, "name", "hanger_long" }));

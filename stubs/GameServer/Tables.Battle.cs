@@ -6,8 +6,8 @@ namespace GameServer
 {
     public static partial class Tables
     {
-        /// <summary>The starter's arm and leg models (its equipment's avatar parts).</summary>
-        public static readonly string[] LimbModels = { "eqarm_001", "eqleg_001" };
+        /// <summary>The arm and leg models: the starter's equipment's and the default pieces' (Holdings.cs) avatar parts.</summary>
+        public static readonly string[] LimbModels = { "eqarm_001", "eqleg_001", "eqarm_000", "eqleg_000" };
 
         static void addBattle()
         {

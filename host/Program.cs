@@ -56,7 +56,8 @@ namespace Host
             using (OtherPlayer.Start(server))
             {
                 var answered = new System.Collections.Concurrent.ConcurrentQueue<string>();
-                server.Answered += (path, status) => answered.Enqueue("--- api " + path + " " + status);
+                var answeredPaths = new System.Collections.Concurrent.ConcurrentDictionary<string, bool>();
+                server.Answered += (path, status) => { answeredPaths[path] = true; answered.Enqueue("--- api " + path + " " + status); };
                 Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.BaseUrl);
                 Console.WriteLine("game server stand-in on " + server.BaseUrl);
                 StoryPrefab.Provide();
@@ -103,11 +104,13 @@ namespace Host
                         // "key:Escape" (the device's back key) is pressed at the second print from the step before.
                         string click = null;
                         lock (clicks) if (clicks.Count > 0) click = clicks.Peek();
-                        var seen = Seen(click);
+                        var seen = Seen(click, answeredPaths);
                         if (seen && seenBefore)
                         {
                             lock (clicks) clicks.Dequeue();
-                            if (click.StartsWith("key:"))
+                            answeredPaths.Clear();
+                            if (click.StartsWith("api:")) Console.WriteLine("--- waited " + click);
+                            else if (click.StartsWith("key:"))
                             {
                                 Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), click.Substring(4)));
                                 Console.WriteLine("--- " + click);
@@ -116,7 +119,7 @@ namespace Host
                                 Console.WriteLine("--- text " + click.Substring(5) + ": " + (ScreenView.Type(TextPath(click), click.Substring(click.IndexOf('=') + 1)) ? "typed" : "not taken"));
                             else Console.WriteLine("--- tap " + click + ": " + (ScreenView.Click(click) ? "ok" : ScreenView.Touch(click) ? "touched" : "not taken"));
                             lock (clicks) click = clicks.Count > 0 ? clicks.Peek() : null;
-                            seen = Seen(click);
+                            seen = Seen(click, answeredPaths);
                         }
                         seenBefore = seen;
                     }
@@ -153,8 +156,13 @@ namespace Host
             return prefabs;
         }
 
-        // A tap's object is on the screen (a key is always there to press).
-        static bool Seen(string click) { return click != null && (click.StartsWith("key:") || ScreenView.Find(click.StartsWith("text:") ? TextPath(click) : click) != null); }
+        // A tap's object is on the screen (a key is always there to press); "api:PATH" waits until the web API call PATH
+        // was answered after the step before.
+        static bool Seen(string click, System.Collections.Concurrent.ConcurrentDictionary<string, bool> answered)
+        {
+            if (click != null && click.StartsWith("api:")) return answered.ContainsKey(click.Substring(4));
+            return click != null && (click.StartsWith("key:") || ScreenView.Find(click.StartsWith("text:") ? TextPath(click) : click) != null);
+        }
 
         // "text:PATH=VALUE": the input field's path.
         static string TextPath(string step) { return step.Substring(5, step.IndexOf('=') - 5); }

@@ -119,7 +119,7 @@ namespace GameServer
 
     public static partial class Tables
     {
-        public const string UnitScenarioId = "scenario_unit_001", UnitScenarioScript = "host_unit";
+        public const string UnitScenarioId = "scenario_unit_001", SecondScenarioId = "scenario_unit_002", UnitScenarioScript = "host_unit";
 
         // The second character: the starter's rows under its own id, with an actress of its own (the party takes one character an actress).
         static void addHoldings()
@@ -143,9 +143,10 @@ namespace GameServer
             rows<MsgPackTable.Armament_DefaultTableAccessorBase>("armament_default", ("default_001", new[] { "Alice", "Witch" }.SelectMany(s => new object[] {
                 "combat" + s, (long)StrId.cnv("wepshort_000"), "shooting" + s, (long)StrId.cnv("weplong_000"), "arm" + s, (long)StrId.cnv("eqarm_000"), "leg" + s, (long)StrId.cnv("eqleg_000") }).ToArray()));
             foreach (var id in new[] { Server.StarterId, Server.SecondId }) tables_g["chara_base"][id]["armaDefaultId"] = (long)StrId.cnv("default_001");
-            // The starter's character scenario (group 2: its actress's, in the list's first tab), open to it, played from the host's plain script.
-            rows<MsgPackTable.Actress_ScenarioTableAccessorBase>("actress_scenario", (UnitScenarioId, new object[] { "target", (long)StrId.cnv(Lab.StarterActressId),
-                "scenarioGroup", 2L, "index", 1L, "scenarioNumber", 1L, "actressScenarioScript", UnitScenarioScript, "button", "btn_" + UnitScenarioId + ".unity3d" }));
+            // Each character's scenario (group 2: its actress's, in the list's first tab), open to it, played from the host's plain script.
+            rows<MsgPackTable.Actress_ScenarioTableAccessorBase>("actress_scenario", new[] { (UnitScenarioId, Lab.StarterActressId), (SecondScenarioId, Server.SecondActressId) }
+                .Select(s => (s.Item1, new object[] { "target", (long)StrId.cnv(s.Item2), "scenarioGroup", 2L, "index", 1L, "scenarioNumber", 1L,
+                    "actressScenarioScript", UnitScenarioScript, "button", "btn_" + s.Item1 + ".unity3d" })).ToArray());
             // The weapons' kinds (the choice window names them: a sword and a rifle, the first of each).
             foreach (var id in new[] { "wepshort_001", "weplong_001" }) tables_g["weapon_base"][id]["type"] = 1L;
             // The long weapon's rarity (and its grade-up line), strengthen cost scale and the price of its one level-up in gold (a guess: no price is in the tree).

@@ -19,12 +19,19 @@ namespace Host
             return string.IsNullOrEmpty(value) ? otherwise : long.Parse(value);
         }
 
-        /// <summary>The server stand-in as the settings make it; with a data folder given, on the port kept there and with the accounts kept there.</summary>
+        /// <summary>The server stand-in as the settings make it; with a data folder given, on the port kept there (another, kept
+        /// from then on, when that one is taken) and with the accounts kept there.</summary>
         public static GameServer.Server Server(bool kept, Func<GameServer.Server> start)
         {
             var file = Path.Combine(Environment.GetEnvironmentVariable("UNITY_DATA_DIR"), "GameServer.json");
-            var server = kept && File.Exists(file) ? new GameServer.Server(GameServer.Server.KeptPort(file)) : start();
+            GameServer.Server server = null;
+            if (kept && File.Exists(file))
+                try { server = new GameServer.Server(GameServer.Server.KeptPort(file)); }
+                catch (System.Net.HttpListenerException) { Console.WriteLine("game server stand-in: port " + GameServer.Server.KeptPort(file) + " taken"); }
+            server = server ?? start();
             server.Maintenance = setting("GAME_SERVER_MAINTENANCE", 0) != 0;
+            server.MaintenanceMessage = Environment.GetEnvironmentVariable("GAME_SERVER_MAINTENANCE_MESSAGE") ?? "";
+            server.MaintenanceEnd = setting("GAME_SERVER_MAINTENANCE_END", 0);
             server.VersionupStatus = setting("GAME_SERVER_VERSIONUP", 0);
             server.LimitCount = setting("GAME_SERVER_LIMIT", 100000);
             server.Online = setting("GAME_SERVER_ONLINE", 0);

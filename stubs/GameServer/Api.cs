@@ -94,7 +94,7 @@ namespace GameServer
                     lock (users_)
                     {
                         user = new User { Token = newHex(16), Uh = newHex(16), UserId = nextUserId_++, LoginId = 1, SessionId = newHex(16),
-                            MigrationNumber = System.Security.Cryptography.RandomNumberGenerator.GetInt32(100000000, 1000000000), Password = newHex(4) };
+                            MigrationNumber = System.Security.Cryptography.RandomNumberGenerator.GetInt32(100000000, 1000000000), Password = newHex(4), UserCode = newCode() };
                         user.Party.Add(Server.Starter());
                         user.GiveNewHoldings();
                         users_[user.Token] = user;
@@ -105,6 +105,12 @@ namespace GameServer
                         "session_id", user.SessionId, "asset_version", assetVersion(), "tutorial_progress", tutorialProgress(user));
                     break;
                 case "api/v2/account/login":
+                    // A token the server does not know is refused (the client hands the error to its notifiers: the session's login fails).
+                    if (user == Guest)
+                    {
+                        status = 401;
+                        return null;
+                    }
                     user.SessionId = newHex(16);
                     result = map("session_id", user.SessionId, "asset_version", assetVersion(), "tutorial_progress", tutorialProgress(user));
                     break;
@@ -146,6 +152,20 @@ namespace GameServer
                     var p = property(user);
                     result = map("detail", map("clear_rewards", new List<object>(), "other_rewards", new List<object>(), "open_chapter_ids", new List<object>(),
                         "modified_sections", modified, "inventory", null, "resource", p["resource"], "max_resource", p["max_resource"], "profile", p["profile"]));
+                    break;
+                case "api/v2/user/get_other_user":
+                    // An account of the server's, the other user the home knows or a lobby's member, as the room sees it; any other id is refused.
+                    var otherId = Convert.ToInt64(param["target_user_id"]);
+                    var account = Account(otherId);
+                    if (account == null && otherId != Home.OtherUser && !server_.Multi.Knows(otherId))
+                    {
+                        status = 404;
+                        return null;
+                    }
+                    var other = Multi.other(otherId);
+                    if (account != null)
+                        foreach (var k in new[] { "name", "comment", "title_id", "user_code" }) ((Dictionary<string, object>)other["profile"])[k] = ((Dictionary<string, object>)property(account)["profile"])[k];
+                    result = map("other_user", other);
                     break;
                 case "api/v2/user/set_birthday":
                     // The birthday the room's chat asks for first, kept for the user (valid: the client checks the date).
@@ -189,7 +209,7 @@ namespace GameServer
         Dictionary<string, object> property(User user)
         {
             var d = map(
-                "profile", map("user_id", user.UserId, "name", "Player" + user.UserId, "comment", string.Empty, "title_id", Server.StarterTitleId,
+                "profile", map("user_id", user.UserId, "user_code", user.UserCode, "name", "Player" + user.UserId, "comment", string.Empty, "title_id", Server.StarterTitleId,
                     "level", 1L, "exp", 0L, "multi_level", 1L, "multi_exp", 0L, "last_login_at", now()),
                 "resource", map("energy", 100L, "gacha_point", 0L, "gem", user.Resource["gem"], "gold", user.Resource["gold"]),
                 "max_resource", map("energy", 100L, "gold", 99999999L),
@@ -241,6 +261,17 @@ namespace GameServer
             var b = new byte[bytes];
             System.Security.Cryptography.RandomNumberGenerator.Fill(b);
             return string.Concat(b.Select(x => x.ToString("x2")));
+        }
+
+        // A new account's code: ten digits, none an account holds already.
+        long newCode()
+        {
+            lock (users_)
+                for (;;)
+                {
+                    var code = System.Security.Cryptography.RandomNumberGenerator.GetInt32(100000, 1000000) * 10000L + System.Security.Cryptography.RandomNumberGenerator.GetInt32(10000);
+                    if (!users_.Values.Any(u => u.UserCode == code)) return code;
+                }
         }
 
         internal static Dictionary<string, object> map(params object[] kv)

@@ -3,7 +3,7 @@
 // (another user's lobby); a join answers state 0 with the lobby, or a state the client shows as "the room is gone" (1: no
 // such lobby, 2: full or not taking members).
 // A lobby's id is its relay room's name. The owner kicks members and changes the lobby's condition; the users the lobbies
-// know can be invited and looked at (user/get_other_user). The multi quest's games (multiquest/*): prepared by the room's
+// know can be invited (and looked at: user/get_other_user, Api.cs). The multi quest's games (multiquest/*): prepared by the room's
 // host for its members, started by each, ended by the host, then by each.
 using System.Collections.Generic;
 using System.Linq;
@@ -193,8 +193,6 @@ namespace GameServer
                     case "api/v2/matching/invite":
                         var invitees = ((IEnumerable<object>)param["invitee_user_ids"]).Select(System.Convert.ToInt64).ToList();
                         return Api.map("successes", invitees.Where(u => users().Contains(u)).Cast<object>().ToList(), "fails", invitees.Where(u => !users().Contains(u)).Cast<object>().ToList());
-                    case "api/v2/user/get_other_user":
-                        return Api.map("other_user", other(System.Convert.ToInt64(param["target_user_id"])));
                     case "api/v2/matching/accept_lobby":
                     case "api/v2/matching/refuse_lobby":
                         var own = find(param["lobby_id"]);
@@ -204,6 +202,12 @@ namespace GameServer
                         return null;
                 }
             }
+        }
+
+        /// <summary>Whether a lobby has that user among its members.</summary>
+        public bool Knows(long userId)
+        {
+            lock (lobbies_) return users().Contains(userId);
         }
 
         // The users the lobbies know: their members.

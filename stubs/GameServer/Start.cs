@@ -1,4 +1,4 @@
-// Stand-in for the game server's start-up states and its accounts' keeping: the server status (maintenance, the online
+// Stand-in for the game server's start-up states and its accounts' keeping: the server status (maintenance with its message and end, the online
 // limit and its count, the app's version-up) as the host or a test sets it, the account transfer (account/migrate), and,
 // given a file, the accounts (each with all it holds: User.cs) and the port kept there from one run to the next.
 using System;
@@ -14,6 +14,10 @@ namespace GameServer
     {
         /// <summary>A maintenance of the whole game from the server's start, with no end planned, while set.</summary>
         public bool Maintenance { get; set; }
+
+        /// <summary>The maintenance's message and its planned end (Unix seconds; 0, none planned).</summary>
+        public string MaintenanceMessage { get; set; } = "";
+        public long MaintenanceEnd { get; set; }
 
         /// <summary>The app's version-up the server asks for: 0 none (the default), 2 recommended, 3 forced (Login's VersionupStatus).</summary>
         public long VersionupStatus { get; set; }
@@ -34,7 +38,7 @@ namespace GameServer
 
         internal List<object> statuses()
         {
-            return Maintenance ? new List<object> { Api.map("target", 1L, "start_at", startedAt_, "end_plan_at", 0L, "message", "") } : new List<object>();
+            return Maintenance ? new List<object> { Api.map("target", 1L, "start_at", startedAt_, "end_plan_at", MaintenanceEnd, "message", MaintenanceMessage) } : new List<object>();
         }
 
         /// <summary>The port kept in the file.</summary>
@@ -108,6 +112,7 @@ namespace GameServer
                 foreach (var u in users)
                 {
                     u.SessionId = newHex(16);
+                    if (u.UserCode == 0) u.UserCode = newCode();
                     users_[u.Token] = u;
                     nextUserId_ = Math.Max(nextUserId_, u.UserId + 1);
                 }

@@ -35,9 +35,9 @@ namespace GameServer
             { "user_multi_level", new Dictionary<string, Dictionary<string, object>> { { "1", Api.map("id", 1L, "exp", 0L) } } },
         };
 
-        // Tables the game scene's start-up opens whose missing rows read as the getters' defaults: served with no rows.
+        // Tables the game scene's start-up opens (and the error messages the account recovery's and the restart's dialogs read) whose missing rows read as the getters' defaults: served with no rows.
         static readonly string[] empty_g = { "universal_tips", "sound_effect", "defines", "system_message", "catalog", "actress", "chara_base",
-            "weapon_base", "equipment_base", "armament_default", "accessory_base", "costume_base", "tutorial_flag", "performance_assessment", "music", "analyze_switch_time", "home_stage" };
+            "weapon_base", "equipment_base", "armament_default", "accessory_base", "costume_base", "tutorial_flag", "performance_assessment", "music", "analyze_switch_time", "home_stage", "error_message" };
 
         static List<object> ids(params string[] names) => names.Select(n => (object)(long)StrId.cnv(n)).ToList();
 
@@ -84,6 +84,14 @@ namespace GameServer
         // (read as a whole), the title's messages, sounds and settings and the error messages (missing rows read as defaults).
         static readonly string[] builtIn_g = { "assetbundle", "pregame_message", "pregame_sound", "error_message", "pregame_defines" };
 
+        // The title's messages' rows the maintenance window reads: its term, from the start to the planned end or with none planned
+        // (year, month, day, time of each; a guess, as the tree holds no text).
+        static readonly Dictionary<string, Dictionary<string, object>> pregame_g = new Dictionary<string, Dictionary<string, object>>
+        {
+            { "MAINTENANCE_TERM", Api.map("jp", "{0}/{1}/{2} {3} - {4}/{5}/{6} {7}") },
+            { "MAINTENANCE_TERM_UNDECIDED", Api.map("jp", "{0}/{1}/{2} {3} -") },
+        };
+
         /// <summary>
         /// Puts the files the app's build holds where the Unity stand-in reads them (the host's part): the built-in tables
         /// in &lt;dataPath&gt;/Resources, the scene's page bundle (blank) in the streaming assets.
@@ -94,7 +102,7 @@ namespace GameServer
             Directory.CreateDirectory(resourcesDir);
             System.IO.File.WriteAllBytes(Path.Combine(UnityEngine.Application.streamingAssetsPath, "pageAssets.unity3d"), new byte[0]);
             foreach (var t in builtIn_g)
-                System.IO.File.WriteAllBytes(Path.Combine(resourcesDir, t + ".bytes"), new JsonTablePacker().Pack(new Dictionary<string, object> { { t, new Dictionary<string, object>() } }));
+                System.IO.File.WriteAllBytes(Path.Combine(resourcesDir, t + ".bytes"), pack(t, t == "pregame_message" ? pregame_g : new Dictionary<string, Dictionary<string, object>>()));
         }
 
         /// <summary>The file at that asset path (its last part names it), or null (Assets.cs serves the bundles).</summary>
@@ -103,7 +111,7 @@ namespace GameServer
             var name = path.Substring(path.LastIndexOf('/') + 1);
             if (name == ListName)
             {
-                var list = tables_g.Keys.ToDictionary(t => t + ".json", t => (object)new Dictionary<string, object> { { "size", (long)pack(t).Length }, { "hash", 0L }, { "ver", 1L } });
+                var list = tables_g.Keys.ToDictionary(t => t + ".json", t => (object)new Dictionary<string, object> { { "size", (long)pack(t, tables_g[t]).Length }, { "hash", 0L }, { "ver", 1L } });
                 using (var ms = new MemoryStream())
                 {
                     using (var gz = new GZipStream(ms, CompressionLevel.Optimal)) { var b = Encoding.UTF8.GetBytes(Body.WriteJson(list)); gz.Write(b, 0, b.Length); }
@@ -111,13 +119,13 @@ namespace GameServer
                 }
             }
             var table = name.EndsWith(".json") ? name.Substring(0, name.Length - 5) : null;
-            return table != null && tables_g.ContainsKey(table) ? pack(table) : null;
+            return table != null && tables_g.ContainsKey(table) ? pack(table, tables_g[table]) : null;
         }
 
-        static byte[] pack(string table)
+        static byte[] pack(string table, Dictionary<string, Dictionary<string, object>> rowsOf)
         {
             // Each column under its name's hash and its name (the settings' getters read "value" by name).
-            var rows = tables_g[table].ToDictionary(r => r.Key, r => (object)r.Value.SelectMany(c => new[] { (object)PMath.CRC32.compute(c.Key), c.Key }.Select(k => (k, c.Value)))
+            var rows = rowsOf.ToDictionary(r => r.Key, r => (object)r.Value.SelectMany(c => new[] { (object)PMath.CRC32.compute(c.Key), c.Key }.Select(k => (k, c.Value)))
                 .ToDictionary(kv => kv.Item1, kv => kv.Item2));
             return new JsonTablePacker().Pack(new Dictionary<string, object> { { table, rows } });
         }

@@ -16,6 +16,8 @@ namespace GameServer
         // The account's transfer number and password (account/migrate), printed when the account is made.
         public long MigrationNumber;
         public string Password;
+        // The account's code, which the player reads and copies (ten digits; the profile's user_code).
+        public long UserCode;
 
         /// <summary>The account's party as the quest starts hand it over (slot, -1 for a character in no slot; unit, weapons, equipments): its units are the account's
         /// characters; account create gives the starter (the tutorial's first battle takes party 0 before any gacha), tests give units.</summary>

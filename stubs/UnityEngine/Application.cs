@@ -23,7 +23,7 @@ namespace UnityEngine
         public static ThreadPriority backgroundLoadingPriority { get; set; } = ThreadPriority.BelowNormal;
         public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
 
-        static string Folder(string sub)
+        internal static string Folder(string sub)
         {
             var root = Environment.GetEnvironmentVariable("UNITY_DATA_DIR");
             if (string.IsNullOrEmpty(root)) root = Path.Combine(Path.GetTempPath(), "unity-data");

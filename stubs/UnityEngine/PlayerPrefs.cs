@@ -1,4 +1,5 @@
-// Stand-in for Unity's UnityEngine.PlayerPrefs: key/value settings kept in a file under persistentDataPath.
+// Stand-in for Unity's UnityEngine.PlayerPrefs: key/value settings kept in a file of their own beside persistentDataPath
+// (as the device keeps them apart from the app's files: a cache clear that empties persistentDataPath keeps them).
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -9,7 +10,7 @@ namespace UnityEngine
     public partial class PlayerPrefs
     {
         static Dictionary<string, string> s_Values;
-        static string FilePath { get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt"); } }
+        static string FilePath { get { return Path.Combine(Application.Folder("prefs"), "PlayerPrefs.txt"); } }
 
         // One entry a line: key TAB value, with backslash, tab and newline escaped.
         static Dictionary<string, string> Values

@@ -96,6 +96,11 @@ namespace Config
 			get { return isValid_; }
 		}
 
+		// A login the server refuses (an HTTP error) never reaches the login's responder: the client hands the error to its
+		// error notifiers, where the one added to each client fails the login waiting for its reply.
+		static Client notifying_g;
+		static Action refused_g;
+
 		public override void login(Action<bool> callback)
 		{
 			ServiceLocator<RpcQueue>.Instance.sequential(sender =>
@@ -103,8 +108,21 @@ namespace Config
 				var client = (Client)sender;
 				if (Configs.HasAccount)
 				{
+					if (notifying_g != client)
+					{
+						notifying_g = client;
+						client.addErrorNotifer((api, error, status) =>
+						{
+							if (api != "api/v2/account/login" || refused_g == null) return;
+							var refused = refused_g;
+							refused_g = null;
+							refused();
+						});
+					}
+					refused_g = () => { LoginResult = null; onLogin(false, callback); };
 					client.login(Configs.PlayerToken, Configs.UserHashCode, r =>
 					{
+						refused_g = null;
 						var login = r as WebApi.Decoder.Api.Account.Login;
 						LoginResult = login != null ? login.Result : null;
 						onLogin(r != null, callback);

@@ -1,3 +1,4 @@
+using UniRx;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -83,11 +84,12 @@ namespace Game.Tests.Startup
         {
             LoginHostTests.withServer(server =>
             {
+                // The app's data folder holds a copy of the account (made on the server) that the settings have lost.
+                bool? made = null;
+                Singleton<Boot.LoginHostSelector>.Instance.process(r => Singleton<Boot.LoginHostSelector>.Instance.login().Subscribe(m => made = m), null, true);
+                Assert.True(LoginHostTests.pump(() => made == true));
+                var user = Configs.UserId;
                 Singleton<Boot.LoginHostSelector>.clear();
-                // The app's data folder holds a copy of the account that the settings have lost.
-                Configs.setPlayerToken("token-1");
-                Configs.setUserId(42);
-                Configs.setUserHashCode("hash-1");
                 Singleton<Config.AccountHolder>.Instance.save();
                 Configs.resetPlayerToken();
                 scene("login", new[] { typeof(GameInitializer) }, new[] { typeof(Login) });
@@ -97,9 +99,32 @@ namespace Game.Tests.Startup
 
                 Assert.True(tap("ErrorRestartGameDialog(Clone)/okButton_"));
                 Assert.True(LoginHostTests.pump(() => titleBuilt));
-                Assert.Equal(42, Configs.UserId);
+                Assert.Equal(user, Configs.UserId);
                 Assert.Contains("api/v2/account/login", server.Calls);
-                Assert.DoesNotContain("api/v2/account/create", server.Calls);
+                Assert.Single(server.Calls, "api/v2/account/create");
+            });
+        }
+
+        [Fact]
+        public void AnAccountTheServerDoesNotKnowIsRefusedAndLoginRestarts()
+        {
+            LoginHostTests.withServer(server =>
+            {
+                Singleton<Boot.LoginHostSelector>.clear();
+                Configs.setPlayerToken("token-1");
+                Configs.setUserId(42);
+                Configs.setUserHashCode("hash-1");
+                scene("login", new[] { typeof(GameInitializer) }, new[] { typeof(Login) });
+                bool titleBuilt = false, restarted = false;
+                SceneManager.RegisterScene("title", () => titleBuilt = true);
+                SceneManager.RegisterScene("restart", () => restarted = true);
+                SceneManager.LoadScene("login");
+
+                Assert.True(LoginHostTests.pump(() => restarted));
+                Assert.False(titleBuilt);
+                // The scene change runs to its end (left running, it would hold back the next one).
+                Assert.True(LoginHostTests.pump(() => !SceneChanger.IsRunning));
+                Assert.Contains("api/v2/account/login", server.Calls);
             });
         }
 }

@@ -132,6 +132,29 @@ namespace Game.Tests.Startup
             System.IO.File.Delete(file);
         }
 
+        [Fact]
+        public void ASecondAccountOnAServerThatHoldsOneGoesHomeWithItsOwnParty()
+        {
+            LoginHostTests.withServer(server =>
+            {
+                LoginSceneTests.scene("install", new[] { typeof(Install) });
+                LoginSceneTests.scene("game", new[] { typeof(GameInitializer) }, new[] { typeof(Foreground) }, new[] { typeof(Foreground).Assembly.GetType("Game") }, new[] { typeof(global::Common.AegisHeader.Root) });
+                login(true);
+                Assert.True(home(TitleWin + "TermsWindow(Clone)/"));
+                var first = Configs.UserId;
+
+                // A new device on the same server: no account of its own (nor its copy, which Login would recover).
+                Configs.resetPlayerToken();
+                System.IO.File.Delete(System.IO.Path.Combine(AppInfo.DiskPath, "account.dat"));
+                login(true);
+                Assert.True(home(TitleWin + "TermsWindow(Clone)/"));
+                Assert.NotEqual(first, Configs.UserId);
+                // Its two characters, the starter and the second, none of the first account's.
+                Assert.Equal(2, UserStatus.Instance.characterList.Count);
+                Assert.Equal(2, server.Account(Configs.UserId).Party.Count);
+            });
+        }
+
         // The clear deletes every file in the app's folder: the test has a data folder of its own, which goes at its end
         // with Configs' paths to it and the settings read from it.
         [Fact]

@@ -62,7 +62,7 @@ namespace Host
                 StoryPrefab.Provide();
                 SetUpDevice();
                 StartPrefab.Device();
-                GameServer.Tables.WriteBuiltIn();
+                StartPrefab.WriteBuiltIn();
                 // Beside the page bundle, the app holds the window bundles it loads at once by name (SceneResources.load): blank.
                 HomePrefab.AppBundles("SimpleWindow", "BackBlackCurtain", "FullscreenWindowFrame", "CfgMenuWindow");
                 WindowPrefab.Provide();
@@ -177,7 +177,7 @@ namespace Host
         }
 
         // The server stand-in on the port its listener could bind: one taken since it was found free is tried again.
-        static GameServer.Server StartServer()
+        public static GameServer.Server StartServer()
         {
             for (;;) try { return new GameServer.Server(FreePort()); } catch (HttpListenerException) { }
         }

@@ -80,38 +80,13 @@ namespace GameServer
             addTutorial();
         }
 
-        // The tables the app's build holds (Resources) that start-up opens, with no rows: the asset bundles' file data base
-        // (read as a whole), the title's messages, sounds and settings and the error messages (missing rows read as defaults).
-        static readonly string[] builtIn_g = { "assetbundle", "pregame_message", "pregame_sound", "error_message", "pregame_defines" };
-
-        // The title's messages' rows the maintenance window reads: its term, from the start to the planned end or with none planned
-        // (year, month, day, time of each; a guess, as the tree holds no text).
-        static readonly Dictionary<string, Dictionary<string, object>> pregame_g = new Dictionary<string, Dictionary<string, object>>
-        {
-            { "MAINTENANCE_TERM", Api.map("jp", "{0}/{1}/{2} {3} - {4}/{5}/{6} {7}") },
-            { "MAINTENANCE_TERM_UNDECIDED", Api.map("jp", "{0}/{1}/{2} {3} -") },
-        };
-
-        /// <summary>
-        /// Puts the files the app's build holds where the Unity stand-in reads them (the host's part): the built-in tables
-        /// in &lt;dataPath&gt;/Resources, the scene's page bundle (blank) in the streaming assets.
-        /// </summary>
-        public static void WriteBuiltIn()
-        {
-            var resourcesDir = Path.Combine(UnityEngine.Application.dataPath, "Resources");
-            Directory.CreateDirectory(resourcesDir);
-            System.IO.File.WriteAllBytes(Path.Combine(UnityEngine.Application.streamingAssetsPath, "pageAssets.unity3d"), new byte[0]);
-            foreach (var t in builtIn_g)
-                System.IO.File.WriteAllBytes(Path.Combine(resourcesDir, t + ".bytes"), pack(t, t == "pregame_message" ? pregame_g : new Dictionary<string, Dictionary<string, object>>()));
-        }
-
         /// <summary>The file at that asset path (its last part names it), or null (Assets.cs serves the bundles).</summary>
         public static byte[] File(string path)
         {
             var name = path.Substring(path.LastIndexOf('/') + 1);
             if (name == ListName)
             {
-                var list = tables_g.Keys.ToDictionary(t => t + ".json", t => (object)new Dictionary<string, object> { { "size", (long)pack(t, tables_g[t]).Length }, { "hash", 0L }, { "ver", 1L } });
+                var list = tables_g.Keys.ToDictionary(t => t + ".json", t => (object)new Dictionary<string, object> { { "size", (long)pack(t).Length }, { "hash", 0L }, { "ver", 1L } });
                 using (var ms = new MemoryStream())
                 {
                     using (var gz = new GZipStream(ms, CompressionLevel.Optimal)) { var b = Encoding.UTF8.GetBytes(Body.WriteJson(list)); gz.Write(b, 0, b.Length); }
@@ -119,13 +94,13 @@ namespace GameServer
                 }
             }
             var table = name.EndsWith(".json") ? name.Substring(0, name.Length - 5) : null;
-            return table != null && tables_g.ContainsKey(table) ? pack(table, tables_g[table]) : null;
+            return table != null && tables_g.ContainsKey(table) ? pack(table) : null;
         }
 
-        static byte[] pack(string table, Dictionary<string, Dictionary<string, object>> rowsOf)
+        static byte[] pack(string table)
         {
             // Each column under its name's hash and its name (the settings' getters read "value" by name).
-            var rows = rowsOf.ToDictionary(r => r.Key, r => (object)r.Value.SelectMany(c => new[] { (object)PMath.CRC32.compute(c.Key), c.Key }.Select(k => (k, c.Value)))
+            var rows = tables_g[table].ToDictionary(r => r.Key, r => (object)r.Value.SelectMany(c => new[] { (object)PMath.CRC32.compute(c.Key), c.Key }.Select(k => (k, c.Value)))
                 .ToDictionary(kv => kv.Item1, kv => kv.Item2));
             return new JsonTablePacker().Pack(new Dictionary<string, object> { { table, rows } });
         }

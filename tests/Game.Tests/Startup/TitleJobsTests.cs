@@ -101,6 +101,15 @@ namespace Game.Tests.Startup
                 else EngineLoop.RunUntil(() => false, 30);
         }
 
+        // A device with no account through the title, the terms and the install to the home page, with its new account.
+        static void newAccountHome()
+        {
+            LoginSceneTests.scene("install", new[] { typeof(Install) });
+            LoginSceneTests.scene("game", new[] { typeof(GameInitializer) }, new[] { typeof(Foreground) }, new[] { typeof(Foreground).Assembly.GetType("Game") }, new[] { typeof(global::Common.AegisHeader.Root) });
+            login(true);
+            Assert.True(home(TitleWin + "TermsWindow(Clone)/"));
+        }
+
         [Fact]
         public void ASecondStartLogsTheKeptAccountInAndGoesHomeWithoutTheTerms()
         {
@@ -109,10 +118,7 @@ namespace Game.Tests.Startup
             LoginHostTests.withServer(server =>
             {
                 server.Keep(file);
-                LoginSceneTests.scene("install", new[] { typeof(Install) });
-                LoginSceneTests.scene("game", new[] { typeof(GameInitializer) }, new[] { typeof(Foreground) }, new[] { typeof(Foreground).Assembly.GetType("Game") }, new[] { typeof(global::Common.AegisHeader.Root) });
-                login(true);
-                Assert.True(home(TitleWin + "TermsWindow(Clone)/"));
+                newAccountHome();
                 var user = Configs.UserId;
                 server.Dispose();
 
@@ -137,17 +143,13 @@ namespace Game.Tests.Startup
         {
             LoginHostTests.withServer(server =>
             {
-                LoginSceneTests.scene("install", new[] { typeof(Install) });
-                LoginSceneTests.scene("game", new[] { typeof(GameInitializer) }, new[] { typeof(Foreground) }, new[] { typeof(Foreground).Assembly.GetType("Game") }, new[] { typeof(global::Common.AegisHeader.Root) });
-                login(true);
-                Assert.True(home(TitleWin + "TermsWindow(Clone)/"));
+                newAccountHome();
                 var first = Configs.UserId;
 
                 // A new device on the same server: no account of its own (nor its copy, which Login would recover).
                 Configs.resetPlayerToken();
                 System.IO.File.Delete(System.IO.Path.Combine(AppInfo.DiskPath, "account.dat"));
-                login(true);
-                Assert.True(home(TitleWin + "TermsWindow(Clone)/"));
+                newAccountHome();
                 Assert.NotEqual(first, Configs.UserId);
                 // Its two characters, the starter and the second, none of the first account's.
                 Assert.Equal(2, UserStatus.Instance.characterList.Count);

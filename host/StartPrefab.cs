@@ -5,6 +5,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 
 namespace Host
@@ -20,12 +21,19 @@ namespace Host
             return string.IsNullOrEmpty(value) ? otherwise : long.Parse(value);
         }
 
-        /// <summary>The server stand-in as the settings make it; with a data folder given, on the port kept there and with the accounts kept there.</summary>
+        /// <summary>The server stand-in as the settings make it; with a data folder given, on the port kept there (another, kept
+        /// from then on, when that one is taken) and with the accounts kept there.</summary>
         public static GameServer.Server Server(bool kept, Func<GameServer.Server> start)
         {
             var file = Path.Combine(Environment.GetEnvironmentVariable("UNITY_DATA_DIR"), "GameServer.json");
-            var server = kept && File.Exists(file) ? new GameServer.Server(GameServer.Server.KeptPort(file)) : start();
+            GameServer.Server server = null;
+            if (kept && File.Exists(file))
+                try { server = new GameServer.Server(GameServer.Server.KeptPort(file)); }
+                catch (System.Net.HttpListenerException) { Console.WriteLine("game server stand-in: port " + GameServer.Server.KeptPort(file) + " taken"); }
+            server = server ?? start();
             server.Maintenance = setting("GAME_SERVER_MAINTENANCE", 0) != 0;
+            server.MaintenanceMessage = Environment.GetEnvironmentVariable("GAME_SERVER_MAINTENANCE_MESSAGE") ?? "";
+            server.MaintenanceEnd = setting("GAME_SERVER_MAINTENANCE_END", 0);
             server.VersionupStatus = setting("GAME_SERVER_VERSIONUP", 0);
             server.LimitCount = setting("GAME_SERVER_LIMIT", 100000);
             server.Online = setting("GAME_SERVER_ONLINE", 0);
@@ -51,6 +59,11 @@ namespace Host
         // (read as a whole), the title's messages, sounds and settings and the error messages (missing rows read as defaults).
         static readonly string[] builtIn_g = { "assetbundle", "pregame_message", "pregame_sound", "error_message", "pregame_defines" };
 
+        // The title's messages' rows the maintenance window reads, each column under its name's hash: its term, from the start to
+        // the planned end or with none planned (year, month, day, time of each; a guess, as the tree holds no text).
+        static readonly Dictionary<string, object> pregame_g = new[] { ("MAINTENANCE_TERM", "{0}/{1}/{2} {3} - {4}/{5}/{6} {7}"), ("MAINTENANCE_TERM_UNDECIDED", "{0}/{1}/{2} {3} -") }
+            .ToDictionary(m => m.Item1, m => (object)new Dictionary<object, object> { { PMath.CRC32.compute("jp"), m.Item2 }, { "jp", m.Item2 } });
+
         /// <summary>
         /// Puts the files the app's build holds where the Unity stand-in reads them: the built-in tables
         /// in &lt;dataPath&gt;/Resources, the scene's page bundle (blank) in the streaming assets.
@@ -61,7 +74,7 @@ namespace Host
             Directory.CreateDirectory(resourcesDir);
             File.WriteAllBytes(Path.Combine(Application.streamingAssetsPath, "pageAssets.unity3d"), new byte[0]);
             foreach (var t in builtIn_g)
-                File.WriteAllBytes(Path.Combine(resourcesDir, t + ".bytes"), new JsonTablePacker().Pack(new Dictionary<string, object> { { t, new Dictionary<string, object>() } }));
+                File.WriteAllBytes(Path.Combine(resourcesDir, t + ".bytes"), new JsonTablePacker().Pack(new Dictionary<string, object> { { t, t == "pregame_message" ? pregame_g : new Dictionary<string, object>() } }));
         }
 
         public static void Device()

@@ -57,23 +57,26 @@ namespace GameServer
                     modifyUnit(param);
                     return Api.map();
                 case "api/v2/scenario/get_list":
-                    return Api.map("scenarios", Api.map("actress", new List<object> { unitScenario() }, "unit", new List<object>()));
+                    return Api.map("scenarios", Api.map("actress", unitScenarios(s => true), "unit", new List<object>()));
                 case "api/v2/scenario/start_scenario":
                     return Api.map("rewards", new List<object>(), "modified_scenarios", Api.map("actress", new List<object>(), "unit", new List<object>()));
                 case "api/v2/scenario/end_scenario":
                     lock (ReadScenarios) ReadScenarios.Add((string)param["scenario_id"]);
                     var p = property();
                     return Api.map("rewards", new List<object>(), "inventory", Battle.Inventory(), "resource", p["resource"], "max_resource", p["max_resource"],
-                        "profile", p["profile"], "modified_scenarios", Api.map("actress", new List<object> { unitScenario() }, "unit", new List<object>()));
+                        "profile", p["profile"], "modified_scenarios", Api.map("actress", unitScenarios(s => s == (string)param["scenario_id"]), "unit", new List<object>()));
                 default:
                     return null;
             }
         }
 
-        // The one character scenario (the starter's, unlocked): new until read.
-        Dictionary<string, object> unitScenario()
+        // The scenarios (those picked) of the account's characters' actresses, unlocked: new until read.
+        List<object> unitScenarios(System.Func<string, bool> which)
         {
-            lock (ReadScenarios) return Api.map("scenario_id", Tables.UnitScenarioId, "status", ReadScenarios.Contains(Tables.UnitScenarioId) ? 2L : 1L, "type", 1L);
+            List<string> actresses;
+            lock (Party) actresses = Party.Select(m => Lab.ActressOf((string)((Dictionary<string, object>)m["unit"])["unit_id"])).ToList();
+            lock (ReadScenarios) return Tables.UnitScenarios.Where(s => actresses.Contains(s.actress) && which(s.id))
+                .Select(s => (object)Api.map("scenario_id", s.id, "status", ReadScenarios.Contains(s.id) ? 2L : 1L, "type", 1L)).ToList();
         }
 
         // unit/modify: the character wears the gear and costume named; the gear it wore and no longer names becomes spare.
@@ -110,6 +113,9 @@ namespace GameServer
     {
         public const string UnitScenarioId = "scenario_unit_001", SecondScenarioId = "scenario_unit_002", UnitScenarioScript = "host_unit";
 
+        /// <summary>Each character's scenario, by its actress.</summary>
+        internal static readonly (string id, string actress)[] UnitScenarios = { (UnitScenarioId, Lab.StarterActressId), (SecondScenarioId, Server.SecondActressId) };
+
         // The second character: the starter's rows under its own id, with an actress of its own (the party takes one character an actress).
         static void addHoldings()
         {
@@ -133,9 +139,8 @@ namespace GameServer
                 "combat" + s, (long)StrId.cnv("wepshort_000"), "shooting" + s, (long)StrId.cnv("weplong_000"), "arm" + s, (long)StrId.cnv("eqarm_000"), "leg" + s, (long)StrId.cnv("eqleg_000") }).ToArray()));
             foreach (var id in new[] { Server.StarterId, Server.SecondId }) tables_g["chara_base"][id]["armaDefaultId"] = (long)StrId.cnv("default_001");
             // Each character's scenario (group 2: its actress's, in the list's first tab), open to it, played from the host's plain script.
-            rows<MsgPackTable.Actress_ScenarioTableAccessorBase>("actress_scenario", new[] { (UnitScenarioId, Lab.StarterActressId), (SecondScenarioId, Server.SecondActressId) }
-                .Select(s => (s.Item1, new object[] { "target", (long)StrId.cnv(s.Item2), "scenarioGroup", 2L, "index", 1L, "scenarioNumber", 1L,
-                    "actressScenarioScript", UnitScenarioScript, "button", "btn_" + s.Item1 + ".unity3d" })).ToArray());
+            rows<MsgPackTable.Actress_ScenarioTableAccessorBase>("actress_scenario", UnitScenarios.Select(s => (s.id, new object[] { "target", (long)StrId.cnv(s.actress),
+                "scenarioGroup", 2L, "index", 1L, "scenarioNumber", 1L, "actressScenarioScript", UnitScenarioScript, "button", "btn_" + s.id + ".unity3d" })).ToArray());
             // The weapons' kinds (the choice window names them: a sword and a rifle, the first of each).
             foreach (var id in new[] { "wepshort_001", "weplong_001" }) tables_g["weapon_base"][id]["type"] = 1L;
             // The long weapon's rarity (and its grade-up line), strengthen cost scale and the price of its one level-up in gold (a guess: no price is in the tree).

@@ -102,7 +102,7 @@ namespace GameServer
                         user.Items[item] -= amount;
                         var rewards = new List<object>();
                         var won = inventory(user);
-                        var actress = (string)param["unit_id"] == Server.SecondId ? Server.SecondActressId : Lab.StarterActressId;
+                        var actress = Lab.ActressOf((string)param["unit_id"]);
                         var lp = lovePoint(user, actress);
                         user.LovePoints[actress] = lp + amount * PresentPoint;
                         if (actress == Lab.StarterActressId && lp < TitlePoint && user.LovePoints[actress] >= TitlePoint)

@@ -22,9 +22,11 @@ namespace GameServer
         /// <summary>The actresses of the account's characters (the starter's, the second character's), with no points.</summary>
         public static List<object> Actresses(IEnumerable<string> units)
         {
-            return units.Select(u => (object)Api.map("actress_id", u == Server.SecondId ? Server.SecondActressId : StarterActressId, "actress_point", 0L,
-                "favorite_time", 0L, "love_point", 0L)).ToList();
+            return units.Select(u => (object)Api.map("actress_id", ActressOf(u), "actress_point", 0L, "favorite_time", 0L, "love_point", 0L)).ToList();
         }
+
+        /// <summary>A character's actress (chara_base's actressId).</summary>
+        public static string ActressOf(string unit) => unit == Server.SecondId ? Server.SecondActressId : StarterActressId;
 
         /// <summary>
         /// The result for a laboratory path, or null when the path is not one: a sale takes the spare gear named (worn gear

@@ -150,6 +150,10 @@ namespace Game.Tests.PHome
                 Assert.True(Startup.LoginHostTests.pump(() => (list = Object.FindObjectOfType<global::Pages.Frame.ArmamentTop.SubPages.ScenarioList.Main>()) != null
                     && server.Calls.Contains("api/v2/scenario/get_list")));
                 Assert.Equal(second, get<uint>(list, "charaId_"));
+                // It lists her own scenario.
+                System.Collections.Generic.List<global::Pages.Frame.ArmamentTop.SubPages.ScenarioList.Main.ComuScenario> rows = null;
+                Assert.True(Startup.LoginHostTests.pump(() => (rows = get<System.Collections.Generic.List<global::Pages.Frame.ArmamentTop.SubPages.ScenarioList.Main.ComuScenario>>(list, "scenarioList_")) != null));
+                Assert.Equal(StrId.cnv(GameServer.Tables.SecondScenarioId), rows.Single().scenarioUId);
             });
         }
 

@@ -89,13 +89,17 @@ namespace GameServer
                 var unit = (Dictionary<string, object>)entry["unit"];
                 foreach (var k in new[] { "combat_weapon_number", "shooting_weapon_number", "arm_number", "leg_number" }) unit[k] = System.Convert.ToInt64(param[k]);
                 unit["costume_id"] = param["costume_id"];
-                wear(entry, "weapon", SpareWeapons, (long)unit["combat_weapon_number"], (long)unit["shooting_weapon_number"]);
-                wear(entry, "equipment", SpareEquipments, (long)unit["arm_number"], (long)unit["leg_number"]);
+                wear(entry, "weapon", SpareWeapons, new[] { "combat_weapon_number", "shooting_weapon_number" });
+                wear(entry, "equipment", SpareEquipments, new[] { "arm_number", "leg_number" });
             }
         }
 
-        void wear(Dictionary<string, object> entry, string kind, List<object> spare, params long[] numbers)
+        // A piece taken from another character leaves it wearing its default piece of that kind (number 0).
+        void wear(Dictionary<string, object> entry, string kind, List<object> spare, string[] keys)
         {
+            var numbers = keys.Select(k => (long)((Dictionary<string, object>)entry["unit"])[k]).ToArray();
+            foreach (var u in Party.Where(m => m != entry).Select(m => (Dictionary<string, object>)m["unit"]))
+                foreach (var k in keys.Where(k => numbers.Contains((long)u[k]))) u[k] = 0L;
             var all = Party.SelectMany(m => (List<object>)m[kind + "s"]).Concat(spare).Cast<Dictionary<string, object>>().ToList();
             var worn = all.Where(g => numbers.Contains((long)g[kind + "_number"])).ToList();
             var off = ((List<object>)entry[kind + "s"]).Cast<Dictionary<string, object>>().Except(worn).ToList();

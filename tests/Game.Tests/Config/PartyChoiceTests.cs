@@ -132,25 +132,62 @@ namespace Game.Tests.PConfig
         {
             Startup.LoginHostTests.withServer(server =>
             {
-                Host.StoryPrefab.Battle();
-                get<global::UI.UIFlipButton>(openParty(server), "hangerBtn_").onClick.Invoke();
-                global::Pages.Frame.Hanger.MainPage hanger = null;
-                Assert.True(Startup.LoginHostTests.pump(() => (hanger = Object.FindObjectOfType<global::Pages.Frame.Hanger.MainPage>()) != null));
-                var avatar = get<global::Pages.Frame.Hanger.Avatar>(get<global::Pages.Frame.Hanger.Stage>(hanger, "stage_"), "avatar_");
-                Transform hip = null;
-                Assert.True(Startup.LoginHostTests.pump(() => (hip = get<Transform>(avatar, "hipTrans_")) != null));
-                var ui = get<global::Pages.Frame.Hanger.UIRoot>(hanger, "uiRoot_");
-                get<global::UI.UIFlipButton>(ui, "armaBtn_").onClick.Invoke();
-                var cat = get<System.Array>(ui, "catBtns_").GetValue(1);
-                var body = choose((global::UI.UIButtonEx)cat.GetType().GetField("button").GetValue(cat));
-                touch(get<Component>(get<global::Common.CatalogHolder.ScrollHoldersRoot>(body, "holder_"), "dtl_"), "dtlPrefab_(Clone)_3");
-                decide(body);
+                var hanger = hangerChoice(server, 1, "dtlPrefab_(Clone)_3");
                 Assert.True(Startup.LoginHostTests.pump(() => (long)unit(server, GameServer.Server.StarterId)["shooting_weapon_number"] == 5));
-                Assert.True(Startup.LoginHostTests.pump(() => get<global::UI.UIButtonEx>(ui, "nextCharaBtn_").interactable));
-                get<global::UI.UIButtonEx>(ui, "nextCharaBtn_").onClick.Invoke();
-                Assert.Equal(StrId.cnv(GameServer.Server.SecondId), get<global::UserData.Chara>(hanger, "chara_").Id);
-                Assert.True(Startup.LoginHostTests.pump(() => get<Transform>(avatar, "hipTrans_") != hip));
+                nextCharacter(hanger);
             });
+        }
+
+        // The second character's arm piece (3), taken by the starter after the dialog's yes, leaves her in her default piece (0):
+        // both characters load, the next one's model shown.
+        [Fact]
+        public void TheHangerTakesTheSecondCharactersArmPieceAndBothStillLoad()
+        {
+            Startup.LoginHostTests.withServer(server =>
+            {
+                UI.FadingWindowTests.windows();
+                var hanger = hangerChoice(server, 2, "dtlPrefab_(Clone)_2");
+                UnityEngine.UI.Button yes = null;
+                Assert.True(Startup.LoginHostTests.pump(() => (yes = Object.FindObjectsOfType<UnityEngine.UI.Button>().FirstOrDefault(b => b.name == "btnBasePositive_(Clone)")) != null));
+                yes.onClick.Invoke();
+                Assert.True(Startup.LoginHostTests.pump(() => (long)unit(server, GameServer.Server.StarterId)["arm_number"] == 3));
+                Assert.Equal(0L, unit(server, GameServer.Server.SecondId)["arm_number"]);
+                nextCharacter(hanger);
+            });
+        }
+
+        // The hanger on the starter (its model loaded): the gear panel's kind (its index among the four) opens the choice window,
+        // whose element is touched and decided.
+        static global::Pages.Frame.Hanger.MainPage hangerChoice(GameServer.Server server, int kind, string element)
+        {
+            Host.StoryPrefab.Battle();
+            get<global::UI.UIFlipButton>(openParty(server), "hangerBtn_").onClick.Invoke();
+            global::Pages.Frame.Hanger.MainPage hanger = null;
+            Assert.True(Startup.LoginHostTests.pump(() => (hanger = Object.FindObjectOfType<global::Pages.Frame.Hanger.MainPage>()) != null));
+            Assert.True(Startup.LoginHostTests.pump(() => get<Transform>(avatar(hanger), "hipTrans_") != null));
+            var ui = get<global::Pages.Frame.Hanger.UIRoot>(hanger, "uiRoot_");
+            get<global::UI.UIFlipButton>(ui, "armaBtn_").onClick.Invoke();
+            var cat = get<System.Array>(ui, "catBtns_").GetValue(kind);
+            var body = choose((global::UI.UIButtonEx)cat.GetType().GetField("button").GetValue(cat));
+            touch(get<Component>(get<global::Common.CatalogHolder.ScrollHoldersRoot>(body, "holder_"), "dtl_"), element);
+            decide(body);
+            return hanger;
+        }
+
+        static global::Pages.Frame.Hanger.Avatar avatar(global::Pages.Frame.Hanger.MainPage hanger)
+        {
+            return get<global::Pages.Frame.Hanger.Avatar>(get<global::Pages.Frame.Hanger.Stage>(hanger, "stage_"), "avatar_");
+        }
+
+        // The next-character button shows the second character, its model loaded (its hip bone found).
+        static void nextCharacter(global::Pages.Frame.Hanger.MainPage hanger)
+        {
+            var ui = get<global::Pages.Frame.Hanger.UIRoot>(hanger, "uiRoot_");
+            var hip = get<Transform>(avatar(hanger), "hipTrans_");
+            Assert.True(Startup.LoginHostTests.pump(() => get<global::UI.UIButtonEx>(ui, "nextCharaBtn_").interactable));
+            get<global::UI.UIButtonEx>(ui, "nextCharaBtn_").onClick.Invoke();
+            Assert.Equal(StrId.cnv(GameServer.Server.SecondId), get<global::UserData.Chara>(hanger, "chara_").Id);
+            Assert.True(Startup.LoginHostTests.pump(() => get<Transform>(avatar(hanger), "hipTrans_") != hip));
         }
 
         [Fact]

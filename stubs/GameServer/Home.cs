@@ -15,7 +15,7 @@ namespace GameServer
         // The cube a new account holds two of, its minutes, reward and price; the ticket that hurries an order and its minutes
         // (the tables served say the same: Tables.addHome).
         public const string Cube = "cube_001", Ticket = "ticket_010_01";
-        internal const long CubeMinutes = 60, CubeGold = 100, TicketMinutes = 60;
+        internal const long CubeMinutes = 60, CubeGold = 100, TicketMinutes = 60, MinutesPerGem = 30;
         // The home stage's table row and prefab, and the script its stage plays beside the home script (the host's).
         public const string Stage = "home_stage", SubScript = "home_sub";
 
@@ -82,10 +82,15 @@ namespace GameServer
                             "inventory", inventory(user), "lot_status", 0L, "orders", new List<object> { order(user) },
                             "rewards", new List<object> { Api.map("catalog_id", Ticket, "amount", 1L) });
                     case "api/v2/analyze/force_ready":
+                        // The wait's minutes paid in tickets (one an hour) or gems (one per half hour), rounded up as the window shows them.
+                        var gems = (string)param["cost_case"] == "gem";
+                        if (!gems && (string)param["cost_case"] != "ticket") throw new Refused();
                         var cost = (user.ReadyAt - now + 59) / 60;
-                        cost = (cost + TicketMinutes - 1) / TicketMinutes;
-                        if ((string)param["cost_case"] != "ticket" || user.ReadyAt <= now || held(user, Ticket) < cost) throw new Refused();
-                        user.Items[Ticket] -= cost;
+                        var per = gems ? MinutesPerGem : TicketMinutes;
+                        cost = (cost + per - 1) / per;
+                        if (user.ReadyAt <= now || (gems ? user.Resource["gem"] : held(user, Ticket)) < cost) throw new Refused();
+                        if (gems) user.Resource["gem"] -= cost;
+                        else user.Items[Ticket] -= cost;
                         user.ReadyAt = 0;
                         return Api.map("inventory", inventory(user), "order", order(user), "orders", new List<object> { order(user) }, "resource", property()["resource"]);
                     case "api/v2/analyze/sell_all":
@@ -284,7 +289,7 @@ namespace GameServer
             add<MsgPackTable.CatalogTableAccessorBase>("catalog", Home.Ticket, "type", 170L, "icon", "icon_" + Home.Ticket + ".unity3d");
             add<MsgPackTable.Analyze_CubeTableAccessorBase>("analyze_cube", Home.Cube, "analyzeMinute", (double)Home.CubeMinutes, "catalogIds", new List<object> { Home.Ticket });
             add<MsgPackTable.DefinesTableAccessorBase>("defines", "analyzeMinutePerTicket", "value", Home.TicketMinutes);
-            add<MsgPackTable.DefinesTableAccessorBase>("defines", "analyzeMinutePerPrice", "value", 30L);
+            add<MsgPackTable.DefinesTableAccessorBase>("defines", "analyzeMinutePerPrice", "value", Home.MinutesPerGem);
             add<MsgPackTable.DefinesTableAccessorBase>("defines", "analyzeBulkBonus", "value", new List<object> { 1.0 });
             addBingo();
         }

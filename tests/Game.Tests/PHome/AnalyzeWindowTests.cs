@@ -26,39 +26,52 @@ namespace Game.Tests.PHome
             return found;
         }
 
+        // The home's analyze window, opened from the menu, with the first cube ordered in the free slot: the slot waits, the
+        // reward (a ticket) is held and shown.
+        static Analyze.AnalyzeWindow order(GameServer.Server server, out Analyze.DealerInfo slot)
+        {
+            server.Guest.Party.Add(GameServer.Server.Starter());
+            Host.HomeTopPrefab.Provide();
+            Host.StoryPrefab.Prefabs();
+            FramePageTests.openHome(server);
+            UI.FadingWindowTests.windows();
+            FramePageTests.tapMenu("btn_analyze");
+            var win = shown<Analyze.AnalyzeWindow>();
+            var dealer = slot = get<Analyze.DealerInfo[]>(win, "dealer_")[0];
+            Assert.True(Startup.LoginHostTests.pump(() => get<global::UI.UIFlipButton>(win, "close_").interactable));
+
+            var cube = win.GetComponentsInChildren<global::Common.CatalogHolder.Elem>().First(e => e.name.EndsWith("_1"));
+            EngineLoop.Frame();
+            Assert.True(ScreenView.Touch(ScreenView.PathOf(cube.transform)));
+            Assert.True(Startup.LoginHostTests.pump(() => dealer.CubeUid == StrId.cnv(GameServer.Home.Cube)));
+            click(get<global::UI.UIFlipButton>(win, "submit_"));
+            shown<Analyze.ResultWindow.MultiBody>();
+            Assert.Equal(Analyze.DealerOrderModel.DealerState.Waiting, slot.Status);
+            Assert.Equal(1, UserStatus.Instance.itemList.getAmount(StrId.cnv(GameServer.Home.Ticket)));
+            return win;
+        }
+
+        static Button positive()
+        {
+            Button ok = null;
+            Assert.True(Startup.LoginHostTests.pump(() => (ok = Object.FindObjectsOfType<Button>().FirstOrDefault(b => b.name == "btnBasePositive_(Clone)")) != null));
+            return ok;
+        }
+
         [Fact]
         public void ACubeIsOrderedHurriedWithItsTicketAndTheRestSold()
         {
             Startup.LoginHostTests.withServer(server =>
             {
-                server.Guest.Party.Add(GameServer.Server.Starter());
-                Host.HomeTopPrefab.Provide();
-                Host.StoryPrefab.Prefabs();
-                FramePageTests.openHome(server);
-                UI.FadingWindowTests.windows();
-                FramePageTests.tapMenu("btn_analyze");
-                var win = shown<Analyze.AnalyzeWindow>();
-                var slot = get<Analyze.DealerInfo[]>(win, "dealer_")[0];
-                Assert.True(Startup.LoginHostTests.pump(() => get<global::UI.UIFlipButton>(win, "close_").interactable));
+                Analyze.DealerInfo slot;
+                var win = order(server, out slot);
                 var ticket = StrId.cnv(GameServer.Home.Ticket);
-
-                // The first cube goes into the free slot and is ordered: the slot waits, the reward is held and shown.
-                var cube = win.GetComponentsInChildren<global::Common.CatalogHolder.Elem>().First(e => e.name.EndsWith("_1"));
-                EngineLoop.Frame();
-                Assert.True(ScreenView.Touch(ScreenView.PathOf(cube.transform)));
-                Assert.True(Startup.LoginHostTests.pump(() => slot.CubeUid == StrId.cnv(GameServer.Home.Cube)));
-                click(get<global::UI.UIFlipButton>(win, "submit_"));
-                shown<Analyze.ResultWindow.MultiBody>();
-                Assert.Equal(Analyze.DealerOrderModel.DealerState.Waiting, slot.Status);
-                Assert.Equal(1, UserStatus.Instance.itemList.getAmount(ticket));
 
                 // The wait is hurried with the ticket: the slot is free again.
                 click(slot.TimeShortBtn);
                 click(get<Button>(shown<Analyze.TimeShortCutWindow.Body>(), "ticketBtn_"));
                 Assert.True(Startup.LoginHostTests.pump(() => server.Calls.Contains("api/v2/analyze/force_ready") && UserStatus.Instance.itemList.getAmount(ticket) == 0));
-                Button ok = null;
-                Assert.True(Startup.LoginHostTests.pump(() => (ok = Object.FindObjectsOfType<Button>().FirstOrDefault(b => b.name == "btnBasePositive_(Clone)")) != null));
-                click(ok);
+                click(positive());
                 Assert.True(slot.isEmpty());
 
                 // The cube left is sold for its gold; with nothing left to sell, the sale is refused (its button off).
@@ -69,6 +82,25 @@ namespace Game.Tests.PHome
                 Assert.True(Startup.LoginHostTests.pump(() => UserStatus.Instance.itemList.getAmount(StrId.cnv(GameServer.Home.Cube)) == 0));
                 Assert.Equal(gold + 100, UserStatus.Instance.resource.Gold);
                 Assert.True(Startup.LoginHostTests.pump(() => !get<global::UI.UIFlipButton>(win, "sellButton_").interactable));
+            });
+        }
+
+        // The wait (an hour) hurried with gems, one per half hour, after the confirmation: two of the account's ten are spent.
+        [Fact]
+        public void AWaitIsHurriedWithGemsWhichAreSpent()
+        {
+            Startup.LoginHostTests.withServer(server =>
+            {
+                server.Guest.Resource["gem"] = 10;
+                Analyze.DealerInfo slot;
+                order(server, out slot);
+                click(slot.TimeShortBtn);
+                click(get<Button>(shown<Analyze.TimeShortCutWindow.Body>(), "submitBtn_"));
+                click(positive());
+                Assert.True(Startup.LoginHostTests.pump(() => server.Calls.Contains("api/v2/analyze/force_ready") && UserStatus.Instance.resource.Gem == 8));
+                Assert.Equal(8L, server.Guest.Resource["gem"]);
+                click(positive());
+                Assert.True(slot.isEmpty());
             });
         }
     }

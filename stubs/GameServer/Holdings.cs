@@ -57,23 +57,26 @@ namespace GameServer
                     modifyUnit(param);
                     return Api.map();
                 case "api/v2/scenario/get_list":
-                    return Api.map("scenarios", Api.map("actress", new List<object> { unitScenario() }, "unit", new List<object>()));
+                    return Api.map("scenarios", Api.map("actress", unitScenarios(s => true), "unit", new List<object>()));
                 case "api/v2/scenario/start_scenario":
                     return Api.map("rewards", new List<object>(), "modified_scenarios", Api.map("actress", new List<object>(), "unit", new List<object>()));
                 case "api/v2/scenario/end_scenario":
                     lock (ReadScenarios) ReadScenarios.Add((string)param["scenario_id"]);
                     var p = property();
                     return Api.map("rewards", new List<object>(), "inventory", Battle.Inventory(), "resource", p["resource"], "max_resource", p["max_resource"],
-                        "profile", p["profile"], "modified_scenarios", Api.map("actress", new List<object> { unitScenario() }, "unit", new List<object>()));
+                        "profile", p["profile"], "modified_scenarios", Api.map("actress", unitScenarios(s => s == (string)param["scenario_id"]), "unit", new List<object>()));
                 default:
                     return null;
             }
         }
 
-        // The one character scenario (the starter's, unlocked): new until read.
-        Dictionary<string, object> unitScenario()
+        // The scenarios (those picked) of the account's characters' actresses, unlocked: new until read.
+        List<object> unitScenarios(System.Func<string, bool> which)
         {
-            lock (ReadScenarios) return Api.map("scenario_id", Tables.UnitScenarioId, "status", ReadScenarios.Contains(Tables.UnitScenarioId) ? 2L : 1L, "type", 1L);
+            List<string> actresses;
+            lock (Party) actresses = Party.Select(m => Lab.ActressOf((string)((Dictionary<string, object>)m["unit"])["unit_id"])).ToList();
+            lock (ReadScenarios) return Tables.UnitScenarios.Where(s => actresses.Contains(s.actress) && which(s.id))
+                .Select(s => (object)Api.map("scenario_id", s.id, "status", ReadScenarios.Contains(s.id) ? 2L : 1L, "type", 1L)).ToList();
         }
 
         // unit/modify: the character wears the gear and costume named; the gear it wore and no longer names becomes spare.
@@ -86,13 +89,17 @@ namespace GameServer
                 var unit = (Dictionary<string, object>)entry["unit"];
                 foreach (var k in new[] { "combat_weapon_number", "shooting_weapon_number", "arm_number", "leg_number" }) unit[k] = System.Convert.ToInt64(param[k]);
                 unit["costume_id"] = param["costume_id"];
-                wear(entry, "weapon", SpareWeapons, (long)unit["combat_weapon_number"], (long)unit["shooting_weapon_number"]);
-                wear(entry, "equipment", SpareEquipments, (long)unit["arm_number"], (long)unit["leg_number"]);
+                wear(entry, "weapon", SpareWeapons, new[] { "combat_weapon_number", "shooting_weapon_number" });
+                wear(entry, "equipment", SpareEquipments, new[] { "arm_number", "leg_number" });
             }
         }
 
-        void wear(Dictionary<string, object> entry, string kind, List<object> spare, params long[] numbers)
+        // A piece taken from another character leaves it wearing its default piece of that kind (number 0).
+        void wear(Dictionary<string, object> entry, string kind, List<object> spare, string[] keys)
         {
+            var numbers = keys.Select(k => (long)((Dictionary<string, object>)entry["unit"])[k]).ToArray();
+            foreach (var u in Party.Where(m => m != entry).Select(m => (Dictionary<string, object>)m["unit"]))
+                foreach (var k in keys.Where(k => numbers.Contains((long)u[k]))) u[k] = 0L;
             var all = Party.SelectMany(m => (List<object>)m[kind + "s"]).Concat(spare).Cast<Dictionary<string, object>>().ToList();
             var worn = all.Where(g => numbers.Contains((long)g[kind + "_number"])).ToList();
             var off = ((List<object>)entry[kind + "s"]).Cast<Dictionary<string, object>>().Except(worn).ToList();
@@ -108,7 +115,10 @@ namespace GameServer
 
     public static partial class Tables
     {
-        public const string UnitScenarioId = "scenario_unit_001", UnitScenarioScript = "host_unit";
+        public const string UnitScenarioId = "scenario_unit_001", SecondScenarioId = "scenario_unit_002", UnitScenarioScript = "host_unit";
+
+        /// <summary>Each character's scenario, by its actress.</summary>
+        internal static readonly (string id, string actress)[] UnitScenarios = { (UnitScenarioId, Lab.StarterActressId), (SecondScenarioId, Server.SecondActressId) };
 
         // The second character: the starter's rows under its own id, with an actress of its own (the party takes one character an actress).
         static void addHoldings()
@@ -132,9 +142,9 @@ namespace GameServer
             rows<MsgPackTable.Armament_DefaultTableAccessorBase>("armament_default", ("default_001", new[] { "Alice", "Witch" }.SelectMany(s => new object[] {
                 "combat" + s, (long)StrId.cnv("wepshort_000"), "shooting" + s, (long)StrId.cnv("weplong_000"), "arm" + s, (long)StrId.cnv("eqarm_000"), "leg" + s, (long)StrId.cnv("eqleg_000") }).ToArray()));
             foreach (var id in new[] { Server.StarterId, Server.SecondId }) tables_g["chara_base"][id]["armaDefaultId"] = (long)StrId.cnv("default_001");
-            // The starter's character scenario (group 2: its actress's, in the list's first tab), open to it, played from the host's plain script.
-            rows<MsgPackTable.Actress_ScenarioTableAccessorBase>("actress_scenario", (UnitScenarioId, new object[] { "target", (long)StrId.cnv(Lab.StarterActressId),
-                "scenarioGroup", 2L, "index", 1L, "scenarioNumber", 1L, "actressScenarioScript", UnitScenarioScript, "button", "btn_" + UnitScenarioId + ".unity3d" }));
+            // Each character's scenario (group 2: its actress's, in the list's first tab), open to it, played from the host's plain script.
+            rows<MsgPackTable.Actress_ScenarioTableAccessorBase>("actress_scenario", UnitScenarios.Select(s => (s.id, new object[] { "target", (long)StrId.cnv(s.actress),
+                "scenarioGroup", 2L, "index", 1L, "scenarioNumber", 1L, "actressScenarioScript", UnitScenarioScript, "button", "btn_" + s.id + ".unity3d" })).ToArray());
             // The weapons' kinds (the choice window names them: a sword and a rifle, the first of each).
             foreach (var id in new[] { "wepshort_001", "weplong_001" }) tables_g["weapon_base"][id]["type"] = 1L;
             // The long weapon's rarity (and its grade-up line), strengthen cost scale and the price of its one level-up in gold (a guess: no price is in the tree).

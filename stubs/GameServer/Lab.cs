@@ -22,9 +22,11 @@ namespace GameServer
         /// <summary>The actresses of the account's characters (the starter's, the second character's), with no points.</summary>
         public static List<object> Actresses(IEnumerable<string> units)
         {
-            return units.Select(u => (object)Api.map("actress_id", u == Server.SecondId ? Server.SecondActressId : StarterActressId, "actress_point", 0L,
-                "favorite_time", 0L, "love_point", 0L)).ToList();
+            return units.Select(u => (object)Api.map("actress_id", ActressOf(u), "actress_point", 0L, "favorite_time", 0L, "love_point", 0L)).ToList();
         }
+
+        /// <summary>A character's actress (chara_base's actressId).</summary>
+        public static string ActressOf(string unit) => unit == Server.SecondId ? Server.SecondActressId : StarterActressId;
 
         /// <summary>
         /// The result for a laboratory path, or null when the path is not one: a sale takes the spare gear named (worn gear
@@ -182,6 +184,8 @@ namespace GameServer
             rows<MsgPackTable.Weapon_RecipeTableAccessorBase>("weapon_recipe", (Lab.RecipeId, new object[] { "catalogId", (long)StrId.cnv("weplong_001"),
                 "remodelId", (long)StrId.cnv("weplong_002"), "materialIds", ids(Server.MaterialId), "materialAmounts", new List<object> { 5.0 } }));
             tables_g["chara_base"][Server.StarterId]["actressId"] = (long)StrId.cnv(Lab.StarterActressId);
+            // A worn piece's wearer is shown with its rarity in stars: the first letter of this message, once a rarity.
+            rows<MsgPackTable.System_MessageTableAccessorBase>("system_message", ("P_LAB_MSG_STAR", new object[] { "jp", "★" }));
             rows<MsgPackTable.ActressTableAccessorBase>("actress", (Lab.StarterActressId, new object[] { "imageColor", new List<object> { 255L, 255L, 255L } }));
             var sorts = from page in new[] { "STRENGTEHN", "REMODEL", "INHERITANCE", "MEMOCA", "SALE" }
                         from tab in new[] { "LWEAPON", "SWEAPON", "EQUIPA", "EQUIPL" }

@@ -35,9 +35,9 @@ namespace GameServer
             { "user_multi_level", new Dictionary<string, Dictionary<string, object>> { { "1", Api.map("id", 1L, "exp", 0L) } } },
         };
 
-        // Tables the game scene's start-up opens whose missing rows read as the getters' defaults: served with no rows.
+        // Tables the game scene's start-up opens (and the error messages the account recovery's and the restart's dialogs read) whose missing rows read as the getters' defaults: served with no rows.
         static readonly string[] empty_g = { "universal_tips", "sound_effect", "defines", "system_message", "catalog", "actress", "chara_base",
-            "weapon_base", "equipment_base", "armament_default", "accessory_base", "costume_base", "tutorial_flag", "performance_assessment", "music", "analyze_switch_time", "home_stage" };
+            "weapon_base", "equipment_base", "armament_default", "accessory_base", "costume_base", "tutorial_flag", "performance_assessment", "music", "analyze_switch_time", "home_stage", "error_message" };
 
         static List<object> ids(params string[] names) => names.Select(n => (object)(long)StrId.cnv(n)).ToList();
 

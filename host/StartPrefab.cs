@@ -55,14 +55,21 @@ namespace Host
             Console.WriteLine("=== saved game " + (saved == true ? "saved" : "not saved"));
         }
 
-        // The tables the app's build holds (Resources) that start-up opens, with no rows: the asset bundles' file data base
+        // The tables the app's build holds (Resources) that start-up opens, with no rows but the ones below: the asset bundles' file data base
         // (read as a whole), the title's messages, sounds and settings and the error messages (missing rows read as defaults).
         static readonly string[] builtIn_g = { "assetbundle", "pregame_message", "pregame_sound", "error_message", "pregame_defines" };
 
         // The title's messages' rows the maintenance window reads, each column under its name's hash: its term, from the start to
-        // the planned end or with none planned (year, month, day, time of each; a guess, as the tree holds no text).
-        static readonly Dictionary<string, object> pregame_g = new[] { ("MAINTENANCE_TERM", "{0}/{1}/{2} {3} - {4}/{5}/{6} {7}"), ("MAINTENANCE_TERM_UNDECIDED", "{0}/{1}/{2} {3} -") }
+        // the planned end or with none planned (year, month, day, time of each; a guess, as the tree holds no text); and the
+        // inquiry form's mail (Title.InquiryWindow): its subject and its body, a place for each field in the order the form
+        // fills them (name, level, year, month, start, login, device, then the app's version and the device's model).
+        static readonly Dictionary<string, object> pregame_g = new[] { ("MAINTENANCE_TERM", "{0}/{1}/{2} {3} - {4}/{5}/{6} {7}"), ("MAINTENANCE_TERM_UNDECIDED", "{0}/{1}/{2} {3} -"),
+            ("TITLE_INQUIRY_MAIL_SUBJECT", "Inquiry"),
+            ("TITLE_INQUIRY_MAIL_BODY", "Name: {0}\nLevel: {1}\nYear: {2}\nMonth: {3}\nStarted: {4}\nLogin: {5}\nDevice: {6}\nVersion: {7}\nModel: {8}\n") }
             .ToDictionary(m => m.Item1, m => (object)new Dictionary<object, object> { { PMath.CRC32.compute("jp"), m.Item2 }, { "jp", m.Item2 } });
+
+        // The title's settings' rows: the inquiry mail's address (made up), under "value", which the settings' getters read by name.
+        static readonly Dictionary<string, object> pregameDefines_g = new Dictionary<string, object> { { "inquiry_url", new Dictionary<object, object> { { "value", "inquiry@example.com" } } } };
 
         /// <summary>
         /// Puts the files the app's build holds where the Unity stand-in reads them: the built-in tables
@@ -74,7 +81,7 @@ namespace Host
             Directory.CreateDirectory(resourcesDir);
             File.WriteAllBytes(Path.Combine(Application.streamingAssetsPath, "pageAssets.unity3d"), new byte[0]);
             foreach (var t in builtIn_g)
-                File.WriteAllBytes(Path.Combine(resourcesDir, t + ".bytes"), new JsonTablePacker().Pack(new Dictionary<string, object> { { t, t == "pregame_message" ? pregame_g : new Dictionary<string, object>() } }));
+                File.WriteAllBytes(Path.Combine(resourcesDir, t + ".bytes"), new JsonTablePacker().Pack(new Dictionary<string, object> { { t, t == "pregame_message" ? pregame_g : t == "pregame_defines" ? pregameDefines_g : new Dictionary<string, object>() } }));
         }
 
         public static void Device()

@@ -221,10 +221,36 @@ namespace Game.Tests.Startup
             Assert.True(tap(TitleWin + "AccountMenuWindow(Clone)/aliceAccountBtn_"));
         }
 
-        static void type(string box, string text)
+        static void type(string box, string text, string window = "AliceAccountWindow(Clone)/")
         {
-            Assert.True(LoginHostTests.pump(() => ScreenView.Find(TitleWin + "AliceAccountWindow(Clone)/" + box + "/input_") != null));
-            ScreenView.Find(TitleWin + "AliceAccountWindow(Clone)/" + box + "/input_").GetComponent<InputField>().text = text;
+            Assert.True(LoginHostTests.pump(() => ScreenView.Find(TitleWin + window + box + "/input_") != null));
+            ScreenView.Find(TitleWin + window + box + "/input_").GetComponent<InputField>().text = text;
+        }
+
+        [Fact]
+        public void TheInquiryFormsMailCarriesTheTypedNameAndLevel()
+        {
+            LoginHostTests.withServer(server =>
+            {
+                string mail = null;
+                Application.LogCallback log = (text, trace, type) => { if (text.StartsWith("OpenURL: mailto:")) mail = text; };
+                Application.logMessageReceived += log;
+                try
+                {
+                    login(true);
+                    Assert.True(tap("Title/ui_/accountBtn_"));
+                    Assert.True(tap(TitleWin + "AccountMenuWindow(Clone)/inquiryBtn_"));
+                    type("name_", "Alice", "InquiryWindow(Clone)/");
+                    type("lv_", "42", "InquiryWindow(Clone)/");
+                    Assert.True(tap(TitleWin + "InquiryWindow(Clone)/decideBtn_"));
+                    Assert.True(LoginHostTests.pump(() => mail != null));
+                }
+                finally { Application.logMessageReceived -= log; }
+                Assert.StartsWith("OpenURL: mailto:inquiry@example.com?subject=Inquiry&body=", mail);
+                var body = System.Uri.UnescapeDataString(mail.Substring(mail.IndexOf("&body=") + 6));
+                Assert.Contains("Name: Alice\n", body);
+                Assert.Contains("Level: 42\n", body);
+            });
         }
 
         // An account made by another device (signed in through the game's host selector): its user id.

@@ -1,12 +1,15 @@
 // The relay side of the host example: the relay stand-in on loopback, which the game server's relay login names, and
 // another player's device: it holds a lobby of the multi section on the game server and has opened its room on the relay,
 // so that the recommended join of the quest top's multi page finds a room to enter; alone there, it joins the lobby the
-// user opens in the multi or the multi event section (and goes back to its own when the user kicks it). In a room it sends what a second game client sends (Synchronizer2's message forms, the game's packets):
-// its player setting when a member joins, until confirmed; a few times a second its status (ready from the start), the
+// user opens in the multi or the multi event section, or one it is invited to, and goes back to a room of its own (a new
+// lobby) when the user kicks it or the room loses its host. The relay's leaves reach the server's lobbies. In a room it sends
+// what a second game client sends (Synchronizer2's message forms, the game's packets): its player setting when a member
+// joins, until confirmed; a few times a second its status (ready from the start, or never with the mode "unready"), the
 // battle condition and its battle progress, which follows the user's; the confirms of the user's settings. As the room's
 // host it counts down once the user is ready, then starts the battle with a game of the server's, decides each progress
-// the user reaches and ends the game on the server; as a guest it sends back the host's condition. A chat line or stamp
-// from the user is answered in kind.
+// the user reaches and ends the game on the server, lost when the user's battle went through its forced exit (the time
+// limit's game over), else won; as a guest it sends back the host's condition. A chat line or stamp from the user is
+// answered in kind. With the mode "drop" its connection ends 10 s after a member joined it (a member who drops).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -39,34 +42,41 @@ namespace Host
         BattleConditionPacket condition_ = new BattleConditionPacket();
         bool confirmed_;
         float countdown_ = Countdown;
-        int frame_;
+        int frame_, inRoom_;
         string lobby_, room_, kickedFrom_;
+        readonly bool drops_;
+        bool forcedExit_;
 
-        OtherPlayer(GameServer.Server server)
+        OtherPlayer(GameServer.Server server, string mode)
         {
             server_ = server;
+            drops_ = mode == "drop";
+            if (mode == "unready") status_.checkStatus = (byte)Room.ReadyCheckStatus.Wait;
         }
 
         // The device's own relay client (a Care.Client of its own: KtbWebSocket3 sends its commands through the one client
         // the process set up last, which is the user's).
-        public static IDisposable Start(GameServer.Server server)
+        // mode (the host's OTHER_PLAYER): "unready" stays not ready, "drop" drops out of a room it was joined in; else neither.
+        public static IDisposable Start(GameServer.Server server, string mode = null)
         {
             var bytes = new Func<int, string>(n => { var b = new byte[n]; System.Security.Cryptography.RandomNumberGenerator.Fill(b); return Convert.ToBase64String(b); });
             var agent = new GameServer.Server.RelayAgent { SessionId = Guid.NewGuid().ToString(), Key = bytes(32), Nonce = bytes(8), MacKey = bytes(32) };
             var relay = new RelayServer.Server(0, new Care.Library.Crypto(new Guid(agent.SessionId), Convert.FromBase64String(agent.Key),
                 Convert.FromBase64String(agent.Nonce), Convert.FromBase64String(agent.MacKey)));
+            relay.Left += (room, uid) => { long id; if (long.TryParse(uid, out id)) server.Multi.Leave(room, id); };
             relay.Start();
             agent.Port = relay.Port;
             server.Relay = agent;
 
-            var player = new OtherPlayer(server);
-            player.lobby_ = server.Multi.Open(UserId, Pages.Frame.QuestTop.QuestType.MultiQuest.Index, GameServer.Multi.Section);
+            var player = new OtherPlayer(server, mode);
             var client = player.client_;
             client.UseEncryption(agent.SessionId, agent.Key, agent.Nonce, agent.MacKey);
-            client.OnConnect += (status, success) => player.rpc(300, new CreateRoom { Uid = UserId.ToString(), RoomId = player.room_ = player.lobby_, MaxMembers = WebSocketServer.ROOM_MEMBER_CAPACITY }.Pack());
-            // Its join of the user's room: the members there; then it leaves its own room, and joins the user's lobby on the server.
+            client.OnConnect += (status, success) => player.home(null);
+            // Its own room made: its lobby takes members. Its join of the user's room: the members there; then it leaves its
+            // own room (which closes its lobby), and joins the user's lobby on the server.
             client.OnResponse += (status, command, success, payload) =>
             {
+                if (command == 300 && success) server.Multi.Answer("api/v2/matching/accept_lobby", new Dictionary<string, object> { { "lobby_id", player.lobby_ } }, UserId);
                 if (command != 301 || !success) return;
                 var res = new JoinRoomRes(payload);
                 player.rpc(302, new LeaveRoom { Uid = UserId.ToString(), SlotNumber = 1, RoomId = player.lobby_ }.Pack());
@@ -78,7 +88,7 @@ namespace Host
             };
             var sync = new Sync(client);
             sync.OnJoinRoomSync += (pkt, seq) => { player.members_[pkt.Uid] = pkt.SlotNumber; player.confirmed_ = false; player.setting_.uniqueId++; };
-            sync.OnLeaveRoomSync += (pkt, seq) => player.leave(pkt.Uid);
+            sync.OnLeaveRoomSync += (pkt, seq) => player.left(pkt.Uid);
             sync.OnPacketData += (pkt, seq) => player.receive(pkt.Data);
             sync.OnChatSync += (pkt, seq) => { if (pkt.Uid != UserId.ToString()) player.rpc(400, new SendChat { Uid = UserId.ToString(), RoomId = player.room_, Message = "> " + pkt.Message }.Pack()); };
             sync.OnSymbolchatSync += (pkt, seq) => { if (pkt.Uid != UserId.ToString()) player.rpc(401, new SendSymbolchat { Uid = UserId.ToString(), RoomId = player.room_, MessageHash = pkt.MessageHash }.Pack()); };
@@ -103,12 +113,23 @@ namespace Host
 
         bool host { get { return lobby_ == room_; } }
 
-        // Kicked by the room's host (the kick record names it): out of that room and back in its own.
-        void kicked()
+        // Out of the room it is in (when one) and into a room of its own: a new lobby of the multi section, which takes members
+        // once its room is made on the relay.
+        void home(string from)
         {
-            rpc(302, new LeaveRoom { Uid = UserId.ToString(), SlotNumber = (byte)members_.Count, RoomId = kickedFrom_ = room_ }.Pack());
-            rpc(300, new CreateRoom { Uid = UserId.ToString(), RoomId = room_ = lobby_, MaxMembers = WebSocketServer.ROOM_MEMBER_CAPACITY }.Pack());
+            if (from != null) rpc(302, new LeaveRoom { Uid = UserId.ToString(), SlotNumber = (byte)members_.Count, RoomId = from }.Pack());
             foreach (var id in members_.Keys.ToList()) leave(id);
+            lobby_ = server_.Multi.Open(UserId, Pages.Frame.QuestTop.QuestType.MultiQuest.Index, Multi.Section);
+            server_.Multi.Answer("api/v2/matching/refuse_lobby", new Dictionary<string, object> { { "lobby_id", lobby_ } }, UserId);
+            rpc(300, new CreateRoom { Uid = UserId.ToString(), RoomId = room_ = lobby_, MaxMembers = WebSocketServer.ROOM_MEMBER_CAPACITY }.Pack());
+        }
+
+        // A member's leave; the room it joined loses its host (slot 1): back to a room of its own.
+        void left(string id)
+        {
+            int slot;
+            if (!host && members_.TryGetValue(id, out slot) && slot == Brarovik.KtbWebSocket.KtbWebSocket3.Member.HOST_SLOT_ID) home(room_);
+            else leave(id);
         }
 
         void leave(string id)
@@ -157,10 +178,12 @@ namespace Host
                     case Synchronizer2.CODE_KICK_COMMAND:
                         var kick = new KickPacket();
                         kick.unpack(message, packer.Offset);
-                        if (kick.isInMember(UserId.ToString())) kicked();
+                        // Kicked by the room's host: back to a room of its own.
+                        if (kick.isInMember(UserId.ToString())) home(kickedFrom_ = room_);
                         break;
                     case Synchronizer2.CODE_BATTLE_PROGRESS_CLIENT:
                         progress_.unpack(message, packer.Offset);
+                        forcedExit_ |= progress_.requestProgress == (int)SyncStatus.ForceExit;
                         break;
                 }
                 offset += size;
@@ -169,6 +192,9 @@ namespace Host
 
         void update()
         {
+            // Dropping (the mode "drop"): 10 s after a member joined, its connection ends; nothing more is sent.
+            if (drops_ && members_.Count > 0 && ++inRoom_ == 300) client_.Disconnect();
+            if (inRoom_ >= 300) return;
             // Alone in its own room, it joins a lobby the user opened (but one it was kicked from), once a second.
             if (members_.Count == 0 && host && ++frame_ % 30 == 0)
             {
@@ -188,7 +214,8 @@ namespace Host
                 // The battle's end: the game ended on the server, and the room holds no battle any more.
                 if (progress_.requestProgress == (int)SyncStatus.Barrier && !string.IsNullOrEmpty(condition_.gameId))
                 {
-                    server_.Multi.End(condition_.gameId, true);
+                    server_.Multi.End(condition_.gameId, !forcedExit_);
+                    forcedExit_ = false;
                     condition_ = new BattleConditionPacket();
                     status_.mainStatus = 0;
                 }

@@ -53,7 +53,7 @@ namespace Host
             if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("UNITY_DATA_DIR")))
                 Environment.SetEnvironmentVariable("UNITY_DATA_DIR", fresh = System.IO.Directory.CreateTempSubdirectory("host-").FullName);
             using (var server = StartPrefab.Server(fresh == null, StartServer))
-            using (OtherPlayer.Start(server))
+            using (OtherPlayer.Start(server, Environment.GetEnvironmentVariable("OTHER_PLAYER")))
             {
                 var answered = new System.Collections.Concurrent.ConcurrentQueue<string>();
                 server.Answered += (path, status) => answered.Enqueue("--- api " + path + " " + status);

@@ -2,8 +2,9 @@
 // members, up to four (the relay room's capacity), and lists and joins those of a section or any or the user's invitation
 // (another user's lobby); a join answers state 0 with the lobby, or a state the client shows as "the room is gone" (1: no
 // such lobby, 2: full or not taking members).
-// A lobby's id is its relay room's name. The owner kicks members and changes the lobby's condition; the users the lobbies
-// know can be invited and looked at (user/get_other_user). The multi quest's games (multiquest/*): prepared by the room's
+// A lobby's id is its relay room's name: a member's leave of that room (Leave, which the relay tells) drops it from the
+// lobby, the owner's closes the lobby. The owner kicks members and changes the lobby's condition; the users the lobbies
+// know can be invited (the invitee's invitations, Invited) and looked at (user/get_other_user). The multi quest's games (multiquest/*): prepared by the room's
 // host for its members, started by each, ended by the host, then by each.
 using System.Collections.Generic;
 using System.Linq;
@@ -84,6 +85,21 @@ namespace GameServer
                 lobbies_.Add(lobby);
             }
             return (string)lobby.Info["lobby_id"];
+        }
+
+        /// <summary>
+        /// A member's leave of the lobby's room: it drops out of the lobby; the owner's closes it.
+        /// </summary>
+        public void Leave(string lobbyId, long userId)
+        {
+            lock (lobbies_)
+            {
+                var lobby = find(lobbyId);
+                if (lobby == null || !lobby.Members.Contains(userId)) return;
+                if (lobby.Members[0] == userId) lobbies_.Remove(lobby);
+                lobby.Members.Remove(userId);
+                lobby.Info["member_count"] = (long)lobby.Members.Count;
+            }
         }
 
         /// <summary>
@@ -174,10 +190,12 @@ namespace GameServer
                         var lobby = find(param["lobby_id"]);
                         return Api.map("lobby", lobby == null ? null : lobby.Info);
                     case "api/v2/matching/kick_member":
-                        // The owner's: the member leaves the lobby (state 0), else state 1.
+                        // The owner's: the member is out of the lobby (state 0; the kicked member's own leave of the room may
+                        // come first), else state 1.
                         var from = find(param["lobby_id"]);
                         var target = System.Convert.ToInt64(param["target_user_id"]);
-                        if (from == null || from.Members[0] != userId || !from.Members.Remove(target)) return Api.map("state", StateMissing);
+                        if (from == null || from.Members[0] != userId || target == userId) return Api.map("state", StateMissing);
+                        from.Members.Remove(target);
                         from.Info["member_count"] = (long)from.Members.Count;
                         return Api.map("state", StateJoined);
                     case "api/v2/matching/modify_lobby_condition":

@@ -1,6 +1,7 @@
 // Stand-in for the game's room relay server: listens on 127.0.0.1 (TCP and UDP on one port number) and answers
 // register, heartbeat and the room commands of Care.Protocol, pushing joins, leaves, chats and relayed packets
 // to the other members of a room. UDP answers register and ping and takes relayed packets; every push goes over TCP.
+// A member's leave of a room (its own, a kick or its connection's end) is told to the game server (Left: room id, uid).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -25,6 +26,8 @@ namespace RelayServer
         volatile bool _stopped;
 
         public int Port { get; private set; }
+
+        public event Action<string, string> Left;
 
         public Server(int port, Crypto crypto = null)
         {
@@ -322,6 +325,7 @@ namespace RelayServer
         void Leave(Room room, string uid)
         {
             room.Slots.Remove(uid);
+            Left?.Invoke(room.Id, uid);
             if (room.Slots.Count == 0)
             {
                 _rooms.Remove(room.Id);

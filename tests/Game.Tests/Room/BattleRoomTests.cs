@@ -209,6 +209,48 @@ namespace Game.Tests.Room
             });
         }
 
+        // The room page's leave and its dialog's yes, then the ok of the dialog that tells of it: the quest top again.
+        static void leave(global::Pages.Frame.BattleRoom.MainPage room)
+        {
+            Assert.True(pump(() => Common.Wiring.get<global::UI.UIButtonEx>(room, "roomOutButton_").interactable));
+            Common.Wiring.get<global::UI.UIButtonEx>(room, "roomOutButton_").onClick.Invoke();
+            foreach (var step in new[] { "ask", "told" })
+            {
+                var dialog = UI.FadingWindowTests.shown<global::Sub.UI.SimpleWindow.SimpleDialog>();
+                Assert.True(UnityEngine.UI.ScreenView.Click(UnityEngine.UI.ScreenView.PathOf(dialog.transform) + "/btnBasePositive_(Clone)"));
+                Assert.True(pump(() => dialog == null));
+            }
+            Assert.True(pump(() => Object.FindObjectOfType<UpdateTop.Main>() != null && !FramePageController.IsTrans));
+        }
+
+        // Leaving reaches the server's lobbies through the relay: the host's leave closes its lobby, and the other player, whose
+        // room lost its host, goes back to a room of its own, which the recommended join enters; the guest's leave drops it
+        // from that lobby, and the recommended join enters it again.
+        [Fact]
+        public void AHostAndThenAGuestLeaveTheRoomAndJoinAgain()
+        {
+            withRoom((server, home) =>
+            {
+                click(Common.Wiring.get<global::UI.UIButtonEx>(openRoomList(server), "createRoomButton_"));
+                click(Common.Wiring.get<global::UI.UIButtonEx>(UI.FadingWindowTests.shown<global::Pages.Frame.BattleRoom.RoomConfigWin.Body>(), "submitBtn_"));
+                Assert.True(pump(() => WebSocketServer.Instance.IsInRoom && WebSocketServer.Instance.MemberList?.Count == 2));
+                var own = WebSocketServer.Instance.RoomId;
+                leave(Object.FindObjectOfType<global::Pages.Frame.BattleRoom.MainPage>());
+                string joined = null;
+                for (int i = 0; i < 2; i++)
+                {
+                    Common.Wiring.get<global::UI.UIButtonEx>(Object.FindObjectOfType<UpdateTop.Main>(), "recommendBtn_").onClick.Invoke();
+                    global::Pages.Frame.BattleRoom.MainPage room = null;
+                    Assert.True(pump(() => (room = Object.FindObjectOfType<global::Pages.Frame.BattleRoom.MainPage>()) != null && WebSocketServer.Instance.IsInRoom
+                        && WebSocketServer.Instance.MemberList?.Count == 2));
+                    Assert.NotEqual(own, WebSocketServer.Instance.RoomId);
+                    Assert.Equal(joined ?? WebSocketServer.Instance.RoomId, joined = WebSocketServer.Instance.RoomId);
+                    Assert.False(global::Pages.Frame.BattleRoom.BattleRoomController.Instance.IsRoomHost);
+                    leave(room);
+                }
+            });
+        }
+
         // The section's room list shows the other player's open lobby; its row joins that room.
         [Fact]
         public void TheSectionsRoomListShowsTheOtherPlayersLobbyWhoseRowJoinsIt()

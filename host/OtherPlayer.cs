@@ -43,7 +43,7 @@ namespace Host
         bool confirmed_;
         float countdown_ = Countdown;
         int frame_, inRoom_;
-        string lobby_, room_, kickedFrom_;
+        string lobby_, room_, kickedFrom_, joining_;
         readonly bool drops_;
         bool forcedExit_;
 
@@ -69,15 +69,18 @@ namespace Host
             server.Relay = agent;
 
             var player = new OtherPlayer(server, mode);
+            player.lobby_ = server.Multi.Open(UserId, Pages.Frame.QuestTop.QuestType.MultiQuest.Index, Multi.Section);
             var client = player.client_;
             client.UseEncryption(agent.SessionId, agent.Key, agent.Nonce, agent.MacKey);
             client.OnConnect += (status, success) => player.home(null);
-            // Its own room made: its lobby takes members. Its join of the user's room: the members there; then it leaves its
-            // own room (which closes its lobby), and joins the user's lobby on the server.
+            // Its join of the user's room: the members there; then it leaves its own room (which closes its lobby), and joins the
+            // user's lobby on the server.
             client.OnResponse += (status, command, success, payload) =>
             {
-                if (command == 300 && success) server.Multi.Answer("api/v2/matching/accept_lobby", new Dictionary<string, object> { { "lobby_id", player.lobby_ } }, UserId);
-                if (command != 301 || !success) return;
+                // One join at a time: a repeated answer would leave the room it is in.
+                if (command != 301 || player.joining_ == null) return;
+                player.joining_ = null;
+                if (!success) return;
                 var res = new JoinRoomRes(payload);
                 player.rpc(302, new LeaveRoom { Uid = UserId.ToString(), SlotNumber = 1, RoomId = player.lobby_ }.Pack());
                 player.room_ = res.RoomId;
@@ -113,14 +116,15 @@ namespace Host
 
         bool host { get { return lobby_ == room_; } }
 
-        // Out of the room it is in (when one) and into a room of its own: a new lobby of the multi section, which takes members
-        // once its room is made on the relay.
+        // Its lobby's room made on the relay; when it leaves a room (from), first a new lobby of the multi section.
         void home(string from)
         {
-            if (from != null) rpc(302, new LeaveRoom { Uid = UserId.ToString(), SlotNumber = (byte)members_.Count, RoomId = from }.Pack());
-            foreach (var id in members_.Keys.ToList()) leave(id);
-            lobby_ = server_.Multi.Open(UserId, Pages.Frame.QuestTop.QuestType.MultiQuest.Index, Multi.Section);
-            server_.Multi.Answer("api/v2/matching/refuse_lobby", new Dictionary<string, object> { { "lobby_id", lobby_ } }, UserId);
+            if (from != null)
+            {
+                rpc(302, new LeaveRoom { Uid = UserId.ToString(), SlotNumber = (byte)members_.Count, RoomId = from }.Pack());
+                foreach (var id in members_.Keys.ToList()) leave(id);
+                lobby_ = server_.Multi.Open(UserId, Pages.Frame.QuestTop.QuestType.MultiQuest.Index, Multi.Section);
+            }
             rpc(300, new CreateRoom { Uid = UserId.ToString(), RoomId = room_ = lobby_, MaxMembers = WebSocketServer.ROOM_MEMBER_CAPACITY }.Pack());
         }
 
@@ -195,13 +199,15 @@ namespace Host
             // Dropping (the mode "drop"): 10 s after a member joined, its connection ends; nothing more is sent.
             if (drops_ && members_.Count > 0 && ++inRoom_ == 300) client_.Disconnect();
             if (inRoom_ >= 300) return;
-            // Alone in its own room, it joins a lobby the user opened (but one it was kicked from), once a second.
-            if (members_.Count == 0 && host && ++frame_ % 30 == 0)
+            // Alone in its own room, it joins a lobby it is invited to, else one the user opened (but one it was kicked from),
+            // once a second.
+            if (members_.Count == 0 && host && joining_ == null && ++frame_ % 30 == 0)
             {
                 var lobbies = new[] { false, true }.SelectMany(ev => (List<object>)server_.Multi.Answer("api/v2/matching/list_lobby", new Dictionary<string, object> {
                     { "quest_type", ev ? Multi.EvQuestType : Multi.QuestType }, { "section_id", ev ? Multi.EvSection : Multi.Section } }, UserId)["lobbies"]);
-                foreach (Dictionary<string, object> l in lobbies.Where(l => (string)((Dictionary<string, object>)l)["lobby_id"] != kickedFrom_).Take(1))
-                    rpc(301, new JoinRoom { Uid = UserId.ToString(), SlotNumber = 0, RoomId = (string)l["lobby_id"] }.Pack());
+                var listed = lobbies.Select(l => (string)((Dictionary<string, object>)l)["lobby_id"]).Where(id => id != kickedFrom_);
+                foreach (var id in server_.Multi.Invited(UserId).Concat(listed).Take(1))
+                    rpc(301, new JoinRoom { Uid = UserId.ToString(), SlotNumber = 0, RoomId = joining_ = id }.Pack());
             }
             if (members_.Count == 0 || ++frame_ % 4 != 0) return;
             if (host) lead();

@@ -1,6 +1,7 @@
 // The host's prefab data for the battle room beyond a blank placeholder: the room page's chat panel, a field of the
-// abstract chat type that a blank prefab leaves unset (the free-input chat, the first of its kinds, or the stamp chat), the multi page's
-// window bundles, the room list's matching buttons and its list, the battle UI's places for the other members' buttons. The tests of the room provide it the same way.
+// abstract chat type that a blank prefab leaves unset (the free-input chat, the first of its kinds, or the stamp chat), its
+// members' list laid out with each row's kick button, the multi page's window bundles, the room list's matching buttons and
+// its list, the invite window's list, the battle UI's places for the other members' buttons. The tests of the room provide it the same way.
 using System.Linq;
 using UnityEngine;
 using BattleRoom = Pages.Frame.BattleRoom;
@@ -14,6 +15,16 @@ namespace Host
             var prefab = (GameObject)Resources.Load("pages/" + BattleRoom.MainPage.PrefabName, typeof(GameObject));
             if (stamps) StampChat(prefab);
             else FreeChat(prefab);
+            // The members' list, laid out as the host's lists are (a touch reaches the row touched); a row's kick button (shown on
+            // a member still not ready at the ready check's timeout) is a part of the row.
+            var members = StoryPrefab.holder<BattleRoom.PlayerList.ScrollHolder, BattleRoom.PlayerList.Elem>(prefab, BattleRoom.MainPage.PrefabName, "elementPrefab_", "list_");
+            HomePrefab.set(prefab.GetComponent<BattleRoom.MainPage>(), "list_", members);
+            var member = ((GameObject)Resources.Load("pages/" + BattleRoom.MainPage.PrefabName + "/elementPrefab_", typeof(GameObject))).GetComponent<BattleRoom.PlayerList.Elem>();
+            HomePrefab.set(member, "kickBtn_", HomePrefab.part<UI.UIFlipButton>(member.gameObject, BattleRoom.MainPage.PrefabName + "/kickBtn_"));
+            // A member's name is in the part a member's row shows (an invite row hides it).
+            var user = HomePrefab.part<RectTransform>(member.gameObject, BattleRoom.MainPage.PrefabName + "/userBase_").gameObject;
+            HomePrefab.set(member, "userBase_", user);
+            HomePrefab.set(member, "name_", HomePrefab.part<UI.UITextEx>(user, BattleRoom.MainPage.PrefabName + "/name_"));
             AssetBundle.Provide(BattleRoom.MainPage.PrefabName, prefab);
             // The update top's chapter list: an element takes its body (the chapter lists' own) from a nested prefab.
             StoryPrefab.list<Pages.Frame.QuestTop.SubPages.UpdateTop.Main, Pages.Frame.QuestTop.SubPages.UpdateTop.Holder.ScrollHolder, Pages.Frame.QuestTop.SubPages.UpdateTop.Holder.Elem>("QuestSubPageUpdateTop", "elementPrefab_");
@@ -31,6 +42,14 @@ namespace Host
                 HomePrefab.set(list.GetComponent<Common.RoomListWin.Body>(), name, HomePrefab.part<UI.UIButtonEx>(matching, name));
             HomePrefab.set(list.GetComponent<Common.RoomListWin.Body>(), "holder_", StoryPrefab.holder<Common.RoomListWin.Holder.ScrollHolder, Common.RoomListWin.Holder.Elem>(list, "RoomListWindow", "elementPrefab_"));
             AssetBundle.Provide("RoomListWindow", list);
+            // The invite window (the room list's invite row opens it), a blank bundle of the app's files too, with its list of users.
+            HomePrefab.AppBundles("InviteFullWindow");
+            var invite = ((RectTransform)Resources.Load("pages/InviteFullWindow", typeof(RectTransform))).gameObject;
+            HomePrefab.set(invite.GetComponent<BattleRoom.InviteWin.Body>(), "holder_", StoryPrefab.holder<BattleRoom.InviteWin.Holder.ScrollHolder, BattleRoom.InviteWin.Holder.Elem>(invite, "InviteFullWindow", "elemPrefab_"));
+            // A row's follow icon: a sprite for each follow state.
+            var invitee = ((GameObject)Resources.Load("pages/InviteFullWindow/elemPrefab_", typeof(GameObject))).GetComponent<BattleRoom.InviteWin.Holder.Elem>();
+            HomePrefab.set(invitee, "followStateSprites_", System.Enum.GetNames(typeof(BattleRoom.InviteWin.Holder.ElemInfo.FollowState)).Select(n => Sprite.Create(null, new Rect(), Vector2.zero)).ToArray());
+            AssetBundle.Provide("InviteFullWindow", invite);
             // A room's battle shows a reserve button for each other member in the battle UI's unit icons: three places.
             var ui = ((RectTransform)Resources.Load("scenes/" + typeof(BattleUI.BattleUICtrl).FullName, typeof(RectTransform))).gameObject;
             var icons = new BattleUI.UnitIcons.Manager();

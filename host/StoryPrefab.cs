@@ -192,10 +192,10 @@ namespace Host
             return page;
         }
 
-        // The list (holder_) of a prefab, 400 wide and high with rows of 100.
-        public static THolder holder<THolder, TElem>(GameObject prefab, string prefabName, string elemField) where THolder : Component where TElem : Component
+        // The list (holder_, or the name given) of a prefab, 400 wide and high with rows of 100.
+        public static THolder holder<THolder, TElem>(GameObject prefab, string prefabName, string elemField, string name = "holder_") where THolder : Component where TElem : Component
         {
-            var holder = HomePrefab.part<THolder>(prefab, prefabName + "/holder_");
+            var holder = HomePrefab.part<THolder>(prefab, prefabName + "/" + name);
             holder.gameObject.AddComponent<UI.UIGraphicPointerInsideChecker>();
             ((RectTransform)holder.transform).sizeDelta = new Vector2(400f, 400f);
             var elem = HomePrefab.part<TElem>(holder.gameObject, prefabName + "/" + elemField);

@@ -68,6 +68,8 @@ namespace GameServer
         readonly List<Lobby> lobbies_ = new List<Lobby>();
         readonly Dictionary<string, Game> games_ = new Dictionary<string, Game>();
         readonly Dictionary<long, string> birthdays_ = new Dictionary<long, string>();
+        // The invitations: the invitee and the lobby that invited it, until it joins.
+        readonly List<KeyValuePair<long, string>> invited_ = new List<KeyValuePair<long, string>>();
         long nextId_ = 1001;
 
         /// <summary>
@@ -175,11 +177,10 @@ namespace GameServer
                     case "api/v2/matching/list_lobby":
                         return Api.map("lobbies", open(userId).Where(l => section(l, param)).Select(l => (object)l.Info).ToList());
                     case "api/v2/matching/list_invitation":
-                        // The lobby another user holds open counts as the user's invitation (one).
-                        return Api.map("lobbies", open(userId).Take(1).Select(l => (object)l.Info).ToList());
+                        return Api.map("lobbies", invitations(userId).Select(l => (object)l.Info).ToList());
                     case "api/v2/matching/accept_invitation":
                         // The user's invitation, joined as join_lobby does.
-                        return join(open(userId).Take(1).FirstOrDefault(l => (string)l.Info["lobby_id"] == System.Convert.ToString(param["lobby_id"])), userId);
+                        return join(invitations(userId).FirstOrDefault(l => (string)l.Info["lobby_id"] == System.Convert.ToString(param["lobby_id"])), userId);
                     case "api/v2/matching/list_mutual_follow_lobby":
                         // The server holds no follows (user/get_follow answers none).
                         return Api.map("lobbies", new List<object>());
@@ -210,7 +211,9 @@ namespace GameServer
                         var lobbyOf = find(param["lobby_id"]);
                         return Api.map("invitees", users().Where(u => lobbyOf == null || !lobbyOf.Members.Contains(u)).Select(u => (object)other(u)).ToList());
                     case "api/v2/matching/invite":
+                        // Each known user is invited to the lobby (its invitations list it).
                         var invitees = ((IEnumerable<object>)param["invitee_user_ids"]).Select(System.Convert.ToInt64).ToList();
+                        invited_.AddRange(invitees.Where(u => users().Contains(u)).Select(u => new KeyValuePair<long, string>(u, System.Convert.ToString(param["lobby_id"]))));
                         return Api.map("successes", invitees.Where(u => users().Contains(u)).Cast<object>().ToList(), "fails", invitees.Where(u => !users().Contains(u)).Cast<object>().ToList());
                     case "api/v2/user/set_birthday":
                         // The birthday the room's chat asks for first, kept for the user (valid: the client checks the date).
@@ -227,6 +230,21 @@ namespace GameServer
                         return null;
                 }
             }
+        }
+
+        /// <summary>
+        /// The ids of the lobbies that invited the user and take it.
+        /// </summary>
+        public List<string> Invited(long userId)
+        {
+            lock (lobbies_) return open(userId).Select(l => (string)l.Info["lobby_id"]).Where(id => invited_.Contains(new KeyValuePair<long, string>(userId, id))).ToList();
+        }
+
+        // The user's invitations: the lobbies that invited it, else (as one) a lobby another user holds open.
+        IEnumerable<Lobby> invitations(long userId)
+        {
+            var invited = Invited(userId);
+            return invited.Count > 0 ? invited.Select(find) : open(userId).Take(1);
         }
 
         // The users the lobbies know: their members.
@@ -264,9 +282,10 @@ namespace GameServer
             return lobbies_.FirstOrDefault(l => (string)l.Info["lobby_id"] == System.Convert.ToString(id));
         }
 
-        static Dictionary<string, object> join(Lobby lobby, long userId)
+        Dictionary<string, object> join(Lobby lobby, long userId)
         {
             if (lobby == null) return Api.map("state", StateMissing);
+            invited_.Remove(new KeyValuePair<long, string>(userId, (string)lobby.Info["lobby_id"]));
             if (!lobby.Members.Contains(userId))
             {
                 if (!lobby.Accepting || lobby.Members.Count >= Capacity) return Api.map("state", StateFull);

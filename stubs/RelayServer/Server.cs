@@ -99,7 +99,8 @@ namespace RelayServer
                 lock (_lock)
                 {
                     _sessions.Remove(session);
-                    foreach (var room in _rooms.Values.Where(r => session.Uid != null && r.Slots.ContainsKey(session.Uid)).ToList())
+                    // A member's connection that ends leaves its rooms, unless it is connected again (a new connection's rooms are its own).
+                    foreach (var room in _rooms.Values.Where(r => session.Uid != null && r.Slots.ContainsKey(session.Uid) && !_sessions.Any(s => s.Uid == session.Uid)).ToList())
                     {
                         Leave(room, session.Uid);
                     }

@@ -1,5 +1,5 @@
-// Part of the Unity stand-in (no Unity type): the screen and touch of the host example. Print lists the active UI
-// (each active Text and InputField with its text, each active Button and Toggle) by transform path in hierarchy order; Click
+// Part of the Unity stand-in (no Unity type): the screen and touch of the host example. Print lists the active UI on the
+// screen (each active Text and InputField with its text, each active Button and Toggle) by transform path in hierarchy order; Click
 // taps a Button by its path: pointer down, up and click go to it as the event system sends them for a tap over it; Touch
 // touches any other object (a tap area) by its path; Type types a text into an InputField by its path. The immediate-mode
 // GUI's elements drawn in the last frame are listed after them ([GUI.Button] path of the object drawing it: "text"), found
@@ -30,8 +30,16 @@ namespace UnityEngine.UI
         {
             yield return t.gameObject;
             for (int i = 0; i < t.childCount; ++i)
-                if (t.GetChild(i).gameObject.activeSelf)
+                if (t.GetChild(i).gameObject.activeSelf && !OffScreen(t.GetChild(i)))
                     foreach (var g in Walk(t.GetChild(i))) yield return g;
+        }
+
+        // A UI object put farther than the screen's size from its origin (where a pool parks the rows it holds in
+        // reserve) is not on the screen.
+        static bool OffScreen(Transform t)
+        {
+            var p = t is RectTransform ? t.position : Vector3.zero;
+            return Mathf.Abs(p.x) > Screen.width || Mathf.Abs(p.y) > Screen.height;
         }
 
         public static void Print(TextWriter output)

@@ -18,13 +18,13 @@ namespace Game.Tests.Room
         // A test at the home page with the relay stand-in and the other player's lobby and room; the scene holds the relay
         // client and the synchronizer as the game scene does. This flow makes no account: the server knows the client as its
         // guest user (1). The user, the relay connection and the stage tables the room loaded are not kept for the next test.
-        internal static void withRoom(System.Action<GameServer.Server, global::Pages.Frame.HomeTop.MainPage> test, bool stamps = false)
+        internal static void withRoom(System.Action<GameServer.Server, global::Pages.Frame.HomeTop.MainPage> test, bool stamps = false, string otherPlayer = null)
         {
             Startup.LoginHostTests.withServer(server =>
             {
                 try
                 {
-                    using (Host.OtherPlayer.Start(server))
+                    using (Host.OtherPlayer.Start(server, otherPlayer))
                     {
                         server.Party.Add(GameServer.Server.Starter());
                         var home = Pages.FramePageTests.openHome(server);
@@ -184,13 +184,14 @@ namespace Game.Tests.Room
 
         // The lobby the user creates from a section's room list (create_lobby) makes the user the room's host: the room page
         // opens the relay room and lets others match into the lobby, and the other player, alone in its own room, joins it
-        // with its setting; the host's kick (the relay's kick record and kick_member, as the page's kick does) takes it out of
-        // the room and the lobby.
+        // with its setting. Kept not ready, it is offered for the kick when the ready check of the ready host times out; the
+        // kick button of its row and the dialog's yes take it out of the room and the lobby.
         [Fact]
         public void TheUsersOwnLobbyOpensTheRoomAsItsHostTheOtherPlayerJoinsAndIsKicked()
         {
             withRoom((server, home) =>
             {
+                Singleton<global::Config.OptionParameters>.Instance.IsGoldAnimaOverflowWin.Value = false;
                 click(Common.Wiring.get<global::UI.UIButtonEx>(openRoomList(server), "createRoomButton_"));
                 click(Common.Wiring.get<global::UI.UIButtonEx>(UI.FadingWindowTests.shown<global::Pages.Frame.BattleRoom.RoomConfigWin.Body>(), "submitBtn_"));
                 Assert.True(pump(() => WebSocketServer.Instance.IsInRoom && server.Calls.Contains("api/v2/matching/accept_lobby")));
@@ -200,13 +201,23 @@ namespace Game.Tests.Room
                 Assert.Equal(ctrl.Lobby.ToString(), WebSocketServer.Instance.RoomId);
                 Assert.True(pump(() => WebSocketServer.Instance.MemberList.Count == 2 && ctrl.Syncr.UserInfos[1]?.UserId == Host.OtherPlayer.UserId));
 
-                Assert.True(ctrl.Syncr.kickUser(Host.OtherPlayer.UserId.ToString()));
-                global::WebApi.Decoder.Api.Matching.KickMember kicked = null;
-                global::WebApi.Caller.api_matching_kick_member(new System.Collections.Generic.Dictionary<string, object> {
-                    { "lobby_id", ctrl.Lobby }, { "target_user_id", Host.OtherPlayer.UserId } }).Subscribe(r => kicked = r);
-                Assert.True(pump(() => kicked != null && WebSocketServer.Instance.MemberList.Count == 1));
-                Assert.Equal(0L, kicked.Result.State);
-            });
+
+                var room = Object.FindObjectOfType<global::Pages.Frame.BattleRoom.MainPage>();
+                Common.Wiring.get<global::UI.UIButtonEx>(Common.Wiring.get<global::Pages.Frame.BattleRoom.SubmitBtn>(room, "submitBtn_"), "button_").onClick.Invoke();
+                global::Pages.Frame.BattleRoom.PlayerList.Elem row = null;
+                Assert.True(pump(() => (row = room.GetComponentsInChildren<global::Pages.Frame.BattleRoom.PlayerList.Elem>().FirstOrDefault(e => e.Info?.userId == Host.OtherPlayer.UserId
+                    && Common.Wiring.get<global::UI.UIFlipButton>(e, "kickBtn_").isActiveAndEnabled)) != null));
+                Assert.False(ctrl.IsEnded);
+                click(Common.Wiring.get<global::UI.UIFlipButton>(row, "kickBtn_"));
+                var dialog = UI.FadingWindowTests.shown<global::Sub.UI.SimpleWindow.SimpleDialog>();
+                Assert.True(UnityEngine.UI.ScreenView.Click(UnityEngine.UI.ScreenView.PathOf(dialog.transform) + "/btnBasePositive_(Clone)"));
+                var list = Common.Wiring.get<global::Pages.Frame.BattleRoom.PlayerList.ScrollHolder>(room, "list_");
+                Assert.True(pump(() => server.Calls.Contains("api/v2/matching/kick_member") && WebSocketServer.Instance.MemberList.Count == 1
+                    && list.Elements.Count(e => e.type == global::Pages.Frame.BattleRoom.PlayerList.ElemInfo.Type.User) == 1));
+                var lobby = server.Multi.Answer("api/v2/matching/describe_lobby", new System.Collections.Generic.Dictionary<string, object> { { "lobby_id", ctrl.Lobby } }, 1);
+                Assert.Equal(1L, ((System.Collections.Generic.Dictionary<string, object>)lobby["lobby"])["member_count"]);
+                Singleton<global::Config.OptionParameters>.Instance.IsGoldAnimaOverflowWin.Value = true;
+            }, otherPlayer: "unready");
         }
 
         // The room page's leave and its dialog's yes, then the ok of the dialog that tells of it: the quest top again.

@@ -41,14 +41,14 @@ namespace Host
 
         /// <summary>
         /// The battle's screens (its effects, BattleFxBase, each of its type): the area result, the pause window, and the
-        /// effects' controller (BattleTitleProduction) with the retire and retry telops, each ending with its animation.
+        /// effects' controller (BattleTitleProduction) with the retire, retry and (online) time-over telops, each ending with its animation.
         /// </summary>
         public static void Screens()
         {
             screen<BattleUI.Fx.AreaResult.FxAreaResult>("BattleAreaResult", BattleUI.Fx.BattleFxCtrl.FxType.AreaResult);
             screen<BattleUI.Fx.Pause.BattlePause>("BattlePause", BattleUI.Fx.BattleFxCtrl.FxType.Pause);
             var ctrl = ((RectTransform)Resources.Load("scenes/BattleTitleProduction", typeof(RectTransform))).gameObject;
-            var telops = new[] { BattleUI.Fx.BattleFxCtrl.FxType.Retire, BattleUI.Fx.BattleFxCtrl.FxType.Retry }.Select(t =>
+            var telops = new[] { BattleUI.Fx.BattleFxCtrl.FxType.Retire, BattleUI.Fx.BattleFxCtrl.FxType.Retry, BattleUI.Fx.BattleFxCtrl.FxType.FailedTimeOver }.Select(t =>
             {
                 var telop = StoryPrefab.built("telop" + t, typeof(RectTransform), typeof(Animator), typeof(BattleUI.Fx.BattleTelop)).GetComponent<BattleUI.Fx.BattleTelop>();
                 HomePrefab.set(telop, "type_", t);

@@ -50,13 +50,14 @@ namespace Host
         public static void Scripts(string dir)
         {
             // The story's scenario, the scene before its battle, the festival's episode, the starter's character scenario and the tutorial's, a 0.2 s wait each (their lines would come from the ciphered message tables); the battle's
-            // area: the units' sync on (a retry turns it off), a 10 s time limit that clears it, and its wave battle.
+            // area: the units' sync on (a retry turns it off), a 10 s time limit that clears it, and its wave battle; the multi stage's
+            // area the same, but its time limit is a game over.
             foreach (var name in new[] { GameServer.Tables.StoryScript, GameServer.Tables.BeforeBattleScript, GameServer.Festa.ScenarioScript, GameServer.Tables.UnitScenarioScript }.Concat(GameServer.Tables.TutorialScripts))
                 script(dir, name, call(name, "waitSecOrTap", "<number>0.2</number>"));
-            var area = GameServer.Tables.AreaScript;
-            script(dir, area, call(area, "setDisableSyncUnit", "<boolean>false</boolean>") + call(area, "setAreaTimeLimit", "<boolean>true</boolean><number>10</number>")
-                + call(area, "setEnemyAllDestroyCondition", "<boolean>true</boolean>") + call(area, "setPlayerEnableCtrl", "<boolean>true</boolean>") + call(area, "setPlayerEnableInput", "<boolean>true</boolean>") + call(area, "startWaveBattle")
-                + call(area, "waitEndWaveBattle") + call(area, "setClearArea") + call(area, "setEndArea"));
+            foreach (var area in new[] { GameServer.Tables.AreaScript, GameServer.Multi.AreaScript })
+                script(dir, area, call(area, "setDisableSyncUnit", "<boolean>false</boolean>") + call(area, "setAreaTimeLimit", "<boolean>" + (area == GameServer.Tables.AreaScript ? "true" : "false") + "</boolean><number>10</number>")
+                    + call(area, "setEnemyAllDestroyCondition", "<boolean>true</boolean>") + call(area, "setPlayerEnableCtrl", "<boolean>true</boolean>") + call(area, "setPlayerEnableInput", "<boolean>true</boolean>") + call(area, "startWaveBattle")
+                    + call(area, "waitEndWaveBattle") + call(area, "setClearArea") + call(area, "setEndArea"));
             ScenarioGamePrefab.Scripts(dir);
         }
 

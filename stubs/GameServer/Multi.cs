@@ -24,9 +24,10 @@ namespace GameServer
         }
 
         // The multi section the server's lobbies are in, as the tables the asset host serves hold it: one part and chapter,
-        // one section whose level names a stage of one area, the story's (its map, area script and wave).
+        // one section whose level names a stage of one area, the story's (its map and wave; its area script the story's but for its
+        // time limit, a game over: the battle is lost while the enemies stand).
         public const long QuestType = 3;
-        public const string Part = "mpart_01", Chapter = "mchap_01", Section = "msec_01", Level = "mlv_01", Stage = "mst_01", Stamp = "stamp_01";
+        public const string Part = "mpart_01", Chapter = "mchap_01", Section = "msec_01", Level = "mlv_01", Stage = "mst_01", Stamp = "stamp_01", AreaScript = "bt_mhost";
         // The multi event (quest type 4), which the update top lists beside the multi quest: as well one part, chapter and
         // section, whose level names the same stage.
         public const long EvQuestType = 4;
@@ -45,7 +46,7 @@ namespace GameServer
             Tables.add<MsgPackTable.Quest_ChapterTableAccessorBase>("update_quest_chapter", Chapter, "partId", (long)StrId.cnv(Part), "listBanner", "bnr_" + Chapter, "topBanner", "bnr_" + Chapter);
             Tables.add<MsgPackTable.Quest_SectionTableAccessorBase>("update_quest_section", Section, "normal", Level, "partId", (long)StrId.cnv(Part), "chapterId", (long)StrId.cnv(Chapter));
             Tables.add<MsgPackTable.Quest_LevelTableAccessorBase>("update_quest_level", Level, "questId", Stage);
-            Tables.stage("stage_data_update", Stage, Tables.AreaScript, "map_host", "wave_host");
+            Tables.stage("stage_data_update", Stage, AreaScript, "map_host", "wave_host");
             Tables.add<MsgPackTable.Update_Quest_PartTableAccessorBase>("update_quest_part", EvPart);
             Tables.add<MsgPackTable.Quest_ChapterTableAccessorBase>("update_quest_chapter", EvChapter, "partId", (long)StrId.cnv(EvPart), "listBanner", "bnr_" + EvChapter, "topBanner", "bnr_" + EvChapter);
             Tables.add<MsgPackTable.Quest_SectionTableAccessorBase>("update_ev_mlt_quest_section", EvSection, "normal", EvLevel, "partId", (long)StrId.cnv(EvPart), "chapterId", (long)StrId.cnv(EvChapter));

@@ -113,8 +113,8 @@ namespace Game.Tests.Room
         }
 
         // The room's battle as the game scene runs it (the battle's prefabs, the stage's area script, the account's party, as in
-        // BattleRunTests), with the other player as the room's host: the battle runs to its time limit, the game opens the
-        // stage result page on its multi result (the result's time limit, the defines' row, holds it), whose next leads to
+        // BattleRunTests), with the other player as the room's host: the battle runs to its time limit with the enemy standing, a
+        // game over in the multi stage, which the other player ends lost; the game opens the stage result page on its multi result (the result's time limit, the defines' row, holds it), whose next leads to
         // the rewards and their exit back into the room (the full energy's overflow only a toast, the option off).
         [Fact]
         public void TheRoomsBattleEndsOnTheMultiResultWhichGoesBackToTheRoom()
@@ -144,7 +144,7 @@ namespace Game.Tests.Room
                     global::Pages.Frame.StageResult.SubPages.Multi.Main result = null;
                     Assert.True(pump(() => (result = Object.FindObjectOfType<global::Pages.Frame.StageResult.SubPages.Multi.Main>()) != null));
                     Assert.Contains("api/v2/multiquest/end_stage", run.server_.Calls);
-                    Assert.True(UserStatus.Instance.btlResult.isCleared);
+                    Assert.False(UserStatus.Instance.btlResult.isCleared);
                     Common.Wiring.get<global::UI.UIButtonEx>(result, "nextButton_").onClick.Invoke();
                     global::Pages.Frame.StageResult.SubPages.Reward.Main reward = null;
                     Assert.True(pump(() => (reward = Object.FindObjectOfType<global::Pages.Frame.StageResult.SubPages.Reward.Main>()) != null));
@@ -212,7 +212,8 @@ namespace Game.Tests.Room
                 var dialog = UI.FadingWindowTests.shown<global::Sub.UI.SimpleWindow.SimpleDialog>();
                 Assert.True(UnityEngine.UI.ScreenView.Click(UnityEngine.UI.ScreenView.PathOf(dialog.transform) + "/btnBasePositive_(Clone)"));
                 var list = Common.Wiring.get<global::Pages.Frame.BattleRoom.PlayerList.ScrollHolder>(room, "list_");
-                Assert.True(pump(() => server.Calls.Contains("api/v2/matching/kick_member") && WebSocketServer.Instance.MemberList.Count == 1
+                // kick_member answered, the page's connecting effect is gone (its toast shown).
+                Assert.True(pump(() => server.Calls.Contains("api/v2/matching/kick_member") && GameObject.Find("ConnectingEffect(Clone)") == null && WebSocketServer.Instance.MemberList.Count == 1
                     && list.Elements.Count(e => e.type == global::Pages.Frame.BattleRoom.PlayerList.ElemInfo.Type.User) == 1));
                 var lobby = server.Multi.Answer("api/v2/matching/describe_lobby", new System.Collections.Generic.Dictionary<string, object> { { "lobby_id", ctrl.Lobby } }, 1);
                 Assert.Equal(1L, ((System.Collections.Generic.Dictionary<string, object>)lobby["lobby"])["member_count"]);

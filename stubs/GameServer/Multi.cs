@@ -4,7 +4,7 @@
 // such lobby, 2: full or not taking members).
 // A lobby's id is its relay room's name: a member's leave of that room (Leave, which the relay tells) drops it from the
 // lobby, the owner's closes the lobby. The owner kicks members and changes the lobby's condition; the users the lobbies
-// know can be invited (the invitee's invitations, Invited) and looked at (user/get_other_user). The multi quest's games (multiquest/*): prepared by the room's
+// know can be invited (the invitee's invitations, Invited) and looked at (user/get_other_user, Api.cs). The multi quest's games (multiquest/*): prepared by the room's
 // host for its members, started by each, ended by the host, then by each.
 using System.Collections.Generic;
 using System.Linq;
@@ -68,7 +68,6 @@ namespace GameServer
 
         readonly List<Lobby> lobbies_ = new List<Lobby>();
         readonly Dictionary<string, Game> games_ = new Dictionary<string, Game>();
-        readonly Dictionary<long, string> birthdays_ = new Dictionary<long, string>();
         // The invitations: the invitee and the lobby that invited it, until it joins.
         readonly List<KeyValuePair<long, string>> invited_ = new List<KeyValuePair<long, string>>();
         long nextId_ = 1001;
@@ -216,12 +215,6 @@ namespace GameServer
                         var invitees = ((IEnumerable<object>)param["invitee_user_ids"]).Select(System.Convert.ToInt64).ToList();
                         invited_.AddRange(invitees.Where(u => users().Contains(u)).Select(u => new KeyValuePair<long, string>(u, System.Convert.ToString(param["lobby_id"]))));
                         return Api.map("successes", invitees.Where(u => users().Contains(u)).Cast<object>().ToList(), "fails", invitees.Where(u => !users().Contains(u)).Cast<object>().ToList());
-                    case "api/v2/user/set_birthday":
-                        // The birthday the room's chat asks for first, kept for the user (valid: the client checks the date).
-                        birthdays_[userId] = param["year"] + "-" + param["month"];
-                        return Api.map("status", 0L);
-                    case "api/v2/user/get_other_user":
-                        return Api.map("other_user", other(System.Convert.ToInt64(param["target_user_id"])));
                     case "api/v2/matching/accept_lobby":
                     case "api/v2/matching/refuse_lobby":
                         var own = find(param["lobby_id"]);
@@ -246,6 +239,12 @@ namespace GameServer
         {
             var invited = Invited(userId);
             return invited.Count > 0 ? invited.Select(find) : open(userId).Take(1);
+        }
+
+        /// <summary>Whether a lobby has that user among its members.</summary>
+        public bool Knows(long userId)
+        {
+            lock (lobbies_) return users().Contains(userId);
         }
 
         // The users the lobbies know: their members.

@@ -35,9 +35,9 @@ namespace GameServer
             { "user_multi_level", new Dictionary<string, Dictionary<string, object>> { { "1", Api.map("id", 1L, "exp", 0L) } } },
         };
 
-        // Tables the game scene's start-up opens whose missing rows read as the getters' defaults: served with no rows.
+        // Tables the game scene's start-up opens (and the error messages the account recovery's and the restart's dialogs read) whose missing rows read as the getters' defaults: served with no rows.
         static readonly string[] empty_g = { "universal_tips", "sound_effect", "defines", "system_message", "catalog", "actress", "chara_base",
-            "weapon_base", "equipment_base", "armament_default", "accessory_base", "costume_base", "tutorial_flag", "performance_assessment", "music", "analyze_switch_time", "home_stage" };
+            "weapon_base", "equipment_base", "armament_default", "accessory_base", "costume_base", "tutorial_flag", "performance_assessment", "music", "analyze_switch_time", "home_stage", "error_message" };
 
         static List<object> ids(params string[] names) => names.Select(n => (object)(long)StrId.cnv(n)).ToList();
 
@@ -78,23 +78,6 @@ namespace GameServer
             addHome();
             addReview();
             addTutorial();
-        }
-
-        // The tables the app's build holds (Resources) that start-up opens, with no rows: the asset bundles' file data base
-        // (read as a whole), the title's messages, sounds and settings and the error messages (missing rows read as defaults).
-        static readonly string[] builtIn_g = { "assetbundle", "pregame_message", "pregame_sound", "error_message", "pregame_defines" };
-
-        /// <summary>
-        /// Puts the files the app's build holds where the Unity stand-in reads them (the host's part): the built-in tables
-        /// in &lt;dataPath&gt;/Resources, the scene's page bundle (blank) in the streaming assets.
-        /// </summary>
-        public static void WriteBuiltIn()
-        {
-            var resourcesDir = Path.Combine(UnityEngine.Application.dataPath, "Resources");
-            Directory.CreateDirectory(resourcesDir);
-            System.IO.File.WriteAllBytes(Path.Combine(UnityEngine.Application.streamingAssetsPath, "pageAssets.unity3d"), new byte[0]);
-            foreach (var t in builtIn_g)
-                System.IO.File.WriteAllBytes(Path.Combine(resourcesDir, t + ".bytes"), new JsonTablePacker().Pack(new Dictionary<string, object> { { t, new Dictionary<string, object>() } }));
         }
 
         /// <summary>The file at that asset path (its last part names it), or null (Assets.cs serves the bundles).</summary>

@@ -101,6 +101,15 @@ namespace Game.Tests.Startup
                 else EngineLoop.RunUntil(() => false, 30);
         }
 
+        // A device with no account through the title, the terms and the install to the home page, with its new account.
+        static void newAccountHome()
+        {
+            LoginSceneTests.scene("install", new[] { typeof(Install) });
+            LoginSceneTests.scene("game", new[] { typeof(GameInitializer) }, new[] { typeof(Foreground) }, new[] { typeof(Foreground).Assembly.GetType("Game") }, new[] { typeof(global::Common.AegisHeader.Root) });
+            login(true);
+            Assert.True(home(TitleWin + "TermsWindow(Clone)/"));
+        }
+
         [Fact]
         public void ASecondStartLogsTheKeptAccountInAndGoesHomeWithoutTheTerms()
         {
@@ -109,10 +118,7 @@ namespace Game.Tests.Startup
             LoginHostTests.withServer(server =>
             {
                 server.Keep(file);
-                LoginSceneTests.scene("install", new[] { typeof(Install) });
-                LoginSceneTests.scene("game", new[] { typeof(GameInitializer) }, new[] { typeof(Foreground) }, new[] { typeof(Foreground).Assembly.GetType("Game") }, new[] { typeof(global::Common.AegisHeader.Root) });
-                login(true);
-                Assert.True(home(TitleWin + "TermsWindow(Clone)/"));
+                newAccountHome();
                 var user = Configs.UserId;
                 server.Dispose();
 
@@ -130,6 +136,25 @@ namespace Game.Tests.Startup
                 }
             });
             System.IO.File.Delete(file);
+        }
+
+        [Fact]
+        public void ASecondAccountOnAServerThatHoldsOneGoesHomeWithItsOwnParty()
+        {
+            LoginHostTests.withServer(server =>
+            {
+                newAccountHome();
+                var first = Configs.UserId;
+
+                // A new device on the same server: no account of its own (nor its copy, which Login would recover).
+                Configs.resetPlayerToken();
+                System.IO.File.Delete(System.IO.Path.Combine(AppInfo.DiskPath, "account.dat"));
+                newAccountHome();
+                Assert.NotEqual(first, Configs.UserId);
+                // Its two characters, the starter and the second, none of the first account's.
+                Assert.Equal(2, UserStatus.Instance.characterList.Count);
+                Assert.Equal(2, server.Account(Configs.UserId).Party.Count);
+            });
         }
 
         // The clear deletes every file in the app's folder: the test has a data folder of its own, which goes at its end
@@ -157,13 +182,20 @@ namespace Game.Tests.Startup
                     Assert.NotEmpty(files);
                     Assert.All(files, f => Assert.True(System.IO.File.Exists(f)));
 
-                    // The clear's yes and its OK; the options kept.
+                    // The clear's yes and its OK, then the options' reset, yes and its OK: an option set before is back at its default.
+                    Config.OptionParameters.Instance.BattleCameraSetting.Value = Config.OptionParameters.BattleCameraEnum.Far;
                     login(true);
                     Assert.True(tap("Title/ui_/cacheClearBtn_"));
                     Assert.True(tap(Dialog));
                     Assert.True(LoginHostTests.pump(() => ScreenView.Find(Dialog) == null));
                     Assert.True(tap(Dialog));
-                    Assert.True(tap(TitleWin + "ResourcesSimpleDialog(Clone)/btnBaseNegative_(Clone)"));
+                    const string no = TitleWin + "ResourcesSimpleDialog(Clone)/btnBaseNegative_(Clone)";
+                    Assert.True(LoginHostTests.pump(() => ScreenView.Find(no) != null));
+                    Assert.True(tap(Dialog));
+                    Assert.True(LoginHostTests.pump(() => ScreenView.Find(no) == null));
+                    Assert.True(tap(Dialog));
+                    Assert.Equal(Config.OptionParameters.BattleCameraEnum.Near, Config.OptionParameters.Instance.BattleCameraSetting.Value);
+                    Assert.False(PlayerPrefs.HasKey(Config.OptionParameters.getKey("BattleCameraSetting")));
                     Assert.All(files, f => Assert.False(System.IO.File.Exists(f)));
                     gameBuilt = false;
                     install(TitleWin + "TermsWindow(Clone)/");

@@ -2,8 +2,9 @@
 // members, up to four (the relay room's capacity), and lists and joins those of a section or any or the user's invitation
 // (another user's lobby); a join answers state 0 with the lobby, or a state the client shows as "the room is gone" (1: no
 // such lobby, 2: full or not taking members).
-// A lobby's id is its relay room's name. The owner kicks members and changes the lobby's condition; the users the lobbies
-// know can be invited (and looked at: user/get_other_user, Api.cs). The multi quest's games (multiquest/*): prepared by the room's
+// A lobby's id is its relay room's name: a member's leave of that room (Leave, which the relay tells) drops it from the
+// lobby, the owner's closes the lobby. The owner kicks members and changes the lobby's condition; the users the lobbies
+// know can be invited (the invitee's invitations, Invited) and looked at (user/get_other_user, Api.cs). The multi quest's games (multiquest/*): prepared by the room's
 // host for its members, started by each, ended by the host, then by each.
 using System.Collections.Generic;
 using System.Linq;
@@ -23,9 +24,10 @@ namespace GameServer
         }
 
         // The multi section the server's lobbies are in, as the tables the asset host serves hold it: one part and chapter,
-        // one section whose level names a stage of one area, the story's (its map, area script and wave).
+        // one section whose level names a stage of one area, the story's (its map and wave; its area script the story's but for its
+        // time limit, a game over: the battle is lost while the enemies stand).
         public const long QuestType = 3;
-        public const string Part = "mpart_01", Chapter = "mchap_01", Section = "msec_01", Level = "mlv_01", Stage = "mst_01", Stamp = "stamp_01";
+        public const string Part = "mpart_01", Chapter = "mchap_01", Section = "msec_01", Level = "mlv_01", Stage = "mst_01", Stamp = "stamp_01", AreaScript = "bt_mhost";
         // The multi event (quest type 4), which the update top lists beside the multi quest: as well one part, chapter and
         // section, whose level names the same stage.
         public const long EvQuestType = 4;
@@ -44,7 +46,7 @@ namespace GameServer
             Tables.add<MsgPackTable.Quest_ChapterTableAccessorBase>("update_quest_chapter", Chapter, "partId", (long)StrId.cnv(Part), "listBanner", "bnr_" + Chapter, "topBanner", "bnr_" + Chapter);
             Tables.add<MsgPackTable.Quest_SectionTableAccessorBase>("update_quest_section", Section, "normal", Level, "partId", (long)StrId.cnv(Part), "chapterId", (long)StrId.cnv(Chapter));
             Tables.add<MsgPackTable.Quest_LevelTableAccessorBase>("update_quest_level", Level, "questId", Stage);
-            Tables.stage("stage_data_update", Stage, Tables.AreaScript, "map_host", "wave_host");
+            Tables.stage("stage_data_update", Stage, AreaScript, "map_host", "wave_host");
             Tables.add<MsgPackTable.Update_Quest_PartTableAccessorBase>("update_quest_part", EvPart);
             Tables.add<MsgPackTable.Quest_ChapterTableAccessorBase>("update_quest_chapter", EvChapter, "partId", (long)StrId.cnv(EvPart), "listBanner", "bnr_" + EvChapter, "topBanner", "bnr_" + EvChapter);
             Tables.add<MsgPackTable.Quest_SectionTableAccessorBase>("update_ev_mlt_quest_section", EvSection, "normal", EvLevel, "partId", (long)StrId.cnv(EvPart), "chapterId", (long)StrId.cnv(EvChapter));
@@ -66,6 +68,8 @@ namespace GameServer
 
         readonly List<Lobby> lobbies_ = new List<Lobby>();
         readonly Dictionary<string, Game> games_ = new Dictionary<string, Game>();
+        // The invitations: the invitee and the lobby that invited it, until it joins.
+        readonly List<KeyValuePair<long, string>> invited_ = new List<KeyValuePair<long, string>>();
         long nextId_ = 1001;
 
         /// <summary>
@@ -83,6 +87,21 @@ namespace GameServer
                 lobbies_.Add(lobby);
             }
             return (string)lobby.Info["lobby_id"];
+        }
+
+        /// <summary>
+        /// A member's leave of the lobby's room: it drops out of the lobby; the owner's closes it.
+        /// </summary>
+        public void Leave(string lobbyId, long userId)
+        {
+            lock (lobbies_)
+            {
+                var lobby = find(lobbyId);
+                if (lobby == null || !lobby.Members.Contains(userId)) return;
+                if (lobby.Members[0] == userId) lobbies_.Remove(lobby);
+                lobby.Members.Remove(userId);
+                lobby.Info["member_count"] = (long)lobby.Members.Count;
+            }
         }
 
         /// <summary>
@@ -158,11 +177,10 @@ namespace GameServer
                     case "api/v2/matching/list_lobby":
                         return Api.map("lobbies", open(userId).Where(l => section(l, param)).Select(l => (object)l.Info).ToList());
                     case "api/v2/matching/list_invitation":
-                        // The lobby another user holds open counts as the user's invitation (one).
-                        return Api.map("lobbies", open(userId).Take(1).Select(l => (object)l.Info).ToList());
+                        return Api.map("lobbies", invitations(userId).Select(l => (object)l.Info).ToList());
                     case "api/v2/matching/accept_invitation":
                         // The user's invitation, joined as join_lobby does.
-                        return join(open(userId).Take(1).FirstOrDefault(l => (string)l.Info["lobby_id"] == System.Convert.ToString(param["lobby_id"])), userId);
+                        return join(invitations(userId).FirstOrDefault(l => (string)l.Info["lobby_id"] == System.Convert.ToString(param["lobby_id"])), userId);
                     case "api/v2/matching/list_mutual_follow_lobby":
                         // The server holds no follows (user/get_follow answers none).
                         return Api.map("lobbies", new List<object>());
@@ -173,10 +191,12 @@ namespace GameServer
                         var lobby = find(param["lobby_id"]);
                         return Api.map("lobby", lobby == null ? null : lobby.Info);
                     case "api/v2/matching/kick_member":
-                        // The owner's: the member leaves the lobby (state 0), else state 1.
+                        // The owner's: the member is out of the lobby (state 0; the kicked member's own leave of the room may
+                        // come first), else state 1.
                         var from = find(param["lobby_id"]);
                         var target = System.Convert.ToInt64(param["target_user_id"]);
-                        if (from == null || from.Members[0] != userId || !from.Members.Remove(target)) return Api.map("state", StateMissing);
+                        if (from == null || from.Members[0] != userId || target == userId) return Api.map("state", StateMissing);
+                        from.Members.Remove(target);
                         from.Info["member_count"] = (long)from.Members.Count;
                         return Api.map("state", StateJoined);
                     case "api/v2/matching/modify_lobby_condition":
@@ -191,7 +211,9 @@ namespace GameServer
                         var lobbyOf = find(param["lobby_id"]);
                         return Api.map("invitees", users().Where(u => lobbyOf == null || !lobbyOf.Members.Contains(u)).Select(u => (object)other(u)).ToList());
                     case "api/v2/matching/invite":
+                        // Each known user is invited to the lobby (its invitations list it).
                         var invitees = ((IEnumerable<object>)param["invitee_user_ids"]).Select(System.Convert.ToInt64).ToList();
+                        invited_.AddRange(invitees.Where(u => users().Contains(u)).Select(u => new KeyValuePair<long, string>(u, System.Convert.ToString(param["lobby_id"]))));
                         return Api.map("successes", invitees.Where(u => users().Contains(u)).Cast<object>().ToList(), "fails", invitees.Where(u => !users().Contains(u)).Cast<object>().ToList());
                     case "api/v2/matching/accept_lobby":
                     case "api/v2/matching/refuse_lobby":
@@ -202,6 +224,21 @@ namespace GameServer
                         return null;
                 }
             }
+        }
+
+        /// <summary>
+        /// The ids of the lobbies that invited the user and take it.
+        /// </summary>
+        public List<string> Invited(long userId)
+        {
+            lock (lobbies_) return open(userId).Select(l => (string)l.Info["lobby_id"]).Where(id => invited_.Contains(new KeyValuePair<long, string>(userId, id))).ToList();
+        }
+
+        // The user's invitations: the lobbies that invited it, else (as one) a lobby another user holds open.
+        IEnumerable<Lobby> invitations(long userId)
+        {
+            var invited = Invited(userId);
+            return invited.Count > 0 ? invited.Select(find) : open(userId).Take(1);
         }
 
         /// <summary>Whether a lobby has that user among its members.</summary>
@@ -245,9 +282,10 @@ namespace GameServer
             return lobbies_.FirstOrDefault(l => (string)l.Info["lobby_id"] == System.Convert.ToString(id));
         }
 
-        static Dictionary<string, object> join(Lobby lobby, long userId)
+        Dictionary<string, object> join(Lobby lobby, long userId)
         {
             if (lobby == null) return Api.map("state", StateMissing);
+            invited_.Remove(new KeyValuePair<long, string>(userId, (string)lobby.Info["lobby_id"]));
             if (!lobby.Members.Contains(userId))
             {
                 if (!lobby.Accepting || lobby.Members.Count >= Capacity) return Api.map("state", StateFull);

@@ -21,13 +21,7 @@ namespace Host
             var dir = Environment.GetEnvironmentVariable("UNITY_DATA_DIR");
             Environment.SetEnvironmentVariable("UNITY_DATA_DIR", Path.Combine(dir, "app", "build"));
             Scripts(dir);
-            Action local = null;
-            EngineLoop.Updated += local = () =>
-            {
-                if (!Configs.IsInitialized) return;
-                Configs.setLoadTargets(Configs.AssetLoadTarget, Configs.TableLoadTarget, Configs.LoadTarget.Local);
-                EngineLoop.Updated -= local;
-            };
+            LocalScripts();
             // A line when Game's scenario players (and the script viewer's) start or end a scenario, and when a battle begins or ends.
             bool playing = false, battle = false;
             EngineLoop.Updated += () =>
@@ -44,6 +38,20 @@ namespace Host
                 return false;
             });
             Prefabs();
+        }
+
+        /// <summary>Scripts load locally, set once the first scene's objects are awake (GameInitializer made the configuration)
+        /// and before any start: a scenario player takes the load target when it starts (the script viewer's, in its scene's
+        /// first frame).</summary>
+        public static void LocalScripts()
+        {
+            Action<UnityEngine.SceneManagement.Scene, UnityEngine.SceneManagement.LoadSceneMode> local = null;
+            UnityEngine.SceneManagement.SceneManager.sceneLoaded += local = (scene, mode) =>
+            {
+                if (!Configs.IsInitialized) return;
+                Configs.setLoadTargets(Configs.AssetLoadTarget, Configs.TableLoadTarget, Configs.LoadTarget.Local);
+                UnityEngine.SceneManagement.SceneManager.sceneLoaded -= local;
+            };
         }
 
         /// <summary>The story's scripts as plain files in dir/scripts/src, where a local build whose data folder lies two levels below dir reads them.</summary>

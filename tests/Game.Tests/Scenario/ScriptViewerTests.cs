@@ -12,8 +12,9 @@ namespace Game.Tests.Scenario
     // Foreground (the player fades through it) and the viewer's root (AliceScriptViewer with its debug player). The viewer
     // lists the scripts of the script bundle (scriptAssets.unity3d) that it finds in the asset cache, which nothing in this
     // version loads: the test puts it there as the host does, naming its own scripts. Its window is the immediate-mode GUI,
-    // used as the host does: taps on a button's text. The picked script plays with the scripts loaded locally, so the
-    // player reads the test's own plain script.
+    // used as the host does: taps on a button's text. The picked script plays with the scripts loaded locally, set as the
+    // host sets them (before the viewer's player starts, which takes the load target then), so the player reads the test's
+    // own plain script.
     [Collection("Engine")]
     public class ScriptViewerTests : IDisposable
     {
@@ -27,7 +28,8 @@ namespace Game.Tests.Scenario
             Configs.initialize(new Config.ConfigsParameters());
             ScenarioPlayerTests.moveDataFolder(root_);
             scriptTarget_ = Configs.ScriptLoadTarget;
-            Configs.setLoadTargets(Configs.AssetLoadTarget, Configs.TableLoadTarget, Configs.LoadTarget.Local);
+            Configs.setLoadTargets(Configs.AssetLoadTarget, Configs.TableLoadTarget, Configs.LoadTarget.Server);
+            Host.StoryPrefab.LocalScripts();
             GameServer.Tables.WriteBuiltIn();
         }
 

@@ -162,7 +162,7 @@ namespace Host
         static int Depth(Component c) { int d = 0; for (var t = c.transform; t != null; t = t.parent) d++; return d; }
 
         // The Android device's answers that start-up asks for: the app's package and its version (AppCoreInfo.getAppVersion);
-        // and the clipboard.
+        // the safe area and the clipboard (DevicePrefab).
         static void SetUpDevice()
         {
             var packageInfo = AndroidDevice.NewObject("android.content.pm.PackageInfo").SetField("versionName", Tools.Version);
@@ -172,8 +172,7 @@ namespace Host
                 .SetMethod("getPackageName", a => "host.example");
             var activity = AndroidDevice.NewObject("android.app.Activity").SetMethod("getApplicationContext", a => context);
             AndroidDevice.AddClass("com.unity3d.player.UnityPlayer").SetField("currentActivity", activity);
-            // The app's clipboard helper (Native.CopyToClipboard): the copied text is printed.
-            AndroidDevice.AddClass("tw.telbetix.aga.AppHelper").SetMethod("copyToClipboard", a => { Console.WriteLine("--- clipboard " + a[0]); return null; });
+            DevicePrefab.Provide();
         }
 
         // The server stand-in on the port its listener could bind: one taken since it was found free is tried again.

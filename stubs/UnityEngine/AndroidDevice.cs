@@ -23,6 +23,9 @@ namespace UnityEngine
         // A Java object of the device, for fields and method results.
         public static AndroidJavaObject NewObject(string className) { return new AndroidJavaObject { m_ClassName = className }; }
 
+        // A Java array of the device (an int[] for an int[] given), for method results read through AndroidJNIHelper.
+        public static AndroidJavaObject NewArray(Array items) { return new AndroidJavaObject { m_ClassName = items.GetType().Name, m_Array = items }; }
+
         public static AndroidJavaObject SetField(this AndroidJavaObject obj, string fieldName, object value)
         {
             obj.m_Fields[fieldName] = value;

@@ -1,7 +1,10 @@
 // Stand-in for Unity's UnityEngine.AndroidJavaObject: a Java object. No Java runtime is here: an object answers the fields
 // and methods that the device (AndroidDevice) gave it; anything else throws AndroidJavaException as for a missing class.
+// Its raw pointer (GetRawObject) is a handle to it until it is disposed, which AndroidJNIHelper turns back into the array
+// the device gave it.
 using System;
 using System.Collections.Generic;
+using System.Runtime.InteropServices;
 
 namespace UnityEngine
 {
@@ -10,12 +13,18 @@ namespace UnityEngine
         internal string m_ClassName;
         internal Dictionary<string, object> m_Fields = new Dictionary<string, object>();
         internal Dictionary<string, Func<object[], object>> m_Methods = new Dictionary<string, Func<object[], object>>();
+        internal Array m_Array;
+        GCHandle m_Raw;
 
         public AndroidJavaObject(string className, params object[] args) { throw Missing(className); }
         internal AndroidJavaObject() { }
         internal static AndroidJavaException Missing(string className) { return new AndroidJavaException("java.lang.ClassNotFoundException: " + className); }
-        public void Dispose() { }
-        public IntPtr GetRawObject() { throw Missing("object"); }
+        public void Dispose() { if (m_Raw.IsAllocated) m_Raw.Free(); }
+        public IntPtr GetRawObject()
+        {
+            if (!m_Raw.IsAllocated) m_Raw = GCHandle.Alloc(this);
+            return GCHandle.ToIntPtr(m_Raw);
+        }
         public void Call(string methodName, params object[] args) { Invoke(methodName, args); }
         public T Call<T>(string methodName, params object[] args) { return (T)Invoke(methodName, args); }
         public void CallStatic(string methodName, params object[] args) { Invoke(methodName, args); }

@@ -26,5 +26,37 @@ namespace Game.Tests.Tools
             Assert.Contains("[GUI.Label] CrackCheckTest: \"genuine: ×\"", screen.ToString());     // Application.genuine is false here
             Assert.Contains("[GUI.Label] CrackCheckTest: \"UID: ", screen.ToString());
         }
+
+        // The clipboard scene's paste shows what the host's device clipboard holds; its copy replaces it.
+        [Fact]
+        public void TheClipboardScenePastesTheDevicesClipboardAndCopiesToIt()
+        {
+            EngineLoop.Reset();
+            System.Environment.SetEnvironmentVariable("CLIPBOARD", "hello");
+            try
+            {
+                Host.DevicePrefab.Clipboard();
+                Host.Tools.Register(Host.Program.Scenes, "Sandbox.ClipboardTest");
+                SceneManager.LoadScene("Sandbox.ClipboardTest");
+                EngineLoop.Frame();
+                tap("ペースト");
+                Assert.NotNull(ScreenView.Find("hello"));
+                tap("消去");
+                tap("コピー");
+                Assert.Equal("", AppInfo.Clipboard);
+            }
+            finally
+            {
+                System.Environment.SetEnvironmentVariable("CLIPBOARD", null);
+                AndroidDevice.Clear();
+            }
+        }
+
+        static void tap(string text)
+        {
+            Assert.True(ScreenView.Click(text));
+            EngineLoop.Frame();
+            EngineLoop.Frame();
+        }
     }
 }

@@ -1,8 +1,9 @@
 // The host example: does Unity's part and no more. It builds each scene's root objects under the scene's name, loads
 // "login", runs the frame loop, starts the game server stand-in on loopback and points GAME_SERVER_URL at it, prints the
 // log, a line for each web API call the stand-in answers, a line when a scene loads or a page or sub-page opens, and the screen (UnityEngine.UI.ScreenView) every few frames, and taps the buttons named on the command line or
-// standard input (their screen paths, key:Escape for the device's back key, or text:PATH=VALUE to type VALUE into the input
-// field at PATH), each once its object has been on the screen at two prints in a row.
+// standard input (their screen paths, key:Escape for the device's back key, text:PATH=VALUE to type VALUE into the input
+// field at PATH, or at:PATH=X,Y to touch the object at PATH X, Y pixels right of and above its centre), each once its object
+// has been on the screen at two prints in a row.
 //   dotnet run --project host -- [--frames N] [--every N] [--scene NAME] [--dev] [button path]...
 using System;
 using System.Collections.Generic;
@@ -56,13 +57,14 @@ namespace Host
             using (OtherPlayer.Start(server))
             {
                 var answered = new System.Collections.Concurrent.ConcurrentQueue<string>();
-                server.Answered += (path, status) => answered.Enqueue("--- api " + path + " " + status);
+                var answeredPaths = new System.Collections.Concurrent.ConcurrentDictionary<string, bool>();
+                server.Answered += (path, status) => { answeredPaths[path] = true; answered.Enqueue("--- api " + path + " " + status); };
                 Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.BaseUrl);
                 Console.WriteLine("game server stand-in on " + server.BaseUrl);
                 StoryPrefab.Provide();
                 SetUpDevice();
                 StartPrefab.Device();
-                GameServer.Tables.WriteBuiltIn();
+                StartPrefab.WriteBuiltIn();
                 // Beside the page bundle, the app holds the window bundles it loads at once by name (SceneResources.load): blank.
                 HomePrefab.AppBundles("SimpleWindow", "BackBlackCurtain", "FullscreenWindowFrame", "CfgMenuWindow");
                 WindowPrefab.Provide();
@@ -103,20 +105,27 @@ namespace Host
                         // "key:Escape" (the device's back key) is pressed at the second print from the step before.
                         string click = null;
                         lock (clicks) if (clicks.Count > 0) click = clicks.Peek();
-                        var seen = Seen(click);
+                        var seen = Seen(click, answeredPaths);
                         if (seen && seenBefore)
                         {
                             lock (clicks) clicks.Dequeue();
-                            if (click.StartsWith("key:"))
+                            answeredPaths.Clear();
+                            if (click.StartsWith("api:")) Console.WriteLine("--- waited " + click);
+                            else if (click.StartsWith("key:"))
                             {
                                 Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), click.Substring(4)));
                                 Console.WriteLine("--- " + click);
+                            }
+                            else if (click.StartsWith("at:"))
+                            {
+                                var xy = click.Substring(click.IndexOf('=') + 1).Split(',');
+                                Console.WriteLine("--- touch " + click.Substring(3) + ": " + (ScreenView.Touch(TextPath(click), new Vector2(float.Parse(xy[0]), float.Parse(xy[1]))) ? "touched" : "not taken"));
                             }
                             else if (click.StartsWith("text:"))
                                 Console.WriteLine("--- text " + click.Substring(5) + ": " + (ScreenView.Type(TextPath(click), click.Substring(click.IndexOf('=') + 1)) ? "typed" : "not taken"));
                             else Console.WriteLine("--- tap " + click + ": " + (ScreenView.Click(click) ? "ok" : ScreenView.Touch(click) ? "touched" : "not taken"));
                             lock (clicks) click = clicks.Count > 0 ? clicks.Peek() : null;
-                            seen = Seen(click);
+                            seen = Seen(click, answeredPaths);
                         }
                         seenBefore = seen;
                     }
@@ -153,11 +162,16 @@ namespace Host
             return prefabs;
         }
 
-        // A tap's object is on the screen (a key is always there to press).
-        static bool Seen(string click) { return click != null && (click.StartsWith("key:") || ScreenView.Find(click.StartsWith("text:") ? TextPath(click) : click) != null); }
+        // A tap's object is on the screen (a key is always there to press); "api:PATH" waits until the web API call PATH
+        // was answered after the step before.
+        static bool Seen(string click, System.Collections.Concurrent.ConcurrentDictionary<string, bool> answered)
+        {
+            if (click != null && click.StartsWith("api:")) return answered.ContainsKey(click.Substring(4));
+            return click != null && (click.StartsWith("key:") || ScreenView.Find(click.StartsWith("text:") || click.StartsWith("at:") ? TextPath(click) : click) != null);
+        }
 
-        // "text:PATH=VALUE": the input field's path.
-        static string TextPath(string step) { return step.Substring(5, step.IndexOf('=') - 5); }
+        // "text:PATH=VALUE", "at:PATH=X,Y": the object's path.
+        static string TextPath(string step) { var start = step.IndexOf(':') + 1; return step.Substring(start, step.IndexOf('=') - start); }
 
         static int Depth(Component c) { int d = 0; for (var t = c.transform; t != null; t = t.parent) d++; return d; }
 
@@ -176,7 +190,7 @@ namespace Host
         }
 
         // The server stand-in on the port its listener could bind: one taken since it was found free is tried again.
-        static GameServer.Server StartServer()
+        public static GameServer.Server StartServer()
         {
             for (;;) try { return new GameServer.Server(FreePort()); } catch (HttpListenerException) { }
         }

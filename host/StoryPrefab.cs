@@ -80,7 +80,15 @@ namespace Host
             list<QuestTop.EventChapList.Main, QuestTop.StoryChapList.ScrollHolder, QuestTop.StoryChapList.Elem>("QuestSubPageEventChapList", "elementPrefab_");
             list<QuestTop.EventSecList.Main, QuestTop.StorySecList.Holder.ScrollHolder, QuestTop.StorySecList.Holder.Elem>("QuestSubPageEventSecList", "elementPrefab_");
             var sections = list<QuestTop.StorySecList.Main, QuestTop.StorySecList.Holder.ScrollHolder, QuestTop.StorySecList.Holder.Elem>("QuestSubPageStorySecList", "elementPrefab_");
-            ((RectTransform)((GameObject)Resources.Load("pages/QuestSubPageStorySecList/holder_", typeof(GameObject))).transform).sizeDelta = new Vector2(400f, 800f);   // its eight sections
+            ((RectTransform)((GameObject)Resources.Load("pages/QuestSubPageStorySecList/holder_", typeof(GameObject))).transform).sizeDelta = new Vector2(400f, 900f);   // its nine sections
+            // The story's and the event's sections' and the story's chapters' play status marks.
+            foreach (var list in new[] { "QuestSubPageStorySecList", "QuestSubPageEventSecList" })
+                HomePrefab.set(((GameObject)Resources.Load("pages/" + list + "/elementPrefab_", typeof(GameObject))).GetComponent<QuestTop.StorySecList.Holder.Elem>(), "playStatusRoot_",
+                    statusMarks(list + "/elementPrefab_"));
+            var chapter = (GameObject)Resources.Load("pages/QuestSubPageStoryChapList/elementPrefab_", typeof(GameObject));
+            var body = HomePrefab.part<QuestTop.FestaChapList.Holder.ElemBody>(chapter, "QuestSubPageStoryChapList/elementPrefab_/body_");
+            HomePrefab.set(body, "playStatusRoot_", statusMarks("QuestSubPageStoryChapList/elementPrefab_/body_"));
+            HomePrefab.set(chapter.GetComponent<QuestTop.StoryChapList.Elem>(), "body_", body);
             // The section list's objects shown for one difficulty: none.
             HomePrefab.set(sections, "onlyDfcObj_", Array.CreateInstance(typeof(QuestTop.StorySecList.Main).GetNestedType("ToggleVisObj", BindingFlags.NonPublic), 0));
             // The briefing's parts that lie deeper than a blank prefab is filled: each area's weak-attribute icon.
@@ -198,6 +206,14 @@ namespace Host
             HomePrefab.set(page, "holder_", holder<THolder, TElem>(prefab, prefabName, elemField));
             AssetBundle.Provide(prefabName, prefab);
             return page;
+        }
+
+        // A list element's play status marks (new, played, cleared, complete, not open yet), under the element at that path: a text each,
+        // which the screen lists while its status shows.
+        static GameObject[] statusMarks(string path)
+        {
+            var elem = (GameObject)Resources.Load("pages/" + path, typeof(GameObject));
+            return new[] { "new_", "played_", "clear_", "complete_", "notice_" }.Select(n => HomePrefab.part<UI.UITextEx>(elem, path + "/" + n).gameObject).ToArray();
         }
 
         // The list (holder_) of a prefab, 400 wide and high with rows of 100.

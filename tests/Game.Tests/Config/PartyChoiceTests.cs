@@ -14,9 +14,10 @@ namespace Game.Tests.PConfig
     [Collection("Engine")]
     public class PartyChoiceTests
     {
-        static PartyHolder.ElemMember openParty(GameServer.Server server)
+        static PartyHolder.ElemMember openParty(GameServer.Server server, System.Action holdings = null)
         {
-            server.GiveNewHoldings();
+            server.Guest.GiveNewHoldings();
+            holdings?.Invoke();
             HangerPageTests.home(server);
             ConfigPageTests.windowBundles();
             FramePageTests.tapMenu("btn_party");
@@ -58,7 +59,7 @@ namespace Game.Tests.PConfig
 
         static Dictionary<string, object> unit(GameServer.Server server, string id)
         {
-            lock (server.Party) return server.Party.Select(m => (Dictionary<string, object>)m["unit"]).Single(u => (string)u["unit_id"] == id);
+            lock (server.Guest.Party) return server.Guest.Party.Select(m => (Dictionary<string, object>)m["unit"]).Single(u => (string)u["unit_id"] == id);
         }
 
         [Fact]
@@ -80,7 +81,7 @@ namespace Game.Tests.PConfig
                 // Leaving the party top (for the character list) saves it; the next get_property sends the second character in slot 0.
                 get<global::UI.UIButtonEx>(Object.FindObjectOfType<global::Pages.Frame.PartyTop.SubPages.Top.Main>(), "toCharaLstBtn_").onClick.Invoke();
                 Assert.True(Startup.LoginHostTests.pump(() => server.Calls.Contains("api/v2/party/modify")));
-                Assert.True(Startup.LoginHostTests.pump(() => { lock (server.Party) return (long)server.Party.Single(m => ((Dictionary<string, object>)m["unit"])["unit_id"].Equals(GameServer.Server.SecondId))["slot"] == 0; }));
+                Assert.True(Startup.LoginHostTests.pump(() => { lock (server.Guest.Party) return (long)server.Guest.Party.Single(m => ((Dictionary<string, object>)m["unit"])["unit_id"].Equals(GameServer.Server.SecondId))["slot"] == 0; }));
                 Assert.Equal(second, UserStatus.Instance.partySetting.getParty(global::UserData.PlayerParty.Mode.Normal, 0).Units[0].Character.Id);
             });
         }
@@ -102,7 +103,7 @@ namespace Game.Tests.PConfig
                 Assert.True(Startup.LoginHostTests.pump(() => server.Calls.Count(c => c == "api/v2/unit/modify") == 2));
                 Assert.True(Startup.LoginHostTests.pump(() => (long)unit(server, GameServer.Server.StarterId)["arm_number"] == 5));
                 Assert.Equal(5L, unit(server, GameServer.Server.StarterId)["shooting_weapon_number"]);
-                Assert.Contains(server.SpareWeapons.Cast<Dictionary<string, object>>(), w => (long)w["weapon_number"] == 2);
+                Assert.Contains(server.Guest.SpareWeapons.Cast<Dictionary<string, object>>(), w => (long)w["weapon_number"] == 2);
             });
         }
 
@@ -131,25 +132,62 @@ namespace Game.Tests.PConfig
         {
             Startup.LoginHostTests.withServer(server =>
             {
-                Host.StoryPrefab.Battle();
-                get<global::UI.UIFlipButton>(openParty(server), "hangerBtn_").onClick.Invoke();
-                global::Pages.Frame.Hanger.MainPage hanger = null;
-                Assert.True(Startup.LoginHostTests.pump(() => (hanger = Object.FindObjectOfType<global::Pages.Frame.Hanger.MainPage>()) != null));
-                var avatar = get<global::Pages.Frame.Hanger.Avatar>(get<global::Pages.Frame.Hanger.Stage>(hanger, "stage_"), "avatar_");
-                Transform hip = null;
-                Assert.True(Startup.LoginHostTests.pump(() => (hip = get<Transform>(avatar, "hipTrans_")) != null));
-                var ui = get<global::Pages.Frame.Hanger.UIRoot>(hanger, "uiRoot_");
-                get<global::UI.UIFlipButton>(ui, "armaBtn_").onClick.Invoke();
-                var cat = get<System.Array>(ui, "catBtns_").GetValue(1);
-                var body = choose((global::UI.UIButtonEx)cat.GetType().GetField("button").GetValue(cat));
-                touch(get<Component>(get<global::Common.CatalogHolder.ScrollHoldersRoot>(body, "holder_"), "dtl_"), "dtlPrefab_(Clone)_3");
-                decide(body);
+                var hanger = hangerChoice(server, 1, "dtlPrefab_(Clone)_3");
                 Assert.True(Startup.LoginHostTests.pump(() => (long)unit(server, GameServer.Server.StarterId)["shooting_weapon_number"] == 5));
-                Assert.True(Startup.LoginHostTests.pump(() => get<global::UI.UIButtonEx>(ui, "nextCharaBtn_").interactable));
-                get<global::UI.UIButtonEx>(ui, "nextCharaBtn_").onClick.Invoke();
-                Assert.Equal(StrId.cnv(GameServer.Server.SecondId), get<global::UserData.Chara>(hanger, "chara_").Id);
-                Assert.True(Startup.LoginHostTests.pump(() => get<Transform>(avatar, "hipTrans_") != hip));
+                nextCharacter(hanger);
             });
+        }
+
+        // The second character's arm piece (3), taken by the starter after the dialog's yes, leaves her in her default piece (0):
+        // both characters load, the next one's model shown.
+        [Fact]
+        public void TheHangerTakesTheSecondCharactersArmPieceAndBothStillLoad()
+        {
+            Startup.LoginHostTests.withServer(server =>
+            {
+                UI.FadingWindowTests.windows();
+                var hanger = hangerChoice(server, 2, "dtlPrefab_(Clone)_2");
+                UnityEngine.UI.Button yes = null;
+                Assert.True(Startup.LoginHostTests.pump(() => (yes = Object.FindObjectsOfType<UnityEngine.UI.Button>().FirstOrDefault(b => b.name == "btnBasePositive_(Clone)")) != null));
+                yes.onClick.Invoke();
+                Assert.True(Startup.LoginHostTests.pump(() => (long)unit(server, GameServer.Server.StarterId)["arm_number"] == 3));
+                Assert.Equal(0L, unit(server, GameServer.Server.SecondId)["arm_number"]);
+                nextCharacter(hanger);
+            });
+        }
+
+        // The hanger on the starter (its model loaded): the gear panel's kind (its index among the four) opens the choice window,
+        // whose element is touched and decided.
+        static global::Pages.Frame.Hanger.MainPage hangerChoice(GameServer.Server server, int kind, string element)
+        {
+            Host.StoryPrefab.Battle();
+            get<global::UI.UIFlipButton>(openParty(server), "hangerBtn_").onClick.Invoke();
+            global::Pages.Frame.Hanger.MainPage hanger = null;
+            Assert.True(Startup.LoginHostTests.pump(() => (hanger = Object.FindObjectOfType<global::Pages.Frame.Hanger.MainPage>()) != null));
+            Assert.True(Startup.LoginHostTests.pump(() => get<Transform>(avatar(hanger), "hipTrans_") != null));
+            var ui = get<global::Pages.Frame.Hanger.UIRoot>(hanger, "uiRoot_");
+            get<global::UI.UIFlipButton>(ui, "armaBtn_").onClick.Invoke();
+            var cat = get<System.Array>(ui, "catBtns_").GetValue(kind);
+            var body = choose((global::UI.UIButtonEx)cat.GetType().GetField("button").GetValue(cat));
+            touch(get<Component>(get<global::Common.CatalogHolder.ScrollHoldersRoot>(body, "holder_"), "dtl_"), element);
+            decide(body);
+            return hanger;
+        }
+
+        static global::Pages.Frame.Hanger.Avatar avatar(global::Pages.Frame.Hanger.MainPage hanger)
+        {
+            return get<global::Pages.Frame.Hanger.Avatar>(get<global::Pages.Frame.Hanger.Stage>(hanger, "stage_"), "avatar_");
+        }
+
+        // The next-character button shows the second character, its model loaded (its hip bone found).
+        static void nextCharacter(global::Pages.Frame.Hanger.MainPage hanger)
+        {
+            var ui = get<global::Pages.Frame.Hanger.UIRoot>(hanger, "uiRoot_");
+            var hip = get<Transform>(avatar(hanger), "hipTrans_");
+            Assert.True(Startup.LoginHostTests.pump(() => get<global::UI.UIButtonEx>(ui, "nextCharaBtn_").interactable));
+            get<global::UI.UIButtonEx>(ui, "nextCharaBtn_").onClick.Invoke();
+            Assert.Equal(StrId.cnv(GameServer.Server.SecondId), get<global::UserData.Chara>(hanger, "chara_").Id);
+            Assert.True(Startup.LoginHostTests.pump(() => get<Transform>(avatar(hanger), "hipTrans_") != hip));
         }
 
         [Fact]
@@ -157,7 +195,8 @@ namespace Game.Tests.PConfig
         {
             Startup.LoginHostTests.withServer(server =>
             {
-                var member = openParty(server);
+                // The spare arm piece a level above the starter's own: the suggest ranks it first (its points are its level and bonuses).
+                var member = openParty(server, () => ((Dictionary<string, object>)server.Guest.SpareEquipments[0])["level"] = 2L);
                 var elem = Object.FindObjectsOfType<PartyHolder.Elem>().Single(e => e.GetComponentsInChildren<PartyHolder.ElemMember>().Contains(member));
                 get<global::UI.UIButtonEx>(elem, "allSuggestBtn_").onClick.Invoke();
                 // The confirm window the suggest opens (a copy of the element's prefab) takes the yes.
@@ -165,8 +204,10 @@ namespace Game.Tests.PConfig
                 Assert.True(Startup.LoginHostTests.pump(() => (confirm = Object.FindObjectsOfType<global::Pages.Frame.PartyTop.SuggestConfirmWin.Body>().FirstOrDefault(b => b.name.EndsWith("(Clone)"))) != null));
                 get<global::UI.UIButtonEx>(confirm, "yesButton_").onClick.Invoke();
                 Assert.True(Startup.LoginHostTests.pump(() => server.Calls.Contains("api/v2/unit/modify")));
-                Assert.NotNull(member.CharaData.WepLong);
-                Assert.NotEqual(0, member.CharaData.WepLong.UniqueId);
+                // The starter wears the spare arm piece now, and its own weapons still.
+                Assert.Equal(5L, unit(server, GameServer.Server.StarterId)["arm_number"]);
+                Assert.Equal(5, member.CharaData.ArmEquip.UniqueId);
+                Assert.Equal(2, member.CharaData.WepLong.UniqueId);
             });
         }
     }

@@ -32,8 +32,8 @@ namespace Game.Tests.PHome
         // The home page of an account holding the starter (and what a new account gets besides), its stage played with the character focused and ready.
         Menu.Root home(GameServer.Server server)
         {
-            server.Party.Add(GameServer.Server.Starter());
-            server.GiveNewHoldings();
+            server.Guest.Party.Add(GameServer.Server.Starter());
+            server.Guest.GiveNewHoldings();
             // The scripts lie where a local build reads them, with the data folder (and the built-in tables in it) two levels down.
             scriptTarget_ = Scenario.ScenarioPlayerTests.localScripts(root_);
             Host.HomeTopPrefab.Provide();
@@ -71,7 +71,7 @@ namespace Game.Tests.PHome
                 Assert.True(Startup.LoginHostTests.pump(() => get<global::UI.UIButtonEx>(body, "submitBtn_").interactable
                     && UserStatus.Instance.characterList[StrId.cnv(GameServer.Server.StarterId)].CostumeId == costume));
                 click(get<global::UI.UIButtonEx>(body, "submitBtn_"));
-                Assert.True(Startup.LoginHostTests.pump(() => GameServer.Home.Costume2.Equals(((System.Collections.Generic.Dictionary<string, object>)server.Party[0]["unit"])["costume_id"])));
+                Assert.True(Startup.LoginHostTests.pump(() => GameServer.Home.Costume2.Equals(((System.Collections.Generic.Dictionary<string, object>)server.Guest.Party[0]["unit"])["costume_id"])));
             });
         }
 
@@ -108,6 +108,10 @@ namespace Game.Tests.PHome
                 // One present: ten love points, her title reached and held.
                 var actress = UserStatus.Instance.actressList[UserStatus.Instance.characterList[StrId.cnv(GameServer.Server.StarterId)].ActressId];
                 Assert.True(Startup.LoginHostTests.pump(() => actress.LP == GameServer.Home.TitlePoint));
+                // The dress header's love point counter counts up to them.
+                var lpView = get<Menu.DressHeader.LPView>(get<Menu.DressHeader.Root>(menu, "dressHeader_"), "lpView_");
+                var counter = get<Text>(get<global::UI.NumericText.CountUpFx>(lpView, "label_").GetComponent<global::UI.NumericText.Root>(), "text_");
+                Assert.True(Startup.LoginHostTests.pump(() => counter.text == GameServer.Home.TitlePoint.ToString()));
                 Assert.Equal(2, UserStatus.Instance.itemList.getAmount(StrId.cnv(GameServer.Home.Present)));
                 var user = new System.Collections.Generic.Dictionary<string, object> { { "need_titles", true } };
                 global::WebApi.Decoder.Api.User.GetProperty got = null;
@@ -115,7 +119,7 @@ namespace Game.Tests.PHome
                 Assert.True(Startup.LoginHostTests.pump(() => got != null));
                 Assert.Contains(GameServer.Home.Title, got.Result.Titles);
 
-                click(get<global::UI.UIButtonEx>(get<Menu.DressHeader.LPView>(get<Menu.DressHeader.Root>(menu, "dressHeader_"), "lpView_"), "titleBtn_"));
+                click(get<global::UI.UIButtonEx>(lpView, "titleBtn_"));
                 global::Pages.Frame.HomeTop.ActressTitleWin.Body titles = null;
                 Assert.True(Startup.LoginHostTests.pump(() => (titles = Object.FindObjectOfType<global::Pages.Frame.HomeTop.ActressTitleWin.Body>()) != null
                     && get<RectTransform>(titles, "rowRoot_").childCount == 1));
@@ -146,6 +150,10 @@ namespace Game.Tests.PHome
                 Assert.True(Startup.LoginHostTests.pump(() => (list = Object.FindObjectOfType<global::Pages.Frame.ArmamentTop.SubPages.ScenarioList.Main>()) != null
                     && server.Calls.Contains("api/v2/scenario/get_list")));
                 Assert.Equal(second, get<uint>(list, "charaId_"));
+                // It lists her own scenario.
+                System.Collections.Generic.List<global::Pages.Frame.ArmamentTop.SubPages.ScenarioList.Main.ComuScenario> rows = null;
+                Assert.True(Startup.LoginHostTests.pump(() => (rows = get<System.Collections.Generic.List<global::Pages.Frame.ArmamentTop.SubPages.ScenarioList.Main.ComuScenario>>(list, "scenarioList_")) != null));
+                Assert.Equal(StrId.cnv(GameServer.Tables.SecondScenarioId), rows.Single().scenarioUId);
             });
         }
 

@@ -30,7 +30,7 @@ namespace Game.Tests.Scenario
             scriptTarget_ = Configs.ScriptLoadTarget;
             Configs.setLoadTargets(Configs.AssetLoadTarget, Configs.TableLoadTarget, Configs.LoadTarget.Server);
             Host.StoryPrefab.LocalScripts();
-            GameServer.Tables.WriteBuiltIn();
+            Host.StartPrefab.WriteBuiltIn();
         }
 
         public void Dispose()

@@ -101,6 +101,15 @@ namespace Game.Tests.Startup
                 else EngineLoop.RunUntil(() => false, 30);
         }
 
+        // A device with no account through the title, the terms and the install to the home page, with its new account.
+        static void newAccountHome()
+        {
+            LoginSceneTests.scene("install", new[] { typeof(Install) });
+            LoginSceneTests.scene("game", new[] { typeof(GameInitializer) }, new[] { typeof(Foreground) }, new[] { typeof(Foreground).Assembly.GetType("Game") }, new[] { typeof(global::Common.AegisHeader.Root) });
+            login(true);
+            Assert.True(home(TitleWin + "TermsWindow(Clone)/"));
+        }
+
         [Fact]
         public void ASecondStartLogsTheKeptAccountInAndGoesHomeWithoutTheTerms()
         {
@@ -109,10 +118,7 @@ namespace Game.Tests.Startup
             LoginHostTests.withServer(server =>
             {
                 server.Keep(file);
-                LoginSceneTests.scene("install", new[] { typeof(Install) });
-                LoginSceneTests.scene("game", new[] { typeof(GameInitializer) }, new[] { typeof(Foreground) }, new[] { typeof(Foreground).Assembly.GetType("Game") }, new[] { typeof(global::Common.AegisHeader.Root) });
-                login(true);
-                Assert.True(home(TitleWin + "TermsWindow(Clone)/"));
+                newAccountHome();
                 var user = Configs.UserId;
                 server.Dispose();
 
@@ -130,6 +136,25 @@ namespace Game.Tests.Startup
                 }
             });
             System.IO.File.Delete(file);
+        }
+
+        [Fact]
+        public void ASecondAccountOnAServerThatHoldsOneGoesHomeWithItsOwnParty()
+        {
+            LoginHostTests.withServer(server =>
+            {
+                newAccountHome();
+                var first = Configs.UserId;
+
+                // A new device on the same server: no account of its own (nor its copy, which Login would recover).
+                Configs.resetPlayerToken();
+                System.IO.File.Delete(System.IO.Path.Combine(AppInfo.DiskPath, "account.dat"));
+                newAccountHome();
+                Assert.NotEqual(first, Configs.UserId);
+                // Its two characters, the starter and the second, none of the first account's.
+                Assert.Equal(2, UserStatus.Instance.characterList.Count);
+                Assert.Equal(2, server.Account(Configs.UserId).Party.Count);
+            });
         }
 
         // The clear deletes every file in the app's folder: the test has a data folder of its own, which goes at its end
@@ -157,13 +182,20 @@ namespace Game.Tests.Startup
                     Assert.NotEmpty(files);
                     Assert.All(files, f => Assert.True(System.IO.File.Exists(f)));
 
-                    // The clear's yes and its OK; the options kept.
+                    // The clear's yes and its OK, then the options' reset, yes and its OK: an option set before is back at its default.
+                    Config.OptionParameters.Instance.BattleCameraSetting.Value = Config.OptionParameters.BattleCameraEnum.Far;
                     login(true);
                     Assert.True(tap("Title/ui_/cacheClearBtn_"));
                     Assert.True(tap(Dialog));
                     Assert.True(LoginHostTests.pump(() => ScreenView.Find(Dialog) == null));
                     Assert.True(tap(Dialog));
-                    Assert.True(tap(TitleWin + "ResourcesSimpleDialog(Clone)/btnBaseNegative_(Clone)"));
+                    const string no = TitleWin + "ResourcesSimpleDialog(Clone)/btnBaseNegative_(Clone)";
+                    Assert.True(LoginHostTests.pump(() => ScreenView.Find(no) != null));
+                    Assert.True(tap(Dialog));
+                    Assert.True(LoginHostTests.pump(() => ScreenView.Find(no) == null));
+                    Assert.True(tap(Dialog));
+                    Assert.Equal(Config.OptionParameters.BattleCameraEnum.Near, Config.OptionParameters.Instance.BattleCameraSetting.Value);
+                    Assert.False(PlayerPrefs.HasKey(Config.OptionParameters.getKey("BattleCameraSetting")));
                     Assert.All(files, f => Assert.False(System.IO.File.Exists(f)));
                     gameBuilt = false;
                     install(TitleWin + "TermsWindow(Clone)/");
@@ -189,10 +221,36 @@ namespace Game.Tests.Startup
             Assert.True(tap(TitleWin + "AccountMenuWindow(Clone)/aliceAccountBtn_"));
         }
 
-        static void type(string box, string text)
+        static void type(string box, string text, string window = "AliceAccountWindow(Clone)/")
         {
-            Assert.True(LoginHostTests.pump(() => ScreenView.Find(TitleWin + "AliceAccountWindow(Clone)/" + box + "/input_") != null));
-            ScreenView.Find(TitleWin + "AliceAccountWindow(Clone)/" + box + "/input_").GetComponent<InputField>().text = text;
+            Assert.True(LoginHostTests.pump(() => ScreenView.Find(TitleWin + window + box + "/input_") != null));
+            ScreenView.Find(TitleWin + window + box + "/input_").GetComponent<InputField>().text = text;
+        }
+
+        [Fact]
+        public void TheInquiryFormsMailCarriesTheTypedNameAndLevel()
+        {
+            LoginHostTests.withServer(server =>
+            {
+                string mail = null;
+                Application.LogCallback log = (text, trace, type) => { if (text.StartsWith("OpenURL: mailto:")) mail = text; };
+                Application.logMessageReceived += log;
+                try
+                {
+                    login(true);
+                    Assert.True(tap("Title/ui_/accountBtn_"));
+                    Assert.True(tap(TitleWin + "AccountMenuWindow(Clone)/inquiryBtn_"));
+                    type("name_", "Alice", "InquiryWindow(Clone)/");
+                    type("lv_", "42", "InquiryWindow(Clone)/");
+                    Assert.True(tap(TitleWin + "InquiryWindow(Clone)/decideBtn_"));
+                    Assert.True(LoginHostTests.pump(() => mail != null));
+                }
+                finally { Application.logMessageReceived -= log; }
+                Assert.StartsWith("OpenURL: mailto:inquiry@example.com?subject=Inquiry&body=", mail);
+                var body = System.Uri.UnescapeDataString(mail.Substring(mail.IndexOf("&body=") + 6));
+                Assert.Contains("Name: Alice\n", body);
+                Assert.Contains("Level: 42\n", body);
+            });
         }
 
         // An account made by another device (signed in through the game's host selector): its user id.

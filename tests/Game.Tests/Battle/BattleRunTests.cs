@@ -115,11 +115,11 @@ namespace Game.Tests.Battle
             Assert.Empty(exceptions);
         }
 
-        // The game scene loaded; its Game type.
+        // The game scene loaded (its toasts as the host names them: a toast shown with no root would wait for a later test's); its Game type.
         internal static System.Type gameScene()
         {
             var game = typeof(Foreground).Assembly.GetType("Game");
-            var roots = new[] { FramePageTests.prefab(typeof(GameInitializer)), FramePageTests.prefab(typeof(Foreground)), uiPrefab(game), FramePageTests.prefab(typeof(global::Common.AegisHeader.Root)), FramePageTests.prefab(typeof(Synchronizer2)) };
+            var roots = new[] { FramePageTests.prefab(typeof(GameInitializer)), FramePageTests.prefab(typeof(Foreground)), uiPrefab(game), FramePageTests.prefab(typeof(global::Common.AegisHeader.Root)), FramePageTests.prefab(typeof(global::Common.Toast.Root), "Toast"), FramePageTests.prefab(typeof(Synchronizer2)) };
             SceneManager.RegisterScene("game", () => { foreach (var p in roots) Object.Instantiate(p).name = p.name; });
             SceneManager.LoadScene("game");
             return game;

@@ -128,7 +128,10 @@ namespace Game.Tests.PHome
                 string copied = null;
                 AndroidDevice.AddClass("tw.telbetix.aga.AppHelper").SetMethod("copyToClipboard", a => copied = (string)a[0]);
                 get<global::UI.UIButtonEx>(get<CfgMenu.Header>(menu(server), "header_"), "idCopyBtn_").onClick.Invoke();
-                Assert.True(Startup.LoginHostTests.pump(() => Object.FindObjectsOfType<global::Common.Toast.Body>().Any(t => t.gameObject.activeInHierarchy)));
+                global::Common.Toast.Body toast = null;
+                Assert.True(Startup.LoginHostTests.pump(() => (toast = Object.FindObjectsOfType<global::Common.Toast.Body>().FirstOrDefault(t => t.gameObject.activeInHierarchy)) != null));
+                // Its animation (the host's: shown for 2 s) reaches Hidden and the toast hides.
+                Assert.True(Startup.LoginHostTests.pump(() => !toast.Visible));
                 // The account's code in ten digits.
                 Assert.Equal(UserStatus.Instance.userData.UserCode.ToString("D10"), copied);
             });

@@ -17,15 +17,15 @@ namespace Game.Tests.Pages
     {
         // Each scene's objects as the host builds them: blank prefabs carrying the game's classes, copied with their
         // references wired.
-        internal static GameObject prefab(System.Type type)
+        internal static GameObject prefab(System.Type type, string name = null)
         {
-            var p = (GameObject)Resources.Load("scenes/" + type.FullName, typeof(GameObject));
+            var p = (GameObject)Resources.Load("scenes/" + (name ?? type.FullName), typeof(GameObject));
             p.GetComponent(type);
             return p;
         }
 
-        // The install scene, then the game scene (with the toasts and the tutorial mask it holds besides), as the title
-        // leaves for them.
+        // The install scene, then the game scene (with the toasts, named as the host names them, and the tutorial mask it
+        // holds besides), as the title leaves for them.
         static void startPages(GameServer.Server server)
         {
             Configs.setup(server.BaseUrl, server.BaseUrl + "/asset");
@@ -34,7 +34,7 @@ namespace Game.Tests.Pages
             // The home page's prefab as the host provides it: its top menu line of six buttons.
             Host.HomePrefab.Provide();
             var roots = new[] { prefab(typeof(GameInitializer)), prefab(typeof(Foreground)), prefab(typeof(Foreground).Assembly.GetType("Game")),
-                prefab(typeof(global::Common.AegisHeader.Root)), prefab(typeof(global::Common.Toast.Root)), prefab(typeof(global::Common.TutorialMask.Root)) };
+                prefab(typeof(global::Common.AegisHeader.Root)), prefab(typeof(global::Common.Toast.Root), "Toast"), prefab(typeof(global::Common.TutorialMask.Root)) };
             SceneManager.RegisterScene("install", () => new GameObject("Install").AddComponent<Install>());
             SceneManager.RegisterScene("game", () => { foreach (var p in roots) Object.Instantiate(p).name = p.name; });
             Install.setInstallType(Install.InstallType.Internal);

@@ -99,9 +99,10 @@ namespace Host
             var suggest = new UI.UIButtonEx[3];
             for (int i = 0; i < suggest.Length; i++) suggest[i] = HomePrefab.part<UI.UIButtonEx>(elem.gameObject, prefix + "suggestBtn" + i);
             HomePrefab.set(elem, "suggestBtn_", suggest);
-            // A member's attribute text colours.
+            // A member's attribute text colours and icons.
             var member = HomePrefab.part<PartyTop.PartyHolder.ElemMember>(elem.gameObject, prefix + "elemPrefab_");
             HomePrefab.set(member, "attrTextColor_", Colors(member.gameObject, prefix + "attrTextColor_"));
+            AttrIcons(member, member.gameObject, prefix + "elemPrefab_");
             // Its character and four gear buttons.
             Buttons(member, member.gameObject, prefix, "characterBtn_", "meleeWpnBtn_", "rangeWpnBtn_", "upperArmBtn_", "lowerArmBtn_");
             HomePrefab.set(elem, "elemPrefab_", member);

@@ -28,8 +28,11 @@ namespace Host
             var file = Path.Combine(Environment.GetEnvironmentVariable("UNITY_DATA_DIR"), "GameServer.json");
             GameServer.Server server = null;
             if (kept && File.Exists(file))
-                try { server = new GameServer.Server(GameServer.Server.KeptPort(file)); }
-                catch (System.Net.HttpListenerException) { Console.WriteLine("game server stand-in: port " + GameServer.Server.KeptPort(file) + " taken"); }
+            {
+                var port = GameServer.Server.KeptPort(file);
+                try { server = new GameServer.Server(port); }
+                catch (System.Net.HttpListenerException) { Console.WriteLine("game server stand-in: port " + port + " taken"); }
+            }
             server = server ?? start();
             server.Maintenance = setting("GAME_SERVER_MAINTENANCE", 0) != 0;
             server.MaintenanceMessage = Environment.GetEnvironmentVariable("GAME_SERVER_MAINTENANCE_MESSAGE") ?? "";

@@ -106,9 +106,8 @@ namespace GameServer
                 {
                     // An open hex that is no battle is taken (a battle hex is cleared by its battle); else status 1, nothing changed.
                     var hex = hexes_g.FirstOrDefault(h => StrId.cnv(h.id.ToString()) == Convert.ToInt64(param["hex_id"]));
-                    var p = property();
-                    var taken = Api.map("clear_rewards", new List<object>(), "inventory", Battle.Inventory(), "resource", p["resource"], "accum_bonus", Api.map("current_point", 0L, "need_point", 100L, "pattern_code", 0L));
                     if (hex.id == 0 || hex.type == 1L || status(user, hex) != 3L) return Api.map("status", 1L);
+                    var taken = Api.map("clear_rewards", new List<object>(), "inventory", Battle.Inventory(), "resource", property()["resource"], "accum_bonus", Api.map("current_point", 0L, "need_point", 100L, "pattern_code", 0L));
                     return Api.map("status", 0L, "detail", clear(user, hex.id, taken));
                 }
                 case "api/v2/frontier/achieve_map":

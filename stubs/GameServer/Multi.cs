@@ -213,8 +213,9 @@ namespace GameServer
                     case "api/v2/matching/invite":
                         // Each known user is invited to the lobby (its invitations list it).
                         var invitees = ((IEnumerable<object>)param["invitee_user_ids"]).Select(System.Convert.ToInt64).ToList();
-                        invited_.AddRange(invitees.Where(u => users().Contains(u)).Select(u => new KeyValuePair<long, string>(u, System.Convert.ToString(param["lobby_id"]))));
-                        return Api.map("successes", invitees.Where(u => users().Contains(u)).Cast<object>().ToList(), "fails", invitees.Where(u => !users().Contains(u)).Cast<object>().ToList());
+                        var known = invitees.Where(u => users().Contains(u)).ToList();
+                        invited_.AddRange(known.Select(u => new KeyValuePair<long, string>(u, System.Convert.ToString(param["lobby_id"]))));
+                        return Api.map("successes", known.Cast<object>().ToList(), "fails", invitees.Where(u => !known.Contains(u)).Cast<object>().ToList());
                     case "api/v2/matching/accept_lobby":
                     case "api/v2/matching/refuse_lobby":
                         var own = find(param["lobby_id"]);

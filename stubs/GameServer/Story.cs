@@ -46,7 +46,7 @@ namespace GameServer
                 at["status"] = now;
                 if (now != status) modified.Add(sec);
                 var next = cleared ? find(sections, Tables.NextOpen((string)sectionId)) : null;
-                var first = levelOf(next, "scenario") ?? levelOf(next, "normal");
+                var first = firstLevel(next);
                 if (first == null || Convert.ToInt64(first["status"]) != 4L) return modified;
                 first["status"] = 0L;
                 modified.Add(next);
@@ -65,6 +65,12 @@ namespace GameServer
             return sec != null && sec.TryGetValue(level, out var l) ? l as Dictionary<string, object> : null;
         }
 
+        // The level a section is opened and counted by: its scenario's, else its normal one.
+        static Dictionary<string, object> firstLevel(Dictionary<string, object> sec)
+        {
+            return levelOf(sec, "scenario") ?? levelOf(sec, "normal");
+        }
+
         // A chapter's status and progress from the account's sections of it: the sections cleared at normal (a scenario's read
         // counts) and at hard; new while none is played, cleared once each is, else played.
         static Dictionary<string, object> progress(List<object> sections, Dictionary<string, object> chapter)
@@ -73,10 +79,9 @@ namespace GameServer
             Func<Dictionary<string, object>, long> status = l => l == null || Convert.ToInt64(l["status"]) == 4L ? 0L : Convert.ToInt64(l["status"]);
             List<Dictionary<string, object>> own;
             lock (sections) own = sections.Cast<Dictionary<string, object>>().Where(sec => Equals(sec["chapter_id"], chapter["chapter_id"])).ToList();
-            Func<Dictionary<string, object>, Dictionary<string, object>> first = sec => levelOf(sec, "scenario") ?? levelOf(sec, "normal");
-            var normal = own.Count(sec => status(first(sec)) >= 2);
+            var normal = own.Count(sec => status(firstLevel(sec)) >= 2);
             chapter["progress"] = Api.map("normal", (long)normal, "hard", (long)own.Count(sec => status(levelOf(sec, "hard")) >= 2));
-            chapter["status"] = normal == own.Count ? 2L : own.Any(sec => status(first(sec)) > 0 || status(levelOf(sec, "hard")) > 0) ? 1L : 0L;
+            chapter["status"] = normal == own.Count ? 2L : own.Any(sec => status(firstLevel(sec)) > 0 || status(levelOf(sec, "hard")) > 0) ? 1L : 0L;
             return chapter;
         }
 

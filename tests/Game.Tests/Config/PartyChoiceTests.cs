@@ -147,9 +147,7 @@ namespace Game.Tests.PConfig
             {
                 UI.FadingWindowTests.windows();
                 var hanger = hangerChoice(server, 2, "dtlPrefab_(Clone)_2");
-                UnityEngine.UI.Button yes = null;
-                Assert.True(Startup.LoginHostTests.pump(() => (yes = Object.FindObjectsOfType<UnityEngine.UI.Button>().FirstOrDefault(b => b.name == "btnBasePositive_(Clone)")) != null));
-                yes.onClick.Invoke();
+                PHome.AnalyzeWindowTests.positive().onClick.Invoke();
                 Assert.True(Startup.LoginHostTests.pump(() => (long)unit(server, GameServer.Server.StarterId)["arm_number"] == 3));
                 Assert.Equal(0L, unit(server, GameServer.Server.SecondId)["arm_number"]);
                 nextCharacter(hanger);

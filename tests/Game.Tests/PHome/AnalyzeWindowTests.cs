@@ -51,7 +51,8 @@ namespace Game.Tests.PHome
             return win;
         }
 
-        static Button positive()
+        // A dialog's yes (its positive button), once it is shown.
+        internal static Button positive()
         {
             Button ok = null;
             Assert.True(Startup.LoginHostTests.pump(() => (ok = Object.FindObjectsOfType<Button>().FirstOrDefault(b => b.name == "btnBasePositive_(Clone)")) != null));

@@ -70,14 +70,11 @@ namespace Host
                 var info = HomePrefab.part<Common.SelectCatWin.InfoView>(select, "SelectFullWindow/" + view);
                 HomePrefab.set(info, "attrTextColor_", Colors(info.gameObject, "SelectFullWindow/" + view + "/attrTextColor_"));
                 foreach (var status in new[] { "charaStatus_", "armStatus_", "equStatus_", "catStatus_" })
-                {
-                    var field = typeof(Common.SelectCatWin.InfoView).GetField(status, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-                    var held = field.GetValue(info) ?? System.Activator.CreateInstance(field.FieldType, true);
-                    AttrIcons(held, info.gameObject, "SelectFullWindow/" + view + "/" + status);
-                    field.SetValue(info, held);
-                }
+                    HeldAttrIcons(info, status, info.gameObject, "SelectFullWindow/" + view + "/" + status);
                 HomePrefab.set(select.GetComponent<Common.SelectCatWin.Body>(), view, info);
             }
+            // Its header's icon of the character's strong attribute.
+            HeldAttrIcons(select.GetComponent<Common.SelectCatWin.Body>(), "header_", select, "SelectFullWindow/header_");
             AssetBundle.Provide("SelectFullWindow", select);
 
             // The party top's editor (HomePrefab gives its module), down to the party element.
@@ -135,6 +132,15 @@ namespace Host
                 HomePrefab.set(icon, "prefab_", body);
                 f.SetValue(holder, icon);
             }
+        }
+
+        /// <summary>The attribute icons of the part that owner's field holds in a class of its own (set up if the field is empty).</summary>
+        static void HeldAttrIcons(object owner, string field, GameObject parent, string name)
+        {
+            var f = owner.GetType().GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            var held = f.GetValue(owner) ?? System.Activator.CreateInstance(f.FieldType, true);
+            AttrIcons(held, parent, name);
+            f.SetValue(owner, held);
         }
 
         // Attribute text colours: one entry an attribute (blank colours).

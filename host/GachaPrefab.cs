@@ -44,7 +44,12 @@ namespace Host
             HomePrefab.AppBundles(Vcr);
             var vcr = (GameObject)Resources.Load("pages/" + Vcr, typeof(GameObject));
             var view = vcr.AddComponent<View.CategoryRoot.Normal>();
-            HomePrefab.set(view, "monitorUI_", HomePrefab.part<View.MonitorUI.Normal.Root>(vcr, Vcr + "/monitorUI_"));
+            var monitor = HomePrefab.part<View.MonitorUI.Normal.Root>(vcr, Vcr + "/monitorUI_");
+            // The monitor's character panel shows her good attribute's icon.
+            var panel = HomePrefab.part<View.MonitorUI.Normal.ParamPanel>(monitor.gameObject, Vcr + "/paramPanel_");
+            ConfigPrefab.AttrIcons(panel, panel.gameObject, Vcr + "/paramPanel_");
+            HomePrefab.set(monitor, "paramPanel_", panel);
+            HomePrefab.set(view, "monitorUI_", monitor);
             var footer = HomePrefab.part<Pages.Frame.GachaTop.SubPages.GachaView.CategoryRoot.GachaFooter>(vcr, Vcr + "/footer");
             var button = typeof(Pages.Frame.GachaTop.SubPages.GachaView.CategoryRoot.GachaFooter).GetNestedType("Button", BindingFlags.NonPublic);
             foreach (var name in new[] { "gemPlayBtn1_", "gemPlayBtnBulk_", "tktPlayBtn1_", "tktPlayBtnBulk_" })

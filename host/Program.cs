@@ -110,7 +110,7 @@ namespace Host
                         {
                             lock (clicks) clicks.Dequeue();
                             answeredPaths.Clear();
-                            if (click.StartsWith("api:")) Console.WriteLine("--- waited " + click);
+                            if (click.StartsWith("api:") || click.StartsWith("wait:")) Console.WriteLine("--- waited " + click);
                             else if (click.StartsWith("key:"))
                             {
                                 Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), click.Substring(4)));
@@ -163,11 +163,12 @@ namespace Host
         }
 
         // A tap's object is on the screen (a key is always there to press); "api:PATH" waits until the web API call PATH
-        // was answered after the step before.
+        // was answered after the step before, "wait:PATH" until the object at PATH is on the screen (nothing is tapped).
         static bool Seen(string click, System.Collections.Concurrent.ConcurrentDictionary<string, bool> answered)
         {
             if (click != null && click.StartsWith("api:")) return answered.ContainsKey(click.Substring(4));
-            return click != null && (click.StartsWith("key:") || ScreenView.Find(click.StartsWith("text:") || click.StartsWith("at:") ? TextPath(click) : click) != null);
+            return click != null && (click.StartsWith("key:") || ScreenView.Find(click.StartsWith("text:") || click.StartsWith("at:") ? TextPath(click)
+                : click.StartsWith("wait:") ? click.Substring(5) : click) != null);
         }
 
         // "text:PATH=VALUE", "at:PATH=X,Y": the object's path.

@@ -49,6 +49,8 @@ namespace Host
             // A row's follow icon: a sprite for each follow state.
             var invitee = ((GameObject)Resources.Load("pages/InviteFullWindow/elemPrefab_", typeof(GameObject))).GetComponent<BattleRoom.InviteWin.Holder.Elem>();
             HomePrefab.set(invitee, "followStateSprites_", System.Enum.GetNames(typeof(BattleRoom.InviteWin.Holder.ElemInfo.FollowState)).Select(n => Sprite.Create(null, new Rect(), Vector2.zero)).ToArray());
+            // Its two attack attribute icons.
+            ConfigPrefab.AttrIcons(invitee, invitee.gameObject, "InviteFullWindow/elemPrefab_");
             AssetBundle.Provide("InviteFullWindow", invite);
             // A room's battle shows a reserve button for each other member in the battle UI's unit icons: three places.
             var ui = ((RectTransform)Resources.Load("scenes/" + typeof(BattleUI.BattleUICtrl).FullName, typeof(RectTransform))).gameObject;

@@ -136,7 +136,7 @@ namespace GameServer
                 "longAttrMin", attrs, "longAttrMax", attrs, "shortAttrMin", attrs, "shortAttrMax", attrs }), ("weplong_000", new object[] { "category", 2L, "type", 1L, "maxLv", 2L,
                 "isDefault", true, "longAttrMin", attrs, "longAttrMax", attrs, "shortAttrMin", attrs, "shortAttrMax", attrs }));
             rows<MsgPackTable.Equipment_BaseTableAccessorBase>("equipment_base", ("eqarm_000", new object[] { "category", 1L, "maxLv", 2L, "isDefault", true }),
-                ("eqleg_000", new object[] { "category", 2L, "maxLv", 2L, "isDefault", true }));
+                ("eqleg_000", new object[] { "category", 2L, "type", 1L, "maxLv", 2L, "isDefault", true }));
             rows<MsgPackTable.CatalogTableAccessorBase>("catalog", new[] { ("wepshort_000", 50L), ("weplong_000", 55L), ("eqarm_000", 70L), ("eqleg_000", 75L) }
                 .Select(c => (c.Item1, new object[] { "type", c.Item2, "icon", "icon_" + c.Item1 + ".unity3d" })).ToArray());
             rows<MsgPackTable.Armament_DefaultTableAccessorBase>("armament_default", ("default_001", new[] { "Alice", "Witch" }.SelectMany(s => new object[] {

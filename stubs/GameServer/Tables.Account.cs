@@ -19,8 +19,9 @@ namespace GameServer
             var wepAttrs = new object[] { "longAttrMin", attrs, "longAttrMax", attrs, "shortAttrMin", attrs, "shortAttrMax", attrs };
             rows<MsgPackTable.Weapon_BaseTableAccessorBase>("weapon_base", ("wepshort_001", new object[] { "category", 1L, "maxLv", 2L }.Concat(wepAttrs).ToArray()),
                 ("weplong_001", new object[] { "category", 2L, "maxLv", 2L }.Concat(wepAttrs).ToArray()));
+            // The arm and leg pieces; a leg piece has a type (1 to 3: light, balance, heavy), which its info names.
             rows<MsgPackTable.Equipment_BaseTableAccessorBase>("equipment_base", ("eqarm_001", new object[] { "category", 1L, "maxLv", 2L }),
-                ("eqleg_001", new object[] { "category", 2L, "maxLv", 2L }));
+                ("eqleg_001", new object[] { "category", 2L, "type", 1L, "maxLv", 2L }));
             // Their grade-up lines: the weapons' and equipment's (grade-up type and rarity 0).
             rows<MsgPackTable.Weapon_GradeupTableAccessorBase>("weapon_gradeup", ("grade0", new object[] { "gradeupLongAttr", attrs, "gradeupShortAttr", attrs }));
             rows<MsgPackTable.Equipment_GradeupTableAccessorBase>("equipment_gradeup", ("grade0", new object[0]));

@@ -138,10 +138,10 @@ namespace Game.Tests.PConfig
             });
         }
 
-        // The second character's arm piece (3), taken by the starter after the dialog's yes, leaves her in her default piece (0):
-        // both characters load, the next one's model shown.
+        // The second character's arm piece (3), then her leg piece (4, whose info names its type), each taken by the starter after
+        // the dialog's yes, leave her in her default pieces (0): both characters load, the next one's model shown.
         [Fact]
-        public void TheHangerTakesTheSecondCharactersArmPieceAndBothStillLoad()
+        public void TheHangerTakesTheSecondCharactersArmAndLegPiecesAndBothStillLoad()
         {
             Startup.LoginHostTests.withServer(server =>
             {
@@ -150,6 +150,10 @@ namespace Game.Tests.PConfig
                 PHome.AnalyzeWindowTests.positive().onClick.Invoke();
                 Assert.True(Startup.LoginHostTests.pump(() => (long)unit(server, GameServer.Server.StarterId)["arm_number"] == 3));
                 Assert.Equal(0L, unit(server, GameServer.Server.SecondId)["arm_number"]);
+                choice(hanger, 3, "dtlPrefab_(Clone)_2");
+                PHome.AnalyzeWindowTests.positive().onClick.Invoke();
+                Assert.True(Startup.LoginHostTests.pump(() => (long)unit(server, GameServer.Server.StarterId)["leg_number"] == 4));
+                Assert.Equal(0L, unit(server, GameServer.Server.SecondId)["leg_number"]);
                 nextCharacter(hanger);
             });
         }
@@ -163,13 +167,17 @@ namespace Game.Tests.PConfig
             global::Pages.Frame.Hanger.MainPage hanger = null;
             Assert.True(Startup.LoginHostTests.pump(() => (hanger = Object.FindObjectOfType<global::Pages.Frame.Hanger.MainPage>()) != null));
             Assert.True(Startup.LoginHostTests.pump(() => get<Transform>(avatar(hanger), "hipTrans_") != null));
-            var ui = get<global::Pages.Frame.Hanger.UIRoot>(hanger, "uiRoot_");
-            get<global::UI.UIFlipButton>(ui, "armaBtn_").onClick.Invoke();
-            var cat = get<System.Array>(ui, "catBtns_").GetValue(kind);
+            get<global::UI.UIFlipButton>(get<global::Pages.Frame.Hanger.UIRoot>(hanger, "uiRoot_"), "armaBtn_").onClick.Invoke();
+            choice(hanger, kind, element);
+            return hanger;
+        }
+
+        static void choice(global::Pages.Frame.Hanger.MainPage hanger, int kind, string element)
+        {
+            var cat = get<System.Array>(get<global::Pages.Frame.Hanger.UIRoot>(hanger, "uiRoot_"), "catBtns_").GetValue(kind);
             var body = choose((global::UI.UIButtonEx)cat.GetType().GetField("button").GetValue(cat));
             touch(get<Component>(get<global::Common.CatalogHolder.ScrollHoldersRoot>(body, "holder_"), "dtl_"), element);
             decide(body);
-            return hanger;
         }
 
         static global::Pages.Frame.Hanger.Avatar avatar(global::Pages.Frame.Hanger.MainPage hanger)

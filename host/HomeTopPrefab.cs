@@ -65,8 +65,8 @@ namespace Host
             HomePrefab.set(win, "holder_", holder);
         }
 
-        /// <summary>The follow rows' marks, one a follow state, in the follow window's two lists and the add window's (parts: a blank
-        /// row holds none).</summary>
+        /// <summary>The follow rows' marks, one a follow state, and their two attack attribute icons with their bodies' icons, in the
+        /// follow window's two lists and the add window's (parts: a blank row holds none).</summary>
         public static void Follow()
         {
             var add = ((RectTransform)Resources.Load("pages/AddFollowWindow", typeof(RectTransform))).GetComponent<Common.FollowWin.AddFollowWindow>();
@@ -85,6 +85,7 @@ namespace Host
             var holder = HomePrefab.part<Common.FollowWin.ScrollHolder>(parent, name);
             var elem = HomePrefab.part<Common.FollowWin.Elem>(holder.gameObject, name + "/elemPrefab_");
             HomePrefab.set(elem, "followStateSprites_", new Sprite[4]);
+            ConfigPrefab.AttrIcons(elem, elem.gameObject, name + "/elemPrefab_");
             HomePrefab.set(holder, "elemPrefab_", elem);
             return holder;
         }

@@ -2,11 +2,13 @@
 // controller plays each fade-in and fade-out state for its length and then its complete state (FadingObject waits for
 // it); the game scene's toasts, which end hidden; the body of each window that the code opens by its bundle's name and
 // asks for the abstract body type (SimpleWindow.create(parent, name, ...)), as the bundle's prefab holds it: the class its
-// caller casts the body to, laid out on the canvas; the title's dialog and maintenance window laid out on the canvas,
-// their texts with a font; the config menu's full-screen windows, laid out on the canvas, among the app's bundles. The
-// window tests provide it the same way.
+// caller casts the body to, laid out on the canvas, and the detail windows' rows the data their set-up reads; the title's
+// dialog and maintenance window laid out on the canvas, their texts with a font; the config menu's full-screen windows,
+// laid out on the canvas, among the app's bundles. The window tests provide it the same way.
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Sub.UI.SimpleWindow;
 
@@ -82,6 +84,8 @@ namespace Host
 
         // Guessed lengths: the fades (the title's own fading window's defaults, ResourcesFadingObject), a toast's showing.
         const float FadeInLength = 0.35f, FadeOutLength = 0.1f, ToastLength = 2f;
+        static readonly Vector2 DetailSize = new Vector2(690f, 719f);
+        const float DetailRowHeight = 50f;
 
         public static void Provide()
         {
@@ -99,6 +103,17 @@ namespace Host
                 body.GetComponent(b.Value);
                 AssetBundle.Provide(b.Key, body);
             }
+            // The detail windows' rows: a character's skill body has its two name scales, a short name's and a long one's (plain), and
+            // its description (which it measures) a font; the weapon spec its attribute colours and icons.
+            foreach (var name in new[] { "SkillDetailWindow", "CharaDetailWindow" })
+            {
+                var skill = detailRow<Common.DetailWin.SkillBody>(name, "skillBody_");
+                HomePrefab.set(skill, "skillNameRate_", new[] { 1f, 1f });
+                fonts(skill, name + "/skillBody_", "skillDesc_");
+            }
+            var spec = detailRow<Common.DetailWin.WeaponSpec>("ArmamentDetailWindow", "weaponSpec_");
+            HomePrefab.set(spec, "attrTextColor_", ConfigPrefab.Colors(spec.gameObject, "ArmamentDetailWindow/weaponSpec_/attrTextColor_"));
+            ConfigPrefab.AttrIcons(spec, spec.gameObject, "ArmamentDetailWindow/weaponSpec_");
             // The game scene's toasts: the root lays them out on its rect; each toast's animation begins and ends hidden.
             var toasts = (GameObject)Resources.Load("scenes/Toast", typeof(GameObject));
             toasts.AddComponent<RectTransform>();
@@ -121,15 +136,41 @@ namespace Host
             foreach (var name in menus) AssetBundle.Provide(name, ((RectTransform)Resources.Load("pages/" + name, typeof(RectTransform))).gameObject);
         }
 
+        // The row of a detail window in that field: the window's holder and its element are parts of their own, and each of the
+        // element's rows a prefab of its own (as a blank element's are), filled when a row is made from it. The list lies across
+        // the smallest detail window (the skill window's size), each row a plain height (a blank one is 100, and the list showed
+        // six of a character's eleven rows).
+        static T detailRow<T>(string window, string field) where T : Component
+        {
+            var body = ((RectTransform)Resources.Load("pages/" + window, typeof(RectTransform))).GetComponent(Bodies[window]);
+            var holder = HomePrefab.part<Common.DetailWin.ScrollHolder.ScrollHolder>(body.gameObject, window + "/holder_");
+            var elem = HomePrefab.part<Common.DetailWin.ScrollHolder.Elem>(holder.gameObject, window + "/elementPrefab_");
+            foreach (var f in typeof(Common.DetailWin.ScrollHolder.Elem).GetFields(BindingFlags.NonPublic | BindingFlags.Instance).Where(f => typeof(Common.DetailWin.DetailCompenent).IsAssignableFrom(f.FieldType)))
+            {
+                var row = (RectTransform)Resources.Load("pages/" + window + "/" + f.Name, typeof(RectTransform));
+                row.sizeDelta = new Vector2(DetailSize.x, DetailRowHeight);
+                f.SetValue(elem, row.GetComponent(f.FieldType));
+            }
+            ((RectTransform)holder.transform).sizeDelta = DetailSize;
+            HomePrefab.set(holder, "elementPrefab_", elem);
+            HomePrefab.set(body, "holder_", holder);
+            return ((RectTransform)Resources.Load("pages/" + window + "/" + field, typeof(RectTransform))).GetComponent<T>();
+        }
+
         // A body that the title loads from Resources, laid out on the canvas, with the texts that measure themselves in their font.
         static void resource<T>(string path, params string[] texts) where T : Component
         {
             var prefab = (GameObject)Resources.Load(path, typeof(GameObject));
             prefab.AddComponent<RectTransform>();
-            var body = prefab.GetComponent<T>();
+            fonts(prefab.GetComponent<T>(), path, texts);
+        }
+
+        // Texts of a body that measure themselves in their font: parts of its own, each with a font.
+        static void fonts(Component body, string path, params string[] texts)
+        {
             foreach (var field in texts)
             {
-                var text = HomePrefab.part<UI.UITextEx>(prefab, path + "/" + field);
+                var text = HomePrefab.part<UI.UITextEx>(body.gameObject, path + "/" + field);
                 text.font = new Font();
                 HomePrefab.set(body, field, text);
             }

@@ -1,6 +1,6 @@
 // Stand-in for the asset host's master data, as far as the starter's battle reads it beyond the account's rows
 // (Tables.Account.cs): the short weapon's combo, the character's battle icon, the equipment's active skills and the special
-// skill's button icon, logo and model, and the skills' icons (the choice window shows them); and the names of the arm and leg models, which the host gives as skin meshes.
+// skill's button icon, logo, parameters and model, and the skills' icons (the choice window shows them); and the names of the arm and leg models, which the host gives as skin meshes.
 
 namespace GameServer
 {
@@ -17,9 +17,11 @@ namespace GameServer
             tables_g["equipment_base"]["eqleg_001"]["activeSkill"] = "skl_leg_001";
             // The short weapon's combo: one command.
             rows<MsgPackTable.CombopatternTableAccessorBase>("combopattern", ("combo_001_0", new object[] { "commandMax", 1L }));
-            rows<MsgPackTable.SkillactiveTableAccessorBase>("skillActive", ("sp_001", new object[] { "buttonIcon", "icon_sp_001", "icon", "icon_sp_001.unity3d", "spLogo", "logo_sp_001" }),
+            rows<MsgPackTable.SkillactiveTableAccessorBase>("skillActive", ("sp_001", new object[] { "buttonIcon", "icon_sp_001", "icon", "icon_sp_001.unity3d", "spLogo", "logo_sp_001", "paramDesc", "SP_001_PARAM" }),
                 ("skl_arm_001", new object[] { "buttonIcon", "icon_skl_arm_001", "icon", "icon_skl_arm_001.unity3d" }),
                 ("skl_leg_001", new object[] { "buttonIcon", "icon_skl_leg_001", "icon", "icon_skl_leg_001.unity3d" }));
+            // The special skill's parameters, as the skill detail window shows its first: a message holding [name, description] pairs.
+            rows<MsgPackTable.System_MessageTableAccessorBase>("system_message", ("SP_001_PARAM", new object[] { "jp", "[[\"SP\",\"{0}\"]]" }));
             rows<MsgPackTable.AvatarattachmentTableAccessorBase>("avatarattachment", ("sp_001", new object[] { "categoryType", "spSkill", "modelName", "sp_001" }));
         }
     }

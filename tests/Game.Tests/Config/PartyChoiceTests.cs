@@ -196,6 +196,29 @@ namespace Game.Tests.PConfig
             Assert.True(Startup.LoginHostTests.pump(() => get<Transform>(avatar(hanger), "hipTrans_") != hip));
         }
 
+        // A member's skill button opens the skill detail window, whose list goes on past the special skill's row (its name's
+        // scale and its description's font the host's, its parameter the stand-in's): the active skills' label and both gear
+        // pieces' active skill rows, then the closing gap.
+        [Fact]
+        public void AMembersSkillButtonListsTheSpecialSkillAndBothGearPiecesActiveSkills()
+        {
+            Startup.LoginHostTests.withServer(server =>
+            {
+                UI.FadingWindowTests.windows();
+                var member = openParty(server);
+                get<global::UI.UIButtonEx>(member, "skillBtn_").onClick.Invoke();
+                global::Common.DetailWin.Skill.Body body = null;
+                Assert.True(Startup.LoginHostTests.pump(() => (body = Object.FindObjectOfType<global::Common.DetailWin.Skill.Body>()) != null));
+                for (int i = 0; i < 30; i++) EngineLoop.Frame();
+                var rows = get<global::Common.DetailWin.ScrollHolder.ScrollHolder>(body, "holder_").Elements.ToList();
+                Assert.Equal(global::Common.DetailWin.ScrollHolder.ElemInfo.Type.SkillBody, rows[2].type);
+                Assert.Equal(global::Common.DetailWin.ScrollHolder.ElemInfo.Type.ActiveLabel, rows[3].type);
+                Assert.Equal(new global::UserData.BaseWithLvData[] { member.CharaData.ArmEquip, member.CharaData.LegEquip },
+                    rows.Where(r => r.type == global::Common.DetailWin.ScrollHolder.ElemInfo.Type.ActiveSkill).Select(r => r.data));
+                Assert.Equal(11, rows.Count);
+            });
+        }
+
         [Fact]
         public void TheAutoSuggestFillsTheMembersGearAndSavesIt()
         {

@@ -99,12 +99,7 @@ namespace Host
             AssetBundle.Provide("QuestSubPageStoryBriefing", briefing);
             // The dialog the briefing asks on (the battle-ready check): its title and text measure themselves in their font.
             var dialog = ((RectTransform)Resources.Load("pages/SimpleDialog", typeof(RectTransform))).gameObject.GetComponent<Sub.UI.SimpleWindow.SimpleDialog>();
-            foreach (var field in new[] { "title_", "desc_" })
-            {
-                var text = HomePrefab.part<UI.UITextEx>(dialog.gameObject, "SimpleDialog/" + field);
-                text.font = new Font();
-                HomePrefab.set(dialog, field, text);
-            }
+            WindowPrefab.fonts(dialog, "SimpleDialog", "title_", "desc_");
             AssetBundle.Provide("SimpleDialog", dialog.gameObject);
             // The shooting minigame's stage, a 10 s play.
             AssetBundle.Provide("Shooting", MiniGamePrefab.Shooting(10f));
@@ -170,7 +165,7 @@ namespace Host
         }
 
         // Parts one inside the other, each set in the field of the one before (named under it: the same name loads the same part).
-        static Component chain(Component owner, params (string field, Type type)[] links)
+        public static Component chain(Component owner, params (string field, Type type)[] links)
         {
             var path = "pages/" + owner.name;
             foreach (var (field, type) in links)

@@ -84,6 +84,7 @@ namespace Host
 
         // Guessed lengths: the fades (the title's own fading window's defaults, ResourcesFadingObject), a toast's showing.
         const float FadeInLength = 0.35f, FadeOutLength = 0.1f, ToastLength = 2f;
+        // The detail windows' list and each of its rows (detailRow).
         static readonly Vector2 DetailSize = new Vector2(690f, 719f);
         const float DetailRowHeight = 50f;
 
@@ -143,17 +144,14 @@ namespace Host
         static T detailRow<T>(string window, string field) where T : Component
         {
             var body = ((RectTransform)Resources.Load("pages/" + window, typeof(RectTransform))).GetComponent(Bodies[window]);
-            var holder = HomePrefab.part<Common.DetailWin.ScrollHolder.ScrollHolder>(body.gameObject, window + "/holder_");
-            var elem = HomePrefab.part<Common.DetailWin.ScrollHolder.Elem>(holder.gameObject, window + "/elementPrefab_");
+            var elem = StoryPrefab.chain(body, ("holder_", typeof(Common.DetailWin.ScrollHolder.ScrollHolder)), ("elementPrefab_", typeof(Common.DetailWin.ScrollHolder.Elem)));
             foreach (var f in typeof(Common.DetailWin.ScrollHolder.Elem).GetFields(BindingFlags.NonPublic | BindingFlags.Instance).Where(f => typeof(Common.DetailWin.DetailCompenent).IsAssignableFrom(f.FieldType)))
             {
                 var row = (RectTransform)Resources.Load("pages/" + window + "/" + f.Name, typeof(RectTransform));
                 row.sizeDelta = new Vector2(DetailSize.x, DetailRowHeight);
                 f.SetValue(elem, row.GetComponent(f.FieldType));
             }
-            ((RectTransform)holder.transform).sizeDelta = DetailSize;
-            HomePrefab.set(holder, "elementPrefab_", elem);
-            HomePrefab.set(body, "holder_", holder);
+            ((RectTransform)elem.transform.parent).sizeDelta = DetailSize;
             return ((RectTransform)Resources.Load("pages/" + window + "/" + field, typeof(RectTransform))).GetComponent<T>();
         }
 
@@ -166,7 +164,7 @@ namespace Host
         }
 
         // Texts of a body that measure themselves in their font: parts of its own, each with a font.
-        static void fonts(Component body, string path, params string[] texts)
+        public static void fonts(Component body, string path, params string[] texts)
         {
             foreach (var field in texts)
             {

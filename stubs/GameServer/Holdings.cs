@@ -117,6 +117,9 @@ namespace GameServer
     {
         public const string UnitScenarioId = "scenario_unit_001", SecondScenarioId = "scenario_unit_002", UnitScenarioScript = "host_unit";
 
+        /// <summary>The maker of the stand-in's weapons and gear pieces (its row in the company table).</summary>
+        public const string CompanyId = "company_001", CompanyName = "COMPANY_001_NAME";
+
         /// <summary>Each character's scenario, by its actress.</summary>
         internal static readonly (string id, string actress)[] UnitScenarios = { (UnitScenarioId, Lab.StarterActressId), (SecondScenarioId, Server.SecondActressId) };
 
@@ -168,6 +171,10 @@ namespace GameServer
             // The long weapon's remodel (Lab.RecipeId): its rows under its own id.
             foreach (var t in new[] { "catalog", "weapon_base" }) tables_g[t]["weplong_002"] = new Dictionary<string, object>(tables_g[t]["weplong_001"]) { ["id"] = "weplong_002" };
             tables_g["actress"][Server.SecondActressId] = new Dictionary<string, object>(tables_g["actress"][Lab.StarterActressId]) { ["id"] = Server.SecondActressId };
+            // The maker every weapon and gear piece names (the armament detail window shows its name and icon; a guess: no maker is in the tree).
+            foreach (var t in new[] { "weapon_base", "equipment_base" }) foreach (var r in tables_g[t].Values) r["company"] = (long)StrId.cnv(CompanyId);
+            rows<MsgPackTable.CompanyTableAccessorBase>("company", (CompanyId, new object[] { "name", CompanyName, "icon", "icon_" + CompanyId + ".unity3d" }));
+            rows<MsgPackTable.System_MessageTableAccessorBase>("system_message", (CompanyName, new object[] { "jp", "Maker 001" }));
         }
     }
 }

@@ -210,6 +210,27 @@ namespace Game.Tests.Lab
             });
         }
 
+        // The strengthen page's detail button opens the spare weapon's armament detail window: its maker's name (the stand-in's
+        // company row), and its icon asked of the asset host by the row's bundle name, not by an empty one.
+        [Fact]
+        public void TheDetailButtonShowsTheWeaponsMakerAndAsksForItsIcon()
+        {
+            Startup.LoginHostTests.withServer(server =>
+            {
+                server.Guest.GiveNewHoldings();
+                UI.FadingWindowTests.windows();
+                var page = tap<StrengthenRemodel>(tap<LabTop>(openParty(server), "toLabBtn_"), "strengthenBtn_");
+                list().forceTap(list().Elements.Single(e => e.wepData.UniqueId == 5));
+                Wiring.get<global::UI.UIButtonEx>(page, "detailBtn_").onClick.Invoke();
+                global::Common.DetailWin.Armament.Body win = null;
+                Assert.True(Startup.LoginHostTests.pump(() => (win = Object.FindObjectOfType<global::Common.DetailWin.Armament.Body>()) != null));
+                Assert.Equal("Maker 001", Wiring.get<global::UI.UITextEx>(win, "devName_").text);
+                var icon = "/" + PMath.MD5.compute("icon_" + GameServer.Tables.CompanyId + ".unity3d") + ".unity3d";
+                Assert.True(Startup.LoginHostTests.pump(() => { lock (server.Calls) return server.Calls.Any(c => c.EndsWith(icon)); }));
+                lock (server.Calls) Assert.DoesNotContain(server.Calls, c => c.EndsWith("/" + PMath.MD5.compute(string.Empty)));
+            });
+        }
+
         // A new account's spare long weapon, which nobody wears, is chosen in the sale list and sold for its price in gold.
         [Fact]
         public void TheSaleSellsTheSpareWeaponForGold()

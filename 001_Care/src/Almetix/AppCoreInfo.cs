@@ -913,6 +913,8 @@ namespace Almetix
 		{
 			// ファイルを削除
 			deleteFile ();
+			preference_g = null;
+			isDirtyPreference_g = false;
 		}
 		
 		

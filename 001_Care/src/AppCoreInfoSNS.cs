@@ -46,16 +46,18 @@ public class AppCoreInfoSNS : MonoBehaviour {
 	UniRx.IObserver<bool> observer_;
 	//---
 	void success(string param) {
-		// Only OnNext is sent, never OnCompleted, so subscribers that wait for completion will not
+		// OnNext is followed by OnCompleted, so subscribers that wait for completion will
 		// finish.
 		if(null != observer_) {
 			observer_.OnNext(true);
+			observer_.OnCompleted();
 		}
 		close();
 	}
 	void cancel(string param) {
 		if(null != observer_) {
 			observer_.OnNext(false);
+			observer_.OnCompleted();
 		}
 		close();
 	}

@@ -106,6 +106,25 @@ namespace Game.Tests.Care
         }
 
         [Fact]
+        public void TheRoomCreatorsOwnChatShowsTheHostSlot()
+        {
+            EngineLoop.Reset();
+            using (var server = StartServer(false))
+            using (var host = Connect(server, "host-6", false))
+            {
+                var chats = new List<KtbWebSocket3.ReceiveChatData>();
+                host.OnChatReceiveAsObservable().Subscribe(chats.Add);
+                bool created = false;
+                host.createRoom("room-6", 4).Subscribe(_ => created = true);
+                Until(() => created);
+
+                host.sendChat("hi").Subscribe();
+                Until(() => chats.Count > 0);
+                Assert.Equal(KtbWebSocket3.Member.HOST_SLOT_ID, chats[0].slot);
+            }
+        }
+
+        [Fact]
         public void JoiningARoomThatDoesNotExistFails()
         {
             EngineLoop.Reset();

@@ -588,6 +588,7 @@ namespace Brarovik.KtbWebSocket
                         // Only the room creator is marked as host, and the creator always takes
                         // HOST_SLOT_ID.
                         isHostUser_ = true;
+                        slotId_ = Member.HOST_SLOT_ID;
 
                         IsInRoom = true;
                         RoomKey = res.RoomKey;

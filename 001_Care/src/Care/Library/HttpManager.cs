@@ -92,7 +92,8 @@ namespace Care.Library
 
             _req.Method = _method;
             _req.ContentType = _contentType;
-            _req.ContentLength = _dataBytes.Length;
+            if (_method == POST)
+                _req.ContentLength = _dataBytes.Length;
 
             // POST writes the body first in _HandleRequest. GET goes straight to the response.
             if (_method == POST)
@@ -115,11 +116,21 @@ namespace Care.Library
         {
             HttpWebRequest req = (HttpWebRequest)asyncRes.AsyncState;
 
-            Stream stream = req.EndGetRequestStream(asyncRes);
-            stream.Write(_dataBytes, 0, _dataBytes.Length);
-            stream.Close();
+            try
+            {
+                Stream stream = req.EndGetRequestStream(asyncRes);
+                stream.Write(_dataBytes, 0, _dataBytes.Length);
+                stream.Close();
 
-            req.BeginGetResponse(new AsyncCallback(_HandlePostResponse), req);
+                req.BeginGetResponse(new AsyncCallback(_HandlePostResponse), req);
+            }
+            catch (Exception ex)
+            {
+                if (OnError != null)
+                    OnError(ex.Message);
+
+                Reset();
+            }
         }
 
         private void _HandleResponse(IAsyncResult asyncRes)

@@ -25,7 +25,9 @@ namespace Care.Library {
         private int _listLength = 1;
 
 
-        public PayloadBuffer() { }
+        public PayloadBuffer() {
+            _list = new PayloadList(_listLength);
+        }
 
         public void SetListLength(int listLength) {
             _listLength = listLength;

@@ -226,6 +226,8 @@ namespace Care.Library
 				ret.Disconnected = true;
 			}
 
+			if (ret.Error && (buf.Length == 0 || buf[0] != 1)) return ret;
+
 			try {
 				int sr = buf[0];
 				if (sr == 1) { //res

@@ -123,6 +123,8 @@ namespace Care
             {
                 this._started = true;
                 this._disconnect = false;
+                this._currentHeartbeatTime = 0;
+                this._heartbeatIntervalCounter = 0;
 
                 this._udpAddress = udpAddr;
                 this._udpPort = udpPort;
@@ -630,9 +632,11 @@ namespace Care
                 #if UNITY_EDITOR
                 UnityEngine.Debug.LogWarning("Disconnected by server");
                 #endif
-                if (OnDisconnectedFromServer != null) {
-                    OnDisconnectedFromServer ();
-                }
+                this._eventManager.Schedule(()=>{
+                    if (OnDisconnectedFromServer != null) {
+                        OnDisconnectedFromServer ();
+                    }
+                });
                 return;
             }
 
@@ -646,9 +650,11 @@ namespace Care
                 int timestamp = Library.Util.GetTimestamp ();
                 this._currentHeartbeatTime = timestamp;
                 if (!parsed.Online) {
-                    if (this.OnOffline != null) {
-                        this.OnOffline ();
-                    }
+                    this._eventManager.Schedule(()=>{
+                        if (this.OnOffline != null) {
+                            this.OnOffline ();
+                        }
+                    });
                 }
 
                 return;

@@ -125,6 +125,34 @@ namespace Game.Tests.Care
         }
 
         [Fact]
+        public void TheRelaysDisconnectIsHandledOnTheGameThread()
+        {
+            // The relay's disconnect push; Care.Client answers it by stopping the manager, as here.
+            var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            listener.Start();
+            try
+            {
+                var rpc = new global::Care.RpcManager("kicked-7");
+                int thread = 0;
+                bool stopped = false;
+                rpc.OnDisconnectedFromServer += () => { thread = Thread.CurrentThread.ManagedThreadId; rpc.Stop(); };
+                rpc.OnStop += () => stopped = true;
+                rpc.Start("127.0.0.1", ((System.Net.IPEndPoint)listener.LocalEndpoint).Port, "127.0.0.1", 0);
+                using (var relay = listener.AcceptTcpClient())
+                {
+                    var push = Packet.Create(0, Status.OK, 0, new byte[] { 0xde, 0xad, 0xbe, 0xef, 0xff });
+                    relay.GetStream().Write(push, 0, push.Length);
+                    Until(() => { rpc.Update(); return stopped; });
+                    Assert.Equal(Thread.CurrentThread.ManagedThreadId, thread);
+                }
+            }
+            finally
+            {
+                listener.Stop();
+            }
+        }
+
+        [Fact]
         public void JoiningARoomThatDoesNotExistFails()
         {
             EngineLoop.Reset();

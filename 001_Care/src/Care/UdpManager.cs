@@ -281,7 +281,7 @@ namespace Care
 
         public void Send(short command, byte[] payload)
         {
-            if (_started)
+            if (_started && _client != null)
             {
                 lock (_batchCommands) 
                 {
@@ -421,13 +421,27 @@ namespace Care
             RcvState state = (RcvState)(asyncRes.AsyncState);
             IPEndPoint endpoint = state.endpoint;
 						
-            byte[] packet = _client.EndReceive(asyncRes, ref endpoint);
-
             Library.ParsedPacketData parsedData;
-            if (this._crypto != null) {
-                parsedData = Library.Packet.Parse (this._crypto.Decrypt(packet));
-            } else {
-                parsedData = Library.Packet.Parse (packet);
+            try
+            {
+                byte[] packet = _client.EndReceive(asyncRes, ref endpoint);
+
+                if (this._crypto != null) {
+                    parsedData = Library.Packet.Parse (this._crypto.Decrypt(packet));
+                } else {
+                    parsedData = Library.Packet.Parse (packet);
+                }
+            }
+            catch (ObjectDisposedException)
+            {
+                return;
+            }
+            catch (Exception)
+            {
+                #if UNITY_EDITOR
+                UnityEngine.Debug.LogWarning("Invalid packet recv from UDP agent");
+                #endif
+                return;
             }
 
             if (parsedData.IsPing) 

@@ -266,6 +266,12 @@ namespace Care
                 OnException = null;
                 OnForcedFallback = null;
 
+                if (_regtimeout != null)
+                {
+                    _regtimeout.Enabled = false;
+                    _regtimeout.Dispose();
+                }
+
                 if (_rpc != null)
                 {
                     _rpc.Stop();

@@ -24,6 +24,7 @@ namespace Care
         public const int FATAL_ERR_CODE = 0;
         public const int THREAD_SLEEP_TIME = 10;
         private bool _started = false;
+        private bool _delivered;
         private List<Buddy> _buddies = new List<Buddy>();
         private UdpClient _client { get; set; }
         private string _uid { get; set; }
@@ -52,7 +53,10 @@ namespace Care
             buddy.Port = port;
             buddy.Uid = uid;
             buddy.Connect();
-            _buddies.Add(buddy);
+            lock (_buddies)
+            {
+                _buddies.Add(buddy);
+            }
         }
 
         public void RemoveBuddy(string uid)
@@ -62,17 +66,20 @@ namespace Care
                 return;
             }
 
-            var buddiesCount = _buddies.Count;
-
-            for (var i = 0; i < buddiesCount; i++)
+            lock (_buddies)
             {
-                if (uid == _buddies[i].Uid)
+                var buddiesCount = _buddies.Count;
+
+                for (var i = 0; i < buddiesCount; i++)
                 {
-                    _buddies[i].Disconnect();
-                    // Removes only the first buddy with a matching uid. Adding a duplicate uid
-                    // leaves the later entries in place.
-                    _buddies.RemoveAt(i);
-                    break;
+                    if (uid == _buddies[i].Uid)
+                    {
+                        _buddies[i].Disconnect();
+                        // Removes only the first buddy with a matching uid. Adding a duplicate uid
+                        // leaves the later entries in place.
+                        _buddies.RemoveAt(i);
+                        break;
+                    }
                 }
             }
         }
@@ -89,13 +96,15 @@ namespace Care
                 // Set before the socket work, so after a SocketException the manager still counts
                 // as started and later Start calls return without doing anything.
                 _started = true;
-                _client = new UdpClient();
-                // Connecting the UDP socket to a default peer makes the OS pick a local endpoint,
-                // which is published as LocalAddress and LocalPort.
-                _client.Connect(defaultAddress, defaultPort);
+                _client = new UdpClient(0);
+                // Connecting a probe socket to a default peer makes the OS pick the local address,
+                // which is published as LocalAddress; LocalPort is the shared socket's bound port.
+                var probe = new UdpClient();
+                probe.Connect(defaultAddress, defaultPort);
                 var ipe = _client.Client.LocalEndPoint as IPEndPoint;
                 LocalPort = ipe.Port;
-                LocalAddress = ipe.Address.ToString();
+                LocalAddress = (probe.Client.LocalEndPoint as IPEndPoint).Address.ToString();
+                probe.Close();
                 _networkThread = new Thread(_NetworkThread);
                 _networkThread.Start();
             }
@@ -116,8 +125,8 @@ namespace Care
 
                 if (_client != null)
                 {
-                    // Closing the socket unblocks a Receive in progress on the network thread,
-                    // which lets the Join below finish.
+                    // Closing the socket makes the network thread's next socket call throw,
+                    // which ends the thread and lets the Join below finish.
                     _client.Close();
                 }
 
@@ -171,8 +180,8 @@ namespace Care
 
             try
             {
-                // Each pass performs one receive per buddy and sends at most one queued packet per
-                // buddy, then sleeps 10 ms.
+                // Each pass reads the datagrams waiting on the socket and sends at most one queued
+                // packet per buddy, then sleeps 10 ms.
                 while (_started)
                 {
                     _HandleReceiveData(ref endpoint);
@@ -193,33 +202,46 @@ namespace Care
 
         private void _HandleReceiveData(ref IPEndPoint endpoint)
         {
-            var buddiesCount = _buddies.Count;
-            for (var i = 0; i < buddiesCount; i++)
+            lock (_buddies)
             {
-                if (_buddies[i] != null)
+                // Each waiting datagram is offered to the buddies in turn and taken by the one it
+                // came from. A datagram that no buddy takes is read and discarded.
+                while (_client.Available > 0)
                 {
-                    // Each buddy calls a blocking Receive on the shared socket. A datagram read
-                    // during one buddy's turn is dropped if it came from a different buddy's
-                    // endpoint.
-                    _buddies[i].Receive(ref endpoint);
+                    _delivered = false;
+                    for (var i = 0; i < _buddies.Count && !_delivered; i++)
+                    {
+                        if (_buddies[i] != null)
+                        {
+                            _buddies[i].Receive(ref endpoint);
+                        }
+                    }
+                    if (!_delivered)
+                    {
+                        _client.Receive(ref endpoint);
+                    }
                 }
             }
         }
 
         private void _HandleSendData()
         {
-            var buddiesCount = _buddies.Count;
-            for (var i = 0; i < buddiesCount; i++)
+            lock (_buddies)
             {
-                if (_buddies[i] != null)
+                var buddiesCount = _buddies.Count;
+                for (var i = 0; i < buddiesCount; i++)
                 {
-                    _buddies[i].Send();
+                    if (_buddies[i] != null)
+                    {
+                        _buddies[i].Send();
+                    }
                 }
             }
         }
 
         private void _HandleOnBuddyReceive(string uid, byte[] packet)
         {
+            _delivered = true;
             if (OnReceive != null)
             {
                 OnReceive(uid, packet);
@@ -333,6 +355,19 @@ namespace Care
 
         public void Receive(ref IPEndPoint endpoint)
         {
+            var available = _client.Available;
+            if (available == 0)
+            {
+                return;
+            }
+            // Looks at the sender of the waiting datagram without reading it, so a datagram from
+            // another endpoint stays queued for the buddy it came from.
+            EndPoint sender = new IPEndPoint(IPAddress.Any, 0);
+            _client.Client.ReceiveFrom(new byte[available], SocketFlags.Peek, ref sender);
+            if (!_IsFromBuddy(sender as IPEndPoint))
+            {
+                return;
+            }
             var packet = _client.Receive(ref endpoint);
             // Packets are delivered only when the sender's endpoint exactly equals the resolved
             // one, address and port.

@@ -912,7 +912,7 @@ public class ActionCtrlBase {
 		}
 
 		// ダメージ計算が終了しているので、AttributeFlagで判定する
-		if( Common.Attribute.FirstFlagHelper.contains( attribute1stFlag, (Common.Attribute.First)bullet.Attribute1st ) ) {
+		if( bullet != null && Common.Attribute.FirstFlagHelper.contains( attribute1stFlag, (Common.Attribute.First)bullet.Attribute1st ) ) {
 			return true;
 		}
 

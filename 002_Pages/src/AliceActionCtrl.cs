@@ -212,6 +212,7 @@ public sealed class AliceActionCtrl : ActionCtrlBase {
 		if( !comboRouteDict_g_.TryGetValue( comboRouteId, out InputDir[] inputOrder ) ) return;
 
 		AttackBase atk = actionCtrl.getAttackCtrl().getCurrentAttackBase();
+		if( atk == null ) return;
 		ComboPatterns.ComboPattern pattern = atk.getCurrentComboPattern();
 
 		// Route 1 only fires from the starting pattern before any combo. Route 2 allows one step

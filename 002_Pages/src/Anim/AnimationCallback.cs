@@ -83,9 +83,8 @@ public class AnimationCallback : MonoBehaviour {
     clip.AddEvent( evt );
     oneShotCallback_.Add( counter_, callback );
     ++counter_;
-    // This returns the counter after the increment, one above the key actually stored, so the
-    // value does not match the stored key.
-    return counter_;
+    // Returns the handle just stored, matching the key in oneShotCallback_.
+    return counter_ - 1;
   }
 
   /// <summary>

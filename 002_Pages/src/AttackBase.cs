@@ -1204,7 +1204,7 @@ public class AttackBase
 					}
 					break;
 				case AttackDefine.EventType.BreakArmReserve:
-					if(parentUnit_.SkillCtrl.ArmActiveSkill.IsExecuteState) {
+					if(null != parentUnit_.SkillCtrl.ArmActiveSkill && parentUnit_.SkillCtrl.ArmActiveSkill.IsExecuteState) {
 						ActiveSkill skill = parentUnit_.SkillCtrl.ArmActiveSkill;
 						if (skill != null)
 						{
@@ -1214,7 +1214,7 @@ public class AttackBase
 					}
 					break;
 				case AttackDefine.EventType.BreakLegReserve:
-					if(parentUnit_.SkillCtrl.LegActiveSkill.IsExecuteState) {
+					if(null != parentUnit_.SkillCtrl.LegActiveSkill && parentUnit_.SkillCtrl.LegActiveSkill.IsExecuteState) {
 						ActiveSkill skill = parentUnit_.SkillCtrl.LegActiveSkill;
 						if (skill != null)
 						{

@@ -179,7 +179,7 @@ public sealed class AttackCtrl
 		var currentAttack = getCurrentAttackBase ();
 
 		// 最後の攻撃はキャンセル不可
-		if(currentAttack.IsRequestFinishAttackCommond){
+		if(currentAttack != null && currentAttack.IsRequestFinishAttackCommond){
 			return false;
 		}
 
@@ -195,7 +195,7 @@ public sealed class AttackCtrl
 		var attackBase = getCurrentAttackBase();
 
 		// 最終攻撃フラグを参照する
-		if ( true == attackBase.IsRequestFinishAttackCommond ) {
+		if ( attackBase != null && true == attackBase.IsRequestFinishAttackCommond ) {
 			return false;
 		}
 		return true;

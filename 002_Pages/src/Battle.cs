@@ -833,9 +833,9 @@ public sealed class Battle : MonoBehaviour
     /// </summary>
     private void ForceExitBattle()
     {
-        // This cast assumes the quest info is a QuestNmlInfo. The game id is cleared so the result
+        // The quest info is passed on as it is, whatever its kind. The game id is cleared so the result
         // screen never reports this battle as played.
-        BattleStartSetting.QuestNmlInfo qInfo = (BattleStartSetting.QuestNmlInfo)setting_.questInfo;
+        BattleStartSetting.QuestInfo qInfo = setting_.questInfo;
         result_.questType = setting_.questType;
         result_.questInfo = qInfo;
         result_.gameId = string.Empty;

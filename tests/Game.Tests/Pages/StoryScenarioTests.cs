@@ -247,23 +247,29 @@ namespace Game.Tests.Pages
             Assert.True(Startup.TitleJobsTests.tap(Gacha.GachaPageTests.Yes));
         }
 
+        // From the story top: its frontier, whose map, once its camera takes taps, looks at the open battle hex: a tap at the
+        // screen's centre selects it, and the hex's submit opens its briefing.
+        static void frontierBriefing(GameServer.Server server)
+        {
+            tap(shown<QuestTop.StoryTop.Main, QuestTop.StoryTop.Holder.Elem>(e => e.Info?.kind == QuestTop.StoryTop.Holder.ElemInfo.Kind.Frontier));
+            var map = shown<QuestTop.FrontierMap.Main, QuestTop.FrontierMap.Main>(m => true);
+            var detail = get<QuestTop.FrontierMap.Windows.HexDetail.Handler>(map, "hexDtlWin_");
+            Assert.True(Startup.LoginHostTests.pump(() =>
+            {
+                if (Time.frameCount % 10 == 0) UnityEngine.Input.Click(new Vector2(Screen.width / 2, Screen.height / 2));
+                return detail.Visible;
+            }));
+            Assert.Contains("api/v2/frontier/top", server.Calls);
+            get<global::UI.UIButtonEx>(detail, "submitBtn_").onClick.Invoke();
+        }
+
         [Fact]
         public void TheStoryTopsFrontierOpensItsMapWhoseBattleHexWonShowsClearedWithTheEndHexOpen()
         {
             Startup.LoginHostTests.withServer(server =>
             {
                 storyTop(server);
-                tap(shown<QuestTop.StoryTop.Main, QuestTop.StoryTop.Holder.Elem>(e => e.Info?.kind == QuestTop.StoryTop.Holder.ElemInfo.Kind.Frontier));
-                // The map, once its camera takes taps, looks at the open battle hex: a tap at the screen's centre selects it.
-                var map = shown<QuestTop.FrontierMap.Main, QuestTop.FrontierMap.Main>(m => true);
-                var detail = get<QuestTop.FrontierMap.Windows.HexDetail.Handler>(map, "hexDtlWin_");
-                Assert.True(Startup.LoginHostTests.pump(() =>
-                {
-                    if (Time.frameCount % 10 == 0) UnityEngine.Input.Click(new Vector2(Screen.width / 2, Screen.height / 2));
-                    return detail.Visible;
-                }));
-                Assert.Contains("api/v2/frontier/top", server.Calls);
-                get<global::UI.UIButtonEx>(detail, "submitBtn_").onClick.Invoke();
+                frontierBriefing(server);
                 // Its briefing (the hex's stage) and its battle, won: the server clears the hex; back on the map, it shows the battle
                 // hex cleared and the end hex open (end_stage's modified_hexes).
                 winBattle(server, "api/v2/frontier/");
@@ -275,6 +281,37 @@ namespace Game.Tests.Pages
                 var count = get<UnityEngine.UI.Text>(get<QuestTop.FrontierMap.TopUI>(Object.FindObjectOfType<QuestTop.FrontierMap.Main>(), "topUI_"), "doneHexCnt_");
                 Assert.True(Startup.LoginHostTests.pump(() => count.text == "2"));
                 Assert.True(count.isActiveAndEnabled);
+            });
+        }
+
+        [Fact]
+        public void AFrontierBattleThatGetsNoGameIdGoesBackToTheStoryTopOnItsDialogsOk()
+        {
+            Startup.LoginHostTests.withServer(server =>
+            {
+                storyTop(server);
+                frontierBriefing(server);
+                // The battle starts the stage, but no game id comes (the battle's own switch for it): it stops on a dialog.
+                global::Battle.isDebugGameIdFailed = true;
+                try
+                {
+                    shown<QuestTop.StoryBriefing.Main, global::UI.UIButtonEx>(b => b.name == "submitButton_").onClick.Invoke();
+                    global::UI.UIButtonEx yes = null;
+                    Assert.True(Startup.LoginHostTests.pump(() => (yes = Object.FindObjectsOfType<global::UI.UIButtonEx>().FirstOrDefault(b => b.name == "btnBasePositive_(Clone)")) != null));
+                    yes.onClick.Invoke();
+                    Assert.True(Startup.LoginHostTests.pump(() => global::Battle.Instance != null && (yes = Object.FindObjectsOfType<global::UI.UIButtonEx>()
+                        .FirstOrDefault(b => b.name == "btnBasePositive_(Clone)" && b.transform.IsChildOf(Foreground.Instance.FrontWindowRoot))) != null));
+                    Assert.Contains("api/v2/frontier/start_stage", server.Calls);
+                    // Its OK leaves the battle for the quest pages' story top.
+                    yes.onClick.Invoke();
+                    shown<QuestTop.StoryTop.Main, QuestTop.StoryTop.Holder.Elem>(e => e.Info != null);
+                }
+                finally
+                {
+                    global::Battle.isDebugGameIdFailed = false;
+                    // The dialog set the game's time scale to 0, and nothing sets it back: a later test's battle would stand still.
+                    global::Common.AppTime.timeScale_g = 1f;
+                }
             });
         }
 

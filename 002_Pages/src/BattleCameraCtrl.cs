@@ -810,9 +810,9 @@ public sealed class BattleCameraCtrl:MonoBehaviourEx
 		Camera targetCamera = GetComponent<Camera>();
 		Vector3 cameraPosition = targetCamera.worldToCameraMatrix.MultiplyPoint(position);
 		// The horizontal offset in camera space is divided by the tangent of fieldOfView and then
-		// by depth, giving how far off-centre the position sits. fieldOfView is passed to Tan as
-		// it is, without conversion to radians.
-		float centerRatio = Mathf.Abs(cameraPosition.x / Mathf.Tan(targetCamera.fieldOfView));
+		// by depth, giving how far off-centre the position sits. fieldOfView is converted from
+		// degrees to radians before Tan.
+		float centerRatio = Mathf.Abs(cameraPosition.x / Mathf.Tan(targetCamera.fieldOfView * Mathf.Deg2Rad));
 		
 		// The result is 0 at screen centre and grows toward the sides. The absolute value makes
 		// the left and right sides count the same.

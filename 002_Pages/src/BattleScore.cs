@@ -639,7 +639,7 @@ public sealed class BattleScore
 	// 敵のバレットを打ち消したら
 	public	bool	addBulletDestroyPoint(UnitBase bulletOwnerUnit)
 	{
-		if (!this.isValidScoreUnit(bulletOwnerUnit))
+		if (null == bulletOwnerUnit)
 		{
 			return false;
 		}
@@ -655,7 +655,7 @@ public sealed class BattleScore
 			return false;
 		}
 
-		if (null == enemyBase.PerpetratorRootUnit)
+		if (null == enemyBase.PerpetratorRootUnit || !this.isValidScoreUnit(enemyBase.PerpetratorRootUnit))
 		{
 			return false;
 		}

@@ -43,6 +43,7 @@ public sealed class BattleScoreInfo {
 		this.SupportPoint = 0;
 		this.MaxCombo = 0;
 		this.TimeBonusPoint = 0;
+		this.MaxHPBonusPoint = 0;
 		this.HPBonusPoint = 0;
 		// Left null after clearing, so a caller must create the dictionary before adding per-unit
 		// points.

@@ -766,6 +766,7 @@ public sealed class BattleScoreV2
 		additionalTime_ = 0;
 		
 		continueCount_ = 0;
+		deadCount_ = 0;
 		
 		totalEnemyHP_ = 0;
 		

@@ -210,8 +210,8 @@ public class BattleSoundPlayer : MonoBehaviour {
     //
     public void changePlayBGMFixTime(string musicId, System.Action<bool> callback = null, float sec = 30.0f)
     {
-        // changePlayFix is handled like changePlay by stateNone, so sec is stored but not used as
-        // a time limit by the queue.
+        // changePlayFix is handled like changePlay by stateNone; once the switch succeeds,
+        // stateChangeBgm queues a fade-back after sec.
         var command = new BattleSoundPlayer.Command() {
             comm     = BattleSoundPlayer.CommandType.changePlayFix,
             musicId  = musicId,
@@ -308,6 +308,9 @@ public class BattleSoundPlayer : MonoBehaviour {
         // Nothing to restore unless a switch is active.
         if( !isChanged_ ) {
             //切り替え再生リクエストがないのでリターン
+            if( callback != null ) {
+                callback( false );
+            }
             return;
         }
 
@@ -340,6 +343,15 @@ public class BattleSoundPlayer : MonoBehaviour {
         );
 
         return;
+    }
+
+    private IEnumerator changeStopAfterRoutine( float sec )
+    {
+        while( Sound.Player.getPlayingBGMTime() < sec ) {
+            yield return null;
+        }
+
+        changeStopBgm();
     }
 
     public string LastMusicId {
@@ -408,6 +420,9 @@ public class BattleSoundPlayer : MonoBehaviour {
             changePlayBGMMain( nowCommand_.musicId,
                         (bool status)=>
                         {
+                            if( status && nowCommand_.comm == CommandType.changePlayFix ) {
+                                StartCoroutine( changeStopAfterRoutine( nowCommand_.sec ) );
+                            }
                             if( nowCommand_.callback != null ) {
                                 //コールバック呼び出し
                                 nowCommand_.callback( status );
@@ -435,7 +450,7 @@ public class BattleSoundPlayer : MonoBehaviour {
         switch(signal) {
         case signalInit:
         {
-            // If changeStopBGMMain returns early because no switch is active or a stop is already
+            // If changeStopBGMMain returns early because a stop is already
             // running, this callback is never called and the state machine stays here until
             // stopBGM forces it idle.
             changeStopBGMMain( 

@@ -92,13 +92,13 @@ public class BattleStartSetting
         public readonly int bossRound;  //= -1
 
         /// <summary>
-        /// Arguments are stored by position: the second goes into bossLevel and the third into
-        /// zakoRound. Callers must pass values in that order.
+        /// Arguments are stored by name: the second goes into zakoRound and the third into
+        /// bossLevel. Callers must pass values in that order.
         /// </summary>
         public levelOffset(int zl, int zr, int bl, int br) {
             zakoLevel = zl;
-            bossLevel = zr;
-            zakoRound = bl;
+            bossLevel = bl;
+            zakoRound = zr;
             bossRound = br;
         }
     }
@@ -432,7 +432,10 @@ public class BattleStartSetting
                 return ret;
             }
             for( int i = 0; i < marchParams.Length; i++ ) {
-                // Every slot is used without a null check, so a null entry throws.
+                // Empty slots are skipped.
+                if (marchParams[i] == null) {
+                    continue;
+                }
                 ret.Add(marchParams[i].getApiValue());
             }
 
@@ -612,8 +615,8 @@ public class BattleStartSetting
         this.actressStartDemoTable = new Actress_Stage_DemoTableAccessor("actress_stage_start_demo");
         this.actressEndDemoTable = new Actress_Stage_DemoTableAccessor("actress_stage_end_demo");
         this.supportType       = supportType;
-		// Arguments are passed as level, round, level, round to match how levelOffset stores them
-		// by position.
+		// Arguments are passed as level, round, level, round, the order of levelOffset's
+		// parameters.
 		this.level             = new levelOffset(zakoLevel, zakoRound, bossLevel, bossRound);
         this.perfectInfo       = new PerfectInfo(perfectNum, perfectChain, perfectMax);
         this.isCleared         = isCleared;

@@ -20,6 +20,6 @@ public class DebugBattleStartSetting : BattleStartSetting {
     public DebugBattleStartSetting(bool isOnlineMode, bool isScenarioSkip, int questType, QuestInfo questInfo, int partyIndex, long? supporterId, string supporterName, string stageCode, int areaNo,
                                    UserData.Unit[] playerSettings, int zakoLevel, int bossLevel, int zakoRound, int bossRound, UserData.User[] userInfos, Mission[] missions, string chapterName, string sectionName, Stage_Data_TableAccessor stageTable,
                                    int supportType, PerfectInfo perfect, bool isCleared) : base(isOnlineMode, isScenarioSkip, questType, questInfo, partyIndex, supporterId, supporterName, stageCode, areaNo,
-                                                                                                playerSettings, userInfos, missions, chapterName, sectionName, stageTable, supportType, new levelOffset(zakoLevel, bossLevel, zakoRound, bossRound), perfect, isCleared, false) {
+                                                                                                playerSettings, userInfos, missions, chapterName, sectionName, stageTable, supportType, new levelOffset(zakoLevel, zakoRound, bossLevel, bossRound), perfect, isCleared, false) {
     }
 }

@@ -436,7 +436,7 @@ namespace BattleUI.Builder {
 			// 編集枠を削除
 			for (int idx = 0; idx < elemRect_.Count; ++idx) {
 				if (null != elemRect_[idx]) {
-					Destroy(elemRect_[idx]);
+					Destroy(elemRect_[idx].gameObject);
 				}
 			}
 			elemRect_.Clear();

@@ -16,6 +16,10 @@ namespace BattleUI.Builder.DragMove {
 		/// ドラッグ時の誤差補正フレーム
 		/// </summary>
 		int CORRECT_FRAME = 4;
+		/// <summary>
+		/// ドラッグ開始が許可されたか
+		/// </summary>
+		bool dragAllowed_ = false;
 
 		/// <summary>
 		/// クリックイベント
@@ -30,6 +34,7 @@ namespace BattleUI.Builder.DragMove {
 		/// 開始
 		/// </summary>
 		public override void OnBeginDrag(PointerEventData pointerEventData) {
+			dragAllowed_ = false;
 			if (null == manager_) {
 				return;
 			}
@@ -45,6 +50,7 @@ namespace BattleUI.Builder.DragMove {
 				// Ignores the first drag events so that small jitter at the start doesn't move the
 				// element.
 				crrectFrame_ = CORRECT_FRAME;
+				dragAllowed_ = true;
 			}
 		}
 
@@ -52,7 +58,7 @@ namespace BattleUI.Builder.DragMove {
 		/// ドラッグ継続
 		/// </summary>
 		public override void OnDrag(PointerEventData pointerEventData) {
-			if(false == isDragging_) {
+			if(false == isDragging_ && dragAllowed_) {
 				// Post-decrement: with 4 this stays idle for four OnDrag calls and starts dragging
 				// on the fifth.
 				if(crrectFrame_-- <= 0) {

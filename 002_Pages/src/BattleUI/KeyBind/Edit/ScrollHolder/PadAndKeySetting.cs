@@ -158,9 +158,10 @@ namespace BattleUI.KeyBind.Edit.ScrollHolder
             var isAssigned = 0 < checkButtonTypes.Where(a => a != (int)elemInfo.buttonType).Count();
             if (isAssigned)
             {
-                // Only the first other user is offered for reassignment; if it is the edited
-                // action itself or has no row, alInfo is null and saveData skips it.
-                ElemInfo alInfo = parent_.Elements.FirstOrDefault(a => (int)a.buttonType == checkButtonTypes[0]);
+                // Only the first other user is offered for reassignment; if it has no row,
+                // alInfo is null and saveData skips it.
+                int otherType = checkButtonTypes.First(a => a != (int)elemInfo.buttonType);
+                ElemInfo alInfo = parent_.Elements.FirstOrDefault(a => (int)a.buttonType == otherType);
 
                 // 現在割り当てされているので確認ウィンドウを開く
                 AlreadyCheckWindow.create(

@@ -80,11 +80,11 @@ namespace BattleUI
 
             // Resets to no flags first, so OutLockArrow stays off unless full auto is selected.
             flags_ = Flag.Assist;
+            isCompleteBattleOperationMode_ = false;
 
             if (o.IsCompleteBattleOperation.Value)
             {
-                // Once set, this flag is never cleared here, even if a later read turns full auto
-                // off.
+                // Set only while full auto is selected; cleared above on every read.
                 isCompleteBattleOperationMode_ = true;
                 //自動
                 setFlag(Flag.OutLockArrow, true);
@@ -110,9 +110,8 @@ namespace BattleUI
             {
                 o.IsBattleEnableTargetChangeButton.Value = HasFlagInLock;
             }
-            // Saves the inverse of IsAssistMode; updateFromOption reads this option the other way
-            // round, so the two do not round-trip.
-            o.IsBattleOperationAssistance.Value = !IsAssistMode;
+            // Saves IsAssistMode the same way round that updateFromOption reads this option.
+            o.IsBattleOperationAssistance.Value = IsAssistMode;
         }
 
         /// <summary>完全自動に設定されているか</summary>

@@ -27,12 +27,14 @@ namespace BattleUI
 			}
 
 			/// <summary>
-			/// The finalizer also calls stop, so a handle that is dropped without Dispose still
-			/// releases its count, but only whenever the GC runs.
+			/// The finalizer queues stop for the next Update, so a handle that is dropped without
+			/// Dispose still releases its count, but only whenever the GC runs.
 			/// </summary>
 			~Handle()
 			{
-				this.stop();
+				lock( pendingStops_ ){
+					pendingStops_.Add( this );
+				}
 			}
 		}
 
@@ -146,6 +148,8 @@ namespace BattleUI
 		private bool isShowNegative_ = true;
 
 		private List<Status>	statusList_ = new List<Status>();
+
+		private static readonly List<Handle>	pendingStops_ = new List<Handle>();
 
 		private bool			isInitialize_;
 		private int				lineIndex_; 
@@ -289,6 +293,18 @@ namespace BattleUI
 
 		private void Update()
 		{
+			List<Handle>	pending = null;
+			lock( pendingStops_ ){
+				if( pendingStops_.Count > 0 ){
+					pending = new List<Handle>( pendingStops_ );
+					pendingStops_.Clear();
+				}
+			}
+			if( pending != null ){
+				foreach( Handle h in pending ){
+					h.stop();
+				}
+			}
 			if( this.root_ == null ){
 				return;
 			}

@@ -58,7 +58,7 @@ namespace BattleUI
 			if( this.isActive_ == true ){
 				// Hides once there is nothing left to switch to: no targets, or just one that is
 				// already locked.
-				if( val == 0 || (val == 1 && mgr.getCurrentPlayer().LockCtrl.getLockTarget() != null) ){
+				if( val == 0 || (val == 1 && mgr.getCurrentPlayer().LockCtrl != null && mgr.getCurrentPlayer().LockCtrl.getLockTarget() != null) ){
 					this.setActive( false );
 				}
 			}else

@@ -81,7 +81,7 @@ public class UITime : MonoBehaviourEx
 		// 時間
 		if(null != hour_)
 		{
-			// Integer division comes before the float cast, so 3725 s gives hour 1, min 62, sec 5.
+			// Integer division comes before the float cast, so 3725 s gives hour 1, min 2, sec 5.
 			float hour = Mathf.Max(0, (float)(sec/60/60) );
 			// The value is set only when it changes, so an unchanged digit is not rewritten every
 			// frame.
@@ -94,7 +94,7 @@ public class UITime : MonoBehaviourEx
 		// 分
 		if(null != min_)
 		{
-			float min = Mathf.Max(0, (float)(sec/60 ) ) ;
+			float min = Mathf.Max(0, (float)(null != hour_ ? (sec/60) % 60 : sec/60 ) ) ;
 			if(min != min_.Value)
 			{
 				min_.setValue(min, true);

@@ -37,8 +37,12 @@ public class BtnDefensive : BtnBase
 		{
 			gameObject.SetActive(true);
 			
-			 // index_ is only reset in setup and wrapped on a press, so this relies on the list
-			 // not shrinking below index_ in between.
+			 // index_ is only reset in setup and wrapped on a press, so it is also wrapped here
+			 // in case the list shrank below index_ in between.
+			 if( index_ >= unitManager.getDefenseListCount() )
+			 {
+				 index_ = 0;
+			 }
 			 UnitBase player = unitManager.getDefenseList()[index_];
 			hpBar_.setRatio( player == null ? 0.0f : player.getHitPointRatio() );
 		}

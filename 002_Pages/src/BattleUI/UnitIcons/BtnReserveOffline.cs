@@ -62,8 +62,11 @@ public class BtnReserveOffline : BtnReserveBase
 		
 		loadIcon(StrId.cnv(unitBase.charaBaseId));
 
-		// tension_ is dereferenced without a check here, unlike in setup.
-		tension_.setIdx( unitBase.tension );
+		// tension_ is checked here, as in setup.
+		if( null != tension_)
+		{
+			tension_.setIdx( unitBase.tension );
+		}
 	}
 
 	public override void onPushOther()

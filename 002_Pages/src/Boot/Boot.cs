@@ -414,7 +414,7 @@ public class LoginHostSelector : Login
                 // id and skip the menu. Otherwise process runs first, with AppInfo.IsRelease as
                 // isAuto, and its callback does the real sign-in.
                 if (isHostSelected_) base.login(obs, debugLoginId_);
-                else process((r) => { base.login(obs, debugLoginId_); }, null, AppInfo.IsRelease);
+                else process((r) => { if (r) base.login(obs, debugLoginId_); else { obs.OnNext(false); obs.OnCompleted(); } }, null, AppInfo.IsRelease);
             }
             else
             {

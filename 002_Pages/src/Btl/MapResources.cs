@@ -112,7 +112,9 @@ namespace Btl
 					Diagnostics.Error.stop(string.Empty, null);
 					return;
 				}
-				loadingHdl_ = caches_.load(useAuraSky, useExtMkr, useAltMkr).Subscribe();
+				var hdl = new SingleAssignmentDisposable();
+				loadingHdl_ = hdl;
+				hdl.Disposable = caches_.load(useAuraSky, useExtMkr, useAltMkr).Finally(()=> { if(loadingHdl_ == hdl) loadingHdl_ = null; }).Subscribe();
 			}
 		}
 

@@ -81,6 +81,7 @@ namespace Btl.March
 			this.spSkillCount = old.spSkillCount;
 			this.spSkillRate = old.spSkillRate;
 			this.tensionIcon = old.tensionIcon;
+			this.tensionValue = old.tensionValue;
 		    this.enterStage = old.enterStage;
 		}
 

@@ -445,7 +445,7 @@ namespace Common.Avatar {
 			// 文章見て経過時間で位置合わせ
 			float length = msg.Count() * speed;
 			var chars = msg.ToCharArray();
-			while ((Time.time - start) <= length) {
+			while (chars.Length > 0 && (Time.time - start) <= length) {
 				if (cancel.IsCancellationRequested) { yield break; }
 				// テキスト判別で現在時刻に必要なインデックスを割り出す
 				int posIdx = Mathf.Min((int)((Time.time - start) / speed), chars.Length - 1);

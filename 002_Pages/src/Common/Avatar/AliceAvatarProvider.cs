@@ -274,7 +274,7 @@ namespace Common.Avatar
 			Animator.StringToHash("h15"),
 			Animator.StringToHash("h18"),
 			Animator.StringToHash("h21"),
-			Animator.StringToHash("h23"),
+			Animator.StringToHash("h24"),
 			Animator.StringToHash("h27"),
 		};
 
@@ -367,7 +367,7 @@ namespace Common.Avatar
 			if (state < 0 || AliceAvatarProvider.legChangeStateHash_g.Length <= state) {
 				return;
 			}
-			this.playAnimation(AliceAvatarProvider.legChangeStateHash_g[state], null, 0f);
+			this.playAnimation(AliceAvatarProvider.legChangeStateHash_g[state], callback, normalizedTime);
 		}
 
 		/// <summary>
@@ -864,6 +864,12 @@ namespace Common.Avatar
 			// Any running fade is disposed before the shader cache is rebuilt, so only one fade
 			// drives the materials at a time.
 			stealthFadeHdl_?.Value?.Dispose();
+			allMaterialList_.Do(mat => {
+				Shader cacheShader;
+				if (smShaderCache_.TryGetValue(mat, out cacheShader)) {
+					mat.shader = cacheShader;
+				}
+			});
 			smShaderCache_.Clear();
 			// Renderers are forced on for the fade, because a previous fade-out or
 			// setAvatarAlpha(0) may have disabled them.

@@ -620,6 +620,7 @@ namespace Common.Avatar
 			// the wait stops the apply.
 			if ( targetAnim_ == null )
 			{
+				obs.OnCompleted();
 				yield break;
 			}
 

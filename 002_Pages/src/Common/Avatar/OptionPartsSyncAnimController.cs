@@ -441,7 +441,7 @@ namespace Common.Avatar
                     .Select(pair => 
                         {
                             var inactiveState = string.Empty;
-                            inactiveDefaultMap_g_.TryGetValue(pair.Value, out inactiveState);
+                            if (pair.Value != null) inactiveDefaultMap_g_.TryGetValue(pair.Value, out inactiveState);
                             return new KeyValuePair<string, string>(pair.Key, inactiveState);
                         })
                     .ToDictionary(pair => pair.Key, pair => pair.Value));

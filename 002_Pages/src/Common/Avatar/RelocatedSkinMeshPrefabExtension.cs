@@ -101,7 +101,7 @@ namespace Common.Avatar
 
         static void setShader(string mode, UnityEngine.Material material, bool overrideShaderFlag)
         {
-            if (overrideShaderFlag == false && material.name.StartsWith(nonChangeMaterialPrefixX_) || material.name.StartsWith(nonChangeMaterialPrefixY_))
+            if (overrideShaderFlag == false && (material.name.StartsWith(nonChangeMaterialPrefixX_) || material.name.StartsWith(nonChangeMaterialPrefixY_)))
             {
                 return;
             }

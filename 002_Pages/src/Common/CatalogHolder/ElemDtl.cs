@@ -156,7 +156,7 @@ public class ElemDtl : ElemBase<ElemInfo, ElemDtl> {
      //////////
     } else if( elemInfo_.id != 0 ) {
       // A plain item with a nonzero id gets the simple panel. If id is 0 and there is no data, the
-      // previous panel stays as it was.
+      // previous panel is kept but left hidden.
       showEdr(edrSimplePrefab_);
       edr_.Simple.reset(elemInfo_.id);
     }
@@ -169,7 +169,7 @@ public class ElemDtl : ElemBase<ElemInfo, ElemDtl> {
     var getNewIsVisible = new Func<bool>(() => {
         return elemInfo_.id != 0 && parent_.ShowNewMark && us.newMarkData.isNew(elemInfo_.CatId);
     });
-    detailSetActive(true);
+    detailSetActive(elemInfo_.charaData != null || elemInfo_.wepData != null || elemInfo_.equipData != null || elemInfo_.id != 0);
 
     newMark_.SetActive(getNewIsVisible());
   }

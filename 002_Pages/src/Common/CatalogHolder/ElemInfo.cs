@@ -36,7 +36,7 @@ public class ElemInfo : ElemInfoBase {
   }
 
   //////////////////////////////////////////////////
-  public ElemInfo(ElemInfo info) : base(Singleton<CatalogTableAccessor>.Instance.get(info.data.Id)) {
+  public ElemInfo(ElemInfo info) : base(Singleton<CatalogTableAccessor>.Instance.get(info.CatId)) {
     amount = -1L;
     data = info.data;
     charaData = info.charaData;

@@ -157,7 +157,7 @@ namespace Common
 				// bubble finishes or its stream stops.
 				var showHb = showHitokoe(iconName, msgLst);
 				var hdl = new SerialDisposable();
-				hdl.Disposable = showArrow(target, null, false, Arrow.Mode.OnlyArrow).Subscribe();
+				hdl.Disposable = showArrow(target, null, hFlip, Arrow.Mode.OnlyArrow).Subscribe();
 				return showHb.Do(_ => hdl.Dispose()).fookStopStream(() => hdl.Dispose());
 			}
 			///----------------------------------------------------------------------

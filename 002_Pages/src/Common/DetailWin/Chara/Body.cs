@@ -236,6 +236,7 @@ namespace Common.DetailWin.Chara
 			}
 			bool isEnd = false;
 			for (var i = 0; i < skillList.Length; i++) {
+				if (skillList[i] <= 0) continue;
 				// A row is the list's last entry when startIndex reaches Count - 1; that flag
 				// closes the frame, so it is held back while locked rows still follow.
 				isEnd = (psvSkillList.Count - 1) <= startIndex;
@@ -301,6 +302,7 @@ namespace Common.DetailWin.Chara
 			bool isEnd = false;
 			bool isFirst = false;
 			for (var i = 0; i < skillList.Length; i++) {
+				if (skillList[i] <= 0) continue;
 				if (!isFirst) {
 					isFirst = true;
 					holder_.push(new ElemInfo(getElemType(arma.Id), sortPri++));

@@ -263,7 +263,7 @@ namespace Common.DetailWin.Skill
         }        
 
         /// <summary>
-        /// Pushes one PassiveSkill row for each entry of the character's level data, taken from
+        /// Pushes one PassiveSkill row for each non-zero entry of the character's level data, taken from
         /// psvSkillList starting at startIndex, then a LockPassiveSkill row for each master skill
         /// above the current level. Returns the next priority.
         /// </summary>
@@ -305,10 +305,11 @@ namespace Common.DetailWin.Skill
                 }
             }
             bool el_last = false; // 最後要素か
-            // Indexing psvSkillList[startIndex] assumes PsvSkills has no zero entries, because
-            // zeros were dropped when the list was built.
+            // Zero entries of PsvSkills are skipped here, because zeros were dropped when the
+            // list was built.
             for (int i = 0; i < plvPsvs.Length; ++i)
             {
+                if (plvPsvs[i] == 0) continue;
                 el_last = (psvSkillList.Count - 1 <= startIndex);
                 // When lock rows follow, they close the group instead of the last unlocked skill.
                 bool isLast = (isLockPrgTiming == false ? el_last : false);
@@ -392,6 +393,7 @@ namespace Common.DetailWin.Skill
             bool firstLbl = false;
             for (int i = 0; i < plvPsvs.Length; ++i)
             {
+                if (plvPsvs[i] == 0) continue;
                 if (!firstLbl) {
                     firstLbl = true;
                     holder_.push(new ElemInfo(getElemType(arma.Id), sortPri++, false));

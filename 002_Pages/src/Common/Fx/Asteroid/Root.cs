@@ -95,7 +95,7 @@ namespace Common.Fx.Asteroid
 						// Jitter is scaled by half the cell size minus the radius so a rock stays
 						// inside its cell; with scale 2 and r 1.2 the factor is negative and the
 						// jitter is mirrored.
-						Vector3 ofs		    = new Vector3((float)xorshift.range(-1,1), (float)xorshift.range(-1,1), (float)xorshift.range(-1,1)) * (area_.scale / 2.0f - r);
+						Vector3 ofs		    = new Vector3((float)xorshift.range(-1f,1f), (float)xorshift.range(-1f,1f), (float)xorshift.range(-1f,1f)) * (area_.scale / 2.0f - r);
 						// Flat index with x fastest, then y, then z.
 						rockInfos[x + y * area_.sizeX + z * area_.sizeX * area_.sizeY]
 							= new MeshBuilderRock.OneRockInfo()

@@ -55,6 +55,7 @@ namespace Common.Fx.SmokePtcl
 		{
 			Object.DestroyImmediate(mat_);
 			mat_ = null;
+			foreach (var i in meshPacks_) Object.DestroyImmediate(i.mesh);
 		}
 
 		private void setup()

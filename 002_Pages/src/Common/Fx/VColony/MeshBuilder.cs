@@ -44,6 +44,8 @@ namespace Common.Fx.VColony {
         });
 
       vertLst_.Clear();
+      uv0Lst_.Clear();
+      uv1Lst_.Clear();
       icoSph_.Body.vert.Do(
         i => {
           addVert.Invoke((Vector3)i.pos);

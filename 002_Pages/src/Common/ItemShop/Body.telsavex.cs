@@ -253,7 +253,7 @@ namespace Common.ItemShop {
         var maxAmount   = stock / info.data.CostAmount;
         if( 0 < info.data.RemainCount && info.data.RemainCount < maxAmount )  maxAmount = info.data.RemainCount;
         // リソースの場合は、交換後に上限を超えない個数までに制限.
-        for( long i = 2; catalog.category == CatalogTableAccessor.Category.Resource && (info.data.RemainCount < 0 || (1 < info.data.RemainCount && i < info.data.RemainCount)); ++i )
+        for( long i = 2; i <= maxAmount && catalog.category == CatalogTableAccessor.Category.Resource && (info.data.RemainCount < 0 || (1 < info.data.RemainCount && i < info.data.RemainCount)); ++i )
         {
           if( isOverResource( info.data, i ) )
           {

@@ -146,9 +146,9 @@ namespace Common.KiteScript
 			int startIdx = argStartIdx.I32;
 			int length = argLength.I32;
 
-			// The substring must end before the last character; e.g. "abcd" with start 1 and
-			// length 3 returns empty, though "bcd" exists.
-			if (source.Length <= startIdx || source.Length <= (startIdx + length)) { return ScrArg.ret(string.Empty); }
+			// The substring must lie within the source; e.g. "abcd" with start 1 and
+			// length 3 returns "bcd".
+			if (source.Length <= startIdx || source.Length < (startIdx + length)) { return ScrArg.ret(string.Empty); }
 			if (startIdx < 0 || length < 0) { return ScrArg.ret(string.Empty); }
 
 			string ret = source.Substring(startIdx, length);

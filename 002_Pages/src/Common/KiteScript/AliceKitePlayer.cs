@@ -267,8 +267,8 @@ namespace Common.KiteScript
 					.Subscribe(obs);
 			});
 
-			// If either load fails, this flag never clears and the coroutine keeps yielding; the
-			// error is only logged.
+			// If either load fails, this flag is cleared so the coroutine ends; the error is only
+			// logged.
 			bool loading = true;
 
 
@@ -278,6 +278,7 @@ namespace Common.KiteScript
 				loading = false;
 			}, e => {
 				Diagnostics.Error.warn(scriptName + "の読み込みに失敗しました。 \n" + e.Message);
+				loading = false;
 			});
 
 			while (loading)

@@ -18,7 +18,7 @@ namespace Common.Network {
 		}
 		
 		public override int emit(ref Packer packer) {
-			int retval = 0;
+			int retval = 4;// sizeof(header) + sizeof(count)
 			packer.write((Int16)(this.BufferSize));
 			packer.write(code_);
 

@@ -71,10 +71,11 @@ namespace Common.Network
         {
 			roomPlayerSettingList.Clear();
 			reversePlayerList_.Clear();
-			// Only the unit settings are reset. The other per-slot arrays keep their previous
+			// Only the packet and unit settings are reset. The other per-slot arrays keep their previous
 			// values until updateParams runs.
 			for( int j = 0; j < 4; ++j)
 			{
+				roomPlayerSettings[j] = null;
 				roomPlayerUnitSettings_[j] = null;
 			}
         }

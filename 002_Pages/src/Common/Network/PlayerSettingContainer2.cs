@@ -575,11 +575,11 @@ namespace Common.Network
 			{
 				confirmPacket.unpack( ref unpacker );
 				string uid = confirmPacket.userId.ToString();
-				// Processing stops at the first record not addressed to this user, and later
-				// records in the command are skipped.
+				// Records not addressed to this user are skipped, and later records in the
+				// command are still processed.
 				if ( uid != sync.UserName )
 				{
-					return true;
+					continue;
 				}
 				if ( recieveConfirmList_.ContainsKey( command.sender ) ) {
 					//既存なら更新

@@ -122,6 +122,10 @@ namespace Common.Network
 				IsUpdateMessage = true;
 				disposableMsgChat_.Disposable = socket.sendChat(text).Subscribe( ( _ ) => {
 					IsUpdateMessage = false;
+				}, ( _ ) => {
+					IsUpdateMessage = false;
+				}, () => {
+					IsUpdateMessage = false;
 				});
 			}
 			// わりこみ予約されていなければ
@@ -131,6 +135,10 @@ namespace Common.Network
 				// Stamps follow the same one-in-flight rule, independently of messages.
 				IsUpdateStamp = true;
 				disposableMsgIdChat_.Disposable = socket.sendSymbolChat(symbol).Subscribe( ( _ ) => {
+					IsUpdateStamp = false;
+				}, ( _ ) => {
+					IsUpdateStamp = false;
+				}, () => {
 					IsUpdateStamp = false;
 				});
 			}

@@ -254,13 +254,14 @@ namespace Common.Network {
 				bool isSync = checkSync();
 				if(isSync) {
 					// send finish
-					if(syncCallback_ != null) {
-						syncCallback_();
-					}
+					System.Action callback = syncCallback_;
 					isUpdateSendHost_ = false;
-					// Cleared after the call, so a callback that calls requestUpdate keeps its new
+					// Cleared before the call, so a callback that calls requestUpdate keeps its new
 					// callback.
 					syncCallback_ = null;
+					if(callback != null) {
+						callback();
+					}
 				}
 			}
 

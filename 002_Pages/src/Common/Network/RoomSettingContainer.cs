@@ -267,7 +267,7 @@ namespace Common.Network {
 			// 全プレイヤーのルーム設定が更新されたらtrue
 			// クライアント送信は一旦無視
 			bool isSync = true;
-			int uid = recieveHost_.uid;
+			int uid = settingHost_.uid;
 			for(int i = 0; i < list.Count; i++) {
 				string userId = list[i].Id;
 				// Every listed member, including the host itself, must have echoed the current

@@ -376,12 +376,14 @@ namespace Common.Network {
 		public    System.Collections.IEnumerator  waitSyncFunction(int mainStatus, Action<bool> callback) {
 			bool isRunning = true;
       bool isSuccess = false;
-      // If this status already has a callback, registration fails and this coroutine waits on an
-      // entry it does not own.
-      setSyncMainStatusCallback(mainStatus, (ret) => {
+      // If this status already has a callback, this wait is chained onto the existing entry.
+      Action<bool> onDone = (ret) => {
         isSuccess = ret;
         isRunning = false;
-      }); 
+      };
+      if(false == setSyncMainStatusCallback(mainStatus, onDone)) {
+        syncCallbackList_[mainStatus] += onDone;
+      }
 			requestSyncMainStatus(mainStatus);
 			while(isRunning) {
         yield return null;
@@ -389,9 +391,10 @@ namespace Common.Network {
 			if(null != callback) {
         callback(isSuccess);
       }
-			// Clears all status callbacks, not only this one, so other concurrent waits are
-			// dropped without notice.
-			clearSyncMainStatusCallback();
+			// The entry for this status was removed when it fired; other waits are kept.
+			if(syncCallbackList_.Count == 0) {
+				isCheck_ = false;
+			}
 			yield break;
 		}
 

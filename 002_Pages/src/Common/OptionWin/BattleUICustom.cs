@@ -19,7 +19,7 @@ namespace Common.OptionWin
         {
             base.reset(elem, elemInfo);
 
-            this.ChoiceId = elemInfo.setting[elemInfo.id].id;
+            this.ChoiceId = elemInfo.id;
 
             var OptParams = Config.OptionParameters.Instance;
 
@@ -71,7 +71,7 @@ namespace Common.OptionWin
                     button_[i].gameObject.SetActive(false);
             }
 			
-            // ChoiceId holds the setting's id, yet onSelect treats it as a button index.
+            // ChoiceId holds the button index of the current choice, as onSelect expects.
             onSelect(ChoiceId);
         }
 

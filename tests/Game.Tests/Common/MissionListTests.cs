@@ -109,5 +109,29 @@ namespace Game.Tests.Common
             Assert.False(button.interactable);
             Assert.True(get<GameObject>(done, "clear_").activeSelf);
         }
+
+        // The battle result's missions with the reward window off (Common.RewardWin.MissionBody): toasts for the missions
+        // cleared now, then the close, also when the result has no all-clear entry.
+        [Fact]
+        public void WithTheRewardWindowOffAResultWithoutAnAllClearEntryStillCloses()
+        {
+            var was = UserStatus.Instance.btlResult.missionProg;
+            try
+            {
+                Config.OptionParameters.Instance.IsShowRewardWin.Value = false;
+                var mission = new Dictionary<string, object> { { "mission_id", "m1" }, { "status", 20L }, { "rewards", new List<object>() } };
+                UserStatus.Instance.btlResult.missionProg = new global::WebApi.Decoder.CommonSingleEndStageOutputDetailType.StageMissionProgressesType(
+                    new Dictionary<string, object> { { "missions", new List<object> { mission } }, { "complete", null } });
+                bool closed = false;
+                global::Common.RewardWin.MissionBody.create("t", null, () => closed = true);
+                Assert.True(closed);
+            }
+            finally
+            {
+                UserStatus.Instance.btlResult.missionProg = was;
+                Config.OptionParameters.deleteAll();
+                Singleton<Config.OptionParameters>.clear();
+            }
+        }
     }
 }

@@ -88,7 +88,7 @@ namespace Common.RewardWin
 					toast(p.Rewards.ToArray(), "TOAST_MSG_MISSION_REWARDWIN_SMPL_TST");
 				}
 
-				if (progs.Complete.Status == STATUS_CURRENT)
+				if (progs.Complete?.Status == STATUS_CURRENT)
 				{
 					toast(progs.Complete.Rewards.ToArray(), "TOAST_MSG_MISSION_COMP_REWARDWIN_SMPL_TST");
 				}

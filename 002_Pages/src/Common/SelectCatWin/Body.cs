@@ -568,12 +568,14 @@ namespace Common.SelectCatWin
 				normalSortData.filterSetting = folderSortData.filterSetting;
 				// ソートも直近に採用した方式で差し替える
 				SortFilterWin.SortChunk.Setting.copy(folderSortData.sortSetting, normalSortData.sortSetting);
+				normalSortData.save();
 			}
 			else
 			{
 				folderSortData.filterSetting = normalSortData.filterSetting;
 				// ソートも直近に採用した方式で差し替える
 				SortFilterWin.SortChunk.Setting.copy(normalSortData.sortSetting, folderSortData.sortSetting);
+				folderSortData.save();
 			}
 
 			resetIView();
@@ -1134,13 +1136,16 @@ namespace Common.SelectCatWin
 					if (calRes.srcAS != null && p.Key == calRes.srcAS)
 						this.firstSelInfo_ = info;
 
-					// Unlike the build in setupArma, this path matches on UniqueId alone, so items
-					// with UniqueId 0 are not also compared by Series.
+					// As in the build in setupArma, items with UniqueId 0 are also compared by
+					// Series.
 					var useAS = (this.lastSelInfo_?.data as UserData.Arma) ?? calRes.srcAS;
 					if (p.Key.UniqueId == useAS.UniqueId)
 					{
-						info.isSelected = true;
-						this.lastSelInfo_ = info;
+						if (p.Key.UniqueId != 0 || p.Key.Series == useAS.Series)
+						{
+							info.isSelected = true;
+							this.lastSelInfo_ = info;
+						}
 					}
 
 					// フィルタ条件に合わないものは除外する

@@ -254,7 +254,7 @@ namespace GameServer
 
         Dictionary<string, object> tutorialProgress(User user)
         {
-            return map("main_id", mainStep(user), "main_step", 0L, "frontier_id", FrontierStep, "frontier_step", 0L, "flags", Lab.Flags().Concat(Tables.ReviewFlagIds.Cast<object>()).ToList());
+            return map("main_id", mainStep(user), "main_step", 0L, "frontier_id", FrontierStep, "frontier_step", 0L, "flags", Lab.Flags());
         }
 
         static long now()

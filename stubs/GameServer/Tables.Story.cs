@@ -11,7 +11,7 @@ namespace GameServer
         /// <summary>The scripts of the story's scenario section, of its battle section before the battle and of the battle's area (the host puts them as plain scripts).</summary>
         public const string StoryScript = "host_story", BeforeBattleScript = "host_before", AreaScript = "bt_host";
 
-        /// <summary>The tutorial flags the store review asks to be finished (SocialServiceUpdater.launchReview), and their ids.</summary>
+        /// <summary>The tutorial flags that, once finished, stop the store review (SocialServiceUpdater.launchReview), and their ids.</summary>
         static readonly string[] ReviewFlags = { "os_not_review", "os_set_review" };
         public static readonly long[] ReviewFlagIds = { 101, 102 };
 

@@ -217,10 +217,10 @@ namespace Common
                 return Observable.ReturnUnit();
             }
             var td = userStatusInstance.tutorialData;
-            // With flagSet, the prompt shows only once both flags are finished; otherwise the
+            // With flagSet, the prompt shows only while neither flag is finished; otherwise the
             // method returns at once without asking.
             if(flagSet) {
-                if (!td.isFinishedFlag(OS_NOT_RENEW_FLAG_ID) || !td.isFinishedFlag(OS_SET_RENEW_FLAG_ID)) {
+                if (td.isFinishedFlag(OS_NOT_RENEW_FLAG_ID) || td.isFinishedFlag(OS_SET_RENEW_FLAG_ID)) {
                     return Observable.ReturnUnit();
                 }
             }

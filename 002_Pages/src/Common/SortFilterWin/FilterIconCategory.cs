@@ -83,8 +83,9 @@ namespace Common.SortFilterWin
                     btnSize_.x * (startBtnPos.x + x),
                     btnSize_.y * (startBtnPos.y - y)
                 );
-                if(i > 0 || i < sprites_.Length) {
-                    newBtn.setup(paramaters[i], sprites_[(int)paramaters[i] - 8]);
+                var spriteIdx = (int)paramaters[i] - 8;
+                if(spriteIdx >= 0 && spriteIdx < sprites_.Length) {
+                    newBtn.setup(paramaters[i], sprites_[spriteIdx]);
                 }
                 else {
                     newBtn.gameObject.SetActive(false);

@@ -75,7 +75,7 @@ namespace Common.SortFilterWin
                     btnSize_.x * (startBtnPos.x + x),
                     btnSize_.y * (startBtnPos.y - y)
                 );
-                if(i > 0 || i < sprites_.Length) {
+                if(i >= 0 && i < sprites_.Length) {
                     newBtn.setup(paramaters[i], sprites_[i]);
                 }
                 else {

@@ -111,8 +111,8 @@ namespace Common.SortFilterWin
                         btnSize_.x * (startBtnPos.x + x),
                         0.0f
                     );
-                    if(0 < idx || idx < iconSprites_.Length) {
-                        newBtn.setup(paramaters[j], iconSprites_[idx]);
+                    if(0 <= idx && idx < iconSprites_.Length) {
+                        newBtn.setup(paramaters[idx], iconSprites_[idx]);
                     }
                     else {
                         newBtn.gameObject.SetActive(false);

@@ -1015,9 +1015,8 @@ namespace Common.SortFilterWin {
         }
 
         for (var i = 0; i < materials.Length; ++i) {
-          // This compares the recipe amount with the number of user item entries that have the
-          // same id. It does not read a quantity field.
-          if (matAmounts[i] < UserStatus.Instance.itemList.Where((x) => { return x.id == materials[i]; }).Count()) {
+          // This compares the recipe amount with the amount the user holds of that material.
+          if (matAmounts[i] > UserStatus.Instance.itemList.Where((x) => { return x.id == materials[i]; }).Sum((x) => { return x.amount; })) {
             return false;
           }
         }

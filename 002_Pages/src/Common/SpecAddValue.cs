@@ -28,6 +28,7 @@ namespace Common
                 this.addValue_.setValue(Mathf.Abs(skillUp));
 
                 if (skillUp < 0) this.arrow_.rectTransform.localScale = new Vector2(1.0f, -1.0f);
+                else this.arrow_.rectTransform.localScale = Vector3.one;
 
                 this.addValue_.color = col;
                 this.arrow_.color = col;

@@ -279,7 +279,7 @@ namespace Common.TutorialMask
             left_.anchoredPosition = new Vector2(0, pos.y - targetSize.y * targetRect.pivot.y);
             right_.anchoredPosition = new Vector2(0, pos.y - targetSize.y * targetRect.pivot.y);
             left_.sizeDelta = new Vector2(-(screenSiz.x - pos.x + targetSize.x * targetRect.pivot.x), targetSize.y);
-            right_.sizeDelta = new Vector2(-(pos.x + targetSize.x * targetRect.pivot.x), targetSize.y);
+            right_.sizeDelta = new Vector2(-(pos.x + targetSize.x * (1f - targetRect.pivot.x)), targetSize.y);
             btn_.transform.position = targetRect.position;
             // Moves the button from the target's pivot to its centre, for example pivot (0,0) with
             // size 100x50 shifts by (50,25).

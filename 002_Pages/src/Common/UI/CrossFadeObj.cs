@@ -20,6 +20,7 @@ namespace Common.UI {
 		/// with input blocked until it finishes.
 		/// </summary>
 		public void fade(bool view, bool isImidiate = false) {
+			if(rxHandle_ != null) { rxHandle_.Dispose(); rxHandle_ = null; }
 			if(isImidiate) {
 				group_.alpha = view ? 1 : 0;
 				group_.blocksRaycasts = view;

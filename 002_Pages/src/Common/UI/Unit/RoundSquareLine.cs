@@ -393,7 +393,7 @@ namespace Common.UI.Unit
 			/// </summary>
 			private Vector2 calcVPos( Vector2 n, Vector2 t, float tOfs )
 			{
-				return new Vector2(t.x*shapePrm_.r.x, t.y*shapePrm_.r.y) - t*tOfs
+				return shapePrm_.center + new Vector2(t.x*shapePrm_.r.x, t.y*shapePrm_.r.y) - t*tOfs
 					 + new Vector2(n.x*shapePrm_.r.x, n.y*shapePrm_.r.y) - n*Mathf.Max(shapePrm_.roundR, tOfs);
 			}
 

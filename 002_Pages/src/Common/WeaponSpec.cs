@@ -77,8 +77,8 @@ namespace Common
                 if (attr > 0)
                 {
                     atr_.text = attr.ToString();
-                    atr_.color = attrTextColor_.getColor(isLWep ? chrParam.Attr.infoL.index : chrParam.Attr.infoS.index);
-                    attrIcon_.setIdx(isLWep ? chrParam.Attr.infoL.index : chrParam.Attr.infoS.index);
+                    atr_.color = attrTextColor_.getColor(isLWep ? chrParam.WepLAttr.infoL.index : chrParam.WepSAttr.infoS.index);
+                    attrIcon_.setIdx(isLWep ? chrParam.WepLAttr.infoL.index : chrParam.WepSAttr.infoS.index);
                 }
                 else
                 {

@@ -125,6 +125,10 @@ namespace Common
             /// so that array needs at least two entries.
             /// </summary>
             private const int SP_NAME_LONG = 10;
+            /// <summary>
+            /// Panel height before the first reset.
+            /// </summary>
+            private float? baseHeight_ = null;
 
             public override void setup(ManagerRoot texClusterManager, ScrollHolder.Elem parent)
             {
@@ -251,11 +255,15 @@ namespace Common
                 {
                     Diagnostics.Error.warn("指定の種類が違うっぽい", null);
                 }
-                // The description's preferred height plus 22 is added to the current height, so
-                // each reset makes the panel taller; the frame is twice the size of the panel
+                // The description's preferred height plus 22 is added to the panel's original
+                // height; the frame is twice the size of the panel
                 // without that margin.
                 Vector2 a = skillDesc_.calcPreferredSize();
-                rectTransform.sizeDelta = new Vector2(rectTransform.sizeDelta.x, rectTransform.sizeDelta.y + a.y + 22.0f);
+                if (baseHeight_ == null)
+                {
+                    baseHeight_ = rectTransform.sizeDelta.y;
+                }
+                rectTransform.sizeDelta = new Vector2(rectTransform.sizeDelta.x, baseHeight_.Value + a.y + 22.0f);
                 frame_.sizeDelta = ((rectTransform.sizeDelta - new Vector2(0.0f, 22.0f)) * 2.0f);
             }
 

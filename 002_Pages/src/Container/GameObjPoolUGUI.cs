@@ -122,6 +122,7 @@ public class GameObjPoolUGUI<T> where T: Component
 			if( src == null )
 			{
 				val = new GameObject(Capacity.ToString()).AddComponent<T>();
+				val.transform.SetParent( root_, false );
 			}
 			else
 			{
@@ -198,6 +199,7 @@ public class GameObjPoolUGUI<T> where T: Component
 			if( src == null )
 			{
 				val = new GameObject(Capacity.ToString()).AddComponent<T>();
+				val.transform.SetParent( root_, false );
 			}
 			else
 			{

@@ -66,6 +66,7 @@ public sealed class LinkedSet<ParentType, TargetType> : LinkedSetBase<ParentType
 		{
 			return;
 		}
+		target.disconnect();
 		// Both sides store each other: this side first, then the target.
 		connectCore( target );
 		callConnectCore( target );
@@ -118,6 +119,7 @@ public sealed class LinkedSetMulti<ParentType, TargetType> : LinkedSetBase<Paren
 		{
 			return;
 		}
+		target.disconnect();
 		connectCore( target );
 		callConnectCore( target );
 	}

@@ -80,12 +80,12 @@ namespace Container
         }
 
         /// <summary>
-        /// Strips " ( Instance )" from the name, so a material and a copy carrying that suffix get
+        /// Strips " (Instance)" from the name, so a material and a copy carrying that suffix get
         /// the same key.
         /// </summary>
         public static uint createKey(Material mtl)
         {
-            string mtlName = mtl.name.Replace(" ( Instance )", string.Empty);
+            string mtlName = mtl.name.Replace(" (Instance)", string.Empty);
             string texName = (mtl.mainTexture == null) ? string.Empty : mtl.mainTexture.name;
             string keyText = mtlName + ":" + mtl.shader.name + ":" + texName;
             return CRC32.compute(keyText);

@@ -14,13 +14,13 @@ namespace Container
 
         /// <summary>
         /// UnityEngine.Random.Range with int arguments excludes the upper bound, so j covers every
-        /// index. The shuffle uses Unity's global random state.
+        /// index from i onward. The shuffle uses Unity's global random state.
         /// </summary>
         public static void shuffle<T>(T[] ary)
         {
             for(int i = 0; i < ary.Length; ++i)
             {
-                int j = UnityEngine.Random.Range(0, ary.Length);
+                int j = UnityEngine.Random.Range(i, ary.Length);
                 T work = ary[ i ];
                 ary[ i ] = ary[ j ];
                 ary[ j ] = work;
@@ -31,7 +31,7 @@ namespace Container
         {
             for(int i = 0; i < lst.Count; ++i)
             {
-                int j = UnityEngine.Random.Range(0, lst.Count);
+                int j = UnityEngine.Random.Range(i, lst.Count);
                 T work = lst[ i ];
                 lst[ i ] = lst[ j ];
                 lst[ j ] = work;

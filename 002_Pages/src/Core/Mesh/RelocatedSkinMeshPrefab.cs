@@ -89,8 +89,9 @@ namespace Core.Mesh
             {
                 Array.ForEach(skin.Skin.sharedMaterials, delegate (Material material)
                 {
+                    // Empty material slots are skipped.
+                    if (material == null) return;
                     materialList.Add(material);
-                    // A null material slot would throw here.
                     shaderList.Add(material.shader.name);
                 });
             });
@@ -99,6 +100,7 @@ namespace Core.Mesh
             {
                 Array.ForEach(skin.sharedMaterials, delegate (Material material)
                 {
+                    if (material == null) return;
                     materialList.Add(material);
                     shaderList.Add(material.shader.name);
                 });
@@ -108,6 +110,7 @@ namespace Core.Mesh
             {
                 Array.ForEach(skin.sharedMaterials, delegate (Material material)
                 {
+                    if (material == null) return;
                     materialList.Add(material);
                     shaderList.Add(material.shader.name);
                 });

@@ -132,6 +132,8 @@ namespace Core.Mesh
 				var skin = mesh.Skin;
 				if( null == skin.sharedMesh)
 				{
+					tasks[meshId2] = UniRx.Observable.Return( UniRx.Unit.Default );
+					meshId2 ++;
 					continue;
 				}
 
@@ -274,6 +276,7 @@ namespace Core.Mesh
 
 				if( null == skin.sharedMesh)
 				{
+					meshId2 ++;
 					continue;
 				}
 
@@ -457,6 +460,7 @@ namespace Core.Mesh
 				var orgMesh = skin.sharedMesh;
 				if( null == orgMesh )
 				{
+					meshId ++;
 					continue;
 				}
 
@@ -505,8 +509,12 @@ namespace Core.Mesh
 
 
 				optVertices.AddRange( orgMesh.vertices );
-				optNormal.AddRange( orgMesh.normals );
-				optTangents.AddRange( orgMesh.tangents );
+				optNormal.AddRange( ( orgMesh.normals.Length == orgMesh.vertexCount )
+					? orgMesh.normals
+					: Enumerable.Repeat( Vector3.zero, orgMesh.vertexCount ));
+				optTangents.AddRange( ( orgMesh.tangents.Length == orgMesh.vertexCount )
+					? orgMesh.tangents
+					: Enumerable.Repeat( Vector4.zero, orgMesh.vertexCount ));
 				// 頂点カラー
 				// 初期値は全部１にしておかないと正しく表示されない
 				optColors.AddRange( ( orgMesh.colors.Length != 0 )

@@ -1227,8 +1227,7 @@ public sealed class CutDemoManager : MonoBehaviourEx
 		IsAnimationPlayTiming.Value = false;
 
 		targetUnit_ = null;
-		// This overload has no BossEscaped branch, so that cut goes to playMain, which has no case
-		// for it.
+		// Boss cuts attach to trans. Every other cut goes to playMain.
 		if (cut == CutType.BossWarning)
 		{
 			StartCoroutine(requestEmergencyAlert(trans, callback));
@@ -1236,6 +1235,10 @@ public sealed class CutDemoManager : MonoBehaviourEx
 		else if (cut == CutType.BossDefeated)
 		{
 			StartCoroutine(targetDestruction(trans, callback));
+		}
+		else if (cut == CutType.BossEscaped)
+		{
+			StartCoroutine(targetEscape(trans, callback));
 		}
 		else
 		{
@@ -1581,8 +1584,14 @@ public sealed class CutDemoManager : MonoBehaviourEx
 		// カットイン演出が無い場合走らない
 		if (null == current.nowCut)
 		{
-			// If no demo object exists, the coroutine ends here. isRunning_ stays true and the
-			// callback is never invoked.
+			// If no demo object exists, the coroutine ends here. The running flags are cleared and
+			// the callback is invoked.
+			isRunning_ = false;
+			isRunningDemo_ = false;
+			if (null != callback)
+			{
+				callback();
+			}
 			yield break;
 		}
 
@@ -2123,9 +2132,12 @@ public sealed class CutDemoManager : MonoBehaviourEx
 		}
 
 		// StopAllCoroutines also ends boss coroutines and pending loads on this component. Their
-		// callbacks never fire, and isRunning_ is not cleared here.
+		// callbacks never fire, and the running flags are cleared here.
 		StopAllCoroutines();
 		stop();
+		isRunning_ = false;
+		isRunningDemo_ = false;
+		isRunningBossWarning_ = false;
 	}
 
 	/// <summary>

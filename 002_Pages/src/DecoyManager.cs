@@ -52,16 +52,21 @@ public sealed class DecoyManager
 		}
 
 
-		// シードが範囲外になっているならまた0から振る
-		if( 9 <= decoySeedList_[slot].seed )
+		byte id;
+		var tries = 0;
+		do
 		{
-			decoySeedList_[slot].seed = 0;
-		}
+			// シードが範囲外になっているならまた0から振る
+			if( 9 <= decoySeedList_[slot].seed )
+			{
+				decoySeedList_[slot].seed = 0;
+			}
 
-		var nextSeed = ++decoySeedList_[slot].seed;
-		// Decoy id packs slot and seed as slot*10 + seed, so seed is 1 to 9; slot 2 with seed 3
-		// gives id 23. getDecoyOwnerHash relies on this layout.
-		var id = (byte)(slot * 10 + nextSeed);
+			var nextSeed = ++decoySeedList_[slot].seed;
+			// Decoy id packs slot and seed as slot*10 + seed, so seed is 1 to 9; slot 2 with seed 3
+			// gives id 23. getDecoyOwnerHash relies on this layout.
+			id = (byte)(slot * 10 + nextSeed);
+		} while( decoyList_.ContainsKey( id ) && ++tries < 9 );
 
 		return id;
 	}
@@ -106,8 +111,6 @@ public sealed class DecoyManager
 
 		// 情報を登録
 		decoyOwnerInfo_[hash].Add( decoyId );
-		// Dictionary.Add throws if this id is still registered, which can happen once the seed has
-		// wrapped.
 		decoyList_.Add( decoyId, targetBase );
 
 		// ターゲットベースにもIDを登録

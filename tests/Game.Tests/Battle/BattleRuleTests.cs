@@ -429,5 +429,25 @@ namespace Game.Tests.Battle
             Assert.True(EngineLoop.RunUntil(() => enemy == null, 30));
             Assert.Equal(0, UnitManager.Instance.getEnemyListCount());
         }
+
+        [Fact]
+        public void ADecoyKeptWhileThePlayerMakesAndDropsOthersKeepsItsIdAndANewOneGetsAFreeId()
+        {
+            var s = Build(withEnemy: false);
+            var units = UnitManager.Instance;
+            var kept = new GameObject("decoy").AddComponent<BattleUnit.TargetBase>();
+            var keptId = units.addDecoy(s.player, kept);
+            // Eight more made and dropped in turn, as a decoy funnel makes them: the slot's nine ids go round.
+            for (int i = 0; i < 8; ++i)
+            {
+                var other = new GameObject("decoy").AddComponent<BattleUnit.TargetBase>();
+                units.removeDecoy(s.player, units.addDecoy(s.player, other), other);
+            }
+            var next = new GameObject("decoy").AddComponent<BattleUnit.TargetBase>();
+            var nextId = units.addDecoy(s.player, next);
+            Assert.NotEqual(keptId, nextId);
+            Assert.Same(kept, units.DecoyMan.getDecoy(keptId));
+            Assert.Same(next, units.DecoyMan.getDecoy(nextId));
+        }
     }
 }

@@ -140,8 +140,8 @@ public sealed class Enemy : MonoBehaviour
         if (ccol != null)
         {
             float w = ccol.radius * 2.0f;
-            // Capsule height is doubled, and Max keeps it from coming out shorter than the width.
-            float h = Mathf.Max(w, ccol.height * 2.0f);
+            // Capsule height is the full length, and Max keeps it from coming out shorter than the width.
+            float h = Mathf.Max(w, ccol.height);
             // Direction 0, 1 and 2 are the X, Y and Z axes. A Z-aligned capsule shows only its
             // round cross-section.
             switch (ccol.direction)

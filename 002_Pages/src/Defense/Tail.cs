@@ -35,6 +35,14 @@ namespace Defense
 			nowTime_ = 0;
 		}
 
+		void OnDestroy()
+		{
+			if (mat_ != null)
+			{
+				Destroy(mat_);
+			}
+		}
+
 		void Update()
 		{
 			nowTime_ += Defense.DeltaTime;

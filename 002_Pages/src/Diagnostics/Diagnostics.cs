@@ -544,13 +544,18 @@ namespace Diagnostics
 
         private void Start ()
         {
-            // Never unsubscribed, so the callback keeps pointing at this component after it is
-            // destroyed.
+            // Unsubscribed in OnDestroy.
             Application.logMessageReceived += handleLog;
 
             // Lines that fit in the window, e.g. 400 / 10 = 40; print keeps one more than this
             // before dropping old lines.
             logRotateSize_ = (int)(windowRect.height / fontSize);
+        }
+
+
+        private void OnDestroy ()
+        {
+            Application.logMessageReceived -= handleLog;
         }
 
 

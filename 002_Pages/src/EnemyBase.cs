@@ -1315,11 +1315,13 @@ public sealed class EnemyBase : MonoBehaviourEx
 					if( UnitActionUtility.isValid( crueUnit ) ) {
 						if( null == crueUnit.EnemyBase.parentUnit ) {
                             crueUnit.addDamage( null, damages[ index ], damageInfo, false );
+                            index++;
                         }
-                    }
-					// Unlike SetHitPoints, this advances even for a valid crew unit that has a
-					// parent. It therefore expects one slot for every crew entry.
-					index++;
+                    } else {
+						// Like SetHitPoints, a valid crew unit that has a parent advances nothing,
+						// matching the slots that GetAccumulatedDamages writes.
+						index++;
+					}
 				}
 			}
 		}

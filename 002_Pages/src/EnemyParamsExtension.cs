@@ -224,8 +224,8 @@ internal static class EnemyParamsExtension
                 param.hitPriority = (byte) (typeInt/100);
                 param.link = (EnemyLinkType) (byte) (typeInt%100);
             }
-            // Re-applies the link cast through byte; a zero link keeps the inherited value.
-            assignIfValid(ref param.link, (EnemyLinkType) (byte) (int) acc.getLink(hash), _t => (byte) _t, _i => (EnemyLinkType) (byte) _i);
+            // Re-applies the link remainder cast through byte; a zero remainder keeps the value already set.
+            assignIfValid(ref param.link, (EnemyLinkType) (byte) ((int) acc.getLink(hash) % 100), _t => (byte) _t, _i => (EnemyLinkType) (byte) _i);
             assignIfValid(ref param.childChain, (int) acc.getChildChain(hash));
             assignIfValid(ref param.spawnLimit, (int) acc.getSpawnLimit(hash));
             assignIfValid(ref param.effectNode, acc.getEffectNode(hash));

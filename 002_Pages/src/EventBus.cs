@@ -58,13 +58,18 @@ public class EventBus
     /// </summary>
     public void post(object param)
     {
-        int endIndex = instances_.Count - 1;
+        var snapshot = instances_.ToArray();
+        int endIndex = snapshot.Length - 1;
 
         // Walks backwards so a handler that unregisters itself or earlier entries does not skip
         // anyone; a handler that registers during a post is not called for that event.
         for (int i = endIndex; i >= 0; i--)
         {
-            var inst = instances_[i];
+            var inst = snapshot[i];
+            if (instances_.Contains(inst) == false)
+            {
+                continue;
+            }
 
             Type instType = inst.GetType();
 
@@ -100,8 +105,9 @@ public class EventBus
             // ones; inherited methods are not found.
             cache_ = type.GetMethods(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
                 .Select(i => i)
-                .Where(i => i.GetParameters().Length == 1 && i.ReturnType.Equals(typeof(void)))
-                .ToDictionary(i => i.GetParameters()[0].ParameterType, i => i);
+                .Where(i => !i.IsSpecialName && i.GetParameters().Length == 1 && i.ReturnType.Equals(typeof(void)))
+                .GroupBy(i => i.GetParameters()[0].ParameterType)
+                .ToDictionary(g => g.Key, g => g.First());
         }
 
         /// <summary>

@@ -64,9 +64,9 @@ public class Foreground : MonoBehaviourEx
 
 		TransitionFade.Instance.setup(universalFader_);
 		Common.UniversalFader.Tips.Instance.setup(tips_);
-		// This relies on ?? with a UnityEngine.Object field. An unassigned serialized reference
+		// This uses Unity's overloaded null check on a UnityEngine.Object field. An unassigned serialized reference
 		// may not be a real C# null.
-		Common.LoadingEffect.setup(loadingEffectParent_ ?? gameObject);   // loadingEffect_がnullでなければloadingEffect_、nullならgameObject
+		Common.LoadingEffect.setup(loadingEffectParent_ != null ? loadingEffectParent_ : gameObject);   // loadingEffect_がnullでなければloadingEffect_、nullならgameObject
 
 		canvas_ = GetComponent<Canvas>();
 		camera_ = canvas_ != null ? canvas_.worldCamera : null;

@@ -407,6 +407,7 @@ public sealed class FunnelCtrl : Common.EffectBodyBinder{
 
 		// Offsets arrive as a flat list of x,y,z triples; a leftover one or two values are
 		// dropped, so 7 values give 2 vectors.
+		offsetVectorList_.Clear();
 		for (int i = 0, max = prm.offsets.Count / 3; i < max; i++)
 		{
 			offsetVectorList_.Add(new Vector3(prm.offsets[i * 3 + 0], prm.offsets[i * 3 + 1], prm.offsets[i * 3 + 2]));

@@ -91,10 +91,13 @@ public class CameraShaker2 : MonoBehaviourEx {
 	/// <summary>揺れをクリアする</summary>
 	public void clear()
 	{
+		bool wasShaking = (params_.Count > 0);
 		paramPool_.freeAll();
 		params_.Clear();
 		
 		ShakeOffset = Vector2.zero;
+		if(wasShaking)
+			transform.localPosition = ShakeOffset;
 	}
 	//------------------------------------------------------------------
 	/// <summary>威力調整パラメータ</summary>

@@ -227,11 +227,11 @@ namespace Fx
                 });
             };
 
-            // Merge emits once for each prefab as it loads, so the gate reopens after the first
-            // load, not the last; with no configured prefabs it never reopens.
+            // Merge completes once every prefab has loaded, so the gate reopens after the last
+            // load; with no configured prefabs it never reopens.
             setupHandle_ = Observable.Merge(
                 Configs.ButtonParticles.Values.ToObservable().Select(i => ppSetup(i)))
-                .Subscribe(_ => {
+                .Subscribe(_ => { }, () => {
                     setupHandle_ = null;
                 });
         }
@@ -242,7 +242,9 @@ namespace Fx
         /// </summary>
         void OnDestroy ()
         {
-            instance_g = null;
+            if (instance_g == this) {
+                instance_g = null;
+            }
 
             // Cancels loads still in progress so they do not register into a destroyed pool.
             if (setupHandle_ != null) {
@@ -460,7 +462,7 @@ namespace Fx
             rect.width += oa.x;
             rect.y += oa.y;
             
-            // Nothing resets the rect once the list empties, so the last offset stays applied.
+            // The final frame of a shake has zero offset; clear() restores the rect itself.
             camera_.rect = rect;
         }
 
@@ -489,6 +491,9 @@ namespace Fx
         /// </summary>
         public void clear()
         {
+            if (camera_ != null && params_.Count > 0) {
+                camera_.rect = viewportRect_;
+            }
             params_.Clear ();
             // Returns every Param to the pool, so the list must be cleared first to avoid holding
             // freed entries.

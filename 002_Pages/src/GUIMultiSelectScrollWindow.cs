@@ -131,14 +131,21 @@ public class GUIMultiSelectScrollWindow<ElemType,OutType> : GUIWindowBase where 
             {
                 // The search word is used as a regular expression, so characters such as '(' or
                 // '*' change the match. An empty word matches every item.
-                matchElems_ = allElems_.Where(item => Regex.IsMatch(item.elem.view(), surchWord_)).ToArray();
+                try
+                {
+                    matchElems_ = allElems_.Where(item => Regex.IsMatch(item.elem.view(), surchWord_)).ToArray();
+                }
+                catch (ArgumentException)
+                {
+                    // An incomplete pattern keeps the previous matches until it becomes valid.
+                }
             }
         }
 
         
-        // The visible range is recomputed only on Repaint. Layout and Repaint events must then
+        // The visible range is recomputed only on Layout. Layout and Repaint events must then
         // emit the same controls, or GUILayout reports a mismatch.
-        if (Event.current.type == EventType.Repaint)
+        if (Event.current.type == EventType.Layout)
         {
             // For example, at scroll y=300 the result is 300/20-7=8, so rows from index 8 are
             // drawn and 7 rows of margin above stay ready.

@@ -41,7 +41,7 @@ internal class GUIScrollWindow : GUIWindowBase {
     protected override void onGUICore()
     {
         
-        if (Event.current.type == EventType.Repaint)
+        if (Event.current.type == EventType.Layout)
         {
             // This uses the same virtualization as the multi-select window: 20-pixel rows, with 7
             // rows of margin before and after the visible area.

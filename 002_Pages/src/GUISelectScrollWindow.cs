@@ -119,14 +119,20 @@ public class GUISelectScrollWindow<ElemType, OutType> : GUIWindowBase where Elem
 			if (surchWord_ != oldWord)
 			{
 				// The search word is treated as a regex, and an invalid pattern such as "(" makes
-				// Regex.IsMatch throw.
-				matchElems_		= allElems_.Where((elem) => Regex.IsMatch(elem.view(), surchWord_)).ToArray();
+				// Regex.IsMatch throw; the previous results are then kept.
+				try
+				{
+					matchElems_		= allElems_.Where((elem) => Regex.IsMatch(elem.view(), surchWord_)).ToArray();
+				}
+				catch (System.ArgumentException)
+				{
+				}
 			}
 		}
 
-		// The visible range is recomputed only during Repaint, so Layout and Repaint see the same
+		// The visible range is recomputed only during Layout, so Layout and Repaint see the same
 		// number of controls.
-		if (Event.current.type == EventType.Repaint)
+		if (Event.current.type == EventType.Layout)
 		{
 			// Starts showMargin_ = 7 rows above the scroll position, so scrolled to y=200 with
 			// 20-pixel rows it starts at row 3.

@@ -811,9 +811,8 @@ public sealed partial class Game : MonoBehaviourEx {
 		// index.
 		result_.myPlayerNum		= Synchronizer2.BattlePlayerSlotNum - 1;
 		result_.questType		= setting.questType;
-		// The cast throws if questInfo is not a QuestNmlInfo. This happens even for March and
-		// Frontier stages.
-		result_.questInfo		= (BattleStartSetting.QuestNmlInfo)setting.questInfo;
+		// questInfo is copied as it is, so March and Frontier stages keep their own kind.
+		result_.questInfo		= setting.questInfo;
 
 		// ステージ開始通信
 		bool	isRunning	= true;
@@ -925,7 +924,7 @@ public sealed partial class Game : MonoBehaviourEx {
 	// ゲーム開始前
 	private IEnumerator callStartGameSingle( BattleStartSetting setting, BattleResult result, System.Action callback )
 	{
-		if( setting.isDebugMode ) yield break;	// デバック時には行わない
+		if( setting.isDebugMode ) { if( callback != null ) callback(); yield break; }	// デバック時には行わない
 
 		var isRunning = true;
 		WebApi.Client.createQueue( (client) => {
@@ -963,7 +962,7 @@ public sealed partial class Game : MonoBehaviourEx {
 	// ゲーム開始前
 	private IEnumerator callStartGameFrontier( BattleStartSetting setting, BattleResult result, System.Action callback )
 	{
-		if( setting.isDebugMode ) yield break;	// デバック時には行わない
+		if( setting.isDebugMode ) { if( callback != null ) callback(); yield break; }	// デバック時には行わない
 
 		var isRunning = true;
 		WebApi.Client.createQueue( (client) => {
@@ -1011,7 +1010,7 @@ public sealed partial class Game : MonoBehaviourEx {
 	// ゲーム開始前
 	private IEnumerator callStartGameMarch( BattleStartSetting setting, BattleResult result, System.Action callback )
 	{
-		if( setting.isDebugMode ) yield break;	// デバック時には行わない
+		if( setting.isDebugMode ) { if( callback != null ) callback(); yield break; }	// デバック時には行わない
 
 		var isRunning = true;
 		WebApi.Client.createQueue( (client) => {

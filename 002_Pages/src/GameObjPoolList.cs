@@ -61,10 +61,14 @@ public class GameObjPoolList<T> where T : Component
 				// Dictionary.Add throws if the hash is already present, which the two checks above
 				// rule out for a single id.
 				this.poolList_.Add(hash, i);
+			}, ex =>
+			{
+				// Removed on error as well, so the id does not stay pending.
+				createRequest_.Remove(id);
+				Debug.LogException(ex);
 			}, () =>
 			{
-				// Removed only on completion; if loading errors, the id stays pending and
-				// isLoadRequestComplete never becomes true.
+				// Removed on completion so isLoadRequestComplete can become true.
 				createRequest_.Remove(id);
 			});
 
@@ -103,6 +107,10 @@ public class GameObjPoolList<T> where T : Component
 				i =>
 			{
 				this.poolList_.Add(hash, i);
+			}, ex =>
+			{
+				createRequest_.Remove(id);
+				Debug.LogException(ex);
 			}, () =>
 			{
 				createRequest_.Remove(id);
@@ -147,6 +155,10 @@ public class GameObjPoolList<T> where T : Component
 				i =>
 			{
 				this.poolList_.Add(hash, i);
+			}, ex =>
+			{
+				createRequest_.Remove(prefab.name);
+				Debug.LogException(ex);
 			}, () =>
 			{
 				createRequest_.Remove(prefab.name);

@@ -247,11 +247,15 @@ namespace IO
                         r =>
                         {
                             // Unlike the high-priority path, callback is not null-checked here,
-                            // and errors are swallowed by the empty handler.
+                            // and an error hands null to the callback.
                             callback(r);
                         },
                         ex =>
                         {
+                            if (callback != null)
+                            {
+                                callback(null);
+                            }
                         }
             );
         }

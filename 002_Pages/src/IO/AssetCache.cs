@@ -213,14 +213,18 @@ namespace IO
         /// <summary>クリア(非同期,完全解放)</summary>
         public System.Collections.IEnumerator clearAsync()
         {
-            foreach (var i in cache_)
+            foreach (var i in new List<KeyValuePair<string, Cache>>(cache_))
             {
                 var cache = i.Value;
                 cache.clearAll();
 
-                // One entry per frame; cache_ must not change during this, or the enumeration
-                // throws.
+                // One entry per frame; the loop walks a copy, so cache_ may change meanwhile.
                 yield return null;
+            }
+
+            foreach (var i in cache_)
+            {
+                i.Value.clearAll();
             }
 
             cache_.Clear();

@@ -57,7 +57,7 @@ namespace IO
 			var pipe = Observable.FromCoroutine<Unit>((cancel) => downloadFiles2(cancel, fileList, callback));
 			// On completion the subscription clears its own handle. After that, stop has nothing
 			// left to dispose.
-			downloadSubject_g = pipe.Subscribe(Observer.Create<Unit>(_ => { }, e => { }, () => { downloadSubject_g = null; }));
+			downloadSubject_g = pipe.Subscribe(Observer.Create<Unit>(_ => { }, e => { LastError = e.Message; downloadSubject_g = null; callback?.Invoke(); }, () => { downloadSubject_g = null; }));
 		}
 
 		public static void uninstall()
@@ -117,7 +117,7 @@ namespace IO
 
 			// ゲームが内包するファイルリストをダウンロードする
 			var pipe = Observable.FromCoroutine<Unit>((cancel) => downloadList(cancel, url, oldJSON, status, callback));
-			downloadSubject_g = pipe.Subscribe(Observer.Create<Unit>(_ => { }, e => { }, () => { downloadSubject_g = null; }));
+			downloadSubject_g = pipe.Subscribe(Observer.Create<Unit>(_ => { }, e => { LastError = e.Message; downloadSubject_g = null; Error.stop(e.Message); }, () => { downloadSubject_g = null; }));
 		}
 
 		private static T getValue<T>(Dictionary<string, object> table, string key) where T : struct
@@ -634,7 +634,7 @@ namespace IO
 		{
 			// Runs f on the thread pool and completes only after the value has been emitted.
 			return Observable.Create<T>(obs => Observable.Start(() => obs.OnNext(f()))
-				.Subscribe(_ => { }, () => obs.OnCompleted()));
+				.Subscribe(_ => { }, e => obs.OnError(e), () => obs.OnCompleted()));
 		}
 
 	}

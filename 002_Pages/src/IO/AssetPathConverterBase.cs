@@ -122,6 +122,7 @@ namespace IO
 					Singleton<AssetNameToPathCache>.Instance.add(nameHash, r);
 
 					obs.OnNext(r);
+					obs.OnCompleted();
 				};
 				return Observable.FromCoroutine(() => Cosmos.__Coroutine.waitForGet(func, act), UnityThreadHelper.TaskService.Distributor);
 			});

@@ -75,7 +75,7 @@ namespace IO
                 statusStrem.Subscribe(i => obs.OnNext((double)i));
                 // count is sent at the end so the last progress value equals the number of files,
                 // even if some status never reached 1.
-                loadStrm.WhenAll().Subscribe(_ => { obs.OnNext((double)count); obs.OnCompleted(); });
+                loadStrm.WhenAll().Subscribe(_ => { obs.OnNext((double)count); obs.OnCompleted(); }, obs.OnError);
 
                 return Disposable.Empty;
             });
@@ -108,9 +108,9 @@ namespace IO
         {
             return Observable.Create<byte[]>(obs =>
             {
-                // The read runs on the thread pool, and OnCompleted is never called, so
-                // subscribers see a single value and no completion.
-                return Observable.Start(() => obs.OnNext(File.ReadAllBytes(path))).Subscribe(_ => { });
+                // The read runs on the thread pool, and subscribers receive the single value,
+                // an error or the completion from there.
+                return Observable.Start(() => File.ReadAllBytes(path)).Subscribe(obs);
             });
         }
 
@@ -119,7 +119,7 @@ namespace IO
         {
             return Observable.Create<UnityEngine.Texture2D>(obs =>
             {
-                return Observable.Start( () => File.ReadAllBytes(path) ).Subscribe(bin =>
+                return Observable.Start( () => File.ReadAllBytes(path) ).ObserveOnMainThread().Subscribe(bin =>
                 {
                     if(bin.Length < 24)
                     {
@@ -147,7 +147,8 @@ namespace IO
                     tex.LoadImage(bin);
 
                     obs.OnNext(tex);
-                });
+                    obs.OnCompleted();
+                }, obs.OnError);
             });
         }
 
@@ -409,6 +410,12 @@ namespace IO
 
                             cancelDispose = new CompositeDisposable(
                                 res_.setupAsync((AssetBundle)res, isUnityAssets, !DownLoader.IsAssetBundleAsyncLoad).Subscribe(_ => obs.OnNext(ab),
+                                e =>
+                                {
+                                    assetBundleCache_g.Remove(urlHash);
+                                    subscription.Dispose();
+                                    obs.OnError(e);
+                                },
                                 () =>
                                 {
                                     subscription.Dispose();

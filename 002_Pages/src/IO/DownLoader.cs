@@ -324,6 +324,10 @@ namespace IO
                 yield return null;
             }
 
+            if(cancel.IsCancellationRequested) {
+                req.Dispose();
+            }
+
             handler.close(false);
 
             freeDownloadBuffer(tmp);
@@ -466,16 +470,21 @@ namespace IO
             var www = new WWWAccessor(req, dst);
             var ie = process(req, www, obs, cancel);
 
-            if(req.assetBundle == null) { // assetBundloProxy
+            while(ie.MoveNext()) {
+                yield return null;
+            }
+
+            if(!cancel.IsCancellationRequested && req.assetBundle == null) { // assetBundloProxy
+                req.Dispose();
                 url = url.Replace(Configs.LocalHostDownloadBase, Configs.AssetHostName);
 
                 req = new UnityEngine.WWW(url);
                 www = new WWWAccessor(req, dst);
                 ie = processTW(req, www, obs, cancel);
-            }
 
-            while(ie.MoveNext()) {
-                yield return null;
+                while(ie.MoveNext()) {
+                    yield return null;
+                }
             }
 
             var assetBundle = req.assetBundle;

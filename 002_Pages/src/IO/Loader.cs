@@ -214,11 +214,11 @@ namespace IO
 				}
 				else if (isExistCacheFile)
 				{
-					baseUrl = "file://" + Configs.ApplicationDataPath + "/../../../tmp/rev/" + Configs.Platform + "/" + Configs.Language + "/";
+					baseUrl = "file://" + Configs.ApplicationDataPath + "/../../../tmp/rev/" + Configs.Platform + "/";
 				}
 				else
 				{
-					baseUrl = "file://" + Configs.ApplicationDataPath + "/../../../tmp/common/" + Configs.Platform + "/" + Configs.Language + "/";
+					baseUrl = "file://" + Configs.ApplicationDataPath + "/../../../tmp/common/" + Configs.Platform + "/";
 				}
 			}
 			else
@@ -653,7 +653,7 @@ namespace IO
 
 					if ( Configs.IsDebugMode )
 					{
-						ret += "&" + fileName;	// デバッグ用。URLを見てもどのアセットかわからないのでファイル名をクエリに付け加える。
+						ret += (ret.Contains("?") ? "&" : "?") + fileName;	// デバッグ用。URLを見てもどのアセットかわからないのでファイル名をクエリに付け加える。
 					}
 				}
 				catch(Exception)
@@ -1012,7 +1012,7 @@ namespace IO
 			var hash = (uint)(handle >> 32);
 
 			#region 多重
-			// Only requests still waiting in queue_ are searched here.
+			// Requests waiting in queue_ and those already in loadingTable_ are searched here.
 			foreach (var i in queue_)
 			{
 				if (i.hash != hash)
@@ -1020,6 +1020,9 @@ namespace IO
 				
 				i.removeCallback(handle);
 			}
+			LoadQueue loadingQueue;
+			if (loadingTable_.TryGetValue(hash, out loadingQueue))
+				loadingQueue.removeCallback(handle);
 			#endregion
 		}
 

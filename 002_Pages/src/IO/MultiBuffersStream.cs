@@ -135,9 +135,9 @@ namespace IO
                 // Advancing index_ skips finished buffers on later calls; a zero-sized buffer
                 // counts as completed immediately.
                 index_ += (buffers_ [i].IsCompleted) ? 1 : 0;
-                // Zero bytes means the destination is full or the current buffer was empty, so the
-                // loop stops rather than spin.
-                if(0 >= remains || readSize == 0)
+                // Zero bytes from an unfinished buffer means the destination is full, so the
+                // loop stops rather than spin; an empty, completed buffer is passed over.
+                if(0 >= remains || (readSize == 0 && !buffers_ [i].IsCompleted))
                 {
                     break;
                 }

@@ -407,7 +407,7 @@ namespace InputSystem
                 rot_rot = Quaternion.AngleAxis(rotAng, rotAxe);
             }
 
-            targetWorldRot = targetWorldRot * rot_rot;
+            targetWorldRot = rot_rot * targetWorldRot;
             targetScale = targetScale * scale;
 
             {

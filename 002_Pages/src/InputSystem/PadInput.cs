@@ -342,7 +342,7 @@ namespace InputSystem
 						cursorVisible_ = false;
 						// Clearing the history makes the press that hid or showed the cursor not
 						// count as a Submit or drag.
-						foreach (var item in log_) { item.reset(); }
+						for (int i = 0; i < log_.Length; ++i) { log_[i].reset(); }
 					}
 				}
 				else
@@ -352,7 +352,7 @@ namespace InputSystem
 					if (getAny())
 					{
 						cursorVisible_ = true;
-						foreach (var item in log_) { item.reset(); }
+						for (int i = 0; i < log_.Length; ++i) { log_[i].reset(); }
 					}
 				}
 			}
@@ -373,7 +373,7 @@ namespace InputSystem
 			preCursorPosition_ = cursorPosition_ = new UnityEngine.Vector2((float)UnityEngine.Screen.width * 0.5f, (float)UnityEngine.Screen.height * 0.5f);
 			cursorVisible_ = visible;
 
-			if (log_ != null) { foreach (var item in log_) { item.reset(); } }
+			if (log_ != null) { for (int i = 0; i < log_.Length; ++i) { log_[i].reset(); } }
 			if (triggerLogL_ != null) { triggerLogL_.reset(); }
 			if (triggerLogR_ != null) { triggerLogR_.reset(); }
 

@@ -36,7 +36,7 @@ public sealed class JsonSchema
 			{
 				string msgtgt ;
 				{
-					msgtgt = "{ type : " + target.ToString() ;
+					msgtgt = "{ type : " + ( ( target == null ) ? "null" : target.ToString() ) ;
 					// Only a Dictionary target gets its key/value pairs listed. Other types are
 					// shown by ToString alone.
 					if( target is Dictionary<string, object> ) {
@@ -750,10 +750,9 @@ public sealed class JsonSchema
 		/// <param name="target">キャスト対象オブジェクト。</param>
 		/// <returns>キャスト結果の値。</returns>
 		public override double cast(object target) {
-			// A double is returned as is, while the narrower numeric types pass through
-			// checkCastRange. A double outside the range is therefore not checked here.
+			// A double and the narrower numeric types all pass through checkCastRange.
 			if( target is double ) {
-				return (double)target ;
+				return checkCastRange( (double)target ) ;
 			} else if( ( target is float ) ||
 					   ( target is long ) ||
 					   ( target is int ) ||
@@ -828,10 +827,9 @@ public sealed class JsonSchema
 		/// <param name="target">キャスト対象オブジェクト。</param>
 		/// <returns>キャスト結果の値。</returns>
 		public override Int64 cast(object target) {
-			// A long is returned without a range check. Only int, short and sbyte pass through
-			// checkCastRange.
+			// long, int, short and sbyte all pass through checkCastRange.
 			if( target is long ) {
-				return (long)target ;
+				return checkCastRange( (long)target ) ;
 			} else if( ( target is int ) ||
 					   ( target is short ) ||
 					   ( target is sbyte ) ) {
@@ -1370,9 +1368,12 @@ public sealed class JsonSchema
 				ret.Add( "patternProperties", propAry ) ;
 			}
 			// minProperties and maxProperties are written only when additional properties are
-			// allowed. Otherwise the constructor derives them again from the declared properties.
-			if( AllowAdditionalProperties ) {
-				ret.Add( "additionalProperties", AllowAdditionalProperties ) ;
+			// allowed or patterns exist. Otherwise the constructor derives them again from the
+			// declared properties.
+			if( AllowAdditionalProperties || patternMap_.Count != 0 ) {
+				if( AllowAdditionalProperties ) {
+					ret.Add( "additionalProperties", AllowAdditionalProperties ) ;
+				}
 
 				int minCount = 0 ;
 				foreach( var i in Properties ) {

@@ -109,6 +109,9 @@ namespace Kite
 			public override bool getAttrValue(string id, ref string value) {
 				// Attributes is null for non-element nodes such as text, so this loop must only
 				// run on elements.
+				if (curNode_.Attributes == null) {
+					return false;
+				}
 				for (int i=0; i<curNode_.Attributes.Count; ++i) {
 					if (id == curNode_.Attributes[i].LocalName) {
 						value = curNode_.Attributes[i].Value;
@@ -130,9 +133,12 @@ namespace Kite
 
 
 			public override Node findChild(string name) {
-				// SelectSingleNode returns null when no child matches, so the returned node wraps
-				// null and only fails when it is used.
-				return new MyNode(curNode_.SelectSingleNode(name));
+				// SelectSingleNode returns null when no child matches, in which case null is returned.
+				XmlNode child = curNode_.SelectSingleNode(name);
+				if (child == null) {
+					return null;
+				}
+				return new MyNode(child);
 			}
 
 

@@ -586,10 +586,10 @@ namespace Kite
         }
         public void addConstValue(string valName, string val)
         {
-            // The name is looked up among the constant string values, not the keys. A name equal
-            // to an existing string reuses that index, and the stored value is then not added.
+            // The value is looked up among the constant string values, so an equal string that is
+            // already stored reuses that index.
             int index = constStringTable_.FindIndex(delegate(string name) {
-                return (name == valName);
+                return (name == val);
             });
             if (0 > index) {
                 index = constStringTable_.Count;    // Addするので、既存の数値が次の要素数
@@ -796,6 +796,7 @@ namespace Kite
         protected abstract Command dispatchCommand();
 
         private bool     importMode_;
+        private bool     outerCallOnly_;
         private int      functionRetRefCount_;  // 関数を抜けるのに必要な参照カウント(呼び出し元だとreturnを使わないのでデクリメントされないので)
 
         protected IEnumerator outerRunningFunction_;
@@ -857,6 +858,10 @@ namespace Kite
                 // All imports are linked before any stack slots are pushed, because linking can
                 // add globals and constants to the shared dictionaries.
                 for (int im = 0; im < ImportList.Count; ++im) {
+                    // -- すでに読み込まれているスクリプトは飛ばす
+                    if (CommonObj.ImportObjList.Exists(o => o.ScriptName == ImportList[im])) {
+                        continue;
+                    }
                     var importObj = builder.getUnit(ImportList[im]);
                     if (null == importObj) {
                         return false;
@@ -1178,9 +1183,11 @@ namespace Kite
                 pushStack(CommonObj.CurStackStartIdx);
                 pushStack(Bcc);
                 callOuterFunction(funcName, retStackIdx, argc);
+                outerCallOnly_ = true;
             }
 
             play();   // 再生してくだされぇぇええっ!!!
+            outerCallOnly_ = false;
 
             // -- スタック消す
             popStack(3 + argc);
@@ -1213,7 +1220,11 @@ namespace Kite
                 // -- 他スクリプトから呼ばれた関数を処理しているなら、そちらを再生する
                 if (null != activeOuterInterpreter_) {
                     State r = activeOuterInterpreter_.play();
-                    if (State.StateEnd == r || State.StateError == r) {
+                    if (State.StateError == r) {
+                        activeOuterInterpreter_ = null;
+                        return State.StateError;
+                    }
+                    if (State.StateEnd == r) {
                         activeOuterInterpreter_ = null;
                     } else {
                         return State.StateContinue;
@@ -1239,6 +1250,12 @@ namespace Kite
                     } else {
                         return State.StateContinue;
                     }
+                }
+
+                // 外部からの呼び出しが外部関数だけなら、ここで終了する
+                if (outerCallOnly_) {
+                    outerCallOnly_ = false;
+                    return State.StateEnd;
                 }
 
                 // -- 命令実行の分岐(命令ごとにハンドラーを設定しているのではなく、スイッチで振り分け)

@@ -141,6 +141,16 @@ namespace Game.Tests.Scenario
             Assert.Equal(new[] { "42" }, marks);
         }
 
+        [Fact]
+        public void AScriptImportedTwiceOverRunsItsTopLevelOnce()
+        {
+            // The main script imports a and lib, and a imports lib too; lib's top level counts its runs.
+            write("lib", "<assign id=\"runs\"><add><var>runs</var><integer>1</integer></add></assign>"
+                + "<function id=\"lib:count\"><block><return><var>runs</var></return></block></function>");
+            write("a", "<import id=\"lib\"/>");
+            Assert.Equal(new[] { "1" }, marks("<import id=\"a\"/><import id=\"lib\"/>" + call("mark", "<call id=\"count\" prefix=\"lib\"></call>")));
+        }
+
         List<string> marks(string body)
         {
             var marks = new List<string>();

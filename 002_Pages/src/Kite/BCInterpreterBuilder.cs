@@ -81,9 +81,9 @@ namespace Kite
             if (requests.Count == 0)  yield break;
             
             
-            List<string> curRequests = new List<string>(requests);
+            List<string> curRequests = requests.FindAll(name => !isUnitExist(name));
             
-            while (true) {
+            while (curRequests.Count > 0) {
 
                 IEnumerator e = null;
                 Dictionary<string, Byte[]> byteCodeDict = new Dictionary<string, Byte[]>();

@@ -198,6 +198,7 @@ namespace Kite {
 				ReadyPlay = true;
 			} catch (Exception e) {
 				exceptionHandler(e);
+				return false;
 			}
 			return true;
 		}
@@ -448,6 +449,9 @@ namespace Kite {
 					exception("calc", "右辺が数値以外であるため演算できませんでした。type = " + CommonObj.Stacks[rhp].Type + ", val = " + getStringFromPtr(CommonObj.Stacks[rhp].Strptr));
 					return;
 				}
+			} else {
+				exception("calc", "左辺が数値以外であるため演算できませんでした。type = " + CommonObj.Stacks[lhp].Type);
+				return;
 			}
 			popStack(2);
 			pushStack(ref tmporaryStack_);

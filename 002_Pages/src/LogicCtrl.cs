@@ -596,7 +596,7 @@ public sealed class LogicCtrl {
 
 							// 対象の参照管理。
 							workList.Clear();
-							LogicMultiJumpItemHelper.findJumpTargets(multiJumpCtrl.jumpItemList, this.lastSectionLabel_, judgeId, this.enemyBase_.Round, ref workList);
+							LogicMultiJumpItemHelper.findJumpTargets(multiJumpCtrl.jumpItemList, this.lastSectionLabel_, judgeId, (this.enemyBase_ != null) ? this.enemyBase_.Round : this.unitBase_.getRound(), ref workList);
 							foreach (var iter2 in workList) {
 								SectionCtrl.SectionMultiJudgeCtrl sectionMultiJudgeCtrl;
 								int judgeIndex = judgeCtrlList.findIndex_almetix(UniRx.Tuple.Create(judgeId, iter2.jumpItem.judgeStartTime), (_item, _prm) => {
@@ -1330,7 +1330,7 @@ public sealed class LogicCtrl {
 		case LogicJudgeType.IsInfighter: {
 			if (this.mainCtrl_ != null) {
 				UnitCtrl.Skill.ActiveSkill specialSkill = this.skillCtrl_.getActiveSkill(BattleUI.UISkillButton.SkillType.Special);
-				if (specialSkill.isCategory(UnitCtrl.Skill.ActiveSkill.Category.Attack)) {
+				if (specialSkill != null && specialSkill.isCategory(UnitCtrl.Skill.ActiveSkill.Category.Attack)) {
 					result = true;
 					break;
 				}
@@ -1408,7 +1408,10 @@ public sealed class LogicCtrl {
 				{ (int)LogicJudgeType.WaitTime3, _p => {
 						// The stored value is an absolute deadline on elapsedTime_, set on Enter
 						// as elapsed time plus the base time. It is not a running timer.
-						float baseTime = _p.logicCtrl.judgeCounts_[_p.param];
+						float baseTime;
+						if (_p.logicCtrl.judgeCounts_.TryGetValue(_p.param, out baseTime) == false) {
+							baseTime = _p.param.GetTypeParamFloat(0, 0.0f);
+						}
 						return baseTime <= _p.logicCtrl.elapsedTime_;
 					} },
 				{ (int)LogicJudgeType.RandomCount, _p => {

@@ -267,6 +267,20 @@ namespace Game.Tests.Battle
         }
 
         [Fact]
+        public void AnEnemyWhosePatternWaitsFromItsFirstSectionsStartShootsOnceTheTimeIsUp()
+        {
+            var battle = begin(60, "wave_host", fight_g);
+            // Its logic's pattern waits 0.5 s from its section's start (WaitTime3); the first section is the one the logic starts in.
+            var wait = new LogicJudgeDecision();
+            Host.HomePrefab.set(wait, "type_", LogicJudgeType.WaitTime3);
+            Host.HomePrefab.set(wait, "typeParams_", new[] { "0.5" });
+            var judge = battle.UnitMan.getLogicPerson(GameServer.Tables.EnemyLogic).getSection(0).getPattern(0).Judge;
+            ((List<LogicJudgeDecision>)typeof(LogicJudge).GetField("decisions_", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(judge)).Add(wait);
+            var unit = UnitManager.Instance.getCurrentPlayer();
+            Assert.True(CallerTests.pump(() => unit.getHitPoint() < 500f));
+        }
+
+        [Fact]
         public void TheArmAndLegSkillButtonsShootTheLockedOnEnemyAndCoolDown()
         {
             begin(60, "wave_host", fight_g);

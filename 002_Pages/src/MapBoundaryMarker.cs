@@ -645,7 +645,7 @@ public sealed class MapBoundaryMarker : FSMBase
                     // the state does nothing each frame.
                     for (int i = 0; i < markerObjs_.Length; i++)
                     {
-                        if (null != markerObjs_[i] && false == markerObjs_[i].IsInitialized)
+                        if (null != markerObjs_[i] && true == markerObjs_[i].IsInitialized)
                         {
                             continue;
                         }
@@ -681,7 +681,7 @@ public sealed class MapBoundaryMarker : FSMBase
             case MapBoundaryMarkerSignal.MARKER_VISIBLE:
                 {
                     //　表示状態に
-                    IsActive = false;
+                    IsActive = true;
                     signal = Signal.ACT_END;
                 }
                 break;

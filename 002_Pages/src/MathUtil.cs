@@ -278,6 +278,11 @@ public class MathUtil
 			// Equal speeds collapse the quadratic to a linear equation. A target with speed zero,
 			// or moving perpendicular to the offset, gives d·tar = 0 and a division by zero.
 			num3 = (0f - sqrMagnitude) / (2f * tarSpeed * num2);
+			if (0f > num3)
+			{
+				hitPos = Vector3.zero;
+				return false;
+			}
 		}
 		hitPos = tarPos + num3 * tarSpeed * tarVecNormalized;
 		return true;

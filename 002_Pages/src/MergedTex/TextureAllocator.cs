@@ -121,11 +121,10 @@ namespace MergedTex
 									if ( el2.freeNext != null ) el2.freeNext.freePrev = el2;
 									this.freeList_[j] = el2;
 
-                                    // The split strips copy el's row links without being linked
-                                    // into that row themselves, so only el's own row neighbours
-                                    // see them.
-                                    el2.linePrev = el.linePrev;
-									el2.lineNext = el.lineNext;
+                                    // The split strips start rows of their own, so they have no
+                                    // row neighbours yet.
+                                    el2.linePrev = null;
+									el2.lineNext = null;
 
 								}
 								h >>= 1;

@@ -680,6 +680,12 @@ public sealed class MouseCtrl : MonoBehaviour
 	{
 		// Y is rescaled by width/height to undo the width-based normalisation, making both axes
 		// about 0..1 before centring.
+		if (inputAccumulator_ != null && !emulateMode_)
+		{
+			// Fast input positions are divided by the shorter screen side.
+			float snap	= Mathf.Max(1, Mathf.Min(Screen.width, Screen.height));
+			return new Vector3( currentPosition_.x*snap/Screen.width - 0.5f, currentPosition_.y*snap/Screen.height - 0.5f );
+		}
 		return new Vector3( currentPosition_.x - 0.5f, currentPosition_.y*Screen.width/Screen.height - 0.5f );
 	}
 

@@ -104,10 +104,10 @@ namespace PMath
         public override System.Func<int, int> Sqrt => sqrt_g;
 
         /// <summary>
-        /// The sign of a - b is the ordering only while the subtraction fits; 1 - int.MinValue
-        /// wraps to a negative result and reports 1 as smaller.
+        /// The sign of the result is the ordering of a and b for every pair of ints, including
+        /// int.MinValue and int.MaxValue.
         /// </summary>
-        static readonly System.Func<int, int, int> compareTo_g = (a, b) => a - b;
+        static readonly System.Func<int, int, int> compareTo_g = (a, b) => a.CompareTo(b);
         public override System.Func<int, int, int> CompareTo => compareTo_g;
     }
 }

@@ -90,11 +90,10 @@ namespace PMath
         public override System.Func<long, long> Sqrt => sqrt_g;
 
         /// <summary>
-        /// The difference is narrowed to int, so the sign is kept only while a - b fits in int.
-        /// With a = 2^32 and b = 0 the difference is 4294967296, which narrows to 0 and reads as
-        /// equal.
+        /// The values are compared directly, so the sign is kept across the whole long range.
+        /// With a = 2^32 and b = 0 the result is positive.
         /// </summary>
-        static readonly System.Func<long, long, int> compareTo_g = (a, b) => (int)(a - b);
+        static readonly System.Func<long, long, int> compareTo_g = (a, b) => a.CompareTo(b);
         public override System.Func<long, long, int> CompareTo => compareTo_g;
     }
 }

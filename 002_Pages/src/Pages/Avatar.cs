@@ -264,8 +264,7 @@ namespace Pages
 									var avt = ret.builder.AvatarProvider;
 									avt.transform.SetParent(transform, false);
 									avt.transform.localPosition = Vector3.zero;
-									// An all-zero quaternion is not a valid unit rotation.
-									avt.transform.localRotation = new Quaternion(0f,0f,0f,0f);
+									avt.transform.localRotation = Quaternion.identity;
 									avt.playAnimation(curMotNames_[0], ()=>{}, float.NegativeInfinity);
 									avt.setOutLineWidth(1.2f);
 									avt.setLineColor(new Color(54f/255f, 36f/255f, 28f/255f, 1f));

@@ -72,9 +72,9 @@ namespace Pages
 							{
 								isAlreadyGot = userS.accessoryList.Contains(catId);
 								actressId = Singleton<Accessory_BaseTableAccessor>.Instance.getActressId(catId);
-								// Puts the actress id at the head of the preview attachment list,
+								// Puts the prize accessory at the head of the preview attachment list,
 								// ahead of the accessories collected above.
-								attachmentIds.AddFirst(actressId);
+								attachmentIds.AddFirst(catId);
 								break;
 							}
 						default:

@@ -280,6 +280,7 @@ namespace Pages.Frame.ArmamentTop.SubPages.ArmamentList
 		}
 
 		SortList sortList_;
+		IDisposable pushHolderHandle_ = null;
 		const string SORT_SAVE_LAB_STRENGTHEN_LWEAPON	= "LabStrengthenLWeapon";
 		const string SORT_SAVE_LAB_STRENGTHEN_SWEAPON	= "LabStrengthenSWeapon";
 		const string SORT_SAVE_LAB_STRENGTHEN_EQUIPA	= "LabStrengthenEquipA";
@@ -594,12 +595,14 @@ namespace Pages.Frame.ArmamentTop.SubPages.ArmamentList
 			// currentIsAsc; changing the argument order flips every list on every page.
 			elements.Sort( (x ,y) => sortFunc( y, x, sortSetting.currentIsAsc ) );
 
+			pushHolderHandle_?.Dispose();
 			IDisposable pushHolderHandle = null;
 			// The list is pushed by a coroutine in chunks; the handle disposes itself once the
-			// sequence completes. Calling sort again while a push runs starts a second coroutine
-			// that clears the holder first.
+			// sequence completes. Calling sort again while a push runs cancels the earlier push
+			// before the new one clears the holder.
 			pushHolderHandle = Observable.FromCoroutine( (cancel) => pushHolders( elements, sortSetting, filterSetting, cancel ) )
 									.Subscribe( _ => pushHolderHandle?.Dispose() );
+			pushHolderHandle_ = pushHolderHandle;
 
 			{
 				// The sort setting is saved under the key of the current page and tab, so each
@@ -804,6 +807,9 @@ namespace Pages.Frame.ArmamentTop.SubPages.ArmamentList
 
 		void OnDestroy()
 		{
+			pushHolderHandle_?.Dispose();
+			pushHolderHandle_ = null;
+
 			// Disposed only when setup ran; other references are cleared so the pages and gear
 			// arrays are not held after destroy.
 			if( sortList_ != null ) // ?.ではUnityEditorが怒られる

@@ -340,6 +340,18 @@ namespace Game.Tests.Room
             Assert.True(UnityEngine.UI.ScreenView.Type(UnityEngine.UI.ScreenView.PathOf(Common.Wiring.get<UnityEngine.UI.InputField>(box, "input_").transform), text));
         }
 
+        // The recommended join's room, both members in; its chat's open button tapped.
+        static global::Pages.Frame.BattleRoom.Chat.FreeInputChat.Root openChat(GameServer.Server server)
+        {
+            UI.FadingWindowTests.windows();
+            tapRecommendedJoin(server);
+            global::Pages.Frame.BattleRoom.MainPage room = null;
+            Assert.True(pump(() => (room = Object.FindObjectOfType<global::Pages.Frame.BattleRoom.MainPage>()) != null && WebSocketServer.Instance.MemberList?.Count == 2));
+            var chat = Common.Wiring.get<global::Pages.Frame.BattleRoom.Chat.FreeInputChat.Root>(room, "chat_");
+            Common.Wiring.get<global::UI.UIButtonEx>(chat, "openBtn_").onClick.Invoke();
+            return chat;
+        }
+
         // The room's chat asks for the birthday first; with an adult's given, a typed line goes over the relay and shows, and
         // so does the other player's answer; an empty line is not sent.
         [Fact]
@@ -347,12 +359,7 @@ namespace Game.Tests.Room
         {
             withRoom((server, home) =>
             {
-                UI.FadingWindowTests.windows();
-                tapRecommendedJoin(server);
-                global::Pages.Frame.BattleRoom.MainPage room = null;
-                Assert.True(pump(() => (room = Object.FindObjectOfType<global::Pages.Frame.BattleRoom.MainPage>()) != null && WebSocketServer.Instance.MemberList?.Count == 2));
-                var chat = Common.Wiring.get<global::Pages.Frame.BattleRoom.Chat.FreeInputChat.Root>(room, "chat_");
-                Common.Wiring.get<global::UI.UIButtonEx>(chat, "openBtn_").onClick.Invoke();
+                var chat = openChat(server);
                 var birthday = UI.FadingWindowTests.shown<global::Common.BirthdayInputWin.Body>();
                 type(Common.Wiring.get<global::InputBox>(birthday, "yearInput_"), "1990");
                 type(Common.Wiring.get<global::InputBox>(birthday, "monthInput_"), "1");
@@ -366,6 +373,23 @@ namespace Game.Tests.Room
                 var log = Common.Wiring.get<global::Pages.Frame.BattleRoom.Chat.FreeInputChat.LogHolder.ScrollHolder>(chat, "logHolder_");
                 Assert.True(pump(() => log.Elements.Count() == 2));
                 Assert.Equal(new[] { "hello", "> hello" }, log.Elements.Select(e => e.message).ToArray());
+            });
+        }
+
+        // A minor's birthday given at the chat's first tap (the age table's minors have no community): the chat stays closed.
+        [Fact]
+        public void AMinorsBirthdayKeepsTheChatClosed()
+        {
+            withRoom((server, home) =>
+            {
+                var chat = openChat(server);
+                var birthday = UI.FadingWindowTests.shown<global::Common.BirthdayInputWin.Body>();
+                type(Common.Wiring.get<global::InputBox>(birthday, "yearInput_"), (Timer.ServerClock.CurrentLocal.Year - 10).ToString());
+                type(Common.Wiring.get<global::InputBox>(birthday, "monthInput_"), "1");
+                Common.Wiring.get<global::UI.UIButtonEx>(birthday, "decideBtn_").onClick.Invoke();
+                Assert.True(pump(() => birthday == null && UserStatus.Instance.userData.getBirthday() != null));
+                for (int i = 0; i < 30; i++) EngineLoop.Frame();
+                Assert.False(Common.Wiring.get<global::Pages.Frame.BattleRoom.Chat.FreeInputChat.InputArea>(chat, "inputArea_").visible);
             });
         }
 

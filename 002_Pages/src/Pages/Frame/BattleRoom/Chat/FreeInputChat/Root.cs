@@ -79,7 +79,7 @@ namespace Pages.Frame.BattleRoom.Chat.FreeInputChat {
 							(submit) => {
 								if(submit) {
 									check.Invoke();
-									openChat.Invoke();
+									if(canComunity_) openChat.Invoke();
 								}
 							},null
 							);

@@ -177,16 +177,18 @@ namespace Pages.Frame.BattleRoom.Chat.StampChat {
 
 			for(int i = 0; i < balloon_.Length; ++i) {
 				if(0 <= balloon_[i].FromUserId) {
+					bool seated = false;
 					for(int j = 0; j < userIdxs.Length; ++j) {
 						if(userIdxs[j] < 0) continue;
 						if(balloon_[i].FromUserId == userIdxs[j]) {
 							balloon_[i].setPos(node_[j]);
+							seated = true;
 							break;
 						}
 					}
-					// Balloons whose index is at or past the seat count are hidden and freed,
-					// whatever user they held.
-					if(userIdxs.Length <= i) {
+					// Balloons whose user has no seat, or whose index is at or past the seat
+					// count, are hidden and freed.
+					if(!seated || userIdxs.Length <= i) {
 						balloon_[i].hide();
 						balloon_[i].deallocate();
 					}

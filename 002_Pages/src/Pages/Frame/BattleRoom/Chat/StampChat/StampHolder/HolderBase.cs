@@ -353,7 +353,7 @@ namespace Pages.Frame.BattleRoom.Chat.StampChat.StampHolder {
         }
 
         for(var elem = this.currentShowElem_.PrevElem ?? this.elemDatasLast_ ; elem != null ; elem = elem.PrevElem ?? this.elemDatasLast_) {
-          elem.calcPos(this.currentShowElem_, true);
+          elem.calcPos(this.currentShowElem_, false);
           if(!this.isVisible(elem, out visRate)) break;
 
           this.currentShowElem_ = elem;

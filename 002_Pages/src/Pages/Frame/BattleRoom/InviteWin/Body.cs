@@ -141,9 +141,9 @@ namespace Pages.Frame.BattleRoom.InviteWin
 				new System.Collections.Generic.Dictionary<string, object>() {
 					{"lobby_id",lobbyId_},
 				}
-			).Subscribe((r)=>{
-				// The loading effect is closed only on success; this subscription has no error
-				// handler.
+			).Finally(()=>hdl.Dispose()).Subscribe((r)=>{
+				// The loading effect is closed on success, and by Finally when the request ends
+				// otherwise or is cancelled, e.g. by OnDestroy.
 				hdl.Dispose();
 				
 				var tf=(0==r.Result.Invitees.Count);

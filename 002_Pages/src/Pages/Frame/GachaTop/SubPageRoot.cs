@@ -108,7 +108,7 @@ namespace Pages.Frame.GachaTop
           const int LoopMax = 2000;
           for( int i = 0; i < LoopMax; ++i ) {
             uint prize = sim.lot();
-            if( gPrzT.getRarity( prize ) == rarity )
+            if( rarity == 10 ? gPrzT.getPickup( prize ) : gPrzT.getRarity( prize ) == rarity )
             {
               if( !dontDup )
               {

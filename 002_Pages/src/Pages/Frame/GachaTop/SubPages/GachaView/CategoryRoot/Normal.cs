@@ -46,7 +46,7 @@ namespace Pages.Frame.GachaTop.SubPages.GachaView.CategoryRoot
 
 		public override void show(Main parent, TexClusterForImage.ManagerRoot texMngr, System.Action cb = null)
 		{
-			base.show(parent, texMngr);
+			base.show(parent, texMngr, cb);
 
 			// The footer play button goes to the page with the warning message for the chosen cost
 			// type.

@@ -55,7 +55,7 @@ namespace Pages.Frame.GachaTop.SubPages.GachaView.CategoryRoot
 
 		public override void show(Main parent, TexClusterForImage.ManagerRoot texMngr, System.Action cb = null)
 		{
-			base.show(parent, texMngr);
+			base.show(parent, texMngr, cb);
 
 			// Reset to null so the first update always refreshes the info view.
 			lastGInfo_ = null;

@@ -83,7 +83,7 @@ namespace Pages.Frame.GachaTop.SubPages.GachaView.MonitorUI
 
 			if(timeSaleRoot_ != null)
 			{
-				timeSaleRoot_.SetActive(UnityEngine.Random.Range(0, 2) == 0);
+				timeSaleRoot_.SetActive(lastEntry_.isShowExpireAt);
 				timeSaleText_.text = string.Format
 				(
 					Configs.getMessageStr("P_GCH_MSG_TOP_TIMESALE"),

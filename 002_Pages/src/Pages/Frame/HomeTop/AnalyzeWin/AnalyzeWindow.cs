@@ -400,7 +400,10 @@ namespace Pages.Frame.HomeTop.AnalyzeWin
 									// アナライズ画面上のアイテムを全削除
 									itemHolder_.removeAll();
 									resetItemCount();
-									elemInfo_.Clear();
+									for (int k = 0; k < elemInfo_.Count; k++)
+									{
+										elemInfo_[k] = null;
+									}
 
 									selectedElemInfo_ = null;
 									releaseCubeMessage();
@@ -644,9 +647,12 @@ namespace Pages.Frame.HomeTop.AnalyzeWin
 							if (dealer_[c] == info)
 							{
 								dealer_[c].releaseCube();
-								// Assumes a slot that is not waiting always has a pending cube in
+								// A slot that is not waiting may have no pending cube in
 								// elemInfo_.
-								elemInfo_[c].isSelected = false;
+								if (elemInfo_[c] != null)
+								{
+									elemInfo_[c].isSelected = false;
+								}
 								elemInfo_[c] = null;
 								if (selectedElemInfo_?.Num != -1)
 								{

@@ -106,7 +106,6 @@ namespace Pages.Frame.HomeTop
             if (this.focusSE_ == null)
             {
                 var sndPlayer = (Sound.CorePlayerAdx)Configs.SoundCorePlayer;
-                this.focusSE_ = sndPlayer.getAtomSourceHolder(sndPlayer.playSE(this.focusSe_));
                 Observable.ReturnUnit()
                     .SelectMany((_) =>
                     {

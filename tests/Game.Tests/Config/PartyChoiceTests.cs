@@ -86,6 +86,39 @@ namespace Game.Tests.PConfig
             });
         }
 
+        // The fifth normal team (more teams than the three party kinds held): its leader is chosen, and leaving the party
+        // saves that team too.
+        [Fact]
+        public void AnEditOfTheFifthTeamIsSaved()
+        {
+            var mngr = global::Pages.Frame.PartyTop.PartyEditManager.Instance;
+            try
+            {
+                Startup.LoginHostTests.withServer(server =>
+                {
+                    server.Guest.GiveNewHoldings();
+                    HangerPageTests.home(server);
+                    var teams = UserStatus.Instance.partySetting.parties[global::UserData.PlayerParty.Mode.Normal];
+                    for (int i = 1; i <= 4; i++) teams[i] = new global::UserData.Party();
+                    mngr.showingNormalPartyIdx = 4;
+                    ConfigPageTests.windowBundles();
+                    FramePageTests.tapMenu("btn_party");
+                    PartyHolder.ElemMember leader = null;
+                    Assert.True(Startup.LoginHostTests.pump(() => (leader = Object.FindObjectsOfType<PartyHolder.ElemMember>().FirstOrDefault(m => m.PartyIdx == 4 && m.SlotIdx == 0)) != null));
+                    var body = choose(leader, "characterBtn_");
+                    var lists = get<global::Common.CatalogHolder.ScrollHoldersRoot>(body, "holder_");
+                    touch(get<Component>(lists, "fld_"), "fldPrefab_(Clone)_2");
+                    touch(get<Component>(get<Component>(lists, "folders_"), "holder_"), "smplPrefab_(Clone)_1");
+                    decide(body);
+                    var second = StrId.cnv(GameServer.Server.SecondId);
+                    Assert.True(Startup.LoginHostTests.pump(() => teams[4].getPlayerSetting(0).Character?.Id == second));
+                    get<global::UI.UIButtonEx>(Object.FindObjectOfType<global::Pages.Frame.PartyTop.SubPages.Top.Main>(), "toCharaLstBtn_").onClick.Invoke();
+                    Assert.True(Startup.LoginHostTests.pump(() => server.Calls.Contains("api/v2/party/modify")));
+                });
+            }
+            finally { mngr.showingNormalPartyIdx = 0; }
+        }
+
         [Fact]
         public void AMembersWeaponAndArmPieceAreChangedToTheSpareOnes()
         {

@@ -378,9 +378,9 @@ namespace Pages.Frame.PartyTop
                 PlayerParty.Mode type,
                 int index)
             {
-                // The upper bound is checked against the number of modes stored, not against the
-                // number of teams in a mode.
-                if (0 > index || playerSetting_.Count < index)
+                // Only a negative index is rejected here; a team that is not stored is caught by the
+                // key lookups below.
+                if (0 > index)
                 {
                     return null;
                 }

@@ -58,9 +58,12 @@ namespace Pages.Frame.PartyTop.SuggestConfirmWin
       otherOff_.gameObject.SetActive(isOtherEquipping);
       switch (seriesChange)
       {
-      // Only None hides the series warning; the other cases set its text without activating it, so
-      // it stays in whatever active state it already has.
+      // Only None hides the series warning; the other cases show it and set its text.
       case SeriesChange.None: seriesChangeWarn_.gameObject.SetActive(false); break;
+      default: seriesChangeWarn_.gameObject.SetActive(true); break;
+      }
+      switch (seriesChange)
+      {
       case SeriesChange.AtoS: seriesChangeWarn_.text = Configs.getMessageStr("P_PARTYTOP_MSG_SUGGEST_SERIES_NORMAL_TO_SPECIAL"); break;
       case SeriesChange.StoA: seriesChangeWarn_.text = Configs.getMessageStr("P_PARTYTOP_MSG_SUGGEST_SERIES_SPECIAL_TO_NORMAL"); break;
       case SeriesChange.Other: seriesChangeWarn_.text = Configs.getMessageStr("P_PARTYTOP_MSG_SUGGEST_SERIES_MIX"); break;
@@ -84,6 +87,7 @@ namespace Pages.Frame.PartyTop.SuggestConfirmWin
             return Observable.Return(!state.IsName("FadeOut") || (state.IsName("FadeOut") && 1.0f <= state.normalizedTime));
           })
         .Where(b => b)
+        .Take(1)
         .SelectMany(_ => UniRx.Observable.ReturnUnit());
     }
   }

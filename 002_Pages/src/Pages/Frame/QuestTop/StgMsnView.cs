@@ -58,14 +58,14 @@ namespace Pages.Frame.QuestTop {
 			}
 
 			if (null != empty_) {
-				// missions may be shorter than lines_; missions[i] is indexed for every line, so
-				// it must hold at least lines_.Length entries.
+				// missions may be shorter than lines_; lines past its end are hidden like
+				// empty entries.
 				empty_.SetActive(0 == missions.Length);
 			}
 			for (var i = 0; i < lines_.Length; ++i) {
 				var w = lines_[i];
 				// 項目データないよってチェック
-				if (0 == missions[i]) {
+				if (missions.Length <= i || 0 == missions[i]) {
 					w.chkMarkOn.SetActive(false);
 					w.chkMarkOff.SetActive(false);
 					if (w.label != null) {

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 namespace Pages.Frame.QuestTop.SubPages.FrontierMap.Ground.StatueMdl {
 	[AddComponentMenu("Pages/Frame/QuestTop/SubPages/FrontierMap/Ground/StatueMdl/Elem4KeyHint")]
@@ -7,6 +8,7 @@ namespace Pages.Frame.QuestTop.SubPages.FrontierMap.Ground.StatueMdl {
 		[SerializeField] MeshRenderer[] needGradTexMR_;
 		[SerializeField] MeshFilter[]   needExpBoundMF_;
 		Texture2D gradTex_;
+		List<Mesh> expBoundMeshes_ = new List<Mesh>();
 
 		public override void setup(HexData hexData) {
 			base.setup(hexData);
@@ -18,13 +20,21 @@ namespace Pages.Frame.QuestTop.SubPages.FrontierMap.Ground.StatueMdl {
 			foreach (var mf in needExpBoundMF_) {
 				// Enlarged bounds keep the hint meshes from being culled when their drawn shape
 				// goes beyond the original bounds.
-				mf.mesh.bounds = new Bounds(new Vector3(0.0f,0.0f,0.0f), new Vector3(10,10,10));
+				var mesh = mf.mesh;
+				mesh.bounds = new Bounds(new Vector3(0.0f,0.0f,0.0f), new Vector3(10,10,10));
+				expBoundMeshes_.Add(mesh);
 			}
 		}
 
 		void OnDestroy () {
 			DestroyImmediate (gradTex_);
 			gradTex_ = null;
+			foreach (var m in expBoundMeshes_) {
+				if (m != null) {
+					DestroyImmediate (m);
+				}
+			}
+			expBoundMeshes_.Clear();
 		}
 	}
 }

@@ -224,9 +224,8 @@ namespace Pages.Frame.QuestTop.SubPages.FrontierMap.March {
     public static bool isAnnihilation(
          Stock[] stocks
      ) {
-      // A null slot yields null in the comparison, which All treats as false, so any empty slot
-      // means not annihilated.
-      var ret = stocks?.All( a => a?.continuousParam.hp <= 0 );
+      // Empty slots are skipped, so only the units present decide annihilation.
+      var ret = stocks?.All( a => a == null || a.continuousParam.hp <= 0 );
       return ret.HasValue && ret.Value;
     }
 

@@ -1,3 +1,4 @@
+using System.Linq;
 using UI;
 using UnityEngine;
 using Pages.Frame.QuestTop.SubPages.FrontierMap.March;
@@ -14,14 +15,14 @@ namespace Pages.Frame.QuestTop.SubPages.FrontierMap.MarchScore {
         return;
       }
 
-      // -1 means use the level stored in the data; HighScores must have an entry at that index.
+      // -1 means use the level stored in the data; a level with no HighScores entry shows 0.
       var l = lv == -1
         ? data.Level
         : lv
         ;
 
       nowScore_.setLabel( "P_QUESTTOP_MSG_MARCH_SCORE_TITLE", data.Score );
-      hiScore_.setLabel( "P_QUESTTOP_MSG_MARCH_HISCORE_TITLE", data.HighScores[l] );
+      hiScore_.setLabel( "P_QUESTTOP_MSG_MARCH_HISCORE_TITLE", data.HighScores.ElementAtOrDefault( l ) );
     }
 
     [SerializeField]

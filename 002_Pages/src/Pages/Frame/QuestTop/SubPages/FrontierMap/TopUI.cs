@@ -279,7 +279,7 @@ namespace Pages.Frame.QuestTop.SubPages.FrontierMap
 			var deltaKeyNum = keyringView_.getDeltaKeyNum();
 
 			var res = Observable.ReturnUnit()
-				.Do( _ => keyringView_.apllyKeyNumVis( !isImmediate ) );
+				.Do( _ => keyringView_.apllyKeyNumVis( isImmediate ) );
 
 			if ( isImmediate ) { return res; }
 

@@ -273,8 +273,8 @@ namespace Common.Network {
 		/// </summary>
 		/// <returns>ルーム設定の送信に成功したらtrue.</returns>
 		private bool checkSync() {
-			// Compares against recieveHost_.uid, so the host must also receive its own broadcast
-			// for this to succeed.
+			// Compares against the uid of the round the host sent, so echoes of an older round
+			// do not count.
 			List<Member> list = Synchronizer2.Instance.MemberList;
 			if(list == null || recieveHost_ == null || recieveList_ == null) {
 				return false;
@@ -283,7 +283,7 @@ namespace Common.Network {
 			// 全プレイヤーのルーム設定が更新されたらtrue
 			// クライアント送信は一旦無視
 			bool isSync = true;
-			int uid = recieveHost_.uid;
+			int uid = settingHost_.uid;
 			for(int i = 0; i < list.Count; i++) {
 				string userId = list[i].Id;
 				// A member with no entry yet, or one still echoing an older uid, holds the round

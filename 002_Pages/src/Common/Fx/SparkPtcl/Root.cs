@@ -164,6 +164,7 @@ namespace Common.Fx.SparkPtcl {
     void OnDestroy() {
       DestroyImmediate(mat_);
       mat_= null;
+      foreach (var m in meshPacks_) DestroyImmediate(m.mesh);
     }
 
     void setup() {

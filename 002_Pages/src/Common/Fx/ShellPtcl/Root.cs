@@ -71,6 +71,7 @@ namespace Common.Fx.ShellPtcl
       // The material is made here, not shared, so it is destroyed with the component.
       DestroyImmediate( mat_ );
       mat_               = null;
+      DestroyImmediate( mesh_ );
     }
 
     [ContextMenu( "setup" )]

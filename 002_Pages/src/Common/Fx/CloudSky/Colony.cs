@@ -54,6 +54,7 @@ namespace Common.Fx.CloudSky
 			// The material is a private copy made in rebuild, so it is destroyed here.
 			DestroyImmediate( mat_ );
 			mat_	= null;
+			DestroyImmediate( mesh_ );
 		}
 
 		// ---------------------------------------------------

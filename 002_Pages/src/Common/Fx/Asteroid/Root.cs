@@ -74,6 +74,12 @@ namespace Common.Fx.Asteroid
 		}
 		
 		// ---------------------------------------------------
+		private void OnDestroy()
+		{
+			DestroyImmediate( mesh_ );
+		}
+
+		// ---------------------------------------------------
 		[ContextMenu("rebuild")]
 		private void rebuild()
 		{

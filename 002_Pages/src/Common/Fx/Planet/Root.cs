@@ -98,6 +98,11 @@ namespace Common.Fx.Planet
       rebuild();
     }
 
+    private void OnDestroy()
+    {
+      DestroyImmediate( mesh_ );
+    }
+
     private void OnWillRenderObject()
     {
       Camera  cam;

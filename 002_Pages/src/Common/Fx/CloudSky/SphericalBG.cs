@@ -50,6 +50,12 @@ namespace Common.Fx.CloudSky
 		}
 
 		// ---------------------------------------------------
+		private void OnDestroy()
+		{
+			DestroyImmediate( mesh_ );
+		}
+
+		// ---------------------------------------------------
 		[ContextMenu("rebuild")]
 		private void rebuild()
 		{

@@ -25,5 +25,9 @@ namespace Common.Fx.VColony {
       }
       new MeshBuilder().setup(div_, 1f - scale, mat_, mesh_, renderer_);
     }
+
+    void OnDestroy() {
+      if (null != mesh_) DestroyImmediate(mesh_);
+    }
   }
 }

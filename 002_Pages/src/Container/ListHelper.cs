@@ -34,7 +34,7 @@ namespace Container
         {
             for(int i = 0; i < list.Count - 1; ++i)
             {
-                int j = random.range(0, list.Count - 1);
+                int j = random.range(i, list.Count - 1);
                 T work = list[i];
                 list[i] = list[j];
                 list[j] = work;

@@ -56,9 +56,8 @@ namespace Sandbox.BenchmarkTester
 
 					for(int i = 0; i < avatars_.Length; i++)
 					{
-						// j ranges over the whole array on every step, so the shuffle is random
-						// but not uniform across orders.
-						var j = UnityEngine.Random.Range(0, avatars_.Length);
+						// j ranges from i to the end, so every order is equally likely.
+						var j = UnityEngine.Random.Range(i, avatars_.Length);
 						var tmp = idcs[i];
 						idcs[i] = idcs[j];
 						idcs[j] = tmp;

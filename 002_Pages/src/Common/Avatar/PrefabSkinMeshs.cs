@@ -225,6 +225,7 @@ namespace Common.Avatar
                 // touch the shared material assets.
                 for (int i = 0; i < this.skins_[j].Skin.materials.Length; ++i)
                 {
+                    if (this.skins_[j].Skin.materials[i] == null) continue;
                     this.allMaterial_.Add( this.skins_[j].Skin.materials[i]);
                     this.allMaterialShader_.Add(  this.skins_[j].Skin.materials[i].shader.name);
                 }
@@ -235,6 +236,7 @@ namespace Common.Avatar
 
 				for (int i = 0; i < this.otherSkins_[j].materials.Length; ++i)
 			    {
+				    if (this.otherSkins_[j].materials[i] == null) continue;
 				    this.allMaterial_.Add( this.otherSkins_[j].materials[i]);
 				    this.allMaterialShader_.Add(  this.otherSkins_[j].materials[i].shader.name);
 			    }
@@ -246,6 +248,7 @@ namespace Common.Avatar
 				
 				for (int i = 0; i < this.meshes_[j].materials.Length; ++i)
 				{
+					if (this.meshes_[j].materials[i] == null) continue;
 					this.allMaterial_.Add(this.meshes_[j].materials[i]);
 					this.allMaterialShader_.Add(this.meshes_[j].materials[i].shader.name);
 				}

@@ -21,8 +21,7 @@ namespace Sandbox.MatchingTest
 
         private void Awake()
         {
-            // This handler is never removed, so the component keeps getting log messages for as
-            // long as it lives.
+            // Removed in OnDestroy.
             Application.logMessageReceived += handleLog;
 
             // マッチング作成
@@ -61,6 +60,8 @@ namespace Sandbox.MatchingTest
 
         private void OnDestroy()
         {
+            Application.logMessageReceived -= handleLog;
+
             // Disposed before the field is set to null; Update must not run after this point.
             pvpMatchingUtility_.Dispose();
             pvpMatchingUtility_ = null;

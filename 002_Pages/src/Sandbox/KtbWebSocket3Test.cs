@@ -77,6 +77,8 @@ namespace Sandbox
 
 		private void OnDestroy()
 		{
+			Application.logMessageReceived -= handleLog;
+
 			// Disposing here tears down the connection when the screen is destroyed.
 			ktbWebSocket_.Dispose();
 		}

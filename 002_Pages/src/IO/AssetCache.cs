@@ -222,12 +222,7 @@ namespace IO
                 yield return null;
             }
 
-            foreach (var i in cache_)
-            {
-                i.Value.clearAll();
-            }
-
-            cache_.Clear();
+            clear();
         }
 
         /// <summary>変遷が発生した.</summary>

@@ -142,6 +142,7 @@ namespace Pages.Frame.QuestTop.SubPages.FrontierMap.Windows.SquadWin {
 		private bool changeBattleMember(uint id)
 		{
 			bool changed = false;
+			int existing = Array.IndexOf(battleMember_, id);
 			for(int i=0; i<battleMember_.Length; ++i)
 			{
 				if(id == battleMember_[i])
@@ -150,7 +151,7 @@ namespace Pages.Frame.QuestTop.SubPages.FrontierMap.Windows.SquadWin {
 					changed = true;
 					break;
 				}
-				else if(battleMember_[i] == 0)
+				else if(existing < 0 && battleMember_[i] == 0)
 				{
 					battleMember_[i] = id;
 					changed = true;

@@ -645,11 +645,12 @@ namespace Pages.Frame.QuestTop.SubPages.StoryBriefing
 						battleUnits[u.Key] = u.Value;
 						++i;
 					}
-					// The supporter takes the slot right after the counted members. With three
-					// filled members, i is 3, so the supporter goes to slot 3 with playerId 3.
+					// The supporter takes the first empty slot, with the member count as playerId.
+					// With three members in slots 0 to 2, it goes to slot 3 with playerId 3.
 					if (supporterData_?.Unit != null) {
+						var slot = Array.IndexOf(battleUnits, null);
 						supporterData_.Unit.playerId = i;
-						battleUnits[i] = supporterData_.Unit;
+						battleUnits[slot] = supporterData_.Unit;
 					}
 
 					BattleStartSetting.QuestInfo questInfo = null;

@@ -181,6 +181,7 @@ namespace Pages.Frame.StageResult
 				i.setup(()=>{
 					// Reward and march results are the last subpages, so their next action leaves
 					// the result page.
+					retDisp_?.Dispose(); retDisp_ = null;
 					StartCoroutine(exit());
 				});
 				onExit_ = () => {
@@ -193,6 +194,7 @@ namespace Pages.Frame.StageResult
 		{
 			SubPageBaseT<SubPages.March.Main, SubPages.March.Main.StaticParameters, object, object>.showPage(this, null, (i, p) => {
 				i.setup(()=>{
+					retDisp_?.Dispose(); retDisp_ = null;
 					StartCoroutine(exit());
 				});
 				onExit_ = () => {

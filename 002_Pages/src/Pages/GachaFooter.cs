@@ -167,6 +167,8 @@ namespace Pages
 				{
 					var u = UserStatus.Instance;
 					curGInfo_ = gInfo;
+					if (gInfo == null)
+					{ return; }
 
 					// A cost of -1 marks an option as unavailable; the first-time single draw
 					// takes precedence over the normal single.

@@ -206,7 +206,7 @@ namespace Laboratory.SubPages.StrengthenRemodel
 				// The new favourite state is taken from the item before the panel is redrawn, then
 				// copied onto the list element so the cell matches.
 				var rv = (UserData.Arma)lastSelectedElemInfo_.data;
-				bool nextFav = !rv.IsFav;
+				bool nextFav = rv.IsFav;
 				setupInfo( rv );
 				// The cast goes through object because ElemInfo is not statically related to the
 				// holder's element type.

@@ -27,6 +27,7 @@ namespace Pages
 					public override bool dragStart(ElemBase elem)
 					{
 						lastHoverElem_ = null;
+						lastOverElem_ = null;
 						return base.dragStart(elem);
 					}
 

@@ -270,7 +270,7 @@ namespace Pages
                 var image = go.AddComponent<RawImage>();
                 image.texture = tex;
                 var tr = go.GetComponent<RectTransform>();
-                tr.SetParent(this.transform);
+                tr.SetParent(this.transform, false);
                 // First sibling so it draws behind all other page content.
                 tr.SetAsFirstSibling();
                 // Anchors span the whole parent and zero offsets make the picture fill it exactly;

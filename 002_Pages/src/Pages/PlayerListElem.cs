@@ -292,6 +292,7 @@ namespace Pages
                         if (0 == elemInfo_.titleId) {
                             titleIcon_.gameObject.SetActive(false);
                         } else {
+                            titleIcon_.gameObject.SetActive(true);
                             var image = Singleton<Title_BaseTableAccessor>.Instance.getImage (elemInfo_.titleId);
                             titleIcon_.load (image, image);
                         }

@@ -29,8 +29,8 @@ public static class RegularGarbageCollector
 	//------------------------------------------
 	public static void setAutoExec(bool isAutoExec)
 	{
-		// Turning auto off does not stop the running coroutines; they keep looping and skip
-		// nothing, only yielding one extra frame per cycle.
+		// Turning auto off does not stop the running coroutines; both loops idle until auto is on
+		// again.
 		isAutoExec_g = isAutoExec;
 		if (isAutoExec)
 		{
@@ -153,10 +153,9 @@ public static class RegularGarbageCollector
 		while (true)
 		{
 			//------------------------------------------
-			if (!IsAutoExec)
+			while (!IsAutoExec)
 			{
-				// With auto off, each cycle yields one frame and then still runs the wait and
-				// unload below.
+				// With auto off, this idles frame by frame until auto exec is turned back on.
 				yield return null;
 				if (cancel.IsCancellationRequested) {yield break;}
 			}
@@ -198,7 +197,7 @@ public static class RegularGarbageCollector
 		while (true)
 		{
 			//------------------------------------------
-			if (!IsAutoExec)
+			while (!IsAutoExec)
 			{
 				yield return null;
 				if (cancel.IsCancellationRequested) {yield break;}

@@ -194,6 +194,10 @@ namespace Sandbox.AliceViewer
             catch (Exception e)
             {
                 // 失敗しても気にしない
+                Debug.LogException(e);
+                attachTable = attachTable ?? new Dictionary<string, object>();
+                attachsTable = attachsTable ?? new Dictionary<string, object>();
+                animStateTable = animStateTable ?? new Dictionary<string, object>();
             }
 
             foreach(KeyValuePair<string, object> kvPair in attachTable)

@@ -217,9 +217,9 @@ namespace Sandbox.AliceViewer
 					// Recorded only after the load finishes, so a request disposed part way
 					// through leaves the previous key in place.
 					selectKeyList_[attachIdx] = ret;									//再付与用にリストに反映
-					// AvatarProvider is dereferenced without a null check here, unlike the check
+					// AvatarProvider is checked for null here, like the check
 					// in onGUI.
-					builder_.AvatarProvider.DynamicAccessoryCtrl?.setAttachment(attachIdx,ret);
+					builder_?.AvatarProvider?.DynamicAccessoryCtrl?.setAttachment(attachIdx,ret);
 					return Unit.Default;
 				} ).Subscribe( obs );
 			} );

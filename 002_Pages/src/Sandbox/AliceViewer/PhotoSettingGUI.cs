@@ -61,9 +61,8 @@ namespace Sandbox.AliceViewer {
 		void load(string name) {
 			if (mng_.load(name, camera_, camCtrl_)) {
 				if (tmp_ != null) {
-					// After a preset loads, the target is reset to the same all-zero rotation used
-					// by the parts view's camera reset.
-					tmp_.transform.rotation = new Quaternion(0f, 0f, 0f, 0);
+					// After a preset loads, the target is reset to the identity rotation.
+					tmp_.transform.rotation = Quaternion.identity;
 				}
 			}
 		}

@@ -154,7 +154,7 @@ namespace Sandbox.BenchmarkTester
 		private void OnDestroy()
 		{
 			// avatars_ is still null if the scene is destroyed before initialisation finishes.
-			foreach(var i in avatars_) { i.Dispose(); }
+			if(avatars_ != null) { foreach(var i in avatars_) { i.Dispose(); } }
 			avatars_ = null;
 		}
 

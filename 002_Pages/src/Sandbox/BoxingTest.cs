@@ -113,10 +113,10 @@ namespace Sandbox
 			[FieldOffset(0)] private float f32_;
 			[FieldOffset(0)] private double f64_;
 			/// <summary>
-			/// A reference field overlapping value fields cannot be loaded by the runtime; reading
-			/// Str after a numeric setter would treat the raw bits as a reference.
+			/// The reference field has its own pointer-aligned offset, so it never overlaps the
+			/// value fields or the tag.
 			/// </summary>
-			[FieldOffset(0)] private object ptr_;
+			[FieldOffset(16)] private object ptr_;
 			/// <summary>
 			/// Offset 8 sits past the widest member, so the tag is never overwritten by a value
 			/// write.

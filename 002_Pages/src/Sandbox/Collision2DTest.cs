@@ -22,6 +22,7 @@ namespace Sandbox
         private Xorshift random_;
         private GameObject qtSpacialRoot_;
         private Color[] qtColors_ = new Color[10];
+        private List<GameObject> cellGizmos_ = new List<GameObject>();
 
         // Use this for initialization
 
@@ -304,6 +305,7 @@ namespace Sandbox
                 ((Component)gizmo).transform.localPosition = v + d / 2.0f;
                 ((Component)gizmo).transform.localScale = d;
                 gizmo.color = qtColors_[level];
+                cellGizmos_.Add(go);
             }
 
             for (uint i = 0; i < 4; ++i)
@@ -552,6 +554,11 @@ namespace Sandbox
                 }
             }
 
+            for (int i = 0; i < cellGizmos_.Count; ++i)
+            {
+                Destroy(cellGizmos_[i]);
+            }
+            cellGizmos_.Clear();
             visualizeCell(0, 0.0f, 0.0f, 0);
             Func<ColliderOBB, ColliderOBB, bool> check =
                 (lhs, rhs) =>

@@ -24,10 +24,6 @@ namespace Sandbox
 		{
 			Gizmos.color = color;
 			Gizmos.DrawWireCube(transform.position, transform.localScale);
-
-			// Destroy is a play-mode call; the component removes itself after its first gizmo
-			// draw, so the cube shows for one pass only.
-			Object.Destroy(this);
 		}
 	}
 }

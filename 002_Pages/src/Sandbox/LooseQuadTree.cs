@@ -401,10 +401,10 @@ namespace Sandbox
 
         public LooseQuadTree()
         {
-            // Holds powers of four, 4^0 to 4^9, enough for MAX_LEVEL 9 plus one.
-            iPow_ = new uint[10];
+            // Holds powers of four, 4^0 to 4^10, enough for MAX_LEVEL 9 plus one.
+            iPow_ = new uint[11];
             iPow_[0] = 1;
-            for (int i = 1; i < 10; ++i)
+            for (int i = 1; i < 11; ++i)
             {
                 iPow_[i] = iPow_[i - 1] * 4;
             }

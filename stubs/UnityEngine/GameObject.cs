@@ -42,6 +42,8 @@ namespace UnityEngine
         }
         public string tag { get { return m_Tag; } set { m_Tag = value; } }
         public int layer { get; set; }
+        /// <summary>The scene the object lies in; an asset lies in none (not valid).</summary>
+        public SceneManagement.Scene scene { get { return new SceneManagement.Scene(m_IsAsset ? null : m_Scene); } }
         public bool CompareTag(string tag) { return m_Tag == tag; }
 
         public void SetActive(bool value)

@@ -300,15 +300,30 @@ namespace Scenario
         }
 
         /// <summary>
-        /// GameObject.Find skips inactive objects, so this reaches only objects active now; an
-        /// unknown path is ignored.
+        /// GameObject.Find skips inactive objects, so scene objects are also searched by hierarchy
+        /// path to reach inactive ones; an unknown path is ignored.
         /// </summary>
         void setRawGameObjectActive([NotNull] ScrArg path, [NotNull] ScrArg active)
         {
             var go = GameObject.Find(path.Str);
+            if (go == null)
+            {
+                var absolute = path.Str.StartsWith("/", StringComparison.Ordinal);
+                var target = absolute ? path.Str : "/" + path.Str;
+                go = Resources.FindObjectsOfTypeAll<GameObject>().FirstOrDefault(x => x.scene.IsValid() &&
+                    (absolute ? hierarchyPath(x.transform) == target
+                              : hierarchyPath(x.transform).EndsWith(target, StringComparison.Ordinal)));
+            }
             if (go == null) return;
             
             go.SetActive(active.Bool);
+        }
+
+        private static string hierarchyPath(Transform t)
+        {
+            var s = "/" + t.name;
+            for (var p = t.parent; p != null; p = p.parent) s = "/" + p.name + s;
+            return s;
         }
     }
 }

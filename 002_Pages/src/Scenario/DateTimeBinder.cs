@@ -169,8 +169,8 @@ namespace Scenario
         ScrArg isDateTimeSA(ScrArg date, ScrArg checkYear, ScrArg checkMonth, ScrArg checkDay, ScrArg isServerTime)
         {
             var serverTime = isServerTime.Bool;
-            var dateVal = !serverTime ? stringToDateTime(date.Str) : Timer.Statics.getLocalTime(stringToDateTime(date.Str));
-            return ScrArg.ret(isDateTime(dateVal, serverTime, checkYear.Bool, checkMonth.Bool, checkDay.Bool));
+            var dateVal = serverTime ? stringToDateTime(date.Str) : Timer.Statics.getLocalTime(stringToDateTime(date.Str));
+            return ScrArg.ret(isDateTime(dateVal, !serverTime, checkYear.Bool, checkMonth.Bool, checkDay.Bool));
         }
 
         ScrArg isDateTimeBetween(ScrArg startDate, ScrArg endDate)

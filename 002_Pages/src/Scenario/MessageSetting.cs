@@ -40,7 +40,7 @@ namespace Scenario
     /// <summary>
     /// Deep-copies voice, lip sync, animations, emotions, cheeks and variables; msgSetting is a
     /// struct so assignment copies it, though its AutoPosition reference is shared. iconNoize and
-    /// avatarFace start empty, and addMsgList is always empty in the copy.
+    /// avatarFace are copied too, and addMsgList is always empty in the copy.
     /// </summary>
     public MessageSetting( MessageSetting copy )
     {
@@ -71,6 +71,10 @@ namespace Scenario
       // from empty.
       for( int i=0; i<copy.avatarCheek.Count; ++i )
         this.avatarCheek.Add( new AvatarCheek(copy.avatarCheek[i]) );
+      for( int i=0; i<copy.iconNoize.Count; ++i )
+        this.iconNoize.Add( new IconNoize(copy.iconNoize[i].Enabled, copy.iconNoize[i].StartSec) );
+      for( int i=0; i<copy.avatarFace.Count; ++i )
+        this.avatarFace.Add( new AvatarFace(copy.avatarFace[i]) );
     
       // Dictionary.Add throws on a duplicate key, but keys come from another dictionary so they
       // are already unique.

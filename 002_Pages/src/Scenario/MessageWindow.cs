@@ -372,8 +372,8 @@ namespace Scenario
         x = 0;
       }
 
-      // y is set to 0 only when the balloon runs past both the right and the bottom edge.
-      if (inside.z < pos.x + hsize.x && pos.y - hsize.y < inside.w)
+      // y is set to 0 only when the balloon runs past both the top and the bottom edge.
+      if (inside.y < pos.y + hsize.y && pos.y - hsize.y < inside.w)
       {
         y = 0;
       }

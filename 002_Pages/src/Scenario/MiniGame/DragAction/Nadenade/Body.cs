@@ -652,6 +652,7 @@ namespace Scenario.MiniGame.DragAction.Nadenade
 			public void reset()
 			{
 				for(int i = 0; i < target_.Length; i++){
+					if(null == target_[i]){continue;}
 					target_[i].anchoredPosition = srcPos_[i];
 				}
 

@@ -112,7 +112,7 @@ namespace Scenario.MiniGame.DragPuzzle.Pipeline
         /// its type is not Move.
         /// </summary>
         bool isCtrlPeice(DragMove.Peice peice) {
-            if (walker_.CurrentPeice.Index == peice.Index ) {
+            if (walker_.CurrentPeice != null && walker_.CurrentPeice.Index == peice.Index ) {
                 return false;
             }
             if ( startIdx_ == peice.Index ) {

@@ -117,7 +117,7 @@ namespace Scenario.MiniGame.Rambler
 				player.addNode( stage_ );
 
 				// Script triggers search both lists; stays null when there is no stage prefab, and
-				// animSetTrigger depends on it being set.
+				// animSetTrigger then searches animList_ alone.
 				allAnimList_ = animList_.Concat( stage_.AnimList ).ToArray();
 			}
 		}
@@ -139,7 +139,7 @@ namespace Scenario.MiniGame.Rambler
 				if( null != player_ ){ player_.remNode( stage_ ); }
 			}
 
-			if( null != stage_?.gameObject ){ UnityEngine.GameObject.Destroy( stage_.gameObject ); }
+			if( null != stage_ ){ UnityEngine.GameObject.Destroy( stage_.gameObject ); }
 			stage_ = null;
 
 			base.delete();
@@ -254,7 +254,7 @@ namespace Scenario.MiniGame.Rambler
 			var	 trigger	= argTrigger.Str;
 
 			// Every entry whose key matches gets the trigger, so duplicate keys all fire.
-			foreach( var v in allAnimList_ )
+			foreach( var v in allAnimList_ ?? animList_ )
 			{
 				if( v.key != key ){ continue; }
 

@@ -135,9 +135,12 @@ namespace Scenario.MiniGame.TapAction.DOA
 		/// </summary>
 		public void update( float dt )
 		{
-			// Value drains by recovery per second and is clamped to 0..1. isRecovery_ is never
-			// checked here, so draining continues even when auto recovery is off.
-			Value -= recovery_ * dt;
+			// Value drains by recovery per second and is clamped to 0..1. Draining only happens
+			// while auto recovery is on.
+			if( isRecovery_ )
+			{
+				Value -= recovery_ * dt;
+			}
 			Value = Mathf.Clamp01( Value );
 
 			refreshUI();

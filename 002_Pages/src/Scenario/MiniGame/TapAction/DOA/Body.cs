@@ -334,7 +334,7 @@ namespace Scenario.MiniGame.TapAction.DOA
 			}
 			// Unity equality is used here, so an already destroyed stage is not destroyed a second
 			// time.
-			if (null != stage_?.gameObject)
+			if (null != stage_)
 			{
 				Destroy(stage_.gameObject);
 			}

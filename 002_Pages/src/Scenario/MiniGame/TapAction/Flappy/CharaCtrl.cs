@@ -64,9 +64,9 @@ namespace Scenario.MiniGame.TapAction.Flappy
 		public bool IsGoal { get { return isGoal_; } }
 
 		/// <summary>
-		/// Huge only at exactly itemMax; more items than that end the huge state.
+		/// Huge once itemMax is reached; more items than that keep the huge state.
 		/// </summary>
-		public bool IsHuge { get { return itemCnt_ == data_.itemMax; } }
+		public bool IsHuge { get { return itemCnt_ >= data_.itemMax; } }
 
 		public bool IsEmission { get { return passingCnt_ == releaseNum_; } }
 

@@ -273,7 +273,9 @@ namespace Scenario
 				dispoise,
 				Disposable.Create(() => {
 					// Clearing the slot marks this texture load as finished for waitAsync.
-					texLoadHandle_[handle].Disposable = null;
+					if (texLoadHandle_[handle].Disposable == dispoise) {
+						texLoadHandle_[handle].Disposable = null;
+					}
 				})
 			);
 		}
@@ -319,7 +321,9 @@ namespace Scenario
 				),
 				dispoise,
 				Disposable.Create(() => {
-					texLoadHandle_[handle].Disposable = null;
+					if (texLoadHandle_[handle].Disposable == dispoise) {
+						texLoadHandle_[handle].Disposable = null;
+					}
 				})
 			);
 		}

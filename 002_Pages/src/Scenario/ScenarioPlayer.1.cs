@@ -829,7 +829,10 @@ namespace Scenario
 				{
 					// Clearing through the serial slot drops the finished load without disposing a
 					// newer one assigned later. The SerialDisposable itself stays in the map.
-					texLoadHandle_[ handle ].Disposable	= null;
+					if( texLoadHandle_[ handle ].Disposable == dispoise )
+					{
+						texLoadHandle_[ handle ].Disposable	= null;
+					}
 					loading			= false;
 				})
 			};
@@ -891,7 +894,10 @@ namespace Scenario
 						, dispoise
 						, Disposable.Create(()=>
 						{
-							texLoadHandle_[ handle ].Disposable	= null;
+							if( texLoadHandle_[ handle ].Disposable == dispoise )
+							{
+								texLoadHandle_[ handle ].Disposable	= null;
+							}
 						})
 					};
 				}
@@ -1034,7 +1040,10 @@ namespace Scenario
 							// onFinish runs before the slot is cleared, so a waiting caller
 							// resumes on the same teardown that frees the handle.
 							onFinish?.Invoke();
-							texLoadHandle_[ handle ].Disposable	= null;
+							if( texLoadHandle_[ handle ].Disposable == dispoise )
+							{
+								texLoadHandle_[ handle ].Disposable	= null;
+							}
 						})
 					};
 				}

@@ -505,8 +505,8 @@ namespace Scenario
 		}
 
 		/// <summary>
-		/// In a nested scene all writes go to the root owner. The parent call always clears, so
-		/// isClear=false only has effect at the root.
+		/// In a nested scene all writes go to the root owner. The parent call passes isClear on,
+		/// so it has the same effect at any depth.
 		/// </summary>
 		protected void setLinkedVariationList(uint id, Vector3 vec, bool isClear = true)
 		{
@@ -530,7 +530,7 @@ namespace Scenario
 			}
 			else
 			{
-				request_.parent.setLinkedVariationList(id, vec, true);
+				request_.parent.setLinkedVariationList(id, vec, isClear);
 			}
 		}
 

@@ -9,8 +9,8 @@ namespace Scenario
 		// アバターモデルを表示/非表示にする
 		protected void setAvatarActive(uint handleId, bool active)
 		{ var avatarHandle = this.getLinkedAvatarModels(handleId); if (avatarHandle == null) { return; }
-			// Unlike the other helpers, AvatarBuilder is dereferenced without a null check here.
-			avatarHandle.AvatarBuilder.setVisible(active, coAuto: true, copyToOriginal: true);
+			// Like the other helpers, the call is skipped when AvatarBuilder is null.
+			avatarHandle.AvatarBuilder?.setVisible(active, coAuto: true, copyToOriginal: true);
 		}
 		// アバターモデルの影有効/無効を設定
 		protected void setAvatarShadowEnable(uint handleId, bool active)

@@ -389,7 +389,10 @@ namespace Scenario {
         dispoise,
         UniRx.Disposable.Create(() => {
           // テクスチャ読み込みハンドル破棄
-          texLoadHandle_[handle].Disposable = null;
+          if (texLoadHandle_[handle].Disposable == dispoise)
+          {
+            texLoadHandle_[handle].Disposable = null;
+          }
         }));
     }
     #endregion // TEXT_SYSTEM
@@ -752,6 +755,7 @@ namespace Scenario {
       {
         Diagnostics.Error.warn(System.Reflection.MethodInfo.GetCurrentMethod().Name + 
                                " 指定されたノードIDが見つかりません。");
+        return;
       }
 
       // 中央や左右で分かれていた場合
@@ -807,6 +811,7 @@ namespace Scenario {
       {
         Diagnostics.Error.warn(System.Reflection.MethodInfo.GetCurrentMethod().Name + 
                                " 指定されたノードIDが見つかりません。");
+        return;
       }
 
       // 中央や左右で分かれていた場合
@@ -818,6 +823,7 @@ namespace Scenario {
       {
         Diagnostics.Error.warn(System.Reflection.MethodInfo.GetCurrentMethod().Name + 
                                " 指定されたノードIDが見つかりません。");
+        return;
       }
 
       // 中央や左右で分かれていた場合

@@ -526,7 +526,7 @@ namespace Scenario
                     if (null != renderer) {
                         var mlist = renderer.materials;
                         foreach (var m in mlist) {
-                            m.SetFloat(cutoffHash_, Mathf.Clamp01(rate));
+                            m.SetFloat(cutoffHash_, Mathf.Lerp(src, des, Mathf.Clamp01(rate)));
                         }
                     }
                     return ret;
@@ -568,8 +568,8 @@ namespace Scenario
             texLoadHandle_[handle].Disposable = dispoise;
 
             // Disposing this composite, whether on completion or on replacement by a newer
-            // request, runs the Create block below. The Create block clears the slot and applies
-            // the step.
+            // request, runs the Create block below. The Create block clears the slot while it
+            // still holds this load, and applies the step.
             dispoise.Disposable = new CompositeDisposable(
                 ufCtrl.setTexture(argTexName.Str, UniversalFadeCtrl.TexType.Rule)
                     .Subscribe(
@@ -580,7 +580,9 @@ namespace Scenario
                 , dispoise
                 , Disposable.Create(() => {
                     //破棄
-                    texLoadHandle_[handle].Disposable = null;
+                    if (texLoadHandle_[handle].Disposable == dispoise) {
+                        texLoadHandle_[handle].Disposable = null;
+                    }
                     // The step is applied only after the load ends or is cancelled, never before
                     // the rule texture request.
                     ufCtrl.Step = step;
@@ -716,7 +718,7 @@ namespace Scenario
             } else if (wid == "localposition") {
                 vic = (null == node ? obj : node.Position).transform.localPosition;
             } else if (wid == "localscale") {
-                vic = (null == node ? obj : node.Scale).transform.lossyScale;
+                vic = (null == node ? obj : node.Scale).transform.localScale;
             } else if (wid == "localrotation") {
                 // The rotation is stored as Euler angles in degrees.
                 vic = (null == node ? obj : node.Rotate).transform.localRotation.eulerAngles;

@@ -78,7 +78,7 @@ namespace Scenario
             var nsn = n.GetComponent<ScenarioNode>();
 
             // Only the last variation is applied; an empty or null list falls back to zero.
-            var pos = getLinkedVariationList(nodeHash)?.Last() ?? Vector3.zero;
+            var pos = getLinkedVariationList(nodeHash)?.LastOrDefault() ?? Vector3.zero;
             if( "position" == _wantId )
                 (!(null==nsn)? nsn.Position: n).transform.position = pos;
             else if( "localPosition" == _wantId )
@@ -499,6 +499,9 @@ namespace Scenario
                                 }
                             );
 
+                NTweener.TweenerFunc func;
+                if( !nTweenerList_.TryGetValue( CRC32.compute( easeType.Str ), out func ) )
+                    loop = false;
                 while(loop) yield return null;
             }
             else

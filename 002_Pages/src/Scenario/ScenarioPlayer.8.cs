@@ -391,7 +391,7 @@ namespace Scenario
 				return;
 			}
 
-			vn.visible = !argVis.Bool;
+			vn.visible = argVis.Bool;
 		}
 
 		// src target scripting api

@@ -760,7 +760,7 @@ namespace Scenario
                         dispoise,
                         Disposable.Create(() =>
                             {
-                                texLoadHandle_[handle].Disposable = null;
+                                if(texLoadHandle_[handle].Disposable == dispoise) texLoadHandle_[handle].Disposable = null;
                             }));
                 }
                 else
@@ -863,17 +863,18 @@ namespace Scenario
             bool forward = true;
 
             Common.UniversalFader.UniversalFader fader;
-            // A missing fader or ease type only warns, and execution continues into the code that
-            // uses fader and func.
+            // A missing fader or ease type warns and returns without starting the tween.
             if( !layout_.cmpt.FadeMap.TryGetValue(faderHash, out fader))
             {
                 Diagnostics.Error.warn(MethodBase.GetCurrentMethod().Name + " 指定したfaderNanmeが見つかりません。 :" + faderNanme );
+                return;
             }
 
             NTweener.TweenerFunc func;
             if( !nTweenerList_.TryGetValue(CRC32.compute(easeType, uint.MaxValue), out func))
             {
                 Diagnostics.Error.warn(MethodBase.GetCurrentMethod().Name + " 指定したeaseTypeは対応していません。 :" + easeType );
+                return;
             }
 
             // This turns off the fader's own component so its play() does not fight the per-tick

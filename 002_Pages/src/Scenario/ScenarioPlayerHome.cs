@@ -428,7 +428,7 @@ namespace Scenario
 			},
 			delegate()
 			{
-				dressNewAvatar_.setDynamicAccessory( dynamicAccessory_ );
+				dressNewAvatar_?.setDynamicAccessory( dynamicAccessory_ );
 				if(null != dressNewAvatar_)
 				{
 					// Clearing dispose marks the load as complete; isAllowOperation keeps blocking

@@ -132,6 +132,7 @@ namespace Scenario
 
 			if(!value.HasValue) {
 				Error.warn(MethodBase.GetCurrentMethod().Name + " 指定されたwantIdが見つかりません。:" + wantKey);
+				return 0.0f;
 			}
 
 			// Only x, y and z are read; an unknown axis warns and returns 0.

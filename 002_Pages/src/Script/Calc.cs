@@ -45,8 +45,7 @@ namespace Script
         /// <summary>
         /// Maps (lhs type, rhs type) to the kind used for the calculation. Integer wins only when
         /// both sides are bool, int or uint; float beside any of those gives Float; double or
-        /// string on either side gives Number (double). A uint key exists only on the left, so a
-        /// uint on the right throws KeyNotFoundException.
+        /// string on either side gives Number (double).
         /// </summary>
         private static Dictionary<Type, Dictionary<Type, TypeId>> calcMatrix_g = new Dictionary<Type, Dictionary<Type, TypeId>>()
         {
@@ -56,6 +55,7 @@ namespace Script
                 {
                     {typeof(bool), TypeId.Integer},
                     {typeof(int), TypeId.Integer},
+                    {typeof(uint), TypeId.Integer},
                     {typeof(float), TypeId.Float},
                     {typeof(double), TypeId.Number},
                     {typeof(string), TypeId.Number},
@@ -67,6 +67,7 @@ namespace Script
                 {
                     {typeof(bool), TypeId.Integer},
                     {typeof(int), TypeId.Integer},
+                    {typeof(uint), TypeId.Integer},
                     {typeof(float), TypeId.Float},
                     {typeof(double), TypeId.Number},
                     {typeof(string), TypeId.Number},
@@ -78,6 +79,7 @@ namespace Script
                 {
                     {typeof(bool), TypeId.Integer},
                     {typeof(int), TypeId.Integer},
+                    {typeof(uint), TypeId.Integer},
                     {typeof(float), TypeId.Float},
                     {typeof(double), TypeId.Number},
                     {typeof(string), TypeId.Number},
@@ -89,6 +91,7 @@ namespace Script
                 {
                     {typeof(bool), TypeId.Float},
                     {typeof(int), TypeId.Float},
+                    {typeof(uint), TypeId.Float},
                     {typeof(float), TypeId.Float},
                     {typeof(double), TypeId.Number},
                     {typeof(string), TypeId.Number},
@@ -100,6 +103,7 @@ namespace Script
                 {
                     {typeof(bool), TypeId.Number},
                     {typeof(int), TypeId.Number},
+                    {typeof(uint), TypeId.Number},
                     {typeof(float), TypeId.Number},
                     {typeof(double), TypeId.Number},
                     {typeof(string), TypeId.Number},
@@ -111,6 +115,7 @@ namespace Script
                 {
                     {typeof(bool), TypeId.Number},
                     {typeof(int), TypeId.Number},
+                    {typeof(uint), TypeId.Number},
                     {typeof(float), TypeId.Number},
                     {typeof(double), TypeId.Number},
                     {typeof(string), TypeId.Number},

@@ -234,9 +234,8 @@ namespace Script
             // give a span of 332, half 166, and the first centre at -116, then 0 and 116.
             var    begin= -half + w*0.5f;
 
-            // Offset by the parent's own local x, while the buttons are children of that same
-            // parent.
-            var    x = ( buttonParent_??transform ).localPosition.x + begin;
+            // Positions are local to the buttons' parent, so no parent offset is added.
+            var    x = begin;
             for( int i=0; i<buttonList_.Count; ++i )
             {
                 var    button=buttonList_[i];
@@ -263,12 +262,11 @@ namespace Script
             var    totalHeight = h * (float)buttonList_.Count;
             var    half = (marginHeight + totalHeight)*0.5f;
             // The column runs top-down from a positive start. For example, 2 buttons of height 50
-            // with margin 16 give centres at 33 and -33 plus this object's local y.
+            // with margin 16 give centres at 33 and -33.
             var    begin= half - h*0.5f;
 
-            // Unlike the horizontal case, this uses this object's transform even when
-            // buttonParent_ is set.
-            var    y = transform.localPosition.y + begin;
+            // As in the horizontal case, positions are local to the buttons' parent.
+            var    y = begin;
             for( int i=0; i<buttonList_.Count; ++i )
             {
                 var    button=buttonList_[i];

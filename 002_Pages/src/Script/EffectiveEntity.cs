@@ -152,6 +152,10 @@ namespace Script
         
         void    setup( UnityEngine.Object obj )
         {
+            if( this == null )
+            {
+                return;
+            }
             // Textures become sprites and GameObjects become instantiated models. Any other asset
             // type leaves entity_ null.
             var    texture = obj as Texture2D;

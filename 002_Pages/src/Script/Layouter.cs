@@ -555,6 +555,10 @@ namespace Script
 
 		public void setVisibleMessage(bool flag)
 		{
+			if (null == layoutComponents_) {
+				return;
+			}
+
 			var messageWindow = layoutComponents_.MessageWindow;
 			if (null == messageWindow) {
 				return;

@@ -61,9 +61,14 @@ namespace Script
 
                 var table = collection_[key];
                 var dict = (Dictionary<string, object>)table;
-                // Throws when the entry has no text for the current language; only "jp" is ever
-                // written by add().
-                return (string)dict[language_];
+                // Returns an empty string when the entry has no text for the current language; only
+                // "jp" is ever written by add().
+                object text;
+                if (!dict.TryGetValue(language_, out text))
+                {
+                    return string.Empty;
+                }
+                return (string)text;
             }
         }
 
@@ -131,7 +136,7 @@ namespace Script
         private static Dictionary<string, object> deserialize(Dictionary<string, object> in_table)
         {
             // Returns null when the root "message" key is absent, so load() then leaves the table
-            // null and isExist reports false.
+            // empty and isExist reports false.
             if (in_table == null || !in_table.ContainsKey(tableRootKeyName_g))
             {
                 return null;
@@ -162,7 +167,7 @@ namespace Script
 
         public bool load(Dictionary<string, object> json)
         {
-            collection_ = Script.Messages.deserialize(json);
+            collection_ = Script.Messages.deserialize(json) ?? new Dictionary<string, object>();
             return true;
         }
 

@@ -313,12 +313,13 @@ namespace Shooting {
 				{
 					int j = 0;
 					Vector2 unitPos = unitPositions_[j];
-					moveDistance = Vector2.Distance(transform.position, pointTraces_[0].position);
+					moveDistance = 0;
 
 					for (int i = 0; i < pointTraces_.Count; ++i)
 					{
 						PointPositionAngles	point = pointTraces_[i];
-						while (j < unitPositions_.Length)
+						float segment = i > 0 ? pointTraces_[i - 1].offset : Vector2.Distance(transform.position, point.position);
+						while (j < unitPositions_.Length && j < transform.childCount)
 						{
 							// Only children at or below the leader's y follow the trail; their -y
 							// is the distance they trail.
@@ -326,7 +327,7 @@ namespace Shooting {
 							{
 								float count = -unitPos.y;	// Y = 0 からのオフセット
 								Transform unit = transform.GetChild(j);
-								if (moveDistance + point.offset > count)
+								if (moveDistance + segment > count)
 								{
 									Vector2 p0 = i > 0 ? pointTraces_[i - 1].position : new Vector2(transform.position.x, transform.position.y);
 									Quaternion q0 = i > 0 ? pointTraces_[i - 1].rotation : transform.rotation;
@@ -338,7 +339,7 @@ namespace Shooting {
 
 									// Interpolation factor within the trail segment that holds the
 									// member's trail distance.
-									float t = (count - moveDistance) / point.offset;
+									float t = (count - moveDistance) / segment;
 									Vector2 pos = Vector2.Lerp(p0, point.position, t);
 									Quaternion q = Quaternion.Lerp(q0, point.rotation, t);
 									unit.rotation = q * unitRotations_[j];
@@ -356,7 +357,7 @@ namespace Shooting {
 							}
 						}
 
-						moveDistance += point.offset;
+						moveDistance += segment;
 					}
 				}
 

@@ -896,16 +896,18 @@ public sealed class ShotCtrl
 	/// <summary>
 	/// 連携攻撃イベントのセットアップ.
 	/// </summary>
-	public void setupEvShotEvent( UnitBase parent, Dictionary<int/*attribute*/, List<string>> shotTypeEventBullets )
+	public void setupEvShotEvent( UnitBase parent, Dictionary<int/*attribute*/, List<string>> shotTypeEventBullets, HashSet<string> loadedEventBullets = null )
 	{
-		// An empty map ends the recursion; a chain that refers back to itself is reloaded without
-		// end.
+		// An empty map ends the recursion; follow-up bullets already loaded in this chain for the
+		// same attribute are not queued again.
 		if ( shotTypeEventBullets.Count <= 0 ) return;
+		if ( null == loadedEventBullets ) loadedEventBullets = new HashSet<string>();
 
 		// 読み込む射撃チェック.
 		List<string> checkedShot = new List<string>();
 		foreach( KeyValuePair<int, List<string>> list in shotTypeEventBullets ) {
 			foreach( string eventBullet in list.Value ) {
+				loadedEventBullets.Add( list.Key + ":" + eventBullet );
 				if ( !checkedShot.Contains( eventBullet ) ) {
 					checkedShot.Add( eventBullet );
 				}
@@ -958,7 +960,7 @@ public sealed class ShotCtrl
 						if ( null != bulletParam ) {
 							findCartridgeNodes( parent, bulletParam, evt );
 
-							if ( string.Empty != bulletParam.eventBulletId && BulletBase.isEventShot( bulletParam.eventType ) ) {
+							if ( string.Empty != bulletParam.eventBulletId && BulletBase.isEventShot( bulletParam.eventType ) && !loadedEventBullets.Contains( attribute + ":" + bulletParam.eventBulletId ) ) {
 								List<string> list_ = null;
 								if ( !shotTypeEventBullets_.TryGetValue( attribute, out list_ ) ) {
 									list_ = new List<string>();
@@ -988,7 +990,7 @@ public sealed class ShotCtrl
 			}
 		}
 		// 連鎖する場合はインナー展開.
-		setupEvShotEvent( parent, shotTypeEventBullets_ );
+		setupEvShotEvent( parent, shotTypeEventBullets_, loadedEventBullets );
 	}
 
 	/// <summary>
@@ -2933,9 +2935,9 @@ public sealed class ShotCtrl
 				}
 				
 				System.Collections.Generic.List<int> shot = normalShotReloadCommand_[ varId ];
-				// An id already present ends the whole loop, so later variations in the list are
-				// not added.
-				if ( shot.Contains( commandId ) ) return;
+				// An id already present is skipped for that variation only; later variations in the
+				// list are still added.
+				if ( shot.Contains( commandId ) ) continue;
 				shot.Add( commandId );
 			}
 		} else {
@@ -2945,7 +2947,7 @@ public sealed class ShotCtrl
 				}
 				
 				System.Collections.Generic.List<int> shot = spAltShotReloadCommand_[ varId ];
-				if ( shot.Contains( commandId ) ) return;
+				if ( shot.Contains( commandId ) ) continue;
 				shot.Add( commandId );
 			}
 		}

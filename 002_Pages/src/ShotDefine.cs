@@ -762,8 +762,8 @@ public sealed class ShotDefine
     /// </summary>
     public static int getGearRootCommandId(int commandId)
     {
-        // Arm and ArmEx share Skill1, Leg and LegEx share Skill2; Sp and ShotEx map to Special,
-        // while SpEx, Shot and Invalid return None.
+        // Arm and ArmEx share Skill1, Leg and LegEx share Skill2; Sp and SpEx map to Special,
+        // while ShotEx, Shot and Invalid return None.
         CommandCategory cat = ShotDefine.commandIdToCategory(commandId);
         if (CommandCategory.Arm == cat
             || CommandCategory.ArmEx == cat)
@@ -776,7 +776,7 @@ public sealed class ShotDefine
             return (int)CommandType.Skill2;
         }
         if (CommandCategory.Sp == cat
-            || CommandCategory.ShotEx == cat)
+            || CommandCategory.SpEx == cat)
         {
             return (int)CommandType.Special;
         }

@@ -307,7 +307,7 @@ namespace Sound
 			}
 
 			// The ids are set before loading finishes, so a second call during loading is treated
-			// as a duplicate. stopBGM clears them only when a cue sheet was set.
+			// as a duplicate. stopBGM clears them.
 			musicId_  = musicId;
 			bgmFileName_ = bgmFile;
 
@@ -399,9 +399,10 @@ namespace Sound
 				return -1;
 			}
 
-			// Comments is not set here or in the 3D variants, so a previous value on a reused
-			// holder is left in place, because clear() does not reset it.
-			holder.IdHash = hash;
+			// The 3D variants take no comments. clear() resets Comments, so a reused holder
+			// starts without a previous value.
+			holder.IdHash   = hash;
+			holder.Comments = comments;
 
 			holder.AtomSource.cueSheet               = seParam.CueSheetName;
 			holder.AtomSource.pitch                  = 0;
@@ -688,13 +689,13 @@ namespace Sound
 
 			// The cue sheet is removed so the next playBGM can register it again. The cached
 			// binder is not disposed here.
+			musicId_ = null;
+			bgmFileName_ = null;
 			if ((null == atomSourceBgm_.cueSheet) || (String.Empty == atomSourceBgm_.cueSheet)) {
 				return;
 			}
 			CriAtom.RemoveCueSheet(atomSourceBgm_.cueSheet);
 			atomSourceBgm_.cueSheet = String.Empty;
-			musicId_ = null;
-			bgmFileName_ = null;
 		}
 
 		// BGMの一時停止
@@ -1014,6 +1015,7 @@ namespace Sound
 			{
 				Handle = -1;
 				IdHash = 0U;
+				Comments = null;
 				isRequestEnd = false;
 			}
 		}

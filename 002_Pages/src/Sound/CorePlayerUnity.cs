@@ -116,7 +116,7 @@ public sealed class CorePlayerUnity : CorePlayer
 
 	public override int playSE(string seId, string comments)
 	{
-		SoundStatus status = sePlay(seId);
+		SoundStatus status = sePlay(seId, 1.0f, comments);
 		if (status == null)
 		{
 			return -1;
@@ -142,7 +142,7 @@ public sealed class CorePlayerUnity : CorePlayer
 
 	public override int playSE(uint seId, string comments)
 	{
-		SoundStatus status = sePlay(seId);
+		SoundStatus status = sePlay(seId, 1.0f, comments);
 		if (status == null)
 		{
 			return -1;
@@ -258,6 +258,11 @@ public sealed class CorePlayerUnity : CorePlayer
         {
             source.Stop();
         }
+        // Looping SEs keep their slots until stopped, so the slots are freed here too.
+        foreach (var status in seStatus_)
+        {
+            seStatusManager_.stop(status.Handle);
+        }
     }
 
 	public override void setListenerPos(Vector3 pos, Quaternion rot)
@@ -272,16 +277,18 @@ public sealed class CorePlayerUnity : CorePlayer
 	}
 
 	public override IObservable<Unit> loadBGM(IEnumerable<string> musicIds) {
-		var loadStrm = musicIds
+		var infos = musicIds
 			.Select(PlayerConfigUnity.getMusicInfo)
 			.Where(i => !string.IsNullOrEmpty(i.FileName) && !bgmAssetCache_.ContainsKey(i.FileName))
+			.ToArray();
+		var loadStrm = infos
 			.Select(i => SceneResources.loadAsync<IntroloopAudio>(i.FileName)).ToArray();
 		return Observable.Create<Unit>(obs => 
 			Observable.WhenAll(loadStrm).Subscribe(
 				(r) => {
-					// Results are keyed by the clip name, which unloadBGM and loadBGM(string) then
-					// look up by id or resource name.
-					foreach(var a in r) bgmAssetCache_.Add(a.audioClip.name, a);
+					// Results are keyed by file name, the same key that unloadBGM and loadBGM(string)
+					// look up.
+					for (int k = 0; k < r.Length; k++) bgmAssetCache_[infos[k].FileName] = r[k];
 					obs.OnNext(Unit.Default);
 				}, (ex) => {
 					obs.OnError(ex);
@@ -303,13 +310,15 @@ public sealed class CorePlayerUnity : CorePlayer
 			// ToList() copies the matches first, so the cache is not changed while it is being
 			// enumerated.
 			musicIds
-				.Where(i => bgmAssetCache_.ContainsKey(i))
-				.Select(i => bgmAssetCache_[i])
+				.Select(i => PlayerConfigUnity.getMusicInfo(i).FileName)
+				.Where(f => !string.IsNullOrEmpty(f) && bgmAssetCache_.ContainsKey(f))
+				.Distinct()
 				.ToList()
-				.ForEach(i => {
-					bgmAssetCache_.Remove(i.audioClip.name);
-					Resources.UnloadAsset(i.audioClip);
-					Resources.UnloadAsset(i);
+				.ForEach(f => {
+					IntroloopAudio a = bgmAssetCache_[f];
+					bgmAssetCache_.Remove(f);
+					Resources.UnloadAsset(a.audioClip);
+					Resources.UnloadAsset(a);
 				});
 		}
 	}
@@ -376,6 +385,7 @@ public sealed class CorePlayerUnity : CorePlayer
 		// Every BGM coroutine and pending load is stopped first, so nothing restarts the music
 		// during the fade-out.
 		haltBgmStopCoroutine();
+		StopAllCoroutines();
 		StopCoroutine("bgmPreLoadStart");
 		StopCoroutine("bgmPlayStream1");
 		StopCoroutine("bgmStart");
@@ -395,6 +405,7 @@ public sealed class CorePlayerUnity : CorePlayer
 		{
 			return null;
 		}
+		bgmSource_.loop = true;
 		return StartCoroutine(bgmStart(clip, sec, () => { }));
 	}
 
@@ -607,6 +618,7 @@ public sealed class CorePlayerUnity : CorePlayer
 			return null;
 		}
 		
+		bgmSource_.loop = true;
 		return StartCoroutine(bgmStart(clip, sec, () => { } ));
 	}
 
@@ -963,7 +975,7 @@ public sealed class CorePlayerUnity : CorePlayer
 
         if (seStatusManager_ != null)
         {
-            seStatusManager_.update(now, seFadeRatio_);
+            seStatusManager_.update(now, seFadeRatio_ * seVolume_);
         }
 
         sysSeSource_.volume = sysSeVolume_;
@@ -1033,6 +1045,7 @@ public sealed class CorePlayerUnity : CorePlayer
     private void forceBgmStop()
     {
         haltBgmStopCoroutine();
+        StopAllCoroutines();
         StopCoroutine("bgmPreLoadStart");
         StopCoroutine("bgmPlayStream1");
         StopCoroutine("bgmStart");
@@ -1181,12 +1194,12 @@ public sealed class CorePlayerUnity : CorePlayer
         // The fade steps by fixedDeltaTime for each rendered frame rather than by real time, so
         // its wall-clock length depends on frame rate.
         float percentOut = 1.0f / sec;
-        float newAudioVolume = 0.0f;
+        float newAudioVolume = 1.0f;
         float elapsedTime = 0.0f;
         float targetBaseVolume = bgmSource_.volume;
         do
         {
-            bgmFadeRatio_ = 1.0f - newAudioVolume;
+            bgmFadeRatio_ = newAudioVolume;
             yield return null;
 
             newAudioVolume = Mathf.Clamp(1.0f - percentOut * elapsedTime, 0.0f, 1.0f);
@@ -1212,6 +1225,8 @@ public sealed class CorePlayerUnity : CorePlayer
 
     private IEnumerator bgmStart(AudioClip audioClip, float sec, CorePlayerUnity.Callback callback)
     {
+        // The loop setting made by the caller before starting is kept.
+        bool isLoop = bgmSource_.loop;
         // Waits until the clip finishes loading, so Play() does not start on a clip that is still
         // streaming.
         while (AudioDataLoadState.Loading == audioClip.loadState)
@@ -1227,15 +1242,15 @@ public sealed class CorePlayerUnity : CorePlayer
         
         //BGMのフェード処理
         float startTime = Time.realtimeSinceStartup;
-        float percentOut = 1.0f / 1f;
+        float percentOut = 1.0f / Mathf.Abs(sec);
         bgmFadeRatio_ = 0.0f;
         
         isBgmPlaying_ = true;
-        bgmSource_.loop = true;
+        bgmSource_.loop = isLoop;
         
         bgmSource_.Play();
-        // Fixed one-second fade-in: the ratio grows by 1 per real second until it passes 1, and is
-        // then set to exactly 1.
+        // Fade-in over sec seconds: the ratio grows by 1/sec per real second until it passes 1, and
+        // is then set to exactly 1.
         while (1f >= (bgmFadeRatio_ = percentOut * (Time.realtimeSinceStartup - startTime)))
         {
             yield return null;
@@ -1732,6 +1747,10 @@ public sealed class CorePlayerUnity : CorePlayer
             get { return volume_; }
         }
 
+        public float ParamVolume {
+            get { return paramVolume_; }
+        }
+
         public uint IdHash {
             get { return idHash_; }
         }
@@ -1746,10 +1765,11 @@ public sealed class CorePlayerUnity : CorePlayer
         {
             handle_ = handle;
             startTime_ = now;
-            // A looping clip still gets a finite EndTime of now plus its length, so update() stops
-            // it after one length.
-            endTime_ = now + length;
+            // A looping clip gets no finite EndTime, so update() leaves it playing until it is
+            // stopped.
+            endTime_ = param.isLoop ? float.MaxValue : now + length;
             volume_ = volume;
+            paramVolume_ = param.volume;
             idHash_ = idHash;
             Comments = null;
         }
@@ -1791,6 +1811,7 @@ public sealed class CorePlayerUnity : CorePlayer
         float startTime_;
         float endTime_;
         float volume_;
+        float paramVolume_;
         LinkedListNode<SoundStatus> holderNode_;
         LinkedListNode<SoundStatus> managerNode_; // 終了時間ソート済みのノード
         uint idHash_;
@@ -1874,8 +1895,8 @@ public sealed class CorePlayerUnity : CorePlayer
         {
             LinkedListNode<SoundStatus> currentNode = activeList_.First;
             now_ = now;
-            // Volumes are rewritten only when the fade ratio has changed since the last update,
-            // which avoids touching every source each frame.
+            // Volumes are rewritten only when the fade ratio or SE volume has changed since the last
+            // update, which avoids touching every source each frame.
             bool isVolumeUpdate = (masterVolume_ != masterVolume);
             while (null != currentNode)
             {
@@ -1888,7 +1909,7 @@ public sealed class CorePlayerUnity : CorePlayer
                 }
                 else if (isVolumeUpdate)
                 {
-                    currentNode.Value.Audio.volume = currentNode.Value.Volume * masterVolume;
+                    currentNode.Value.Audio.volume = currentNode.Value.Volume * currentNode.Value.ParamVolume * masterVolume;
                 }
                 currentNode = nextNode;
             }

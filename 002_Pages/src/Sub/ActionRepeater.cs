@@ -52,8 +52,9 @@ namespace Sub
 		// 再生位置をリセット
 		public void reset()
 		{
-			// Only the clock rewinds; the sequence stays on its current step.
+			// The clock rewinds and the sequence restarts from its first step.
 			timeCnt_ = 0f;
+			update_ = updateCore();
 		}
 
 		// サイクルを増減する

@@ -60,7 +60,10 @@ namespace Sub
 				// particle_ entries stay null until the prefab load in Start has finished.
 				foreach (var p in particle_)
 				{
-					p.gameObject.SetActive(false);
+					if (p != null)
+					{
+						p.gameObject.SetActive(false);
+					}
 				}
 			}
 

@@ -193,7 +193,7 @@ namespace Sub.UI.SimpleWindow
 
 			public bool isAnimComplete()
 			{
-				if( 0f < this.delayTimeLeft_ )
+				if( 0f < this.delayTimeLeft_ || this.nextAnimNameHash_ != -1 )
 				{
 					return false;
 				}

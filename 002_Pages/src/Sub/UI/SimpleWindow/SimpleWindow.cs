@@ -246,7 +246,9 @@ namespace Sub.UI.SimpleWindow
 
 					fadingObject_.playAnim( fadeOutAnim_ );
 					// The curtain fades over the same length as the window's fade-out.
-					backBlackCurtain_.close( fadingObject_.getTimeLength( fadeOutAnim_ ), null );
+					if ( backBlackCurtain_ != null ) {
+						backBlackCurtain_.close( fadingObject_.getTimeLength( fadeOutAnim_ ), null );
+					}
 					state_ = State.Closing;
 					stateTimeCount_ = 0;
 					break;

@@ -50,7 +50,7 @@ namespace Sub.UI
 		
 		public void setVisible(bool visible, bool isImmediate = false)
 		{
-			if( IsVisible == visible && !isImmediate ) return;
+			if( isInitialized_ && IsVisible == visible && !isImmediate ) return;
 			
 			// Before Awake the request is only stored and applied once Awake runs.
 			if( !isInitialized_ )

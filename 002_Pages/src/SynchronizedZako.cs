@@ -82,6 +82,8 @@ public class SynchronizedZako : MonoBehaviour
             packet.uid = this.uid;
             packet.hp = unit.getHitPoint();
             packet.isImportant = false;
+            packet.isEnablePos = false;
+            packet.isEnableTarget = false;
 
             // Position and action index/increment go out only when the logic action changes, and
             // such packets are flagged important.

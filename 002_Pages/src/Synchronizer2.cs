@@ -1317,7 +1317,7 @@ public sealed class Synchronizer2 : MonoBehaviour {
 	}
 	/// <summary> 全員のステータスが同期するまで待つ </summary>
 	public IEnumerator autoWaitSameAllStatus(int stat, Action<bool> callback = null) {
-		return syncStatus_.waitSyncFunction(101, callback);
+		return syncStatus_.waitSyncFunction(stat, callback);
 	}
 	/// <summary> ゲーム進行状態状態を送信リクエスト </summary>
 	public bool	requestSyncMainProgress( int mainState = 0 ) {

@@ -71,10 +71,12 @@ namespace Title {
       else if (state_ == State.FadeOut) {
         float ratio = stateTimeCount_ / fadeOutTimeLength_;
         if (1.0f <= ratio) {
-          // Once the fade-out ends, the callback runs on every later frame, and nothing here
-          // destroys the object.
+          // Once the fade-out ends, the object is destroyed and the callback runs once.
+          Destroy(gameObject);
           if (onClosedCallback_ != null) {
-            onClosedCallback_();
+            var callback = onClosedCallback_;
+            onClosedCallback_ = null;
+            callback();
           }
           return;
         }

@@ -142,12 +142,12 @@ namespace Title {
 
           // Copies to a local so each listener keeps its own button.
           var bi = i;
-          Func<ResourcesSimpleDialog, bool> callBack = null;
+          Func<ResourcesSimpleDialog, bool> callBack = a => true;
           if (null != bi.Callback)
             callBack = bi.Callback;
           btn.onClick.AddListener(() => {
-            // A true result closes the dialog; the sound plays either way. A null Callback would
-            // throw here.
+            // A true result closes the dialog; the sound plays either way. A null Callback just
+            // closes it.
             if (callBack(this)) {
               close(null, false);
             }

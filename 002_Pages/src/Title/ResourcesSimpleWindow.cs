@@ -270,9 +270,9 @@ namespace Title
 			if( state_==State.OpeningReady || state_==State.Opening || state_==State.Idle )
 			{
 				if(playSE && !string.IsNullOrEmpty(seNameClose_)){ResourcesSound.playSe(seNameClose_);}
-				// This call fails with a null reference if the body has not loaded yet, because
-				// the callback is only set by BodyBase.setup.
-				bodiesOnBeginClosingCallBack_();
+				// The callback is only set by BodyBase.setup, so it is skipped if the body has not
+				// loaded yet.
+				if(bodiesOnBeginClosingCallBack_ != null){ bodiesOnBeginClosingCallBack_(); }
 				// The opening collider is already gone once Idle is reached, so a new one is made
 				// to block input during the fade-out.
 				if( allScreenCollider_ == null )
@@ -393,6 +393,7 @@ namespace Title
 		private void OnDestroy()
 		{
 			if(closedCallback_ != null){closedCallback_(this);}
+			if(allScreenCollider_ != null){GameObject.Destroy(allScreenCollider_.gameObject);}
 			--openedCount_g;
 			// A negative count means more destroys than Awakes, so this halts instead of letting
 			// IsThereLeastOneWindows report a wrong value.

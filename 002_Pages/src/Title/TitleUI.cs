@@ -245,6 +245,7 @@ public sealed class TitleUI : MonoBehaviourEx
             ResourcesSimpleDialog.createYesNo(dialogRoot_, dialogTitleWarn_, dialogRunMailer_, false,
                     (_) => {
                         runInquiryMailer();
+                        isEnableDialog_ = false;
                         return true;
                     },
                     (_) => closeCache_()

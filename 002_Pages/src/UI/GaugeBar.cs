@@ -36,8 +36,11 @@ namespace UI
 			var rt = r.rectTransform;
 			r.rectTransform.anchorMax = pivot;
 			rt.anchorMin = pivot;
+			rt.pivot = pivot;
+			rt.sizeDelta = dirHori ? new Vector2(maxWidth, rt.sizeDelta.y) : new Vector2(rt.sizeDelta.x, maxWidth);
 
 			// image_ is still unset here until Start runs, since the object was only just created.
+			r.image_ = r.GetComponent<Image>();
 			r.image_.sprite = sprite;
 
 			r.maxWidth_ = maxWidth;
@@ -59,7 +62,7 @@ namespace UI
 				image_ = GetComponent<Image>();
 			}
 
-			// Start overwrites any maxWidth given to create with the current rect size.
+			// Start takes maxWidth from the current rect size, which create sets to the given maxWidth.
 			maxWidth_ = !dirHori_ ? rectTransform.rect.height : rectTransform.rect.width;
 			// Stretching holds when anchors span the full axis; sizeDelta is then relative to the
 			// parent size.

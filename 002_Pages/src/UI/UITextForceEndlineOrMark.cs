@@ -30,12 +30,13 @@ public static class UITextForceEndlineOrMark
         var genSet = target.GetGenerationSettings(target.rectTransform.rect.size);
 
         string fixedStr = string.Empty;
+        bool isFirstPiece = true;
         foreach (var str in strArray)
         {
-            // An empty leading piece means fixedStr stays empty and the next piece is also taken
-            // as plain text.
-            if (fixedStr == string.Empty)
+            // Only the leading piece is taken as plain text, even when it is empty.
+            if (isFirstPiece)
             {
+                isFirstPiece = false;
                 fixedStr = str;
                 continue;
             }

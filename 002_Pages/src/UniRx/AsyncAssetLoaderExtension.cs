@@ -13,12 +13,10 @@ namespace UniRx {
     public static class AsyncAssetLoaderExtension {
 
         public static IObservable<T> loadAsync<T>(this IObservable<RefCountDisposable<AssetBundleAccessor>> source, string name) where T : UnityEngine.Object {
-            // Created once per call to loadAsync and shared by every subscription to the returned
-            // stream; it can be assigned only once, so a second source value or a second
-            // subscriber fails on assignment.
-            var subscription = new SingleAssignmentDisposable();
-
             return Observable.Create<T>(obs =>{
+                // Created once per subscription to the returned stream; it can be assigned only
+                // once, so a second source value fails on assignment.
+                var subscription = new SingleAssignmentDisposable();
                 var disposable = loadAsyncImpl<T>(source, name, subscription)
                     .SelectMany(r => r)
                     .Subscribe(r => obs.OnNext(r), obs.OnError, obs.OnCompleted);
@@ -34,9 +32,8 @@ namespace UniRx {
 
 
         public static IObservable<T[]> loadAllAsync<T>(this IObservable<RefCountDisposable<AssetBundleAccessor>> source) where T : UnityEngine.Object {
-            var subscription = new SingleAssignmentDisposable();
-
             return Observable.Create<T[]>(obs =>{
+                var subscription = new SingleAssignmentDisposable();
                 var disposable = loadAllAsyncImpl<T>(source, subscription)
                     .SelectMany(r => r)
                     .Subscribe(r => obs.OnNext(r), obs.OnError, obs.OnCompleted);
@@ -61,6 +58,7 @@ namespace UniRx {
                     }
 
                     bool isCancel = false;
+                    bool isReleased = false;
                     // Cancelling marks the load as abandoned and releases the subscriber's
                     // reference; the extra reference taken below is released only when the load
                     // itself errors or completes.
@@ -81,8 +79,9 @@ namespace UniRx {
                         // キャンセルされてたら動作させない
                         if(!isCancel){
                             // A null item counts as a failed load; its reference is released here,
-                            // and the completion path would release once more if it still ran.
+                            // and the completion and error paths then skip their release.
                             if(i == null){
+                                isReleased = true;
                                 r.Dispose();
                                 obs.OnError(new System.Exception("load failed request name : " + name));
                             }else{
@@ -90,13 +89,13 @@ namespace UniRx {
                             }
                         }
                     }, ex => {
-                        r.Dispose();
+                        if(!isReleased) r.Dispose();
                         // キャンセルされてたら動作させない
                         if(!isCancel){
                             obs.OnError(ex);
                         }
                     }, () => {
-                        r.Dispose();
+                        if(!isReleased) r.Dispose();
                         // キャンセルされてたら動作させない
                         if(!isCancel){
                             obs.OnCompleted();

@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using System.Reflection;
 using System.Text;
+using System.Globalization;
 
 public static class UnitActionUtility
 {
@@ -111,7 +112,7 @@ public static class UnitActionUtility
 	{
 		float ret = def;
 		
-		if (! float.TryParse (param, out ret)) 
+		if (! float.TryParse (param, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out ret)) 
 		{
 			ret = def;
 		}
@@ -226,10 +227,10 @@ public static class UnitActionUtility
         str.Append( curve.keys.Length ).Append( PrimarySplitCode );
         foreach( var key in curve.keys )
         {
-            str.Append( key.time ).Append( PrimarySplitCode );
-            str.Append( key.value ).Append( PrimarySplitCode );
-            str.Append( key.inTangent ).Append( PrimarySplitCode );
-            str.Append( key.outTangent ).Append( PrimarySplitCode );
+            str.Append( key.time.ToString( CultureInfo.InvariantCulture ) ).Append( PrimarySplitCode );
+            str.Append( key.value.ToString( CultureInfo.InvariantCulture ) ).Append( PrimarySplitCode );
+            str.Append( key.inTangent.ToString( CultureInfo.InvariantCulture ) ).Append( PrimarySplitCode );
+            str.Append( key.outTangent.ToString( CultureInfo.InvariantCulture ) ).Append( PrimarySplitCode );
         }
 
         // Each value is followed by a separator, so the trailing one is trimmed here to match the
@@ -358,7 +359,7 @@ public static class UnitActionUtility
 
         foreach( var colorKey in gradient.colorKeys )
         {
-            str.Append( colorKey.time );
+            str.Append( colorKey.time.ToString( CultureInfo.InvariantCulture ) );
             str.Append( PrimarySplitCode );
             str.Append( ColorUtility.ToHtmlStringRGB( colorKey.color ) );
             str.Append( PrimarySplitCode );
@@ -366,9 +367,9 @@ public static class UnitActionUtility
 
         foreach( var alphaKey in gradient.alphaKeys )
         {
-            str.Append( alphaKey.time );
+            str.Append( alphaKey.time.ToString( CultureInfo.InvariantCulture ) );
             str.Append( PrimarySplitCode );
-            str.Append( alphaKey.alpha );
+            str.Append( alphaKey.alpha.ToString( CultureInfo.InvariantCulture ) );
             str.Append( PrimarySplitCode );
         }
 

@@ -724,7 +724,7 @@ public sealed class UnitBase : MonoBehaviourEx, CollisionManager.HitResponseObje
     // 引力
     public void setReveseKnockBackForceParams( float force, float distance, Vector3 direction, Vector3 position )
     {
-        MoveCtrl.setReveseKnockBackForceParams( force, distance, direction, position );
+        MoveCtrl?.setReveseKnockBackForceParams( force, distance, direction, position );
     }
 
     /// <summary>
@@ -1095,7 +1095,7 @@ public sealed class UnitBase : MonoBehaviourEx, CollisionManager.HitResponseObje
                     var                             effectId    = bullet.getHitEffectId();
                     var                             effectList  = bullet.getHitEffectList();
                     if( !string.IsNullOrEmpty( effectId ) ||
-                            effectList.Length > 0 )
+                            ( effectList != null && effectList.Length > 0 ) )
                     {
                         // エフェクトの基礎方向と拡大率取得
                         var                             effectRotation  = Quaternion.LookRotation( additionalInfo.hitPosition - getCenter() );

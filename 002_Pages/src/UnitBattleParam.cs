@@ -281,8 +281,7 @@ public sealed class UnitBattleParam
 		}
 		resistValue += this.buffParams.getAttackAttributeResist(bulletAttackParams.attr1st);
 				
-		// Unlike calcDamage, the first-attribute entry here gets the final modifiers applied on
-		// its own, and bulletRatio and the link ratio are not applied.
+		// Unlike calcDamage, bulletRatio and the link ratio are not applied here.
 		float attack = calcDamage(preDamage, resistValue, randomRatio, bulletAttackParams.ratio);
 		float baseDamage = attack;
 		
@@ -297,7 +296,7 @@ public sealed class UnitBattleParam
 			this.buffParams.finallyReceiveDamagePct,
 			this.buffParams.finallyReceiveDamageAdd);
 		
-		damage.Add(bulletAttackParams.attr1st, attack);
+		damage.Add(bulletAttackParams.attr1st, baseDamage);
 		
 		// 相性による攻撃力補正計算
 		float acPower = 0.0f;
@@ -328,8 +327,8 @@ public sealed class UnitBattleParam
 			damage.Add( (int)wepResist.WepCategory * 100 + wepResist.WepType, calcWeaponTypeResistDamage(damage.Damage, bulletAttackParams.weaponType, wepResist));
 		}
 		
-		// The final modifiers are computed from the total of every entry so far, including the
-		// first-attribute entry that already had them applied, and are stored under key 9999.
+		// The final modifiers are computed from the total of every entry so far, and are stored
+		// under key 9999.
 		float BaseDamage = damage.Damage;
 		float additionalDamage = 0.0f;
 		additionalDamage += UnitCtrl.Skill.SkillDetail.calcPercentAdding(

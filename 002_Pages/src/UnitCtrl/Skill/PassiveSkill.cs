@@ -370,6 +370,7 @@ namespace UnitCtrl.Skill {
 
 			// スキル破棄条件作成
 			acttrs = ppTbl.getDeactivateTriggerList(passiveSkillId);
+			if (null == acttrs)	{ return; }
 			foreach (uint trid in acttrs)
 			{
 				if (0 == trid)	{ continue; }

@@ -151,6 +151,7 @@ namespace UnitCtrl.Skill
 		{
 			if( string.IsNullOrEmpty( effName ) ) return;
 			//OwnerならreturnでOK.
+			if( null == targetNode_ ) return;
 			if( !canOwner_ && targetNode_ == parentUnit_.transform ) return;
 			// Without node-based rotation, the inverse of the node's world rotation cancels the
 			// parent's rotation. The effect then keeps a world-aligned orientation.
@@ -163,6 +164,7 @@ namespace UnitCtrl.Skill
 		{
 			if( string.IsNullOrEmpty( effName ) ) return null;
 			//OwnerならreturnでOK.
+			if( null == targetNode_ ) return null;
 			if( !canOwner_ && targetNode_ == parentUnit_.transform ) return null;
 			//エフェクトの再生/生成.
 			if( null == body )

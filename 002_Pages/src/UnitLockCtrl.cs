@@ -1215,10 +1215,10 @@ public sealed class UnitLockCtrl : MonoBehaviourEx
 
 				List<TargetBase> ignoreList =new List<TargetBase>();
 
-				// The loop ends when multiTargetList_ is full or no new target is found. It fills
-				// only the returned targetList, so the ignore list built from that list is what
-				// makes the loop stop.
-				while(multiTargetList_.Count < maxTargetCount)
+				// The loop ends when the returned targetList is full or no new target is found. It
+				// fills only that list, and the ignore list built from it keeps each pass finding
+				// a new target.
+				while(targetList.Count < maxTargetCount)
 				{
 					float targetDist = 0;
                     ignoreList.Clear();

@@ -2691,6 +2691,7 @@ public sealed class UnitManager : MonoBehaviour
 
         if (0 < bulletList.Count)
 		{
+			evShotVisited_.Clear();
 			loadEnemyInfoEvShot(bulletList, attribute);
 		}
 
@@ -2705,12 +2706,15 @@ public sealed class UnitManager : MonoBehaviour
 		BuffDistributor.loadBuffEffect(enemyParams.bonusBuffId);
 	}
 
+	private HashSet<string> evShotVisited_ = new HashSet<string>();
+
 	private void loadEnemyInfoEvShot(List<string> bulletList, int attribute)
 	{
 		List<string> evBulletList = new List<string>();
 		foreach (var bullet in bulletList)
 		{
 			if (string.IsNullOrEmpty(bullet)) { continue; }
+			if (!evShotVisited_.Add(bullet)) { continue; }
 
 			string shotId = string.Empty;
 			int commandIndex = 0;
@@ -2748,8 +2752,8 @@ public sealed class UnitManager : MonoBehaviour
 
 		if (0 < evBulletList.Count)
 		{
-			// Recurses into each nested level. The per-level dedup does not stop a chain of event
-			// shots that refers back to itself.
+			// Recurses into each nested level. Event bullets already visited in this load are
+			// skipped, so a chain of event shots that refers back to itself ends.
 			loadEnemyInfoEvShot(evBulletList, attribute);
 		}
 	}

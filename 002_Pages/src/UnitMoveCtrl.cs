@@ -893,8 +893,8 @@ public sealed class UnitMoveCtrl : MonoBehaviourEx
             out type2, out nextShotId
         );
 
-        // Calls with shorter arrays read farray[11] here, which throws for these lengths.
-        if ( (int)type2 == (int)farray[11] )
+        // The next shot id is used when the decel event type is 1, as in the table branches above.
+        if ( (int)type2 == 1 )
         {
             return nextShotId[0];
         }

@@ -590,9 +590,9 @@ public sealed class UnitSkillCtrl : MonoBehaviour
 	{
 		this.iconCtrl_ = iconCtrl;
 
-		for (int i = 0; i < this.activeSkillList_.Count; ++i) {
+		foreach (ActiveSkill activeSkill in this.activeSkillList_.Values) {
 
-			this.activeSkillList_[i].setIconCtrl(iconCtrl);
+			activeSkill.setIconCtrl(iconCtrl);
 		}
 
 		for (int i = 0; i < this.passiveSkillList_.Count; ++i) {

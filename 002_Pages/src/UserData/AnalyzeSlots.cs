@@ -45,7 +45,7 @@ namespace UserData
             }
 
             // Open slots report 0 here, and busy slots report their end time.
-            if (!this.isOpen(index))
+            if (this.isOpen(index))
             {
                 return 0;
             }

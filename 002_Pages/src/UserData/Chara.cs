@@ -138,9 +138,8 @@ namespace UserData
 
             //第何スロットかを求める
             int slot = Singleton<Chara_BaseTableAccessor>.Instance.getPassiveSkills(id).ToList().FindIndex(y => y.CompareTo(x) == 0);
-            // Keeps a passive skill only once lv reaches its slot index, so slot 0 is always open;
-            // the open-level table read into data is not used for this check.
-            if(slot >= 0 && lv >= slot)
+            // Keeps a passive skill only once lv reaches the open level that data gives for its slot.
+            if(slot >= 0 && lv >= data[slot])
             {
                 // Only the first catalog id of each skill name is used.
                 return catTbl.getCatalogIds( x ).First();

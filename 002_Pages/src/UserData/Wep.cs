@@ -157,8 +157,8 @@ public class Wep : Arma
         var gradeupCnt = (int)data.GradeupCount;
         var exp       = data.Exp;
 
-        // Quality is passed as 0 here rather than taken from the data.
-        setBaseParamFromLevel(id, lv, gradeupCnt, exp, data.PassiveSkills.Select(StrId.cnv).ToArray(), 0);
+        // Quality is taken from the data.
+        setBaseParamFromLevel(id, lv, gradeupCnt, exp, data.PassiveSkills.Select(StrId.cnv).ToArray(), (short)data.Quality);
 
         // The slot list is replaced as a whole by the server list.
         memocaList_   = StrId.cnv(data.MemocaSlots);

@@ -158,7 +158,7 @@ public static class Util
 		Vector3 hitDt = pp - ep;
 		float ang = Vector3.Angle( hitDt , ev );
 		// Mathf.Sin and Mathf.Cos take radians, while Vector3.Angle returns degrees.
-		float a = ps * ps * Mathf.Sin(ang) + Mathf.Cos(ang);
+		float a = ps * ps * Mathf.Sin(ang * Mathf.Deg2Rad) + Mathf.Cos(ang * Mathf.Deg2Rad);
 		// If a is 0 this divides by zero and the result is infinite or NaN.
 		float c = hitDt.magnitude / a;
 		return (ev * c) + ep;
@@ -177,9 +177,9 @@ public static class Util
 	// レイヤーの変更(ignoreLayerに該当するものは除く)
 	public static void ChangeLayer( GameObject obj , int layer , int ignoreLayer )
 	{
-		// ignoreLayer is tested as a bit mask against the layer index, not compared as a layer
-		// number.
-		if( (obj.layer&ignoreLayer)==0 )
+		// ignoreLayer is tested as a bit mask against the bit of the object's layer, not compared
+		// as a layer number.
+		if( ((1<<obj.layer)&ignoreLayer)==0 )
 		{
 			obj.layer = layer;
 		}
@@ -385,8 +385,8 @@ public static class Util
 				else
 				{
 					var mgr = ServiceLocator<BattleDynamicNode.DynamicNodeManager>.InstanceOrNull;
-					// mgr is not checked for null here.
-					Transform dynamicNode = mgr.getNode( unit , nodeName );
+					// With no manager registered, the child search below is used.
+					Transform dynamicNode = (mgr != null)? mgr.getNode( unit , nodeName ) : null;
 					if( dynamicNode != null )
 					{
 						nodeList_.Add( hash , dynamicNode );

@@ -95,6 +95,12 @@ public sealed class WaveGroup
 			get{ return list_[index]; }
 		}
 
+		// UnitArray用のデータ取得
+		public virtual Data unitAt( int index )
+		{
+			return list_[index];
+		}
+
 		// 追加
 		public virtual void add( UnitBase unit )
 		{
@@ -160,6 +166,12 @@ public sealed class WaveGroup
 		{
 			// A boss counts as one unit even though its parts are kept in the base list.
 			get{return 1;}
+		}
+
+		// UnitArray用はBodyのみ
+		public override Data unitAt( int index )
+		{
+			return bodyUnit_;
 		}
 
 		// 追加
@@ -303,7 +315,7 @@ public sealed class WaveGroup
 				List<UnitBase> units = new List<UnitBase>();
 				for( int i=0 ; i<body_.UnitCount ; ++i )
 				{
-					UnitData data = (body_[i] as UnitData);
+					UnitData data = (body_.unitAt(i) as UnitData);
 					if( data != null )
 					{
 						units.Add(data.unit);
@@ -324,10 +336,14 @@ public sealed class WaveGroup
 			if( unit.EnemyBase != null )
 			{
 				// The body type is fixed by the first unit added. If that unit has no EnemyBase,
-				// body_ stays null and the add on the next line throws.
+				// a plain Body is used.
 				if      ( EnemyParams.isGimmick(unit.EnemyBase.enemyParams.category) ){ body_ = new GimmickBody(); }
 				else if ( EnemyParams.isBossBodyType(unit.EnemyBase.enemyParams.type) ){ body_ = new BossBody(); }
 				else                                                                   { body_ = new Body(); }
+			}
+			else
+			{
+				body_ = new Body();
 			}
 		}
 		

@@ -366,9 +366,9 @@ public sealed class WaveManager : MonoBehaviour
             }
             else if (enemyHash == 0 || ((under < 0 || under <= clampLv) && (upper < 0 || clampLv <= upper)))
             {
-                // A group's status slot is its row position i in HashKeys. getGroupStatus and
+                // A group's status slot is its position in reverseEnemyList_. getGroupStatus and
                 // setGroupStatus read that slot back through areaEnemyList_.
-                areaEnemyList_.Add(key, i);
+                areaEnemyList_.Add(key, reverseEnemyList_.Count);
                 reverseEnemyList_.Add(key);
                 waitingList_.Add(key);
             }

@@ -130,7 +130,9 @@ public partial class Weapon_BaseTableAccessor : MsgPackTable.Weapon_BaseTableAcc
 			line.type = acc.getType(hash);
 			line.passiveSkills = acc.getPassiveSkills(hash).toArray();
 			line.passiveSkillsOpenLevel = acc.getPassiveSkillsOpenLevel(hash).toArray();
-			// defMax, spdMin and spdMax are not filled here and stay 0.
+			line.defMax = acc.getDefMax(hash);
+			line.spdMin = acc.getSpdMin(hash);
+			line.spdMax = acc.getSpdMax(hash);
 			line.longAtkMin = acc.getLongAtkMin(hash);
 			line.longAtkMax =acc.getLongAtkMax(hash);
 			line.longAttrMin = acc.getLongAttrMin(hash).toArray();

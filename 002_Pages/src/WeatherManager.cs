@@ -101,6 +101,7 @@ public sealed class WeatherManager : MonoBehaviour
 
 		currentNameHash_ = nameHash;
 		callback_        = callback;
+		isReady_         = false;
 
 		// A hash of zero loads nothing; the callback still runs and the manager counts as ready.
 		if(currentNameHash_ == 0)
@@ -198,6 +199,7 @@ public sealed class WeatherManager : MonoBehaviour
 			{
 				DestroyImmediate(gpup_.gameObject);
 				gpup_ = null;
+				currentNameHash_ = 0;
 			}
 			addFunction(funcName, callback);
 		}
@@ -229,12 +231,10 @@ public sealed class WeatherManager : MonoBehaviour
 	{
 		// The callback is cleared before the next load or function stores a new one, so each
 		// callback runs at most once.
-		if(callback_ != null)
-		{
-			callback_();
-			callback_ = null;
-		}
+		var callback = callback_;
+		callback_ = null;
 		isReady_ = true;
+		callback?.Invoke();
 	}
 
 	#endregion

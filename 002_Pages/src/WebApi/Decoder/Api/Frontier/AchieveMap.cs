@@ -68,12 +68,11 @@ namespace WebApi.Decoder.Api.Frontier
 			}
 
 			/// <summary>
-			/// Null only when the key is absent; a key holding null is still wrapped in a
-			/// DetailType, so guard against the absent case and a null value inside.
+			/// Null when the key is absent or when the key holds null.
 			/// </summary>
 			public AchieveMap.ResultType.DetailType Detail
 			{
-				get { return AsMapAny.ContainsKey("detail") ? new AchieveMap.ResultType.DetailType(AsMapAny["detail"]) : default(AchieveMap.ResultType.DetailType); }
+				get { return AsMapAny.ContainsKey("detail") && AsMapAny["detail"] != null ? new AchieveMap.ResultType.DetailType(AsMapAny["detail"]) : default(AchieveMap.ResultType.DetailType); }
 			}
 
 			public long Status

@@ -16,7 +16,7 @@ namespace WebApi.Decoder
         {
             get
             {
-                return AsMapAny.ContainsKey("") ? AsArrayAny.Select(i => i == null ? null : new CommonAttachmentRewardType(i)).ToList() : (IList<CommonAttachmentRewardType>)null;
+                return AsArrayAny != null ? AsArrayAny.Select(i => i == null ? null : new CommonAttachmentRewardType(i)).ToList() : (IList<CommonAttachmentRewardType>)null;
             }
         }
     }

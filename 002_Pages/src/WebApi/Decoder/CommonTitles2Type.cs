@@ -4,7 +4,7 @@ namespace WebApi.Decoder
     using System.Linq;
 
     /// <summary>
-    /// Title list wrapper. The array is decoded only when the guarding key test passes, and null is
+    /// Title list wrapper. The array is decoded when the wrapped value is not null, and null is
     /// returned otherwise.
     /// </summary>
     public sealed class CommonTitles2Type
@@ -19,7 +19,7 @@ namespace WebApi.Decoder
         {
             get
             {
-                return AsMapAny.ContainsKey("") ? AsArrayAny.Select(i => i == null ? default(CommonTitleType) : new CommonTitleType(i)).ToList() : (IList<CommonTitleType>) default(IList<CommonTitleType>);
+                return AsArrayAny != null ? AsArrayAny.Select(i => i == null ? default(CommonTitleType) : new CommonTitleType(i)).ToList() : (IList<CommonTitleType>) default(IList<CommonTitleType>);
             }
         }
     }

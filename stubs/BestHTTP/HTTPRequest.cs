@@ -25,6 +25,9 @@ namespace BestHTTP
         public byte[] RawData { get; set; }
         public TimeSpan Timeout { get; set; }
         public TimeSpan ConnectTimeout { get; set; }
+        /// <summary>Kept only, as HTTPManager.UseAlternateSSLDefaultValue: requests go through the system's TLS.</summary>
+        public bool UseAlternateSSL { get; set; }
+        public Org.BouncyCastle.Crypto.Tls.ICertificateVerifyer CustomCertificateVerifyer { get; set; }
         public HTTPRequestStates State { get; private set; }
         public HTTPResponse Response { get; private set; }
 

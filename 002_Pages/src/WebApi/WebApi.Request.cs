@@ -152,6 +152,11 @@ namespace WebApi
                 }
             }
             if (body != null) { request.RawData = body; }
+            if (isSSLPinning)
+            {
+                request.UseAlternateSSL = true;
+                request.CustomCertificateVerifyer = sslVerifyer_g;
+            }
             request.Timeout = timeout;
             // One timeout value bounds both the connect phase and the whole request.
             request.ConnectTimeout = timeout;

@@ -415,9 +415,16 @@ public sealed class YamlSchema
 
 		//----------------------------------------
 
+		private static G clampDefault(G value, G? minimum, G? maximum)
+		{
+			if (minimum != null && opr_g.CompareTo(value, minimum.Value) < 0) value = minimum.Value;
+			if (maximum != null && 0 < opr_g.CompareTo(value, maximum.Value)) value = maximum.Value;
+			return value;
+		}
+
 		/// <summary> コンストラクタ </summary>
 		public SchemaNumericalStruct(string description, bool isOptional, G defaultRawValue, G? minimum, G? maximum)
-			: base(description, isOptional, defaultRawValue)
+			: base(description, isOptional, clampDefault(defaultRawValue, minimum, maximum))
 		{
 			Minimum	= minimum;
 			Maximum	= maximum;
@@ -541,7 +548,7 @@ public sealed class YamlSchema
 
 		public override double cast(object target)
 		{
-			if (target is double) return (double)target;
+			if (target is double) return checkCastRange((double)target);
 			if (target is float
 				|| target is long
 				|| target is int
@@ -585,7 +592,7 @@ public sealed class YamlSchema
 
 		public override long cast(object target)
 		{
-			if (target is long) return (long)target;
+			if (target is long) return checkCastRange((long)target);
 			if (target is int
 				|| target is short
 				|| target is sbyte) return checkCastRange(PMath.NumericalConvert.ToInt64(target));
@@ -918,7 +925,7 @@ public sealed class YamlSchema
 		/// <summary> parse, cast で共通の処理 </summary>
 		private Dictionary<string, T> parseOrCastCore<T>(object target, Func<SchemaBase, object, T> coreFunc, Func<object, T> coreFuncForTypeAny)
 		{
-			var dic = (Dictionary<string, object>)target;
+			var dic = (target is IList<object> && ((IList<object>)target).Count == 0) ? new Dictionary<string, object>() : (Dictionary<string, object>)target;
 			var ret = new Dictionary<string, T>();
 
 			// 規定値
@@ -979,6 +986,7 @@ public sealed class YamlSchema
 				ret.Add("patternProperties", dic2);
 			}
 
+			if (!AllowAdditionalProperties) ret.Add("additionalProperties", AllowAdditionalProperties);
 			// 追加プロパティ可能なら
 			if (AllowAdditionalProperties)
 			{
@@ -1226,7 +1234,7 @@ public sealed class YamlSchema
 				if (NodeType[key].IsOptional)
 				{
 					ValueBase ret;
-					if (dic_.TryGetValue(key, out ret)) return ret;
+					if (dic_ != null && dic_.TryGetValue(key, out ret)) return ret;
 					return createFromRawValue(NodeType[key].DefaultRawValueAsObject, NodeType[key]);
 				}
 				// A missing required key throws KeyNotFoundException.
@@ -1254,7 +1262,7 @@ public sealed class YamlSchema
 				{
 					// On an optional array, an out-of-range index or a null entry returns a value
 					// built from the array schema's default instead of throwing.
-					if(0 <= index && index < list_.Count && list_[index] != null) return list_[index];
+					if(list_ != null && 0 <= index && index < list_.Count && list_[index] != null) return list_[index];
 					return createFromRawValue(NodeType.DefaultRawValueAsObject, NodeType);
 				}
 				return list_[index];

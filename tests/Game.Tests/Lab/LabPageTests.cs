@@ -210,6 +210,22 @@ namespace Game.Tests.Lab
             });
         }
 
+        // The favourite button's mark reaches the chosen piece's list cell as well: the cell takes the piece's new state.
+        [Fact]
+        public void TheFavouriteButtonMarksTheChosenWeaponsListCell()
+        {
+            Startup.LoginHostTests.withServer(server =>
+            {
+                server.Guest.GiveNewHoldings();
+                var page = tap<StrengthenRemodel>(tap<LabTop>(openParty(server), "toLabBtn_"), "strengthenBtn_");
+                list().forceTap(list().Elements.Single(e => e.wepData.UniqueId == 5));
+                var fav = Object.FindObjectsOfType<global::Common.UI.FavBtn>().Single(b => Wiring.get<global::UI.UIButtonEx>(b, "btn_").interactable);
+                Wiring.get<global::UI.UIButtonEx>(fav, "btn_").onClick.Invoke();
+                Assert.True(Startup.LoginHostTests.pump(() => UserStatus.Instance.weaponList.findAll(w => w.Key == 5)[0].IsFav));
+                Assert.True(((global::Pages.Frame.Laboratory.SubPages.StrengthenRemodel.ElemInfo)page.LastSelectedElemInfo).IsFav);
+            });
+        }
+
         // The strengthen page's detail button opens the spare weapon's armament detail window: its maker's name (the stand-in's
         // company row), and its icon asked of the asset host by the row's bundle name, not by an empty one.
         [Fact]

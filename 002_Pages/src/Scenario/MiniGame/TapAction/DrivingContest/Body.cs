@@ -153,7 +153,7 @@ namespace Scenario.MiniGame.TapAction.DrivingContest
 			{
 				player_?.remNode(stage_);
 			}
-			if(null != stage_?.gameObject)
+			if(null != stage_)
 			{
 				GameObject.Destroy(stage_.gameObject);
 			}

@@ -249,6 +249,25 @@ namespace Game.Tests.Scenario
             Assert.Equal(new[] { "frame", "frame" }, marks);
         }
 
+        // The toggle shows again what a script hid: the path reaches an inactive object too.
+        [Fact]
+        public void AScriptShowsAHiddenObjectByPath()
+        {
+            UnityEngine.EngineLoop.Reset();
+            var stage = new UnityEngine.GameObject("stage");
+            var text = new UnityEngine.GameObject("text");
+            text.transform.SetParent(stage.transform, false);
+            var binder = new FunctionBinder();
+            new global::Scenario.ComponentRawCtrlBinder().bind(ref binder);
+            var player = load("t",
+                call("setRawGameObjectActive", "<string>stage/text</string><boolean>false</boolean>")
+                + call("setRawGameObjectActive", "<string>stage/text</string><boolean>true</boolean>"), binder);
+
+            while (player.update()) { }
+            Assert.False(player.isError(), player.ErrorMessage);
+            Assert.True(text.activeSelf);
+        }
+
         [Fact]
         public void ADateWindowIsCheckedAgainstTheServerClockWithEitherArgumentCount()
         {

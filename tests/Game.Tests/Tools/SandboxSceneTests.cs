@@ -27,6 +27,26 @@ namespace Game.Tests.Tools
             Assert.Contains("[GUI.Label] CrackCheckTest: \"UID: ", screen.ToString());
         }
 
+        // The boxing benchmark's union value (numbers sharing one slot, a reference in its own) loads, so its scene runs frame by frame.
+        [Fact]
+        public void TheBoxingScenesBenchmarksRunEveryFrame()
+        {
+            EngineLoop.Reset();
+            var exceptions = new System.Collections.Generic.List<string>();
+            Application.LogCallback log = (text, trace, type) => { if (type == LogType.Exception) exceptions.Add(text); };
+            Application.logMessageReceived += log;
+            try
+            {
+                Host.Tools.Register(Host.Program.Scenes, "Sandbox.BoxingTest");
+                SceneManager.LoadScene("Sandbox.BoxingTest");
+                EngineLoop.Frame();
+                EngineLoop.Frame();
+            }
+            finally { Application.logMessageReceived -= log; }
+            Assert.NotNull(Object.FindObjectOfType<Sandbox.BoxingTest>());
+            Assert.Empty(exceptions);
+        }
+
         // The clipboard scene's paste shows what the host's device clipboard holds; its copy replaces it.
         [Fact]
         public void TheClipboardScenePastesTheDevicesClipboardAndCopiesToIt()

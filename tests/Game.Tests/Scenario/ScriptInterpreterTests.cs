@@ -124,6 +124,15 @@ namespace Game.Tests.Scenario
         }
 
         [Fact]
+        public void ArithmeticWithAnUnsignedValueOnTheRightComputesLikeOnTheLeft()
+        {
+            env_.setVariable("handle", 7u);
+            run("mark(handle + 1)\nmark(1 + handle)\nmark(handle * handle)\n");
+            Assert.Empty(errors_);
+            Assert.Equal(new[] { "8", "8", "49" }, marks_);
+        }
+
+        [Fact]
         public void AnErrorEndsTheScriptWithItsMessageAndLine()
         {
             run("mark(\"a\")\ngosub nowhere\nmark(\"b\")\n");

@@ -237,6 +237,21 @@ namespace Game.Tests.Scenario
         }
 
         [Fact]
+        public void AShakeThatWaitsWithAnEaseTypeThePlayerLacksOnlyWarnsAndTheScriptGoesOn()
+        {
+            provideLayout();
+            write("tst_s", call("createLayouter", "<string>TestLayout</string>")
+                + call("setVariationVector", "<string>Msg</string><number>0</number><number>4</number><number>0</number>")
+                + call("playNodeShakeWithWait", "<string>Msg</string><string>noSuchEase</string><number>0.1</number><integer>0</integer>")
+                + call("mark", "<string>after</string>"));
+            var page = new GameObject("page", typeof(RectTransform));
+            var finished = request("tst_s", layouterParent: page);
+            frames(finished);
+            Assert.Equal(new[] { "after" }, marks_);
+            Assert.True(finished[0] > 0);
+        }
+
+        [Fact]
         public void ATapOnTheLayoutEndsATimedWaitEarlyAndTheScriptSeesTheTap()
         {
             provideLayout();

@@ -288,14 +288,15 @@ public class SplineWalker : MonoBehaviour
 			if (pointTraces_.Count > 0) {
 				int childIndex = 0;
 				Vector3 childPosition = unitPositions_[childIndex];
-				prePointDistance = Vector3.Distance (transform.position, pointTraces_ [0].position);
+				prePointDistance = 0.0f;
 
 				for (int pointIndex = 0; pointIndex < pointTraces_.Count; ++ pointIndex) {
 					PointPositionAngles pp = pointTraces_ [pointIndex];
+					float segment = pointIndex <= 0 ? Vector3.Distance (transform.position, pp.position) : pointTraces_ [pointIndex - 1].offset;
 
 					// Children are consumed in order. A child that is still farther back than this
 					// segment waits, via break, for a later trace point.
-					while (childIndex < unitPositions_.Length) {
+					while (childIndex < unitPositions_.Length && childIndex < transform.childCount) {
 
 						if (childPosition.z <= 0.0f) {
 
@@ -306,7 +307,7 @@ public class SplineWalker : MonoBehaviour
 
 							// pos is the child's distance behind the leader, taken from its
 							// initial local z.
-							if (prePointDistance + pp.offset > pos) {
+							if (prePointDistance + segment > pos) {
 
 								Vector3 pp_position = pointIndex <= 0 ? transform.position : pointTraces_ [pointIndex - 1].position;
 								Quaternion pp_rotation = pointIndex <= 0 ? transform.rotation : pointTraces_ [pointIndex - 1].rotation;
@@ -316,9 +317,9 @@ public class SplineWalker : MonoBehaviour
 								Vector3 center = childPosition;
 								center.z = 0;
 
-								// Fraction within the segment, e.g. prePointDistance 1, offset 2,
+								// Fraction within the segment, e.g. prePointDistance 1, segment 2,
 								// pos 2 gives 0.5.
-								float delta = (pos - prePointDistance) / pp.offset;
+								float delta = (pos - prePointDistance) / segment;
 								Vector3 childesPosition = Vector3.Lerp (pp_position, pp.position, delta);
 								Quaternion childesRotation = Quaternion.Lerp (pp_rotation, pp.rotation, delta);
 
@@ -337,7 +338,7 @@ public class SplineWalker : MonoBehaviour
 						}
 					}
 
-					prePointDistance += pp.offset;
+					prePointDistance += segment;
 				}
 			}
 

@@ -53,6 +53,48 @@ namespace Game.Tests.Startup
         }
 
         [Fact]
+        public void ALoopingSoundEffectPlaysOnUntilItIsStopped()
+        {
+            // A plain effect ends after its length (the stand-in's clips are empty: after its 0.1 s delay); one whose row
+            // loops plays on until it is stopped. Each clip is in a bundle of its own among the app's files.
+            var loop = row("charge_loop", "se_charge_loop", 1, 0, 0, 1);
+            loop["loop"] = true;
+            writeTable("sound_effect", new Dictionary<string, Dictionary<string, object>>
+            {
+                { "0", row("button_ok", "se_ok", 1, 0, 0, 1) },
+                { "1", loop },
+            });
+            TableAccessor.Instance.unload("sound_effect.json");
+            Singleton<Sound_EffectTableAccessor>.clear();
+            UnityEngine.EngineLoop.Reset();
+            Configs.initialize(new Config.ConfigsParameters());
+            Host.StartPrefab.WriteBuiltIn();
+            Host.HomePrefab.AppBundles("se_ok", "se_charge_loop");
+            Sound.PlayerConfigUnity.initialize(new Config.SoundConfigsParametersUnity());
+            Sound.Player.setup(null);
+            try
+            {
+                UnityEngine.EngineLoop.Frame();
+                int once = Sound.Player.playSE("button_ok"), looping = Sound.Player.playSE("charge_loop");
+                Assert.True(Sound.Player.isSEPlaying(once));
+                Assert.True(Sound.Player.isSEPlaying(looping));
+                for (int i = 0; i < 60; i++) UnityEngine.EngineLoop.Frame();
+                Assert.False(Sound.Player.isSEPlaying(once));
+                Assert.True(Sound.Player.isSEPlaying(looping));
+                Sound.Player.stopSE(looping);
+                Assert.False(Sound.Player.isSEPlaying(looping));
+            }
+            finally
+            {
+                UnityEngine.Object.Destroy(Configs.SoundCorePlayer.gameObject);
+                UnityEngine.EngineLoop.Frame();
+                File.Delete(TableAccessor.getFilePath("sound_effect.json"));
+                TableAccessor.Instance.unload("sound_effect.json");
+                Singleton<Sound_EffectTableAccessor>.clear();
+            }
+        }
+
+        [Fact]
         public void UnknownMusicGivesAnEmptyFileName()
         {
             // The BGM players skip a music id whose file name is empty.

@@ -104,7 +104,9 @@ namespace Game.Tests.Battle
                 Row<MsgPackTable.BulletparameterTableAccessorBase>("p_shot", ("damageRatio", 1f), ("attribute1st", 2f)),
                 // A beam that stays on its target: it hits again after 0.5 s, twice at most.
                 Row<MsgPackTable.BulletparameterTableAccessorBase>("p_beam", ("damageRatio", 1f), ("attribute1st", 2f), ("hitDelay", 0.5f), ("hitCountMax", 2f)),
-                Row<MsgPackTable.BulletparameterTableAccessorBase>("p_poison", ("damageRatio", 1f), ("attribute1st", 2f), ("badStatusWreak", "wrk_poison")));
+                Row<MsgPackTable.BulletparameterTableAccessorBase>("p_poison", ("damageRatio", 1f), ("attribute1st", 2f), ("badStatusWreak", "wrk_poison")),
+                // A shot of group 5 that pulls its target back toward the bullet's centre.
+                Row<MsgPackTable.BulletparameterTableAccessorBase>("p_pull", ("damageRatio", 1f), ("attribute1st", 2f), ("groupId", 5f), ("knockBackType", 2f), ("knockBackForce", 1f)));
             Table("enemyBulletParameter",
                 Row<MsgPackTable.BulletparameterTableAccessorBase>("e_shot", ("damageRatio", 1f), ("attribute1st", 2f)));
             Table("badstatuswreak", Row<MsgPackTable.BadstatuswreakTableAccessorBase>("wrk_poison",
@@ -243,6 +245,16 @@ namespace Game.Tests.Battle
             Hit(s.enemy, bullet);
             EngineLoop.Frame();
             // (100 - 50 * 0.4 + 1) * (1 - 0.25) = 60.75, rounded up.
+            Assert.Equal(439f, s.enemy.getHitPoint());
+        }
+
+        [Fact]
+        public void AShotPullingItsTargetBackHurtsAnEnemyLikeAnyShot()
+        {
+            var s = Build();
+            // The enemy has no move controller to take the pull: the hit still deals its damage.
+            Hit(s.enemy, Shot(s, "p_pull"));
+            EngineLoop.Frame();
             Assert.Equal(439f, s.enemy.getHitPoint());
         }
 

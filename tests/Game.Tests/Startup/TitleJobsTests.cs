@@ -110,8 +110,8 @@ namespace Game.Tests.Startup
             Assert.True(home(TitleWin + "TermsWindow(Clone)/"));
         }
 
-        [Fact]
-        public void ASecondStartLogsTheKeptAccountInAndGoesHomeWithoutTheTerms()
+        /// <summary>A new account goes home; the next run's stand-in, on the port kept, knows it and the device logs in again.</summary>
+        static void secondStart(System.Action<GameServer.Server, int> then)
         {
             var file = System.IO.Path.Combine(AppInfo.DiskPath, "server-kept.json");
             System.IO.File.Delete(file);
@@ -122,20 +122,40 @@ namespace Game.Tests.Startup
                 var user = Configs.UserId;
                 server.Dispose();
 
-                // The next run's stand-in, on the port kept, knows the account.
                 using (var again = new GameServer.Server(GameServer.Server.KeptPort(file)))
                 {
                     again.Keep(file);
                     login(true);
-                    // The device went past the title before: the title shows the inquiry button instead of the account menu.
-                    Assert.True(LoginHostTests.pump(() => ScreenView.Find("Title/ui_/inquiryBtn_") != null));
-                    Assert.True(home());
-                    Assert.Equal(user, Configs.UserId);
-                    Assert.Contains("api/v2/account/login", again.Calls);
-                    Assert.DoesNotContain("api/v2/account/agree_tos", again.Calls);
+                    then(again, user);
                 }
             });
             System.IO.File.Delete(file);
+        }
+
+        [Fact]
+        public void ASecondStartLogsTheKeptAccountInAndGoesHomeWithoutTheTerms()
+        {
+            secondStart((again, user) =>
+            {
+                // The device went past the title before: the title shows the inquiry button instead of the account menu.
+                Assert.True(LoginHostTests.pump(() => ScreenView.Find("Title/ui_/inquiryBtn_") != null));
+                Assert.True(home());
+                Assert.Equal(user, Configs.UserId);
+                Assert.Contains("api/v2/account/login", again.Calls);
+                Assert.DoesNotContain("api/v2/account/agree_tos", again.Calls);
+            });
+        }
+
+        [Fact]
+        public void AfterTheInquiryMailOnASecondStartTheTitleStillGoesHome()
+        {
+            secondStart((again, user) =>
+            {
+                // The title's inquiry button, Yes in its dialog (the mail opens), then the title is tapped as before.
+                Assert.True(tap("Title/ui_/inquiryBtn_"));
+                Assert.True(tap(Dialog));
+                Assert.True(home());
+            });
         }
 
         [Fact]

@@ -995,7 +995,7 @@ public sealed class EnemyBase : MonoBehaviourEx
         }
         else
         {
-            Util.ChangeLayer(this.gameObject, LayerMask.NameToLayer(category.ToString()), LayerMask.NameToLayer("PushBack"));
+            Util.ChangeLayer(this.gameObject, LayerMask.NameToLayer(category.ToString()), LayerMask.GetMask("PushBack"));
         }
     }
     private void setAttribute(EnemyParams.Category category) {

@@ -542,9 +542,6 @@ public sealed class JsonSchema
 							bool isOptional,
 							G defaultRawValue)
 			: base( description, isOptional, defaultRawValue ) {
-			// DefaultRawValue is kept apart from DefaultRawValueAsObject. The numeric constructor
-			// later clamps only DefaultRawValue, so DefaultValue and DefaultRawValueAsObject still
-			// carry the value as passed in.
 			DefaultRawValue = defaultRawValue ;
 		}
 
@@ -584,7 +581,7 @@ public sealed class JsonSchema
 									 G defaultRawValue,
 									 G? minimum,
 									 G? maximum)
-			: base( description, isOptional, defaultRawValue ) {
+			: base( description, isOptional, clampDefault( defaultRawValue, minimum, maximum ) ) {
 			Minimum = minimum ;
 			Maximum = maximum ;
 			if( Minimum.HasValue && Maximum.HasValue ) {
@@ -612,6 +609,12 @@ public sealed class JsonSchema
 		/// 数値演算子。
 		/// </summary>
 		protected static PMath.NumericalOperators<G> opr_g = PMath.NumericalOperators<G>.Instance ;
+
+		private static G clampDefault(G value, G? minimum, G? maximum) {
+			if( minimum.HasValue && 0 > opr_g.CompareTo( value, minimum.Value ) ) { value = minimum.Value ; }
+			if( maximum.HasValue && 0 < opr_g.CompareTo( value, maximum.Value ) ) { value = maximum.Value ; }
+			return value ;
+		}
 
 		/// <summary>
 		/// 数値型で設定可能な最小値を取得します。
@@ -1632,8 +1635,8 @@ public sealed class JsonSchema
 			} else if( type is NullSchema ) {
 				return new NullValue( (NullSchema)type ) ;
 			} else if( type is ObjectSchema ) {
-				// Object and array values made from a raw value always have null content, so
-				// indexing them fails.
+				// Object and array values made from a raw value have null content; an optional
+				// key or index read from them gives its default.
 				return new ObjectValue( (ObjectSchema)type, null ) ;
 			} else if( type is ArraySchema ) {
 				return new ArrayValue( (ArraySchema)type, null ) ;
@@ -1789,7 +1792,7 @@ public sealed class JsonSchema
 				// from that property's default.
 				if( NodeType[ key ].IsOptional ) {
 					ValueBase ret ;
-					if( dic_.TryGetValue( key, out ret ) ) {
+					if( dic_ != null && dic_.TryGetValue( key, out ret ) ) {
 						return ret ;
 					} else {
 						return ValueBase.createFromRawValue( NodeType[ key ].DefaultRawValueAsObject, NodeType[ key ] ) ;
@@ -1829,7 +1832,7 @@ public sealed class JsonSchema
 				// fallback is built from the array schema itself, so it is an ArrayValue with null
 				// content, not an element default.
 				if( NodeType.IsOptional ) {
-					return ( 0 <= index && index < list_.Count && list_[index] != null ) ?
+					return ( list_ != null && 0 <= index && index < list_.Count && list_[index] != null ) ?
 						( list_[index] ) :
 						( ValueBase.createFromRawValue( NodeType.DefaultRawValueAsObject, NodeType ) ) ;
 				} else {

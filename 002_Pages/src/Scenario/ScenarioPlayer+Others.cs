@@ -273,9 +273,7 @@ namespace Scenario
 				dispoise,
 				Disposable.Create(() => {
 					// Clearing the slot marks this texture load as finished for waitAsync.
-					if (texLoadHandle_[handle].Disposable == dispoise) {
-						texLoadHandle_[handle].Disposable = null;
-					}
+					clearTexLoadHandle(handle, dispoise);
 				})
 			);
 		}
@@ -321,9 +319,7 @@ namespace Scenario
 				),
 				dispoise,
 				Disposable.Create(() => {
-					if (texLoadHandle_[handle].Disposable == dispoise) {
-						texLoadHandle_[handle].Disposable = null;
-					}
+					clearTexLoadHandle(handle, dispoise);
 				})
 			);
 		}

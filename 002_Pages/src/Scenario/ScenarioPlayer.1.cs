@@ -829,10 +829,7 @@ namespace Scenario
 				{
 					// Clearing through the serial slot drops the finished load without disposing a
 					// newer one assigned later. The SerialDisposable itself stays in the map.
-					if( texLoadHandle_[ handle ].Disposable == dispoise )
-					{
-						texLoadHandle_[ handle ].Disposable	= null;
-					}
+					clearTexLoadHandle( handle, dispoise );
 					loading			= false;
 				})
 			};
@@ -894,10 +891,7 @@ namespace Scenario
 						, dispoise
 						, Disposable.Create(()=>
 						{
-							if( texLoadHandle_[ handle ].Disposable == dispoise )
-							{
-								texLoadHandle_[ handle ].Disposable	= null;
-							}
+							clearTexLoadHandle( handle, dispoise );
 						})
 					};
 				}
@@ -1040,10 +1034,7 @@ namespace Scenario
 							// onFinish runs before the slot is cleared, so a waiting caller
 							// resumes on the same teardown that frees the handle.
 							onFinish?.Invoke();
-							if( texLoadHandle_[ handle ].Disposable == dispoise )
-							{
-								texLoadHandle_[ handle ].Disposable	= null;
-							}
+							clearTexLoadHandle( handle, dispoise );
 						})
 					};
 				}

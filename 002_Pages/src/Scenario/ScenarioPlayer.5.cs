@@ -389,10 +389,7 @@ namespace Scenario {
         dispoise,
         UniRx.Disposable.Create(() => {
           // テクスチャ読み込みハンドル破棄
-          if (texLoadHandle_[handle].Disposable == dispoise)
-          {
-            texLoadHandle_[handle].Disposable = null;
-          }
+          clearTexLoadHandle(handle, dispoise);
         }));
     }
     #endregion // TEXT_SYSTEM

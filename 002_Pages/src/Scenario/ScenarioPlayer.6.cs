@@ -580,9 +580,7 @@ namespace Scenario
                 , dispoise
                 , Disposable.Create(() => {
                     //破棄
-                    if (texLoadHandle_[handle].Disposable == dispoise) {
-                        texLoadHandle_[handle].Disposable = null;
-                    }
+                    clearTexLoadHandle(handle, dispoise);
                     // The step is applied only after the load ends or is cancelled, never before
                     // the rule texture request.
                     ufCtrl.Step = step;

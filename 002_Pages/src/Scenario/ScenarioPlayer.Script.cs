@@ -760,7 +760,7 @@ namespace Scenario
                         dispoise,
                         Disposable.Create(() =>
                             {
-                                if(texLoadHandle_[handle].Disposable == dispoise) texLoadHandle_[handle].Disposable = null;
+                                clearTexLoadHandle(handle, dispoise);
                             }));
                 }
                 else

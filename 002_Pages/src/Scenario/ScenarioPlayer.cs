@@ -161,6 +161,15 @@ namespace Scenario
             }
         }
 
+        /// <summary>
+        /// Clears the handle's texture load slot only while it still holds this load, so a newer
+        /// load put there since is kept.
+        /// </summary>
+        protected void clearTexLoadHandle(uint handle, IDisposable load)
+        {
+            if (texLoadHandle_[handle].Disposable == load) { texLoadHandle_[handle].Disposable = null; }
+        }
+
         public GameObject findNode(uint hash)
         {
             GameObject node = null;

@@ -22,7 +22,7 @@ namespace Game.Tests.Gacha
             Startup.LoginHostTests.withServer(server =>
             {
                 server.Guest.GiveNewHoldings();
-                PConfig.HangerPageTests.home(server);
+                Pages.HangerPageTests.home(server);
                 Host.GachaPrefab.Provide();
                 UI.FadingWindowTests.windows();
                 global::Game.Tests.Pages.FramePageTests.tapMenu("btn_gacha");

@@ -34,7 +34,7 @@ namespace Game.Tests.Lab
         // Home of an account holding the starter, then the menu's party button, up to the party top sub-page shown.
         internal static PartyTop openParty(GameServer.Server server)
         {
-            PConfig.HangerPageTests.home(server);
+            Pages.HangerPageTests.home(server);
             Host.LabPrefab.Provide();
             return tap<PartyTop>(global::Game.Tests.Pages.FramePageTests.menuButton("btn_party"), "button_");
         }
@@ -154,12 +154,12 @@ namespace Game.Tests.Lab
                 server.Guest.GiveNewHoldings();
                 UI.FadingWindowTests.windows();
                 var lab = tap<LabTop>(openParty(server), "toLabBtn_");
-                PConfig.ConfigPageTests.windowBundles();
+                Pages.ConfigPageTests.windowBundles();
                 var page = tap<global::Pages.Frame.Laboratory.SubPages.Memoca.Main>(lab, "memocaBtn_");
                 list().forceTap(list().Elements.Single(e => e.wepData.UniqueId == 5));
-                var body = PConfig.PartyChoiceTests.choose(Wiring.get<global::UI.UIButtonEx>(page, "submitBtn_"));
-                PConfig.PartyChoiceTests.touch(Wiring.get<Component>(Wiring.get<Component>(body, "holder_"), "dtl_"), "dtlPrefab_(Clone)_1");
-                PConfig.PartyChoiceTests.decide(body);
+                var body = Pages.PartyChoiceTests.choose(Wiring.get<global::UI.UIButtonEx>(page, "submitBtn_"));
+                Pages.PartyChoiceTests.touch(Wiring.get<Component>(Wiring.get<Component>(body, "holder_"), "dtl_"), "dtlPrefab_(Clone)_1");
+                Pages.PartyChoiceTests.decide(body);
                 global::Pages.Frame.ArmamentTop.SubPages.ArmamentList.MemocaWindow.DetailWin win = null;
                 Assert.True(Startup.LoginHostTests.pump(() => (win = Object.FindObjectOfType<global::Pages.Frame.ArmamentTop.SubPages.ArmamentList.MemocaWindow.DetailWin>()) != null));
                 Wiring.get<global::UI.UIButtonEx>(win, "submitBtn_").onClick.Invoke();

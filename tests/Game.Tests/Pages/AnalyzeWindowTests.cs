@@ -3,10 +3,9 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 using static Game.Tests.Common.Wiring;
-using FramePageTests = Game.Tests.Pages.FramePageTests;
 using Analyze = global::Pages.Frame.HomeTop.AnalyzeWin;
 
-namespace Game.Tests.PHome
+namespace Game.Tests.Pages
 {
     // The analyze window as a player reaches it from the home menu, against the server stand-in's one order slot and the
     // account's two cubes: a cube put in the slot is ordered (its reward, a ticket, shown), the wait is hurried with that

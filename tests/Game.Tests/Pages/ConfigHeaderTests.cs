@@ -3,10 +3,9 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 using static Game.Tests.Common.Wiring;
-using FramePageTests = Game.Tests.Pages.FramePageTests;
 using CfgMenu = global::Pages.Frame.HomeTop.CfgMenu;
 
-namespace Game.Tests.PHome
+namespace Game.Tests.Pages
 {
     // The config menu as a player uses it from the home menu, against the server stand-in, which keeps the profile the
     // player sets and the account's inbox.
@@ -19,7 +18,7 @@ namespace Game.Tests.PHome
             Startup.LoginHostTests.withServer(server =>
             {
                 UI.FadingWindowTests.windows();
-                PConfig.ConfigPageTests.windowBundles();
+                ConfigPageTests.windowBundles();
                 FramePageTests.openHome(server);
                 FramePageTests.tapMenu("btn_config");
                 CfgMenu.Header header = null;
@@ -50,7 +49,7 @@ namespace Game.Tests.PHome
                 // open on the canvas Game sits on.)
                 server.Guest.Party.Add(GameServer.Server.Starter());
                 FramePageTests.prefab(typeof(Foreground).Assembly.GetType("Game")).GetComponent<Canvas>();
-                PConfig.ConfigPageTests.windowBundles();
+                ConfigPageTests.windowBundles();
                 FramePageTests.openHome(server);
                 UI.FadingWindowTests.windows();
                 var presents = UserStatus.Instance.itemList.getAmount(StrId.cnv(GameServer.Home.Present));

@@ -2,9 +2,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 using static Game.Tests.Common.Wiring;
-using FramePageTests = Game.Tests.Pages.FramePageTests;
 
-namespace Game.Tests.PConfig
+namespace Game.Tests.Pages
 {
     // The config page as a player reaches it: the home menu's config button opens the config menu window, whose header
     // shows the account's character (the first of its rental party, from user/get_property), and its option button closes

@@ -4,10 +4,9 @@ using UnityEngine.UI;
 using Xunit;
 using UniRx;
 using static Game.Tests.Common.Wiring;
-using FramePageTests = Game.Tests.Pages.FramePageTests;
 using CfgMenu = global::Pages.Frame.HomeTop.CfgMenu;
 
-namespace Game.Tests.PHome
+namespace Game.Tests.Pages
 {
     // The config menu's windows as a player opens them from the home menu, against the server stand-in.
     [Collection("Engine")]
@@ -19,7 +18,7 @@ namespace Game.Tests.PHome
             // (The menu's header shows the rental party's character: the account holds the starter.)
             server.Guest.Party.Add(GameServer.Server.Starter());
             UI.FadingWindowTests.windows();
-            PConfig.ConfigPageTests.windowBundles();
+            ConfigPageTests.windowBundles();
             FramePageTests.openHome(server);
             FramePageTests.tapMenu("btn_config");
             CfgMenu.Body body = null;
@@ -190,11 +189,11 @@ namespace Game.Tests.PHome
                 Host.ConfigPrefab.Provide();
                 var header = get<CfgMenu.Header>(menu(server), "header_");
                 // The second actress's folder, then her character, decided: the rental party's first unit.
-                var body = PConfig.PartyChoiceTests.choose(get<global::UI.UIButtonEx>(header, "cngCharaBtn_"));
+                var body = PartyChoiceTests.choose(get<global::UI.UIButtonEx>(header, "cngCharaBtn_"));
                 var lists = get<global::Common.CatalogHolder.ScrollHoldersRoot>(body, "holder_");
-                PConfig.PartyChoiceTests.touch(get<Component>(lists, "fld_"), "fldPrefab_(Clone)_2");
-                PConfig.PartyChoiceTests.touch(get<Component>(get<Component>(lists, "folders_"), "holder_"), "smplPrefab_(Clone)_1");
-                PConfig.PartyChoiceTests.decide(body);
+                PartyChoiceTests.touch(get<Component>(lists, "fld_"), "fldPrefab_(Clone)_2");
+                PartyChoiceTests.touch(get<Component>(get<Component>(lists, "folders_"), "holder_"), "smplPrefab_(Clone)_1");
+                PartyChoiceTests.decide(body);
                 Assert.True(Startup.LoginHostTests.pump(() => server.Guest.PartyFirst.TryGetValue("rental", out var id) && id == GameServer.Server.SecondId));
                 Assert.Equal(StrId.cnv(GameServer.Server.SecondId), UserStatus.Instance.partySetting.getParty(global::UserData.PlayerParty.Mode.Rental, 0).Units[0].Character.Id);
             });

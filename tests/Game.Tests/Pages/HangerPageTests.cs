@@ -3,10 +3,9 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 using static Game.Tests.Common.Wiring;
-using FramePageTests = Game.Tests.Pages.FramePageTests;
 using PartyHolder = global::Pages.Frame.PartyTop.PartyHolder;
 
-namespace Game.Tests.PConfig
+namespace Game.Tests.Pages
 {
     // The hanger as a player reaches it: the home menu's party button opens the party top, whose first party shows the
     // account's character (normal party 0, from user/get_property); the member's hanger button opens the hanger page on it.

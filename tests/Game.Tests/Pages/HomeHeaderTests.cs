@@ -3,10 +3,9 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 using static Game.Tests.Common.Wiring;
-using FramePageTests = Game.Tests.Pages.FramePageTests;
 using Menu = global::Pages.Frame.HomeTop.Menu;
 
-namespace Game.Tests.PHome
+namespace Game.Tests.Pages
 {
     // The home header's buttons as a player taps them, against the server stand-in.
     [Collection("Engine")]
@@ -18,7 +17,7 @@ namespace Game.Tests.PHome
             server.Guest.Party.Add(GameServer.Server.Starter());
             server.Guest.GiveNewHoldings();
             UI.FadingWindowTests.windows();
-            PConfig.ConfigPageTests.windowBundles();
+            ConfigPageTests.windowBundles();
             FramePageTests.prefab(typeof(Foreground).Assembly.GetType("Game")).GetComponent<Canvas>();
             var btn = get<global::UI.UIButtonEx>(get<Menu.TopHeader.Root>(FramePageTests.openHome(server).MenuRoot, "topHeader_"), button);
             Assert.True(Startup.LoginHostTests.pump(() => btn.gameObject.activeInHierarchy));

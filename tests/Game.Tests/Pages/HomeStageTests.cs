@@ -4,10 +4,9 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 using static Game.Tests.Common.Wiring;
-using FramePageTests = Game.Tests.Pages.FramePageTests;
 using Menu = global::Pages.Frame.HomeTop.Menu;
 
-namespace Game.Tests.PHome
+namespace Game.Tests.Pages
 {
     // The home stage as the home page plays it: the host's plain home script (read locally) places the account's first
     // party character on the stage and focuses on it; the dress menu then acts on that character, with the server stand-in.

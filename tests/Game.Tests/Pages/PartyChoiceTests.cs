@@ -3,11 +3,10 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 using static Game.Tests.Common.Wiring;
-using FramePageTests = Game.Tests.Pages.FramePageTests;
 using PartyHolder = global::Pages.Frame.PartyTop.PartyHolder;
 using SelectWin = global::Common.SelectCatWin.Body;
 
-namespace Game.Tests.PConfig
+namespace Game.Tests.Pages
 {
     // The party's edits as a player makes them, for a new account's holdings (a second character, spare gear): a member's
     // buttons open the choice window, whose lists take a touch on their elements (through the host's prefab data).
@@ -180,11 +179,11 @@ namespace Game.Tests.PConfig
             {
                 UI.FadingWindowTests.windows();
                 var hanger = hangerChoice(server, 2, "dtlPrefab_(Clone)_2");
-                PHome.AnalyzeWindowTests.positive().onClick.Invoke();
+                AnalyzeWindowTests.positive().onClick.Invoke();
                 Assert.True(Startup.LoginHostTests.pump(() => (long)unit(server, GameServer.Server.StarterId)["arm_number"] == 3));
                 Assert.Equal(0L, unit(server, GameServer.Server.SecondId)["arm_number"]);
                 choice(hanger, 3, "dtlPrefab_(Clone)_2");
-                PHome.AnalyzeWindowTests.positive().onClick.Invoke();
+                AnalyzeWindowTests.positive().onClick.Invoke();
                 Assert.True(Startup.LoginHostTests.pump(() => (long)unit(server, GameServer.Server.StarterId)["leg_number"] == 4));
                 Assert.Equal(0L, unit(server, GameServer.Server.SecondId)["leg_number"]);
                 nextCharacter(hanger);

@@ -4,7 +4,7 @@ using Xunit;
 using Game.Tests.WebApi;
 using UpdateTop = Pages.Frame.QuestTop.SubPages.UpdateTop;
 
-namespace Game.Tests.PQuest
+namespace Game.Tests.Pages
 {
     // The multi-quest top reads its parts, then their chapters, through the web API once and keeps them;
     // a page marked for reload (as the section list does after a battle) asks the server again.

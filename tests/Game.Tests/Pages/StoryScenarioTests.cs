@@ -296,7 +296,7 @@ namespace Game.Tests.Pages
                 try
                 {
                     shown<QuestTop.StoryBriefing.Main, global::UI.UIButtonEx>(b => b.name == "submitButton_").onClick.Invoke();
-                    PHome.AnalyzeWindowTests.positive().onClick.Invoke();
+                    AnalyzeWindowTests.positive().onClick.Invoke();
                     global::UI.UIButtonEx yes = null;
                     Assert.True(Startup.LoginHostTests.pump(() => global::Battle.Instance != null && (yes = Object.FindObjectsOfType<global::UI.UIButtonEx>()
                         .FirstOrDefault(b => b.name == "btnBasePositive_(Clone)" && b.transform.IsChildOf(Foreground.Instance.FrontWindowRoot))) != null));

@@ -69,7 +69,7 @@ namespace Game.Tests.UI
             LoginHostTests.withServer(server =>
             {
                 windows();
-                PConfig.ConfigPageTests.windowBundles();
+                Pages.ConfigPageTests.windowBundles();
                 FramePageTests.openHome(server);
                 FramePageTests.tapMenu("btn_config");
                 CfgMenu.Header header = null;

@@ -6,7 +6,7 @@ using Xunit;
 using static Game.Tests.Common.Wiring;
 using Setting = Common.OptionWin.ScrollHolder.Setting;
 
-namespace Game.Tests.CommonWin3
+namespace Game.Tests.Common
 {
     // Common.OptionWin: a row of choice buttons over one option; the current choice is the button that
     // cannot be pressed, and pressing another sets the option (and so saves it).

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Xunit;
 
-namespace Game.Tests.CommonWin3
+namespace Game.Tests.UserData
 {
     // UserStatus.expItemList: the expiring items the server lists, one page per catalog id with the
     // earliest expiry first, counted by id (the gacha ticket counts and the present list read it so).

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Xunit;
 
-namespace Game.Tests.PHome
+namespace Game.Tests.UserData
 {
     // What the home reads off UserStatus: the analyze slots from user/get_property (the analyze badge shows only
     // while a slot is free), and an API's inventory, which adds to or replaces what is held.

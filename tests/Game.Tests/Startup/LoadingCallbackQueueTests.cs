@@ -3,7 +3,7 @@ using IO;
 using UnityEngine;
 using Xunit;
 
-namespace Game.Tests.Unity
+namespace Game.Tests.Startup
 {
     // Tests that drive the Unity frame loop share its static state, so they run one at a time.
     [Collection("EngineLoop")]

@@ -3,7 +3,7 @@ using UniRx;
 using UnityEngine;
 using Xunit;
 
-namespace Game.Tests.UniRx
+namespace Game.Tests.Startup
 {
     // Timer.ProgressValue (002_Pages/src/Timer/ProgressValue.cs): its start() stream is a micro coroutine that
     // the frame loop steps once a frame until the value reaches the limit.

@@ -2,7 +2,7 @@ using UniRx;
 using UnityEngine;
 using Xunit;
 
-namespace Game.Tests.Unity
+namespace Game.Tests.UI
 {
     // Fx.CapturerFrameBuffer (002_Pages/src/Fx/CapturerFrameBuffer.cs): its coroutine waits for the end of the
     // frame, then reads the screen into a new texture.

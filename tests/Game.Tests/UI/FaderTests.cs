@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
 
-namespace Game.Tests.Unity
+namespace Game.Tests.UI
 {
     // Fx.Fader: a MonoBehaviour (Awake, LateUpdate) whose fade is a coroutine run over frames.
     [Collection("EngineLoop")]

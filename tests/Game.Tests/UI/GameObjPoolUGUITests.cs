@@ -3,7 +3,7 @@ using UniRx;
 using UnityEngine;
 using Xunit;
 
-namespace Game.Tests.UniRx
+namespace Game.Tests.UI
 {
     // Container.GameObjPoolUGUI (002_Pages/src/Container/GameObjPoolUGUI.cs): setupAsync creates its objects
     // 16 a frame (ObserveEveryValueChanged on the frame count, Take) and reports the pool two frames later.

@@ -2,7 +2,7 @@ using Core.SafeArea;
 using UnityEngine;
 using Xunit;
 
-namespace Game.Tests.Rest
+namespace Game.Tests.UI
 {
     // Core.SafeArea.CurtainOfForce9x16 follows the forced 9:16 layout that Title and the scenario player switch.
     [Collection("Engine")]

@@ -5,7 +5,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
-namespace Game.Tests.UnityUI
+namespace Game.Tests.UI
 {
     // The game's UI components on the UI stand-in: raycast filtering of UIImageEx and the tag wrapping of
     // UITextForceEndlineOrMark.

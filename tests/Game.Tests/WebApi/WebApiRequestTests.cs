@@ -9,7 +9,7 @@ using UniRx;
 using UnityEngine;
 using Xunit;
 
-namespace Game.Tests.Libs
+namespace Game.Tests.WebApi
 {
     // One call of global::WebApi.Request.post (002_Pages/src/WebApi/global::WebApi.Request.cs) through the BestHTTP stand-in,
     // against a loopback server started here.

@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Game.Tests.WebApi
 {
-    // One call of global::WebApi.Request.post (002_Pages/src/WebApi/global::WebApi.Request.cs) through the BestHTTP stand-in,
+    // One call of WebApi.Request.post (002_Pages/src/WebApi/WebApi.Request.cs) through the BestHTTP stand-in,
     // against a loopback server started here.
     public class WebApiRequestTests
     {

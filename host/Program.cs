@@ -81,7 +81,7 @@ namespace Host
                 SceneManager.LoadScene(Tools.Scene);
                 Tools.Start(Tools.Scene, server);
 
-                var scene_ = "";
+                var scene = "";
                 var seenBefore = false;
                 var pages = new HashSet<MonoBehaviour>();
                 for (int frame = 1; frame <= frames; frame++)
@@ -92,7 +92,7 @@ namespace Host
                     string line;
                     while (answered.TryDequeue(out line)) Console.WriteLine(line);
                     var active = SceneManager.GetActiveScene().name;
-                    if (active != scene_) Console.WriteLine("=== scene " + (scene_ = active) + " (frame " + frame + ")");
+                    if (active != scene) Console.WriteLine("=== scene " + (scene = active) + " (frame " + frame + ")");
                     // The pages and the sub-pages inside them (a section's first sub-page shows what it opened on).
                     foreach (var page in UnityEngine.Object.FindObjectsOfType<Pages.PageBase>().Concat<MonoBehaviour>(UnityEngine.Object.FindObjectsOfType<Common.PageLayout.SubPageBase>()).OrderBy(Depth))
                         if (pages.Add(page)) Console.WriteLine("=== " + (page is Pages.PageBase ? "page " : "sub-page ") + page.GetType().FullName + " (frame " + frame + ")");

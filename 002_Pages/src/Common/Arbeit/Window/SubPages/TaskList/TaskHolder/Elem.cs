@@ -3,7 +3,7 @@ using Common.PageLayout.BaseHolders;
 using Sub.UI;
 using Sub.UI.FastScrollHolder;
 using PlaceableScrollHolder = Sub.UI.PlaceableScrollHolder;
-using Jin = UserData.ArbeitData.TaskData.StatusType;
+using STATE = UserData.ArbeitData.TaskData.StatusType;
 using System.Linq;
 using Common.Arbeit.CharaIcon;
 using TexClusterForImage;

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Jin = UserData.ArbeitData.TaskData.StatusType;
+using STATE = UserData.ArbeitData.TaskData.StatusType;
 using ADT = UserData.ArbeitData.TaskData;
 
 namespace Common.Arbeit.Window.SubPages.TaskList.TaskHolder

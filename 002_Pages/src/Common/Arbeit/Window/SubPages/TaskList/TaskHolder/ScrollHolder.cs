@@ -7,7 +7,7 @@ using FingerInput = InputSystem.FingerInput;
 using PlaceableScrollHolder = Sub.UI.PlaceableScrollHolder;
 using UI;
 using UnityEngine;
-using Jin = UserData.ArbeitData.TaskData.StatusType;
+using STATE = UserData.ArbeitData.TaskData.StatusType;
 using System.Linq;
 
 namespace Common.Arbeit.Window.SubPages.TaskList.TaskHolder
@@ -50,7 +50,7 @@ namespace Common.Arbeit.Window.SubPages.TaskList.TaskHolder
                 {
                     // Finished or read-only tasks cannot be selected; the previous selection
                     // stays.
-                    if (info.data.Status == Jin.Finished ||
+                    if (info.data.Status == STATE.Finished ||
                         !info.isEditable)
                         return;
 
@@ -77,7 +77,7 @@ namespace Common.Arbeit.Window.SubPages.TaskList.TaskHolder
                 var info = new ElemInfo(kv.Value);
 
                 // Only the first Idle task in the list is editable and selected.
-                if (info.data.Status == Jin.Ready && firstIdle == null)
+                if (info.data.Status == STATE.Ready && firstIdle == null)
                 {
                     firstIdle = Selected = info;
                     info.isEditable = true;
@@ -89,7 +89,7 @@ namespace Common.Arbeit.Window.SubPages.TaskList.TaskHolder
             // when no Idle task was found.
             foreach (var x in Enumerable.Reverse(Elements))
             {
-                if (x.data.Status != Jin.Ongoing) continue;
+                if (x.data.Status != STATE.Ongoing) continue;
 
                 if (Selected == null)
                 {

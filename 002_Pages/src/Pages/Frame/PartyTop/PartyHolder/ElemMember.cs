@@ -17,8 +17,6 @@ using Common.FestaAdvChara;
 using Mp = UI.NumericText.MultiParamController;
 using Num = UI.NumericText.Root;
 
-using ElemData = PMath.CRC32;
-
 using Pages.Frame.Hanger;
 
 using UniRx;
@@ -169,7 +167,7 @@ namespace Pages.Frame.PartyTop.PartyHolder
             this.elem_ = elem;
 
             // The sound id is hashed once here and shared by every button handler below.
-            uint buttonSENameId = ElemData.compute("button_positive");
+            uint buttonSENameId = PMath.CRC32.compute("button_positive");
             this.characterBtn_.button.onClick.AddListener(() =>
                 {
                     // A tap that ends a drag is ignored. Otherwise, remaining drags are ended

@@ -6,7 +6,7 @@
 
 using UnityEngine;
 using System;
-using Arithmetician = global::UI.RectTransTransformer;
+using RectTransTransformer = global::UI.RectTransTransformer;
 using Touch = InputSystem.FingerInput;
 using Drag = InputSystem.FingerInput.DraggedParam;
 using Pinch = InputSystem.FingerInput.PinchedParam;
@@ -188,7 +188,7 @@ namespace Sub.UI.FastScrollHolder
 
 		protected Touch	fInput_ = new Touch( true );
 		private PMath.SmoothLinedSamplerFloat	speedSampler_ = new PMath.SmoothLinedSamplerFloat( 5 );
-		private Arithmetician transformer_;
+		private RectTransTransformer transformer_;
 
 		private Canvas	rootCanvasCache_ = null;
 		private bool	isRootCanvasCache_ = false;
@@ -328,7 +328,7 @@ namespace Sub.UI.FastScrollHolder
 
 		protected virtual void Awake()
 		{
-			transformer_ = new Arithmetician( rectTransform );
+			transformer_ = new RectTransTransformer( rectTransform );
 
 			speedSampler_.fill( 0f );
 

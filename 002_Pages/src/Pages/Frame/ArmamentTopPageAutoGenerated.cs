@@ -310,20 +310,20 @@ public static string PrefabName{
             var firstDstChildType = typeof(Pages.Frame.ArmamentTop.BootupPage);
             // Starts as this page and is replaced by the matching child when one exists; only the
             // child-found case changes which node the transition is rooted at.
-            PageBase dognameTargetPage = this;
+            PageBase targetPage = this;
             // Matches on the exact runtime type with GetType(), so a subclass of
             // ArmamentTop.BootupPage does not count as a match here.
             var firstDstChildPage = ChildPages.FirstOrDefault(i => i.GetType() == firstDstChildType);
             if(firstDstChildPage != null)
             {
-                dognameTargetPage = firstDstChildPage;
+                targetPage = firstDstChildPage;
             }
 
             // When this page already holds an ArmamentTop.BootupPage child, the transition starts
             // from that child; otherwise it starts from this page's first child. First() throws if
             // this page has no children, so an ArmamentTopPage reached this way must always hold
             // at least one child page.
-            var dstInstancePage = firstDstChildPage != null ? dognameTargetPage : dognameTargetPage.ChildPages.First();
+            var dstInstancePage = firstDstChildPage != null ? targetPage : targetPage.ChildPages.First();
 
             // Moving to this page itself does not rebuild it; the transition runs inside the
             // existing subtree to an ArmamentTop.BootupPage, and the result is then searched
@@ -523,16 +523,16 @@ public static string PrefabName{
         private global::Pages.Frame.ArmamentTop.BootupPage coreTransToPage20(bool addMode, out PageBase changedRoot)
         {
             var firstDstChildType = typeof(Pages.Frame.ArmamentTop.BootupPage);
-            PageBase dognameTargetPage = this;
+            PageBase targetPage = this;
             var firstDstChildPage = ChildPages.FirstOrDefault(i => i.GetType() == firstDstChildType);
             if(firstDstChildPage != null)
             {
-                dognameTargetPage = firstDstChildPage;
+                targetPage = firstDstChildPage;
             }
 
             // Same rule as the self-transition above: use the existing ArmamentTop.BootupPage
             // child if present, else the first child, which throws when there are no children.
-            var dstInstancePage = firstDstChildPage != null ? dognameTargetPage : dognameTargetPage.ChildPages.First();
+            var dstInstancePage = firstDstChildPage != null ? targetPage : targetPage.ChildPages.First();
 
             // Unlike the self-transition, the search here returns the ArmamentTop.BootupPage node
             // itself rather than its ArmamentTopPage parent.

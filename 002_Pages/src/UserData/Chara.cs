@@ -874,7 +874,7 @@ namespace UserData
                 )
             ;
             
-            Func<Chara,int> footmanCalc = (Chara ch) => {
+            Func<Chara,int> calcSpSkillCnt = (Chara ch) => {
                 // Falls back to computing the bonus when UpgBonus has not been set yet.
                 var upgBonus = ch.UpgBonus ?? calcUpgBonus(ch);
                 // spStockPer is in hundredths of a percent: lim 1.5 becomes 150, times a
@@ -882,7 +882,7 @@ namespace UserData
                 // up.
                 return (((int)(Mathf.RoundToInt(lim * 100f) * upgBonus.spStockPer) + 9999) / 10000);
             };
-            return footmanCalc( this );
+            return calcSpSkillCnt( this );
         }
         
         private Wep wepShort_;

@@ -593,8 +593,8 @@ namespace Sub.UI.FastScrollHolder
 
 			// elemData.DefPos をそのままにすると、列が ScrollDirection に対し縦の位置関係の場合、
 			// 左右の位置が正しくないので、ここで変換しておく
-			var pos_leftvar = calcLinedPos (elemData);
-			var posL = pos_leftvar.x;
+			var linedPos = calcLinedPos (elemData);
+			var posL = linedPos.x;
 			var elemSizeX = !IsFixedWidth ? elemData.Width : DefaultElementWidth * DefaultElemLocalScale; // スケールを反映したサイズを使う
 			var posR = posL + elemSizeX;
 

@@ -164,14 +164,14 @@ namespace Common.RewardWin
 
 		void setMissionReward(Mission body, WebApi.Decoder.CommonStageMissionProgressType data)
 		{
-			var carts = Stage_MissionTableAccessor.Instance;
+			var msnTbl = Stage_MissionTableAccessor.Instance;
 			var mt    = MessageTableAccessor.Instance;
 
 			var missionId = StrId.cnv(data.MissionId);
 			var isNot     = STATUS_NOT == data.Status;
 			var isCurrent = STATUS_CURRENT == data.Status;
 			var isCleared = STATUS_CLEARED == data.Status;
-			body.text.text = mt.getMessage(carts.getName(missionId));
+			body.text.text = mt.getMessage(msnTbl.getName(missionId));
 			body.check.gameObject.SetActive(isCurrent || isCleared);
 			body.nonCheck.gameObject.SetActive(isNot);
 

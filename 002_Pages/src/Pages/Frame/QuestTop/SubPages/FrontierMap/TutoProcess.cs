@@ -33,10 +33,10 @@ namespace Pages.Frame.QuestTop.SubPages.FrontierMap
 		{
 			var td = UserStatus.Instance.tutorialData;
 
-			bool suffer =  false;
+			bool isNeed =  false;
 			if ( this.isTutoMap_ )
 			{
-				suffer =
+				isNeed =
 				(
 					td.CurFroProg.compare( "fro_1stHex" ) == 0 ||
 					td.CurFroProg.compare( "fro_2ndHex" ) == 0 ||
@@ -58,11 +58,11 @@ namespace Pages.Frame.QuestTop.SubPages.FrontierMap
 				if ( hitokoeTipId == 0 )
 				{
 					// A hint with no linked flag is treated as never done, so it is always needed.
-					suffer |= true;
+					isNeed |= true;
 				}
 				else
 				{
-					suffer |= !UserStatus.Instance.tutorialData.isFinishedFlag( hitokoeTipId );
+					isNeed |= !UserStatus.Instance.tutorialData.isFinishedFlag( hitokoeTipId );
 				}
 			}
 
@@ -73,15 +73,15 @@ namespace Pages.Frame.QuestTop.SubPages.FrontierMap
 				if ( tutoTipsId == 0 )
 				{
 					// Same rule for tips: no linked flag means always needed.
-					suffer |= true;
+					isNeed |= true;
 				}
 				else
 				{
-					suffer |= !UserStatus.Instance.tutorialData.isFinishedFlag( tutoTipsId );
+					isNeed |= !UserStatus.Instance.tutorialData.isFinishedFlag( tutoTipsId );
 				}
 			}
 
-			return suffer;
+			return isNeed;
 		}
 
 		public Func<Unit, IObservable<Unit>> tutoSt( uint mapId )

@@ -176,7 +176,7 @@ namespace MergedTex
 			if (tempList.Count != 0) {
 				var notAllocatedTextureNames = allocateAndMergeObjTexList(tempList);
 				if (notAllocatedTextureNames != null) {
-					var mectaObjAllocInfos = objAllocateInfos_.ToArray();
+					var oldObjAllocInfos = objAllocateInfos_.ToArray();
 					objAllocateInfos_ = new Dictionary<uint, _AllocationInfo>();
 					// Cleared so allocateAndMergeObjTexList places the placeholder texture again,
 					// first, in the fresh allocators.
@@ -185,16 +185,16 @@ namespace MergedTex
 					// Sorts the records by texture height and then reverses, giving tallest first.
 					// For example, heights 16, 64, 32 are placed in the order 64, 32, 16, which
 					// packs rows more tightly.
-					Array.Sort(mectaObjAllocInfos.Select(i => i.Value.texH).ToArray(), mectaObjAllocInfos);
-					mectaObjAllocInfos = mectaObjAllocInfos.Reverse().ToArray();
+					Array.Sort(oldObjAllocInfos.Select(i => i.Value.texH).ToArray(), oldObjAllocInfos);
+					oldObjAllocInfos = oldObjAllocInfos.Reverse().ToArray();
 					// The repack builds new records. Textures that still do not fit get a record
 					// with a null allocElement and show the placeholder.
-					notAllocatedTextureNames = allocateAndMergeObjTexList(mectaObjAllocInfos.Select(i => new BinderBase.CoreAllocationParam(i.Key, i.Value.texName, i.Value.isPinned, i.Value.oneOfBinder)).ToList());
+					notAllocatedTextureNames = allocateAndMergeObjTexList(oldObjAllocInfos.Select(i => new BinderBase.CoreAllocationParam(i.Key, i.Value.texName, i.Value.isPinned, i.Value.oneOfBinder)).ToList());
 					if (notAllocatedTextureNames != null) {
 						var s = (string)null;
 						foreach (var i in notAllocatedTextureNames) s = s != null ? s + ", " + i : i;
             		}
-					foreach (var i in mectaObjAllocInfos) {
+					foreach (var i in oldObjAllocInfos) {
 						// Rebinds every living object to its new UVs. applyToObj pushes each
 						// object onto the new record's list, so that list is then replaced with
 						// the old list, which keeps the original order.

@@ -182,8 +182,7 @@ namespace UI
 			// (-1,1)に値を再度戻す
 			// -1から1の間の%が、スライダー値の(min,max)に対しての%になる
 			var val = (value_ - minValue_) / (maxValue_ - minValue_);
-			const float threeN = 3.14159265358979f;
-			val = (val * 2.0f - 1.0f) * threeN;
+			val = (val * 2.0f - 1.0f) * Mathf.PI;
 
 			//	アンカーの値を再計算
 			// 0が上部の時計回り方向の角度として、sin/cosからアンカー位置を求める

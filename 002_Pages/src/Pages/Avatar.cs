@@ -234,7 +234,7 @@ namespace Pages
 						// モデルのロード中に画面上から削除されて
 						// アバターモデルが削除されなくなって
 						// スレッドハンドルの解放がされなくなった
-						// ことに対応する処理 #9227
+						// ことに対応する処理
 						var bodyDisp = new MultipleAssignmentDisposable() { Disposable = ret };
 						var tableAccr = Hanger_MotionTableAccessor.Instance;
 						var evaled = tableAccr.eval(

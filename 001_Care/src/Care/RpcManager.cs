@@ -227,7 +227,7 @@ namespace Care
                 else
                 {
                     if (_eventManager != null)
-                        ((Library.EventManager)_eventManager).Dispatch();
+                        _eventManager.Dispatch();
                 }
             }
         }

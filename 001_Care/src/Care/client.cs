@@ -197,7 +197,7 @@ namespace Care
 
             if (udpSendCountLimit > 0)
             {
-                _udp.SetPacketSendRatioByFrame((uint)udpSendCountLimit);
+                _udp.SetPacketSendRatioByFrame(udpSendCountLimit);
             }
 
             _rpc.Start(addr, rpcPort, udpAddr, udpPort, heartbeatInterval);
@@ -616,7 +616,7 @@ namespace Care
             {
                 if (OnMassMessage != null)
                 {
-                    OnMassMessage((int)type, message);
+                    OnMassMessage(type, message);
                 }
             };
 
@@ -749,7 +749,7 @@ namespace Care
                     default:
                         if (OnPush != null)
                         {
-                            OnPush((uint)command, roomId, parsed.Message);
+                            OnPush(command, roomId, parsed.Message);
                         }
                         break;
                 }

@@ -261,7 +261,7 @@ namespace Care.Library
 					byte[] command = new byte[2];
 					Buffer.BlockCopy(buf, 1, command, 0, 2);
 					Array.Reverse(command);
-					ret.Command = (ushort)BitConverter.ToUInt16(command, 0);
+					ret.Command = BitConverter.ToUInt16(command, 0);
 
 					// message
 					byte[] messageLen = new byte[2];

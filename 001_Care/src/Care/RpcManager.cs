@@ -55,7 +55,7 @@ namespace Care
         bool _started = false;
         bool _registered = false;
 
-        byte[] _rcvHeader = new byte[8];
+        byte[] _rcvHeader = new byte[Library.Packet.HEADER_SIZE];
         byte[] _emptyPacket = new byte[] {};
         string _udpAddress = string.Empty;
         int _udpPort = 0;
@@ -455,7 +455,7 @@ namespace Care
 
         void _NetworkThread()
         {
-            byte[] header = new byte[8];
+            byte[] header = new byte[Library.Packet.HEADER_SIZE];
             int payloadSize = 0;
 
             try
@@ -567,11 +567,11 @@ namespace Care
         }
 
         byte[] _ReadHeader() {
-            if (this._client.Available < 8) {
+            if (this._client.Available < Library.Packet.HEADER_SIZE) {
                 return this._emptyPacket;
             }
 
-            if (this._stream.Read (this._rcvHeader, 0, 8) != 8) {
+            if (this._stream.Read (this._rcvHeader, 0, Library.Packet.HEADER_SIZE) != Library.Packet.HEADER_SIZE) {
                 this._client.Close ();
                 return this._emptyPacket;
             }
@@ -580,7 +580,7 @@ namespace Care
         }
 
         byte[] _ReadPacket(byte[] header, int payloadSize) {
-            int packetSize = 4 + payloadSize;
+            int packetSize = Library.Packet.SEQ_SIZE + payloadSize;
             if (this._client.Available < packetSize) {
                 return this._emptyPacket;
             }

@@ -663,7 +663,7 @@ namespace Care
             this._eventManager.Schedule(()=>{
                 if (reply)
                 {
-                    if (status == 1) {
+                    if (status == Library.Status.OK) {
                         #if UNITY_EDITOR
                         UnityEngine.Debug.LogWarning("UDP agent is now unavailable: " + REG_CMD);
                         #endif

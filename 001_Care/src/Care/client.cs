@@ -524,7 +524,7 @@ namespace Care
 
                             // Members are parsed only for status 1. For any other status the
                             // handler gets a null room id and an empty member list.
-                            if (status == 1)
+                            if (status == Library.Status.OK)
                             {
                                 // Response body members -> (RoomId, Member Uid 1 ... N)
                                 List<byte[]> list = Library.Proto.ParseArray(parsed.Message);

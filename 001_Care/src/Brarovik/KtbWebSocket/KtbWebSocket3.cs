@@ -1284,7 +1284,7 @@ namespace Brarovik.KtbWebSocket
                             }
                             // A successful ping yields true only for status 1; any other
                             // successful status yields false.
-                            obs.OnNext(res.Status == 1);
+                            obs.OnNext(res.Status == Status.OK);
                             obs.OnCompleted();
                         }
                     );

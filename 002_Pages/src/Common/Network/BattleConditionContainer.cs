@@ -61,7 +61,7 @@ namespace Common.Network
 				// a payload.
 				if (0 != size) {
 					// +3は「1byte + short(2byte)」のPACKETヘッダ分
-					size += 3;
+					size += HEADER_SIZE;
 				}
 				return size;
 			}
@@ -78,7 +78,7 @@ namespace Common.Network
 
 			// Example: a 20-byte packet gives 23, written as the short length before the code
 			// byte.
-			int myBufferSize = 3 + packet.Size;
+			int myBufferSize = HEADER_SIZE + packet.Size;
 			// shortの同期レートは電文パケット中に入れられない
 			packer.write((short)myBufferSize);
 			packer.write(code_);

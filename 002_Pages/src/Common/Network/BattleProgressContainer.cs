@@ -58,7 +58,7 @@ namespace Common.Network
 		/// </summary>
         public int emitClient(ref RTC.Protocol.Packer packer)
 		{
-			int myBufferSize = 3 + myProgress_.Size;
+			int myBufferSize = ContainerBase.HEADER_SIZE + myProgress_.Size;
 			// shortの同期レートは電文パケット中に入れられない
 			packer.write((short)myBufferSize);
 			packer.write(clientCode_);
@@ -80,7 +80,7 @@ namespace Common.Network
                 hostProgress_.isRetry = battle.IsRetry;
                 hostProgress_.retryType = (byte)battle.RetryType;
             }
-			int myBufferSize = 3 + hostProgress_.Size;
+			int myBufferSize = ContainerBase.HEADER_SIZE + hostProgress_.Size;
 			// shortの同期レートは電文パケット中に入れられない
 			packer.write((short)myBufferSize);
 			packer.write(hostCode_);
@@ -159,7 +159,7 @@ namespace Common.Network
 		{
 			get
 			{
-				return 3 + hostProgress_.Size;
+				return ContainerBase.HEADER_SIZE + hostProgress_.Size;
 			}
 		}
 
@@ -167,7 +167,7 @@ namespace Common.Network
 		{
 			get
 			{
-				return 3 + myProgress_.Size;
+				return ContainerBase.HEADER_SIZE + myProgress_.Size;
 			}
 		}
         

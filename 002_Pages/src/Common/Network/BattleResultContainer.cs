@@ -54,14 +54,14 @@ namespace Common.Network {
 
 		public int BufferSizeClient {
 			get {
-				return myResult_ == null ? 0 : myResult_.Size + 3;
+				return myResult_ == null ? 0 : myResult_.Size + ContainerBase.HEADER_SIZE;
 			}
 		}
 		public int emitClient(ref RTC.Protocol.Packer packer) {
 			if (myResult_ == null) {
 				return 0;
 			}
-			int retval = 3 + myResult_.Size;
+			int retval = ContainerBase.HEADER_SIZE + myResult_.Size;
 			packer.write((Int16)retval);
 			packer.write(clientCode_);
 			myResult_.pack(ref packer);

@@ -59,7 +59,7 @@ namespace Common.Network
             badStatusList_.Add(packet);
             // Each entry costs a 3-byte header (the Int16 size plus the code written by emit) plus
             // its payload. For example, a 10-byte packet adds 13.
-            BufferSize += 3 + packet.Size;
+            BufferSize += HEADER_SIZE + packet.Size;
             return true;
         }
 
@@ -74,7 +74,7 @@ namespace Common.Network
                 PlayerBadStatusPacket p = badStatusList_[i];
                 // The size includes the 3-byte header, so the sum returned here matches what
                 // requestBadStatus added to BufferSize.
-                int size = 3+ p.Size;
+                int size = HEADER_SIZE+ p.Size;
                 // サイズ情報
                 packer.write((Int16)size);
                 // データ種別

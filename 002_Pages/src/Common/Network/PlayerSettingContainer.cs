@@ -158,7 +158,7 @@ namespace Common.Network
                     return 0;
                 }
 				// 3 header bytes (size and code) plus the serialised status.
-				return 3+myStatus_.Size;
+				return HEADER_SIZE+myStatus_.Size;
             }
         }
 

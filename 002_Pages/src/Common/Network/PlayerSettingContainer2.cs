@@ -162,7 +162,7 @@ namespace Common.Network
                     return 0;
                 }
 
-				return 3+myStatus_.Size;
+				return HEADER_SIZE+myStatus_.Size;
             }
         }
 
@@ -449,7 +449,7 @@ namespace Common.Network
 				if ( IsUpdateConfirm ) {
 					// One 3-byte header plus FixSize per pending confirm. For example, 3 confirms
 					// give 3 × FixSize + 3.
-					size  = PlayerSettingConfirmPacket.FixSize * sendStockList_.Count+3;
+					size  = PlayerSettingConfirmPacket.FixSize * sendStockList_.Count+HEADER_SIZE;
 				}
 				return size;
 			}

@@ -143,10 +143,10 @@ namespace Common.Network {
 				if(isUpdateSendHost_) {
 					// Each record is a 2-byte short length, a 1-byte code, then the payload; e.g.
 					// a 10-byte payload takes 13 bytes.
-					size += (3 + settingHost_.Size);
+					size += (ContainerBase.HEADER_SIZE + settingHost_.Size);
 				}
 				if(isUpdateSendClient_) {
-					size += (3 + settingClient_.Size);
+					size += (ContainerBase.HEADER_SIZE + settingClient_.Size);
 				}
 				return size;
 			}
@@ -174,13 +174,13 @@ namespace Common.Network {
 			// isUpdateSendHost_ is left set, so the host resends the same update every emit until
 			// checkSync succeeds.
 			if(isUpdateSendHost_) {
-				packer.write((short)(settingHost_.Size + 3));
+				packer.write((short)(settingHost_.Size + ContainerBase.HEADER_SIZE));
 				packer.write(hostCode_);
 				settingHost_.pack(ref packer);
 			}
 
 			if(isUpdateSendClient_) {
-				packer.write((short)(settingClient_.Size + 3));
+				packer.write((short)(settingClient_.Size + ContainerBase.HEADER_SIZE));
 				packer.write(clientCode_);
 				settingClient_.pack(ref packer);
 				// The client echo goes out once per host packet; the next deserializeHost sets it

@@ -144,10 +144,10 @@ namespace Common.Network {
 				if(isUpdateSendHost_) {
 					// Record layout is short length + 1-byte code + payload, so 3 bytes of header
 					// per record.
-					size += (3 + settingHost_.Size);
+					size += (ContainerBase.HEADER_SIZE + settingHost_.Size);
 				}
 				if(isUpdateSendClient_) {
-					size += (3 + settingClient_.Size);
+					size += (ContainerBase.HEADER_SIZE + settingClient_.Size);
 				}
 				return size;
 			}
@@ -175,13 +175,13 @@ namespace Common.Network {
 
 			// Kept set after writing, so the host resends until every member has echoed this uid.
 			if(isUpdateSendHost_) {
-				packer.write((short)(settingHost_.Size + 3));
+				packer.write((short)(settingHost_.Size + ContainerBase.HEADER_SIZE));
 				packer.write(hostCode_);
 				settingHost_.pack(ref packer);
 			}
 
 			if(isUpdateSendClient_) {
-				packer.write((short)(settingClient_.Size + 3));
+				packer.write((short)(settingClient_.Size + ContainerBase.HEADER_SIZE));
 				packer.write(clientCode_);
 				settingClient_.pack(ref packer);
 				// The client echo is sent once per received host packet.

@@ -131,7 +131,7 @@ namespace Common.Network {
     public    uint DecideHostFlag { get { return syncHostFlag_; } }
 
 		public override int BufferSize {
-			get {return 3 + MyStatus.Size;}
+			get {return HEADER_SIZE + MyStatus.Size;}
 		}
 
     /////////////////////////////////////////////////////////
@@ -161,7 +161,7 @@ namespace Common.Network {
         packet.displayTime = requestDisplayTime_;
       }
       // Always sent: 3 header bytes plus the packet, matching BufferSize.
-      int size = 3 + packet.Size;
+      int size = HEADER_SIZE + packet.Size;
       packer.write((Int16)size);
       packer.write(code_);
       packet.pack(ref packer);

@@ -1383,7 +1383,7 @@ namespace WebApi
             while(!co.IsDone) {
                 yield return null;
             }
-            yield return (string)co.Result;
+            yield return co.Result;
         }
         
         private void logException(string api, System.Exception ex)
@@ -1857,7 +1857,7 @@ namespace WebApi
                     // デコードは時間がかかるので新規スレッド上で実行する
                     return Observable.Start(
                         ()=>{
-                            return (object)Json.Deserialize(param);
+                            return Json.Deserialize(param);
                         }, Scheduler.ThreadPool
                     )
                     .ObserveOnMainThread()

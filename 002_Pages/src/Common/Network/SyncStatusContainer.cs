@@ -156,7 +156,7 @@ namespace Common.Network {
           lastHostFlag_ = sync.calcExistMemberFlag();
           stockMembers();
         }
-        packet.hostMainStatus = (Int32)lastHostMainStatus_;
+        packet.hostMainStatus = lastHostMainStatus_;
         packet.hostFlag = (Int32)lastHostFlag_;
         packet.displayTime = requestDisplayTime_;
       }

@@ -27,8 +27,7 @@ namespace Almetix {
 			// This has no try/catch, so a JNI failure is thrown to the caller instead of coming
 			// back as -1.
 			using (AndroidJavaClass jc = new AndroidJavaClass("net.inc.pyramid.appinfo.GooglePlayServiceCheck")) {
-				int result = jc.CallStatic< int >("check");
-				return result;
+				return jc.CallStatic< int >("check");
 			}
 		}
 		/// <summary>

@@ -135,8 +135,7 @@ namespace Common.Network {
 			// パケットから実際に送られてる要素数を取得
 			char num;
 			recvPacker.read(out num);
-			var count = num;
-			for(int i=0; i<count; i++) {
+			for(int i=0; i<num; i++) {
 				var statusPacket = new EnemyStatusPacket();
 				statusPacket.unpack(ref recvPacker);
 

@@ -14,7 +14,7 @@ namespace Care.Library {
 		public const int FATAL = 5;
 
 		private static bool _noLog = true;
-		private static int _level = 0;
+		private static int _level = VERBOSE;
 		private static List<string> _levels = new List<string> {
 			"verbose",
 			"debug",
@@ -32,10 +32,10 @@ namespace Care.Library {
 			_noLog = false;
 		}
 		public static void SetLevel(int level) { // the loglevel
-			if(level < 0) {
+			if(level < VERBOSE) {
 				throw new Exception("InvalidLogLevel");
 			}
-			if(level > 5) {
+			if(level > FATAL) {
 				throw new Exception("InvalidLogLevel");
 			}
 
@@ -81,12 +81,12 @@ namespace Care.Library {
 					string levelString = _levels[level];
 					string WriteMessage = string.Format("[{0:HH:mm:ss.fff}]<{1}> {2}", DateTime.Now, levelString, message);
 					switch (level) {
-						case 0: UnityEngine.Debug.Log(WriteMessage); break;
-						case 1: UnityEngine.Debug.Log(WriteMessage); break;
-						case 2: UnityEngine.Debug.Log(WriteMessage); break;
-						case 3: UnityEngine.Debug.LogWarning(WriteMessage); break;
-						case 4: UnityEngine.Debug.LogError(WriteMessage); break;
-						case 5: UnityEngine.Debug.LogError(WriteMessage); break;
+						case VERBOSE: UnityEngine.Debug.Log(WriteMessage); break;
+						case DEBUG: UnityEngine.Debug.Log(WriteMessage); break;
+						case INFO: UnityEngine.Debug.Log(WriteMessage); break;
+						case WARN: UnityEngine.Debug.LogWarning(WriteMessage); break;
+						case ERROR: UnityEngine.Debug.LogError(WriteMessage); break;
+						case FATAL: UnityEngine.Debug.LogError(WriteMessage); break;
 						default: UnityEngine.Debug.Log(WriteMessage); break;
 					}
 				} catch (Exception) { }

@@ -73,7 +73,7 @@ namespace Common.Network
 			reversePlayerList_.Clear();
 			// Only the packet and unit settings are reset. The other per-slot arrays keep their previous
 			// values until updateParams runs.
-			for( int j = 0; j < 4; ++j)
+			for( int j = 0; j < MAX_PLAYER_NUM; ++j)
 			{
 				roomPlayerSettings[j] = null;
 				roomPlayerUnitSettings_[j] = null;
@@ -293,7 +293,7 @@ namespace Common.Network
 			bool sendUpdate = false;
 			
 			//プレイヤー情報更新
-			for( int i = 0; i < 4; ++i )
+			for( int i = 0; i < MAX_PLAYER_NUM; ++i )
 			{
 				PlayerSettingPacket p = roomPlayerSettings[i];
 				UserData.Unit u = roomPlayerUnitSettings_[i];
@@ -328,7 +328,7 @@ namespace Common.Network
 			int index = 0;
 			if ( index < userIds_.Length )
 			{
-				for ( int i = 0; i < 4; ++i )
+				for ( int i = 0; i < MAX_PLAYER_NUM; ++i )
 				{
 					PlayerSettingPacket p = roomPlayerSettings[i];
 					if ( p != null )

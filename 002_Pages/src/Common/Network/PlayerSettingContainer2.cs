@@ -294,7 +294,7 @@ namespace Common.Network
 			bool sendUpdate = false;
 			
 			//プレイヤー情報更新
-			for( int i = 0; i < 4; ++i )
+			for( int i = 0; i < MAX_PLAYER_NUM; ++i )
 			{
 				PlayerSettingPacket p = roomPlayerSettings[i];
 				UserData.Unit u = roomPlayerUnitSettings_[i];

@@ -611,8 +611,8 @@ public class AttackBase
 	}
 
 	/// <summary>
-	/// Resolves an input direction to a command id. For a cancel attack, Normal input is redirected
-	/// to the CancelMove slot when that slot has a command. For a just request, input goes to the
+	/// Resolves an input direction to a command id. For a cancel attack, None input is redirected
+	/// to the Cancel slot when that slot has a command. For a just request, input goes to the
 	/// matching just slot and isJustCommand is set. Indexes outside enableInput give 0.
 	/// </summary>
 	public int getCurrentDirCommand( AttackDefine.InputDir dir, bool isCancelAttack, bool justAttackRequest, out bool isJustCommand )

@@ -1657,7 +1657,7 @@ public sealed class CutDemoManager : MonoBehaviourEx
 			// Low端末の場合はここで軽めのメモリ開放
 			if (AppInfo.SystemMemorySizeType <= AppInfo.MemorySizeType.Low)
 			{
-				// The memory release is limited to devices at or below the NORMAL memory class. It
+				// The memory release is limited to devices at or below the Low memory class. It
 				// happens while the screen is still covered, before units are shown.
 				yield return RegularGarbageCollector.unloadResources().ToCoroutine();
 			}
@@ -2571,7 +2571,7 @@ public sealed class CutDemoManager : MonoBehaviourEx
 			{
 				// If the table gives no direct name, the name comes from the arg1 list at the
 				// player's collaboration leg index. A negative index leaves the name empty.
-				// stageCommon skips both the existence check and the fallback.
+				// None skips both the existence check and the fallback.
 				if (string.IsNullOrEmpty(resourceName))
 				{
 					var arg1 = param.getArg1(pattern);

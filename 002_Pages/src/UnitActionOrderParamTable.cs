@@ -80,8 +80,8 @@ public static class UnitActionOrderParamTable
         public ValueInfo[] values = empty_g_;
 
         /// <summary>
-        /// Shared zero-length array so an ActionInfo built without values, such as None or
-        /// BattleCharge, still has a non-null list. The lookups below can then iterate without a
+        /// Shared zero-length array so an ActionInfo built without values, such as Undef or
+        /// Charge, still has a non-null list. The lookups below can then iterate without a
         /// null check and simply find nothing. Being empty, it cannot be changed through any
         /// instance.
         /// </summary>

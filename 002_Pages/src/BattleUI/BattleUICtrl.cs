@@ -729,7 +729,7 @@ public class BattleUICtrl : MonoBehaviourEx
 	/// </summary>
 	public void playDamageGlitchFx( float pow )
 	{
-		// Devices in the High4GB memory class skip the damage glitch entirely.
+		// Devices in the Hi memory class skip the damage glitch entirely.
 		if ( AppInfo.MemorySizeType.Hi == AppInfo.SystemMemorySizeType ) { return; }
 
 		pow = damageGlitchCurve_.Evaluate( pow );

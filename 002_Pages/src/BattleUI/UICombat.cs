@@ -5,7 +5,7 @@ using BattleUI.Lock.Main;
 namespace BattleUI
 {
     /// <summary>
-    /// Shows the attack button only while the current player has a lock target in Middle or Short
+    /// Shows the attack button only while the current player has a lock target in combat
     /// range, and dims it with an out-of-range marker otherwise.
     /// </summary>
     public class UICombat : MonoBehaviourEx

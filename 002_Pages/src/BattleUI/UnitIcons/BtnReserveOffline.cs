@@ -38,7 +38,7 @@ public class BtnReserveOffline : BtnReserveBase
 	public override void setup(int uiIndex)
 	{
 		base.setup(uiIndex);
-		// uiIndex 1 maps to Reserve3 and every other index to Reserve2.
+		// uiIndex 1 maps to Change2 and every other index to Change1.
 		BattleInput.ButtonType buttonType =(BattleInput.ButtonType)( uiIndex_==1 ?  BattleInput.ButtonType.Change2: BattleInput.ButtonType.Change1);
 		BattleButtonSetupUtility.setupButton(btn_, onPush, buttonType );
 		BattleUICtrl.Instance.ButtonCtrl.addActionButton(btn_);

@@ -312,8 +312,8 @@ namespace BattleUI.Fx.Pause
 			resumeBGM();
 
 			base.innerRetire();
-			// Set before the effect starts and cleared only in onFinish, so the exit request
-			// covers the whole effect.
+			// Set before the effect starts and cleared only in the finish callback, so the exit
+			// request covers the whole effect.
 			Battle.Instance.IsExitRequest = true;
 
 			// エフェクト後、撤退処理

@@ -661,9 +661,9 @@ public sealed class ProgressManager : MonoBehaviour
                             BattleCameraSwitcher.Instance.setCameraRender(true);
                         };
 
-                        // On devices whose memory size type is below 2, resources are unloaded
+                        // On devices whose memory size type is below Middle, resources are unloaded
                         // before the camera turns on. Other devices begin at once.
-                        if ((int)AppInfo.SystemMemorySizeType < 2)
+                        if (AppInfo.SystemMemorySizeType < AppInfo.MemorySizeType.Middle)
                         {
                             RegularGarbageCollector.unloadResources().Subscribe(__ =>
                             {
@@ -2474,7 +2474,7 @@ public sealed class ProgressManager : MonoBehaviour
 
         BattleCameraSwitcher.Instance.setCameraRender(true);
 
-        if ((int)AppInfo.SystemMemorySizeType < 2)
+        if (AppInfo.SystemMemorySizeType < AppInfo.MemorySizeType.Middle)
         {
             yield return RegularGarbageCollector.unloadResources().StartAsCoroutine();
         }
@@ -2513,7 +2513,7 @@ public sealed class ProgressManager : MonoBehaviour
         BattleUI.BattleUICtrl.Instance.Textures.onRemove(BattleUI.UITextures.LoadType.Bustshot);
 
         //ガベージコレクトを促す
-        if ((int)AppInfo.SystemMemorySizeType < 2)
+        if (AppInfo.SystemMemorySizeType < AppInfo.MemorySizeType.Middle)
         {
             yield return RegularGarbageCollector.unloadResources().StartAsCoroutine();
         }

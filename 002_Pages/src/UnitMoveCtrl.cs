@@ -893,8 +893,8 @@ public sealed class UnitMoveCtrl : MonoBehaviourEx
             out type2, out nextShotId
         );
 
-        // The next shot id is used when the decel event type is 1, as in the table branches above.
-        if ( (int)type2 == 1 )
+        // The next shot id is used when the decel event type is ShotCommand (1 in the table branches above).
+        if ( type2 == UnitEventMove.DecelEventType.ShotCommand )
         {
             return nextShotId[0];
         }

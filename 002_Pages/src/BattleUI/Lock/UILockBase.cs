@@ -6,7 +6,7 @@ namespace BattleUI.Lock {
 	/// ロック系カーソルの基底（ターゲットの画面位置に追従し、stop で UILockCtrl のプールへ戻る）
 	/// </summary>
 	public class UILockBase : MonoBehaviourEx {
-		private static readonly Vector3 outScreenPos_g = new Vector3(-100000f, -100000f, 0f);
+		public static readonly Vector3 outScreenPos_g = new Vector3(-100000f, -100000f, 0f);
 
 		protected UnitBase owner_;
 		protected BattleUnit.TargetBase targetBase_;

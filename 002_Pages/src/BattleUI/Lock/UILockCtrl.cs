@@ -209,7 +209,7 @@ namespace BattleUI.Lock {
 					if (visible && !cursor.Target.isHide) {
 						cursor.updatePosition();
 					} else {
-						cursor.rectTransform.localPosition = new Vector3(-100000f, -100000f, 0f);
+						cursor.rectTransform.localPosition = UILockBase.outScreenPos_g;
 					}
 				}
 			}
@@ -251,7 +251,7 @@ namespace BattleUI.Lock {
 			}
 			var pos = BattleUICtrl.worldToCanvas(vMedium_.pos);
 			foreach (var cursor in cursors) {
-				cursor.rectTransform.localPosition = vMedium_.isInnerCamera ? new Vector3(pos.x, pos.y, 0f) : new Vector3(-100000f, -100000f, 0f);
+				cursor.rectTransform.localPosition = vMedium_.isInnerCamera ? new Vector3(pos.x, pos.y, 0f) : UILockBase.outScreenPos_g;
 			}
 		}
 

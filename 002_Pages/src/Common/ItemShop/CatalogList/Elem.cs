@@ -1,7 +1,7 @@
 using Common.PageLayout.BaseHolders;
 using UnityEngine;
 using UI;
-using U3D = UI.NumericText ;
+using NumericText = UI.NumericText ;
 
 namespace Common.ItemShop.CatalogList
 {
@@ -14,8 +14,8 @@ namespace Common.ItemShop.CatalogList
     [SerializeField] UITextEx            name_ ;
     [SerializeField] UITextEx            desc_ ;
 
-    [SerializeField] U3D.Root          price_ ;
-    [SerializeField] U3D.Root          stock_ ;
+    [SerializeField] NumericText.Root          price_ ;
+    [SerializeField] NumericText.Root          stock_ ;
     
     [SerializeField] Common.ResourceIcon.Handler    resourceIcon_ ;
     

@@ -1,7 +1,7 @@
 using System ;
 using UnityEngine ;
 using UnityEngine.UI ;
-using U3D = UI.NumericText ;
+using NumericText = UI.NumericText ;
 using UI ;
 using WebApi.Decoder ;
 
@@ -18,12 +18,12 @@ namespace Common.ItemShop.CatalogList.BulkWin
     [SerializeField] Common.UI.CountUpButton           dBtn_ ;
     [SerializeField] Common.UI.CountUpButton           uBtn_ ;
     
-    [SerializeField]  U3D.Root exchangeNum_ = null ;
-    [SerializeField]  U3D.Root    needValue = null ;
+    [SerializeField]  NumericText.Root exchangeNum_ = null ;
+    [SerializeField]  NumericText.Root    needValue = null ;
     
     [SerializeField] Common.ResourceIcon.Handler    resourceIcon_ ;
     
-    [SerializeField]  U3D.Root haveNum_ = null ;
+    [SerializeField]  NumericText.Root haveNum_ = null ;
     
     [SerializeField] GameObject                     limitedMsgRoot_ ;
     [SerializeField] UITextEx                       limitedMsg_ ;

@@ -1,9 +1,14 @@
-// Stand-in for Unity's UnityEngine.AssetBundle: a bundle file read from disk; its assets are those provided under their names (AssetBundle.tools.cs), else blank placeholders of the asked type.
+// Stand-in for Unity's UnityEngine.AssetBundle: a bundle file read from disk, or one from downloaded bytes, which must
+// carry a Unity bundle signature. An asset that the host or a test provides under a name is what every bundle gives for
+// that name, as a built bundle holds the prefab with its own components; other names give blank placeholders of the
+// asked type. Its list of asset paths is the one the host or a test gives for the file's name; a bundle given none lists none.
 using System;
+using System.Collections.Generic;
+using System.Text;
 
 namespace UnityEngine
 {
-    public partial class AssetBundle : Object
+    public class AssetBundle : Object
     {
         internal string m_Path;
         public static AssetBundle LoadFromFile(string path) { return LoadFromFile(path, 0u, 0ul); }
@@ -44,5 +49,45 @@ namespace UnityEngine
         public void Unload(bool unloadAllLoadedObjects) { DestroyImmediate(this); }
         public T[] LoadAssetWithSubAssets<T>(string name) where T : Object { return new[] { LoadAsset<T>(name) }; }
         public AssetBundleRequest LoadAssetWithSubAssetsAsync<T>(string name) { return Request(new[] { LoadAsset(name, typeof(T)) }); }
+
+        static readonly Dictionary<string, Object> s_Provided = new Dictionary<string, Object>();
+
+        public static void Provide(string assetName, Object asset)
+        {
+            lock (s_Provided) s_Provided[assetName] = asset;
+        }
+
+        static Object Provided(string name, Type type)
+        {
+            Object asset;
+            lock (s_Provided) if (name == null || !s_Provided.TryGetValue(name, out asset) || !IsAlive(asset)) return null;
+            var go = asset as GameObject ?? (asset is Component ? ((Component)asset).gameObject : null);
+            if (go != null && typeof(Component).IsAssignableFrom(type)) return go.GetComponent(type);
+            if (go != null && (type == typeof(GameObject) || type == typeof(Object))) return go;
+            return type.IsInstanceOfType(asset) ? asset : null;
+        }
+
+        static readonly Dictionary<string, string[]> s_Names = new Dictionary<string, string[]>();
+
+        public static void ProvideNames(string bundleName, params string[] assetNames)
+        {
+            lock (s_Names) s_Names[bundleName] = assetNames;
+        }
+
+        static string[] ProvidedNames(string bundleName)
+        {
+            string[] names;
+            lock (s_Names) return bundleName != null && s_Names.TryGetValue(bundleName, out names) ? (string[])names.Clone() : new string[0];
+        }
+
+        public static AssetBundle LoadFromMemory(byte[] binary, uint crc)
+        {
+            if (binary == null || binary.Length < 5 || Encoding.ASCII.GetString(binary, 0, 5) != "Unity")
+            {
+                Debug.LogError("Failed to decompress data for the AssetBundle 'Memory'.");
+                return null;
+            }
+            return new AssetBundle { name = "Memory" };
+        }
     }
 }

@@ -1,8 +1,9 @@
-// Stand-in for Unity's UnityEngine.GUILayout: the immediate-mode layout GUI, drawn as GUI draws (GUI.tools.cs): listed, a
-// tap on a button's or toggle's text presses it; edits return what was passed; nothing is laid out.
+// Stand-in for Unity's UnityEngine.GUILayout: the immediate-mode layout GUI, drawn as GUI draws: listed, a tap on a
+// button's or toggle's text presses it; edits return what was passed; nothing is laid out, and an area (as with a caption
+// and a style for Boot's debug bar) shows nothing.
 namespace UnityEngine
 {
-    public partial class GUILayout
+    public class GUILayout
     {
         public static GUILayoutOption Width(float width) { return new GUILayoutOption("Width", width); }
         public static GUILayoutOption Height(float height) { return new GUILayoutOption("Height", height); }
@@ -46,5 +47,7 @@ namespace UnityEngine
         public static Vector2 BeginScrollView(Vector2 scrollPosition, GUIStyle style, params GUILayoutOption[] options) { return scrollPosition; }
         public static void EndScrollView() { }
         public static Rect Window(int id, Rect screenRect, GUI.WindowFunction func, string text, params GUILayoutOption[] options) { return GUI.Window(id, screenRect, func, text); }
+
+        public static void BeginArea(Rect screenRect, string text, string style) { }
     }
 }

@@ -1,10 +1,11 @@
-// Stand-in for Unity's UnityEngine.Object: base of every engine object; a destroyed object compares equal to null.
+// Stand-in for Unity's UnityEngine.Object: base of every engine object; a destroyed object compares equal to null;
+// DestroyObject is the old name of Destroy.
 using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public partial class Object
+    public class Object
     {
         static int s_NextId;
         int m_InstanceID = System.Threading.Interlocked.Increment(ref s_NextId);
@@ -85,5 +86,7 @@ namespace UnityEngine
             }
             return list.ToArray();
         }
+
+        public static void DestroyObject(Object obj) { Destroy(obj); }
     }
 }

@@ -1,10 +1,11 @@
-// Stand-in for Unity's UnityEngine.Resources: no asset files are here: every load gives a blank placeholder of the asked type
-// (a text asset has the bytes of <dataPath>/Resources/<path>.bytes when there is one).
+// Stand-in for Unity's UnityEngine.Resources: no asset files are here: every load gives a blank placeholder of the asked type,
+// but the app's own text assets, where the host or a test puts them (<dataPath>/Resources/<path>.bytes), load with their bytes.
 using System;
+using System.IO;
 
 namespace UnityEngine
 {
-    public partial class Resources
+    public class Resources
     {
         public static Object Load(string path) { return Load(path, typeof(GameObject)); }
         public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
@@ -38,6 +39,13 @@ namespace UnityEngine
             var op = new AsyncOperation();
             EngineLoop.Post(op.Complete);
             return op;
+        }
+
+        static Object FromFolder(Type type, string path)
+        {
+            var file = Path.Combine(Path.Combine(Application.dataPath, "Resources"), path + ".bytes");
+            if (type != typeof(TextAsset) || !File.Exists(file)) return null;
+            return new TextAsset(File.ReadAllBytes(file)) { name = Path.GetFileName(path) };
         }
     }
 }

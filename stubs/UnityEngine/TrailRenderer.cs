@@ -1,9 +1,10 @@
-// Stand-in for Unity's UnityEngine.TrailRenderer: keeps its settings; no trail is drawn.
+// Stand-in for Unity's UnityEngine.TrailRenderer: keeps its settings (the trail's colour and width too, as set); no
+// trail is drawn.
 using System;
 
 namespace UnityEngine
 {
-    public partial class TrailRenderer : Renderer
+    public class TrailRenderer : Renderer
     {
         public float time { get; set; } = 5f;
         public float startWidth { get; set; } = 1f;
@@ -11,5 +12,9 @@ namespace UnityEngine
         public bool emitting { get; set; } = true;
         public void Clear() { }
         public bool autodestruct { get; set; }
+
+        public Gradient colorGradient { get; set; } = new Gradient();
+        public float widthMultiplier { get; set; } = 1f;
+        public AnimationCurve widthCurve { get; set; } = new AnimationCurve();
     }
 }

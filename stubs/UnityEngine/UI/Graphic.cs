@@ -1,6 +1,7 @@
 // Stand-in for Unity's UnityEngine.UI.Graphic: a UI element with a colour, a material and a mesh. A change marks
 // it dirty; at the end of the frame its mesh is built again (OnPopulateMesh, then the mesh effects beside it) and
-// handed to its CanvasRenderer, as Unity's canvas update does. Nothing is drawn.
+// handed to its CanvasRenderer, as Unity's canvas update does. Nothing is drawn. The mesh is always built through a
+// VertexHelper, so the mesh-generation switch that graphics set in their constructor is only kept.
 using System.Collections.Generic;
 using UnityEngine.EventSystems;
 
@@ -8,7 +9,7 @@ namespace UnityEngine.UI
 {
     [RequireComponent(typeof(RectTransform))]
     [RequireComponent(typeof(CanvasRenderer))]
-    public abstract partial class Graphic : UIBehaviour
+    public abstract class Graphic : UIBehaviour
     {
         protected static Material s_DefaultUI;
         static readonly HashSet<Graphic> s_Dirty = new HashSet<Graphic>();
@@ -205,5 +206,7 @@ namespace UnityEngine.UI
             GraphicRegistry.RegisterGraphicForCanvas(canvas, this);
             SetAllDirty();
         }
+
+        protected bool useLegacyMeshGeneration { get; set; }
     }
 }

@@ -1,6 +1,7 @@
 // Stand-in for UniRx's UniRx.Observable (operators): Select, SelectMany, Where, First, Take, TakeWhile,
-// SkipWhile, Do, Finally, Repeat, DistinctUntilChanged, Buffer. An exception thrown
-// by a caller's delegate becomes OnError.
+// SkipWhile, Do, Finally, Repeat, DistinctUntilChanged, Buffer, Single, Catch. An exception thrown
+// by a caller's delegate becomes OnError. Single gives the one value of the source once it completes (an empty
+// source, or a second value, is an error); on an error of type TException, Catch's handler's stream takes over.
 using System;
 using System.Collections.Generic;
 
@@ -200,6 +201,46 @@ namespace UniRx
                     foreach (var w in windows) if (w.Count > 0) o.OnNext(w);
                     o.OnCompleted();
                 });
+            });
+        }
+
+        public static IObservable<T> Single<T>(this IObservable<T> source)
+        {
+            return Create<T>(o =>
+            {
+                var has = false;
+                var value = default(T);
+                return source.Subscribe(x =>
+                {
+                    if (has) { o.OnError(new InvalidOperationException("sequence contains more than one element")); return; }
+                    has = true;
+                    value = x;
+                }, o.OnError, () =>
+                {
+                    if (!has) { o.OnError(new InvalidOperationException("sequence is empty")); return; }
+                    o.OnNext(value);
+                    o.OnCompleted();
+                });
+            });
+        }
+
+        public static IObservable<T> Catch<T, TException>(this IObservable<T> source, Func<TException, IObservable<T>> errorHandler)
+            where TException : Exception
+        {
+            return Create<T>(o =>
+            {
+                var serial = new SerialDisposable();
+                var first = new SingleAssignmentDisposable();
+                serial.Disposable = first;
+                first.Disposable = source.Subscribe(o.OnNext, e =>
+                {
+                    var error = e as TException;
+                    if (error == null) { o.OnError(e); return; }
+                    IObservable<T> next;
+                    try { next = errorHandler(error); } catch (Exception ex) { o.OnError(ex); return; }
+                    serial.Disposable = next.Subscribe(o);
+                }, o.OnCompleted);
+                return serial;
             });
         }
     }

@@ -1,7 +1,8 @@
 // Stand-in for UniRx's UniRx.Observable (coroutines): FromCoroutine runs an IEnumerator as a Unity coroutine
 // on the MainThreadDispatcher; FromMicroCoroutine steps it once a frame from the frame loop; both stop when
 // the subscription is disposed (the CancellationToken then reports it). ToObservable and SelectMany take
-// coroutines the same way; ToYieldInstruction and StartAsCoroutine wait for a stream in a coroutine.
+// coroutines the same way; ToYieldInstruction and StartAsCoroutine wait for a stream in a coroutine, or for another
+// coroutine run on the MainThreadDispatcher (Login.cs waits so for its account check).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -190,6 +191,11 @@ namespace UniRx
                 onError(wait.Error);
             }
             else if (wait.HasResult && onResult != null) onResult(wait.Result);
+        }
+
+        public static ObservableYieldInstruction<Unit> ToYieldInstruction(this IEnumerator coroutine)
+        {
+            return coroutine.ToObservable().ToYieldInstruction();
         }
     }
 }

@@ -30,7 +30,7 @@ namespace GameServer
                     g["equipped_unit_id"] = Server.SecondId;
                 }
             lock (Party) Party.Add(second);
-            var spare = (Dictionary<string, object>)Server.Starter();
+            var spare = Server.Starter();
             SpareWeapons.Add(spareOf((Dictionary<string, object>)((List<object>)spare["weapons"])[1], "weapon"));
             // (The spare weapon has one memoca slot, empty: a guess, as no piece's slots are in the tree; the account holds one memoca.)
             ((Dictionary<string, object>)SpareWeapons[0])["memoca_slots"] = new List<object> { Server.NoMemoca };

@@ -41,8 +41,8 @@ namespace Common.Network {
 			if (BufferSize == 0) {
 				return 0;
 			}
-			int sizeSendPrayer = HEADER_SIZE + DecoyCommandPacket.FixSize * sendList_.Count;
-			packer.write((Int16)sizeSendPrayer);
+			int sizeSendDecoy = HEADER_SIZE + DecoyCommandPacket.FixSize * sendList_.Count;
+			packer.write((Int16)sizeSendDecoy);
 			packer.write(Code);
 			for (int i = 0; i < sendList_.Count; i++) {
 				sendList_[i].pack(ref packer);
@@ -50,21 +50,21 @@ namespace Common.Network {
 			sendList_.Clear();
 			BufferSize = 0;
 			
-			return (sizeSendPrayer);
+			return (sizeSendDecoy);
 		}
 
 		public override bool deserialize(Synchronizer2 sync, NetCommand command) {
-			int prayerNum = command.size / DecoyCommandPacket.FixSize;
-			DecoyCommandPacket[] recvPrayers = new DecoyCommandPacket[prayerNum];
+			int decoyNum = command.size / DecoyCommandPacket.FixSize;
+			DecoyCommandPacket[] recvDecoys = new DecoyCommandPacket[decoyNum];
 			
 			RTC.Protocol.Packer packer_ = new RTC.Protocol.Packer(command.message, command.startOffset);
-			for (int i = 0; i < prayerNum; i++) {
+			for (int i = 0; i < decoyNum; i++) {
 				DecoyCommandPacket comm = new DecoyCommandPacket();
-				recvPrayers[i] = comm;
+				recvDecoys[i] = comm;
 				comm.unpack(ref packer_);
 			}
 
-			UnitManager.Instance?.DecoyMan?.receiveDecoyPacket(recvPrayers);
+			UnitManager.Instance?.DecoyMan?.receiveDecoyPacket(recvDecoys);
 			return true;
 		}
 

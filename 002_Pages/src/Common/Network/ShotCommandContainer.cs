@@ -41,7 +41,7 @@ namespace Common.Network {
       }
       sendShotCommandList_.Add(packet);
       // 3 header bytes (short length + code) plus the payload per command.
-      BufferSize += 3 + packet.Size;
+      BufferSize += HEADER_SIZE + packet.Size;
       return true;
     }
 
@@ -49,7 +49,7 @@ namespace Common.Network {
       int size = 0;
       for(int i = 0; i < sendShotCommandList_.Count; ++i) {
         ShotCommandPacket packet = sendShotCommandList_[i];
-        int len = 3 + packet.Size;
+        int len = HEADER_SIZE + packet.Size;
         packer.write((short)len);
         packer.write(code_);
         packet.pack(ref packer);

@@ -24,7 +24,7 @@ namespace Common.Network {
     public virtual bool requestSkillCommand(SkillCommandPacket packet) {
       skillCommandList_.Add(packet);
       // Per command: 3 header bytes plus the payload size.
-      BufferSize += 3 + packet.Size;
+      BufferSize += HEADER_SIZE + packet.Size;
       return true;
     }
 
@@ -32,7 +32,7 @@ namespace Common.Network {
       int size = 0;
       for(int i = 0; i < skillCommandList_.Count; ++i) {
         SkillCommandPacket packet = skillCommandList_[i];
-        int len = packet.Size + 3;
+        int len = packet.Size + HEADER_SIZE;
         packer.write((short)len);
         packer.write(code_);
         packet.pack(ref packer);

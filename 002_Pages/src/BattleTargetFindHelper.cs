@@ -183,8 +183,8 @@ public static class BattleTargetFindHelper
             GearType type     = (GearType)_interestItem.prm1i;
             foreach( KeyValuePair<UnitBattleParam.WeaponAttackParamSet.Part, UnitBattleParam.WeaponAttackParams> pair in paramSet )
             {
-                GearType toxic = GearTypeHelper.fromWeaponType( pair.Key, pair.Value.weaponType );
-                if ( type == toxic ) { return 1; }
+                GearType gearType = GearTypeHelper.fromWeaponType( pair.Key, pair.Value.weaponType );
+                if ( type == gearType ) { return 1; }
             }
             return 0;
         }},

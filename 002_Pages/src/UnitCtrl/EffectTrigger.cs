@@ -38,12 +38,12 @@ namespace UnitCtrl
 			{
 				// Names missing from the skill-trigger table are skipped rather than added as
 				// conditions.
-				var reliquaryKey = tblsec.getHashFromKey(kv);
-				if (reliquaryKey == 0)
+				var triggerId = tblsec.getHashFromKey(kv);
+				if (triggerId == 0)
 				{
 					continue;
 				}
-				this.trigger_.addCondition(reliquaryKey, unit);
+				this.trigger_.addCondition(triggerId, unit);
 			}
 		}
 

@@ -132,9 +132,9 @@ namespace Defense
 					shotObj.transform.position	= gunnerPos;
 					var id = GameManager.Instance.createObjectId();
 					shotObj.GetComponent<Shot>().setup(id, type, dragDis * speed, camera_);
-					var besh = shotObj.GetComponent<BlastInfo>();
-					besh.objectId = id;
-					besh.groupId = id;
+					var blast = shotObj.GetComponent<BlastInfo>();
+					blast.objectId = id;
+					blast.groupId = id;
 					gunner.shot();
 
 					// SE再生.

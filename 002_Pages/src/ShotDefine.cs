@@ -1101,9 +1101,9 @@ public sealed class ShotDefine
                     con.AddShootSE(soundHandle);
                 }
             }
-            var speedPackage = con.getBulletParams();
+            var bulletParam = con.getBulletParams();
             // 薬莢アニメ
-            if (BulletParams.CartridgeType.NONE != speedPackage.cartridgeType)
+            if (BulletParams.CartridgeType.NONE != bulletParam.cartridgeType)
             {
                 if (null != BulletManager.Instance.ShellPtcl)
                 {
@@ -1113,11 +1113,11 @@ public sealed class ShotDefine
                         Transform shell = shotCtrl.getNode(parent, parent.transform, shellNodeName, false);
                         if (null != shell)
                         {
-                            int paramCount = speedPackage.cartridgeParams.Count;
+                            int paramCount = bulletParam.cartridgeParams.Count;
                             // Cartridge parameters default to zero shells and 0.5 seconds when the
                             // list is shorter than needed.
-                            int outputCount = 1 > paramCount ? 0 : (int)speedPackage.cartridgeParams[0];
-                            float livingTime = 2 > paramCount ? 0.5f : speedPackage.cartridgeParams[1];
+                            int outputCount = 1 > paramCount ? 0 : (int)bulletParam.cartridgeParams[0];
+                            float livingTime = 2 > paramCount ? 0.5f : bulletParam.cartridgeParams[1];
                             EffectManager.Instance.requestCartridgeEffect(shell.GetHashCode(), outputCount, shell.position, shell.forward, livingTime);
                         }
                     }
@@ -1874,9 +1874,9 @@ public sealed class ShotDefine
                     con.AddShootSE(soundHandle);
                 }
             }
-            var speedPackage = con.getBulletParams();
+            var bulletParam = con.getBulletParams();
             // 薬莢アニメ
-            if (BulletParams.CartridgeType.NONE != speedPackage.cartridgeType)
+            if (BulletParams.CartridgeType.NONE != bulletParam.cartridgeType)
             {
                 if (null != BulletManager.Instance.ShellPtcl)
                 {
@@ -1886,9 +1886,9 @@ public sealed class ShotDefine
                         Transform shell = shotCtrl.getNode(parent, parent.transform, shellNodeName, false);
                         if (null != shell)
                         {
-                            int paramCount = speedPackage.cartridgeParams.Count;
-                            int outputCount = 1 > paramCount ? 0 : (int)speedPackage.cartridgeParams[0];
-                            float livingTime = 2 > paramCount ? 0.5f : speedPackage.cartridgeParams[1];
+                            int paramCount = bulletParam.cartridgeParams.Count;
+                            int outputCount = 1 > paramCount ? 0 : (int)bulletParam.cartridgeParams[0];
+                            float livingTime = 2 > paramCount ? 0.5f : bulletParam.cartridgeParams[1];
                             EffectManager.Instance.requestCartridgeEffect(shell.GetHashCode(), outputCount, shell.position, shell.forward, livingTime);
                         }
                     }

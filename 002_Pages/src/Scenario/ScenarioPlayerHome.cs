@@ -775,7 +775,7 @@ namespace Scenario
 		/// </summary>
 		protected override bool? AegisHeaderVisOverride { get { return null; } }
 		// アクトレスごとのフォーカスイベントのストック
-		private Dictionary<uint, EventId> actressMood_;
+		private Dictionary<uint, EventId> actressFocusEvent_;
 
 		private ScenarioPlayer Player
 		{
@@ -1247,10 +1247,10 @@ namespace Scenario
 		{
 			eventId_ = eventId;
 
-			// A stored mood for the focused actress replaces the default event once, then is
-			// removed.
-			if (actressMood_ == null) { return; }
-			if (actressMood_.Count <= 0) { return; }
+			// A stored focus event for the focused actress replaces the default event once, then
+			// is removed.
+			if (actressFocusEvent_ == null) { return; }
+			if (actressFocusEvent_.Count <= 0) { return; }
 
 			uint actId = getFocusCbaseId();
 			if (actId == 0) { return; }
@@ -1259,29 +1259,29 @@ namespace Scenario
 			uint exActId = tableAcce.getExActressId(actId);
 
 			EventId buffId;
-			if (actressMood_.TryGetValue(exActId, out buffId))
+			if (actressFocusEvent_.TryGetValue(exActId, out buffId))
 			{
 				eventId_ = buffId;
-				actressMood_.Remove(exActId);
+				actressFocusEvent_.Remove(exActId);
 			}
 		}
 
 		/// <summary>強制的にイベントを上書きする場合の登録処理</summary>
-		private void setOverrideFocusEvent(uint actId, EventId mood)
+		private void setOverrideFocusEvent(uint actId, EventId eventId)
 		{
-			if (actressMood_ == null)
+			if (actressFocusEvent_ == null)
 			{
-				actressMood_ = new Dictionary<uint, EventId>();
+				actressFocusEvent_ = new Dictionary<uint, EventId>();
 			}
 
-			// A later mood for the same actress replaces the earlier one.
-			if (actressMood_.ContainsKey(actId))
+			// A later focus event for the same actress replaces the earlier one.
+			if (actressFocusEvent_.ContainsKey(actId))
 			{
-				actressMood_[actId] = mood;
+				actressFocusEvent_[actId] = eventId;
 			}
 			else
 			{
-				actressMood_.Add(actId, mood);
+				actressFocusEvent_.Add(actId, eventId);
 			}
 		}
 		#endregion
@@ -1620,7 +1620,7 @@ namespace Scenario
 			// index becomes 0.
 			switchFocus(isDresserView_ ? nodeInfolList_.Find( delegate(NodeInfo m){ return m.type == NodeInfo.Type.Dresser; } ) : nodeInfolList_[Mathf.Max(index, 0)]);
 			resetCameraCtrl();					// カメラを操作している可能性があるため初期化する
-			// The dresser uses Focus2, home uses Focus0, unless a stored mood overrides it.
+			// The dresser uses Focus2, home uses Focus0, unless a stored focus event overrides it.
 			setFocusEvent(isDresserView_ ? EventId.Focus2 : EventId.Focus0);
 		}
 

@@ -49,13 +49,13 @@ namespace Sandbox.AliceViewer
 		public void	moveList( float baseAngle = 0.0f )
 		{
 			//並び間隔の計算
-			float	sanpai = 360.0f / listItem_.Length;
+			float	spacing = 360.0f / listItem_.Length;
 			// With zero items the spacing is 360/0, which is infinity, but the loop body never
 			// runs, so nothing is placed.
 			float	angle = 0.0f;
 			//並び直し
 			for( int i = 0; i < listItem_.Length; ++i ){
-				angle						= baseAngle + sanpai * i;	//角度
+				angle						= baseAngle + spacing * i;	//角度
 				// The constant is pi/180, so 90 degrees becomes about 1.5708 radians.
 				float	rad					= (float)(0.017453292519943295 * angle);	//度をラジアンに変換
 				float	x					= Mathf.Cos( rad ) * redius_;			//X座標計算

@@ -13,7 +13,7 @@ namespace UnityEngine
 {
     public class Animator : Behaviour
     {
-        readonly System.Collections.Generic.Dictionary<int, object> m_Params = new System.Collections.Generic.Dictionary<int, object>();
+        readonly Dictionary<int, object> m_Params = new Dictionary<int, object>();
         int m_State;
         float m_StateStart;
         public static int StringToHash(string name)
@@ -55,7 +55,7 @@ namespace UnityEngine
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { var length = Run(); return new AnimatorStateInfo { m_Hash = m_State, m_Time = Time.time - m_StateStart, m_Length = length }; }
         public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(); }
         public bool HasState(int layerIndex, int stateID) { return true; }
-        readonly System.Collections.Generic.List<StateMachineBehaviour> m_Behaviours = new System.Collections.Generic.List<StateMachineBehaviour>();
+        readonly List<StateMachineBehaviour> m_Behaviours = new List<StateMachineBehaviour>();
         public void PlayInFixedTime(string stateName) { Play(stateName); }
         public void PlayInFixedTime(string stateName, int layer) { Play(stateName, layer); }
         public void PlayInFixedTime(string stateName, int layer, float fixedTime) { Play(stateName, layer); }
@@ -105,7 +105,7 @@ namespace UnityEngine
             lookAtHeadWeight = headWeight;
         }
 
-        readonly System.Collections.Generic.Dictionary<int, float> m_LayerWeights = new System.Collections.Generic.Dictionary<int, float>();
+        readonly Dictionary<int, float> m_LayerWeights = new Dictionary<int, float>();
 
         public void SetLayerWeight(int layerIndex, float weight) { m_LayerWeights[layerIndex] = weight; }
         public float GetLayerWeight(int layerIndex) { float w; return m_LayerWeights.TryGetValue(layerIndex, out w) ? w : (layerIndex == 0 ? 1f : 0f); }
@@ -132,7 +132,7 @@ namespace UnityEngine
         {
             var over = runtimeAnimatorController as AnimatorOverrideController;
             var ctrl = over != null ? over.runtimeAnimatorController : runtimeAnimatorController;
-            System.Collections.Generic.KeyValuePair<float, int> s;
+            KeyValuePair<float, int> s;
             while (ctrl != null && ctrl.m_States.TryGetValue(m_State, out s))
             {
                 if (s.Value == 0 || speed <= 0f || (Time.time - m_StateStart) * speed < s.Key) return s.Key;

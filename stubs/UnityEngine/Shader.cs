@@ -7,7 +7,7 @@ namespace UnityEngine
 {
     public class Shader : Object
     {
-        static readonly System.Collections.Generic.Dictionary<string, int> s_Ids = new System.Collections.Generic.Dictionary<string, int>();
+        static readonly Dictionary<string, int> s_Ids = new Dictionary<string, int>();
         public static int PropertyToID(string name)
         {
             lock (s_Ids) { int id; if (!s_Ids.TryGetValue(name, out id)) s_Ids[name] = id = s_Ids.Count + 1; return id; }

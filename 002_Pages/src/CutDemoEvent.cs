@@ -169,11 +169,11 @@ public sealed class CutDemoEvent : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Like DisableObject, this deactivates the object, and the number argument is not used.
+	/// Activates the object; the number argument is not used.
 	/// </summary>
 	private void EnableObject(int number)
 	{
-		this.gameObject.SetActive(false);
+		this.gameObject.SetActive(true);
 	}
 	
 	public void avatarFlashOn(UnitSkillCtrl.ColorType color)

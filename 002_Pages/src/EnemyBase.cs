@@ -2370,13 +2370,13 @@ public sealed class EnemyBase : MonoBehaviourEx
 
     public float CalcDamage(BulletBase bullet, CollisionManager.AdditionalInfo additionalInfo )
     {
-        // With no bullet, decayRatio stays 1, but the call below still reads the bullet.
+        // With no bullet there are no attack parameters to read, and the damage stays 0.
         float decayRatio = 1f;
         if (null != bullet) {
             decayRatio = bullet.calcDecayBulletDamageRatio();
         }
         float damage = 0f;
-        if( null != this.unitBase_ ) {
+        if( null != this.unitBase_ && null != bullet ) {
             damage = this.unitBase_.getBattleParam().calcDamage(bullet.getBulletAttackParams(), decayRatio, additionalInfo);
         }
         return damage;

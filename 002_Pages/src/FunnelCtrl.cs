@@ -867,7 +867,7 @@ public sealed class FunnelCtrl : Common.EffectBodyBinder{
 		float decayRatio = 1.0f;
 		if(null != bullet) decayRatio = bullet.calcDecayBulletDamageRatio();
 		float damage = 0.0f;
-		if(null != parentUnit_) damage = parentUnit_.getBattleParam().calcDamage(bullet.getBulletAttackParams(), decayRatio, additionalInfo);
+		if(null != parentUnit_ && null != bullet) damage = parentUnit_.getBattleParam().calcDamage(bullet.getBulletAttackParams(), decayRatio, additionalInfo);
 		return damage;
 	}
 

@@ -320,7 +320,7 @@ public sealed class UnitMainCtrl : MonoBehaviour
 				float decayRatio = 1.0f;
 				if (null != bullet) decayRatio = bullet.calcDecayBulletDamageRatio();
 				float damage = 0.0f;
-				if (null != parentUnit_)
+				if (null != parentUnit_ && null != bullet)
 				{
 					damage = parentUnit_.getBattleParam().calcDamage(
 						bullet.getBulletAttackParams(), 

@@ -249,6 +249,18 @@ namespace Game.Tests.Battle
         }
 
         [Fact]
+        public void DamageReckonedWithNoBulletIsNone()
+        {
+            var s = Build();
+            var info = new CollisionManager.AdditionalInfo(null, Vector3.zero);
+            Assert.Equal(0f, s.enemy.calcDamage(null, info));
+            Assert.Equal(0f, s.player.calcDamage(null, info));
+            var funnel = new GameObject("funnel");
+            funnel.AddComponent<UnitBase>();
+            Assert.Equal(0f, funnel.AddComponent<FunnelCtrl>().calcDamage(null, info));
+        }
+
+        [Fact]
         public void AShotPullingItsTargetBackHurtsAnEnemyLikeAnyShot()
         {
             var s = Build();

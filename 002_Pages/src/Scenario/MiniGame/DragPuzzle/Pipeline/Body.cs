@@ -48,9 +48,9 @@ namespace Scenario.MiniGame.DragPuzzle.Pipeline
             base.setup(player);
 
             walker_.setup(this);
-            walker_.setting(speed_, startIdx_, endIdx_);
 
             setupPiece( GetComponentInParent<Canvas>());
+            walker_.setting(speed_, startIdx_, endIdx_);
 
             testResetBtn_.onClick.AddListener(() => {
                 walker_.reset();

@@ -43,6 +43,15 @@ namespace BattleUI.KeyBind.Edit.ScrollHolder
         #region 関数
 
         /// <summary>
+        /// 事前設定
+        /// </summary>
+        public override void setup(TexClusterForImage.ManagerRoot texClusterManager, float indent)
+        {
+            base.setup(texClusterManager, indent);
+            this.texClusterManager_ = texClusterManager;
+        }
+
+        /// <summary>
         /// 設定する
         /// </summary>
         /// <param name="elem"></param>

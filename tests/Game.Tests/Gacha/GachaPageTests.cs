@@ -46,5 +46,31 @@ namespace Game.Tests.Gacha
                 Assert.Equal(2700, server.Guest.Resource["gem"]);
             });
         }
+
+        // A monitor that counts the taps on its background (the accessory and costume monitors open the item's details).
+        class Monitor : global::Pages.Frame.GachaTop.SubPages.GachaView.MonitorUI.Base
+        {
+            internal int taps;
+            void Update() { update(Time.deltaTime); }
+            protected override void onTappedBg() { taps++; }
+        }
+
+        [Fact]
+        public void ATapOnTheMonitorsBackgroundReachesTheMonitor()
+        {
+            EngineLoop.Reset();
+            var go = new GameObject("monitor", typeof(RectTransform), typeof(Animator));
+            go.SetActive(false);
+            ((RectTransform)go.transform).sizeDelta = new Vector2(300f, 200f);
+            var monitor = go.AddComponent<Monitor>();
+            Common.Wiring.set(monitor, "bgPIC_", go.AddComponent<global::UI.UIGraphicPointerInsideChecker>());
+            Common.Wiring.set(monitor, "rootAnim_", go.GetComponent<Animator>());
+            Common.Wiring.set(monitor, "doorAnim_", go.GetComponent<Animator>());
+            go.SetActive(true);
+            EngineLoop.Frame();
+
+            Assert.True(global::UnityEngine.UI.ScreenView.Touch("monitor"));
+            Assert.True(EngineLoop.RunUntil(() => monitor.taps == 1, 30));
+        }
     }
 }

@@ -101,6 +101,7 @@ namespace Pages.Frame.GachaTop.SubPages.GachaView.MonitorUI
 		{
             // bgPIC_ must be assigned, because it is read every frame.
             fingerInput_.update(bgPIC_.IsPointerInside);
+            if(fingerInput_.IsLastTapped && fingerInput_.LastTappedParam.isShortTap) { onTappedBg(); }
 
 			// The hashes are computed once on the first update, shared across instances; -1 means
 			// not yet set.

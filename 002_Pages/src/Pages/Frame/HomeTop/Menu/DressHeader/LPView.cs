@@ -75,14 +75,15 @@ namespace Pages.Frame.HomeTop.Menu.DressHeader
 
             this.mainAnim_.Play(AnimNHash.Hidden);
 
+            var td = UserStatus.Instance.tutorialData;
+            var isTutorial = td.CurMainProg.compare("main_finish") < 0;
+            this.titleBtn_.interactable = !isTutorial; // チュートリアル中は開かせないように
+
             // The title button listener is added only on the first show; the lambda reads tgtAct_
             // at tap time, so it opens the currently shown actress.
             if (this.isSetupTitleBtn_) { return; }
 
             this.isSetupTitleBtn_ = true;
-            var td = UserStatus.Instance.tutorialData;
-            var isTutorial = td.CurMainProg.compare("main_finish") < 0;
-            this.titleBtn_.interactable = !isTutorial; // チュートリアル中は開かせないように
             this.titleBtn_.onClick.AddListener(() => { ActressTitleWin.Body.create(Game.TexManager, tgtAct_.Id); });
         }
 

@@ -72,7 +72,7 @@ namespace Pages.Frame.PartyTop.SuggestConfirmWin
 
     /// <summary>
     /// Emits once, after the fade-out has finished or the animator is in any state other than
-    /// FadeOut.
+    /// FadeOut and is not going into it.
     /// </summary>
     public IObservable<UniRx.Unit> hide()
     {
@@ -83,8 +83,10 @@ namespace Pages.Frame.PartyTop.SuggestConfirmWin
           {
             var state = anim_.GetCurrentAnimatorStateInfo(0);
             // normalizedTime reaches 1 at the end of one play of the state, so the fade must have
-            // fully played.
-            return Observable.Return(!state.IsName("FadeOut") || (state.IsName("FadeOut") && 1.0f <= state.normalizedTime));
+            // fully played. While the transition into FadeOut runs, the current state is still the
+            // visible one and FadeOut is the next.
+            return Observable.Return(!anim_.GetNextAnimatorStateInfo(0).IsName("FadeOut")
+              && (!state.IsName("FadeOut") || (state.IsName("FadeOut") && 1.0f <= state.normalizedTime)));
           })
         .Where(b => b)
         .Take(1)

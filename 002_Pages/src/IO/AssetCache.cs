@@ -17,6 +17,12 @@ namespace IO
         /// <summary>キャッシュコンテンツ群</summary>
         private Dictionary<string, Cache> cache_ = new Dictionary<string, Cache>();
 
+        /// <summary>
+        /// Each key's share of its Cache's count: a Cache shared by keys of several groups keeps one
+        /// count for all, so a group's release takes back only its own keys' references.
+        /// </summary>
+        private Dictionary<string, int> keyRefCount_ = new Dictionary<string, int>();
+
 
         /// <summary>
         /// Set by unload requests and cleared only after a flush, so freeing is batched to the next
@@ -71,14 +77,14 @@ namespace IO
             // 見つかったグループファイルが違う場合は
             // 対象ファイルから参照と不整合が起きる為
             // 古いファイルに参照を増やす : ファイルが違う場合はファイル内のアセットの参照カウント違し対象ファイルは別に削除が行われる
-            if (isAllSearch == false)
-            {
-                // Only an exact-key hit gains a reference; a cross-group hit is shared under the
-                // new key without one, so releasing either key lowers the same count.
-                cache.addRef();
-            }
+            // An exact-key hit and a cross-group hit alike gain a reference, counted under the
+            // new key too, so each group's release lowers the shared count by its own part.
+            cache.addRef();
 
             var name = getKeyName(groupName, assetName);
+            int keyRef;
+            keyRefCount_.TryGetValue(name, out keyRef);
+            keyRefCount_[name] = keyRef + 1;
 
             // The same Cache object may end up under several keys; flushing then removes every key
             // whose shared count is at or below zero.
@@ -116,6 +122,7 @@ namespace IO
             // Add throws if the key exists, which cannot happen here since addRef would have found
             // it.
             cache_.Add(eName, new Cache(value, name));
+            keyRefCount_[eName] = 1;
         }
 
         /// <summary>アセットロード</summary>
@@ -139,6 +146,7 @@ namespace IO
             // The entry is registered before setup finishes, so a second request for the same name
             // reuses it and gets Unit at once while loading continues.
             cache_.Add(eName, cache);
+            keyRefCount_[eName] = 1;
 
             return cache.setupAsync(value, name, isDisableEmulation, isForceSync);
         }
@@ -164,6 +172,7 @@ namespace IO
             // The count may go to zero or below; the cache is freed only on a later flush, never
             // here.
             cache.release();
+            keyRefCount_[eName]--;
         }
 
         /// <summary>リリース</summary>
@@ -180,7 +189,13 @@ namespace IO
                 }
 
                 var cache = i.Value;
-                cache.releaseAll();
+                // Only this group's references go; another group's key on the same Cache keeps its
+                // own.
+                for (var n = keyRefCount_[i.Key]; 0 < n; --n)
+                {
+                    cache.release();
+                }
+                keyRefCount_[i.Key] = 0;
                 // Set only when at least one entry of the group matched.
                 isUnloadFlush_ = true;
             }
@@ -193,6 +208,7 @@ namespace IO
             {
                 var cache = i.Value;
                 cache.releaseAll();
+                keyRefCount_[i.Key] = 0;
             }
             isUnloadFlush_ = true;
         }
@@ -208,6 +224,7 @@ namespace IO
                 cache.clearAll();
             }
             cache_.Clear();
+            keyRefCount_.Clear();
         }
 
         /// <summary>クリア(非同期,完全解放)</summary>
@@ -275,6 +292,7 @@ namespace IO
             foreach (var i in removes)
             {
                 cache_.Remove(i);
+                keyRefCount_.Remove(i);
             }
 
             removes.Clear();

@@ -211,9 +211,8 @@ namespace Sound
 
                     isReady_ = false;
                     
-                    // Only OnNext is sent, never OnCompleted, so subscribers that wait for
-                    // completion do not finish.
                     obs.OnNext(Unit.Default) ;
+                    obs.OnCompleted();
                     
                 }) ;
 

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using UniRx;
 using Xunit;
 
 namespace Game.Tests.Startup
@@ -91,6 +92,37 @@ namespace Game.Tests.Startup
                 File.Delete(TableAccessor.getFilePath("sound_effect.json"));
                 TableAccessor.Instance.unload("sound_effect.json");
                 Singleton<Sound_EffectTableAccessor>.clear();
+            }
+        }
+
+        [Fact]
+        public void AVoiceLoadEndsOnceItsCueSheetIsReady()
+        {
+            // The scenario's and the battle's voice loads wait for the load's end. The voice bundle is in the asset cache,
+            // as the loader leaves a downloaded one.
+            UnityEngine.EngineLoop.Reset();
+            Configs.initialize(new Config.ConfigsParameters());
+            var url = Configs.AssetPathConverter.convertAssetBundlePath("voice_t.acb", false);
+            var file = Path.Combine(UnityEngine.Application.temporaryCachePath, "voice_t.acb.unity3d");
+            File.WriteAllText(file, "UnityFS");
+            var bundle = new IO.AssetBundleAccessor();
+            bundle.setupAsync(UnityEngine.AssetBundle.LoadFromFile(file), false, true).Subscribe();
+            ServiceLocator<IO.AssetCache>.Instance.load("", url, bundle);
+            var voice = new UnityEngine.GameObject("voice").AddComponent<Sound.AliceVoicePlayer>();
+            try
+            {
+                var ended = false;
+                voice.loadVoiceAsset("voice_t", "voice_t", "voice_t").Subscribe(_ => { }, () => ended = true);
+                for (int i = 0; i < 10 && !ended; i++) UnityEngine.EngineLoop.Frame();
+                Assert.True(ended);
+                Assert.True(voice.isLoadedVoiceAsset("voice_t"));
+            }
+            finally
+            {
+                UnityEngine.Object.DestroyImmediate(voice.gameObject);
+                ServiceLocator<IO.AssetCache>.Instance.unload("", url);
+                ServiceLocator<IO.AssetCache>.Instance.unloadFlushForce();
+                File.Delete(file);
             }
         }
 

@@ -82,10 +82,8 @@ public class AppCoreInfoSPenSupport : MonoBehaviour {
 		}
 		bool isActive_ = false;
 		if(bool.TryParse(param, out isActive_)) {
-			// The flag is inverted: a native "true" makes isPenActive_ false, and a native "false"
-			// makes it true. Text that isn't a bool leaves the state unchanged, but the receiver
-			// still fires.
-			isPenActive_ = !isActive_;
+			// Text that isn't a bool leaves the state unchanged, but the receiver still fires.
+			isPenActive_ = isActive_;
 		}
 
 		if(null != Receiver) {

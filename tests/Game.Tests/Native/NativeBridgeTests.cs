@@ -49,5 +49,25 @@ namespace Game.Tests.Native
             Assert.True(receiver == null);
             Assert.NotNull(AppCoreInfoSaveGames.create(s => { }));
         }
+
+        [Fact]
+        public void PenStateMessageIsStoredAsTheDeviceSendsIt()
+        {
+            EngineLoop.Reset();
+            var supported = typeof(AppCoreInfo).GetField("isSPenSupported_g", BindingFlags.NonPublic | BindingFlags.Static);
+            AndroidDevice.AddClass("net.inc.pyramid.appinfo.SPenSupport").SetMethod("isSupported", a => true).SetMethod("isActive", a => false);
+            supported.SetValue(null, null);
+            try
+            {
+                Assert.False(AppCoreInfoSPenSupport.IsPenActive);
+                GameObject.Find("AppCoreInfoSPenSupport").SendMessage("resv", "true");
+                Assert.True(AppCoreInfoSPenSupport.IsPenActive);
+            }
+            finally
+            {
+                supported.SetValue(null, null);
+                EngineLoop.Reset();
+            }
+        }
     }
 }

@@ -95,5 +95,38 @@ namespace Game.Tests.Relay
                 Assert.Equal(new[] { 4, 6 }, enemyIn.data1);
             }
         }
+
+        // A player setting after the header is read from its command's start, and fills the sender's slot.
+        [Fact]
+        public void APlayerSettingAfterTheHeaderFillsTheSendersSlot()
+        {
+            EngineLoop.Reset();
+            var server = new GameObject("WebSocketServer").AddComponent<WebSocketServer>();
+            typeof(WebSocketServer).GetField("memberList_", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .SetValue(server, new List<KtbWebSocket3.Member> { new KtbWebSocket3.Member(true, "999", 1) });
+            var sync = new GameObject("Synchronizer2").AddComponent<Synchronizer2>();
+            typeof(Synchronizer2).GetField("server_", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(sync, server);
+
+            // A blank unit (read from zero bytes: no tables here) of the sender's.
+            var unit = new global::UserData.Unit();
+            var blank = new Packer(new byte[1024], 0);
+            unit.unpack(ref blank);
+            unit.playerId = 999;
+            var setting = new PlayerSettingPacket();
+            setting.setup(999, "Player999", 3, 2, 0, false, false, unit);
+            var sent = new byte[512];
+            var packer = new Packer(sent, 0);
+            new HeaderContainer(false).emit(ref packer);
+            int start = packer.Offset + 3;
+            packer.write((short)(3 + setting.Size));
+            packer.write(Synchronizer2.CODE_PLAYER_SETTING);
+            setting.pack(ref packer);
+
+            var container = new PlayerSettingContainer(Synchronizer2.CODE_PLAYER_SETTING);
+            container.deserialize(sync, new NetCommand { sender = "999", commType = Synchronizer2.CODE_PLAYER_SETTING, message = sent, startOffset = start, size = setting.Size });
+            Assert.Equal(new[] { 999L }, container.UserIds);
+            Assert.Equal("Player999", container.UserInfos[0].Name);
+            EngineLoop.Reset();
+        }
     }
 }

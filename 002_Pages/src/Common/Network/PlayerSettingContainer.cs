@@ -246,7 +246,7 @@ namespace Common.Network
 			{
 	            return true;
 			}
-            Packer unpacker = new Packer(command.message);
+            Packer unpacker = new Packer(command.message, command.startOffset);
 			PlayerSettingPacket status = new PlayerSettingPacket();
 			status.unpack(ref unpacker);
 

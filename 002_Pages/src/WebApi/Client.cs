@@ -1575,7 +1575,7 @@ namespace WebApi
                 }
                 else
                 {
-                    resData = (param.isUseMsgPack) ? (object)webReqResult.Bytes : (object)webReqResult.Text;
+                    resData = webReqResult.Text;
                 }
 
                 if (param.isUseMsgPack) {

@@ -51,6 +51,28 @@ namespace Game.Tests.WebApi
             }
         }
 
+        // With compressed replies turned off (the boot menu's toggle) the message-pack reply is still read.
+        [Fact]
+        public void GetPropertyIsReadWithCompressedRepliesOff()
+        {
+            using (var server = start())
+            {
+                Configs.IsCmpressedWebApiResponse = false;
+                try
+                {
+                    global::WebApi.Decoder.Api.User.GetProperty got = null;
+                    global::WebApi.Caller.api_user_get_property(new Dictionary<string, object> { { "need_profile", true } }, r => got = r);
+
+                    Assert.True(pump(() => got != null));
+                    Assert.Equal("Player1", got.Result.Profile.Name);
+                }
+                finally
+                {
+                    Configs.IsCmpressedWebApiResponse = true;
+                }
+            }
+        }
+
         [Fact]
         public void ServerErrorGoesToTheErrorNotifier()
         {

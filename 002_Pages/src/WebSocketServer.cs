@@ -629,6 +629,7 @@ public sealed class WebSocketServer : MonoBehaviour
                         })
                     .Subscribe(
                         _ => { },
+                        ex => obs.OnError(ex),
                         () =>
                         {
                             // Runs only when the inner connect completes. The synchronizer is

@@ -38,5 +38,24 @@ namespace Game.Tests.Relay
                 }
             }
         }
+
+        // The relay client let go of while its login is on the way: the login's answer ends the connect with an error for
+        // its caller.
+        [Fact]
+        public void ARelayClientGoneBeforeTheLoginAnswersEndsTheConnectWithAnError()
+        {
+            using (var game = Game.Tests.WebApi.CallerTests.start())
+            {
+                game.Relay = new GameServer.Server.RelayAgent { Port = 1, SessionId = Sid, Key = Key, Nonce = Nonce, MacKey = MacKey };
+                var server = new UnityEngine.GameObject("WebSocketServer").AddComponent<WebSocketServer>();
+                var socket = Singleton<KtbWebSocket3>.Instance;
+                Exception error = null;
+                server.connect().Subscribe(_ => { }, e => error = e);
+                socket.Dispose();
+                Singleton<KtbWebSocket3>.clear();
+                Until(() => error != null, 10000);
+                Assert.Equal("Socket is null", error.Message);
+            }
+        }
     }
 }

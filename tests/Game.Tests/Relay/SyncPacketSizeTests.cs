@@ -48,6 +48,22 @@ namespace Game.Tests.Relay
             Assert.Equal(packer.Offset, reader.Offset);
         }
 
+        // The enemy status record's size, as its emit returns it for the next record's offset, counts its size, code and
+        // count bytes: whole and divided alike.
+        [Fact]
+        public void EnemyStatusEmitReturnsTheBytesItWrote()
+        {
+            var container = new EnemyStatusContainer('E');
+            for (int i = 0; i < 15; i++)
+                container.requestAddEnemyStatus(new EnemyStatusPacket { uid = new ObjId("2:0:0:" + i), hp = 5f });
+            var buffer = new byte[1024];
+            var packer = new Packer(buffer, 0);
+            int divided = container.divideEmit(ref packer);
+            Assert.Equal(packer.Offset, divided);
+            int whole = container.normalEmit(ref packer);
+            Assert.Equal(packer.Offset, divided + whole);
+        }
+
         // The host's battle condition cleared after its battle (an empty game id) is sent as the container writes every
         // condition, its size and code before it: whole, so that it reads back as out of battle with the host's counter.
         [Fact]

@@ -39,7 +39,7 @@ namespace Common.Network {
 		}
 
 		public int normalEmit(ref Packer packer) {
-			int retval = 0;
+			int retval = 4;// sizeof(header) + sizeof(count)
 			packer.write((Int16)this.BufferSize);
 			packer.write(code_);
 			
@@ -86,7 +86,7 @@ namespace Common.Network {
 				myEnemyStatus_.RemoveAt(i);
 			}
 			
-			int retval = 0;
+			int retval = 4;// header + itemcount
 			packer.write((Int16)sizeTotal);
 			packer.write(code_);
 			

@@ -81,10 +81,9 @@ namespace Common.Avatar
                     root_.free(enumerator.Current.Value.DynamicAccessoryId, useBodyList_[enumerator.Current.Key]);
                 }
             }
-            // requiredEventList_ is cleared as well, so the event handlers stop dispatching until
-            // setup runs again.
+            // requiredEventList_ is kept, so later animation events still spawn and act on
+            // accessories.
             attachList_.Clear();
-            requiredEventList_.Clear();
             useBodyList_.Clear();
         }
 

@@ -182,7 +182,8 @@ namespace Common.MultiOverlay
 			afterglowTime_ -= deltaTime;
 			if( afterglowTime_ <= 0 ){afterglowTime_ = 0;}
 			//バトル終了時
-			if( BRCtrl.IsEnded || (!BRCtrl.IsEnded && lastVis_ && !vis ))
+			// A countdown cancelled above 1 stops the emphasis; one that ran out keeps its afterglow.
+			if( BRCtrl.IsEnded || (!BRCtrl.IsEnded && lastVis_ && !vis && 1<lastTime_ ))
 			{
 				edigeExTime_ = 0;
 				afterglowTime_ = 0;

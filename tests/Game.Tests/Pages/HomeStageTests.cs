@@ -94,10 +94,17 @@ namespace Game.Tests.Pages
             Startup.LoginHostTests.withServer(server =>
             {
                 var menu = home(server);
+                var body = get<global::Common.UI.BtmCatHolder.Handler>(menu, "catSelecter_").Body;
+                // The selector's list area fills it, as laid out in its prefab.
+                var area = get<RectTransform>(body, "catalogArea_");
+                area.anchorMin = Vector2.zero;
+                area.anchorMax = Vector2.one;
+                area.sizeDelta = Vector2.zero;
                 click(get<global::UI.UIButtonEx>(get<Menu.TopHeader.Root>(menu, "topHeader_"), "dressBtn_"));
                 click(dressMenu(menu, "presentBtn_"));
                 touch<global::Common.CatalogHolder.ElemDtl>(e => e.Info?.id == StrId.cnv(GameServer.Home.Present));
-                var body = get<global::Common.UI.BtmCatHolder.Handler>(menu, "catSelecter_").Body;
+                // The presents' single list (no tabs) keeps its area's height.
+                Assert.True(area.rect.height > 0f);
                 Assert.True(Startup.LoginHostTests.pump(() => get<global::UI.UIButtonEx>(body, "submitBtn_").interactable));
                 click(get<global::UI.UIButtonEx>(body, "submitBtn_"));
                 global::Pages.Frame.Hanger.BulkPresentWin.Body amount = null;

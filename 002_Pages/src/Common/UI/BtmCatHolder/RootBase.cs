@@ -198,9 +198,8 @@ namespace Common.UI.BtmCatHolder {
 			}
 			
 			catalogArea_.anchorMin = new Vector2(0, 0);
-			// With a single list the top anchor drops to 0, collapsing the area in the space the
-			// now-hidden tab bar would take.
-			catalogArea_.anchorMax = new Vector2(1f, elemInfos.Length == 1 ? 0 : 1f);
+			// The area keeps its full height with a single list too; only the tab bar is hidden.
+			catalogArea_.anchorMax = new Vector2(1f, 1f);
 			if(tab != null) {
 				tab.gameObject.SetActive(elemInfos.Length != 1);
 			}

@@ -36,8 +36,10 @@ namespace Game.Tests.Pages
                 global::Common.ItemWin.ItemWindow items = null;
                 Assert.True(Startup.LoginHostTests.pump(() => (items = Object.FindObjectOfType<global::Common.ItemWin.ItemWindow>()) != null));
                 var holder = get<global::Common.ItemWin.ScrollHolder>(get<global::Common.ItemWin.ItemHolder>(items, "normalItemHolder_"), "scrollHolder_");
-                // The materials tab lists the account's material and its memoca.
+                // The materials tab lists the account's material and its memoca, once again after a refresh.
                 Assert.True(Startup.LoginHostTests.pump(() => holder.ElemNum == 2));
+                items.refresh(1f);
+                Assert.Equal(2, holder.ElemNum);
             });
         }
 

@@ -47,11 +47,12 @@ namespace Common.ItemWin
 		}
 
 		/// <summary>
-		/// Appends every entry in ascending order without a sort function, then restores the saved
-		/// scroll offset once all entries are in.
+		/// Replaces the entries with every entry in the given order, without a sort function, then
+		/// restores the saved scroll offset once all entries are in.
 		/// </summary>
 		public void push(System.Collections.Generic.IEnumerable<Common.CatalogHolder.ElemInfo> infos)
 		{
+			removeAll();
 			foreach(var info in infos)
 			{
 				push(info, true, null);

@@ -57,5 +57,20 @@ namespace Game.Tests.UI
             UITextForceEndlineOrMark.fix("Hello<FORCE_ENDLINE_OR_MARK>World</FORCE_ENDLINE_OR_MARK>", text);
             Assert.Equal("Hello\nWorld", text.text);
         }
+
+        // A selection frame asked to hide before it wakes stays hidden when it wakes.
+        [Fact]
+        public void ASelectionFrameHiddenBeforeItWakesStaysHidden()
+        {
+            EngineLoop.Reset();
+            var go = new GameObject("frame", typeof(CanvasGroup));
+            go.SetActive(false);
+            var frame = go.AddComponent<Sub.UI.SelectionFrame>();
+            Game.Tests.Common.Wiring.set(frame, "targetCG_", go.GetComponent<CanvasGroup>());
+            frame.setVisible(false);
+            go.SetActive(true);
+            Assert.False(frame.IsVisible);
+            Assert.False(go.activeSelf);
+        }
     }
 }

@@ -34,8 +34,8 @@ namespace Sub.UI
 		public void setVisible(bool visible, bool isImmediate = false)
 		{
 			// isImmediate forces the jump even when the visibility already matches, e.g. when an
-			// element is reused for new data.
-			if(this.IsVisible==visible && !isImmediate) { return; }
+			// element is reused for new data. Before Awake every request is recorded below.
+			if(this.IsVisible==visible && !isImmediate && this.isInitialized_) { return; }
 
 			// Before Awake only the starting state is recorded; Awake applies it.
 			if(!this.isInitialized_) {

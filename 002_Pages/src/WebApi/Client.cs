@@ -1084,7 +1084,7 @@ namespace WebApi
             // キャンセル用に追加
             activeRequests_.Add(param);
 
-            Observable.FromCoroutine(() => httpCallCoroutine(param)).Subscribe();
+            StartCoroutine(httpCallCoroutine(param));
 		}
 
         private IEnumerator sendRequest(WWW www, Parameter param)

@@ -9,7 +9,8 @@ using Xunit;
 namespace Game.Tests.WebApi
 {
     // WebApi.Caller through CallerBase, RpcQueue and WebApi.Client against the game server stand-in
-    // on loopback: a start-up call read back decoded, and an API error that Client.cs reports.
+    // on loopback: a start-up call read back decoded, an API error that Client.cs reports, and a request that
+    // clearAllRequest drops.
     public class CallerTests
     {
         internal static bool pump(Func<bool> done)
@@ -90,6 +91,29 @@ namespace Game.Tests.WebApi
                 Assert.Equal(500, status);
                 Assert.Equal(1, server.Calls.Count(c => c == "apidebug/v2/server/error"));
                 Assert.False(answered);
+            }
+        }
+
+        // clearAllRequest drops the requests in flight: the one cleared answers no one, and the one sent after it is
+        // answered while it still counts as running.
+        [Fact]
+        public void AClearedRequestAnswersNoOne()
+        {
+            using (var server = start())
+            {
+                var client = ServiceLocator<global::WebApi.Client>.Instance;
+                global::WebApi.Decoder.Api.User.GetProperty cleared = null, next = null;
+                global::WebApi.Caller.api_user_get_property(new Dictionary<string, object> { { "need_profile", true } }, r => cleared = r);
+                Assert.True(pump(() => client.IsRunning));
+                client.clearAllRequest();
+
+                bool runningAtAnswer = false;
+                global::WebApi.Caller.api_user_get_property(new Dictionary<string, object> { { "need_profile", true } }, r => { next = r; runningAtAnswer = client.IsRunning; });
+                Assert.True(pump(() => next != null));
+                for (int i = 0; i < 120; i++) { EngineLoop.Frame(); Thread.Sleep(1); }
+
+                Assert.Null(cleared);
+                Assert.True(runningAtAnswer);
             }
         }
     }

@@ -722,7 +722,7 @@ public sealed class WebSocketServer : MonoBehaviour
         return Observable.Create<Unit>(
            obs =>
            {
-               // Observers get OnNext but never OnCompleted, and errors are not forwarded.
+               // Observers get OnNext but never OnCompleted; an error of the request is handed on.
                // lobbyId_ and roomId_ are set only on success.
                this.Socket.createRoomRequestAsObservable(room,20,0)
                   .Subscribe(
@@ -744,7 +744,8 @@ public sealed class WebSocketServer : MonoBehaviour
                           }
 
                           obs.OnNext(Unit.Default);
-                      });
+                      },
+                      ex => obs.OnError(ex));
 
                return Disposable.Empty;
            }

@@ -57,5 +57,39 @@ namespace Game.Tests.Relay
                 Assert.Equal("Socket is null", error.Message);
             }
         }
+
+        // A room the relay already holds: the room page's create of it ends with the relay's refusal for its caller.
+        [Fact]
+        public void CreatingARoomTheRelayAlreadyHoldsEndsWithAnError()
+        {
+            using (var game = Game.Tests.WebApi.CallerTests.start())
+            using (var relay = StartServer(true))
+            using (var other = Connect(relay, "900", true))
+            {
+                bool created = false;
+                other.createRoom("room-8", 4).Subscribe(_ => created = true);
+                Until(() => created);
+                game.Relay = new GameServer.Server.RelayAgent { Port = relay.Port, SessionId = Sid, Key = Key, Nonce = Nonce, MacKey = MacKey };
+                new UnityEngine.GameObject("Synchronizer2").AddComponent<Synchronizer2>();
+                var server = new UnityEngine.GameObject("WebSocketServer").AddComponent<WebSocketServer>();
+                try
+                {
+                    server.setup();
+                    bool open = false;
+                    server.connect().Subscribe(_ => { }, () => open = true);
+                    Until(() => open, 10000);
+                    Exception error = null;
+                    server.createRoom(0, "room-8").Subscribe(_ => { }, e => error = e);
+                    Until(() => error != null);
+                    Assert.Contains("status:" + global::Care.Library.Status.FORBIDDEN, error.Message);
+                    Assert.False(server.IsInRoom);
+                }
+                finally
+                {
+                    Singleton<KtbWebSocket3>.InstanceOrNull?.Dispose();
+                    Singleton<KtbWebSocket3>.clear();
+                }
+            }
+        }
     }
 }

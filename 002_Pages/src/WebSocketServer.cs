@@ -782,7 +782,8 @@ public sealed class WebSocketServer : MonoBehaviour
                           }
 
                           obs.OnNext(Unit.Default);
-                      });
+                      },
+                      ex => obs.OnError(ex));
 
                return Disposable.Empty;
            }

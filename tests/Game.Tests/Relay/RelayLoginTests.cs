@@ -91,5 +91,35 @@ namespace Game.Tests.Relay
                 }
             }
         }
+
+        // A room the relay does not hold: the room page's join of it ends with the relay's refusal for its caller.
+        [Fact]
+        public void JoiningARoomTheRelayDoesNotHoldEndsWithAnError()
+        {
+            using (var game = Game.Tests.WebApi.CallerTests.start())
+            using (var relay = StartServer(true))
+            {
+                game.Relay = new GameServer.Server.RelayAgent { Port = relay.Port, SessionId = Sid, Key = Key, Nonce = Nonce, MacKey = MacKey };
+                new UnityEngine.GameObject("Synchronizer2").AddComponent<Synchronizer2>();
+                var server = new UnityEngine.GameObject("WebSocketServer").AddComponent<WebSocketServer>();
+                try
+                {
+                    server.setup();
+                    bool open = false;
+                    server.connect().Subscribe(_ => { }, () => open = true);
+                    Until(() => open, 10000);
+                    Exception error = null;
+                    server.joinRoom(0, "no-such-room", 0).Subscribe(_ => { }, e => error = e);
+                    Until(() => error != null);
+                    Assert.Contains("status:" + global::Care.Library.Status.NOT_FOUND, error.Message);
+                    Assert.False(server.IsInRoom);
+                }
+                finally
+                {
+                    Singleton<KtbWebSocket3>.InstanceOrNull?.Dispose();
+                    Singleton<KtbWebSocket3>.clear();
+                }
+            }
+        }
     }
 }

@@ -51,5 +51,34 @@ namespace Game.Tests.Avatar
             playing.Dispose();
             Assert.Equal(Color.white, material.GetColor("_Color"));
         }
+
+        // Core.Mesh.SkinMeshUtility.mergeSkinnedMeshesCombine: a dress part whose material has no texture (a plain
+        // coloured part) is combined with a textured one into a single skin over the skeleton.
+        [Fact]
+        public void PartsCombineWhenOneMaterialHasNoTexture()
+        {
+            var skeleton = new GameObject("skeleton");
+            var hip = new GameObject("hip").transform;
+            hip.SetParent(skeleton.transform, false);
+            Core.Mesh.RelocatedSkinMeshObj Part(string name, Texture texture)
+            {
+                var go = new GameObject(name);
+                var skin = go.AddComponent<SkinnedMeshRenderer>();
+                var mesh = new Mesh { vertices = new Vector3[3], uv = new[] { Vector2.zero, Vector2.right, Vector2.up } };
+                mesh.SetTriangles(new[] { 0, 1, 2 }, 0);
+                mesh.boneWeights = new[] { new BoneWeight { weight0 = 1f }, new BoneWeight { weight0 = 1f }, new BoneWeight { weight0 = 1f } };
+                mesh.bindposes = new[] { Matrix4x4.identity };
+                skin.sharedMesh = mesh;
+                skin.bones = new[] { hip };
+                skin.materials = new[] { new Material((Shader)null) { mainTexture = texture } };
+                return go.AddComponent<Core.Mesh.RelocatedSkinMeshObj>().reCollectBones();
+            }
+            var parts = new[] { Part("body", new Texture2D(8, 8)), Part("belt", null) };
+
+            var combined = Core.Mesh.SkinMeshUtility.mergeSkinnedMeshesCombine(parts, skeleton, false);
+
+            Assert.Equal(6, combined.sharedMesh.vertices.Length);
+            Assert.Equal(new[] { 0, 1, 2, 3, 4, 5 }, combined.sharedMesh.GetTriangles(0));
+        }
     }
 }

@@ -388,14 +388,14 @@ namespace Core.Mesh
 			var shaderIdxTbl = shaderList.Select(i=>oprtShaderList.FindIndex( r => r.Hash == i.Hash )).ToList();
 
 			// ユニークしたテクスチャーを集計する
-			var textureList = meshes.SelectMany( i => i.Skin.materials.Select( r => new CompareHolder<Texture2D>(r.mainTexture as Texture2D) )).ToList();
+			var textureList = meshes.SelectMany( i => i.Skin.materials.Select( r => new CompareHolder<Texture2D>((r.mainTexture as Texture2D) ?? Texture2D.whiteTexture) )).ToList();
 			var oprtTextureList = textureList.Distinct().ToList();
 
 
 			// テクスチャーはウィドス降順にしないとパッキング処理が綺麗に敷き詰められない
 			oprtTextureList.Sort( ( a, b ) => {
-				// Sorts textures widest first. Null main textures are not handled here, because a
-				// null Value throws when its width is read.
+				// Sorts textures widest first. A material without a 2D main texture was gathered as
+				// the white texture, so no Value is null here.
 				return b.Value.width - a.Value.width;
 			} );
 

@@ -181,6 +181,7 @@ public abstract class ScenarioPlayerBase : MonoBehaviourEx {
 	protected Request request_;
 
 	private IEnumerator current_;
+	private LoadingEffect.Handle loadEffect_;
 
 	protected ScenarioPlayerBase() : base() {
 	}
@@ -300,6 +301,8 @@ public abstract class ScenarioPlayerBase : MonoBehaviourEx {
 		while(e.MoveNext());
 		current_ = null;
 		request_ = null;
+		loadEffect_?.Dispose();
+		loadEffect_ = null;
 	}
 
 	protected virtual IEnumerator setupKite() {
@@ -313,12 +316,13 @@ public abstract class ScenarioPlayerBase : MonoBehaviourEx {
 			yield break;
 		}
 
-		LoadingEffect.Handle loadEffect = onLoadEffect();
+		loadEffect_ = onLoadEffect();
 		IEnumerator e = setupKite();
 		while(e.MoveNext()) {
 			yield return e.Current;
 		}
-		loadEffect?.Dispose();
+		loadEffect_?.Dispose();
+		loadEffect_ = null;
 		// A load error force-closed the script (its finish reported) from within this coroutine.
 		if (request_ == null) {
 			yield break;

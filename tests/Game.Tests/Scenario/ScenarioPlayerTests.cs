@@ -176,6 +176,30 @@ namespace Game.Tests.Scenario
             Assert.Equal(1, ends);
         }
 
+        [Fact]
+        public void AForcedStopWhileTheScriptLoadsTakesDownItsLoadingEffect()
+        {
+            var canvas = new GameObject("canvas", typeof(RectTransform));
+            global::Common.LoadingEffect.setup(canvas);
+            try {
+                write("tst_l", call("mark", "<string>run</string>"));
+                int shown = -1;
+                var finished = request("tst_l");
+                for (int i = 0; i < 30 && shown < 0; ++i) {
+                    EngineLoop.Frame();
+                    for (int c = 0; c < canvas.transform.childCount; ++c) if (canvas.transform.GetChild(c).gameObject.activeSelf) shown = c;
+                }
+                Assert.True(shown >= 0);            // the player shows its effect while the script loads
+                Assert.Empty(marks_);
+                player_.stop(true);
+                EngineLoop.Frame();
+                Assert.True(finished[0] > 0);
+                Assert.False(canvas.transform.GetChild(shown).gameObject.activeSelf);
+            } finally {
+                ServiceLocator<global::Common.LoadingEffect>.clear();
+            }
+        }
+
         // The bundles a layout and its choice buttons come from, the prefabs wired as the editor would: the layout with
         // its message window, the selector and its title; a button with its image, label and argument carrier.
         // The buttons' bundle is one the app holds (SceneResources opens it among the streaming assets).

@@ -756,9 +756,11 @@ namespace Script
 			}
 
 			// 現在の処理を終了した.
-			this.endCallback_();
-
+			// Stopped before the callback, so a script the callback plays is not stopped with this one.
+			var callback = this.endCallback_;
 			this.stop ();
+
+			callback ();
 
 			yield break;
 		}

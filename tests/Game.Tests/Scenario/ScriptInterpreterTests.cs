@@ -133,6 +133,26 @@ namespace Game.Tests.Scenario
         }
 
         [Fact]
+        public void AScriptTheEndCallbackPlaysRunsToItsOwnEnd()
+        {
+            files_["main"] = "mark(\"main\")\n";
+            files_["next"] = "mark(\"next\")\nr = wait(1)\nmark(\"done\")\n";
+            bool nextEnded = false;
+            var player = new Player(env_);
+            bool ended = false;
+            Assert.True(player.play("main", () => {
+                var load = player.Interpreter.load("next");
+                while (load.MoveNext()) { }
+                Assert.True(player.Interpreter.play(() => nextEnded = true));
+                ended = true;
+            }));
+            for (int n = 0; n < 100 && !nextEnded; ++n) EngineLoop.Frame();
+            Assert.True(ended);
+            Assert.True(nextEnded);
+            Assert.Equal(new[] { "main", "next", "frame", "done" }, marks_);
+        }
+
+        [Fact]
         public void AnErrorEndsTheScriptWithItsMessageAndLine()
         {
             run("mark(\"a\")\ngosub nowhere\nmark(\"b\")\n");

@@ -626,7 +626,15 @@ namespace Script
 			this.endCallback_ = callback;
 			taskHandle_ = Observable
 				.FromCoroutine ((cancel) => this.process (cancel), false)
-				.Subscribe (_ => {}, e => {}, () => {taskHandle_ = null;});
+				.Subscribe (_ => {}, e => {
+					// A failure while the script runs ends it as a script error does; one from the end callback comes after its stop.
+					if (this.endCallback_ != null) {
+						this.error (e.Message);
+						var end = this.endCallback_;
+						this.stop ();
+						end ();
+					}
+				}, () => {taskHandle_ = null;});
 			return true;
 		}
 

@@ -162,6 +162,15 @@ namespace Game.Tests.Scenario
         }
 
         [Fact]
+        public void AFailureWhileTheScriptRunsEndsItWithItsMessageAndLine()
+        {
+            run("mark(\"a\")\nx = 99999999999\nmark(\"b\")\n");
+            Assert.Equal(new[] { "a" }, marks_);
+            Assert.StartsWith("error: ", Assert.Single(errors_));
+            Assert.EndsWith("line = 2", errors_[0]);
+        }
+
+        [Fact]
         public void AParseErrorNamesItsLineAlsoAfterAnEarlierScriptFailed()
         {
             run("a = 1\nb = 2\nf(1\n");

@@ -1986,7 +1986,7 @@ namespace Script
 		/// </summary>
 		private IEnumerator getFloat (XmlNode node, bool needRreturnValue)
 		{
-			this.evalResult_ = System.Single.Parse (node.InnerText);
+			this.evalResult_ = System.Single.Parse (node.InnerText, System.Globalization.CultureInfo.InvariantCulture);
 			yield break;
 		}
 		
@@ -1995,7 +1995,7 @@ namespace Script
 		/// </summary>
 		private IEnumerator getNumber (XmlNode node, bool needRreturnValue)
 		{
-			this.evalResult_ = System.Double.Parse (node.InnerText);
+			this.evalResult_ = System.Double.Parse (node.InnerText, System.Globalization.CultureInfo.InvariantCulture);
 			yield break;
 		}
 		

@@ -133,6 +133,20 @@ namespace Game.Tests.Scenario
         }
 
         [Fact]
+        public void ANumberWithAPointReadsTheSameWhereTheDeviceWritesADecimalComma()
+        {
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try {
+                run("x = 1.5 * 2\nif x == 3 mark(\"three\")\n");
+            } finally {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
+            Assert.Empty(errors_);
+            Assert.Equal(new[] { "three" }, marks_);
+        }
+
+        [Fact]
         public void AScriptTheEndCallbackPlaysRunsToItsOwnEnd()
         {
             files_["main"] = "mark(\"main\")\n";

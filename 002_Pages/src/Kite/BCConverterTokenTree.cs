@@ -337,7 +337,7 @@ namespace Kite
             protected void convNumber(Node node)
             {
                 double var = 0.0;
-                if( false == double.TryParse( node.getValue(), out var ) )
+                if( false == double.TryParse( node.getValue(), System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out var ) )
                 {
                     parent_.setException("Scope.convNumber", "numberで小数変換に失敗しました。", node);
                     bError_ = true;
@@ -682,7 +682,7 @@ namespace Kite
                     case "number":
                         {
                             double val;
-                            if( double.TryParse(child.getValue(), out val) )
+                            if( double.TryParse(child.getValue(), System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out val) )
                             {
                                 ptr = System.BitConverter.DoubleToInt64Bits(val);
                             }

@@ -201,6 +201,24 @@ namespace Game.Tests.Scenario
         }
 
         [Fact]
+        public void ANumberWithAPointReadsTheSameWhereTheDeviceWritesADecimalComma()
+        {
+            var got = new List<double>();
+            var binder = new FunctionBinder();
+            binder.bindSA("take", (ScrArg n) => got.Add(n.Dbl));
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try {
+                var player = load("t", "<assign id=\"x\"><number>0.2</number></assign>" + call("take", "<var>x</var>") + call("take", "<number>1.5</number>"), binder);
+                for (int i = 0; i < 10 && player.update(); ++i) { }
+                Assert.False(player.isError(), player.ErrorMessage);
+            } finally {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
+            Assert.Equal(new[] { 0.2, 1.5 }, got);
+        }
+
+        [Fact]
         public void CallToAnUnboundFunctionStopsThePlayerWithAnError()
         {
             string reported = null;

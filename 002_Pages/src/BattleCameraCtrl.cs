@@ -934,7 +934,7 @@ public sealed class BattleCameraCtrl:MonoBehaviourEx
 		Quaternion cameraAngleQuaternion = Quaternion.AngleAxis(cameraAngle, Vector3.right);
 		Quaternion lastQuaternion = Quaternion.identity;
 		bool byPassCameraAngle = false;
-		if(null != ownerUnit_ && !lockCtrl.isLockOn() && ownerUnit_.MoveCtrl.isAccel && ownerUnit_.MainCtrl.isUpdateFreeLookAt()) {
+		if(null != ownerUnit_ && null != lockCtrl && !lockCtrl.isLockOn() && ownerUnit_.MoveCtrl.isAccel && ownerUnit_.MainCtrl.isUpdateFreeLookAt()) {
 			Vector3 direction = ownerUnit_.MoveCtrl.getMoveDirection();
 			Quaternion base_look;
 			if(direction.sqrMagnitude > 0.0f){
@@ -986,7 +986,7 @@ public sealed class BattleCameraCtrl:MonoBehaviourEx
 			// above or below turns the camera slowly.
 			float upLimitRatio = Mathf.Min(targetDownAngle, upLimitAngle_) / upLimitAngle_;
 			float scale = Mathf.Lerp(0.0f, rotateLerpScale_, middleRangeRatio_) * AppTime.DeltaRatio;
-			if(!lockCtrl.isLockOn()) {
+			if(null != lockCtrl && !lockCtrl.isLockOn()) {
 				scale *= Mathf.InverseLerp(nolockRotateStart_, nolockRotateEnd_, lockCtrl.getNoLockTime());
 			}
 
@@ -1111,12 +1111,12 @@ public sealed class BattleCameraCtrl:MonoBehaviourEx
 	//--- 次のターゲットまでの残り時間 //注視点を変更する
 	private void updateDelayedTarget(UnitLockCtrl lockCtrl)
 	{
-		TargetBase lockTarget = lockCtrl.getLockTargetAlias();
+		TargetBase lockTarget = null != lockCtrl ? lockCtrl.getLockTargetAlias() : null;
 		float fixTargetPositionLerpScale = targetPositionLerpScale_;
 		// The switch delay is reset every frame. IsImmediateTarget drops it to 0 for that frame
 		// only.
 		switchTargetCurrentDelay_ = switchTargetDelay_;
-		if(lockCtrl.IsImmediateTarget){
+		if(null != lockCtrl && lockCtrl.IsImmediateTarget){
 			//スキップフラグがたったら、直接ターゲットまで完了
 			switchTargetCurrentDelay_ = 0.0f;
 			

@@ -69,6 +69,7 @@ namespace Game.Tests.Battle
         static void ClearTables()
         {
             Singleton<BattledefinesTableAccessor>.clear();
+            Singleton<BattlecameraparameterTableAccessor>.clear();
             Singleton<DefinesTableAccessor>.clear();
             Singleton<EnemyparameterTableAccessor>.clear();
             Singleton<BulletparameterTableAccessor>.clear();
@@ -452,6 +453,24 @@ namespace Game.Tests.Battle
             // The destroyed enemy's object goes over the next frames.
             Assert.True(EngineLoop.RunUntil(() => enemy == null, 30));
             Assert.Equal(0, UnitManager.Instance.getEnemyListCount());
+        }
+
+        [Fact]
+        public void TheBattleCameraFollowsAnOwnerThatHasNoLockControl()
+        {
+            // The camera's parameters as its table gives them; the test player is made without a UnitLockCtrl.
+            Dictionary<string, object> Param(string id, float value) => new Dictionary<string, object> { { "id", id }, { "flag", false }, { "value", value } };
+            Table("battleCameraParameter", Param("cameraDist", 4f), Param("cameraAngle", 13.5f), Param("lookHeight", 0.5f),
+                Param("lookAtLerpScaleShoot", 0.25f), Param("rotateLerpScale", 0.1f), Param("positionLerpScale", 0.25f),
+                Param("towardsAngle", 360f), Param("upLimitAngle", 45f), Param("middleRangeHigher", 12f), Param("middleRangeLookAtLerpScale", 0.05f));
+            var s = Build(withEnemy: false);
+            var camera = BattleCameraCtrl.Instance;
+            camera.setOwner(s.player.transform);
+            EngineLoop.Frame();
+            // The player moves 20 ahead: the camera's look point and the camera keep up with it.
+            s.player.transform.position = new Vector3(0f, 0f, 20f);
+            Assert.True(EngineLoop.RunUntil(() => 19f < camera.getLookAtPosition().z, 120));
+            Assert.True(EngineLoop.RunUntil(() => 10f < camera.transform.position.z, 120));
         }
 
         [Fact]

@@ -69,15 +69,18 @@ public sealed class AttackCtrl
 	/// <returns>攻撃データ</returns>
 	public AttackBase getAttackBase(AttackDefine.AttackType attackType)
 	{
-		// Sp never reads attackBaseList_. It returns the entry for currentSpAttackId_ from
-		// spAttackCtrl_, so an attack added by the two-argument setupSp is not returned here.
+		// Sp returns the entry for currentSpAttackId_ from spAttackCtrl_; without one, the attack
+		// added by the two-argument setupSp in attackBaseList_.
 		AttackBase attackBase = null;
 		// 高位攻撃以外
 		if (attackType != AttackDefine.AttackType.Sp) {
 			attackBaseList_.TryGetValue((int)attackType, out attackBase);
 		} else {
 			// 高位攻撃は特別枠
-			return spAttackCtrl_.getAttackBase (currentSpAttackId_);
+			attackBase = spAttackCtrl_.getAttackBase (currentSpAttackId_);
+			if (attackBase == null) {
+				attackBaseList_.TryGetValue((int)attackType, out attackBase);
+			}
 		}
 		return attackBase;
 	}
@@ -96,7 +99,7 @@ public sealed class AttackCtrl
 
 		// Only the Sp attack is reset here. The other types just lose their place as current.
 		if (currentAttackType_ == AttackDefine.AttackType.Sp) {
-			var spAttackBase = spAttackCtrl_.getAttackBase (currentSpAttackId_);
+			var spAttackBase = getAttackBase (AttackDefine.AttackType.Sp);
 			if (spAttackBase != null) {
 				spAttackBase.reset (false);
 			}
@@ -339,7 +342,7 @@ public sealed class AttackCtrl
 	public bool requestSp(Vector3 dir)
 	{
 		// This goes through getAttackBase, so it uses whichever Sp attack currentSpAttackId_
-		// already selects.
+		// already selects, or else the one the two-argument setupSp added.
 		var attackBase = getAttackBase(AttackDefine.AttackType.Sp);
 		return attackBase != null && attackBase.request(dir, false);
 	}

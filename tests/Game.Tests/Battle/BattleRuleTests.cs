@@ -70,6 +70,7 @@ namespace Game.Tests.Battle
         {
             Singleton<BattledefinesTableAccessor>.clear();
             Singleton<BattlecameraparameterTableAccessor>.clear();
+            Singleton<CombopatternTableAccessor>.clear();
             Singleton<DefinesTableAccessor>.clear();
             Singleton<EnemyparameterTableAccessor>.clear();
             Singleton<BulletparameterTableAccessor>.clear();
@@ -471,6 +472,31 @@ namespace Game.Tests.Battle
             s.player.transform.position = new Vector3(0f, 0f, 20f);
             Assert.True(EngineLoop.RunUntil(() => 19f < camera.getLookAtPosition().z, 120));
             Assert.True(EngineLoop.RunUntil(() => 10f < camera.transform.position.z, 120));
+        }
+
+        [Fact]
+        public void AnSpAttackSetUpWithoutASkillIdTakesTheRequestWhileTheSpecialRuns()
+        {
+            // Its combo: the first command goes on to the second on an upward input.
+            Table("combopattern",
+                Row<MsgPackTable.CombopatternTableAccessorBase>("combo_sp_0", ("commandMax", 2f), ("enableInput", new List<object> { 0f, 1f })),
+                Row<MsgPackTable.CombopatternTableAccessorBase>("combo_sp_1", ("commandId", 1f), ("commandMax", 2f)));
+            Build(withEnemy: false);
+            // A unit with an action control, its one Sp attack set up by its attack and combo ids alone.
+            var go = new GameObject("unit");
+            go.SetActive(false);
+            var unit = go.AddComponent<UnitBase>();
+            go.AddComponent<UnitSkillCtrl>();
+            var action = go.AddComponent<PlayerActionCtrl>();
+            go.SetActive(true);
+            action.setupAttackCtrl(unit);
+            var attacks = action.getAttackCtrl();
+            attacks.setupSp("atk_sp", "combo_sp");
+            Assert.False(attacks.requestSp(Vector3.up));
+            // While its special runs, the Sp attack takes the input.
+            unit.SkillCtrl.IsExecSpSkill = true;
+            Assert.True(attacks.requestSp(Vector3.up));
+            System.IO.File.Delete(TableAccessor.getFilePath("combopattern.json"));
         }
 
         [Fact]

@@ -533,8 +533,8 @@ public sealed class AttackCtrl
 		/// <returns>攻撃データ</returns>
 		public AttackBase getAttackBase(string skillId)
 		{
-			// Requires a prior setupAttackBase; otherwise spSkillCtrl_ is still null.
-			return getAttackBase (spSkillCtrl_.getRegistId (skillId));
+			// Before any setupAttackBase, spSkillCtrl_ is still null and no attack is set up.
+			return spSkillCtrl_ != null ? getAttackBase (spSkillCtrl_.getRegistId (skillId)) : null;
 		}
 
 		/// <summary>

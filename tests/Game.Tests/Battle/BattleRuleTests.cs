@@ -500,6 +500,22 @@ namespace Game.Tests.Battle
         }
 
         [Fact]
+        public void ASpecialsAttackRequestByItsSkillIdFailsWhenNoAttackIsSetUpForIt()
+        {
+            Build(withEnemy: false);
+            // A unit whose special comes with no Sp attack set up for its skill id: the special's attack event asks for it.
+            var go = new GameObject("unit");
+            go.SetActive(false);
+            var unit = go.AddComponent<UnitBase>();
+            go.AddComponent<UnitSkillCtrl>();
+            var action = go.AddComponent<PlayerActionCtrl>();
+            go.SetActive(true);
+            action.setupAttackCtrl(unit);
+            unit.SkillCtrl.IsExecSpSkill = true;
+            Assert.False(action.getAttackCtrl().requestSp("sp_001"));
+        }
+
+        [Fact]
         public void ADecoyKeptWhileThePlayerMakesAndDropsOthersKeepsItsIdAndANewOneGetsAFreeId()
         {
             var s = Build(withEnemy: false);

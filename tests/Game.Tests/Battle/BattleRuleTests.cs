@@ -483,14 +483,7 @@ namespace Game.Tests.Battle
                 Row<MsgPackTable.CombopatternTableAccessorBase>("combo_sp_1", ("commandId", 1f), ("commandMax", 2f)));
             Build(withEnemy: false);
             // A unit with an action control, its one Sp attack set up by its attack and combo ids alone.
-            var go = new GameObject("unit");
-            go.SetActive(false);
-            var unit = go.AddComponent<UnitBase>();
-            go.AddComponent<UnitSkillCtrl>();
-            var action = go.AddComponent<PlayerActionCtrl>();
-            go.SetActive(true);
-            action.setupAttackCtrl(unit);
-            var attacks = action.getAttackCtrl();
+            var attacks = UnitWithAttacks(out var unit);
             attacks.setupSp("atk_sp", "combo_sp");
             Assert.False(attacks.requestSp(Vector3.up));
             // While its special runs, the Sp attack takes the input.
@@ -504,15 +497,22 @@ namespace Game.Tests.Battle
         {
             Build(withEnemy: false);
             // A unit whose special comes with no Sp attack set up for its skill id: the special's attack event asks for it.
+            var attacks = UnitWithAttacks(out var unit);
+            unit.SkillCtrl.IsExecSpSkill = true;
+            Assert.False(attacks.requestSp("sp_001"));
+        }
+
+        // A unit with a skill and an action control, as a prefab wakes them; its attack control once set up.
+        static AttackCtrl UnitWithAttacks(out UnitBase unit)
+        {
             var go = new GameObject("unit");
             go.SetActive(false);
-            var unit = go.AddComponent<UnitBase>();
+            unit = go.AddComponent<UnitBase>();
             go.AddComponent<UnitSkillCtrl>();
             var action = go.AddComponent<PlayerActionCtrl>();
             go.SetActive(true);
             action.setupAttackCtrl(unit);
-            unit.SkillCtrl.IsExecSpSkill = true;
-            Assert.False(action.getAttackCtrl().requestSp("sp_001"));
+            return action.getAttackCtrl();
         }
 
         [Fact]

@@ -69,26 +69,8 @@ namespace Game.Tests.Relay
                 bool created = false;
                 other.createRoom("room-8", 4).Subscribe(_ => created = true);
                 Until(() => created);
-                game.Relay = new GameServer.Server.RelayAgent { Port = relay.Port, SessionId = Sid, Key = Key, Nonce = Nonce, MacKey = MacKey };
-                new UnityEngine.GameObject("Synchronizer2").AddComponent<Synchronizer2>();
-                var server = new UnityEngine.GameObject("WebSocketServer").AddComponent<WebSocketServer>();
-                try
-                {
-                    server.setup();
-                    bool open = false;
-                    server.connect().Subscribe(_ => { }, () => open = true);
-                    Until(() => open, 10000);
-                    Exception error = null;
-                    server.createRoom(0, "room-8").Subscribe(_ => { }, e => error = e);
-                    Until(() => error != null);
-                    Assert.Contains("status:" + global::Care.Library.Status.FORBIDDEN, error.Message);
-                    Assert.False(server.IsInRoom);
-                }
-                finally
-                {
-                    Singleton<KtbWebSocket3>.InstanceOrNull?.Dispose();
-                    Singleton<KtbWebSocket3>.clear();
-                }
+                var error = RoomRequestError(game, relay, server => server.createRoom(0, "room-8"));
+                Assert.Contains("status:" + global::Care.Library.Status.FORBIDDEN, error.Message);
             }
         }
 
@@ -99,26 +81,34 @@ namespace Game.Tests.Relay
             using (var game = Game.Tests.WebApi.CallerTests.start())
             using (var relay = StartServer(true))
             {
-                game.Relay = new GameServer.Server.RelayAgent { Port = relay.Port, SessionId = Sid, Key = Key, Nonce = Nonce, MacKey = MacKey };
-                new UnityEngine.GameObject("Synchronizer2").AddComponent<Synchronizer2>();
-                var server = new UnityEngine.GameObject("WebSocketServer").AddComponent<WebSocketServer>();
-                try
-                {
-                    server.setup();
-                    bool open = false;
-                    server.connect().Subscribe(_ => { }, () => open = true);
-                    Until(() => open, 10000);
-                    Exception error = null;
-                    server.joinRoom(0, "no-such-room", 0).Subscribe(_ => { }, e => error = e);
-                    Until(() => error != null);
-                    Assert.Contains("status:" + global::Care.Library.Status.NOT_FOUND, error.Message);
-                    Assert.False(server.IsInRoom);
-                }
-                finally
-                {
-                    Singleton<KtbWebSocket3>.InstanceOrNull?.Dispose();
-                    Singleton<KtbWebSocket3>.clear();
-                }
+                var error = RoomRequestError(game, relay, server => server.joinRoom(0, "no-such-room", 0));
+                Assert.Contains("status:" + global::Care.Library.Status.NOT_FOUND, error.Message);
+            }
+        }
+
+        // The room page's WebSocketServer connected to the relay through the relay login: the error its room request
+        // ends with, the server left outside any room.
+        static Exception RoomRequestError(GameServer.Server game, RelayServer.Server relay, Func<WebSocketServer, UniRx.IObservable<Unit>> request)
+        {
+            game.Relay = new GameServer.Server.RelayAgent { Port = relay.Port, SessionId = Sid, Key = Key, Nonce = Nonce, MacKey = MacKey };
+            new UnityEngine.GameObject("Synchronizer2").AddComponent<Synchronizer2>();
+            var server = new UnityEngine.GameObject("WebSocketServer").AddComponent<WebSocketServer>();
+            try
+            {
+                server.setup();
+                bool open = false;
+                server.connect().Subscribe(_ => { }, () => open = true);
+                Until(() => open, 10000);
+                Exception error = null;
+                request(server).Subscribe(_ => { }, e => error = e);
+                Until(() => error != null);
+                Assert.False(server.IsInRoom);
+                return error;
+            }
+            finally
+            {
+                Singleton<KtbWebSocket3>.InstanceOrNull?.Dispose();
+                Singleton<KtbWebSocket3>.clear();
             }
         }
     }
